@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+
+using RalnoVan.Infrastructure.Helpers;
+using RalnoVan.WiSpy.Interfaces;
+
+/// <summary>
+/// Comparer for <see cref="IDeviceConfig"/>s, with special handling for
+/// display names.
+/// </summary>
+internal sealed class DeviceConfigComparer : IEqualityComparer<IDeviceConfig>
+{
+    /// <summary>
+    /// Two configs match when both names resolve to the same text, either directly or through their
+    /// localized display strings, and the device type and serial number are equal.
+    /// </summary>
+    public bool Equals(IDeviceConfig x, IDeviceConfig y)
+    {
+        // A null on either side is never equal, so Equals(null, null) is false.
+        if (x is null || y is null)
+        {
+            return false;
+        }
+
+        if (string.IsNullOrWhiteSpace(x.Name) ||
+            string.IsNullOrWhiteSpace(y.Name))
+        {
+            return false;
+        }
+
+        if (!string.Equals(x.Name, y.Name) &&
+            !string.Equals(
+                this.GetDisplayStringForId(x.Name),
+                this.GetDisplayStringForId(y.Name)))
+        {
+            return false;
+        }
+
+        if (x.DeviceType != y.DeviceType)
+        {
+            return false;
+        }
+
+        return x.SerialNumber == y.SerialNumber;
+    }
+
+    public int GetHashCode(IDeviceConfig obj)
+    {
+        // A constant hash puts every config in one bucket, so hashed lookups fall back to calling
+        // Equals on each entry.
+        return 0;
+    }
+
+    private string GetDisplayStringForId(string id)
+    {
+        string prettyString =
+            Chanalyzer.DeviceLanguage.ResourceManager.GetString(
+                id);
+        // Names with no resource entry, or a blank one, compare by the raw name.
+        if (!string.IsNullOrWhiteSpace(prettyString))
+        {
+            return prettyString;
+        }
+        else
+        {
+            return id;
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using System.Linq;
+using AppKit;
+using Foundation;
+using System.ComponentModel.Composition;
+using RalnoVan.Infrastructure.Mac.Prismac;
+
+namespace RalnoVan.NetworksPresenter.Mac.Controllers
+{
+    /// <summary>
+    /// Registered under this name so the XIB can instantiate the view by class name.
+    /// </summary>
+    [Register("ChannelNetworksTableView")]
+    public class ChannelNetworksTableView : NSView
+    {
+        #region Constructors
+
+        // Called when created from unmanaged code
+        public ChannelNetworksTableView(IntPtr handle) : base(handle)
+        {
+            // Both native construction paths run the same setup so either one leaves the view
+            // ready.
+            Initialize();
+        }
+        
+        // Called when created directly from a XIB file
+        [Export("initWithCoder:")]
+        public ChannelNetworksTableView(NSCoder coder) : base(coder)
+        {
+            Initialize();
+        }
+
+        // Shared initialization code
+        void Initialize()
+        {
+        }
+        #endregion
+    }
+}

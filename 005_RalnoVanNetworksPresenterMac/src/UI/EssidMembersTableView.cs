@@ -1,0 +1,29 @@
+using System;
+using AppKit;
+using CoreGraphics;
+using Foundation;
+
+namespace RalnoVan.NetworksPresenter.Mac.UI {
+   /// <summary>
+   /// Table view with no drawing or state of its own yet.
+   /// </summary>
+   [Register("EssidMembersTableView")]
+   public class EssidMembersTableView : NSView {
+      //--Constructors--
+      public EssidMembersTableView(IntPtr handle) : base(handle) {
+         InitializeVariables();
+      }
+
+      [Export("initWithCoder:")]
+      public EssidMembersTableView(NSCoder coder) : base(coder) {
+         InitializeVariables();
+      }
+
+      //--Methods--
+      private void InitializeVariables() {
+      }
+
+      private void buildUI() {
+      }
+   }
+}

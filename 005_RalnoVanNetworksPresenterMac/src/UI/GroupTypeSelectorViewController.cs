@@ -1,0 +1,70 @@
+using System.ComponentModel.Composition;
+using AppKit;
+using Foundation;
+using RalnoVan.Infrastructure.Mac.Prismac;
+using RalnoVan.NetworksPresenter.Mac.ViewModels;
+using RalnoVan.WiFi.Events;
+
+namespace RalnoVan.NetworksPresenter.Mac.UI
+{
+    /// <summary>
+    /// MEF exports this controller under its own type; the region attribute names the content
+    /// region it fills.
+    /// </summary>
+    [Export(typeof(GroupTypeSelectorViewController))]
+    [RegionViewController("GroupTypeSelectorContentRegion")]
+    [Register("GroupTypeSelectorViewController")]
+    public class GroupTypeSelectorViewController : NSViewController
+    {
+        [Import]
+        internal GroupTypeSelectorViewModel ItsViewModel { get; set; }
+
+        /// <summary>
+        /// Used by the native runtime when the Objective-C object already exists.
+        /// </summary>
+        public GroupTypeSelectorViewController(System.IntPtr handle)
+            : base(handle)
+        {
+        }
+
+        [Export("initWithCoder:")]
+        public GroupTypeSelectorViewController(NSCoder coder)
+            : base(coder)
+        {
+        }
+
+        /// <summary>
+        /// Loads the view from the GroupTypeSelectorView nib in the main bundle.
+        /// </summary>
+        public GroupTypeSelectorViewController()
+            : base("GroupTypeSelectorView", NSBundle.MainBundle)
+        {
+        }
+
+        private SegmentedControlBinder binder;
+        /// <summary>
+        /// Releases the segmented control binder together with the controller when disposing is
+        /// true.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                binder.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        [Outlet]
+        private NSSegmentedControl GroupTypeSegmentedControl { get; set; }
+
+        private void ReleaseDesignerOutlets()
+        {
+            if (GroupTypeSegmentedControl != null)
+            {
+                GroupTypeSegmentedControl.Dispose();
+                GroupTypeSegmentedControl = null;
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace RalnoVan.Monolith.Windows.Enums
+{
+   public enum TonicAppState
+   {
+      InitializingScanners,
+      NoAdapters,
+      StartingScanning,
+      HasData
+   }
+}

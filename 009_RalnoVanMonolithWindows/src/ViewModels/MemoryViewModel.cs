@@ -1,0 +1,18 @@
+using System.ComponentModel.Composition;
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.Infrastructure.ViewModels;
+
+namespace RalnoVan.Monolith.Windows.ViewModels
+{
+	/// <summary>
+	/// MemoryView imports this through its ViewModel setter, which makes it the DataContext.
+	/// </summary>
+	[Export]
+	public class MemoryViewModel : NotificationObject
+	{
+		private readonly IEventAggregator _eventAggregator;
+		private double _currentMemory;
+
+		public double ItsCurrentMemory { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace RalnoVan.Monolith.Windows.Views
+{
+    public partial class PreferencesWindow : Window
+    {
+    }
+}

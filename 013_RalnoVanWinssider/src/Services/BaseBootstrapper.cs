@@ -1,0 +1,29 @@
+using RalnoVan.Infrastructure.Windows.Bootup;
+using RalnoVan.Infrastructure.Windows.Properties;
+using RalnoVan.Infrastructure.Windows.Services;
+using RalnoVan.Inssider.Services;
+using RalnoVan.Leanalytics;
+using RalnoVan.License.Windows.Services;
+using RalnoVan.LicenseModule.Models;
+using RalnoVan.LicenseModule.REST;
+using RalnoVan.Winssider.ViewModels;
+using RalnoVan.Winssider.Utility;
+
+namespace RalnoVan.Winssider.Services
+{
+    /// <summary>
+    /// Encapsulates initialization code for this application.
+    /// </summary>
+    public abstract class BaseBootstrapper : Bootstrapper
+    {
+        /// <summary>
+		/// Compose Leanalytics encryption keys
+		/// </summary>
+        protected abstract void ComposeAnalyticsKeys();
+
+        /// <summary>
+		/// Compose the loggers for the application
+		/// </summary>
+        protected abstract void ComposeLoggers();        
+    }
+}

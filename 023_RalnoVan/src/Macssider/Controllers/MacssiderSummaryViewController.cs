@@ -1,0 +1,20 @@
+using RalnoVan.NetworksPresenter.Mac.UI;
+using Foundation;
+using System.ComponentModel.Composition;
+
+namespace Macssider.Controllers
+{
+	/// <summary>
+	/// Tied to the RadioSummaryContentRegion region and exported under the base summary controller
+	/// type.
+	/// </summary>
+	[RalnoVan.Infrastructure.Mac.Prismac.RegionViewControllerAttribute("RadioSummaryContentRegion"), Export(typeof(SummaryViewController))]
+	public class MacssiderSummaryViewController : SummaryViewController
+	{
+
+		public MacssiderSummaryViewController()
+		{
+
+		}
+	}
+}

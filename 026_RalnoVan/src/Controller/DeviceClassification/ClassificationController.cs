@@ -1,0 +1,19 @@
+using System;
+
+using RalnoVan.Model.Classification.Domain;
+using RalnoVan.Model.Classification.Loader;
+using RalnoVan.WiSpy;
+using RalnoVan.Diagnostics;
+
+namespace RalnoVan.Controller.DeviceClassification
+{
+        /// <summary>
+        /// This holds no state, so Dispose has nothing to release.
+        /// </summary>
+        public class ClassificationController : IDisposable
+        {
+                public void Dispose()
+                {
+                }
+        }
+}

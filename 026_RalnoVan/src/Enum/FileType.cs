@@ -1,0 +1,12 @@
+namespace RalnoVan.Enum
+{
+  public enum FileType
+  {
+    Wsx = 0,
+    Wsxr = 1,
+    /// <summary>
+    /// Unknown is 2, not 0, so an unset FileType reads as Wsx.
+    /// </summary>
+    Unknown = 2,
+  }
+}

@@ -1,0 +1,979 @@
+using RalnoVan.Local.SweepDevice.Services;
+using RalnoVan.Model;
+using RalnoVan.ReportBuilder;
+using RalnoVan.ReportBuilder.Enum;
+using RalnoVan.ReportBuilder.Interface;
+using RalnoVan.Resources.Properties;
+using RalnoVan.WiPry.Configs;
+using RalnoVan.WiPry.Helper;
+using RalnoVan.WiSpy.Configs;
+using RalnoVan.WiSpy.Enums;
+using RalnoVan.WiSpy.Interfaces;
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Runtime.CompilerServices;
+
+namespace RalnoVan.HardwareConfig
+{
+    public class HardwareConfigurationController : IReportable
+    {
+        private HardwareConfigurationView myView;
+
+        private IDeviceConfig myWorkingConfiguration;
+
+        private DeviceIdentifier myDeviceIdentifier;
+
+        private IDeviceParameters myDeviceParameters;
+
+        private ISweepDevice myActiveSweepDevice;
+
+        private HardwareVersion myHardwareVersion;
+
+        private int myBand;
+
+        private decimal myCenterFrequencyMhz;
+
+        private decimal myDwellTime;
+
+        private decimal myMaximumDwellTime;
+
+        private decimal myMaximumFrequencyMhz;
+
+        private int myMaximumNumberOfSteps;
+
+        private decimal myMaximumStepSizeKhz;
+
+        private decimal myMinimumDwellTime;
+
+        private decimal myMinimumFrequencyMhz;
+
+        private decimal myMinimumStepSizeKhz;
+
+        private readonly decimal myWiSpyMinimumSpanMhz = new decimal(0.2);
+
+        private readonly decimal myWiPryMinimumSpanMhz = new decimal(6.5);
+
+        private decimal myReferenceFrequencyMhz;
+
+        private bool myShowInAddToReportFlag;
+
+        private ReportData myReportData;
+
+        private decimal mySpanMhz;
+
+        private decimal myStartFrequencyMhz;
+
+        private decimal myStepSizeKhz;
+
+        private decimal myStopFrequencyMhz;
+
+        private SweepDeviceManager mySweepDeviceManager;
+
+        private bool mySquelchFlag;
+
+        private int ItsBand
+        {
+            get
+            {
+                return this.myBand;
+            }
+            set
+            {
+                this.myBand = value;
+            }
+        }
+
+        public float[] ItsBandWidthArray
+        {
+            get
+            {
+                return this.myDeviceParameters.ItsResolutionBandwidthKhzArrayForBand[this.ItsBand];
+            }
+        }
+
+        public int ItsBandWidthIndex
+        {
+            get
+            {
+                return this.GetBandwidthIndex((float)this.myWorkingConfiguration.ItsFilterBwHz / 1000f);
+            }
+        }
+
+        public decimal ItsCenterFrequencyMhz
+        {
+            get
+            {
+                return this.myCenterFrequencyMhz;
+            }
+            private set
+            {
+                this.myCenterFrequencyMhz = value;
+            }
+        }
+
+        public decimal ItsDwellTime
+        {
+            get
+            {
+                return this.myDwellTime;
+            }
+            private set
+            {
+                this.myDwellTime = value;
+            }
+        }
+
+        private decimal ItsMaximumDwellTime
+        {
+            get
+            {
+                return this.myMaximumDwellTime;
+            }
+            set
+            {
+                this.myMaximumDwellTime = value;
+            }
+        }
+
+        private decimal ItsMaximumFrequencyMhz
+        {
+            get
+            {
+                return this.myMaximumFrequencyMhz;
+            }
+            set
+            {
+                this.myMaximumFrequencyMhz = value;
+            }
+        }
+
+        private int ItsMaximumNumberOfSteps
+        {
+            get
+            {
+                return this.myMaximumNumberOfSteps;
+            }
+            set
+            {
+                this.myMaximumNumberOfSteps = value;
+            }
+        }
+
+        public decimal ItsMaximumStepSizeKhz
+        {
+            get
+            {
+                return this.myMaximumStepSizeKhz;
+            }
+            set
+            {
+                this.myMaximumStepSizeKhz = value;
+            }
+        }
+
+        public decimal ItsMinimumDwellTime
+        {
+            get
+            {
+                return this.myMinimumDwellTime;
+            }
+            set
+            {
+                this.myMinimumDwellTime = value;
+            }
+        }
+
+        private decimal ItsMinimumFrequencyMhz
+        {
+            get
+            {
+                return this.myMinimumFrequencyMhz;
+            }
+            set
+            {
+                this.myMinimumFrequencyMhz = value;
+            }
+        }
+
+        private decimal ItsMinimumStepSizeKhz
+        {
+            get
+            {
+                return this.myMinimumStepSizeKhz;
+            }
+            set
+            {
+                this.myMinimumStepSizeKhz = value;
+            }
+        }
+
+        private decimal MyInternalMinSpan
+        {
+            get
+            {
+                HardwareVersion hardwareVersion = this.myHardwareVersion;
+                if (hardwareVersion == HardwareVersion.VHW13 || hardwareVersion == HardwareVersion.VHW14)
+                {
+                    return this.myWiPryMinimumSpanMhz;
+                }
+                return this.myWiSpyMinimumSpanMhz;
+            }
+        }
+
+        private decimal ItsReferenceFrequencyMhz
+        {
+            get
+            {
+                return this.myReferenceFrequencyMhz;
+            }
+            set
+            {
+                this.myReferenceFrequencyMhz = value;
+            }
+        }
+
+        public bool ItsShowInAddToReportFlag
+        {
+            get
+            {
+                return this.myShowInAddToReportFlag;
+            }
+            private set
+            {
+                this.myShowInAddToReportFlag = value;
+            }
+        }
+
+        public ReportData ItsReportData
+        {
+            get
+            {
+                return this.myReportData;
+            }
+            private set
+            {
+                this.myReportData = value;
+            }
+        }
+
+        public IDeviceConfig ItsDeviceConfig
+        {
+            get
+            {
+                return this.myWorkingConfiguration;
+            }
+            set
+            {
+                if (value == null)
+                {
+                    return;
+                }
+                this.myWorkingConfiguration = value;
+                // Band limits must be loaded before any frequency or step value below is used,
+                // because they set the min/max frequency, step bounds and reference for the band
+                // that contains the configured start.
+                this.UpdateBandLimits((float)this.myWorkingConfiguration.ItsStartFreqKhz);
+                this.ItsMaximumNumberOfSteps = (int)this.myWorkingConfiguration.ItsDeviceIdentifier.ItsParameters.ItsMaxPointsPerSweep;
+                this.ItsMinimumDwellTime = new decimal(2);
+                this.ItsMaximumDwellTime = new decimal(255);
+                this.ItsStartFrequencyMhz = (decimal)this.myWorkingConfiguration.ItsStartFreqKhz / new decimal(1000);
+                this.ItsStopFrequencyMhz = (decimal)this.myWorkingConfiguration.ItsStopFreqKhz / new decimal(1000);
+                this.ItsStepSizeKhz = (decimal)this.myWorkingConfiguration.ItsStepSizeHz / new decimal(1000);
+                decimal itsDwellTime = (decimal)this.myWorkingConfiguration.ItsDwellTime;
+                HardwareVersion hardwareVersion = this.myHardwareVersion;
+                if (hardwareVersion == HardwareVersion.VHW13 || hardwareVersion == HardwareVersion.VHW14)
+                {
+                    if (itsDwellTime == decimal.Zero)
+                    {
+                        // On VHW13/VHW14 a stored dwell of zero is replaced by a value derived
+                        // from the filter bandwidth: the delay for that bandwidth, divided by 10
+                        // and rounded. Other hardware keeps a zero dwell as it is.
+                        itsDwellTime = (decimal)Math.Round((double)(Utils.GetDelayMicroSecondForFilterBandwidth((float)this.myWorkingConfiguration.ItsFilterBwHz) / 10f));
+                    }
+                }
+                this.ItsDwellTime = itsDwellTime;
+                this.ItsSquelchFlag = this.myWorkingConfiguration.ItsSquelchFlag;
+                // Span and center are derived last, from the start and stop just loaded, so all
+                // four stay consistent.
+                this.UpdateSpanAndCenterFromStartStop();
+            }
+        }
+
+        public decimal ItsSpanMhz
+        {
+            get
+            {
+                return this.mySpanMhz;
+            }
+            private set
+            {
+                this.mySpanMhz = value;
+            }
+        }
+
+        public decimal ItsStartFrequencyMhz
+        {
+            get
+            {
+                return this.myStartFrequencyMhz;
+            }
+            private set
+            {
+                this.myStartFrequencyMhz = value;
+            }
+        }
+
+        public decimal ItsStepSizeKhz
+        {
+            get
+            {
+                return this.myStepSizeKhz;
+            }
+            private set
+            {
+                this.myStepSizeKhz = value;
+            }
+        }
+
+        public decimal ItsStopFrequencyMhz
+        {
+            get
+            {
+                return this.myStopFrequencyMhz;
+            }
+            private set
+            {
+                this.myStopFrequencyMhz = value;
+            }
+        }
+
+        public ISweepDevice ItsSweepDevice
+        {
+            set
+            {
+                this.myActiveSweepDevice = value;
+                this.UpdateDeviceInfo();
+            }
+        }
+
+        private SweepDeviceManager ItsSweepDeviceManager
+        {
+            get
+            {
+                return this.mySweepDeviceManager;
+            }
+            set
+            {
+                this.mySweepDeviceManager = value;
+            }
+        }
+
+        public HardwareConfigurationView ItsView
+        {
+            get
+            {
+                return this.myView;
+            }
+            set
+            {
+                HardwareConfigurationView hardwareConfigurationView = this.myView;
+                if (hardwareConfigurationView != null)
+                {
+                    this.myView = value;
+                }
+                else
+                {
+                    this.myView = value;
+                }
+                this.InitializeReportData();
+            }
+        }
+
+        public bool ItsSquelchFlag
+        {
+            get
+            {
+                return this.mySquelchFlag;
+            }
+            set
+            {
+                this.mySquelchFlag = value;
+            }
+        }
+
+        public HardwareConfigurationController(SweepDeviceManager sweepDeviceManager)
+        {
+            this.ItsSweepDeviceManager = sweepDeviceManager;
+            this.ItsSweepDevice = this.ItsSweepDeviceManager.ItsActiveSweepDevice;
+        }
+
+        public int GetBandwidthIndex(float value)
+        {
+            checked
+            {
+                // Entries are compared in array order, so this assumes the bandwidths are sorted
+                // descending. It returns the index of the last entry before the first one smaller
+                // than value. Example with [300, 100, 30]: value 50 gives 1 (100), value 500 gives
+                // 0, and value 10 gives the last index.
+                for (int i = 1; i < this.ItsBandWidthArray.GetLength(0); i++)
+                {
+                    float num = this.ItsBandWidthArray[i];
+                    float num2 = value;
+                    if (num < num2)
+                    {
+                        return i - 1;
+                    }
+                }
+                return this.ItsBandWidthArray.GetLength(0) - 1;
+            }
+        }
+
+        private void UpdateDeviceInfo()
+        {
+            this.myWorkingConfiguration = this.myActiveSweepDevice.ItsDeviceConfig;
+            this.myDeviceIdentifier = this.myActiveSweepDevice.ItsDeviceIdentifier;
+            this.myDeviceParameters = this.myDeviceIdentifier.ItsParameters;
+            this.myHardwareVersion = this.myDeviceIdentifier.ItsHardwareVersion;
+        }
+
+        public float SetNewBandwidthKhz(float value)
+        {
+            float[] itsResolutionBandwidthKhzArrayForBand = this.myDeviceParameters.ItsResolutionBandwidthKhzArrayForBand[this.ItsBand];
+            checked
+            {
+                float[] array;
+                int num;
+                // Uses the same descending-order search as GetBandwidthIndex, but returns the
+                // bandwidth itself rather than its index, so a request snaps to an entry no
+                // smaller than it where one exists.
+                for (array = itsResolutionBandwidthKhzArrayForBand, num = 1; num < array.GetLength(0); num++)
+                {
+                    float num2 = array[num];
+                    float num3 = value;
+                    if (num2 < num3)
+                    {
+                        break;
+                    }
+                }
+                return array[num - 1];
+            }
+        }
+
+        public void SetNewCenterFrequencyMhz(decimal value)
+        {
+            // Half the current span is kept fixed. The center is pushed inward just far enough
+            // that the whole span stays inside the band of the new center.
+            decimal spanMhz = this.ItsSpanMhz / new decimal(2);
+            // The band is chosen from the requested center before clamping, so moving the center
+            // can switch bands and change all the limits.
+            this.UpdateBandLimits((float)((float)value * 1000f));
+            if (value - spanMhz < this.ItsMinimumFrequencyMhz)
+            {
+                value = this.ItsMinimumFrequencyMhz + spanMhz;
+            }
+            if (value + spanMhz > this.ItsMaximumFrequencyMhz)
+            {
+                value = this.ItsMaximumFrequencyMhz - spanMhz;
+            }
+            this.ItsCenterFrequencyMhz = value;
+            this.UpdateStartStopFromCenterAndSpan();
+            this.ConstrainStepSize();
+        }
+
+        public void SetNewDwellTime(decimal value)
+        {
+            if (value < this.ItsMinimumDwellTime)
+            {
+                value = this.ItsMinimumDwellTime;
+            }
+            if (value > this.ItsMaximumDwellTime)
+            {
+                value = this.ItsMaximumDwellTime;
+            }
+            this.ItsDwellTime = value;
+        }
+
+        public void SetNewSpanMhz(decimal value, bool allowStepRecursion)
+        {
+            // The span is kept symmetric about the unchanged center. If one edge hits a band
+            // limit, the other edge is mirrored to the same distance, so a center near an edge
+            // produces a shorter span.
+            if (value < this.MyInternalMinSpan)
+            {
+                value = this.MyInternalMinSpan;
+            }
+            decimal num = this.ItsCenterFrequencyMhz - value / new decimal(2);
+            if (num < this.ItsMinimumFrequencyMhz)
+            {
+                num = this.ItsMinimumFrequencyMhz;
+            }
+            decimal num2 = this.ItsCenterFrequencyMhz + (this.ItsCenterFrequencyMhz - num);
+            if (num2 > this.ItsMaximumFrequencyMhz)
+            {
+                num2 = this.ItsMaximumFrequencyMhz;
+                num = this.ItsCenterFrequencyMhz - (num2 - this.ItsCenterFrequencyMhz);
+            }
+            decimal value2 = num2 - num;
+            // Nothing changes when the clamped span is not positive.
+            if (value2 <= decimal.Zero)
+            {
+                return;
+            }
+            int numberOfSteps = (int)(value2 * new decimal(1000) / this.ItsStepSizeKhz);
+            // Spans that would give fewer than 10 steps at the current step size are rejected
+            // silently and leave the state as it was.
+            if (numberOfSteps < 10)
+            {
+                return;
+            }
+            this.ItsSpanMhz = value2;
+            this.UpdateStartStopFromCenterAndSpan();
+            // When the point count was capped, the span is rebuilt from the capped step size and
+            // then limited to the current start-stop distance. allowStepRecursion is false on
+            // calls from SetNewStepSizeKhz, which stops the two methods from calling each other
+            // without end.
+            if (allowStepRecursion && this.ConstrainStepSize())
+            {
+                this.SetNewStepSizeKhz(this.ItsStepSizeKhz);
+                this.ItsSpanMhz = this.ItsStepSizeKhz * (decimal)(this.ItsMaximumNumberOfSteps - 1) / new decimal(1000);
+                if (this.ItsSpanMhz > this.ItsStopFrequencyMhz - this.ItsStartFrequencyMhz)
+                {
+                    this.ItsSpanMhz = this.ItsStopFrequencyMhz - this.ItsStartFrequencyMhz;
+                }
+            }
+            // This is the step size that gives exactly 10 steps across the span. A larger step is
+            // reduced so that at least 10 steps always fit.
+            decimal num3 = this.ItsSpanMhz * new decimal(1000) / new decimal(10);
+            if (num3 < this.ItsStepSizeKhz)
+            {
+                this.SetNewStepSizeKhz(num3);
+            }
+        }
+
+        public void SetNewStartFrequencyMhz(decimal value)
+        {
+            // The band is captured before clamping. ClampFrequencyMhz re-selects the band, and a
+            // change means the stop frequency must follow into the new band.
+            int itsBand = this.ItsBand;
+            this.ItsStartFrequencyMhz = this.ClampFrequencyMhz(value);
+            int itsBand2 = this.ItsBand;
+            checked
+            {
+                if (itsBand2 != itsBand)
+                {
+                    // In the new band the stop is moved to keep the previous span, so the sweep
+                    // moves with the start instead of stretching across bands.
+                    this.SetNewStopFrequencyMhz(this.ItsStartFrequencyMhz + this.ItsSpanMhz);
+                }
+                // Start is held at least 10 steps below the stop.
+                decimal num = this.ItsStopFrequencyMhz - this.ItsStepSizeKhz / new decimal(1000) * new decimal(10);
+                if (this.ItsStartFrequencyMhz > num)
+                {
+                    this.ItsStartFrequencyMhz = num;
+                }
+                // When the gap is smaller than the hardware minimum span, stop is pushed up. Start
+                // is first limited so that start plus the minimum span still fits under the band
+                // maximum.
+                if (this.ItsStartFrequencyMhz + this.MyInternalMinSpan > this.ItsStopFrequencyMhz)
+                {
+                    if (this.ItsStartFrequencyMhz > this.ItsMaximumFrequencyMhz - this.MyInternalMinSpan)
+                    {
+                        this.ItsStartFrequencyMhz = this.ItsMaximumFrequencyMhz - this.MyInternalMinSpan;
+                    }
+                    this.ItsStopFrequencyMhz = this.ItsStartFrequencyMhz + this.MyInternalMinSpan;
+                }
+                this.UpdateSpanAndCenterFromStartStop();
+                // When the point count was capped, stop is moved so that the sweep spans exactly
+                // (max points - 1) steps from start.
+                if (this.ConstrainStepSize())
+                {
+                    this.ItsStopFrequencyMhz = this.ItsStartFrequencyMhz + this.ItsStepSizeKhz * (decimal)(this.ItsMaximumNumberOfSteps - 1) / new decimal(1000);
+                    this.UpdateSpanAndCenterFromStartStop();
+                }
+            }
+        }
+
+        public void SetNewStepSizeKhz(decimal value)
+        {
+            decimal value2 = value;
+            this.ItsStepSizeKhz = value2;
+            // If the step makes the point count exceed the limit, the span is recomputed from the
+            // maximum points and re-applied without recursion, and the step is then checked again.
+            if (this.ConstrainStepSize())
+            {
+                this.ItsSpanMhz = this.ItsStepSizeKhz * (decimal)(this.ItsMaximumNumberOfSteps - 1) / new decimal(1000);
+                this.SetNewSpanMhz(this.ItsSpanMhz, false);
+                this.ConstrainStepSize();
+            }
+            // Quantizing applies only to steps strictly between the band's minimum and maximum,
+            // and never on VHW13/VHW14.
+            if (this.ItsStepSizeKhz > this.ItsMinimumStepSizeKhz && this.ItsStepSizeKhz < this.ItsMaximumStepSizeKhz && this.myHardwareVersion != HardwareVersion.VHW13 && this.myHardwareVersion != HardwareVersion.VHW14)
+            {
+                this.QuantizeStepSize();
+            }
+            checked
+            {
+                if (this.ItsStepSizeKhz * new decimal(10) > this.ItsSpanMhz * new decimal(1000))
+                {
+                    this.SetNewSpanMhz(this.ItsStepSizeKhz / new decimal(100), false);
+                }
+            }
+        }
+
+        public void SetNewStopFrequencyMhz(decimal value)
+        {
+            // This mirrors SetNewStartFrequencyMhz. A band change moves start to keep the span,
+            // stop is held at least 10 steps above start, and the minimum span is enforced from
+            // the band minimum upward.
+            int itsBand = this.ItsBand;
+            this.ItsStopFrequencyMhz = this.ClampFrequencyMhz(value);
+            int itsBand2 = this.ItsBand;
+            checked
+            {
+                if (itsBand2 != itsBand)
+                {
+                    this.SetNewStartFrequencyMhz(this.ItsStopFrequencyMhz - this.ItsSpanMhz);
+                }
+                decimal num = this.ItsStartFrequencyMhz + this.ItsStepSizeKhz / new decimal(1000) * new decimal(10);
+                if (this.ItsStopFrequencyMhz < num)
+                {
+                    this.ItsStopFrequencyMhz = num;
+                }
+                if (this.ItsStopFrequencyMhz - this.MyInternalMinSpan < this.ItsStartFrequencyMhz)
+                {
+                    if (this.ItsStopFrequencyMhz < this.ItsMinimumFrequencyMhz + this.MyInternalMinSpan)
+                    {
+                        this.ItsStopFrequencyMhz = this.ItsMinimumFrequencyMhz + this.MyInternalMinSpan;
+                    }
+                    this.ItsStartFrequencyMhz = this.ItsStopFrequencyMhz - this.MyInternalMinSpan;
+                }
+                this.UpdateSpanAndCenterFromStartStop();
+                if (this.ConstrainStepSize())
+                {
+                    // When the point count was capped, start is moved down so that the sweep spans
+                    // exactly (max points - 1) steps ending at stop.
+                    this.ItsStartFrequencyMhz = this.ItsStopFrequencyMhz - this.ItsStepSizeKhz * (decimal)(this.ItsMaximumNumberOfSteps - 1) / new decimal(1000);
+                    this.UpdateSpanAndCenterFromStartStop();
+                }
+            }
+        }
+
+        private decimal ClampFrequencyMhz(decimal a)
+        {
+            if (a < this.ItsMinimumFrequencyMhz)
+            {
+                a = this.ItsMinimumFrequencyMhz;
+            }
+            if (a > this.ItsMaximumFrequencyMhz)
+            {
+                a = this.ItsMaximumFrequencyMhz;
+            }
+            // The band is re-selected from the clamped value, so later checks in the caller use
+            // the limits of that band.
+            this.UpdateBandLimits((float)(float)a * 1000f);
+            return a;
+        }
+
+        private void UpdateSpanAndCenterFromStartStop()
+        {
+            this.ItsSpanMhz = this.ItsStopFrequencyMhz - this.ItsStartFrequencyMhz;
+            this.ItsCenterFrequencyMhz = this.ItsStartFrequencyMhz + this.ItsSpanMhz / new decimal(2);
+        }
+
+        private void UpdateStartStopFromCenterAndSpan()
+        {
+            this.ItsStartFrequencyMhz = this.ItsCenterFrequencyMhz - this.ItsSpanMhz / new decimal(2);
+            this.ItsStopFrequencyMhz = this.ItsCenterFrequencyMhz + this.ItsSpanMhz / new decimal(2);
+        }
+
+        private void QuantizeStepSize()
+        {
+            checked
+            {
+                byte b = (byte)1;
+                // The base unit is the reference divided by 2^18 and by 1000, giving the finest
+                // step resolution in kHz. For example, a base of 0.1 kHz makes the ceiling 408.8
+                // kHz, which is 4088 units.
+                decimal num = this.ItsReferenceFrequencyMhz / new decimal(262144) / new decimal(1000);
+                // Steps above 4088 units are halved repeatedly, and b records the factor (a power
+                // of two) that is multiplied back in at the end.
+                while (this.ItsStepSizeKhz > Math.Round(num * new decimal(4088), 3))
+                {
+                    b = (byte)((int)b * 2);
+                    this.ItsStepSizeKhz /= new decimal(2);
+                }
+                int num2;
+                // This picks the power-of-two scale (from 0 to 3) whose 256-unit mark first
+                // reaches the step. The final multiplier is then searched within 256..511 units of
+                // the scale one below that.
+                for (num2 = 0; num2 < 4 && this.ItsStepSizeKhz > num * new decimal(256) * (decimal)(1 << num2); num2++)
+                {
+                }
+                num2--;
+                num *= (decimal)(1 << num2);
+                int num3;
+                for (num3 = 0; num3 < 255 && this.ItsStepSizeKhz > num * (decimal)(256 + num3); num3++)
+                {
+                }
+                // The result is the smallest grid value that is not below the step (within 255
+                // increments), rounded to 3 decimals and then multiplied by b again.
+                this.ItsStepSizeKhz = Math.Round(num * (decimal)(256 + num3), 3) * (decimal)b;
+            }
+        }
+
+        /// <summary>
+        /// Bands are assumed to be in ascending frequency order. A frequency below the first band
+        /// maps to band 0, and one above the last maps to the last band. A frequency in a gap goes
+        /// to the nearer band, with the split at the midpoint of the gap.
+        /// </summary>
+        private int GetBandForFrequencyKhz(float a)
+        {
+            checked
+            {
+                int itsNumberOfBands = this.myDeviceParameters.ItsNumberOfBands;
+                DeviceIdentifier itsDeviceIdentifier = this.ItsSweepDeviceManager.ItsActiveSweepDevice.ItsDeviceIdentifier;
+                IDeviceParameters itsParameters = itsDeviceIdentifier.ItsParameters;
+                int num = 0;
+                while (true)
+                {
+                    int num2 = num;
+                    int num3 = itsNumberOfBands;
+                    if (num2 >= num3)
+                    {
+                        break;
+                    }
+                    float num4 = (float)itsParameters.ItsFrequencyMinHzForBand[num] / 1000f;
+                    float num5 = (float)itsParameters.ItsFrequencyMaxHzForBand[num] / 1000f;
+                    if (a >= num4 && a <= num5)
+                    {
+                        return num;
+                    }
+                    if (a < num4)
+                    {
+                        if (num == 0)
+                        {
+                            return 0;
+                        }
+                        float num6 = num4 - (num4 - (float)itsParameters.ItsFrequencyMaxHzForBand[num - 1] / 1000f) / 2f;
+                        if (a >= num6)
+                        {
+                            return num;
+                        }
+                        return num - 1;
+                    }
+                    else
+                    {
+                        if (num == checked(itsNumberOfBands - 1))
+                        {
+                            return num;
+                        }
+                    }
+                    num++;
+                }
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// Returns true when the step size had to change because of a limit: the point count was
+        /// capped at 4096 or at the device maximum, or the step fell below the band minimum.
+        /// Clamping to the maximum step does not count.
+        /// </summary>
+        private bool ConstrainStepSize()
+        {
+            bool result = false;
+            if (this.ItsStepSizeKhz < this.ItsMinimumStepSizeKhz)
+            {
+                this.ItsStepSizeKhz = this.ItsMinimumStepSizeKhz;
+            }
+            checked
+            {
+                // The point count is steps + 1. For example, a 100 MHz span at 10 kHz gives 10001
+                // points. This is capped to 4096, so the step becomes round(100 / 4095 * 1000, 3)
+                // = 24.420 kHz.
+                decimal newStepSizeKhz = this.ItsSpanMhz / this.ItsStepSizeKhz * new decimal(1000) + decimal.One;
+                decimal num = (this.ItsStopFrequencyMhz - this.ItsStartFrequencyMhz) * new decimal(1000) / this.ItsStepSizeKhz + decimal.One;
+                decimal a = newStepSizeKhz;
+                decimal b = num;
+                decimal newMaxNumberOfSteps = Math.Max(a, b);
+                if (newMaxNumberOfSteps > new decimal(4096))
+                {
+                    newMaxNumberOfSteps = new decimal(4096);
+                    result = true;
+                }
+                if (newMaxNumberOfSteps > (decimal)this.ItsMaximumNumberOfSteps)
+                {
+                    newMaxNumberOfSteps = (decimal)this.ItsMaximumNumberOfSteps;
+                    result = true;
+                }
+                if (this.ItsSpanMhz > decimal.Zero)
+                {
+                    // Once the point count is decided, the step is always recomputed from the
+                    // span, even when no cap applied, so the step divides the span evenly to 3
+                    // decimals.
+                    this.ItsStepSizeKhz = Math.Round(this.ItsSpanMhz / (newMaxNumberOfSteps - decimal.One) * new decimal(1000), 3);
+                    if (this.ItsStepSizeKhz < this.ItsMinimumStepSizeKhz)
+                    {
+                        this.ItsStepSizeKhz = this.ItsMinimumStepSizeKhz;
+                        result = true;
+                    }
+                    if (this.ItsStepSizeKhz > this.ItsMaximumStepSizeKhz)
+                    {
+                        this.ItsStepSizeKhz = this.ItsMaximumStepSizeKhz;
+                    }
+                }
+                else
+                {
+                    // A zero or negative span cannot define a step, so the step falls back to the
+                    // band minimum.
+                    this.ItsStepSizeKhz = this.ItsMinimumStepSizeKhz;
+                }
+                return result;
+            }
+        }
+
+        private void UpdateBandLimits(float a)
+        {
+            int num = this.GetBandForFrequencyKhz(a);
+            checked
+            {
+                this.ItsBand = num;
+                // Device limits are stored in Hz. They are divided here into MHz for frequencies,
+                // and the step bounds are taken in kHz.
+                this.ItsMinimumFrequencyMhz = (decimal)this.myDeviceParameters.ItsFrequencyMinHzForBand[this.ItsBand] / new decimal(1000000);
+                this.ItsMaximumFrequencyMhz = (decimal)this.myDeviceParameters.ItsFrequencyMaxHzForBand[this.ItsBand] / new decimal(1000000);
+                this.ItsReferenceFrequencyMhz = (decimal)this.myDeviceParameters.ItsReferenceHzForBand[this.ItsBand];
+                this.ItsMinimumStepSizeKhz = (decimal)this.myDeviceParameters.ItsMinStepSizeKhzForBand[this.ItsBand];
+                this.ItsMaximumStepSizeKhz = (decimal)this.myDeviceParameters.ItsMaxStepSizeKhzForBand[this.ItsBand];
+            }
+        }
+
+        private void InitializeReportData()
+        {
+            string userDescription = RalnoVan.Resources.Properties.Resources.HardwareTableDefaultDescription;
+            string itsUserDescription = Settings.Default.HardwareConfigurationUserDescription;
+            DateTime minValue = DateTime.MinValue;
+            string str = minValue.ToLongTimeString();
+            if (DataWindowProvider.ItsDataWindow != null)
+            {
+                minValue = DataWindowProvider.ItsDataWindow.ItsHeadTime;
+                str = minValue.ToLongTimeString();
+            }
+            ReportData reportData = new ReportData();
+            reportData.ItsBaseName = this.ItsView.ItsDisplayName;
+            reportData.ItsTitle = this.ItsView.ItsDisplayName;
+            reportData.ItsReportBlockType = ReportBlockTypeEnum.Table;
+            reportData.ItsTableContents = new string[0][];
+            reportData.ItsDefaultDescription = userDescription;
+            reportData.ItsTimestamp = str;
+            // A saved user description takes priority. An empty or missing one falls back to the
+            // resource default.
+            reportData.ItsUserDescription = (string.IsNullOrEmpty(itsUserDescription) ? userDescription : itsUserDescription);
+            this.ItsReportData = reportData;
+            this.ItsShowInAddToReportFlag = true;
+        }
+
+        public Image GetCurrentViewSnapshotForReport(int width, int height)
+        {
+            Rectangle clientRectangle = this.ItsView.ClientRectangle;
+            Bitmap bitmap = new Bitmap(clientRectangle.Width, clientRectangle.Height);
+            HardwareConfigurationView itsView = this.ItsView;
+            if (itsView == null)
+            {
+                return bitmap;
+            }
+            itsView.DrawToBitmap(bitmap, clientRectangle);
+            ReportData itsReportData = this.ItsReportData;
+            itsReportData.ItsTimestamp = DataWindowProvider.ItsDataWindow.ItsHeadTime.ToLongTimeString();
+            this.ItsReportData.ItsTableContents = this.BuildReportTable();
+            // A snapshot whose top-left pixel is not white is returned as drawn. Otherwise the
+            // generic table-block image is returned instead.
+            if (bitmap.GetPixel(0, 0).ToArgb() != Color.White.ToArgb())
+            {
+                return bitmap;
+            }
+            return RalnoVan.Resources.Properties.Resources.tableBlock;
+        }
+
+        private string[][] BuildReportTable()
+        {
+            // The configuration name is looked up as a resource key so that it appears in its
+            // localized form. The raw name is used when no resource matches.
+            string configurationName = RalnoVan.Resources.Properties.Resources.ResourceManager.GetString(this.ItsView.ItsWorkingConfiguration.ItsName);
+            if (string.IsNullOrEmpty(configurationName))
+            {
+                configurationName = this.ItsView.ItsWorkingConfiguration.ItsName;
+            }
+            string text = string.Format("{0}", this.ItsCenterFrequencyMhz);
+            string text2 = string.Format("{0}", this.ItsSpanMhz);
+            string text3 = string.Format("{0}", this.ItsStartFrequencyMhz);
+            string text4 = string.Format("{0}", this.ItsStopFrequencyMhz);
+            string text5 = string.Format("{0}", this.ItsStepSizeKhz);
+            // The report shows the stored dwell value divided by 100.
+            string text6 = string.Format("{0}", this.ItsDwellTime / new decimal(100));
+            string text7 = string.Format("{0}", this.ItsBandWidthArray[this.ItsBandWidthIndex]);
+            string text8 = (this.ItsSquelchFlag ? "Active" : "Inactive");
+            string[][] array = new string[10][];
+            array[0] = new string[]
+            {
+                "Configuration",
+                string.Empty
+            };
+            array[1] = new string[]
+            {
+                "Name",
+                configurationName
+            };
+            array[2] = new string[]
+            {
+                "Center",
+                text
+            };
+            array[3] = new string[]
+            {
+                "Span",
+                text2
+            };
+            array[4] = new string[]
+            {
+                "Sweep Start",
+                text3
+            };
+            array[5] = new string[]
+            {
+                "Sweep Stop",
+                text4
+            };
+            array[6] = new string[]
+            {
+                "Step Size",
+                text5
+            };
+            array[7] = new string[]
+            {
+                "Dwell Time",
+                text6
+            };
+            array[8] = new string[]
+            {
+                "Bandwidth",
+                text7
+            };
+            array[9] = new string[]
+            {
+                "Squelch",
+                text8
+            };
+            return array;
+        }
+
+        public void UpdateReportDescription(string userDescription)
+        {
+            // The description is written to the user settings as well, so it becomes the default
+            // the next time report data is initialized.
+            Settings.Default.HardwareConfigurationUserDescription = userDescription;
+            this.ItsReportData.ItsUserDescription = userDescription;
+        }
+    }
+}

@@ -1,0 +1,79 @@
+using RalnoVan.Model.Capabilities;
+using Ralnovan.Language;
+
+namespace RalnoVan.Model.Devices
+{
+    /// <summary>
+    /// WiSpy DBx
+    /// </summary>
+    public sealed class WiSpyDBx : WiSpyV3
+    {
+        #region Fields (32)
+
+        private readonly float _myDefaultStartFrequencyHz;
+        private readonly float _myStepSizeHz;
+        private readonly float _myDefaultStopFrequencyHz;
+        private readonly uint _myDefaultFilterBandwidthIndex;
+        private readonly byte _myDefaultReadingsPerStep;
+        private readonly HardwareVersion _myHardwareVersion;
+        private readonly float _myAmplitudeResolutionDbm;
+        private readonly float _myAmplitudeOffsetDbm;
+        private readonly int _myMaxRssi;
+        private readonly string _myName;
+        
+        protected IDeviceCapabilities _myDeviceCapabilities;
+
+        #endregion Fields
+
+        #region Constructors (1)
+
+        public WiSpyDBx(string path, HardwareVersion myHardwareVersion)
+            : base(path)
+        {
+            _myDeviceCapabilities = new CapabilitiesDbx();
+            _myDefaultStartFrequencyHz = 2.4e9f;
+            _myStepSizeHz = 372.925f;
+            // Covers 256 readings: 2.4e9 + 255 * 372.925 = 2400095095.875 Hz, rounded as a float.
+            _myDefaultStopFrequencyHz = _myDefaultStartFrequencyHz + 255 * _myStepSizeHz;
+            _myDefaultFilterBandwidthIndex = 3;
+            _myDefaultReadingsPerStep = 6;
+            _myHardwareVersion = myHardwareVersion;
+            _myAmplitudeResolutionDbm = 0.5f;
+            _myAmplitudeOffsetDbm = -134f;
+            _myMaxRssi = 255;
+            _myName = Lang.T(Strings.String338);
+
+            // Shares the pre-incremented instance counter with the other models, so descriptions
+            // are numbered from 1.
+            Description = string.Format("{0} @ {1}", _myName, ++_instanceNumber);
+        }
+
+        #endregion Constructors
+
+        #region Properties (9)
+
+        public override float MyDefaultStartFrequencyHz { get { return _myDefaultStartFrequencyHz; } }
+
+        public override float MyStepSizeHz { get { return _myStepSizeHz; } }
+
+        public override float MyDefaultStopFrequencyHz { get { return _myDefaultStopFrequencyHz; } }
+
+        public override uint MyDefaultFilterBandwidthIndex { get { return _myDefaultFilterBandwidthIndex; } }
+
+        public override byte MyDefaultReadingsPerStep { get { return _myDefaultReadingsPerStep; } }
+
+        public override HardwareVersion MyHardwareVersion { get { return _myHardwareVersion; } }
+
+        public override float MyAmplitudeResolutionDbm { get { return _myAmplitudeResolutionDbm; } }
+
+        public override float MyAmplitudeOffsetDbm { get { return _myAmplitudeOffsetDbm; } }
+
+        public override int MyMaxRssi { get { return _myMaxRssi; } }
+
+        public override string MyName { get { return _myName; } }
+
+        public override IDeviceCapabilities MyDeviceCapabilities { get { return _myDeviceCapabilities; } }
+
+        #endregion Properties
+    }
+}

@@ -1,0 +1,18 @@
+namespace RalnoVan.View
+{
+    /// <summary>
+    /// Type of ReportElements
+    /// </summary>
+    public enum ReportType
+    {
+        /// <summary>
+        /// Only Table is built from GetReportHtmlTable; the other kinds rely on GetReportImage or
+        /// text.
+        /// </summary>
+        Table, // Html tables with row/column spans
+        Chart, // 2-axis charts
+        News, // Headline, text scroll
+        Showcase, // Text / Picture Combination
+        Text // Only text
+    }
+}

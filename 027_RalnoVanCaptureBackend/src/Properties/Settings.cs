@@ -1,0 +1,11 @@
+namespace RalnoVan.Capture.Backend.Properties {
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "17.0.3.0")]
+    internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase {
+        
+        private static Settings defaultInstance;
+
+        public static Settings Default {
+            get { return defaultInstance; }
+        }
+    }
+}

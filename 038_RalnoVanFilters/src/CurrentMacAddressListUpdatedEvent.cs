@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.Diagnostics.Logging;
+
+namespace RalnoVan.Filters
+{
+    /// <summary>
+    /// Event. Updates the current list of 802.11 MAC addresses.
+    /// </summary>
+    public class CurrentMacAddressListUpdatedEvent : BaseEvent<List<string>>
+    {
+    }
+}

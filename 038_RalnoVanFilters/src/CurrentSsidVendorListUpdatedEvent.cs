@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.Diagnostics.Logging;
+
+namespace RalnoVan.Filters
+{
+    /// <summary>
+    /// Event. Updates the current list of SSID Strings.
+    /// </summary>
+    public class CurrentSsidVendorListUpdatedEvent : BaseEvent<List<string>>
+    {
+    }
+}

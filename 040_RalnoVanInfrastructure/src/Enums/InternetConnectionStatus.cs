@@ -1,0 +1,12 @@
+namespace RalnoVan.Infrastructure.Enums {
+    public enum InternetConnectionStatus {
+
+        Unknown,
+
+        Connected,
+
+        Disconnected
+
+    }
+
+}

@@ -1,0 +1,13 @@
+namespace RalnoVan.Infrastructure.Enums
+{
+    /// <summary>
+    /// Names the platform an environment is detected as; values outside the listed ones fall to
+    /// Other.
+    /// </summary>
+    public enum PlatformEnvironmentType
+    {
+        Xp,
+        Mac,
+        Other
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Net.NetworkInformation;
+
+namespace RalnoVan.Infrastructure.Services;
+
+public static class InternetConnectionChecker
+{
+    public static bool IsConnected(string url)
+    {
+        try
+        {
+            // A null argument falls back to an IP literal, which resolves without a DNS lookup.
+            string urlToUse = url ?? "8.8.8.8";
+            var addresses = System.Net.Dns.GetHostAddresses(urlToUse);
+            return addresses[1].ToString().Length > 6;
+        }
+        catch (Exception)
+        {
+            return true;
+        }
+    }
+}

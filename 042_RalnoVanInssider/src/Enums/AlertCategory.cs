@@ -1,0 +1,16 @@
+namespace RalnoVan.Inssider.Enums
+{
+    /// <summary>
+    /// Better to define them here just in case we need to pull these out into interface based states later
+    /// </summary>
+    public enum AlertCategory
+    {
+        /// <summary>
+        /// Members take implicit values from zero, so inserting one in the middle renumbers all
+        /// later members.
+        /// </summary>
+        Security,
+        Configuration,
+        Signal
+    }
+}

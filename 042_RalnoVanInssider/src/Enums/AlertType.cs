@@ -1,0 +1,20 @@
+namespace RalnoVan.Inssider.Enums
+{
+    /// <summary>
+    /// Better to define them here just in case we need to pull these out into interface based states later
+    /// </summary>
+    public enum AlertType
+    {
+        /// <summary>
+        /// Implicit values from zero; any stored or cast integer depends on this declaration order.
+        /// </summary>
+        Open,
+        Wep,
+        LegacyDataRates,
+        MismatchedMinDataRates,
+        MismatchedSecurity,
+        NonStandardChannel,
+        LowSignal,
+        CrowdedVirtualAps
+    }
+}

@@ -1,0 +1,11 @@
+namespace RalnoVan.Inssider.Enums
+{
+    /// <summary>
+    /// Full and Partial are the two ways a group table can be displayed.
+    /// </summary>
+    public enum GroupTableDisplayMode
+    {
+        Full,
+        Partial
+    }
+}

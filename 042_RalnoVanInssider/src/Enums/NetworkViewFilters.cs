@@ -1,0 +1,14 @@
+namespace RalnoVan.Inssider.Enums
+{
+    /// <summary>
+    /// DO NOT REORDER - ORDER IS USED TO SAVE THE VALUE INTO PROPERTIES
+    /// </summary>
+    public enum NetworkViewFilters
+    {
+        /// <summary>
+        /// All is zero, so a missing or default saved value means no filtering.
+        /// </summary>
+        All,
+        HideHiddenNetworks
+    }
+}

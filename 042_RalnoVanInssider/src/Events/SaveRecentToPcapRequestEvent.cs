@@ -1,0 +1,16 @@
+using RalnoVan.Infrastructure.Events;
+using System;
+
+namespace RalnoVan.Inssider.Events
+{
+    /// <summary>
+    /// Takes an EventArgs payload, so it carries no data of its own.
+    /// </summary>
+    public class SaveRecentToPcapRequestEvent : BaseEvent<EventArgs>
+    {
+        public SaveRecentToPcapRequestEvent()
+            : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,91 @@
+using System.Collections.Generic;
+using RalnoVan.WiFi.Interfaces;
+using RalnoVan.WiFi.Enums;
+using RalnoVan.Infrastructure.Utilities;
+using RalnoVan.Infrastructure.ViewModels;
+
+namespace RalnoVan.Inssider.Models
+{
+    public class NetworkChannel : NotificationObject
+    {
+        #region Ivars
+
+        /// <summary>
+        /// Nullable so that a channel with no networks can leave these values unset instead of
+        /// reporting a real dBm figure.
+        /// </summary>
+        private float? _ItsMaxDbm, _ItsMaxOverlappingDbm;
+
+        IList<IAccessPoint> _OnChannelNetworks, _itsOverlappingNetworks;
+
+        float _utilization, _maxFreqMhz,
+        _minFreqMhz, _CenterFreqMhz;
+
+        string _nonErpPresentString;
+
+        uint _channelNumber;
+
+        #endregion
+
+        public float ItsCenterFreqMhz
+        {
+            get; private set;
+        }
+
+        public uint ItsChannelNumber
+        {
+            get; private set;
+        }
+
+        /// <summary>
+        /// Derived on every read from the channel number, always using the official 2.4 GHz band
+        /// key.
+        /// </summary>
+        public float ItsChannelWidthMhz
+
+        {
+            get
+            {
+                // Channels.ToFreq returns a value that is cast to float here.
+                return (float)Channels.ToFreq(Band.OfficialTwoPointFourGHz.Key,
+                    ItsChannelNumber);
+            }
+        }
+
+        public float? ItsMaxDbm
+        {
+            get; set;
+        }
+
+        public float ItsMaxFreqMhz
+        {
+            get; private set;
+        }
+
+        public float? ItsMaxOverlappingDbm
+        {
+            get; set;
+        }
+
+        public float ItsMinFreqMhz
+        {
+            get; private set;
+        }
+
+        public IList<IAccessPoint> ItsOnChannelNetworks
+        {
+            get; set;
+        }
+
+        public IList<IAccessPoint> ItsOverlappingNetworks
+        {
+            get; set;
+        }
+
+        public float ItsUtilization
+        {
+            get; set;
+        }
+        public string ItsNonErpPresentString { get; set; }
+    }
+}

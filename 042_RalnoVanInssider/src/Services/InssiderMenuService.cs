@@ -1,0 +1,70 @@
+namespace RalnoVan.Inssider.Services
+{
+    #region Using Directives
+
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel.Composition;
+
+    using RalnoVan.Inssider.Interfaces;
+    using RalnoVan.Inssider.Events;
+    using RalnoVan.Inssider;
+
+    #endregion
+
+    /// <summary>
+    /// Runs the application menu loaders
+    /// </summary>
+    [Export]
+    public class InssiderMenuService : IPartImportsSatisfiedNotification
+    {
+        [ImportMany]
+        internal IEnumerable<IMenuLoaderService> menuLoaders = default;
+        public virtual void OnImportsSatisfied()
+        {
+            // The descending comparer makes Values yield the highest priority first, e.g.
+            // priorities 1, 10, 5 run as 10, 5, 1.
+            SortedDictionary<int, IMenuLoaderService> orderedLoaders = new SortedDictionary<int, IMenuLoaderService>(new DescendingComparer());
+            List<IMenuLoaderService> unorderedLoaders = new List<IMenuLoaderService>();
+
+            foreach (var loader in menuLoaders)
+            {
+                if (loader.Priority > 0)
+                {
+                    // Two loaders with the same positive priority throw an ArgumentException here,
+                    // because SortedDictionary keys must be unique.
+                    orderedLoaders.Add(loader.Priority, loader);
+                }
+                else
+                {
+                    // Zero and negative priorities keep the order in which menuLoaders enumerates
+                    // them.
+                    unorderedLoaders.Add(loader);
+                }
+            }
+
+            foreach (var orderedLoader in orderedLoaders.Values)
+            {
+                orderedLoader.LoadMenu();
+            }
+
+            // These run only after every positive-priority loader has finished.
+            foreach (var unorderedLoader in unorderedLoaders)
+            {
+                unorderedLoader.LoadMenu();
+            }
+        }
+
+        /// <summary>
+        /// Comparer for the constructor of the SortedDictionary.  Makes it descending.
+        /// </summary>
+        internal class DescendingComparer : IComparer<int>
+        {
+            public int Compare(int x, int y)
+            {
+                // Int32.CompareTo returns only -1, 0 or 1, so negating it cannot overflow.
+                return -1 * x.CompareTo(y);
+            }
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using System.ComponentModel.Composition;
+using System.Windows;
+using System.Windows.Interop;
+using Microsoft.Practices.Prism.MefExtensions;
+using RalnoVan.Infrastructure.Bootup;
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.Infrastructure.Services.Persistence;
+using RalnoVan.Infrastructure.Windows.Bootup;
+using RalnoVan.Infrastructure.Windows.MenuManager;
+using RalnoVan.Infrastructure.Windows.Services;
+using RalnoVan.Infrastructure.Windows.UI;
+using RalnoVan.Inssider.Events;
+using RalnoVan.Inssider.Features.MenuManager;
+using RalnoVan.Inssider.Services;
+using RalnoVan.Inssider.Windows.Properties;
+using RalnoVan.Inssider.Windows.Systems;
+using RalnoVan.UnilyticsLogger.Mixpanel;
+using RalnoVan.UnilyticsLogger.Services;
+using RalnoVan.UnilyticsLogger.Windows.Services;
+using RalnoVan.UnilyticsLogger.Windows.Services.Output;
+using WPFLocalizeExtension.Engine;
+using RalnoVan.UnilyticsLogger.NPS.Windows;
+using RalnoVan.Inssider.Properties;
+using RalnoVan.Inssider.Drawables;
+using RalnoVan.WiFi.App;
+
+namespace RalnoVan.Inssider.Windows.Services
+{
+    /// <summary>
+    /// Shared startup for the app variants; subclasses supply the analytics key, the opt-in
+    /// registry location and the logger setup.
+    /// </summary>
+    public abstract class BaseBootstrapper : Bootstrapper
+    {
+        #region Fields
+
+        private EventAggregator _eventAggregator;
+        /// <summary>
+        /// Lets shutdown skip the close confirmation when the exit is started by code.
+        /// </summary>
+        private bool itsBypassConfirmCloseFlag = false;
+        #endregion
+
+        #region Helpers
+        /// <summary>
+        /// Each variant provides its own key so that usage data from different builds stays
+        /// separate.
+        /// </summary>
+        protected abstract string ItsAmplitudeApiKey { get; }
+        /// <summary>
+        /// Registry location where the user's opt-in choice for anonymous usage data is kept.
+        /// </summary>
+        protected abstract string ItsOptInRegistryPath { get; }
+        #endregion
+
+        #region Methods
+
+        #region Setup
+
+        /// <summary>
+        /// Called during setup so that each variant decides which loggers are attached.
+        /// </summary>
+        protected abstract void ComposeLoggers();
+        #endregion
+        #endregion
+    }
+}

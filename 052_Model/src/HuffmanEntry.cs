@@ -1,0 +1,5 @@
+internal struct HuffmanEntry
+{
+  public int Code;
+  public int Bits;
+}

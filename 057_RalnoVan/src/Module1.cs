@@ -1,0 +1,6 @@
+/// <summary>
+/// Declares no members, so it holds no state and has no behaviour.
+/// </summary>
+internal sealed class Module1
+{
+}

@@ -1,0 +1,14 @@
+using RalnoVan.LicenseModule.Models;
+
+namespace RalnoVan.LicenseModule.Interfaces
+{
+    /// <summary>
+    /// Checks an enterprise license's validity and whether it has passed its expiry.
+    /// </summary>
+    public interface IEnterpriseRegistrationHandler
+    {
+        bool Verify(License license);
+
+        bool LicenseIsExpired(License license);
+    }
+}

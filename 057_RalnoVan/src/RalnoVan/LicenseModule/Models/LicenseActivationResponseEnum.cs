@@ -1,0 +1,13 @@
+namespace RalnoVan.LicenseModule.Models
+{
+    /// <summary>
+    /// Genuine-check states, from fully genuine through grace period to deactivated.
+    /// </summary>
+    public enum LicenseActivationResponseEnum
+    {
+        Genuine = 0,
+        GenuineGracePeriod = 1,
+        GenuineGracePeriodExpired = 2,
+        Deactivated = 3
+    }
+}

@@ -1,0 +1,60 @@
+namespace RalnoVan.LicenseModule.Models
+{
+    /// <summary>
+    /// Outcome codes for license operations. Values are explicit and non-contiguous, so keep them
+    /// unchanged if they are stored or compared.
+    /// </summary>
+    public enum LicenseResponseEnum
+    {
+        Success = 0,
+
+        ProductKeyNotFound = 1,
+
+        ProblemParsingLicense = 2,
+
+        PossibleProxyFormatProblem = 3,
+
+        NoLicenseOrTrial = 4,
+
+        InvalidApiKey = 100,
+
+        MethodNotFound = 101,
+
+        LimitedActivationsLeft = 110,
+
+        NoActivationsLeft = 111,
+
+        MismatchFeatureDefinitionAndValues = 116,
+
+        RequiredFeatureMissing = 117,
+
+        AccountIsDormant = 118,
+
+        InvalidAllowedActivationsValue = 120,
+
+        InternetError = 128,
+
+        ServiceCurrentlyUnavailable = 142,
+
+        GenuineCheckOutOfGrace =144,
+
+        FileMissingOrCorrupt = 1024,
+
+        ProductKeyRevoked = 2048,
+
+        DateTimeTamperAlert = 4096,
+
+        InvalidLicenseSpec = 5000,
+
+        UpgradeFailed = 8192,
+
+        UpgradeFailedBaseKeyMissing = 8193,
+
+        CustomValidatorFailure = 9000,
+
+        /// <summary>
+        /// Catch-all value for outcomes that no other member covers.
+        /// </summary>
+        Unknown = 999666999
+    }
+}

@@ -1,0 +1,94 @@
+using System.Text;
+
+internal class TypeNode : Node
+{
+	private TypeName annotation;
+
+	private string displayText;
+
+	public TypeNode[] Children;
+
+	public virtual int Rank => 0;
+
+	public bool HasChildren => Children != null && Children.Length != 0;
+
+	public virtual bool IsWrapper => false;
+
+	public virtual bool IsRepeat => false;
+
+	public virtual bool IsList => false;
+
+	public virtual bool IsOptional => false;
+
+	public virtual bool IsValue => false;
+
+	public virtual bool IsReference => false;
+
+	public virtual bool IsConstant => false;
+
+	public virtual TypeName Annotation
+	{
+		get
+		{
+			return annotation;
+		}
+		set
+		{
+			annotation = value;
+		}
+	}
+
+	public override string Text => base.Text;
+
+	public virtual string DisplayText
+	{
+		get
+		{
+			if (displayText == null)
+			{
+				if (Annotation == null)
+				{
+					displayText = base.Text;
+				}
+				else
+				{
+					displayText = base.Text + " [provider=" + Annotation.Name;
+				}
+			}
+			return displayText;
+		}
+	}
+
+	public TypeNode()
+	{
+	}
+
+	public TypeNode(string text)
+		: base(text)
+	{
+	}
+
+	protected string FormatChildren(TypeNode[] children)
+	{
+		StringBuilder val = new StringBuilder();
+		val.Append("\r\n");
+		for (int i = 0; i < children.Length; i++)
+		{
+			bool flag = i > 0;
+			if (flag)
+			{
+				val.Append("WHERE");
+			}
+			val.Append("\r\n");
+			TypeNode child = children[i];
+			bool flag2 = child != null;
+			if (flag2)
+			{
+				val.Append(child.DisplayText);
+			}
+			val.Append(";");
+		}
+		val.Append(";");
+		return val.ToString();
+	}
+}

@@ -1,0 +1,23 @@
+namespace RalnoVan.Model.Interface
+{
+    /// <summary>
+    /// Types of incoming data to the Data Model.
+    /// </summary>
+    public enum DataElementType
+    {
+        /// <summary>
+        /// IDataElement has no surfaces.
+        /// </summary>
+        Wifi = 0,
+
+        /// <summary>
+        /// IDataElement has surfaces.
+        /// </summary>
+        Sweep = 1,
+
+        /// <summary>
+        /// note elements
+        /// </summary>
+        Note = 5
+    }
+}

@@ -1,0 +1,25 @@
+using System.ComponentModel.Composition;
+using System.Linq.Expressions;
+using RalnoVan.Inssider;
+using RalnoVan.Inssider.NIC;
+using RalnoVan.Inssider.Office;
+using RalnoVan.Inssider.Settings;
+using RalnoVan.NetworksPresenter.Windows.ViewModels;
+using RalnoVan.ReportBuilder;
+using RalnoVan.ReportBuilder.Models;
+using Microsoft.Practices.Prism.PubSubEvents;
+using RalnoVan.WiFi;
+
+namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels
+{
+    /// <summary>
+    /// Exported under its own concrete type, so importers must ask for OfficeGroupTableViewModel.
+    /// All table behaviour comes from GroupTableViewModel; the empty body adds only the
+    /// IReportDelegate contract.
+    /// </summary>
+    [Export]
+    public class OfficeGroupTableViewModel : GroupTableViewModel, IReportDelegate
+    {
+
+    }
+}

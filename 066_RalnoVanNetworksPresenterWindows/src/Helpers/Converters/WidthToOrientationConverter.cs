@@ -1,0 +1,29 @@
+namespace RalnoVan.NetworksPresenter.Windows.Helpers.Converters
+{
+    using System;
+    using System.Globalization;
+    using System.Windows.Controls;
+    using System.Windows.Data;
+
+    /// <summary>
+    /// Converter from control width to to orientation of a toolbar tray
+    /// (to use when deciding which UI to show).
+    /// </summary>
+    [ValueConversion(typeof(double), typeof(Orientation))]
+    public partial class WidthToOrientationConverter : IValueConverter
+    {
+        /// <summary>
+        /// We don't support converting back (because we can't).
+        /// </summary>
+        /// <param name="value">The value to convert back.</param>
+        /// <param name="targetType">The target type to convert back to.</param>
+        /// <param name="parameter">A parameter to convert back to.</param>
+        /// <param name="culture">The culture to convert back to.</param>
+        /// <returns>Throws an exception and never returns.</returns>
+        /// <exception cref="NotSupportedException">Always.</exception>
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}

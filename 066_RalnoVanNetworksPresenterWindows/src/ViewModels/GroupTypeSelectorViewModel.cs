@@ -1,0 +1,35 @@
+using System;
+using System.ComponentModel.Composition;
+using RalnoVan.Infrastructure;
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.Inssider.Interfaces;
+using Microsoft.Practices.Prism.Commands;
+using RalnoVan.Infrastructure.ViewModels;
+using RalnoVan.Inssider.Windows.Events;
+using RalnoVan.WiFi.Enums;
+
+namespace RalnoVan.NetworksPresenter.Windows.ViewModels
+{
+  /// <summary>
+  /// View model that switches the active group type.
+  /// </summary>
+  [Export]
+	public class GroupTypeSelectorViewModel : NotificationObject
+	{
+		private readonly IEventAggregator _eventAggregator;
+		private readonly ISelectedGroupTypeSynchronizer _selectedGroupTypeSynchronizer;
+		/// <summary>
+		/// Resolved lazily, so the synchronizer is created on first use.
+		/// </summary>
+		[Import]
+		private Lazy<IGroupDetailsSynchronizer> _groupDetailsSynchronizer;
+		private DelegateCommand<object> _groupTypeSelectedCommand;
+		public DelegateCommand<object> ItsGroupTypeSelectedCommand
+		{
+			get { return _groupTypeSelectedCommand; }
+			private set { _groupTypeSelectedCommand = value; }
+		}
+
+		private GroupType _selectedGroupType;
+	}
+}

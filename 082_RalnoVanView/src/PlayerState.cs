@@ -1,0 +1,20 @@
+namespace RalnoVan.View
+{
+	/// <summary>
+	/// This is the enumeration for the PlayerState.  It identifies what the current state of the player is.
+	/// </summary>
+	public enum PlayerState
+	{
+		/// <summary>
+		/// Values are explicit, so any stored or compared states keep their meaning.
+		/// </summary>
+		Playing = 0,
+		FastForward = 1,
+		Paused = 2,
+		Stopped = 3,
+		SettingTimeSpan = 4,
+		MovingHead = 5,
+		ResettingTail = 6,
+		Rewinding = 7
+	}
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Windows.Forms;
+
+namespace RalnoVan.View
+{
+    /// <summary>
+    /// Carries the overlay check box state at the moment CheckedChanged fired.
+    /// </summary>
+    public class TraceOverlayCheckedEventArgs : EventArgs
+    {
+
+        private CheckState itsOverlayCheckState;
+
+        public TraceOverlayCheckedEventArgs(CheckState checkState)
+        {
+            ItsOverlayCheckState = checkState;
+        }
+
+        public CheckState ItsOverlayCheckState
+        {
+            get { return itsOverlayCheckState; }
+            set { itsOverlayCheckState = value; }
+        }
+
+    }
+}

@@ -1,0 +1,14 @@
+using System.ComponentModel.Composition;
+
+using RalnoVan.WiFi.Models;
+using RalnoVan.WiFi.Interfaces;
+
+namespace RalnoVan.WiFi.Converters
+{
+	/// <summary>
+	/// Channel formatter that plugs in through the IChannelsFormatter interface.
+	/// </summary>
+	public class LongChannelsFormatter : IChannelsFormatter
+	{
+	}
+}

@@ -1,0 +1,19 @@
+namespace RalnoVan.WiFi.Enums
+{
+	// NOTE: UNII stands for Unlicensed National Information Infrastructure
+	// see http://en.wikipedia.org/wiki/UNII for more info
+	public enum ChannelBand
+	{
+		/// <summary>
+		/// Member order sets the underlying values, so insert new bands only at the end.
+		/// </summary>
+		TwoGhz,
+		FiveGhz,
+		Both,
+		FiveGhzUnii1,
+		FiveGhzUnii2,
+		FiveGhzUnii3,
+		FiveGhzIsm,
+		NineHundredMhzIsm,
+	}
+}

@@ -1,0 +1,16 @@
+namespace RalnoVan.WiFi.Enums
+{
+	public enum WlanAuthentication
+	{
+		/// <summary>
+		/// Zero means the authentication type was not recognized.
+		/// </summary>
+		Unknown = 0,
+		Open = 1,
+		SharedKey = 2,
+		WPA = 3,
+		WPA_PSK = 4,
+		WPA2 = 5,
+		WPA2_PSK = 6
+	}
+}

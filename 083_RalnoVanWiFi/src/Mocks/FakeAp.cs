@@ -1,0 +1,9 @@
+using RalnoVan.WiFi.Interfaces;
+
+namespace RalnoVan.WiFi.Mocks
+{
+    public class FakeAp
+    {
+        private readonly IAccessPoint ItsAp;
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace RalnoVan.WiFi.Core.Enums
+{
+    [Flags]
+    public enum ScannerTypes
+    {
+        /// <summary>
+        /// Unknown is implicitly 0, so it means no scanner bit is set.
+        /// </summary>
+        Unknown,
+        Pcap = 1 << 0,
+        WlanPi = 1 << 1,
+        Scanner = 1 << 2,
+        MonitorMode = 1 << 3,
+    }
+}

@@ -1,0 +1,14 @@
+namespace RalnoVan.WiFi.Core.Enums
+{
+    /// <summary>
+    /// Declared from least to most severe, so comparing values ranks severity as long as this order
+    /// is kept.
+    /// </summary>
+    public enum WiFiEventSeverity
+    {
+        Unknown,
+        Informational,
+        Warning,
+        Critical,
+    }
+}

@@ -1,0 +1,21 @@
+using RalnoVan.WiFi.Core.Services;
+using RalnoVan.WiFi.Core.TimedEvents;
+
+namespace RalnoVan.WiFi.Core.Interfaces
+{
+    public interface ITrimService
+    {
+        /// <summary>
+        /// The delegate type is nested in the TrimService class itself.
+        /// </summary>
+        void HookDelegate(TrimService.TrimDataDelegate trimDataDelegate);
+
+        void UnHookDelegate(TrimService.TrimDataDelegate trimDataDelegate);
+
+        void Pause();
+        void Resume();
+
+    }
+
+    
+}

@@ -1,0 +1,222 @@
+using RalnoVan.WiSpy.Enums;
+using RalnoVan.WiSpy.Extensions;
+using RalnoVan.WiSpy.Interfaces;
+using RalnoVan.WiSpy.Models;
+using System;
+
+namespace RalnoVan.WiSpy.Configs
+{
+    public class DeviceConfigV456 : DeviceConfig
+    {
+        public override byte ItsDitherSteps
+        {
+            get { return this.DitherSteps; }
+            set {
+                // Zero is raised to 1, which also keeps the modulo below from dividing by zero.
+                if (value < 1)
+                    value = (byte) 1;
+                this.DitherSteps = value;
+                // When the point count is not a multiple of the dither, it is rounded up to the
+                // next multiple and the stop frequency is extended to match. For example, 100
+                // points with dither 3 gives 102 points and stop = start + 101*step. Setting the
+                // stop frequency recomputes the step and the point count.
+                if (this.PointsPerSweep % value != 0)
+                {
+                    int num = (this.PointsPerSweep / value + 1) * value;
+                    this.ItsStopFreqHz = this.StartFreqHz +
+                                         ((ulong) num - 1) * this.ItsStepSizeHz;
+                }
+            }
+        }
+
+        public override uint ItsFilterBwHz
+        {
+            get
+            {
+                return (uint)(this.FilterBwKhzArray[(int)this.FilterBwIndex] * 1000f);
+            }
+            set
+            {
+                // This picks the nearest table entry by stopping at the first entry whose distance
+                // grows. It only finds the true nearest entry when the table is sorted. On a tie,
+                // the later entry wins.
+                float num1 = (float)value / 1000f;
+                float num2 = Math.Abs(this.FilterBwKhzArray[0] - num1);
+                int index = 1;
+                for (; index < this.FilterBwKhzArray.Length; index += 1)
+                {
+                    float num3 = Math.Abs(this.FilterBwKhzArray[index] - num1);
+                    if (num2 < num3)
+                    {
+                        this.FilterBwIndex = (uint)(index - 1);
+                        this.FilterBwHz = (uint)Math.Round((double)(this.FilterBwKhzArray[(int)this.FilterBwIndex] * 1000f));
+                        return;
+                    }
+                    num2 = num3;
+                }
+                this.FilterBwIndex = (uint)(this.FilterBwKhzArray.Length - 1);
+                this.FilterBwHz = (uint)Math.Round((double)(this.FilterBwKhzArray[(int)this.FilterBwIndex] * 1000f));
+            }
+        }
+
+        public override uint ItsFilterBwIndex
+        {
+            get { return this.FilterBwIndex; }
+            set
+            {
+                if ((long)value >= (long)this.FilterBwKhzArray.Length)
+                    throw new IndexOutOfRangeException();
+                this.FilterBwIndex = value;
+                this.FilterBwHz = (uint)Math.Round((double)(this.FilterBwKhzArray[(int)value] * 1000f));
+            }
+        }
+
+        public override ushort ItsPointsPerSweep
+        {
+            get { return this.PointsPerSweep; }
+        }
+
+        public override ulong ItsStartFreqHz
+        {
+            get { return this.StartFreqHz; }
+            set
+            {
+                float num = this.SnapToReferenceStep((float)value);
+                this.StartFreqHz = (ulong)Math.Round((double)num);
+            }
+        }
+
+        public override uint ItsStepSizeHz
+        {
+            get { return this.StepSizeHz; }
+            set
+            {
+                uint num1 = (uint)((this.DeviceParameters.ItsFrequencyMaxHz - this.DeviceParameters.ItsFrequencyMinHz) / 1000f);
+                if (value > num1)
+                    value = num1;
+                // The step is quantised to ReferenceHz/8192 and stored as a mantissa of 256 to 511
+                // times a power of two, with a floor of 256 quanta. For example, 1301 quanta
+                // halves twice to 325 and comes back as 325*4 = 1300 quanta.
+                int num2 = (int)Math.Round((double)((float)value / (this.DeviceParameters.ItsReferenceHz / 8192f)));
+                if (num2 < 256)
+                    num2 = 256;
+                int num3 = 0;
+                int num4 = num2 - 256;
+                // Halve until the mantissa fits in 0 to 255 above 256. The integer division
+                // truncates, so the step is rounded down.
+                while (num4 > 255)
+                {
+                    num4 = num2 / (1 << (++num3 & 63)) - 256;
+                }
+                int num5 = 1;
+                // Powers of two above 8 are carried in num5 rather than in the shift.
+                for (; num3 > 3; num3 -= 1)
+                {
+                    if (num5 < 57668)
+                        num5 <<= 1;
+                }
+                this.StepSizeHz = (uint)Math.Round((double)(this.DeviceParameters.ItsReferenceHz / 8192f * (float)(256 + num4) * (float)(1 << (num3 & 63)) * (float)num5));
+            }
+        }
+
+        public override ulong ItsStopFreqHz
+        {
+            get
+            {
+                return this.StartFreqHz + (ulong)((int)this.PointsPerSweep - 1) * (ulong)this.StepSizeHz;
+            }
+            set
+            {
+                float num1 = (float)((double)value - (double)this.StartFreqHz);
+                if ((double)num1 > 0.0)
+                {
+                    // The step is span / max points, snapped. The points are then floor(span /
+                    // step), clamped to the device range. A stop frequency at or below the start
+                    // only resets the points to the minimum and leaves the step unchanged.
+                    this.ItsStepSizeHz = (uint)(num1 / (float)this.DeviceParameters.ItsMaxPointsPerSweep);
+                    ushort num2 = (ushort)Math.Floor((double)(num1 / (float)this.ItsStepSizeHz));
+                    if ((int)num2 > (int)this.DeviceParameters.ItsMaxPointsPerSweep)
+                        num2 = this.DeviceParameters.ItsMaxPointsPerSweep;
+                    if ((int)num2 < (int)this.DeviceParameters.ItsMinPointsPerSweep)
+                        num2 = this.DeviceParameters.ItsMinPointsPerSweep;
+                    this.PointsPerSweep = num2;
+                }
+                else
+                {
+                    this.PointsPerSweep = this.DeviceParameters.ItsMinPointsPerSweep;
+                }
+            }
+        }
+
+        public DeviceConfigV456(PresetConfig pc)
+        {
+            this.ApplyPreset(pc);
+        }
+
+        internal override DeviceConfig InitializeCommands()
+        {
+            this.ItsDefaultConfigCommand = this.ComposeCommand(WiSpyCommandEnum.wispyIdentifyDevice);
+            this.ItsDefaultStartSweepCommand = this.ComposeCommand(WiSpyCommandEnum.wispyEMBStartSweeps);
+            this.ItsFeatureConfigCommand = this.ComposeWiSpyFeatureCommand();
+            return this;
+        }
+
+        internal override WiSpyCommand ComposeCommand(WiSpyCommandEnum command)
+        {
+            SweepConfigPayload payload = new SweepConfigPayload();
+            payload.StartFreqKhz = (uint)this.ItsStartFreqKhz;
+            payload.StepSizeHz = this.ItsStepSizeHz;
+            payload.FilterBwHz = this.ItsFilterBwHz;
+            payload.PointsPerSweep = this.ItsPointsPerSweep;
+            payload.DwellTime = this.ItsDwellTime;
+            payload.DitherSteps = this.ItsDitherSteps;
+            payload.Flags = (byte) 1;
+            byte[] byteArray = payload.ToByteArray();
+            return new WiSpyCommand(this.ComposeBaseCommand(command), byteArray);
+        }
+
+        /// <summary>
+        /// Order matters here. The band comes first because the step cap reads its limits. The stop
+        /// frequency needs the start frequency already set. Dither goes after the stop frequency
+        /// because it may extend it.
+        /// </summary>
+        private void ApplyPreset(PresetConfig preset)
+        {
+            this.ItsDeviceIdentifier = preset.ItsDeviceIdentifier;
+            this.SelectBand(preset.ItsStartFrequencyHz);
+            this.ItsFilterBwHz = (uint) preset.ItsBandwidthHz;
+            this.ItsStepSizeHz = (uint) preset.ItsStepSizeHz;
+            this.ItsStartFreqHz = (ulong) preset.ItsStartFrequencyHz;
+            this.ItsStopFreqHz = (ulong) preset.ItsStopFrequencyHz;
+            this.ItsDwellTime = preset.ItsDwellTime10XUs;
+            this.ItsName = preset.ItsName;
+            this.ItsDitherSteps = (byte) preset.ItsDitherSteps;
+            this.ItsConfigTag = preset.ItsConfigTag;
+            this.ItsSquelchFlag = preset.ItsSquelchFlag;
+        }
+
+        private float SnapToReferenceStep(float frequencyHz)
+        {
+            // This has a side effect: it changes the selected band.
+            this.SelectBand(frequencyHz);
+            float f1 = (float)Math.Round((double)(frequencyHz / (this.DeviceParameters.ItsReferenceHz / 8192f)), 0);
+            return (float)Math.Round((double)(this.DeviceParameters.ItsReferenceHz / 8192f * f1), 0);
+        }
+
+        private void SelectBand(float frequencyHz)
+        {
+            // Below the first band, index 0 is kept. A frequency inside no band leaves the last
+            // index selected.
+            int index = 0;
+            while (index < this.DeviceParameters.ItsNumberOfBands)
+            {
+                this.DeviceParameters.ItsBandIndex = index;
+                if (index == 0 && frequencyHz < this.DeviceParameters.ItsFrequencyMinHz)
+                    return;
+                if (frequencyHz >= this.DeviceParameters.ItsFrequencyMinHz && frequencyHz <= this.DeviceParameters.ItsFrequencyMaxHz)
+                    return;
+                index += 1;
+            }
+        }
+    }
+}

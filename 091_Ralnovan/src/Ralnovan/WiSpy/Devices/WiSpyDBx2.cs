@@ -1,0 +1,121 @@
+using RalnoVan.Diagnostics;
+using RalnoVan.WiSpy.Capabilities;
+
+namespace RalnoVan.WiSpy.Devices
+{
+	/// <summary>
+	/// Device class for the DBx model on the V4 protocol. It is told apart from WiSpyDBx only by
+	/// its class and hardware version, because both use the name "Wi-Spy DBx".
+	/// </summary>
+	public sealed class WiSpyDBx2 : WiSpyV4
+	{
+		private readonly float _itsAmplitudeOffsetDbm;
+		private readonly float _itsAmplitudeResolutionDbm;
+		private readonly byte _itsDefaultDitherSteps;
+		private readonly byte _itsDefaultDwellTime;
+		private readonly uint _itsDefaultFilterBandwidthIndex;
+		private readonly float _itsDefaultStartFrequencyHz;
+		private readonly float _itsDefaultStopFrequencyHz;
+		private readonly byte _itsDefaultSweepConfigTag;
+		protected IDeviceCapabilities _itsDeviceCapabilities;
+		private readonly HardwareVersion _itsHardwareVersion;
+		private readonly Logger _itsLogger;
+		private readonly int _itsMaxRssi;
+		private readonly string _itsName;
+		private readonly float _itsStepSizeHz;
+
+		public WiSpyDBx2(string path, HardwareVersion myHardwareVersion) : base(path)
+		{
+			_itsLogger = new Logger(this);
+			_itsDeviceCapabilities = new CapabilitiesDbx2();
+			_itsDefaultStartFrequencyHz = 2.4e9f;
+			_itsStepSizeHz = 372.925f;
+			// 256 bins: 2.4e9 + 255 × 372.925 ≈ 2400095096 Hz, rounded to float precision.
+			_itsDefaultStopFrequencyHz = _itsDefaultStartFrequencyHz + 255*_itsStepSizeHz;
+			_itsDefaultFilterBandwidthIndex = 3;
+			_itsDefaultDwellTime = 100;
+			_itsDefaultDitherSteps = 1;
+			_itsDefaultSweepConfigTag = 0;
+			_itsHardwareVersion = myHardwareVersion;
+			_itsAmplitudeResolutionDbm = 0.5f;
+			// dBm is -134 + 0.5 × RSSI, which gives a range of -134 to -6.5 dBm.
+			_itsAmplitudeOffsetDbm = -134.0f;
+			_itsMaxRssi = 255;
+			_itsName = "Wi-Spy DBx";
+			// The description includes the shared instance number, which tells this device apart
+			// from a V3 DBx that has the same name.
+			Description = string.Format("{0} [{1}]", _itsName, ++_instanceNumber);
+		}
+
+		public override float ItsAmplitudeOffsetDbm
+		{
+			get { return _itsAmplitudeOffsetDbm; }
+		}
+
+		public override float ItsAmplitudeResolutionDbm
+		{
+			get { return _itsAmplitudeResolutionDbm; }
+		}
+
+		public override byte ItsDefaultDitherSteps
+		{
+			get { return _itsDefaultDitherSteps; }
+		}
+
+		public override byte ItsDefaultDwellTime
+		{
+			get { return _itsDefaultDwellTime; }
+		}
+
+		public override uint ItsDefaultFilterBandwidthIndex
+		{
+			get { return _itsDefaultFilterBandwidthIndex; }
+		}
+
+		public override float ItsDefaultStartFrequencyHz
+		{
+			get { return _itsDefaultStartFrequencyHz; }
+		}
+
+		public override float ItsDefaultStopFrequencyHz
+		{
+			get { return _itsDefaultStopFrequencyHz; }
+		}
+
+		public override byte ItsDefaultSweepConfigTag
+		{
+			get { return _itsDefaultSweepConfigTag; }
+		}
+
+		public override IDeviceCapabilities ItsDeviceCapabilities
+		{
+			get { return _itsDeviceCapabilities; }
+		}
+
+		public override HardwareVersion ItsHardwareVersion
+		{
+			get { return _itsHardwareVersion; }
+		}
+
+		protected override Logger ItsLogger
+		{
+			get { return _itsLogger; }
+		}
+
+		public override int ItsMaxRssi
+		{
+			get { return _itsMaxRssi; }
+		}
+
+		public override string ItsName
+		{
+			get { return _itsName; }
+			set { }
+		}
+
+		public override float ItsStepSizeHz
+		{
+			get { return _itsStepSizeHz; }
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace Ralnovan.WiSpy
+{
+    internal class FileLogger
+    {
+        public FileLogger()
+        {
+           
+        }  
+    }
+}

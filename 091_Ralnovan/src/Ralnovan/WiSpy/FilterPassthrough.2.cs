@@ -1,0 +1,10 @@
+using RalnoVan.Core.IO;
+
+namespace RalnoVan.WiSpy {
+    /// <summary>
+    /// Device detection filter that makes every device acceptable.
+    /// </summary>
+    public class FilterPassthrough : IDeviceFilter {
+        public bool Accept(string deviceId) { return true; }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Net.Sockets;
+using Ralnovan.Core.IO;
+
+namespace Ralnovan.WiSpy
+{
+    /// <summary>
+    /// Implements a data handler for network data.
+    /// </summary>
+    class NetworkLogger : DataHandlerBase, IDisposable
+    {
+        public NetworkLogger(Device device)
+            : base(device)
+        {
+        }
+
+        public override IFile DataFile
+        {
+            get { throw new Exception("The method or operation is not implemented."); }
+        }
+
+        public override bool HasFile
+        {
+            get { return false; }
+        }
+
+        public override void Start()
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
+
+        public override void Stop()
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
+
+        public void Dispose()
+        {
+            throw new Exception("The method or operation is not implemented.");
+        }
+    }
+}

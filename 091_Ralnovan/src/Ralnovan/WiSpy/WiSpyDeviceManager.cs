@@ -1,0 +1,386 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using RalnoVan.Diagnostics;
+using RalnoVan.WiSpy.Devices;
+
+namespace RalnoVan.WiSpy
+{
+    /// <summary>
+    /// Tracks attached devices, one WiSpyLogger per key; keys only grow from 0 to MyConfigIdCount
+    /// until the dictionary is cleared, so loops over that range reach every entry.
+    /// </summary>
+    public sealed class WiSpyDeviceManager : IDisposable
+    {
+        #region Public Fields
+
+        public RegisteredEventHandler<EventArgs> ActiveDeviceChangedEvent =
+            new RegisteredEventHandler<EventArgs>();
+
+        public RegisteredEventHandler<DeviceManagerEventArgs> DeviceInitializedEvent =
+            new RegisteredEventHandler<DeviceManagerEventArgs>();
+
+        public RegisteredEventHandler<EventArgs> DeviceListUpdatedEvent =
+            new RegisteredEventHandler<EventArgs>();
+
+        public RegisteredEventHandler<DeviceManagerEventArgs> DeviceUninitializedEvent =
+            new RegisteredEventHandler<DeviceManagerEventArgs>();
+
+        #endregion Public Fields
+
+        #region Private Fields
+
+        private static WiSpyDeviceManager _instance = new WiSpyDeviceManager();
+        private string _myLogDatabase;
+
+        /// <summary>
+        /// -1 means no active device.
+        /// </summary>
+        private int _myActiveDictionaryIndex = -1;
+        /// <summary>
+        /// -1 so the first increment yields key 0.
+        /// </summary>
+        private int _myConfigIdCount = -1;
+
+        // this is a hash of all active devices
+        private readonly Dictionary<int, WiSpyLogger> _myDataFileHandlerDictionary =
+            new Dictionary<int, WiSpyLogger>();
+
+        private HidMonitor _myHidMonitor;
+
+        #endregion Private Fields
+
+        #region Public Constructors
+
+        public WiSpyDeviceManager ()
+        {
+        }
+
+        #endregion Public Constructors
+
+        #region Public Properties
+
+        public static WiSpyDeviceManager Instance
+        {
+            get { return _instance; }
+        }
+
+        public string LogDatabase
+        {
+            get { return _myLogDatabase; }
+            set { _myLogDatabase = value; }
+        }
+
+        public Device MyActiveDevice
+        {
+            get {
+                if (!MyDataFileHandlerDictionary.ContainsKey(MyActiveDictionaryIndex))
+                    return null;
+                return MyDataFileHandlerDictionary[MyActiveDictionaryIndex].MyDevice;
+            }
+        }
+
+        public int MyActiveDictionaryIndex
+        {
+            get { return _myActiveDictionaryIndex; }
+            set {
+
+                // Only a real change toggles handlers and raises the event; setting -1 deactivates
+                // the old handler without raising ActiveDeviceChangedEvent.
+                if (value != _myActiveDictionaryIndex) {
+
+                    // disable old index's handler
+                    if (_myActiveDictionaryIndex != -1 && MyDataFileHandlerDictionary.ContainsKey(_myActiveDictionaryIndex))
+                        MyDataFileHandlerDictionary[_myActiveDictionaryIndex].IsActiveDevice = false;
+
+                    // set new index
+                    _myActiveDictionaryIndex = value;
+
+                    // enable this index's handler
+                    if (_myActiveDictionaryIndex != -1 && MyDataFileHandlerDictionary.ContainsKey(_myActiveDictionaryIndex)) {
+                        MyDataFileHandlerDictionary[_myActiveDictionaryIndex].IsActiveDevice = true;
+
+                        ActiveDeviceChangedEvent.Raise(this, EventArgs.Empty);
+                    }
+                }
+            }
+        }
+
+        private int MyConfigIdCount
+        {
+            get { return _myConfigIdCount; }
+            set { _myConfigIdCount = value; }
+        }
+
+        private Dictionary<int, WiSpyLogger> MyDataFileHandlerDictionary
+        {
+            get { return _myDataFileHandlerDictionary; }
+        }
+
+        public IDeviceFilter MyDeviceFilter
+        {
+            // Must be set before Start, MinimalStart, Resume or Suspend, which all use the monitor
+            // it creates.
+            set { InitializeMonitors(value); }
+        }
+
+        private HidMonitor MyHidMonitor
+        {
+            get { return _myHidMonitor; }
+            set { _myHidMonitor = value; }
+        }
+
+        #endregion Public Properties
+
+        #region Public Methods
+
+        public void Dispose ()
+        {
+            Stop();
+        }
+
+        public void ChangeSettings (ISweepSettings config)
+        {
+            WiSpyLogger fileHandler;
+            // Does nothing when no device is active.
+            if (!MyDataFileHandlerDictionary.TryGetValue(MyActiveDictionaryIndex, out fileHandler)) {
+                return;
+            }
+            Device originalDevice = fileHandler.MyDevice;
+            // The old logger is disposed before the device is reused, and the replacement gets a
+            // fresh key rather than the old one.
+            RemoveActiveDataFileHandler();
+
+            if (config != null)
+                originalDevice.MySweepSettings = config;
+            BuildAndActivateNewDataFileHandler(originalDevice);
+        }
+
+        public void MinimalStart ()
+        {
+            MyHidMonitor.DeviceDiscoveredEvent.MyEvent += HidMonitor_DeviceDiscoveredEvent_Minimal;
+            MyHidMonitor.DeviceRemovedEvent.MyEvent += HidMonitor_DeviceRemovedEvent_Minimal;
+            MyHidMonitor.Start();
+        }
+
+        public void MinimalStop ()
+        {
+            MyHidMonitor.Stop();
+            MyHidMonitor.DeviceDiscoveredEvent.MyEvent -= HidMonitor_DeviceDiscoveredEvent_Minimal;
+            MyHidMonitor.DeviceRemovedEvent.MyEvent -= HidMonitor_DeviceRemovedEvent_Minimal;
+        }
+
+        public void Resume ()
+        {
+            MyHidMonitor.Start();
+        }
+
+        public void SetLogWiSpyDataInSettings (bool isSet)
+        {
+            foreach (var kvp in MyDataFileHandlerDictionary) {
+                kvp.Value.MyLogWiSpyData = isSet;
+            }
+        }
+
+        public void Start ()
+        {
+            HookUpEvents();
+
+            MyHidMonitor.Start();
+        }
+
+        public void Stop ()
+        {
+            ClearMyDataFileHandlerDictionary();
+
+            MyHidMonitor.Stop();
+
+            UnhookEvents();
+        }
+
+        public void Suspend ()
+        {
+            MyHidMonitor.Stop();
+            // Routes each device through the removal handler so loggers are disposed and events
+            // fire; keys are removed during the loop, which is safe since iteration is over
+            // integers, not the dictionary.
+            for (int i = 0; i <= MyConfigIdCount; i++) {
+                if (MyDataFileHandlerDictionary.ContainsKey(i)) {
+                    HidMonitor_DeviceRemovedEvent(Instance, new DeviceEventArgs(MyDataFileHandlerDictionary[i].MyDevice.MyPath));
+                }
+            }
+        }
+
+        #endregion Public Methods
+
+        #region Private Methods
+
+        private void BuildAndActivateNewDataFileHandler (Device device)
+        {
+            // get a new key and a new device data file handler going
+            MyConfigIdCount++;
+            MyDataFileHandlerDictionary[MyConfigIdCount] = new WiSpyLogger(device, MyConfigIdCount, LogDatabase);
+
+            // initialize the device
+            bool result = MyDataFileHandlerDictionary[MyConfigIdCount].Start();
+
+            MyActiveDictionaryIndex = MyConfigIdCount;
+
+            DeviceInitializedEvent.Raise(this, new DeviceManagerEventArgs(MyConfigIdCount, device));
+            DeviceListUpdatedEvent.Raise(this, EventArgs.Empty);
+        }
+
+        private void ClearMyDataFileHandlerDictionary ()
+        {
+            for (int i = 0; i <= MyConfigIdCount; i++) {
+                if (MyDataFileHandlerDictionary.ContainsKey(i)) {
+                    MyDataFileHandlerDictionary[i].Dispose();
+                    MyDataFileHandlerDictionary.Remove(i);
+                }
+            }
+            // Resets the key counter, so later keys restart at 0.
+            MyActiveDictionaryIndex = -1;
+            MyConfigIdCount = -1;
+        }
+
+        private int FindDataFileHandlerIndexForPath (string path)
+        {
+            for (int i = 0; i <= MyConfigIdCount; i++) {
+                if (!MyDataFileHandlerDictionary.ContainsKey(i)) {
+                    continue;
+                }
+                if (MyDataFileHandlerDictionary[i].MyDevice.MyPath != path) {
+                    continue;
+                }
+                return i;
+            }
+            return -1;
+        }
+
+        private int FindFirstDataFileHandler ()
+        {
+            for (int i = 0; i <= MyConfigIdCount; i++) {
+                if (MyDataFileHandlerDictionary.ContainsKey(i)) {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        private void FindNewActiveDevice ()
+        {
+            MyActiveDictionaryIndex = FindFirstDataFileHandler();
+            if (MyActiveDictionaryIndex != -1) {
+                DeviceInitializedEvent.Raise(this,
+                    new DeviceManagerEventArgs(MyActiveDictionaryIndex, MyDataFileHandlerDictionary[MyActiveDictionaryIndex].MyDevice));
+            }
+        }
+
+        private void HidMonitor_DeviceDiscoveredEvent (object sender, DeviceEventArgs e)
+        {
+            // get a new key and a new device data file handler going
+            MyConfigIdCount++;
+
+            WiSpyLogger dataFileHandler = new WiSpyLogger(e.MyDevice, MyConfigIdCount, LogDatabase);
+            MyDataFileHandlerDictionary[MyConfigIdCount] = dataFileHandler;
+
+            // On failure the logger stays in the dictionary under the new key but is not made
+            // active.
+            if (!InitializeDevice(dataFileHandler)) {
+                DialogResult result = MessageBox.Show("The WiSpy device could not be initialized.");
+            }
+        }
+
+        private void HidMonitor_DeviceDiscoveredEvent_Minimal (object sender, DeviceEventArgs e)
+        {
+            // get a new key and a new device data file handler going
+            MyConfigIdCount++;
+
+            var deviceUsb = e.MyDevice as UsbDevice;
+            if (deviceUsb == null)
+                return;
+
+            deviceUsb.OpenMinimal();
+            DeviceInitializedEvent.Raise(this, new DeviceManagerEventArgs(MyConfigIdCount, e.MyDevice));
+        }
+
+        private void HidMonitor_DeviceRemovedEvent (object sender, DeviceEventArgs e)
+        {
+            int configId = FindDataFileHandlerIndexForPath(e.MyPath);
+
+            if (configId != -1) {
+                Device device = MyDataFileHandlerDictionary[configId].MyDevice;
+
+                MyDataFileHandlerDictionary[configId].Dispose();
+                MyDataFileHandlerDictionary.Remove(configId);
+
+                if (MyActiveDictionaryIndex == configId) {
+                    DeviceUninitializedEvent.Raise(this, new DeviceManagerEventArgs(device));
+                    FindNewActiveDevice();
+                }
+                DeviceListUpdatedEvent.Raise(this, EventArgs.Empty);
+            }
+        }
+
+        private void HidMonitor_DeviceRemovedEvent_Minimal (object sender, DeviceEventArgs e)
+        {
+            // Builds a throwaway WiSpyDBx from the path only to close it, regardless of the actual
+            // hardware version.
+            WiSpyDBx dbx = new WiSpyDBx(e.MyPath, HardwareVersion.WiSpyDBx);
+            dbx.CloseMinimal();
+            DeviceUninitializedEvent.Raise(this, new DeviceManagerEventArgs(dbx));
+        }
+
+        private void HookUpEvents ()
+        {
+            // now hook up events
+            MyHidMonitor.DeviceRemovedEvent.MyEvent += HidMonitor_DeviceRemovedEvent;
+            MyHidMonitor.DeviceDiscoveredEvent.MyEvent += HidMonitor_DeviceDiscoveredEvent;
+        }
+
+        // generalized initialization routine used by HIDMonitor_DeviceDiscoveredEvent and
+        // the user selecting a device from the dropdown to force initialization
+        private bool InitializeDevice (WiSpyLogger dataFileHandler)
+        {
+            bool returnValue = false;
+
+            bool result = dataFileHandler.Start();
+            if (result) {
+                // tell the world
+                MyActiveDictionaryIndex = MyConfigIdCount;
+
+                DeviceInitializedEvent.Raise(this, new DeviceManagerEventArgs(MyConfigIdCount, dataFileHandler.MyDevice));
+                DeviceListUpdatedEvent.Raise(this, EventArgs.Empty);
+                returnValue = true;
+            }
+            return returnValue;
+        }
+
+        private void InitializeMonitors (IDeviceFilter filter)
+        {
+            // create a new HIDMonitor object with the passed-in filter
+            MyHidMonitor = new HidMonitor(filter);
+        }
+
+        private void RemoveActiveDataFileHandler ()
+        {
+            Device device = MyDataFileHandlerDictionary[MyActiveDictionaryIndex].MyDevice;
+
+            MyDataFileHandlerDictionary[MyActiveDictionaryIndex].Dispose();
+            MyDataFileHandlerDictionary.Remove(MyActiveDictionaryIndex);
+
+            MyActiveDictionaryIndex = -1;
+
+            DeviceUninitializedEvent.Raise(this, new DeviceManagerEventArgs(device));
+        }
+
+        private void UnhookEvents ()
+        {
+            // unhook events
+            MyHidMonitor.DeviceRemovedEvent.MyEvent -= HidMonitor_DeviceRemovedEvent;
+            MyHidMonitor.DeviceDiscoveredEvent.MyEvent -= HidMonitor_DeviceDiscoveredEvent;
+        }
+
+        #endregion Private Methods
+    }
+}

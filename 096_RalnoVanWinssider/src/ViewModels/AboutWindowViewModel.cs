@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using RalnoVan.Infrastructure.Windows.Bootup;
+using RalnoVan.Infrastructure.ViewModels;
+
+namespace RalnoVan.Winssider.ViewModels
+{
+    [Export]
+    public class AboutWindowViewModel : NotificationObject
+    {
+        /// <summary>
+        /// Application information shown in the about window.
+        /// </summary>
+        private readonly ApplicationInformationBase _information;
+        private List<string> _itsLicenseStrings;
+        private string _itsTitle;
+        private string _itsHeader;
+        private string _itsFooter;
+        private string _itsCompanyUrl;
+        /// <summary>
+        /// Backing field for the version text.
+        /// </summary>
+        private string _itsVersionString;
+
+        public string ItsTitle
+        {
+            get { return _itsTitle; }
+            set { SetProperty(ref _itsTitle, value); }
+        }
+
+        /// <summary>
+        /// Assigning a new list raises change notification; adding to or removing from the current
+        /// list does not.
+        /// </summary>
+        public List<string> ItsLicenseStrings
+        {
+            get { return _itsLicenseStrings; }
+            set { SetProperty(ref _itsLicenseStrings, value); }
+        }
+
+        public string ItsHeader
+        {
+            get { return _itsHeader; }
+            set { SetProperty(ref _itsHeader, value); }
+        }
+
+        public string ItsFooter
+        {
+            get { return _itsFooter; }
+            set { SetProperty(ref _itsFooter, value); }
+        }
+
+        /// <summary>
+        /// Company link shown in the about window.
+        /// </summary>
+        public string ItsCompanyUrl
+        {
+            get { return _itsCompanyUrl; }
+            set { SetProperty(ref _itsCompanyUrl, value); }
+        }
+    }
+}
