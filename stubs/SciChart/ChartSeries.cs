@@ -73,6 +73,8 @@ namespace SciChart.Charting.Model.ChartSeries
 
         string StyleKey { get; set; }
 
+        bool IsEditable { get; set; }
+
         event EventHandler<AnnotationDragDeltaEventArgs> DragDelta;
 
         event EventHandler DragEnded;

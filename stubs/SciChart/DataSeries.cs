@@ -48,6 +48,24 @@ namespace SciChart.Charting.Model.DataSeries
             _yValues.Clear();
         }
 
+        /// <summary>Removes every point whose X is below the given value.</summary>
+        public void Trim(TX oldest)
+        {
+            for (int i = _xValues.Count - 1; i >= 0; i--)
+            {
+                if (Comparer<TX>.Default.Compare(_xValues[i], oldest) < 0)
+                {
+                    RemovePointAt(i);
+                }
+            }
+        }
+
+        protected virtual void RemovePointAt(int index)
+        {
+            _xValues.RemoveAt(index);
+            _yValues.RemoveAt(index);
+        }
+
         protected void AppendXy(TX x, TY y)
         {
             if (!AcceptsUnsortedData && _xValues.Count > 0 && Comparer<TX>.Default.Compare(x, _xValues[_xValues.Count - 1]) < 0)
@@ -87,6 +105,12 @@ namespace SciChart.Charting.Model.DataSeries
         {
             base.Clear();
             _y1Values.Clear();
+        }
+
+        protected override void RemovePointAt(int index)
+        {
+            base.RemovePointAt(index);
+            _y1Values.RemoveAt(index);
         }
     }
 
@@ -134,6 +158,15 @@ namespace SciChart.Charting.Model.DataSeries
             _lowerQuartileValues.Clear();
             _upperQuartileValues.Clear();
             _maximumValues.Clear();
+        }
+
+        protected override void RemovePointAt(int index)
+        {
+            base.RemovePointAt(index);
+            _minimumValues.RemoveAt(index);
+            _lowerQuartileValues.RemoveAt(index);
+            _upperQuartileValues.RemoveAt(index);
+            _maximumValues.RemoveAt(index);
         }
     }
 
