@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Diagnostics.Logging;
 
 namespace RalnoVan.Filters
 {

@@ -1,7 +1,7 @@
 namespace RalnoVan.Local.Wifi
 {
     using System;
-    using RalnoVan.Diagnostics.DataStructure;
+    using RalnoVan.Diagnostics;
     using RalnoVan.Model.Interface;
     using RalnoVan.WiFi.Interfaces;
     using RalnoVan.WiFi.Models;

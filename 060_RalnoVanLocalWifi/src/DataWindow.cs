@@ -9,7 +9,6 @@ using RalnoVan.Local.Wifi.Event;
 using Ninject;
 using Ninject.Planning.Targets;
 
-using RalnoVan.Diagnostics.Logging.Filter;
 using RalnoVan.Model;
 
 namespace RalnoVan.Local.Wifi

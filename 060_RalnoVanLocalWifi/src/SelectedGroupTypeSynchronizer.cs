@@ -1,4 +1,4 @@
-using RalnoVan.Diagnostics.Event;
+using RalnoVan.Infrastructure.Models;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Local.Wifi.Event;
 using RalnoVan.WiFi.Device.Chanalyzer;

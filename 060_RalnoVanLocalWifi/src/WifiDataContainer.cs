@@ -1,4 +1,4 @@
-using RalnoVan.Diagnostics.DataStructure;
+using RalnoVan.Diagnostics;
 using RalnoVan.WiFi;
 
 namespace RalnoVan.Local.Wifi

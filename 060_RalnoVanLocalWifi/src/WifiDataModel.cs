@@ -1,4 +1,4 @@
-using RalnoVan.Diagnostics.Event;
+using RalnoVan.Diagnostics;
 using RalnoVan.Model;
 using RalnoVan.Model.Events;
 using RalnoVan.Model.Interface;

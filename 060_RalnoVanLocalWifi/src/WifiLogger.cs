@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RalnoVan.Diagnostics.Event;
 using System.Threading;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Model.Interface;

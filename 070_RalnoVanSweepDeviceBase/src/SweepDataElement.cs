@@ -1,5 +1,5 @@
 using System;
-using RalnoVan.Diagnostics.DataStructure;
+using RalnoVan.Diagnostics;
 using RalnoVan.Model.Interface;
 using RalnoVan.WiSpy.Models;
 

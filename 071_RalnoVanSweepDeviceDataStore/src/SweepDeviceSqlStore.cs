@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using RalnoVan.Diagnostics.Event;
+using RalnoVan.Diagnostics;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Model;
 using RalnoVan.Model.Events;

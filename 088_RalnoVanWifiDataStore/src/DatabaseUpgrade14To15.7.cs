@@ -1,7 +1,6 @@
 using System.Data.SQLite;
 
 using RalnoVan.Diagnostics;
-using RalnoVan.Diagnostics.Interface;
 using RalnoVan.Model.Interface;
 using RalnoVan.Resources;
 using RalnoVan.WifiDataStore.Interface;

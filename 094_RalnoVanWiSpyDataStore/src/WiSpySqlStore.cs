@@ -25,7 +25,7 @@ namespace RalnoVan.WiSpyDataStore
         /// <summary>
         /// Public field rather than event, so outside code can replace or clear the handler.
         /// </summary>
-        public RalnoVan.Diagnostics.Event.RegisteredEventHandler<DataStoreStateEventArgs> DataStoreStateChangeEvent;
+        public RalnoVan.Diagnostics.RegisteredEventHandler<DataStoreStateEventArgs> DataStoreStateChangeEvent;
 
         public override string ItsLoadedDataPath { get; set; }
 

@@ -4,7 +4,7 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Windows.Forms;
 using Chanalyzer.Helpers;
-using RalnoVan.Diagnostics.Event;
+using RalnoVan.Infrastructure.Models;
 using RalnoVan.Local.SweepDevice.Services;
 using RalnoVan.Model.Interface;
 using RalnoVan.Resources;

@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using RalnoVan.Diagnostics;
-using RalnoVan.Diagnostics.Event;
 using RalnoVan.Model;
 using RalnoVan.Model.Events;
 using RalnoVan.Resources;

@@ -4,7 +4,6 @@ using System.Drawing;
 
 using RalnoVan.Chrome;
 using RalnoVan.Diagnostics;
-using RalnoVan.Diagnostics.Event;
 using RalnoVan.Enum;
 using RalnoVan.Event;
 using RalnoVan.Infrastructure.Events;

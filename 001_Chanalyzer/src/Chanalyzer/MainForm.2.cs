@@ -1,6 +1,6 @@
 using RalnoVan.Chrome;
 using RalnoVan.Controller;
-using RalnoVan.Diagnostics.Event;
+using RalnoVan.Infrastructure.Models;
 using RalnoVan.Enum;
 using RalnoVan.Event;
 using RalnoVan.Infrastructure.Events;

@@ -1,7 +1,7 @@
 using Chanalyzer.Helpers;
 using RalnoVan.Chrome;
 using RalnoVan.Controller;
-using RalnoVan.Diagnostics.Event;
+using RalnoVan.Diagnostics;
 using RalnoVan.Event;
 using RalnoVan.HardwareConfig;
 using RalnoVan.Helper;

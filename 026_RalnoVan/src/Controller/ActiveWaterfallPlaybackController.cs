@@ -308,7 +308,7 @@ namespace RalnoVan.Controller
       ItsWaterfallPlaybackView.ItsNotes = new List<Note>();
       // This instance is used for right-click notes. The add-note button resolves a separate one
       // on mouse up.
-      ItsModifyNoteController = IoC.DependencyInjection.Instance.ItsKernel.Get<ModifyNoteController>();
+      ItsModifyNoteController = Diagnostics.IoC.DependencyInjection.Instance.ItsKernel.Get<ModifyNoteController>();
     }
 
     #region Timestamp Calcuation
@@ -582,7 +582,7 @@ namespace RalnoVan.Controller
 
       if (ItsWaterfallPlaybackView.PointIsOverAddNote(e.Location))
       {
-        ModifyNoteController nModifyNoteController = IoC.DependencyInjection.Instance.ItsKernel.Get<ModifyNoteController>();
+        ModifyNoteController nModifyNoteController = Diagnostics.IoC.DependencyInjection.Instance.ItsKernel.Get<ModifyNoteController>();
         nModifyNoteController.AddNewNote(ItsTempHead);
       }
       else if (e.Button == MouseButtons.Right)

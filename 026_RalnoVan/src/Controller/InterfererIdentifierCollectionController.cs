@@ -1,6 +1,6 @@
 namespace RalnoVan.Controller
 {
-    using RalnoVan.Diagnostics.DataStructure;
+    using RalnoVan.Diagnostics;
     using RalnoVan.Event;
     using RalnoVan.Infrastructure.Events;
     using RalnoVan.InterfererIdentifier;

@@ -3,6 +3,7 @@ using RalnoVan.Model.TimeWindow;
 using RalnoVan.View;
 using Ninject;
 using RalnoVan.Diagnostics;
+using RalnoVan.Diagnostics.IoC;
 
 namespace RalnoVan.Controller
 {

@@ -1,4 +1,4 @@
-using RalnoVan.Diagnostics.DataStructure;
+using RalnoVan.Diagnostics;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Interface;
 using RalnoVan.Model;

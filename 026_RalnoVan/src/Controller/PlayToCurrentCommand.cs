@@ -1,4 +1,5 @@
 using RalnoVan.Diagnostics;
+using RalnoVan.Diagnostics.IoC;
 using RalnoVan.Model;
 using RalnoVan.Model.TimeWindow;
 using RalnoVan.View;

@@ -1,5 +1,6 @@
 using System;
 using RalnoVan.Diagnostics;
+using RalnoVan.Diagnostics.IoC;
 using RalnoVan.Model;
 using RalnoVan.Model.TimeWindow;
 using RalnoVan.View;

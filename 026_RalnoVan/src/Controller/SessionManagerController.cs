@@ -4,7 +4,8 @@ using System.Linq;
 using System.Threading.Tasks;
 
 using RalnoVan.Chrome;
-using RalnoVan.Diagnostics.Event;
+using RalnoVan.Diagnostics;
+using RalnoVan.Infrastructure.Models;
 using RalnoVan.Helper;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Model;

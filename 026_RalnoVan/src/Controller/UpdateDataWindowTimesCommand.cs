@@ -1,6 +1,7 @@
 using System;
 using RalnoVan.Model.TimeWindow;
 using RalnoVan.Diagnostics;
+using RalnoVan.Diagnostics.IoC;
 using RalnoVan.View;
 using Ninject;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 
-using RalnoVan.Diagnostics.DataStructure;
+using RalnoVan.Diagnostics;
 using RalnoVan.SweepDeviceBase.Models;
 using RalnoVan.WiSpy.Models;
 

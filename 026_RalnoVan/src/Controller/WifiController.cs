@@ -23,7 +23,7 @@ using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Windows.Events;
 using RalnoVan.WiFi.Events;
-using RalnoVan.Diagnostics.Event;
+using RalnoVan.Infrastructure.Models;
 using RalnoVan.Enum;
 using RalnoVan.Event;
 using RalnoVan.InterfererIdentifier.ProcessFiltering;

@@ -8,7 +8,7 @@ using RalnoVan.Local.Wifi;
 using RalnoVan.Local.Wifi.Event;
 using RalnoVan.View;
 using RalnoVan.Model;
-using RalnoVan.Diagnostics.Event;
+using RalnoVan.Infrastructure.Models;
 using RalnoVan.Resources.Properties;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Interfaces;

@@ -11,7 +11,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using RalnoVan.Chrome;
 using RalnoVan.Diagnostics;
-using RalnoVan.Diagnostics.Event;
 using RalnoVan.Diagnostics.IoC;
 using RalnoVan.Event;
 using RalnoVan.Infrastructure.Events;

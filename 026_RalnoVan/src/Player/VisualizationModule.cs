@@ -1,5 +1,4 @@
 using RalnoVan.Controller;
-using RalnoVan.Diagnostics.Logging;
 using RalnoVan.Interface;
 using RalnoVan.Model;
 using RalnoVan.Model.Interface;

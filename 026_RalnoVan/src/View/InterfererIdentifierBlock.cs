@@ -4,7 +4,7 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 using RalnoVan.Chrome;
-using RalnoVan.Diagnostics.Event;
+using RalnoVan.Diagnostics;
 using RalnoVan.Diagnostics.IoC;
 using RalnoVan.Event;
 using RalnoVan.InterfererIdentifier;

@@ -17,7 +17,7 @@ namespace RalnoVan.View
         private readonly RalnoVan.Chrome.StyleProvider _styleProvider;
         private System.ComponentModel.IContainer components;
         private readonly HardwareConfigurationView _hardwareConfigurationView =
-            IoC.DependencyInjection.Instance.ItsKernel.Get<HardwareConfigurationView>();
+            Diagnostics.IoC.DependencyInjection.Instance.ItsKernel.Get<HardwareConfigurationView>();
         /// <summary>
         /// Constructor for LabView.
         /// </summary>

@@ -41,7 +41,7 @@ namespace RalnoVan.View
             InitializeComponent();
             // The view model comes from the Ninject kernel, so this view can only be built once
             // that kernel is set up.
-            ItsViewModel = IoC.DependencyInjection.Instance.ItsKernel.Get<SnapshotViewModel>();
+            ItsViewModel = Diagnostics.IoC.DependencyInjection.Instance.ItsKernel.Get<SnapshotViewModel>();
         }
 
         /// <summary>

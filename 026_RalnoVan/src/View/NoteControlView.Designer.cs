@@ -93,7 +93,7 @@ namespace RalnoVan.View
         /// </summary>
         private void InitializeViewState()
         {
-            this._styleProvider = IoC.DependencyInjection.Instance.ItsKernel.Get<RalnoVan.Chrome.StyleProvider>();
+            this._styleProvider = Diagnostics.IoC.DependencyInjection.Instance.ItsKernel.Get<RalnoVan.Chrome.StyleProvider>();
             this.SetControlEnabledState(false);
             this.ResetColorScheme();
         }

@@ -78,7 +78,7 @@ protected override void Dispose(bool disposing)
 /// </summary>
 private void InitializeValues()
 {
-    this._styleProvider = IoC.DependencyInjection.Instance.ItsKernel.Get<RalnoVan.Chrome.StyleProvider>();
+    this._styleProvider = Diagnostics.IoC.DependencyInjection.Instance.ItsKernel.Get<RalnoVan.Chrome.StyleProvider>();
     this.ResetUIColors();
 
     this._filterBox.Text = string.Empty;

@@ -23,7 +23,7 @@ namespace RalnoVan.Filters.Views
 
     #region
 
-    using RalnoVan.Diagnostics.Event;
+    using RalnoVan.Diagnostics;
 
     #endregion
 

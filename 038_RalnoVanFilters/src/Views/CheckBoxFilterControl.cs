@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using RalnoVan.Chrome;
-using RalnoVan.Diagnostics.Event;
+using RalnoVan.Diagnostics;
 using Ninject;
 using Ninject.Parameters;
 using Ninject.Syntax;

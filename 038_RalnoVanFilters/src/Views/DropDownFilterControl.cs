@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using RalnoVan.Chrome;
-using RalnoVan.Diagnostics.Event;
+using RalnoVan.Diagnostics;
 using RalnoVan.Infrastructure;
 using RalnoVan.Resources;
 using Ninject;

@@ -6,7 +6,7 @@ namespace RalnoVan.Filters.Views
     using System.Linq;
     using System.Windows.Forms;
     using RalnoVan.Chrome;
-    using RalnoVan.Diagnostics.Event;
+    using RalnoVan.Diagnostics;
     using RalnoVan.Infrastructure;
     using RalnoVan.Resources;
     using Ninject;

@@ -7,7 +7,8 @@ using RalnoVan.Chrome;
 
 using Ninject;
 
-using RalnoVan.Diagnostics.Event;
+using RalnoVan.Diagnostics;
+using RalnoVan.Infrastructure.Models;
 
 namespace RalnoVan.Filters.Views
 {

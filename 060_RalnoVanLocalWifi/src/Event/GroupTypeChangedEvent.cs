@@ -1,5 +1,5 @@
 using GROUPTYPE = RalnoVan.WiFi.Enums.GroupType;
-using RalnoVan.Diagnostics.Event;
+using RalnoVan.Infrastructure.Models;
 using RalnoVan.Infrastructure.Events;
 
 //  Namespace

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using RalnoVan.Diagnostics;
+using RalnoVan.Diagnostics.IoC;
 using RalnoVan.Model.Classification.Domain;
 using RalnoVan.Model.Persistence;
 using RalnoVan.WiSpy;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using RalnoVan.Diagnostics.DataStructure;
+using RalnoVan.Diagnostics;
 
 namespace RalnoVan.Model.Interface
 {

@@ -11,6 +11,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using RalnoVan.Diagnostics;
+using RalnoVan.Diagnostics.IoC;
 using RalnoVan.Model.Persistence;
 using RalnoVan.Model.Recording.Transforms;
 using RalnoVan.Model.Wifi;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System;
-using RalnoVan.Diagnostics.DataStructure;
+using RalnoVan.Diagnostics;
 using RalnoVan.WiSpy.Configs;
 using RalnoVan.WiSpy.Models;
 using RalnoVan.Model.Interface;

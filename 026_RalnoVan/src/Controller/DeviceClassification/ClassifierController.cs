@@ -8,7 +8,6 @@ using log4net;
 using log4net.Config;
 using System.Collections.Specialized;
 using System.Windows.Forms;
-using RalnoVan.Diagnostics.Logging;
 using RalnoVan.Model;
 using RalnoVan.Model.DeviceClassification;
 using RalnoVan.View;

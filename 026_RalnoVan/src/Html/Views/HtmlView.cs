@@ -1,5 +1,5 @@
 using RalnoVan.Chrome;
-using RalnoVan.Diagnostics.Event;
+using RalnoVan.Diagnostics;
 using RalnoVan.Event;
 using RalnoVan.Helper;
 using RalnoVan.Infrastructure.Events;
