@@ -1,0 +1,7 @@
+using RalnoVan.Controller;
+using RalnoVan.Infrastructure.Events;
+
+namespace RalnoVan.Event
+{
+    public class DatabaseStateChangeEvent : BaseEvent<AlterMessageTextEventArgs> { }
+}

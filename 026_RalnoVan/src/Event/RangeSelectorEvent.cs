@@ -1,0 +1,7 @@
+using RalnoVan.Enum;
+using RalnoVan.Infrastructure.Events;
+
+namespace RalnoVan.Event
+{
+    public class RangeSelectorEvent : BaseEvent<RangeSelectorModeEnum> { }
+}

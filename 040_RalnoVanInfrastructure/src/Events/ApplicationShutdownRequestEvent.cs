@@ -1,0 +1,6 @@
+using System;
+
+namespace RalnoVan.Infrastructure.Events
+{
+    public class ApplicationShutdownRequestEvent : BaseEvent<EventArgs> { }
+}

@@ -1,0 +1,5 @@
+
+namespace RalnoVan.Infrastructure.Events
+{
+    public class SiteTopologyInitializedEvent : BaseEvent<bool> { }
+}

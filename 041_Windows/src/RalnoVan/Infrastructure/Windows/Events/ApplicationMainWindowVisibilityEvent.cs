@@ -1,0 +1,6 @@
+using RalnoVan.Infrastructure.Events;
+
+namespace RalnoVan.Infrastructure.Windows.Events
+{
+    public class ApplicationMainWindowVisibilityEvent : BaseEvent<bool> { }
+}

@@ -1,0 +1,7 @@
+using System;
+using RalnoVan.Infrastructure.Events;
+
+namespace RalnoVan.Infrastructure.Windows.Events
+{
+    public class SystemOutOfMemoryEvent : BaseEvent<Exception> { }
+}

@@ -1,0 +1,6 @@
+using RalnoVan.Infrastructure.Events;
+
+namespace RalnoVan.Inssider.Events
+{
+    public class ToastReceivedEvent : BaseEvent<NotificationEventArgs> { }
+}

@@ -1,0 +1,7 @@
+using System;
+using RalnoVan.Infrastructure.Events;
+
+namespace RalnoVan.Model.Events
+{
+    public class DecreaseTimeSpanEvent : BaseEvent<EventArgs> { }
+}

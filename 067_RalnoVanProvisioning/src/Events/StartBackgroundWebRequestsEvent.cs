@@ -1,0 +1,7 @@
+using System;
+using RalnoVan.Infrastructure.Events;
+
+namespace RalnoVan.Provisioning.Events
+{
+    public class StartBackgroundWebRequestsEvent : BaseEvent<EventArgs> { }
+}

@@ -1,0 +1,6 @@
+using RalnoVan.Infrastructure.Events;
+
+namespace RalnoVan.UnilyticsLogger.Events
+{
+    public class UnilyticsLoggerCollectionStatusChangeEvent : BaseEvent<bool> { }
+}

@@ -1,0 +1,7 @@
+using System;
+using RalnoVan.Infrastructure.Events;
+
+namespace RalnoVan.WiFi.Core.Events
+{
+    public class ResumeScanningRequestEvent : BaseEvent<EventArgs> { }
+}

@@ -1,0 +1,7 @@
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.WiFi.Core.Enums;
+
+namespace RalnoVan.WiFi.Core.Events
+{
+    public class ScanningStateChangedEvent : BaseEvent<ScanningState> { }
+}
