@@ -4,7 +4,7 @@ using System.ComponentModel.Composition;
 using System.Reflection;
 using System.Windows.Forms;
 
-using NDesk.Options;
+using Mono.Options;
 
 using RalnoVan.inSSIDer.Common;
 using RalnoVan.inSSIDer.Common.Extensions;
