@@ -7,6 +7,7 @@ using MagpieUpdater.Views;
 using RalnoVan.Infrastructure.Properties;
 using Constants = RalnoVan.Chrome.Constants;
 using File = RalnoVan.Chrome.File;
+using Channel = MagpieUpdater.Models.Channel;
 using RalnoVan.LicenseModule.Helpers;
 using RalnoVan.LicenseModule.Models;
 using RalnoVan.Provisioning.Models;
@@ -19,7 +20,7 @@ namespace RalnoVan.Services
     /// Magpie updater that blocks the download for licences not entitled to updates and shows a
     /// renewal message instead.
     /// </summary>
-    public class ChanalyzerMagpie : Magpie
+    public class ChanalyzerMagpie : MagpieUpdater.Services.Magpie
     {
         private readonly MagpieAnalyticsLogger _magpieAnalyticsLogger;
         private License _itsLicense;
