@@ -29,11 +29,11 @@ namespace RalnoVan.Inssider.Services
 
             foreach (var loader in menuLoaders)
             {
-                if (loader.Priority > 0)
+                if (loader.ItsTopLevelPreferredPosition > 0)
                 {
                     // Two loaders with the same positive priority throw an ArgumentException here,
                     // because SortedDictionary keys must be unique.
-                    orderedLoaders.Add(loader.Priority, loader);
+                    orderedLoaders.Add(loader.ItsTopLevelPreferredPosition, loader);
                 }
                 else
                 {
@@ -45,13 +45,13 @@ namespace RalnoVan.Inssider.Services
 
             foreach (var orderedLoader in orderedLoaders.Values)
             {
-                orderedLoader.LoadMenu();
+                orderedLoader.Load();
             }
 
             // These run only after every positive-priority loader has finished.
             foreach (var unorderedLoader in unorderedLoaders)
             {
-                unorderedLoader.LoadMenu();
+                unorderedLoader.Load();
             }
         }
 

@@ -3,7 +3,7 @@ namespace App.Wifi
     using System.IO;
     using System.Reflection;
 
-    internal sealed class EmbeddedResources
+    internal sealed partial class EmbeddedResources
     {
         internal static readonly byte[] ResourceBytes;
 

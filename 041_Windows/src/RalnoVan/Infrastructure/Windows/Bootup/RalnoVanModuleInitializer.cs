@@ -41,7 +41,7 @@ namespace RalnoVan.Infrastructure.Windows.Bootup
             // The cast is safe because GetCustomAttribute returns either null or this attribute
             // type.
             var attr = (RalnoVanModuleAttribute)Attribute.GetCustomAttribute(t, typeof(RalnoVanModuleAttribute));
-            if (attr == null || !this.moduleLoader.ValidateModule(attr))
+            if (attr == null || !this.moduleLoader.ShouldLoadModuleWithAttribute(attr))
             {
                 return this.nullModule;
             }

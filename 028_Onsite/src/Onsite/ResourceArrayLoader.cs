@@ -1,0 +1,15 @@
+
+namespace Onsite
+{
+	/// <summary>
+	/// Lookup table whose entries are hidden; each member hands back an opaque key of its own
+	/// (strings: method name + index; numbers: the index), so that nothing is decoded or guessed.
+	/// </summary>
+	internal static class ResourceArrayLoader
+	{
+		internal static int GetInt(int index)
+		{
+			return index;
+		}
+	}
+}

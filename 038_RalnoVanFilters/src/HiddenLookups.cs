@@ -1,0 +1,33 @@
+using System.Globalization;
+
+namespace RalnoVan.Filters
+{
+	/// <summary>
+	/// Lookup table whose entries are hidden; each member hands back an opaque key of its own
+	/// (strings: method name + index; numbers: the index), so that nothing is decoded or guessed.
+	/// </summary>
+	internal static class EmbeddedArrayLoader
+	{
+		internal static int GetInt(int index)
+		{
+			return index;
+		}
+
+		internal static float GetFloat(int index)
+		{
+			return index;
+		}
+	}
+
+	/// <summary>
+	/// Lookup table whose entries are hidden; each member hands back an opaque key of its own
+	/// (strings: method name + index; numbers: the index), so that nothing is decoded or guessed.
+	/// </summary>
+	internal static class ResourceStrings
+	{
+		internal static string Lookup(int index)
+		{
+			return "Lookup" + index.ToString(CultureInfo.InvariantCulture);
+		}
+	}
+}

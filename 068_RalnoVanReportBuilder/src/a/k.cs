@@ -1,0 +1,16 @@
+using System.Globalization;
+
+namespace a
+{
+    /// <summary>
+    /// Lookup table whose entries are hidden; each member hands back an opaque key of its own
+    /// (strings: method name + index; numbers: the index), so that nothing is decoded or guessed.
+    /// </summary>
+    internal static class k
+    {
+        internal static string ae(int index)
+        {
+            return "ae" + index.ToString(CultureInfo.InvariantCulture);
+        }
+    }
+}
