@@ -9,9 +9,9 @@ namespace RalnoVan.Capture.Pcap.Services
     /// <summary>
     /// Class for handling the loading of pcap files into Inssider
     /// </summary>
-    public class PcapStreamReader
+    public partial class PcapStreamReader
     {
-        private FileStream _myFileStream = null;
+        private Stream _myFileStream = null;
         private BinaryReader _myFileReader = null;
 
         private int _linkLayerType;
