@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Text.RegularExpressions;
 using RalnoVan.Inssider.Interfaces;
+using RalnoVan.Tonic.Common.Events;
 
 namespace RalnoVan.Inssider.Services
 {
@@ -96,6 +97,42 @@ namespace RalnoVan.Inssider.Services
 		internal static void aiz(IZipFileHandlerService zipFileHandlerService, string filePath)
 		{
 			zipFileHandlerService.ParseFileWithExtensionTonic(filePath);
+		}
+	}
+
+	/// <summary>Whether a parse request came from a .tonic archive.</summary>
+	internal static class ch
+	{
+		internal static bool agb(CaptureFileParseRequestEventArgs args)
+		{
+			return args.IsTonicFile;
+		}
+	}
+
+	/// <summary>The .tonic archive of a parse request.</summary>
+	internal static class ci
+	{
+		internal static string agd(CaptureFileParseRequestEventArgs args)
+		{
+			return args.TonicFilePath;
+		}
+	}
+
+	/// <summary>The spectrum capture of a parse request.</summary>
+	internal static class cj
+	{
+		internal static string agf(CaptureFileParseRequestEventArgs args)
+		{
+			return args.SpectrumCapturePath;
+		}
+	}
+
+	/// <summary>The 802.11 capture of a parse request.</summary>
+	internal static class cl
+	{
+		internal static string agj(CaptureFileParseRequestEventArgs args)
+		{
+			return args.Dot11CapturePath;
 		}
 	}
 }

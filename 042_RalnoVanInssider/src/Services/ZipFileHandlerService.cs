@@ -93,7 +93,7 @@ namespace RalnoVan.Inssider.Services
 
 				// Either path may still be null if no matching file was found; the request is
 				// published regardless.
-				eventAggregator.GetEvent<CaptureFileParseRequestEvent>().Publish(new CaptureFileArgs(wsxFilePath, gpsFilePath, tonicFilePath, true));
+				eventAggregator.GetEvent<CaptureFileParseRequestEvent>().Publish(new CaptureFileParseRequestEventArgs(wsxFilePath, gpsFilePath, tonicFilePath, true));
 			}
 			catch (Exception exception)
 			{

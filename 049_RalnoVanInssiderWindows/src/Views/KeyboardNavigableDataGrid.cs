@@ -24,7 +24,7 @@ namespace RalnoVan.Inssider.Windows.Views
             _eventAggregator = eventAggregator;
             // The token identifies this grid to the event; the grid claims keyboard ownership by
             // writing it to ComponentOwningView when it gets focus.
-            subscriptionToken = _eventAggregator.GetEvent<ShellPreviewKeyDownEvent>().GetNewComponentToken();
+            subscriptionToken = _eventAggregator.GetEvent<ShellPreviewKeyDownEvent>().ItsNextOwnerId;
             _eventAggregator.GetEvent<ShellPreviewKeyDownEvent>().Subscribe(ShellPreviewKeyDownEventHandler);
             GotFocus += OnGotFocus;
         }
@@ -36,14 +36,14 @@ namespace RalnoVan.Inssider.Windows.Views
         private void OnGotFocus(object sender, RoutedEventArgs e)
         {
             if (_eventAggregator != null)
-                _eventAggregator.GetEvent<ShellPreviewKeyDownEvent>().ComponentOwningView = subscriptionToken;
+                _eventAggregator.GetEvent<ShellPreviewKeyDownEvent>().ItsOwner = subscriptionToken;
         }
 
         protected void ShellPreviewKeyDownEventHandler(KeyEventArgs e)
         {
             // We only want to respond to this event if we're defined as the 
             // presenter of another, foreign, view.
-            int token = _eventAggregator.GetEvent<ShellPreviewKeyDownEvent>().ComponentOwningView;
+            int token = _eventAggregator.GetEvent<ShellPreviewKeyDownEvent>().ItsOwner;
             // With no owner registered, any focused grid may respond.
             bool isOwner = token == subscriptionToken || token == ShellPreviewKeyDownEvent.NoOwner;
 

@@ -22,7 +22,7 @@ namespace RalnoVan.Infrastructure.Windows.Services
         /// <param name="key">The key for the value you wish to read (e.g. "Path")</param>
         /// <param name="registryType">The registry type.</param>
         /// <returns>A string containing the value associated with key, or null if it is not found or cannot be read.</returns>
-        public string ReadFromRegistry(string regPath, string key, RegistryType registryType = RegistryType.Roaming)
+        public string ReadFromRegistry(string regPath, string key, RegistryType registryType = RegistryType.CurrentUser)
         {
             try
             {
@@ -30,9 +30,9 @@ namespace RalnoVan.Infrastructure.Windows.Services
                 // "not found".
                 RegistryKey regKey = null;
                 // Local maps to the machine-wide hive and Roaming to the current user's hive.
-                if (registryType == RegistryType.Local)
+                if (registryType == RegistryType.LocalMachine)
                     regKey = Registry.LocalMachine.OpenSubKey(regPath);
-                else if (registryType == RegistryType.Roaming)
+                else if (registryType == RegistryType.CurrentUser)
                     regKey = Registry.CurrentUser.OpenSubKey(regPath);
                 // A missing subkey yields null from OpenSubKey rather than an exception.
                 if (regKey == null) return null;
@@ -69,15 +69,15 @@ namespace RalnoVan.Infrastructure.Windows.Services
         /// <param name="key">The key for the value you wish to write (e.g. "Path")</param>
         /// <param name="value">The value you wish to save to the registry (e.g. "C:\Path\To\MyFile.ext")</param>
         /// <param name="registryType">The registry type.</param>
-        public void WriteToRegistry(string regPath, string key, string value, RegistryType registryType = RegistryType.Roaming)
+        public void WriteToRegistry(string regPath, string key, string value, RegistryType registryType = RegistryType.CurrentUser)
         {
             try
             {
                 // Stays null for an unrecognised RegistryType, making the write a no-op.
                 RegistryKey regKey = null;
-                if (registryType == RegistryType.Local)
+                if (registryType == RegistryType.LocalMachine)
                     regKey = Registry.LocalMachine.CreateSubKey(regPath);
-                else if (registryType == RegistryType.Roaming)
+                else if (registryType == RegistryType.CurrentUser)
                     regKey = Registry.CurrentUser.CreateSubKey(regPath);
                 if (regKey == null) return;
 
@@ -106,13 +106,13 @@ namespace RalnoVan.Infrastructure.Windows.Services
         /// Removes the subkey and everything beneath it. A missing path, or a type other than Local
         /// or Roaming, leaves the registry unchanged without reporting it.
         /// </summary>
-        public void DeleteRegistryEntry(string regPath, RegistryType registryType = RegistryType.Roaming)
+        public void DeleteRegistryEntry(string regPath, RegistryType registryType = RegistryType.CurrentUser)
         {
             try
             {
-                if(registryType == RegistryType.Local)
+                if(registryType == RegistryType.LocalMachine)
                     Registry.LocalMachine.DeleteSubKeyTree(regPath);
-                else if(registryType == RegistryType.Roaming)
+                else if(registryType == RegistryType.CurrentUser)
                     Registry.CurrentUser.DeleteSubKeyTree(regPath);
             }
             catch (SecurityException)

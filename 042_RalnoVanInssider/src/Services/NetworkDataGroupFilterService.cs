@@ -1,0 +1,9 @@
+namespace RalnoVan.Inssider.Services
+{
+    /// <summary>
+    /// The filter service the radio-group menus hold on to.
+    /// </summary>
+    public class NetworkDataGroupFilterService
+    {
+    }
+}
