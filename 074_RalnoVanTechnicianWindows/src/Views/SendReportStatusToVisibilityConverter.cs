@@ -23,10 +23,10 @@ namespace RalnoVan.Technician.Windows.Views
             SendReportStatusEnum evalStatus;
             // Case-insensitive parse, so a parameter of "sending" or "Sending" both match the enum
             // name.
-            bool isEvalStatusParsed = Enum.TryParse(parameter.ToString(), true, out evalStatus);
+            bool isEvalStatusParsed = System.Enum.TryParse(parameter.ToString(), true, out evalStatus);
             SendReportStatusEnum valueStatus;
             // An unparsable parameter or value hides the element rather than throwing.
-            if (!isEvalStatusParsed || !Enum.TryParse(value.ToString(), true, out valueStatus))
+            if (!isEvalStatusParsed || !System.Enum.TryParse(value.ToString(), true, out valueStatus))
             {
                 return Visibility.Hidden;
             }
