@@ -17,6 +17,7 @@ using RalnoVan.inSSIDer.Common;
 
 namespace RalnoVan.inSSIDer.View.Widgets
 {
+	using Resources = RalnoVan.inSSIDer.View.Properties.Resources;
 	/// <summary>
 	/// Wraps the TreeView element.
 	/// </summary>
