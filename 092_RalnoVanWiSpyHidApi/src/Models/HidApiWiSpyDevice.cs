@@ -4,7 +4,7 @@ using System;
 
 namespace RalnoVan.WiSpy.HidApi.Models
 {
-    public class HidApiWiSpyDevice : WiSpyDevice, IDisposable
+    public partial class HidApiWiSpyDevice : WiSpyDevice, IDisposable
     {
         /// <summary>
         /// Maps an input to a fixed integer with no side effects, so the same input always yields

@@ -8,7 +8,7 @@ using RalnoVan.WiSpy.Models;
 
 namespace RalnoVan.WiSpy.HidApi.Models
 {
-    public class HidDevice
+    public partial class HidDevice
     {
         /// <summary>
         /// The hid device
@@ -106,20 +106,20 @@ namespace RalnoVan.WiSpy.HidApi.Models
                 {
                     DeviceIdentifier device = new DeviceIdentifier(hidDeviceInfo.Vid, hidDeviceInfo.Pid, hidDeviceInfo.ReleaseNumber, deviceIdentifier)
                     {
-                        ProductName = Marshal.PtrToStringUni(hidDeviceInfo.ProductWChar),
-                        ManufacturerName = Marshal.PtrToStringUni(hidDeviceInfo.ManufacturerWChar),
-                        SerialNumber = Marshal.PtrToStringUni(hidDeviceInfo.SerialNumberWChar)
+                        ItsProductString = Marshal.PtrToStringUni(hidDeviceInfo.ProductWChar),
+                        ItsManufacturerString = Marshal.PtrToStringUni(hidDeviceInfo.ManufacturerWChar),
+                        ItsSerialNumber = Marshal.PtrToStringUni(hidDeviceInfo.SerialNumberWChar)
                     };
 
-                    string productName = device.ProductName;
+                    string productName = device.ItsProductString;
                     // A null product name becomes empty and other names are trimmed, so callers
                     // never see null here.
-                    device.ProductName = productName == null ? string.Empty : productName.Trim();
+                    device.ItsProductString = productName == null ? string.Empty : productName.Trim();
 
                     // Both a null and an empty serial are replaced, so every returned identifier
                     // has a non-empty serial number.
-                    if (string.IsNullOrEmpty(device.SerialNumber))
-                        device.SerialNumber = "unknown";
+                    if (string.IsNullOrEmpty(device.ItsSerialNumber))
+                        device.ItsSerialNumber = "unknown";
 
                     devices.Add(device);
                 }
@@ -223,7 +223,7 @@ namespace RalnoVan.WiSpy.HidApi.Models
 
             // A failed open stores zero, leaving IsOpen false; callers must check the returned
             // handle.
-            hidDevice = IntPtr.Size == 8 ? Native64.hid_open_path(deviceIdentifier.Path) : Native.hid_open_path(deviceIdentifier.Path);
+            hidDevice = IntPtr.Size == 8 ? Native64.hid_open_path(deviceIdentifier.ItsPath) : Native.hid_open_path(deviceIdentifier.ItsPath);
 
             return hidDevice;
         }
@@ -239,7 +239,7 @@ namespace RalnoVan.WiSpy.HidApi.Models
                 throw new HidInitializationException("Device is already open: " + deviceIdentifier);
 
             // The handle opened here is kept only in a local and is not stored on this instance.
-            var tempDevice = IntPtr.Size == 8 ? Native64.hid_open_path(deviceIdentifier.Path) : Native.hid_open_path(deviceIdentifier.Path);
+            var tempDevice = IntPtr.Size == 8 ? Native64.hid_open_path(deviceIdentifier.ItsPath) : Native.hid_open_path(deviceIdentifier.ItsPath);
             if (tempDevice == IntPtr.Zero)
             {
                 return false;

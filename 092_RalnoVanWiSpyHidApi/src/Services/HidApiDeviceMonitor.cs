@@ -215,14 +215,14 @@ namespace RalnoVan.WiSpy.HidApi.Services
                 // Devices that fail to open are skipped silently, with no event.
                 hidDevice.Open(currentValue);
 
-                if (!hidDevice.IsOpen)
+                if (!hidDevice.IsOpen())
                 {
                     continue;
                 }
 
                 // The filter runs only after a successful open, so a rejected device is opened
                 // briefly and then closed.
-                if (!deviceFilter.Matches(currentValue))
+                if (!deviceFilter.CanAccept(currentValue))
                 {
                     // close the device if it doesn't match our filters.
                     hidDevice.Close();

@@ -40,11 +40,11 @@ namespace RalnoVan.WiSpy.Configs
 
         protected bool SquelchFlag;
 
-        internal abstract DeviceConfig InternalClone();
+        internal abstract DeviceConfig FactoryPopulateDefaultConfigValues();
         #endregion
 
         #region Properties
-        internal abstract WiSpyCommand InternalGetConfigCommand(WiSpyCommandEnum commType);
+        internal abstract WiSpyCommand ComposeWiSpyCommand(WiSpyCommandEnum commType);
         /// <summary>
         /// Reads the field, not ItsHardwareVType, so a type still Undefined falls through to the
         /// V4–V6 size.
@@ -59,7 +59,7 @@ namespace RalnoVan.WiSpy.Configs
                     case HardwareVType.V4:
                     case HardwareVType.V5:
                     case HardwareVType.V6: return SWEEP_BUFFER_SIZE_V456;
-                    case HardwareVType.V3c: return SWEEP_BUFFER_SIZE_V3;
+                    case HardwareVType.V3: return SWEEP_BUFFER_SIZE_V3;
                 }
                 return SWEEP_BUFFER_SIZE_V456;
             }
@@ -73,7 +73,7 @@ namespace RalnoVan.WiSpy.Configs
         {
             get
             {
-                if (_hardwareVType == HardwareVType.Undefined)
+                if (_hardwareVType == HardwareVType.None)
                 {
                     _hardwareVType = DeviceConfigFactory.GetVTypeFromVersionAndTag(ItsDeviceIdentifier.ItsHardwareVersion, ItsConfigTag);
                 }
@@ -248,11 +248,11 @@ namespace RalnoVan.WiSpy.Configs
         {
             var cmdSetup = new WiSpyBaseCommand();
             // Sequence 4 gives the same low bits as 0, so the prefix repeats 0,1,2,3,0.
-            cmdSetup.Prefix = (byte)(((byte)Commands.WiSpyCmdToDevic) | (_packetSequence & 3));
-            cmdSetup.DeviceCommandType = ((byte)commandType);
+            cmdSetup.Byte0 = (byte)(((byte)Commands.WiSpyCmdToDevic) | (_packetSequence & 3));
+            cmdSetup.Byte1 = ((byte)commandType);
             // Each call advances the sequence, so composing a command is not free of side effects.
             _packetSequence = (_packetSequence + 1) % 5;
-            cmdSetup.DeviceCommandMinorType = ((byte)Commands.DevCmdMinorDefault);
+            cmdSetup.Byte2 = ((byte)Commands.DevCmdMinorDefault);
             return cmdSetup;
         }
         #endregion Methods
@@ -260,7 +260,7 @@ namespace RalnoVan.WiSpy.Configs
 
         public WiSpyCommand ComposeChallengeCommand(byte[] payload)
         {
-            return new WiSpyCommand(ComposeBaseCommand(WiSpyCommandEnum.Disconnect), payload);
+            return new WiSpyCommand(ComposeBaseCommand(WiSpyCommandEnum.Challenge), payload);
         }
 
         /// <summary>

@@ -21,11 +21,11 @@ namespace RalnoVan.WiSpy.Configs
         {
             // The commands are built from the property values at this moment. Later property
             // changes are not reflected in the stored commands.
-            this.ItsDefaultConfigCommand = this.ComposeWiSpyCommand(WiSpyCommandEnum.CMD_CONFIG);
+            this.ItsDefaultConfigCommand = this.ComposeWiSpyCommand(WiSpyCommandEnum.Config);
 
             this.ItsFeatureConfigCommand = this.ComposeWiSpyFeatureCommand();
 
-            this.ItsDefaultStartSweepCommand = this.ComposeWiSpyCommand(WiSpyCommandEnum.CMD_START_SWEEP);
+            this.ItsDefaultStartSweepCommand = this.ComposeWiSpyCommand(WiSpyCommandEnum.StartSweep);
 
 
             return this;

@@ -1,4 +1,6 @@
+using RalnoVan.WiSpy.Constants;
 using RalnoVan.WiSpy.Enums;
+using RalnoVan.WiSpy.Exceptions;
 using RalnoVan.WiSpy.Events;
 using RalnoVan.WiSpy.Interfaces;
 using RalnoVan.WiSpy.Models;
@@ -92,13 +94,13 @@ namespace RalnoVan.WiSpy.Configs
 
             switch (version)
             {
-                case HardwareVType.V_2:
+                case HardwareVType.V2:
                     newConfig = new DeviceConfigV2(pc).FactoryPopulateDefaultConfigValues();
                     break;
-                case HardwareVType.V_3:
+                case HardwareVType.V3:
                     newConfig = new DeviceConfigV3(pc).FactoryPopulateDefaultConfigValues();
                     break;
-                case HardwareVType.V_4: case HardwareVType.V_5: case HardwareVType.V_6:
+                case HardwareVType.V4: case HardwareVType.V5: case HardwareVType.V6:
                     newConfig = new DeviceConfigV456(pc).FactoryPopulateDefaultConfigValues();
                     break;
                 // Versions that map to no V-type, such as WISPY_900, give null here instead of
@@ -179,7 +181,7 @@ namespace RalnoVan.WiSpy.Configs
             // Only a zero dwell time is replaced. A caller's nonzero value is kept.
             if (pc.ItsDwellTime10XUs == 0)
             {
-                if (vType < HardwareVType.V_4)
+                if (vType < HardwareVType.V4)
                 {
                     pc.ItsDwellTime10XUs = (byte)U.MAX_DWELL_TIME_X10_US_GEN_3;
 
@@ -225,13 +227,13 @@ namespace RalnoVan.WiSpy.Configs
             switch (version)
             {
                 case HardwareVersion.WISPY_22:
-                    return HardwareVType.V_2;
+                    return HardwareVType.V2;
 
 
                 case HardwareVersion.WISPY_24X_LEGACY:
                 case HardwareVersion.WISPY_24X_LEGACY_1:
                 case HardwareVersion.WISPY_24X_PRO:
-                    return HardwareVType.V_3;
+                    return HardwareVType.V3;
 
 
                 case HardwareVersion.WISPY_24X:
@@ -241,13 +243,13 @@ namespace RalnoVan.WiSpy.Configs
                 case HardwareVersion.UNKNOWN:
                     // For these versions, including UNKNOWN hardware, tag 0 selects V_4 and any
                     // other tag selects V_5.
-                    if (tag == 0) return HardwareVType.V_4;
-                    return HardwareVType.V_5;
+                    if (tag == 0) return HardwareVType.V4;
+                    return HardwareVType.V5;
 
                 case HardwareVersion.WISPY_900_1X:
-                    return HardwareVType.V_6;
+                    return HardwareVType.V6;
                 default:
-                    return HardwareVType.UNKNOWN;
+                    return HardwareVType.None;
             }
         }
     }

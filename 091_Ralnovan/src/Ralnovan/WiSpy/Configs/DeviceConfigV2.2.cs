@@ -5,7 +5,7 @@ using RalnoVan.WiSpy.Models;
 
 namespace RalnoVan.WiSpy.Configs
 {
-    public class DeviceConfigV2 : DeviceConfig
+    public partial class DeviceConfigV2 : DeviceConfig
     {
         #region ints
         private byte bytePointsPerSweep
@@ -177,13 +177,13 @@ namespace RalnoVan.WiSpy.Configs
         #endregion
 
         #region Helpers
-        internal override DeviceConfig Configure()
+        internal override DeviceConfig FactoryPopulateDefaultConfigValues()
         {
-            ItsDefaultConfigCommand = _ComposeWiSpyDefaultCommand(WiSpyCommandEnum.DEFAULT_CONFIG_WISPY2);
+            ItsDefaultConfigCommand = ComposeWiSpyCommand(WiSpyCommandEnum.Config);
             ItsFeatureConfigCommand = ComposeWiSpyFeatureCommand();
             return this;
         }
-        internal override WiSpyCommand _ComposeWiSpyDefaultCommand(WiSpyCommandEnum command)
+        internal override WiSpyCommand ComposeWiSpyCommand(WiSpyCommandEnum command)
         {
             FeatureConfigCommandCL2 items = new FeatureConfigCommandCL2();
             var hwFreq = (uint)Math.Round((double)this.ItsStartFreqKhz);

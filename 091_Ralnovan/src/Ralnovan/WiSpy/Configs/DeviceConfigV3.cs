@@ -231,14 +231,14 @@ namespace RalnoVan.WiSpy.Configs
         /// <summary>
         /// Commands are built from the current values, so all setters must run first.
         /// </summary>
-        internal override DeviceConfig Compose()
+        internal override DeviceConfig FactoryPopulateDefaultConfigValues()
         {
-            ItsDefaultConfigCommand = ComposeWiSpyDefaultCommand(WiSpyCommandEnum.DefaultConfig);
+            ItsDefaultConfigCommand = ComposeWiSpyCommand(WiSpyCommandEnum.Config);
             ItsFeatureConfigCommand = ComposeWiSpyFeatureCommand();
             return this;
         }
 
-        internal override WiSpyCommand ComposeWiSpyDefaultCommand(/*In*/ WiSpyCommandEnum cmdEnum)
+        internal override WiSpyCommand ComposeWiSpyCommand(/*In*/ WiSpyCommandEnum cmdEnum)
         {
             byte[] buffer;
             WiSpyCommandV3 ret;

@@ -153,15 +153,15 @@ namespace RalnoVan.WiSpy.Configs
             this.ApplyPreset(pc);
         }
 
-        internal override DeviceConfig InitializeCommands()
+        internal override DeviceConfig FactoryPopulateDefaultConfigValues()
         {
-            this.ItsDefaultConfigCommand = this.ComposeCommand(WiSpyCommandEnum.wispyIdentifyDevice);
-            this.ItsDefaultStartSweepCommand = this.ComposeCommand(WiSpyCommandEnum.wispyEMBStartSweeps);
+            this.ItsDefaultConfigCommand = this.ComposeWiSpyCommand(WiSpyCommandEnum.Config);
+            this.ItsDefaultStartSweepCommand = this.ComposeWiSpyCommand(WiSpyCommandEnum.StartSweep);
             this.ItsFeatureConfigCommand = this.ComposeWiSpyFeatureCommand();
             return this;
         }
 
-        internal override WiSpyCommand ComposeCommand(WiSpyCommandEnum command)
+        internal override WiSpyCommand ComposeWiSpyCommand(WiSpyCommandEnum command)
         {
             SweepConfigPayload payload = new SweepConfigPayload();
             payload.StartFreqKhz = (uint)this.ItsStartFreqKhz;

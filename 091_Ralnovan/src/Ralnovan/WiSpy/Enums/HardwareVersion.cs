@@ -20,6 +20,35 @@ namespace RalnoVan.WiSpy.Enums
         WiSpyMini = 12,
         WiPryClarity = 13,
         WiSpyLucid = 14,
-        Boot = 15
+        Boot = 15,
+
+        // Names the callers use for the models above (joined by the model each name describes)
+        NoHardware = None,
+        Spectrum_Original_2_4_GHz_Analyzer = WiSpyV1,
+        Spectrum_ADA5_Mini_Spectrum_Analyzer = WiSpyMini,
+        Spectrum_ADA5_2_4_GHz_Spectrum_Analyzer = WiSpy24X,
+        Spectrum_ADA5_2_4_GHz_Spectrum_Analyzer_Rev2 = WiSpy24X2,
+        Spectrum_ADA5_900_MHz_Spectrum_Analyzer = WiSpy900X,
+        Spectrum_ADA5_Dual_Band_Spectrum_Analyzer_Rev2 = WiSpyDBx2,
+        WISPY_24X = WiSpy24X,
+
+        // Models the callers name that match none of the above
+        Spectrum_ADA5_2_4_GHz_Bluetooth_and_2_4_Analyzer = 16,
+        Spectrum_ADA5_Dual_Band_900_MHz_and_2_4_GHz_Analyzer = 17,
+        Spectrum_ADA5_Dual_Band_900_MHz_and_2_4_GHz_Analyzer_Rev2 = 18,
+        Chanalyzer_Pro = 19,
+        Chanalyzer_2_4_GHz = 20,
+        WISPY_22 = 21,
+        WISPY_900 = 22,
+        WISPY_900_1 = 23,
+        WISPY_900_1X = 24,
+        WISPY_900_PRO = 25,
+        WISPY_900_PRO_2 = 26,
+        WISPY_24X_POE = 27,
+        WISPY_24X_LEGACY = 28,
+        WISPY_24X_LEGACY_1 = 29,
+        WISPY_24X_PRO = 30,
+        WiSpyDot24X = 31,
+        UNKNOWN = 32
     }
 }

@@ -9,7 +9,7 @@ namespace RalnoVan.WiSpy.Interfaces
     /// One analyzer that can be started, stopped and closed; stopping allows a restart, but closing
     /// does not until the device is reopened.
     /// </summary>
-    public interface ISweepDevice
+    public partial interface ISweepDevice : IDisposable
     {
         #region Device communications
 

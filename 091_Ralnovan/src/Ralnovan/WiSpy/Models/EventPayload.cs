@@ -5,7 +5,7 @@ namespace RalnoVan.WiSpy.Models
     /// <summary>
     /// Generic EventArgs wrapper whose payload can still be replaced after construction.
     /// </summary>
-    public class EventPayload<T> : EventArgs
+    public partial class EventPayload<T> : EventArgs
     {
         public T ItsPayload { get; set; }
 

@@ -14,7 +14,7 @@ namespace RalnoVan.WiSpy.Models
     /// One 64-byte sweep report: 5 header bytes plus 59 sample bytes, so the total is 5 + 59 = 64.
     /// </summary>
     [StructLayout(LayoutKind.Explicit, Size = 64)]
-    public unsafe struct WiSpySweepReport
+    public unsafe partial struct WiSpySweepReport
     {
         [FieldOffset(0)]
         public byte ReportId;

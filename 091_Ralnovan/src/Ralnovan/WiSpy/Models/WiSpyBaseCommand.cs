@@ -5,7 +5,7 @@ namespace RalnoVan.WiSpy.Models
     /// <summary>
     /// Explicit offsets place the three bytes consecutively from zero.
     /// </summary>
-    [StructLayout(LayoutKind.Explicit)]
+    [StructLayout(LayoutKind.Explicit, Size = 4)]
     public struct WiSpyBaseCommand
     {
         [FieldOffset(0)] internal byte Byte0;

@@ -3,8 +3,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
-using RalnoVan.Annotations.TelemetryAttribute;
-using RalnoVan.Telemetry;
 using RalnoVan.WiSpy.Configs;
 using RalnoVan.WiSpy.Extensions;
 using RalnoVan.WiSpy.Interfaces;
@@ -13,7 +11,7 @@ using RalnoVan.WiSpy.Services;
 namespace RalnoVan.WiSpy.Models
 {
     /// <summary>Deals with sweep configurations and processing</summary>
-    public abstract class WiSpyDevice : ISweepDevice
+    public abstract partial class WiSpyDevice : ISweepDevice
     {
         /// <summary>
         /// Pause length between scans; the const is not used in this class.

@@ -87,7 +87,7 @@ namespace RalnoVan.WiSpy.Services
         {
             // Hardware v3 and later already carry the point index, so the report passes through
             // unchanged.
-            if (_deviceConfig.ItsHardwareVType >= Enums.HardwareVType.Three)
+            if (_deviceConfig.ItsHardwareVType >= Enums.HardwareVType.V3)
             {
                 return wiSpySweepReport;
             }
@@ -140,7 +140,7 @@ namespace RalnoVan.WiSpy.Services
             switch (_deviceConfig.ItsHardwareVType)
             {
                 // Prefix the sweep content with the dither index and tag of this packet
-                case Enums.HardwareVType.Three:
+                case Enums.HardwareVType.V3:
                     byte[] temp = new byte[SweepBufferLength + 2];
 
                     temp[0] = sweepReport.CurrentDither;
