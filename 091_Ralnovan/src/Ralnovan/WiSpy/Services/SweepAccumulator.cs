@@ -7,7 +7,7 @@ namespace RalnoVan.WiSpy.Services
     /// Tracks how much of one sweep the packets received so far have filled. Each packet carries
     /// the points that follow the ones already held, up to one sweep buffer of the device
     /// (IDeviceConfig.ItsSweepBufferSize); a packet whose first point is not the next one breaks
-    /// the sweep.
+    /// the sweep, and the next packet at point 0 starts a new one.
     /// </summary>
     public class SweepAccumulator
     {
@@ -23,9 +23,17 @@ namespace RalnoVan.WiSpy.Services
             _windowLength = (int)deviceConfig.ItsSweepBufferSize;
         }
 
-        /// <summary>True when a packet starting at this point continues the sweep held so far.</summary>
+        /// <summary>
+        /// True when a packet starting at this point continues the sweep held so far, or begins a
+        /// new sweep (point 0), in which case any part sweep held is dropped.
+        /// </summary>
         public bool IsNext(int point)
         {
+            if (point == 0)
+            {
+                Restart();
+            }
+
             return point == _filledPoints;
         }
 
