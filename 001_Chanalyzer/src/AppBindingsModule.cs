@@ -1,32 +1,22 @@
 using RalnoVan;
-using RalnoVan.ApplicationStateDataStore;
 using RalnoVan.Chrome;
-using RalnoVan.Chrome.Interface;
-using RalnoVan.Chrome.Themes;
 using RalnoVan.Controller;
-using RalnoVan.Controller.Interface;
 using RalnoVan.Drawing;
 using RalnoVan.ExceptionHandling;
 using RalnoVan.Html.Controllers;
 using RalnoVan.HardwareConfig;
-using RalnoVan.Impl.Properties;
 using RalnoVan.InterfererIdentifier;
 using RalnoVan.InterfererIdentifier.Model;
 using RalnoVan.InterfererIdentifier.SqlStore;
 using RalnoVan.Interface;
 using RalnoVan.Local.SweepDevice;
 using RalnoVan.Local.SweepDevice.Models;
-using RalnoVan.Local.SweepDevice.SweepWiFiDevice;
 using RalnoVan.Local.Wifi;
 using RalnoVan.Local.Wifi.Interface;
-using RalnoVan.WifiFilters.Interface;
 using RalnoVan.Wifi.Filters.Controllers;
-using RalnoVan.Wifi.Filters.View;
-using RalnoVan.RalnovanModelImplementations;
 using RalnoVan.Model;
 using RalnoVan.Model.Interface;
 using RalnoVan.Player;
-using RalnoVan.Presenters;
 using RalnoVan.ReportBuilder;
 using RalnoVan.ReportBuilder.View;
 using RalnoVan.Resources;
@@ -39,10 +29,8 @@ using RalnoVan.ViewModel;
 using RalnoVan.WifiDataStore;
 using Ninject.Modules;
 using RalnoVan.Infrastructure.Interfaces;
-using RalnoVan.View.Interface;
 using RalnoVan.Helper;
 using RalnoVan.DataStoreConnection;
-using RalnoVan.Markers;
 
 /// <summary>
 /// Ninject module that registers the shared views, controllers, data models, data windows, data

@@ -1,6 +1,5 @@
 using RalnoVan;
 using RalnoVan.Chrome;
-using RalnoVan.Chrome.Interface;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Interface;

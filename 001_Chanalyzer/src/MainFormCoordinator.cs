@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Chanalyzer;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Services;
-using RalnoVan.UnilyticsLogger.Services;
 using RalnoVan.View;
 using RalnoVan.ViewModel;
 using RalnoVan.WiFi.Services;

@@ -1,6 +1,5 @@
 using RalnoVan;
 using RalnoVan.Helper;
-using RalnoVan.WiFi.Windows.MainApp;
 using System;
 using System.Diagnostics;
 using System.IO;

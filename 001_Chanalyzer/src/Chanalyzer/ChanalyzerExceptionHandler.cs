@@ -1,7 +1,6 @@
 using Chanalyzer.Properties;
 using RalnoVan.ExceptionHandling;
 using RalnoVan.ExceptionHandling.ViewModels;
-using RalnoVan.ExceptionHandling.Views;
 using RalnoVan.Helper;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using System.Windows.Interop;
-using Chanalyzer.Infrastructure.Diagnostics;
 using RalnoVan.Controller;
 using RalnoVan.Helper;
 using RalnoVan.Infrastructure;

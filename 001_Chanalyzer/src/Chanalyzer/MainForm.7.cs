@@ -6,9 +6,7 @@ namespace Chanalyzer
     using RalnoVan.Infrastructure.Events;
     using RalnoVan.Model.Interface;
     using RalnoVan.ReportBuilder.Event;
-    using RalnoVan.Resources.Strings;
     using RalnoVan.SweepDeviceBase.Models;
-    using RalnoVan.UserNotification;
     using RalnoVan.View;
     using System;
     using System.Collections.Specialized;

@@ -10,7 +10,6 @@ using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Interface;
 using RalnoVan.Local.SweepDevice.Services;
 using RalnoVan.Local.Wifi.Interface;
-using RalnoVan.Markers;
 using RalnoVan.Model;
 using RalnoVan.Model.Interface;
 using RalnoVan.SweepDeviceBase.Services;

@@ -5,7 +5,6 @@ namespace Chanalyzer.Helpers
 
     using RalnoVan.Infrastructure.Helpers;
     using RalnoVan.Model;
-    using RalnoVan.Model.Identification.Devices;
     using RalnoVan.Model.Interface;
     using RalnoVan.SweepDeviceBase.Models;
 
