@@ -98,7 +98,7 @@ internal sealed partial class ChanalyzerBootstrapper: IChanalyzerBootstrapper, I
 			ComposeSessionTimestamp();
 			// Authentication needs the composed container and the analytics logger. A declined
 			// sign-in returns before any module starts or any window opens.
-			if (!GetExportedValue<IChanalyzerAuthenticationService>().Authenticate())
+			if (!GetExportedValue<IChanalyzerAuthenticationService>().CanRunApp())
 			{
 				return;
 			}
@@ -297,7 +297,7 @@ internal sealed partial class ChanalyzerBootstrapper: IChanalyzerBootstrapper, I
 	/// </summary>
 	private void ComposeAuthenticationServices()
 	{
-		ChanalyzerTokenRepository tokenRepository = new ChanalyzerTokenRepository(new System.Net.WebClient());
+		ChanalyzerTokenRepository tokenRepository = new ChanalyzerTokenRepository(GetExportedValue<RalnoVan.Infrastructure.Interfaces.IRegistryIO>());
 		AuthServer authServer = new AuthServer("https://auth.example/", GetAuthClientId(), "<client-secret>");
 		AuthenticationService<User> authenticationService = new AuthenticationService<User>(tokenRepository, authServer, null);
 		// The current user is read once at composition, so importers get a snapshot taken before

@@ -6,7 +6,7 @@ namespace Chanalyzer.Infrastructure
     /// <summary>
     /// Implementations supply named text values gathered when the application closes.
     /// </summary>
-    public interface IAppDataCollector
+    public partial interface IAppDataCollector
     {
         Dictionary<string, string> CollectAppCloseData();
     }

@@ -8,7 +8,7 @@ namespace Chanalyzer.Infrastructure
     /// Exported for composition with MEF.
     /// </summary>
     [Export]
-    public class OptInStateSynchronizer
+    public partial class OptInStateSynchronizer
     {
         /// <summary>
         /// Settings key under which the metrics opt-in choice is stored; renaming it orphans

@@ -26,14 +26,14 @@ namespace Chanalyzer
             SaveToken(
             [CanBeNull] string token)
         {
-            _registryIO.WriteRegistryValue(@"SOFTWARE\RalnoVan\Chanalyzer", "DownloadToken", token, RegistryType.CurrentUser);
+            _registryIO.WriteToRegistry(@"SOFTWARE\RalnoVan\Chanalyzer", "DownloadToken", token, RegistryType.CurrentUser);
         }
 
         [CanBeNull]
         public string
             ReadToken()
         {
-            return _registryIO.ReadRegistryValue(@"SOFTWARE\RalnoVan\Chanalyzer", "DownloadToken", RegistryType.CurrentUser);
+            return _registryIO.ReadFromRegistry(@"SOFTWARE\RalnoVan\Chanalyzer", "DownloadToken", RegistryType.CurrentUser);
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace Chanalyzer
         /// </summary>
         public void DeleteToken()
         {
-            _registryIO.WriteRegistryValue(@"SOFTWARE\RalnoVan\Chanalyzer", "DownloadToken", "", RegistryType.CurrentUser);
+            _registryIO.WriteToRegistry(@"SOFTWARE\RalnoVan\Chanalyzer", "DownloadToken", "", RegistryType.CurrentUser);
         }
     }
 }
