@@ -193,7 +193,7 @@ namespace Chanalyzer
             if ((user != null && GetAuthenticationService().CurrentUser.IsValid) ||
                 GetAuthenticationService().AccessToken != null)
             {
-                eventAggregator.GetEvent<OpenReportEvent>().Publish(new Uri(url));
+                eventAggregator.GetEvent<OpenReportEvent>().Publish(new OpenReportEventArgs(url));
             }
         }
 
