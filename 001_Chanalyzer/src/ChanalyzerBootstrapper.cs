@@ -144,7 +144,7 @@ internal sealed partial class ChanalyzerBootstrapper: IChanalyzerBootstrapper, I
 			// Add throws if "error_occurred" is already a key, so this must run once per
 			// bootstrapper and no collector may supply that key.
 			_additionalDataList.Add("error_occurred", i_errorOccourred.ToString());
-			_unilyticsLogger.LogEvent("ApplicationRun", _additionalDataList, null);
+			_unilyticsLogger.LogAsync("ApplicationRun", _additionalDataList, null);
 		}
 	}
 
@@ -341,7 +341,7 @@ internal sealed partial class ChanalyzerBootstrapper: IChanalyzerBootstrapper, I
 		_unilyticsLogger = _compositionContainer.GetExportedValue<IUnilyticsLogger>();
 		// The final argument, 3u, is passed to the client as given.
 		IUnilyticsLoggerClient loggerClient = new UnilyticsLoggerClient(new Uri("https://analytics.example/"), appInfo.Version, 3u);
-		_unilyticsLogger.Initialize(loggerClient, null);
+		_unilyticsLogger.Use(loggerClient, null);
 	}
 
 	/// <summary>
