@@ -9,9 +9,6 @@ using RalnoVan.Local.Wifi;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.Provisioning.Services;
 using RalnoVan.UnilyticsLogger.Interfaces;
-using RalnoVan.UnilyticsLogger.Services;
-using RalnoVan.UnilyticsLogger.Windows;
-using RalnoVan.UnilyticsLogger.Windows.Services;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;
 using Microsoft.Practices.Prism.Modularity;
@@ -101,7 +98,7 @@ internal sealed partial class ChanalyzerBootstrapper: IChanalyzerBootstrapper, I
 			ComposeSessionTimestamp();
 			// Authentication needs the composed container and the analytics logger. A declined
 			// sign-in returns before any module starts or any window opens.
-			if (!GetExportedValue<IChanalyzerAuthenticationService>().Authenticate())
+			if (!GetExportedValue<IChanalyzerAuthenticationService>().CanRunApp())
 			{
 				return;
 			}
@@ -147,7 +144,7 @@ internal sealed partial class ChanalyzerBootstrapper: IChanalyzerBootstrapper, I
 			// Add throws if "error_occurred" is already a key, so this must run once per
 			// bootstrapper and no collector may supply that key.
 			_additionalDataList.Add("error_occurred", i_errorOccourred.ToString());
-			_unilyticsLogger.LogEvent("ApplicationRun", _additionalDataList, null);
+			_unilyticsLogger.LogAsync("ApplicationRun", _additionalDataList, null);
 		}
 	}
 
@@ -300,7 +297,7 @@ internal sealed partial class ChanalyzerBootstrapper: IChanalyzerBootstrapper, I
 	/// </summary>
 	private void ComposeAuthenticationServices()
 	{
-		ChanalyzerTokenRepository tokenRepository = new ChanalyzerTokenRepository(new System.Net.WebClient());
+		ChanalyzerTokenRepository tokenRepository = new ChanalyzerTokenRepository(GetExportedValue<RalnoVan.Infrastructure.Interfaces.IRegistryIO>());
 		AuthServer authServer = new AuthServer("https://auth.example/", GetAuthClientId(), "<client-secret>");
 		AuthenticationService<User> authenticationService = new AuthenticationService<User>(tokenRepository, authServer, null);
 		// The current user is read once at composition, so importers get a snapshot taken before
@@ -344,7 +341,7 @@ internal sealed partial class ChanalyzerBootstrapper: IChanalyzerBootstrapper, I
 		_unilyticsLogger = _compositionContainer.GetExportedValue<IUnilyticsLogger>();
 		// The final argument, 3u, is passed to the client as given.
 		IUnilyticsLoggerClient loggerClient = new UnilyticsLoggerClient(new Uri("https://analytics.example/"), appInfo.Version, 3u);
-		_unilyticsLogger.Initialize(loggerClient, null);
+		_unilyticsLogger.Use(loggerClient, null);
 	}
 
 	/// <summary>
