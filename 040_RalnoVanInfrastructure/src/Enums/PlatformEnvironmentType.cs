@@ -8,6 +8,7 @@ namespace RalnoVan.Infrastructure.Enums
     {
         Xp,
         Mac,
-        Other
+        Other,
+        XP = Xp, Vista_And_Above, NDIS, Windows = Vista_And_Above, Native = NDIS
     }
 }

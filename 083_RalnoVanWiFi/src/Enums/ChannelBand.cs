@@ -15,5 +15,8 @@ namespace RalnoVan.WiFi.Enums
 		FiveGhzUnii3,
 		FiveGhzIsm,
 		NineHundredMhzIsm,
+		Unknown,
+		SixGhz,
+		TwoPointFourG = TwoGhz, FiveGHz = FiveGhz, Undefined = Unknown,
 	}
 }

@@ -12,5 +12,6 @@ namespace RalnoVan.WiFi.Enums
 		Eighty,
 		OneSixty,
 		EightyPlusEighty,
+		ThreeTwenty,
 	}
 }

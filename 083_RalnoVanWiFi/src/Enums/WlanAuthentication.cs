@@ -11,6 +11,8 @@ namespace RalnoVan.WiFi.Enums
 		WPA = 3,
 		WPA_PSK = 4,
 		WPA2 = 5,
-		WPA2_PSK = 6
+		WPA2_PSK = 6,
+		WEP = 7,
+		WPA2Personal = WPA2_PSK
 	}
 }

@@ -10,6 +10,7 @@ namespace RalnoVan.WiFi.Enums
 		Erp = 5,
 		Ht = 6,
 		Vht = 7,
+		Dot11N = Ht,
 		/// <summary>
 		/// Sits far outside the other values so it cannot collide with them.
 		/// </summary>

@@ -8,7 +8,7 @@ namespace RalnoVan.WiFi.Events
 	/// <summary>
 	/// Carries one batch of scan results, plus the timing and clear flag that go with it.
 	/// </summary>
-	public class ApStoreEventArgs
+	public partial class ApStoreEventArgs
 	{
 		public List<IRawNetworkData> ItsRawNetworkDataList { get; private set; }
 		public TimeSpan ItsTimeSpan { get; private set; }

@@ -21,7 +21,7 @@ namespace RalnoVan.WiFi.Models
   /// Shared base for groups of access points (by network name or by radio), holding the combined
   /// channel, rate, security and signal values shown for a group.
   /// </summary>
-  public abstract class AbstractNetworkDataGroup : NotificationObject, INetworkDataGroup
+  public abstract partial class AbstractNetworkDataGroup : NotificationObject, INetworkDataGroup
   {
     public SortedSet<UInt32> ItsChannelList { get; protected set; }
     public string ItsChannelString { get; protected set; }

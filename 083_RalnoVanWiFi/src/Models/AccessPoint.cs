@@ -9,7 +9,6 @@ using System.Runtime.CompilerServices;
 
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Interfaces;
-using RalnoVan.Infrastructure.Serialization;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.WiFi.Converters;
 using RalnoVan.WiFi.Enums;
@@ -22,7 +21,7 @@ namespace RalnoVan.WiFi.Models
   /// <summary>
   /// One access point seen in scans, with its signal history, phy settings and display state.
   /// </summary>
-  public class AccessPoint : NotificationObject, IAccessPoint
+  public partial class AccessPoint : NotificationObject, IAccessPoint
   {
     public HarmonyState ItsHarmonyState { get; set; }
 

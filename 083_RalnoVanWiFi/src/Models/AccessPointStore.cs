@@ -17,7 +17,7 @@ namespace RalnoVan.WiFi.Models
   /// <summary>
   /// Keeps the access points from scans and drops ones older than the cutoff time.
   /// </summary>
-  public class AccessPointStore : IDisposable, IAccessPointStore, IPartImportsSatisfiedNotification
+  public partial class AccessPointStore : IDisposable, IAccessPointStore, IPartImportsSatisfiedNotification
   {
     /// <summary>
     /// Settings key that switches vendor lookup on or off.

@@ -19,7 +19,7 @@ namespace RalnoVan.WiFi.Models
   /// <summary>
   /// Groups access points that share a network name.
   /// </summary>
-  public class EssidGroup : AbstractNetworkDataGroup
+  public partial class EssidGroup : AbstractNetworkDataGroup
   {
     public string ItsEssid { get; private set; }
 

@@ -20,7 +20,7 @@ namespace RalnoVan.WiFi.Models
   /// Shared through MEF. Maps each network name key to the access points that share it.
   /// </summary>
   [Export(typeof(EssidStore))]
-  public class EssidStore : IDisposable
+  public partial class EssidStore : IDisposable
   {
     private readonly Dictionary<EssidDictionaryKey, List<IAccessPoint>> _EssidAccessPointDictionary = new Dictionary<EssidDictionaryKey, List<IAccessPoint>>();
     private readonly IEventAggregator _eventAggregator;
@@ -36,7 +36,7 @@ namespace RalnoVan.WiFi.Models
     /// Key made from the network name and vendor name, comparable and equatable so it can act as a
     /// dictionary key.
     /// </summary>
-    public class EssidDictionaryKey : IComparable<EssidDictionaryKey>, IEquatable<EssidDictionaryKey>
+    public partial class EssidDictionaryKey : IComparable<EssidDictionaryKey>, IEquatable<EssidDictionaryKey>
     {
       private readonly string _essidName;
       private string _vendorName;

@@ -15,7 +15,7 @@ namespace RalnoVan.WiFi.Models
   /// Set of access points that share or overlap a channel with a group, plus the strongest group
   /// among them.
   /// </summary>
-  public class HarmonyDataGroup
+  public partial class HarmonyDataGroup
   {
     public INetworkDataGroup ItsStrongestDataGroup { get; private set; }
     public int ItsCount { get; private set; }

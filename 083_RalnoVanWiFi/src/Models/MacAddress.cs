@@ -8,7 +8,7 @@ namespace RalnoVan.WiFi.Models
   /// <summary>
   /// Hardware address kept as bytes, as strings and as numbers, in a full form and a radio form.
   /// </summary>
-  public class MacAddress : IMacAddress, IComparable<IMacAddress>
+  public partial class MacAddress : IMacAddress, IComparable<IMacAddress>
   {
     public byte[] ItsBytes { get; }
     /// <summary>

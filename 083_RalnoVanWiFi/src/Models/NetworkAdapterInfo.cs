@@ -7,7 +7,7 @@ namespace RalnoVan.WiFi.Models
   /// <summary>
   /// Identifies a wireless adapter by name and GUID.
   /// </summary>
-  public class NetworkAdapterInfo
+  public partial class NetworkAdapterInfo
   {
     public string ItsAdapterName { get; set; }
     /// <summary>

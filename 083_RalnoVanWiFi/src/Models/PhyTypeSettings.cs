@@ -16,7 +16,7 @@ namespace RalnoVan.WiFi.Models
   /// <summary>
   /// Radio and phy details read from one access point.
   /// </summary>
-  public class PhyTypeSettings
+  public partial class PhyTypeSettings
   {
     public ChannelWidthSupport ItsChannelWidth { get; set; }
 

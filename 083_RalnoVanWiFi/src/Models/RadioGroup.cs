@@ -17,7 +17,7 @@ namespace RalnoVan.WiFi.Models
   /// <summary>
   /// Groups access points by radio, keyed on the radio form of the BSSID.
   /// </summary>
-  public class RadioGroup : AbstractNetworkDataGroup
+  public partial class RadioGroup : AbstractNetworkDataGroup
   {
     /// <summary>
     /// Getter-only, so the value is fixed at construction.

@@ -22,7 +22,7 @@ namespace RalnoVan.WiFi.Models
   /// Shared through MEF. Maps each radio key to the access points that belong to it.
   /// </summary>
   [Export(typeof(RadioStore))]
-  public class RadioStore : IDisposable
+  public partial class RadioStore : IDisposable
   {
     private readonly Dictionary<RadioDictionaryKey, List<IAccessPoint>> _RadioAccessPointDictionary = new Dictionary<RadioDictionaryKey, List<IAccessPoint>>();
     private readonly IEventAggregator _eventAggregator;
@@ -37,7 +37,7 @@ namespace RalnoVan.WiFi.Models
     /// Key made from the radio address value, band and frequency, comparable and equatable for
     /// dictionary use.
     /// </summary>
-    public class RadioDictionaryKey : IComparable<RadioDictionaryKey>, IEquatable<RadioDictionaryKey>
+    public partial class RadioDictionaryKey : IComparable<RadioDictionaryKey>, IEquatable<RadioDictionaryKey>
     {
       private readonly ulong _radioSqueeze;
       private ChannelBand _channelBand;

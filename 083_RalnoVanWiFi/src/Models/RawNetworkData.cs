@@ -8,7 +8,7 @@ namespace RalnoVan.WiFi.Models
   /// <summary>
   /// One unprocessed scan result, before it becomes an AccessPoint.
   /// </summary>
-  public class RawNetworkData : IRawNetworkData
+  public partial class RawNetworkData : IRawNetworkData
   {
     private IMacAddress _Bssid;
     public IMacAddress ItsBssid { get { return _Bssid; } set { _Bssid = value; } }

@@ -18,7 +18,7 @@ namespace RalnoVan.WiFi.Models
   /// <summary>
   /// Signal history of one access point, with its last, max and average values.
   /// </summary>
-  public class RssiData : NotificationObject
+  public partial class RssiData : NotificationObject
   {
     /// <summary>
     /// Guards _rssiLog; take it before any read or write of the log.

@@ -6,7 +6,7 @@ namespace RalnoVan.WiFi.Models
   /// <summary>
   /// Wraps the selected group so an alias can be edited from the view.
   /// </summary>
-  public class SelectedNetworkDataGroupViewModel : NotificationObject
+  public partial class SelectedNetworkDataGroupViewModel : NotificationObject
   {
     private INetworkDataGroup _underlyingNetworkDataGroup;
     public INetworkDataGroup ItsUnderlyingNetworkDataGroup { get { return _underlyingNetworkDataGroup; } set { _underlyingNetworkDataGroup = value; } }

@@ -1,0 +1,95 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using RalnoVan.WiFi.Interfaces;
+
+namespace RalnoVan.WiFi.Models
+{
+  public partial class MacAddress
+  {
+    /// <summary>
+    /// Radios that serve several BSSIDs vary the low nibble of the last octet; the radio form
+    /// clears it.
+    /// </summary>
+    private const byte RADIO_MASK = 0xF0;
+
+    /// <summary>
+    /// Reads "aa:bb:cc:dd:ee:ff" (':' or '-' separated, or 12 hex digits).
+    /// </summary>
+    /// <exception cref="FormatException">The text is not six hex octets.</exception>
+    public MacAddress(string macAddress) : this(Parse(macAddress))
+    {
+    }
+
+    public MacAddress(byte[] bytes)
+    {
+      if (bytes == null || bytes.Length != 6)
+      {
+        throw new ArgumentException("a MAC address has 6 bytes", "bytes");
+      }
+      _bytes = (byte[])bytes.Clone();
+      ItsBytes = _bytes;
+      byte[] radio = (byte[])bytes.Clone();
+      radio[5] &= RADIO_MASK;
+      _ulongValue = ToUlong(bytes);
+      _ulongRadioValue = ToUlong(radio);
+      ItsUlongValue = _ulongValue;
+      ItsUlongRadioValue = _ulongRadioValue;
+      ItsStringValue = Format(bytes);
+      ItsRadioStringValue = Format(radio);
+      ItsType = (bytes[0] & 0x01) == 0 ? MacAddressType.Normal
+        : bytes.All(b => b == 0xFF) ? MacAddressType.Broadcast : MacAddressType.Unknown;
+    }
+
+    public IMacAddress Clone()
+    {
+      return new MacAddress(_bytes);
+    }
+
+    public int CompareTo(IMacAddress other)
+    {
+      return other == null ? 1 : ItsUlongValue.CompareTo(other.ItsUlongValue);
+    }
+
+    public override bool Equals(object obj)
+    {
+      IMacAddress other = obj as IMacAddress;
+      return other != null && other.ItsUlongValue == ItsUlongValue;
+    }
+
+    public override int GetHashCode()
+    {
+      return ItsUlongValue.GetHashCode();
+    }
+
+    public override string ToString()
+    {
+      return ItsStringValue;
+    }
+
+    private static byte[] Parse(string macAddress)
+    {
+      string hex = (macAddress ?? string.Empty).Replace(":", string.Empty).Replace("-", string.Empty).Trim();
+      if (hex.Length != 12)
+      {
+        throw new FormatException("not a MAC address: " + macAddress);
+      }
+      byte[] bytes = new byte[6];
+      for (int i = 0; i < 6; i++)
+      {
+        bytes[i] = byte.Parse(hex.Substring(i * 2, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
+      }
+      return bytes;
+    }
+
+    private static ulong ToUlong(byte[] bytes)
+    {
+      return bytes.Aggregate(0UL, (value, b) => (value << 8) | b);
+    }
+
+    private static string Format(byte[] bytes)
+    {
+      return string.Join(":", bytes.Select(b => b.ToString("X2", CultureInfo.InvariantCulture)));
+    }
+  }
+}

@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using System.Linq;
+using RalnoVan.WiFi.Enums;
+
+namespace RalnoVan.WiFi.Models
+{
+  public partial class PhyTypeSettings
+  {
+    public PhyTypeSettings()
+    {
+      ItsFriendlyPhyTypes = new List<PhyTypeEnum>();
+      ItsMcsIndices = new List<int>();
+      ItsRates = new List<double>();
+      ItsSupportedPhyTypes = new List<WlanPhyType>();
+      ItsSupportedPhyTypesString = string.Empty;
+      BasicRateSet = new List<double>();
+    }
+
+    /// <summary>
+    /// Takes the supported rates (Mbps) and keeps their bounds; an empty list gives 0 for both.
+    /// </summary>
+    public void SetRates(IEnumerable<double> rates)
+    {
+      ItsRates = rates.Distinct().OrderBy(r => r).ToList();
+      ItsMinRate = ItsRates.Count > 0 ? ItsRates.First() : 0;
+      ItsMaxRate = ItsRates.Count > 0 ? ItsRates.Last() : 0;
+    }
+
+    /// <summary>
+    /// Takes the phy types the access point reports; the string lists them with ", ".
+    /// </summary>
+    public void SetSupportedPhyTypes(IEnumerable<WlanPhyType> phyTypes)
+    {
+      ItsSupportedPhyTypes = phyTypes.Distinct().ToList();
+      ItsPhyType = ItsSupportedPhyTypes.Count > 0 ? ItsSupportedPhyTypes.Max() : WlanPhyType.Unknown;
+      ItsSupportedPhyTypesString = string.Join(", ", ItsSupportedPhyTypes);
+    }
+
+    // Names the channel converter and the Windows scanner use for the same settings.
+    public uint BeaconChannel { get { return ItsPrimaryChannel; } set { ItsPrimaryChannel = value; } }
+    public ChannelBand ChannelBand { get; set; }
+    public ChannelBand Band { get { return ChannelBand; } set { ChannelBand = value; } }
+    public bool HasSecondaryChannel { get { return ItsSecondaryChannelValid; } }
+    public uint SecondaryChannel { get { return ItsSecondaryChannel; } }
+    public WlanPhyType PhyType { get { return ItsPhyType; } }
+    public ChannelWidthSupport ChannelWidthSupport { get { return ItsChannelWidth; } }
+    public List<WlanPhyType> PhyTypes { get { return ItsSupportedPhyTypes; } }
+    public List<double> SupportedDataRates { get { return ItsRates; } set { SetRates(value); } }
+    public List<double> BasicRateSet { get; set; }
+    public uint OperationalFrequencyInMhz { get; set; }
+  }
+}
