@@ -9,6 +9,7 @@ using Xunit;
 
 namespace RalnoVan.Tests.WiFi
 {
+	[Collection(WiFiScanFixture.AdapterCollection)]
 	public class ClassicScanTests
 	{
 		private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(20);

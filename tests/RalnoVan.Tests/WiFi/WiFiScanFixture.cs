@@ -21,6 +21,12 @@ namespace RalnoVan.Tests.WiFi
 	/// </summary>
 	internal sealed class WiFiScanFixture : IDisposable
 	{
+		/// <summary>
+		/// The ManagedWifi adapters are machine-wide, so the tests that plug them in run one at a
+		/// time.
+		/// </summary>
+		public const string AdapterCollection = "ManagedWifi adapters";
+
 		public readonly IEventAggregator EventAggregator = new EventAggregator();
 		public readonly CompositionContainer Container;
 		public readonly AccessPointStore AccessPointStore;
