@@ -12,8 +12,8 @@ namespace App.Wifi
         public NativeWifiDeviceMonitor()
         {
             InitObject();
-            MyClient.InterfaceArrivedEvent.MyEvent += InterfaceArrivedEvent_MyEvent;
-            MyClient.InterfaceRemovedEvent.MyEvent += InterfaceRemovedEvent_MyEvent;
+            MyClient.InterfaceArrivedEvent.ItsEvent += InterfaceArrivedEvent_MyEvent;
+            MyClient.InterfaceRemovedEvent.ItsEvent += InterfaceRemovedEvent_MyEvent;
         }
 
         /// <summary>
@@ -22,8 +22,8 @@ namespace App.Wifi
         /// </summary>
         public override void Dispose()
         {
-            MyClient.InterfaceArrivedEvent.MyEvent -= InterfaceArrivedEvent_MyEvent;
-            MyClient.InterfaceRemovedEvent.MyEvent -= InterfaceRemovedEvent_MyEvent;
+            MyClient.InterfaceArrivedEvent.ItsEvent -= InterfaceArrivedEvent_MyEvent;
+            MyClient.InterfaceRemovedEvent.ItsEvent -= InterfaceRemovedEvent_MyEvent;
         }
 
 
