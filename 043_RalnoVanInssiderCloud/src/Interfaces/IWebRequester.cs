@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Properties;
 using RestSharp;
+using IRestResponse = RestSharp.RestResponse;
 
 namespace RalnoVan.Inssider.Cloud.Interfaces
 {

@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 using RalnoVan.Infrastructure.Properties;
 using RestSharp;
+using IRestResponse = RestSharp.RestResponse;
 
 namespace RalnoVan.InssiderPro.Interfaces
 {

@@ -18,19 +18,18 @@ namespace RalnoVan.Technician.Windows.Services
         /// <summary>
         /// Virtual so a derived saver can replace the upload.
         /// </summary>
-        public virtual async Task<IRestResponse> SaveReportAsync(string report)
+        public virtual async Task<RestResponse> SaveReportAsync(string report)
         {
-            var request = new RestRequest(Method.POST);
+            var request = new RestRequest("", Method.Post);
             request.AddHeader("x-api-key", m_reportApiKey);
 
             request.AddParameter("technicianId", report, ParameterType.RequestBody);
 
-            var client = new RestClient(m_reportUrl);
+            var client = new RestClient(new RestClientOptions(m_reportUrl) { Timeout = TimeSpan.FromMinutes(1.0) });
             // The timeout is in milliseconds, so one minute gives 60000.
-            client.Timeout = (int)TimeSpan.FromMinutes(1.0).TotalMilliseconds;
 
             // The continuation is not tied to the caller's context.
-            var response = await client.ExecuteTaskAsync(request).ConfigureAwait(false);
+            var response = await client.ExecuteAsync(request).ConfigureAwait(false);
 
             return response;
         }
