@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using RalnoVan.Infrastructure.ViewModels;
+using RalnoVan.Inssider.Cloud.Models;
 using Newtonsoft.Json;
 
 namespace RalnoVan.Cloud.Models

@@ -248,7 +248,7 @@ namespace RalnoVan.Cloud.Services
         private async Task<RalnoVanWebResponse> SendRequestAsync(HttpMethod method, Uri fullUrl, string authToken,
                                         string jsonPayload, CancellationToken cancellationToken)
         {
-            var proxy = _proxyConfigurationService.GetWebProxy();
+            var proxy = _proxyConfigurationService.ConfigureProxy();
             var response = await SendRequestAsync(method, fullUrl, authToken, jsonPayload, proxy, cancellationToken).ConfigureAwait(false);
             // A status code of 0 is set only by the catch block below, meaning no HTTP response
             // arrived at all. Any real response, including 4xx or 5xx, is returned as is and never

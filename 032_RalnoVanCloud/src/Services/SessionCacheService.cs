@@ -1,3 +1,6 @@
+using RalnoVan.Cloud.Constants;
+using RalnoVan.Cloud.Extensions;
+using RalnoVan.Cloud.Helpers;
 using RalnoVan.Cloud.Interfaces;
 using RalnoVan.Cloud.Models;
 using RalnoVan.Infrastructure.Interfaces;
@@ -344,8 +347,8 @@ namespace RalnoVan.Cloud.Services
                         // not clear allCachedSessionsSentSuccessfully.
                         continue;
                     }
-                    var response = await _wfApiService.SubmitNetworkLogRalnoVanWebRequestAsync(authToken, cachedSession.ScanGroupId, cachedSession.GetSessionAsJSONString(), cancellationToken);
-                    var shouldDeleteCachedSession = _wfApiService.ShouldDeleteCachedSession(response.TheWebResponseCode);
+                    var response = await _wfApiService.SendSessionAsync(authToken, cachedSession.ItsTeamId, cachedSession.GetSessionAsJSONString(), cancellationToken);
+                    var shouldDeleteCachedSession = _wfApiService.IsSuccess(response.StatusCode);
                     // An Unauthorized response deletes the cached file too, so that session is
                     // never retried.
                     if (shouldDeleteCachedSession || response.TheWebResponseCode == WebResponseCode.Unauthorized)

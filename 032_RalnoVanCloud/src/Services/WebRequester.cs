@@ -250,7 +250,7 @@ namespace RalnoVan.Cloud.Services
         /// </summary>
         private async Task<RestResponse> Send([NotNull] RestRequest request, [NotNull] string url, [NotNull] CancellationToken cancellationToken)
         {
-            var proxy = _proxyConfigurationService.GetWebProxy();
+            var proxy = _proxyConfigurationService.ConfigureProxy();
             var result = await Send(request, url, proxy, cancellationToken).ConfigureAwait(false);
 
             if ((int)result.StatusCode != 0)

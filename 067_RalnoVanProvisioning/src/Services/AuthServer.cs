@@ -5,7 +5,7 @@ using RalnoVan.Infrastructure.Properties;
 
 namespace RalnoVan.Provisioning.Services
 {
-    public class AuthServer
+    public partial class AuthServer
     {
         private string _itsLoginUrl;
         private byte[] _itsPublicKey;

@@ -8,6 +8,7 @@ using System.Security;
 using System.Threading.Tasks;
 using RalnoVan.Infrastructure.Properties;
 using RalnoVan.Provisioning.Models;
+using RalnoVan.Provisioning.Windows.Services;
 using Microsoft.IdentityModel.JsonWebTokens;
 using Newtonsoft.Json;
 

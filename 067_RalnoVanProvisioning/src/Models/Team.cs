@@ -1,0 +1,29 @@
+using RalnoVan.Infrastructure.Properties;
+
+namespace RalnoVan.Provisioning.Models
+{
+    /// <summary>
+    /// A team of the user; sites and sessions belong to its organization.
+    /// </summary>
+    public class Team
+    {
+        [CanBeNull]
+        public string ItsTeamId { get; set; }
+
+        public uint ItsOrganizationId { get; set; }
+
+        [CanBeNull]
+        public string ItsName { get; set; }
+
+        [CanBeNull]
+        public Subscription ItsSubscription { get; set; }
+
+        /// <summary>
+        /// The id the cloud calls send for this team.
+        /// </summary>
+        public uint GetId()
+        {
+            return ItsOrganizationId;
+        }
+    }
+}

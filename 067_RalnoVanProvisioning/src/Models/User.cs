@@ -1,0 +1,48 @@
+using RalnoVan.Infrastructure.Properties;
+
+namespace RalnoVan.Provisioning.Models
+{
+    /// <summary>
+    /// The signed-in user, or a guest when no valid token was found. Built by
+    /// <see cref="RalnoVan.Provisioning.Services.UserFactory{T}"/>.
+    /// </summary>
+    public class User
+    {
+        /// <summary>
+        /// The raw token the user was built from; null for a guest.
+        /// </summary>
+        [CanBeNull]
+        public string ItsToken { get; internal set; }
+
+        /// <summary>
+        /// True only for a user built from a validated token.
+        /// </summary>
+        public virtual bool ItsAuthenticatedFlag => !string.IsNullOrEmpty(ItsToken);
+
+        [CanBeNull]
+        public string ItsEmail { get; internal set; }
+
+        /// <summary>
+        /// The teams the user belongs to; empty for a guest.
+        /// </summary>
+        [NotNull]
+        public Team[] Teams { get; internal set; } = new Team[0];
+
+        [CanBeNull]
+        public Team ItsSelectedTeam { get; set; }
+
+        public bool IsLoggedIn()
+        {
+            return ItsAuthenticatedFlag;
+        }
+
+        /// <summary>
+        /// The credential the cloud calls send for this user; null for a guest.
+        /// </summary>
+        [CanBeNull]
+        public string GetUserCookie()
+        {
+            return ItsToken;
+        }
+    }
+}
