@@ -1,4 +1,5 @@
 using RalnoVan.Cloud.Models;
+using Bandwidth = RalnoVan.Inssider.Cloud.Models.Bandwidth;
 using RalnoVan.Infrastructure.Events;
 
 namespace RalnoVan.Cloud.Events

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using RalnoVan.Cloud.Models;
+using RoomSnapshot = RalnoVan.Inssider.Cloud.Models.RoomSnapshot;
 using RalnoVan.Infrastructure.Properties;
 
 namespace RalnoVan.Cloud.Interfaces

@@ -1,4 +1,8 @@
 using RalnoVan.Cloud.Models;
+using Bandwidth = RalnoVan.Inssider.Cloud.Models.Bandwidth;
+using LocalNetworkDetails = RalnoVan.Inssider.Cloud.Models.LocalNetworkDetails;
+using RoomSnapshot = RalnoVan.Inssider.Cloud.Models.RoomSnapshot;
+using UserNetworkActivities = RalnoVan.Inssider.Cloud.Models.UserNetworkActivities;
 using RalnoVan.Infrastructure.Properties;
 using System.Threading.Tasks;
 

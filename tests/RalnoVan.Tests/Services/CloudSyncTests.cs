@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using RalnoVan.Cloud.Interfaces;
+using RalnoVan.Cloud.Models;
+using RalnoVan.Cloud.Properties;
+using CloudSettings = RalnoVan.Cloud.Properties.Settings;
+using RalnoVan.Cloud.Services;
+using RalnoVan.Infrastructure.Interfaces;
+using RalnoVan.Inssider.Cloud.Models;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using Room = RalnoVan.Cloud.Models.Room;
+
+namespace RalnoVan.Tests.Services
+{
+	/// <summary>
+	/// The cloud services as MEF composes them (their exports, importing constructors and the
+	/// addresses exported from the cloud settings) against the local cloud stand-in.
+	/// </summary>
+	public class CloudSyncTests : IDisposable
+	{
+		private const uint Team = 7;
+		private readonly CloudServer.CloudServer _server = new CloudServer.CloudServer();
+		private readonly string _cacheFolder = Path.Combine(Path.GetTempPath(), "cloud-cache-" + Guid.NewGuid().ToString("N"));
+		private readonly SettingsStore _settings = new SettingsStore();
+		private readonly CompositionContainer _container;
+
+		public CloudSyncTests()
+		{
+			CloudSettings.Default.siteDataUrl = _server.SiteDataUrl;
+			CloudSettings.Default.apAliasUrl = _server.ApAliasUrl;
+			var catalog = new TypeCatalog(typeof(WebRequester), typeof(RalnoVanWiFiInfoService), typeof(SessionCacheService), typeof(CloudUrlExports));
+			_container = new CompositionContainer(catalog);
+			_container.ComposeExportedValue<IProxyConfigurationService>(new NoProxy());
+			_container.ComposeExportedValue<IAppSettingsAccessor>(_settings);
+		}
+
+		public void Dispose()
+		{
+			_container.Dispose();
+			_server.Dispose();
+			if (Directory.Exists(_cacheFolder))
+				Directory.Delete(_cacheFolder, true);
+		}
+
+		private ISessionCacheService CacheWithOneVisit(string siteName, string roomName, long timestamp)
+		{
+			var cache = _container.GetExportedValue<ISessionCacheService>();
+			cache.InitializeWithCacheFolderPath(_cacheFolder);
+			var session = new Session(Team) { ItsSiteName = siteName };
+			session.ItsNewRooms.Add(new Room(-1, roomName));
+			session.ItsRoomSnapshots.Add(new RoomSnapshot { ItsRoomId = -1, ItsTimestamp = timestamp });
+			cache.CacheSession(session);
+			return cache;
+		}
+
+		private string[] CachedSessions() => Directory.GetFiles(_cacheFolder, "*.sesh");
+
+		[Fact]
+		public void SitesRoomsSnapshotsAndAliasesSyncWithTheCloud()
+		{
+			// Snapshots of a visit: the cached session goes up, the cloud makes its site and room.
+			var cache = CacheWithOneVisit("Office", "Lab", 1000);
+			Assert.True(cache.SendCachedEventsFromPreviousSessionsAsync("token", CancellationToken.None).Result);
+			Assert.Empty(CachedSessions());
+			var upload = _server.Received.Single(r => r.Method == "POST");
+			Assert.Equal("Authorization token", upload.Headers["Authorization"]);
+			Assert.Equal(1000L, (long)JObject.Parse(upload.Body)["room_snapshots"][0]["timestamp"]);
+
+			// Sites of the team, with their rooms, come back from the lookup.
+			var info = _container.GetExportedValue<IRalnoVanWiFiInfoService>();
+			var siteAnswer = info.SendSiteInfoRequestAsync("token", Team, "MTIzNA==", CancellationToken.None).Result;
+			Assert.True(info.IsSuccess(siteAnswer.StatusCode));
+			var sites = JObject.Parse(siteAnswer.GetResponseString())["data"]["sites"].ToObject<List<SiteInfo>>();
+			var office = Assert.Single(sites);
+			Assert.Equal("Office", office.name);
+			Assert.True(office.id > 0);
+			Assert.Equal("Lab", Assert.Single(office.ItsRoomsList).ItsName);
+
+			// Access point aliases: added, read back, renamed.
+			var added = info.SendNewAliasesAsync("token", Team, "[{\"mac_address\": 1108152157446, \"ap_alias\": \"Lobby\"}]", CancellationToken.None).Result;
+			Assert.Equal(HttpStatusCode.Created, added.StatusCode);
+			long aliasId = (long)JObject.Parse(added.Content)["data"][0]["id"];
+			Assert.True(info.SendUpdatedAliasAsync("token", Team, aliasId, "{\"ap_alias\": \"Hall\"}", CancellationToken.None).Result.IsSuccess);
+			Assert.Equal("Hall", (string)Assert.Single(_server.Aliases)["ap_alias"]);
+
+			// The RestSharp requester reads the same aliases, sending its token and team as headers.
+			var requester = _container.GetExportedValue<IWebRequester>();
+			var aliases = requester.SendApAliasRequestAsync("token", Team, CancellationToken.None).Result;
+			Assert.Equal(HttpStatusCode.OK, aliases.StatusCode);
+			Assert.Equal("Hall", (string)JObject.Parse(aliases.Content)["data"][0]["ap_alias"]);
+			var read = _server.Received.Last();
+			Assert.Equal("Bearer token", read.Headers["Authorization"]);
+			Assert.Equal("7", read.Headers["Team-Id"]);
+		}
+
+		[Fact]
+		public void ACachedSessionRefusedForWantOfSignInIsDropped()
+		{
+			var cache = CacheWithOneVisit("Office", "Lab", 1000);
+
+			Assert.True(cache.SendCachedEventsFromPreviousSessionsAsync(null, CancellationToken.None).Result);
+
+			Assert.Empty(CachedSessions());
+			Assert.Empty(_server.Sites);
+		}
+
+		[Fact]
+		public void ACachedSessionIsKeptAndTheUserToldWhenTheCloudIsOutOfReach()
+		{
+			var cache = CacheWithOneVisit("Office", "Lab", 1000);
+			_server.Dispose();
+
+			Assert.False(cache.SendCachedEventsFromPreviousSessionsAsync("token", CancellationToken.None).Result);
+
+			Assert.Single(CachedSessions());
+			Assert.Equal(true, _settings.Values["itsCacheSendCanceled"]);
+		}
+
+		[Fact]
+		public void AnAliasOfAnotherTeamCannotBeRenamed()
+		{
+			var info = _container.GetExportedValue<IRalnoVanWiFiInfoService>();
+			var added = info.SendNewAliasesAsync("token", Team, "[{\"mac_address\": 1, \"ap_alias\": \"Lobby\"}]", CancellationToken.None).Result;
+			long aliasId = (long)JObject.Parse(added.Content)["data"][0]["id"];
+
+			var renamed = info.SendUpdatedAliasAsync("token", Team + 1, aliasId, "{\"ap_alias\": \"Hall\"}", CancellationToken.None).Result;
+
+			Assert.False(info.IsSuccess(renamed.StatusCode));
+			Assert.Equal("Lobby", (string)Assert.Single(_server.Aliases)["ap_alias"]);
+		}
+
+		private sealed class NoProxy : IProxyConfigurationService
+		{
+			public string ItsProxyHttp => string.Empty;
+			public string ItsProxyPort => string.Empty;
+			public RalnoVan.Infrastructure.Interfaces.ICredentials ItsCredentials => null;
+			public void Save(string itsProxyHttp, string itsProxyPort, string itsProxyUser, string itsProxyPass) { }
+			public IWebProxy ConfigureProxy() => null;
+		}
+
+		private sealed class SettingsStore : IAppSettingsAccessor
+		{
+			public readonly Dictionary<string, object> Values = new Dictionary<string, object>();
+			public T ReadDefaultSetting<T>(string key) => Values.TryGetValue(key, out var value) ? (T)value : default(T);
+			public void WriteDefaultSetting<T>(string key, T value) => Values[key] = value;
+		}
+	}
+}
