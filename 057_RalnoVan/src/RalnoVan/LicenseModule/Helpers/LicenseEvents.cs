@@ -4,6 +4,7 @@ using RalnoVan.LicenseModule.Models;
 
 namespace RalnoVan.LicenseModule.Helpers
 {
+    using License = RalnoVan.LicenseModule.Models.License;
     #region Ui Prompts
 
     public class InvalidRegistrationEvent : BaseEvent<string>

@@ -5,6 +5,7 @@ using RalnoVan.Infrastructure.Properties;
 
 namespace RalnoVan.LicenseModule.Helpers
 {
+    using License = RalnoVan.LicenseModule.Models.License;
     public static class LicenseExtensions
     {
         public static bool SupportsFeature([CanBeNull] this License license, string featureKey)

@@ -2,6 +2,7 @@ using RalnoVan.LicenseModule.Models;
 
 namespace RalnoVan.LicenseModule.Interfaces
 {
+    using License = RalnoVan.LicenseModule.Models.License;
     /// <summary>
     /// Checks an enterprise license's validity and whether it has passed its expiry.
     /// </summary>

@@ -4,6 +4,7 @@ using RalnoVan.LicenseModule.Models;
 
 namespace RalnoVan.LicenseModule.Interfaces
 {
+    using License = RalnoVan.LicenseModule.Models.License;
     /// <summary>
     /// Turns a feature specification into a license type, reporting expiry and outcome through out
     /// parameters.

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 
 namespace RalnoVan.LicenseModule.Interfaces
 {
+    using License = RalnoVan.LicenseModule.Models.License;
     /// <summary>
     /// Attempts to reactivate a cached license, returning the resulting license.
     /// </summary>

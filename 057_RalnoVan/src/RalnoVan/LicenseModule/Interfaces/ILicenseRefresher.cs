@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 
 namespace RalnoVan.LicenseModule.Interfaces
 {
+    using License = RalnoVan.LicenseModule.Models.License;
     /// <summary>
     /// Refreshes a license, either only when needed or forcibly, async or blocking.
     /// </summary>

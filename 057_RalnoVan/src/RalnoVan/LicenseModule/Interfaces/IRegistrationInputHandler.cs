@@ -2,6 +2,7 @@ using RalnoVan.LicenseModule.Models;
 
 namespace RalnoVan.LicenseModule.Interfaces
 {
+    using License = RalnoVan.LicenseModule.Models.License;
     /// <summary>
     /// Drives user-facing registration and reacts when the genuine grace period ends.
     /// </summary>

@@ -6,6 +6,7 @@ using RalnoVan.LicenseModule.Services;
 
 namespace RalnoVan.LicenseModule.Interfaces
 {
+    using License = RalnoVan.LicenseModule.Models.License;
     public class SubscriptionLicenseFeatureExtractor : ILicenseFeatureExtractor
     {
         private static readonly string ExpirationFeatureName = StringTableLoader.GetString(10077);

@@ -14,6 +14,7 @@ using RalnoVan.Infrastructure.Enums;
 
 namespace RalnoVan.LicenseModule.Models
 {
+    using INetworkConnectionService = RalnoVan.LicenseModule.Interfaces.INetworkConnectionService;
     /// <summary>
     /// Base class for handling the actual dialog with the customer's input.
     /// </summary>

@@ -13,6 +13,7 @@ using wyDay.TurboActivate;
 
 namespace RalnoVan.LicenseModule.Services
 {
+    using License = RalnoVan.LicenseModule.Models.License;
     /// <summary>
     /// This is the License Interaction Service Class
     /// </summary>

@@ -10,6 +10,9 @@ using System.ComponentModel.Composition;
 
 namespace RalnoVan.LicenseModule.Services
 {
+  using INetworkConnectionService = RalnoVan.LicenseModule.Interfaces.INetworkConnectionService;
+  using IRegistryIO = RalnoVan.LicenseModule.Interfaces.IRegistryIO;
+  using License = RalnoVan.LicenseModule.Models.License;
   [Export(typeof(ILicenseReactivator)), Export(typeof(LicenseReactivator))]
   public class LicenseReactivator : ILicenseReactivator
   {

@@ -10,6 +10,7 @@ using RalnoVan.Infrastructure.Services;
 
 namespace RalnoVan.LicenseModule.Services
 {
+    using License = RalnoVan.LicenseModule.Models.License;
     /// <summary>
     /// It is exported under both the concrete type and the interface, so imports of either contract
     /// resolve to this class.

@@ -14,6 +14,8 @@ using RalnoVan.LicenseModule.Properties;
 
 namespace RalnoVan.LicenseModule.Services
 {
+    using IRegistryIO = RalnoVan.LicenseModule.Interfaces.IRegistryIO;
+    using License = RalnoVan.LicenseModule.Models.License;
     [Export]
     public class LocalLicenseStorageService
     {

@@ -10,6 +10,7 @@ using wyDay.TurboActivate;
 
 namespace RalnoVan.LicenseModule.Services
 {
+    using License = RalnoVan.LicenseModule.Models.License;
     /// <summary>
     /// Provides convenient wrapper around TurboActivate library.
     /// </summary>
