@@ -1,0 +1,107 @@
+using System;
+using System.Linq;
+using System.Security;
+using System.Security.Cryptography;
+using Microsoft.IdentityModel.JsonWebTokens;
+using Microsoft.IdentityModel.Tokens;
+using RalnoVan.Provisioning.Models;
+using RalnoVan.Provisioning.Services;
+using ITokenRepository = RalnoVan.Provisioning.Windows.Services.ITokenRepository;
+using Xunit;
+
+namespace RalnoVan.Tests.Services
+{
+	/// <summary>
+	/// Sign-in through the provisioning authentication service against the refusing sign-in
+	/// stand-in, and the offline check of a stored token.
+	/// </summary>
+	public class SignInTests : IDisposable
+	{
+		private readonly CloudServer.SignInServer _server = new CloudServer.SignInServer();
+		private readonly MemoryTokenRepository _tokens = new MemoryTokenRepository();
+
+		public void Dispose()
+		{
+			_server.Dispose();
+		}
+
+		private static SecureString Secret(string text)
+		{
+			var secret = new SecureString();
+			foreach (var c in text)
+				secret.AppendChar(c);
+			return secret;
+		}
+
+		private static byte[] Modulus(RSA rsa) => rsa.ExportParameters(false).Modulus;
+
+		[Fact]
+		public void ARefusedSignInLeavesAGuestAndStoresNoToken()
+		{
+			using (var rsa = RSA.Create())
+			{
+				var service = new AuthenticationService<User>(_tokens, new AuthServer(_server.LoginUrl, Modulus(rsa), _server.BaseUrl));
+
+				var user = service.Authenticate("ann@example.org", Secret("pw"), null).Result;
+
+				Assert.False(user.ItsAuthenticatedFlag);
+				Assert.Null(user.GetUserCookie());
+				Assert.Null(_tokens.Token);
+				Assert.False(service.ItsNetworkConnectionErrorFlag);
+				var post = Assert.Single(_server.Received);
+				Assert.Equal("POST", post.Method);
+				Assert.Contains("UserName=ann%40example.org", post.Body);
+			}
+		}
+
+		[Fact]
+		public void ASignInServerOutOfReachIsReportedAsANetworkError()
+		{
+			_server.Dispose();
+			var service = new AuthenticationService<User>(_tokens, new AuthServer(_server.LoginUrl, new byte[0], _server.BaseUrl));
+
+			var user = service.Authenticate("ann@example.org", Secret("pw"), null).Result;
+
+			Assert.False(user.ItsAuthenticatedFlag);
+			Assert.True(service.ItsNetworkConnectionErrorFlag);
+		}
+
+		[Fact]
+		public void AStoredTokenSignedByAnotherKeyGivesAGuest()
+		{
+			using (var serverKey = RSA.Create())
+			using (var otherKey = RSA.Create())
+			{
+				var token = new JsonWebTokenHandler().CreateToken(new SecurityTokenDescriptor
+				{
+					Issuer = _server.BaseUrl,
+					Expires = DateTime.UtcNow.AddHours(1),
+					SigningCredentials = new SigningCredentials(new RsaSecurityKey(otherKey), SecurityAlgorithms.RsaSha256)
+				});
+				_tokens.SaveToken(token);
+				var service = new AuthenticationService<User>(_tokens, new AuthServer(_server.LoginUrl, Modulus(serverKey), _server.BaseUrl));
+
+				Assert.False(service.CurrentUser().ItsAuthenticatedFlag);
+			}
+		}
+
+		[Fact]
+		public void AServerKnownByItsApiBaseOnlySendsSignInToItsLoginPathAndTrustsNoStoredToken()
+		{
+			_tokens.SaveToken("not.a.token");
+			var server = new AuthServer("client", "installation", _server.BaseUrl + "api/");
+			var service = new AuthenticationService<User>(_tokens, server);
+
+			Assert.Equal(_server.LoginUrl, server.ItsLoginUrl);
+			Assert.False(service.CurrentUser().ItsAuthenticatedFlag);
+		}
+
+		private sealed class MemoryTokenRepository : ITokenRepository
+		{
+			public string Token;
+			public void SaveToken(string token) => Token = token;
+			public string ReadToken() => Token;
+			public void DeleteToken() => Token = null;
+		}
+	}
+}
