@@ -17,5 +17,19 @@ namespace RalnoVan.WiFi.Interfaces
 		UInt64 ItsUlongValue { get; }
 		String ToString();
 		IMacAddress Clone();
+		/// <summary>
+		/// The numeric form under the names the Wi-Fi detail model (RalnoVan.WiFi.Core) uses as
+		/// collection keys; each (with ItsValue and GetShifted below) equals ItsUlongValue.
+		/// </summary>
+		UInt64 Value { get; }
+		UInt64 AsUint64 { get; }
+		UInt64 OUITypeMAC { get; }
+		UInt64 ItsValue { get; }
+		UInt64 GetShifted();
+		/// <summary>
+		/// True when the locally administered bit of the first octet is set, as in the
+		/// random addresses clients use while probing.
+		/// </summary>
+		Boolean IsMacRandomized { get; }
 	}
 }

@@ -41,6 +41,36 @@ namespace RalnoVan.WiFi.Models
         : bytes.All(b => b == 0xFF) ? MacAddressType.Broadcast : MacAddressType.Unknown;
     }
 
+    public ulong Value
+    {
+      get { return ItsUlongValue; }
+    }
+
+    public ulong AsUint64
+    {
+      get { return ItsUlongValue; }
+    }
+
+    public ulong OUITypeMAC
+    {
+      get { return ItsUlongValue; }
+    }
+
+    public ulong ItsValue
+    {
+      get { return ItsUlongValue; }
+    }
+
+    public ulong GetShifted()
+    {
+      return ItsUlongValue;
+    }
+
+    public bool IsMacRandomized
+    {
+      get { return (_bytes[0] & 0x02) != 0; }
+    }
+
     public IMacAddress Clone()
     {
       return new MacAddress(_bytes);

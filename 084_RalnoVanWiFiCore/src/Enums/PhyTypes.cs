@@ -17,5 +17,6 @@ namespace RalnoVan.WiFi.Core.Enums
         Ac = 1 << 4,
         Ax = 1 << 5,
         Be = 1 << 6,
+        Ht = N, Vht = Ac, He = Ax, Eht = Be,
     }
 }

@@ -1,5 +1,4 @@
 using RalnoVan.WiFi.Core.Services;
-using RalnoVan.WiFi.Core.TimedEvents;
 
 namespace RalnoVan.WiFi.Core.Interfaces
 {

@@ -1,3 +1,4 @@
+using RalnoVan.WiFi.Interfaces;
 namespace RalnoVan.WiFi.Core.Interfaces
 {
     public interface IVendorGenerator

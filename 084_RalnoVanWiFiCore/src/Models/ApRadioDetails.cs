@@ -1,6 +1,7 @@
 using RalnoVan.WiFi;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Interfaces;
+using RalnoVan.WiFi.Interfaces;
 
 using System;
 using System.Collections.Concurrent;

@@ -12,7 +12,7 @@ namespace RalnoVan.WiFi.Core.Models
     /// serves as the base, with 40 and 80 MHz wide channels defined as foreign channel numbers.  Each ChannelDetails
     /// object keeps a queue of time segments from which the air time of the channel is calculated.
     /// </summary>
-    public class ChannelDetails : NotificationObject
+    public partial class ChannelDetails : NotificationObject
     {
         /// <summary>
         /// Guards the current segment while packets are added and while it is finalized and

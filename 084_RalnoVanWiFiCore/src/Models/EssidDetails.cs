@@ -8,10 +8,11 @@ using RalnoVan.Infrastructure.Drawing;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Interfaces;
+using RalnoVan.WiFi.Interfaces;
 
 namespace RalnoVan.WiFi.Core.Models
 {
-    public class EssidDetails : NotificationObject, IEssidDetails
+    public partial class EssidDetails : NotificationObject, IEssidDetails
     {
         #region Private Fields
 

@@ -8,6 +8,7 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFi.Core.Interfaces;
+using RalnoVan.WiFi.Interfaces;
 
 namespace RalnoVan.WiFi.Core.Models
 {

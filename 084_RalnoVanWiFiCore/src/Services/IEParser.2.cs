@@ -1,5 +1,6 @@
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Interfaces;
+using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Core.Models;
 using System;
 using System.Collections.Generic;

@@ -9,6 +9,7 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFi.Core.Interfaces;
+using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Core.Models;
 
 namespace RalnoVan.WiFi.Core.Services;
@@ -104,7 +105,7 @@ public class WiFiCollectionsService : IWiFiCollectionsService, IDisposable
 
         // Only a trim time is queued here; TrimOldCollection then runs on the worker task, so the
         // trim service's event never waits on a full collection pass.
-        _ItsTrimService.TrimDataEvent += new TrimService.TrimDataDelegate(EnqueueTrimOldCollection);
+        _ItsTrimService.HookDelegate(new TrimService.TrimDataDelegate(EnqueueTrimOldCollection));
 
         InitializeCollections();
 

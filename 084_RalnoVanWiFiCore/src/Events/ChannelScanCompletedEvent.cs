@@ -1,0 +1,7 @@
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.WiFi.Core.Models;
+
+namespace RalnoVan.WiFi.Core.Events
+{
+    public class ChannelScanCompletedEvent : BaseEvent<ChannelScanInfo> { }
+}

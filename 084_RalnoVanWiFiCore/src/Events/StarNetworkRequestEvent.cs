@@ -1,0 +1,7 @@
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.WiFi.Core.Interfaces;
+
+namespace RalnoVan.WiFi.Core.Events
+{
+    public class StarNetworkRequestEvent : BaseEvent<IEssidDetails> { }
+}

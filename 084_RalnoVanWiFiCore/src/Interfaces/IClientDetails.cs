@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using RalnoVan.WiFi.Core.Enums;
+using RalnoVan.WiFi.Core.Models;
+using RalnoVan.WiFi.Interfaces;
+
+namespace RalnoVan.WiFi.Core.Interfaces
+{
+    /// <summary>
+    /// One client station; ItsBssidDetails is the BSSID it is associated with, if any.
+    /// </summary>
+    public interface IClientDetails : IBaseDeviceDetails
+    {
+        IBssidDetails ItsBssidDetails { get; set; }
+
+        Channel ItsConnectedChannel { get; }
+
+        /// <summary>
+        /// The number of ItsConnectedChannel, or 0 when the client is on no known channel.
+        /// </summary>
+        uint ItsConnectedChannelNumber { get; }
+
+        DeviceCategories ItsDeviceCategory { get; set; }
+
+        /// <summary>
+        /// ItsLastSeenTimeSpan becomes the given span.
+        /// </summary>
+        void UpdateLastSignalSince(TimeSpan sinceLastSignal);
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using RalnoVan.WiFi.Core.Models;
+using RalnoVan.WiFi.Interfaces;
+
+namespace RalnoVan.WiFi.Core.Interfaces
+{
+    /// <summary>
+    /// The collections of everything heard, as WiFiCollections keeps them. Channels is the name
+    /// some callers use for ItsChannelCollection. (The network-group members wait for
+    /// NetworkGroup, which does not compile yet.)
+    /// </summary>
+    public interface IWiFiCollections
+    {
+        ConcurrentDictionary<ulong, IClientDetails> ItsClientCollection { get; }
+        ConcurrentDictionary<ulong, IBssidDetails> ItsBssidCollection { get; }
+        ConcurrentDictionary<string, IEssidDetails> ItsEssidCollection { get; }
+        ConcurrentDictionary<Channel, IChannelDetails> ItsChannelCollection { get; }
+        ConcurrentDictionary<Channel, IChannelDetails> Channels { get; }
+        List<IApRadioDetails> ItsRadioCollection { get; }
+        IMacAddress ItsConnectedMacAddress { get; }
+
+        IBssidDetails GetBssid(IMacAddress macAddress);
+        IClientDetails GetClient(IMacAddress macAddress, bool addIfNotFound);
+        IChannelDetails GetChannel(Channel channel);
+        void AddRadio(IApRadioDetails radio);
+        List<IApRadioDetails> GetRadiosOnChannel(Channel channel);
+        void AddBssid(IBssidDetails bssid);
+        void AttachHiddenSsidsToKnownSsids();
+        void AttachBssidToEssid(IBssidDetails bssid, bool okayToSwitchEssids = false, bool isHiddenEssid = false);
+        void TrimTimeSegmentCollections(DateTime trimDateTime);
+    }
+}

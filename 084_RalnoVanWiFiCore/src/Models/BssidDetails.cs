@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using RalnoVan.WiFi.Core.Enums;
+using RalnoVan.WiFi.Core.Interfaces;
+using RalnoVan.WiFi.Interfaces;
+
+namespace RalnoVan.WiFi.Core.Models
+{
+    /// <summary>
+    /// One BSSID heard on the air, with its network (ESSID), radio, channel and clients. The
+    /// alias members of IBssidDetails all read and write the members they stand for.
+    /// </summary>
+    public class BssidDetails : BaseDeviceDetails, IBssidDetails
+    {
+        private readonly ConcurrentDictionary<ulong, IClientDetails> _clients = new ConcurrentDictionary<ulong, IClientDetails>();
+        private readonly PhyTypeInfo _phyTypeInfo = new PhyTypeInfo();
+        private PhyTypes _lastPacketPhyType;
+        private string _essidName;
+
+        public BssidDetails(IMacAddress macAddress, string vendor) : base(macAddress, vendor)
+        {
+            ItsBasicRateSet = new List<double>();
+            ItsChannelInfo = new ChannelInfo();
+        }
+
+        public IMacAddress ItsBssid => ItsMacAddress;
+
+        public string ItsVendorName { get => ItsVendor; set => ItsVendor = value; }
+        public string ItsVendorname { get => ItsVendor; set => ItsVendor = value; }
+
+        public string ItsAlias { get; set; }
+        public string ItsBroadcastName { get; set; }
+
+        public string ItsSsid { get; set; }
+        public string ItsBssSsid => ItsSsid;
+
+        /// <summary>
+        /// The ESSID name: the one given, else the SSID heard.
+        /// </summary>
+        public string ItsEssidName { get => _essidName ?? ItsSsid; set => _essidName = value; }
+        public string ItsEssidAsString { get => ItsEssidName; set => ItsEssidName = value; }
+
+        public IEssidDetails ItsEssidDetails { get; set; }
+        public IEssidDetails ItsEssid => ItsEssidDetails;
+        public IEssidDetails ParentEssid => ItsEssidDetails;
+
+        public IApRadioDetails ItsStationRadio { get; private set; }
+        public IApRadioDetails ItsRadio => ItsStationRadio;
+        public IApRadioDetails ParentRadio => ItsStationRadio;
+
+        public void SetParentRadio(IApRadioDetails radio)
+        {
+            ItsStationRadio = radio;
+        }
+
+        public ChannelInfo ItsChannelInfo { get; set; }
+        public ChannelInfo ItsChannel => ItsChannelInfo;
+
+        public bool ItsConnectedFlag { get; set; }
+        public bool IsConnected { get => ItsConnectedFlag; set => ItsConnectedFlag = value; }
+
+        public ConcurrentDictionary<ulong, IClientDetails> ItsClientCollection => _clients;
+        public int ItsClientCount => _clients.Count;
+
+        public PhyTypeInfo ItsPhyType => _phyTypeInfo;
+
+        /// <summary>
+        /// Setting it also adds the standard to ItsPhyType.
+        /// </summary>
+        public PhyTypes ItsLastPacketPhyType
+        {
+            get { return _lastPacketPhyType; }
+            set
+            {
+                _lastPacketPhyType = value;
+                _phyTypeInfo.AddPhyType(value);
+            }
+        }
+
+        public WlanEncryptionTypes ItsSecurityType { get; set; }
+        public List<double> ItsBasicRateSet { get; }
+
+        public double ItsMaxDataRate { get; set; }
+        public WiFiEvents ItsMaxDataRateWiFiEvent { get; set; }
+        public uint? ItsMaxMcsIndex { get; set; }
+        public uint? ItsSpatialStreamCount { get; set; }
+
+        public double ItsMaxAirTimePercentage { get; set; }
+        public double ItsNetStumblerChannelUtilization { get; set; }
+        public DateTime ItsMessageTimeStamp { get; set; }
+
+        public string ToDisplayString()
+        {
+            return ItsSsid;
+        }
+
+        public void TrimTimeSegments(DateTime trimDateTime)
+        {
+            TrimOldData(trimDateTime);
+        }
+
+        /// <summary>
+        /// Counts the BSSID's own packets and those of its clients between the two times.
+        /// </summary>
+        public void UpdatePacketsFromSourceForTime(DateTime startTime, DateTime endTime)
+        {
+            UpdatePacketCountForTime(startTime, endTime);
+            foreach (var client in _clients.Values)
+            {
+                client.UpdatePacketCountForTime(startTime, endTime);
+            }
+        }
+
+        public override string ToString()
+        {
+            return ItsMacAddress == null ? string.Empty : ItsMacAddress.ToString();
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using RalnoVan.WiFi.Core.Enums;
+using RalnoVan.WiFi.Core.Interfaces;
+using RalnoVan.WiFi.Interfaces;
+
+namespace RalnoVan.WiFi.Core.Models
+{
+    /// <summary>
+    /// A client station heard on the air. Its channel is that of the BSSID it is associated
+    /// with.
+    /// </summary>
+    public class ClientDetails : BaseDeviceDetails, IClientDetails
+    {
+        public ClientDetails(IMacAddress macAddress, string vendor) : base(macAddress, vendor)
+        {
+        }
+
+        public IBssidDetails ItsBssidDetails { get; set; }
+
+        public DeviceCategories ItsDeviceCategory { get; set; }
+
+        public Channel ItsConnectedChannel
+        {
+            get { return ItsBssidDetails?.ItsChannelInfo?.ItsChannel; }
+        }
+
+        public uint ItsConnectedChannelNumber
+        {
+            get { return ItsConnectedChannel?.ChannelNumber ?? 0; }
+        }
+
+        public void UpdateLastSignalSince(TimeSpan sinceLastSignal)
+        {
+            ItsLastSeenTimeSpan = sinceLastSignal;
+        }
+
+        public override string ToString()
+        {
+            return ItsMacAddress == null ? string.Empty : ItsMacAddress.ToString();
+        }
+    }
+}
