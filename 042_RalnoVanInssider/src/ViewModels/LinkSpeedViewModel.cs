@@ -5,6 +5,7 @@ using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFi.Core.Interfaces;
+using RalnoVan.WiFi.Interfaces;
 
 namespace RalnoVan.Inssider.ViewModels
 {

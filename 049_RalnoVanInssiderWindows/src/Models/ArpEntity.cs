@@ -1,4 +1,5 @@
 using RalnoVan.WiFi.Core.Interfaces;
+using RalnoVan.WiFi.Interfaces;
 using System;
 
 namespace RalnoVan.Inssider.Windows.Models

@@ -4,6 +4,7 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.UnilyticsLogger.Interfaces;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFi.Core.Interfaces;
+using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Core.Models;
 using RalnoVan.WiFiAnalytics.Events;
 using System;

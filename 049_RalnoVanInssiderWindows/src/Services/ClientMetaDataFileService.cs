@@ -10,6 +10,7 @@ namespace RalnoVan.Inssider.Windows.Services
     using RalnoVan.Infrastructure.Events;
     using RalnoVan.WiFi.Core.Events;
     using RalnoVan.WiFi.Core.Interfaces;
+    using RalnoVan.WiFi.Interfaces;
     using RalnoVan.WiFiAnalytics.Events;
     using RalnoVan.WiFiAnalytics.Interfaces;
     using RalnoVan.WiFiAnalytics.Models;
