@@ -7,6 +7,7 @@ using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Mac.Services.Menu;
 using RalnoVan.Inssider.Services;
 using RalnoVan.WiFi.Enums;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 /// <summary>
 /// Both bands start checked, which means no band filter is active.

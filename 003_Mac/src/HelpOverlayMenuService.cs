@@ -4,6 +4,7 @@ using AppKit;
 using Foundation;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Mac.Controllers;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 [Export(typeof(IMenuLoaderService))]
 [Export(typeof(HelpOverlayMenuService))]

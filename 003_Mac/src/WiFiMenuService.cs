@@ -8,6 +8,7 @@ using RalnoVan.Inssider.Interfaces;
 using RalnoVan.WiFi.Events;
 using RalnoVan.WiFi.Models;
 using RalnoVan.WiFi.Services;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 [Export(typeof(IMenuLoaderService))]
 class WiFiMenuService : IMenuLoaderService

@@ -7,6 +7,7 @@ using RalnoVan.Infrastructure.Mac.Prismac;
 using RalnoVan.NetworksPresenter.Mac.UI;
 using RalnoVan.Infrastructure.Wrappers;
 using RalnoVan.NetworksPresenter.Mac.ViewModels;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Mac.Controllers
 {
@@ -59,7 +60,7 @@ namespace RalnoVan.NetworksPresenter.Mac.Controllers
         }
         
         // Called when created directly from a XIB file
-        [Export("initWithCoder:")]
+        [Foundation.Export("initWithCoder:")]
         public ChannelNetworksTableViewController(NSCoder coder) : base(coder)
         {
             Initialize();

@@ -13,6 +13,7 @@ using RalnoVan.NetworksPresenter.Mac.ViewModels;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Services;
 using RalnoVan.Infrastructure.ViewModels;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Mac.Controllers
 {

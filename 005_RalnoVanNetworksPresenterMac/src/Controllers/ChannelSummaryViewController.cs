@@ -9,6 +9,7 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Services;
 using RalnoVan.Inssider.Models;
 using RalnoVan.Inssider.Events;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Mac.Controllers
 {
@@ -22,7 +23,7 @@ namespace RalnoVan.NetworksPresenter.Mac.Controllers
 		{
 		}
 
-		[Export ("initWithCoder:")]
+		[Foundation.Export ("initWithCoder:")]
 		public ChannelSummaryViewController (NSCoder coder) : base (coder)
 		{
 		}

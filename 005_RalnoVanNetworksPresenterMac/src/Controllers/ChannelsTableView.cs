@@ -4,6 +4,7 @@ using AppKit;
 using Foundation;
 using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Mac.Prismac;
+using ExportAttribute = Foundation.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Mac.Controllers
 {

@@ -6,6 +6,7 @@ using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Mac.Prismac;
 using RalnoVan.Infrastructure.Wrappers;
 using RalnoVan.NetworksPresenter.Mac.ViewModels;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Mac.Controllers
 {

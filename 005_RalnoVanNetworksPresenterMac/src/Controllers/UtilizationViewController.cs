@@ -6,6 +6,7 @@ using RalnoVan.Infrastructure.Mac.Services;
 using RalnoVan.NetworksPresenter.Mac.ViewModels;
 using RalnoVan.NetworksPresenter.Mac.Views;
 using RalnoVan.Inssider.Services;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Mac.Controllers
 {
@@ -50,7 +51,7 @@ namespace RalnoVan.NetworksPresenter.Mac.Controllers
 		}
 
 		// Called when created directly from a XIB file
-		[Export("initWithCoder:")]
+		[Foundation.Export("initWithCoder:")]
 		public UtilizationViewController(NSCoder coder) : base(coder)
 		{
 			Initialize();

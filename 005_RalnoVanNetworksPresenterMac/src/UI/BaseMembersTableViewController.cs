@@ -6,6 +6,7 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.WiFi.Events;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.NetworksPresenter.Mac.ViewModels;
+using ExportAttribute = Foundation.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Mac.UI
 {

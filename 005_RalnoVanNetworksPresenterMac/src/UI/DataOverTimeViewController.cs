@@ -12,6 +12,7 @@ using RalnoVan.Inssider.Models;
 using RalnoVan.Infrastructure.Mac.Prismac;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Models;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Mac.UI
 {
@@ -63,7 +64,7 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
 		{}
 		
 		// Called when created directly from a XIB file
-		[Export("initWithCoder:")]
+		[Foundation.Export("initWithCoder:")]
 		public DataOverTimeViewController(NSCoder coder) : base(coder)
 		{}
 

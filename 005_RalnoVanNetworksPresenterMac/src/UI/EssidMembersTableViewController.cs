@@ -2,6 +2,7 @@ using System.ComponentModel.Composition;
 using AppKit;
 using Foundation;
 using RalnoVan.Infrastructure.Mac.Prismac;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Mac.UI
 {

@@ -5,6 +5,7 @@ using RalnoVan.Inssider.Interfaces;
 using System.ComponentModel.Composition;
 using RalnoVan.Inssider.Services;
 using RalnoVan.NetworksPresenter.Mac.ViewModels;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 
 namespace RalnoVan.NetworksPresenter.Mac.UI
@@ -22,7 +23,7 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
 		{
 		}
 		
-		[Export ("initWithCoder:")]
+		[Foundation.Export ("initWithCoder:")]
 		public FiveGhzViewController (NSCoder coder) : base (coder)
 		{
 		}

@@ -5,6 +5,7 @@ using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Mac.Helpers;
 using RalnoVan.Inssider.Services;
 using RalnoVan.Infrastructure.Mac.Prismac;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 
 namespace RalnoVan.NetworksPresenter.Mac.UI
@@ -46,7 +47,7 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
 		public GroupDetailsHeaderViewController(IntPtr handle) : base(handle)
 		{}
 
-		[Export("initWithCoder:")]
+		[Foundation.Export("initWithCoder:")]
 		public GroupDetailsHeaderViewController(NSCoder coder) : base(coder)
 		{}
 

@@ -9,6 +9,7 @@ using System.Linq;
 using RalnoVan.Infrastructure.Mac.Prismac;
 using RalnoVan.NetworksPresenter.Mac.Interfaces;
 using RalnoVan.Infrastructure.Mac.Services;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Mac.UI
 {

@@ -4,6 +4,7 @@ using Foundation;
 using RalnoVan.Infrastructure.Mac.Prismac;
 using RalnoVan.NetworksPresenter.Mac.ViewModels;
 using RalnoVan.WiFi.Events;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Mac.UI
 {
@@ -27,7 +28,7 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
         {
         }
 
-        [Export("initWithCoder:")]
+        [Foundation.Export("initWithCoder:")]
         public GroupTypeSelectorViewController(NSCoder coder)
             : base(coder)
         {

@@ -8,6 +8,7 @@ using RalnoVan.NetworksPresenter.Mac.Events;
 using RalnoVan.NetworksPresenter.Mac.ViewModels;
 using RalnoVan.NetworksPresenter.Mac.Services;
 using RalnoVan.WiFi.Models;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Mac.UI
 {

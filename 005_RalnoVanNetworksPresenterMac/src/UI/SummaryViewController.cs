@@ -12,6 +12,7 @@ using RalnoVan.WiFi.Events;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;
 using RalnoVan.WiFi.Services;
+using ExportAttribute = Foundation.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Mac.UI
 {

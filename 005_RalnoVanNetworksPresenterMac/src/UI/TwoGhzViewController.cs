@@ -1,5 +1,6 @@
 using System.ComponentModel.Composition;
 using Foundation;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Mac.UI
 {
@@ -17,7 +18,7 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
             Initialize();
         }
 
-        [Export("initWithCoder:")]
+        [Foundation.Export("initWithCoder:")]
         public TwoGhzViewController(NSCoder coder) : base(coder)
         {
             Initialize();

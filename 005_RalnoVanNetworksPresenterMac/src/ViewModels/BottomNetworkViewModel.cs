@@ -6,6 +6,7 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.WiFi.Events;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Mac.ViewModels
 {

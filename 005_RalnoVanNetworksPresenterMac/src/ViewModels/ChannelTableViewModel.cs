@@ -11,6 +11,7 @@ using RalnoVan.NetworksPresenter.Mac.Services;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Mac.Interfaces;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Mac.ViewModels
 {

@@ -7,6 +7,7 @@ using RalnoVan.Infrastructure.Mac.Prismac;
 using System.ComponentModel;
 using RalnoVan.Infrastructure.Drawing;
 using RalnoVan.WiFi.Enums;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Mac.Views
 {

@@ -3,7 +3,7 @@ using RalnoVan.Infrastructure.Events;
 
 namespace RalnoVan.Infrastructure.Mac.Prismac
 {
-	public class MenuItemBinder : CommandBinderBase
+	public partial class MenuItemBinder : CommandBinderBase
 	{
 		/// <summary>
 		/// Readonly, so a binder stays tied to one menu item.

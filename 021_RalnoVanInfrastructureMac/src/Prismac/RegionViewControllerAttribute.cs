@@ -11,7 +11,7 @@ namespace RalnoVan.Infrastructure.Mac.Prismac
    /// </summary>
    [MetadataAttribute]
    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
-   public class RegionViewControllerAttribute : ExportAttribute
+   public partial class RegionViewControllerAttribute : ExportAttribute
    {
       #region Properties
 

@@ -12,7 +12,7 @@ namespace RalnoVan.Infrastructure.Mac.Services
    /// </summary>
    [Export(typeof(IAppInfoBase))]
    [Export(typeof(AppInfoProvider))]
-   public class AppInfoProvider : IAppInfoBase
+   public partial class AppInfoProvider : IAppInfoBase
    {
       #region Properties
 

@@ -2,6 +2,7 @@ using Foundation;
 using RalnoVan.Infrastructure.Interfaces;
 using System;
 using System.ComponentModel.Composition;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.Infrastructure.Mac.Services
 {
@@ -13,7 +14,7 @@ namespace RalnoVan.Infrastructure.Mac.Services
    /// </summary>
    [Export(typeof(IDispatcherTimer))]
    [PartCreationPolicy(CreationPolicy.NonShared)]
-   public class MacDispatcherTimer : IDispatcherTimer, IDisposable
+   public partial class MacDispatcherTimer : IDispatcherTimer, IDisposable
    {
       #region Properties
 

@@ -2,7 +2,7 @@ using RalnoVan.Infrastructure.Events;
 
 namespace RalnoVan.Infrastructure.Mac.Services
 {
-	public class MonoMacUIDispatcher : IDispatcherFacade
+	public partial class MonoMacUIDispatcher : IDispatcherFacade
     {
 	}
 }

@@ -11,7 +11,7 @@ namespace RalnoVan.Infrastructure.Mac.Services
    /// type.
    /// </summary>
    [Export(typeof(ICredentials))]
-   public class ProxyCredentials : ICredentials
+   public partial class ProxyCredentials : ICredentials
    {
       #region Properties
 

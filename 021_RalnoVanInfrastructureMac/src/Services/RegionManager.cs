@@ -2,6 +2,7 @@ using System.ComponentModel.Composition;
 using AppKit;
 using Foundation;
 using RalnoVan.Infrastructure.Events;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.Infrastructure.Mac.Services
 {
@@ -9,7 +10,7 @@ namespace RalnoVan.Infrastructure.Mac.Services
     /// MEF calls OnImportsSatisfied once the imports have been set, including after recomposition.
     /// </summary>
     [Export]
-    public class RegionManager : IPartImportsSatisfiedNotification
+    public partial class RegionManager : IPartImportsSatisfiedNotification
     {
         /// <summary>
         /// AllowDefault lets composition succeed with no "Shell" export, leaving this null;

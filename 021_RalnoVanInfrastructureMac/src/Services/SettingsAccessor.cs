@@ -12,7 +12,7 @@ namespace RalnoVan.Infrastructure.Mac.Services
     /// Exported under the interface contract, so importers must ask for IAppSettingsAccessor.
     /// </summary>
     [Export(typeof(IAppSettingsAccessor))]
-    public class SettingsAccessor : IAppSettingsAccessor, IDisposable
+    public partial class SettingsAccessor : IAppSettingsAccessor, IDisposable
     {
         /// <summary>
         /// Static, so one lock is shared by every instance, not just this one.

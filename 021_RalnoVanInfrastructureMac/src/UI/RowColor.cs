@@ -7,7 +7,7 @@ namespace RalnoVan.Infrastructure.Mac.UI
    /// Value type pairing a row background with its horizontal grid line color; read-only from
    /// outside.
    /// </summary>
-   public struct RowColor
+   public partial struct RowColor
    {
       #region Properties
 

@@ -11,6 +11,7 @@ using RalnoVan.NetworksPresenter.Mac.UI;
 using RalnoVan.NetworksPresenter.Mac.ViewModels;
 using RalnoVan.NetworksPresenter.Office.Mac.ViewModels;
 using RalnoVan.WiFi;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Office.Mac
 {

@@ -10,6 +10,7 @@ using RalnoVan.NetworksPresenter.Mac.Interfaces;
 using RalnoVan.WiFi.Enums;
 using System.Collections.Generic;
 using RalnoVan.NetworksPresenter.Mac.ViewModels;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Office.Mac
 {

@@ -7,6 +7,7 @@ using RalnoVan.Inssider.Mac.Controllers;
 using RalnoVan.Inssider.Mac.Services.Menu;
 using RalnoVan.Inssider.Services;
 using RalnoVan.LicenseModule.Models;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.Inssider.Mac.Services
 {

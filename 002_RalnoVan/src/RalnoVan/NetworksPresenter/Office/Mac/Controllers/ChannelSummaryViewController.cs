@@ -9,6 +9,7 @@ using RalnoVan.Inssider.Office.Events;
 using RalnoVan.Inssider.Office.Services;
 using RalnoVan.NetworksPresenter.Office.Mac;
 using RalnoVan.Inssider.Office.Extensions;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Office.Mac.Controllers
 {

@@ -11,6 +11,7 @@ using RalnoVan.Inssider.Office.Interfaces;
 using RalnoVan.Inssider.Office.Extensions;
 using RalnoVan.Infrastructure.Mac.Interfaces;
 using RalnoVan.NetworksPresenter.Mac.ViewModels;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Office.Mac.ViewModels
 {

@@ -5,6 +5,7 @@ using AppKit;
 using Foundation;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Mac.Controllers;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.Inssider.Mac.Services.Menu
 {

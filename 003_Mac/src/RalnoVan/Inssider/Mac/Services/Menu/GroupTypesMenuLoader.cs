@@ -9,6 +9,7 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.WiFi.Enums;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.Inssider.Mac.Services.Menu
 {

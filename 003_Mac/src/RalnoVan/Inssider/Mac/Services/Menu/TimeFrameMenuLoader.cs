@@ -9,6 +9,7 @@ using RalnoVan.Provisioning.Models;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.Inssider.Mac.Services.Menu
 {
