@@ -91,9 +91,9 @@ namespace AppKit
 
 	public class NSGradient : NSObject
 	{
-		public NSGradient(NSColor[] colors, nfloat[] locations) { Colors = colors; Locations = locations; }
+		public NSGradient(NSColor[] colors, float[] locations) { Colors = colors; Locations = locations; }
 		public NSColor[] Colors { get; private set; }
-		public nfloat[] Locations { get; private set; }
+		public float[] Locations { get; private set; }
 		public void DrawInRect(CGRect rect, nfloat angle) { }
 	}
 

@@ -270,6 +270,7 @@ namespace AppKit
 		public NSSplitView(IntPtr handle) : base(handle) { }
 		public NSSplitView(NSCoder coder) : base(coder) { }
 		public virtual NSSplitViewDelegate Delegate { get; set; }
+		public virtual bool IsVertical { get; set; }
 		public virtual nfloat DividerThickness { get { return 1; } }
 		public virtual NSColor DividerColor { get { return NSColor.Gray; } }
 		public virtual void SetPositionOfDivider(nfloat position, nint dividerIndex) { _dividers[dividerIndex] = position; }

@@ -9,6 +9,10 @@ namespace RalnoVan.Infrastructure.Mac.Prismac
 	{
 		protected readonly object _dataContext;
 
+		protected BinderBase()
+		{
+		}
+
 		protected BinderBase(object dataContext)
 		{
 			_dataContext = dataContext;
