@@ -291,8 +291,9 @@ namespace System
 	[Serializable]
 	public struct nuint
 	{
-		public readonly ulong Value;
-		public nuint(ulong value) { Value = value; }
+		private readonly ulong v;
+		public ulong Value { get { return v; } }
+		public nuint(ulong value) { v = value; }
 		public static explicit operator nuint(int v) { return new nuint((ulong)v); }
 		public static implicit operator ulong(nuint v) { return v.Value; }
 		public override string ToString() { return Value.ToString(CultureInfo.CurrentCulture); }

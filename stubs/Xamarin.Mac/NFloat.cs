@@ -7,9 +7,11 @@ namespace System
 	[Serializable]
 	public struct nfloat : IComparable, IComparable<nfloat>, IEquatable<nfloat>, IFormattable
 	{
-		public readonly double Value;
-		public nfloat(double value) { Value = value; }
-		public nfloat(float value) { Value = value; }
+		// Mono's JIT treats System.nfloat/nint/nuint as native numbers and needs the one field named v.
+		private readonly double v;
+		public double Value { get { return v; } }
+		public nfloat(double value) { v = value; }
+		public nfloat(float value) { v = value; }
 
 		public static readonly nfloat MaxValue = new nfloat(double.MaxValue);
 		public static readonly nfloat MinValue = new nfloat(double.MinValue);
@@ -55,9 +57,10 @@ namespace System
 	[Serializable]
 	public struct nint : IComparable, IComparable<nint>, IEquatable<nint>, IFormattable
 	{
-		public readonly long Value;
-		public nint(long value) { Value = value; }
-		public nint(int value) { Value = value; }
+		private readonly long v;
+		public long Value { get { return v; } }
+		public nint(long value) { v = value; }
+		public nint(int value) { v = value; }
 
 		public static implicit operator nint(int v) { return new nint(v); }
 		public static implicit operator nint(long v) { return new nint(v); }
