@@ -49,6 +49,7 @@ namespace RalnoVan.WiSpy.Enums
         WISPY_24X_LEGACY_1 = 29,
         WISPY_24X_PRO = 30,
         WiSpyDot24X = 31,
-        UNKNOWN = 32
+        UNKNOWN = 32,
+        HARDWARE_VERSION_2 = 33
     }
 }
