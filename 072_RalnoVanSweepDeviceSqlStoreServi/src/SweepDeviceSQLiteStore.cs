@@ -12,7 +12,7 @@ using RalnoVan.Tonic.Common.Interfaces;
 using RalnoVan.Tonic.Common.Models;
 using RalnoVan.Tonic.Common.Utilities;
 using RalnoVan.WiSpy.Enums;
-using RalnoVan.WiSpy.Functions;
+using IDataStoreConnection = RalnoVan.Model.Interface.IDataStoreConnection;
 
 namespace RalnoVan.SweepDeviceSqlStore.Services
 {
