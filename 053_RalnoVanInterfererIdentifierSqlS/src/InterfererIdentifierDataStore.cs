@@ -491,7 +491,7 @@ WHERE Id=@id");
 				catch (SQLiteException e)
 				{
 					Trace.WriteLine(e.Message);
-					eventAggregator.GetEvent<NotifyUserEvent>().Publish(new NotifyUserEventArgs("Unable to scan a new interferer identifier into the database", "Unable to scan a new interferer identifier into the database"));
+					eventAggregator.GetEvent<NotifyUserEvent>().Publish(new RalnoVan.Diagnostics.ErrorMessageEventArgs("Unable to scan a new interferer identifier into the database", "Unable to scan a new interferer identifier into the database"));
 
 					return rowsAffected;
 				}

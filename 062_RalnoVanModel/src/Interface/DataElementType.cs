@@ -18,6 +18,11 @@ namespace RalnoVan.Model.Interface
         /// <summary>
         /// note elements
         /// </summary>
-        Note = 5
+        Note = 5,
+
+        /// <summary>
+        /// a sweep kept as it came (the sweep-device elements' default)
+        /// </summary>
+        Valid = 6
     }
 }

@@ -5,10 +5,11 @@ using RalnoVan.Diagnostics;
 using RalnoVan.WiSpy.Configs;
 using RalnoVan.WiSpy.Models;
 using RalnoVan.Model.Interface;
+using ITimedData = RalnoVan.Model.ITimedData;
 
 namespace RalnoVan.SweepDeviceBase.Models
 {
-    public class SweepDataElement : SweepData, IDataElement, ITimedData, ICloneable
+    public partial class SweepDataElement : SweepData, IDataElement, ITimedData, ICloneable
     {
         public int? ItsKey { get; private set; }
         public DataElementType ItsType { get; set; }

@@ -1,0 +1,30 @@
+using System;
+
+namespace RalnoVan.SweepDeviceBase.Models
+{
+    public partial class SweepDataElement
+    {
+        /// <summary>
+        /// The capture time, under the name the stores and the timed-data lists use.
+        /// </summary>
+        public DateTime Timestamp
+        {
+            get { return ItsTimestamp; }
+            set { ItsTimestamp = value; }
+        }
+
+        public DateTime MyTimestamp
+        {
+            get { return ItsTimestamp; }
+            set { ItsTimestamp = value; }
+        }
+
+        /// <summary>
+        /// Number of readings in the sweep.
+        /// </summary>
+        public int Count
+        {
+            get { return ItsPayloadCount; }
+        }
+    }
+}
