@@ -41,5 +41,10 @@ namespace RalnoVan.WiFi.Core.Enums
         _2400 = TwoPointFourGHz,
         _5000 = FiveGHz,
         _none = Unknown,
+        Default = Unknown,
+        Band2_4GHZ = TwoPointFourGHz,
+        Band5_0GHZ = FiveGHz,
+        Band6_0GHZ = SixGHz,
+        Band_Any = All,
     }
 }
