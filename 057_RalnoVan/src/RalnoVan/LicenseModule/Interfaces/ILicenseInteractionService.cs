@@ -7,7 +7,7 @@ namespace RalnoVan.LicenseModule.Interfaces
     /// Talks to the activation service for registration, genuine checks, cached license reads and
     /// online trial extension.
     /// </summary>
-    public interface ILicenseInteractionService
+    public partial interface ILicenseInteractionService
     {
         Task<LicenseResponse> PerformRemoteRegistrationAsync(UserRegistrationInfo userRegistrationInfo);
 

@@ -8,7 +8,7 @@ namespace RalnoVan.LicenseModule.Models
     /// file name, expected features, trial key and the links and texts shown for buying, trials,
     /// MetaCare and privacy.
     /// </summary>
-    public class ApplicationRegistrationInfo
+    public partial class ApplicationRegistrationInfo
     {
         #region Fields
 

@@ -3,12 +3,12 @@ using System.Collections.Generic;
 
 namespace RalnoVan.LicenseModule.Models
 {
-    public class License
+    public partial class License
     {
         /// <summary>
         /// The possible user privledge levels in terms of what features should be lit and how the application should act.
         /// </summary>
-        public enum LicenseTypeEnum { None, Trial, Full, Enterprise, Subscription, Invalid, ValidNoGraceBase, ValidNoGraceEnterprise };
+        public enum LicenseTypeEnum { None, Trial, Full, Enterprise, Subscription, Invalid, ValidNoGraceBase, ValidNoGraceEnterprise, Single, Server, NotAvailable, SubscriptionNotGenuine, TrialNotGenuine, Perpetual };
         /// <summary>
         /// Left null by every constructor and factory shown, so callers must check before use.
         /// </summary>
@@ -97,7 +97,7 @@ namespace RalnoVan.LicenseModule.Models
     /// </summary>
     [Serializable()]
     [System.Xml.Serialization.XmlRootAttribute("pkey", Namespace = "", IsNullable = false)]
-    public class RemoteDetails
+    public partial class RemoteDetails
     {
         /// <summary>
         /// Lists are created up front, so a reply without activations, features or tags gives empty
@@ -196,7 +196,7 @@ namespace RalnoVan.LicenseModule.Models
     /// A name and value pair as sent; the value is not converted to any type here.
     /// </summary>
     [System.SerializableAttribute()]
-    public class Feature
+    public partial class Feature
     {
         private string itsFeatureName;
         private string itsFeatureValue;

@@ -8,6 +8,8 @@ namespace RalnoVan.LicenseModule.Models
         Genuine = 0,
         GenuineGracePeriod = 1,
         GenuineGracePeriodExpired = 2,
-        Deactivated = 3
+        Deactivated = 3,
+        InternetError = 4,
+        GenuineFeaturesChanged = 5
     }
 }

@@ -9,7 +9,7 @@ namespace RalnoVan.LicenseModule.Models
     /// Tracks a grace window between licence checks, keeping its start and end dates in app
     /// settings so they survive restarts.
     /// </summary>
-    public class LicenseGraceInfo
+    public partial class LicenseGraceInfo
     {
         public static readonly string GRACE_CHECK_START_DATE_KEY = "LicenseGraceInfo_GRACE_CHECK_START_DATE_KEY";
         public static readonly string GRACE_CHECK_END_DATE_KEY = "LicenseGraceInfo_GRACE_CHECK_END_DATE_KEY";

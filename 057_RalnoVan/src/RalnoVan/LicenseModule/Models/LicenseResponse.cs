@@ -5,7 +5,7 @@ namespace RalnoVan.LicenseModule.Models
     /// <summary>
     /// A pair of check outcome and licence; Item1 and Item2 are exposed under readable names.
     /// </summary>
-    public class LicenseResponse : Tuple<LicenseResponseEnum, License>
+    public partial class LicenseResponse : Tuple<LicenseResponseEnum, License>
     {
         public License ItsLicense { get { return Item2; } }
         public LicenseResponseEnum ItsResponse { get { return Item1; } }

@@ -55,6 +55,40 @@ namespace RalnoVan.LicenseModule.Models
         /// <summary>
         /// Catch-all value for outcomes that no other member covers.
         /// </summary>
-        Unknown = 999666999
+        Unknown = 999666999,
+
+        // Names the services use for the outcomes above
+        Ok = Success,
+        Genuine = Success,
+        NoInternetError = InternetError,
+        InternetNotAvailableError = InternetError,
+        KeyRevoked = ProductKeyRevoked,
+        ClockSkew = DateTimeTamperAlert,
+        NoMoreLicensesAllowedError = NoActivationsLeft,
+
+        // Outcomes named by the activator, the interaction service and the message texts
+        InvalidProductKeyError = 10000,
+        InvalidProductKey = InvalidProductKeyError,
+        DefaultError,
+        NotGenuineError,
+        InvalidLicenseFileJson,
+        UserRegistrationInfoFeatureValueIsNull,
+        ProductDetailsException,
+        CorporateKeyFeaturesNotFound,
+        GenuineFeaturesChanged,
+        NoActivation,
+        InvalidLicense,
+        CommunicationsError,
+        ErrorModifyingDictionary,
+        KeyMissingScopes,
+        FingerprintInUse,
+        LicenseTaken,
+        ActivationsLimitHit,
+        OnlineActivationTimeExpired,
+        KeyInvalid,
+        KeyDisabled,
+        KeyNotActivated,
+        FingerprintNotInUse,
+        CantConnectToServer
     }
 }

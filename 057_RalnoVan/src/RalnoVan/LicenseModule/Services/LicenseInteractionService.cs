@@ -18,7 +18,7 @@ namespace RalnoVan.LicenseModule.Services
     /// This is the License Interaction Service Class
     /// </summary>
     [Export(typeof(ILicenseInteractionService))]
-    public class LicenseInteractionService : ILicenseInteractionService
+    public partial class LicenseInteractionService : ILicenseInteractionService
     {
         #region Imports
 
@@ -77,7 +77,7 @@ namespace RalnoVan.LicenseModule.Services
             // Initiate License Activator
             _ralnovanLicenseActivator = ralnovanLicenseActivator;
 
-            _remoteWebApi.Initialize("LicenseService");
+            _remoteWebApi.ConfigureProductInfo("LicenseService");
             SubscribeToProxySettings();
         }
         #endregion
@@ -207,7 +207,7 @@ namespace RalnoVan.LicenseModule.Services
             // its status comes only from the cached license below.
             LicenseResponseEnum licenseResponse = LicenseResponseEnum.Genuine;
 
-            if (_ralnovanLicenseActivator.IsActivated)
+            if (_ralnovanLicenseActivator.IsActivated())
             {
                 // Products named LegacyProduct register their features; every other product goes
                 // through the switch count upgrade.
@@ -508,7 +508,7 @@ namespace RalnoVan.LicenseModule.Services
         private LicenseResponseEnum WriteAndMergeDictionary(string cachedProductKey, Dictionary<string, int> switchCounts, string productName)
         {
             Tuple<string, RemoteDetails> switchResponse =
-                _remoteWebApi.MakeRemoteLicensingRequest(ItsAppVersionId.ToString(CultureInfo.InvariantCulture), cachedProductKey);
+                _remoteWebApi.GetRemoteLicenseDetails(ItsAppVersionId.ToString(CultureInfo.InvariantCulture), cachedProductKey);
 
             string remoteEmail = switchResponse.Item2.Email;
             // The email on the remote license wins; the registering user's email is used only when
@@ -552,7 +552,7 @@ namespace RalnoVan.LicenseModule.Services
             List<Feature> features = new List<Feature>();
             features.Add(new Feature() { Name = "SwitchCounts", Value = switchCountsValue });
 
-            string switchResult = _remoteWebApi.SetRemoteFeatures(switchResponse.Item1, 0, email,
+            string switchResult = _remoteWebApi.SetDetails(switchResponse.Item1, 0, email,
                 features.Select(feature => feature.Name).ToArray(),
                 features.Select(feature => feature.Value).ToArray());
 
@@ -577,7 +577,7 @@ namespace RalnoVan.LicenseModule.Services
         private LicenseResponseEnum GetSwitchCountsFromRemoteLicense(string cachedProductKey, string cachedEmail, out Dictionary<string, int> switchCounts)
         {
             Tuple<string, RemoteDetails> switchResponse =
-                _remoteWebApi.MakeRemoteLicensingRequest(ItsAppVersionId.ToString(CultureInfo.InvariantCulture),
+                _remoteWebApi.GetRemoteLicenseDetails(ItsAppVersionId.ToString(CultureInfo.InvariantCulture),
                     _userRegistrationInfo.ProductKey);
 
             List<Feature> features = new List<Feature>();
@@ -596,7 +596,7 @@ namespace RalnoVan.LicenseModule.Services
                     features.Add(new Feature() { Name = "Email", Value = cachedEmail });
                 }
 
-                string switchResult = _remoteWebApi.SetRemoteFeatures(switchResponse.Item1, 0, cachedEmail,
+                string switchResult = _remoteWebApi.SetDetails(switchResponse.Item1, 0, cachedEmail,
                     features.Select(feature => feature.Name).ToArray(),
                     features.Select(feature => feature.Value).ToArray());
 
@@ -632,7 +632,7 @@ namespace RalnoVan.LicenseModule.Services
         private LicenseResponseEnum RegisterProductFeatures()
         {
             Tuple<string, RemoteDetails> remoteLicense =
-                _remoteWebApi.MakeRemoteLicensingRequest(ItsAppVersionId.ToString(CultureInfo.InvariantCulture),
+                _remoteWebApi.GetRemoteLicenseDetails(ItsAppVersionId.ToString(CultureInfo.InvariantCulture),
                     _userRegistrationInfo.ProductKey);
 
             RegisterRemoteFeatures(remoteLicense);
@@ -675,7 +675,7 @@ namespace RalnoVan.LicenseModule.Services
                 }
             }
 
-            string switchResult = _remoteWebApi.SetRemoteFeatures(licenseId, 0, email,
+            string switchResult = _remoteWebApi.SetDetails(licenseId, 0, email,
                 features.Select(feature => feature.Name).ToArray(),
                 features.Select(feature => feature.Value).ToArray());
 

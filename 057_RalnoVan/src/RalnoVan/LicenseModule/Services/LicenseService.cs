@@ -6,7 +6,8 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.LicenseModule.Helpers;
 using RalnoVan.LicenseModule.Interfaces;
 using RalnoVan.LicenseModule.Models;
-using RalnoVan.LicenseModule.Models.License;
+using static RalnoVan.LicenseModule.Models.License;
+using Lic = RalnoVan.LicenseModule.Models.LicenseResponse;
 using Newtonsoft.Json;
 using Application = System.Windows.Application;
 

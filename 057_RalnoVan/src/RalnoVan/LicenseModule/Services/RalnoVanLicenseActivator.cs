@@ -1,4 +1,4 @@
-using RalnoVan.Infrastructure.Utilities;
+using RalnoVan.LicenseModule.Helpers;
 using RalnoVan.LicenseModule.Interfaces;
 using RalnoVan.LicenseModule.Models;
 using Newtonsoft.Json;
@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
+using System.Runtime.InteropServices;
 using wyDay.TurboActivate;
 
 namespace RalnoVan.LicenseModule.Services
@@ -15,7 +16,7 @@ namespace RalnoVan.LicenseModule.Services
     /// Provides convenient wrapper around TurboActivate library.
     /// </summary>
     [Export(typeof(RalnoVanLicenseActivator))]
-    public class RalnoVanLicenseActivator
+    public partial class RalnoVanLicenseActivator
     {
         /// <summary>
         /// Holds the product details file path from the last CreateActivator call. It is static, so

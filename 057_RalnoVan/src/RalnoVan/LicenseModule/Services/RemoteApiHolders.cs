@@ -6,6 +6,8 @@ namespace RalnoVan.LicenseModule.Services {
     using System.IO;
     using System.IO.Compression;
     using System.Net;
+    using RalnoVan.LicenseModule.Helpers;
+    using RalnoVan.LicenseModule.Models;
 
     // Holders called by RemoteApiService and RalnoVanLicenseWebApi that touch only framework
     // classes: each does the one call it stands for on the object its caller passes or expects.
@@ -148,5 +150,56 @@ namespace RalnoVan.LicenseModule.Services {
 
     internal static class SingletonHolder116 {
         internal static string bpx(StreamReader reader) { return reader.ReadToEnd(); }
+    }
+
+    // Holders of the remote license API that build or read the project's own objects: each returns
+    // what its caller expects, made from its arguments.
+
+    internal static class SingletonHolder072 {
+        internal static void bmn(RemoteApiService service, string apiKey) { service.ApiKey = apiKey; }
+    }
+
+    internal static class SingletonHolder073 {
+        internal static string bmp(RemoteApiService service, string appVersionId, string productKey) { return service.SendRequestWithTwoValues(appVersionId, productKey); }
+    }
+
+    internal static class SingletonHolder074 {
+        internal static PKeyId bmr(string responseText) { return LicenseResponseReader.GetPKeyId(responseText); }
+    }
+
+    internal static class SingletonHolder075 {
+        internal static LicenseResponseEnum bmt(string responseText) { return LicenseResponseReader.ParseResponse(responseText); }
+    }
+
+    internal static class SingletonHolder076 {
+        internal static Exception bmv(LicenseResponseEnum response) { return new RemoteResponseException(response); }
+    }
+
+    internal static class SingletonHolder077 {
+        internal static int bmx(PKeyId pKeyId) { return pKeyId.ItsId; }
+    }
+
+    internal static class SingletonHolder078 {
+        internal static string bmz(RemoteApiService service, string pKeyId) { return service.SendRequestWithValue(pKeyId); }
+    }
+
+    internal static class SingletonHolder079 {
+        internal static RemoteDetails bnb(string responseText) { return LicenseResponseReader.GetRemoteDetails(responseText); }
+    }
+
+    internal static class SingletonHolder080 {
+        internal static Tuple<string, RemoteDetails> bnd(string pKeyId, RemoteDetails remoteDetails) { return Tuple.Create(pKeyId, remoteDetails); }
+    }
+
+    internal static class SingletonHolder081 {
+        internal static string bnf(RemoteApiService service, string activationId) { return service.SendRequestWithKey(activationId); }
+    }
+
+    internal static class SingletonHolder083 {
+        internal static string bnj(RemoteApiService service, ICollection<KeyValuePair<string, object>> postValues) { return service.ExecuteRequest(postValues); }
+    }
+
+    internal static class SingletonHolder084 {
+        internal static string bnl(RemoteApiService service) { return service.ApiKey; }
     }
 }
