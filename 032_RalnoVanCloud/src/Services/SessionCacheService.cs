@@ -16,7 +16,7 @@ using System.Threading.Tasks;
 namespace RalnoVan.Cloud.Services
 {
     [Export(typeof(ISessionCacheService))]
-    public class SessionCacheService : ISessionCacheService
+    public partial class SessionCacheService : ISessionCacheService
     {
         private readonly IRalnoVanWiFiInfoService _wfApiService;
         /// <summary>
