@@ -13,5 +13,11 @@ namespace RalnoVan.Monolith.Windows {
             get { return _skin; }
             private set { _skin = value; }
         }
+
+        protected override void OnStartup(StartupEventArgs e) {
+            base.OnStartup(e);
+            // Sign-in comes first: the authentication bootstrapper composes and shows its gate.
+            new AuthenticationBootstrapper().Run();
+        }
     }
 }

@@ -1,0 +1,16 @@
+using System;
+
+namespace RalnoVan.Monolith.Windows {
+    internal sealed partial class ProBootstrapper : IDisposable {
+        /// <summary>
+        /// Releases what the bootstrapper holds open: the data model and the trace listener.
+        /// </summary>
+        public void Dispose() {
+            if (_disposed)
+                return;
+            _disposed = true;
+            _wsxDataModel?.Dispose();
+            _traceListener?.Dispose();
+        }
+    }
+}
