@@ -9,7 +9,7 @@ using RalnoVan.Infrastructure.Windows.UI;
 namespace RalnoVan.Winssider.Services
 {
     ///<inheritdoc></inheritdoc>
-    public class ModuleLoader : IModuleLoader
+    public partial class ModuleLoader : IModuleLoader
     {
         #region Fields
 

@@ -53,7 +53,10 @@ namespace Microsoft.Practices.Prism.Modularity
                 throw new ArgumentNullException("builderResourceUri");
             using (Stream stream = OpenComponentResource(builderResourceUri.OriginalString))
             {
-                var catalog = XamlServices.Load(stream) as ModuleCatalog;
+                // The schema knows only this assembly's types: Mono's default context scans every loaded assembly's
+                // xmlns definitions and stops on a clr-namespace that one assembly maps twice.
+                var context = new XamlSchemaContext(new[] { typeof(ModuleCatalog).Assembly });
+                var catalog = XamlServices.Load(new XamlXmlReader(stream, context)) as ModuleCatalog;
                 if (catalog == null)
                     throw new InvalidOperationException("The XAML at " + builderResourceUri + " is not a ModuleCatalog.");
                 return catalog;

@@ -1,0 +1,43 @@
+using System.ComponentModel.Composition;
+using RalnoVan.Infrastructure.Windows.Bootup;
+
+namespace RalnoVan.Winssider.Services
+{
+    /// <summary>
+    /// Starts Winssider: the Prism bootstrapper over the library's parts, with the modules of this edition.
+    /// </summary>
+    public class WinssiderBootstrapper : BaseBootstrapper
+    {
+        /// <summary>
+        /// The modules of this edition (ModuleDefinition's scanner and analyzer guids, then WinssiderModuleDefinition).
+        /// </summary>
+        private static readonly string[] SupportedModulesGuids =
+        {
+            "5E61CFE0-A618-94E4-6A94-15DDDBF9A9E6",
+            "7550093C-F499-42EA-91F4-0F0BB407B2A4",
+            "9CCAC9DD-758A-4207-BD8D-710629BE2A43"
+        };
+
+        protected override void ConfigureContainer()
+        {
+            base.ConfigureContainer();
+            Container.ComposeExportedValue<IModuleLoader>(new ModuleLoader(SupportedModulesGuids));
+            ComposeAnalyticsKeys();
+            ComposeLoggers();
+        }
+
+        /// <summary>
+        /// No analytics keys ship with this build, so none are composed.
+        /// </summary>
+        protected override void ComposeAnalyticsKeys()
+        {
+        }
+
+        /// <summary>
+        /// The loggers are MEF parts of the library (ExceptionLogger, TraceTextFileLoggerHandler); the modules import them.
+        /// </summary>
+        protected override void ComposeLoggers()
+        {
+        }
+    }
+}

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using System.Linq;
+using System.Windows;
+using Microsoft.Practices.Prism.Logging;
+using Microsoft.Practices.Prism.MefExtensions;
+using Microsoft.Practices.Prism.MefExtensions.Modularity;
+using Microsoft.Practices.Prism.Modularity;
+using Microsoft.Practices.ServiceLocation;
+using RalnoVan.Infrastructure.Windows.Bootup;
+using RalnoVan.NetworksPresenter.Windows;
+using RalnoVan.WiFi.Windows.NativeWiFi;
+using RalnoVan.Winssider.Services;
+using Xunit;
+
+namespace RalnoVan.Tests.Programs
+{
+	/// <summary>
+	/// The module leg of the WPF programs' start: the catalog the Prism bootstrapper reads from the Modules assembly,
+	/// and the Winssider module loader that keeps only its edition's modules.
+	/// </summary>
+	public class ProgramModulesTests
+	{
+		/// <summary>The pack path 041 Bootstrapper.CreateModuleCatalog builds.</summary>
+		private static readonly Uri CatalogUri = new Uri("/Modules;component/ModuleCatalog.xaml", UriKind.Relative);
+
+		/// <summary>Scanner, analyzer and Winssider module guids, as WinssiderBootstrapper hands them to its ModuleLoader.</summary>
+		private static readonly string[] WinssiderGuids =
+		{
+			"5E61CFE0-A618-94E4-6A94-15DDDBF9A9E6",
+			"7550093C-F499-42EA-91F4-0F0BB407B2A4",
+			"9CCAC9DD-758A-4207-BD8D-710629BE2A43"
+		};
+
+		[Fact]
+		public void WinssidersStartInitializesTheCatalogsModulesItsLoaderKeepsAndNullModulesForTheRest()
+		{
+			var catalog = ModuleCatalog.CreateFromXaml(CatalogUri);
+			var bootstrapper = new ModulesOnlyBootstrapper(catalog, new ModuleLoader(WinssiderGuids));
+
+			bootstrapper.Run();
+
+			Assert.All(catalog.Modules, m => Assert.Equal(ModuleState.Initialized, m.State));
+			var created = RecordingModuleInitializer.Created;
+			Assert.IsType<WlanModuleDefinition>(created["WlanModuleDefinition"]);
+			Assert.IsType<NetworksPresenterModuleDefinition>(created["NetworksPresenterModuleDefinition"]);
+			// The others are not built yet (or, like the Monolith's module, not of this edition).
+			Assert.All(new[] { "UserOnboardingModuleDefinition", "ProModuleDefinition", "WinssiderModuleDefinition", "WinssiderOfficeModuleDefinition" },
+				name => Assert.IsType<NullModule>(created[name]));
+		}
+
+		[Fact]
+		public void TheCatalogNamesTheLibrarysModuleTypesByTheLibrarysFullAssemblyName()
+		{
+			var modules = ModuleCatalog.CreateFromXaml(CatalogUri).Modules.ToDictionary(m => m.ModuleName);
+
+			Assert.Equal(6, modules.Count);
+			Assert.Same(typeof(WlanModuleDefinition), Type.GetType(modules["WlanModuleDefinition"].ModuleType));
+			Assert.Same(typeof(NetworksPresenterModuleDefinition), Type.GetType(modules["NetworksPresenterModuleDefinition"].ModuleType));
+			Assert.All(modules.Values, m => Assert.EndsWith(", " + typeof(WlanModuleDefinition).Assembly.FullName, m.ModuleType));
+		}
+
+		[Fact]
+		public void TheLoaderKeepsOnlyModulesWhoseGuidItSupportsWhateverTheCase()
+		{
+			var loader = new ModuleLoader(WinssiderGuids);
+
+			Assert.True(loader.ShouldLoadModuleWithAttribute(new RalnoVanModuleAttribute(typeof(WlanModuleDefinition)) { Guid = "7550093c-f499-42ea-91f4-0f0bb407b2a4" }));
+			Assert.False(loader.ShouldLoadModuleWithAttribute(new RalnoVanModuleAttribute(typeof(WlanModuleDefinition)) { Guid = "D1C761B6-96F0-4829-9FAC-B89B79E1267A" }));
+			Assert.False(loader.ShouldLoadModuleWithAttribute(new RalnoVanModuleAttribute(typeof(WlanModuleDefinition))));
+			Assert.False(loader.ShouldLoadModuleWithAttribute(null));
+		}
+
+		/// <summary>Runs the parts and the modules the way the programs' Bootstrapper does, without a shell.</summary>
+		private sealed class ModulesOnlyBootstrapper : MefBootstrapper
+		{
+			private readonly IModuleCatalog catalog;
+			private readonly IModuleLoader loader;
+
+			public ModulesOnlyBootstrapper(IModuleCatalog catalog, IModuleLoader loader)
+			{
+				this.catalog = catalog;
+				this.loader = loader;
+			}
+
+			protected override IModuleCatalog CreateModuleCatalog() { return catalog; }
+
+			protected override void ConfigureAggregateCatalog()
+			{
+				AggregateCatalog.Catalogs.Add(new TypeCatalog(typeof(WlanModuleDefinition), typeof(NetworksPresenterModuleDefinition), typeof(RecordingModuleInitializer)));
+			}
+
+			protected override void ConfigureContainer()
+			{
+				base.ConfigureContainer();
+				Container.ComposeExportedValue<IModuleLoader>(loader);
+			}
+
+			protected override DependencyObject CreateShell() { return null; }
+		}
+
+		/// <summary>The programs' module initializer, noting the module it hands out for each catalog entry.</summary>
+		[Export(typeof(IModuleInitializer))]
+		private sealed class RecordingModuleInitializer : RalnoVanModuleInitializer
+		{
+			public static readonly Dictionary<string, IModule> Created = new Dictionary<string, IModule>();
+
+			[ImportingConstructor]
+			public RecordingModuleInitializer(IModuleLoader moduleLoader, IServiceLocator serviceLocator, ILoggerFacade loggerFacade, DownloadedPartCatalogCollection downloadedPartCatalogs, AggregateCatalog aggregateCatalog)
+				: base(moduleLoader, serviceLocator, loggerFacade, downloadedPartCatalogs, aggregateCatalog)
+			{
+				Created.Clear();
+			}
+
+			protected override IModule CreateModule(ModuleInfo moduleInfo)
+			{
+				IModule module = base.CreateModule(moduleInfo);
+				Created[moduleInfo.ModuleName] = module;
+				return module;
+			}
+		}
+	}
+}
