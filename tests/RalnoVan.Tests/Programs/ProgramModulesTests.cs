@@ -17,10 +17,17 @@ using Xunit;
 
 namespace RalnoVan.Tests.Programs
 {
+	/// <summary>Runs alone: a bootstrapper's Run sets the process-wide service locator.</summary>
+	[CollectionDefinition("Program start", DisableParallelization = true)]
+	public class ProgramStartCollection
+	{
+	}
+
 	/// <summary>
 	/// The module leg of the WPF programs' start: the catalog the Prism bootstrapper reads from the Modules assembly,
 	/// and the Winssider module loader that keeps only its edition's modules.
 	/// </summary>
+	[Collection("Program start")]
 	public class ProgramModulesTests
 	{
 		/// <summary>The pack path 041 Bootstrapper.CreateModuleCatalog builds.</summary>
