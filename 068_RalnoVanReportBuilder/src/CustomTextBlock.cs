@@ -6,7 +6,7 @@ namespace RalnoVan.ReportBuilder
     /// Values are fixed at construction because the setters are private, so a changed title or
     /// description needs a new instance.
     /// </summary>
-    public class CustomTextBlock
+    public partial class CustomTextBlock
     {
         public string ItsDescription { get; private set;  }
         public int ItsId { get; private set; }

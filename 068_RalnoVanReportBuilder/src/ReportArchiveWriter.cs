@@ -39,7 +39,7 @@ internal sealed class ReportArchiveWriter
 		{
 			try
 			{
-				abstractReportBlockViewModel.WriteXMLFile(xmlWriter, zipFile, ReportArchiveWriter.dataFolderPath);
+				abstractReportBlockViewModel.WriteXml(xmlWriter, zipFile, ReportArchiveWriter.dataFolderPath);
 			}
 			catch (NullReferenceException)
 			{

@@ -8,7 +8,7 @@ namespace RalnoVan.ReportBuilder
     /// Values are fixed at construction. The blocks list is stored as the same instance the caller
     /// passed, not a copy.
     /// </summary>
-    public class ReportOutputArgs
+    public partial class ReportOutputArgs
     {
         public ReportOutputArgs (string loc, string saveas, string title,
                                  List<AbstractReportBlockViewModel> blocks)

@@ -39,6 +39,15 @@ namespace RalnoVan.ReportBuilder.Enum
         /// <summary>
         /// Title and date
         /// </summary>
-        Header
+        Header,
+
+        // Members the text blocks and the HTML generator name.
+        RECOMMENDATIONS,
+        UserInfo,
+        CompanyInfo,
+        Logo,
+        Comments,
+        Description,
+        CustomText
     }
 }

@@ -12,7 +12,7 @@ namespace RalnoVan.ReportBuilder.ViewModel
     ///     requirements but different run time values dependent on state (e.g. time since last saved report,
     ///     the thumbnail headers within the reports, and report description fields).
     /// </summary>
-    public abstract class AbstractReportBlockViewModel
+    public abstract partial class AbstractReportBlockViewModel
     {
         /// <summary>
         /// This is static and shared by every block instance. It must be assigned before

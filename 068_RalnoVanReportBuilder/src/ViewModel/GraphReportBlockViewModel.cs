@@ -15,7 +15,7 @@ namespace RalnoVan.ReportBuilder.ViewModel
     /// <summary>
     /// The ViewModel for the Graph report block
     /// </summary>
-    public sealed class GraphReportBlockViewModel : AbstractReportBlockViewModel
+    public sealed partial class GraphReportBlockViewModel : AbstractReportBlockViewModel
     {
         /// <summary>
         /// The image associated with this Graph report block.
@@ -55,10 +55,10 @@ namespace RalnoVan.ReportBuilder.ViewModel
         /// <param name="baseView">The report graph we are making a Graph report block view model out of</param>
         public GraphReportBlockViewModel(IReportable baseView) : base()
         {
-            this.BaseName = baseView.ReportInfo.DefaultName;
-            this.ReportBlockName = baseView.ReportInfo.CustomName;
-            this.ItsReportHeader = baseView.ReportInfo.Header;
-            this.ItsReportDescription = baseView.ReportInfo.Description;
+            this.BaseName = baseView.ItsReportData.ItsBaseName;
+            this.ReportBlockName = baseView.ItsReportData.ItsTitle;
+            this.ItsReportHeader = baseView.ItsReportData.ItsTitle;
+            this.ItsReportDescription = baseView.ItsReportData.ItsUserDescription;
             // This is a starting size taken from the thumbnail settings. UpdateReportImage
             // replaces it when the graph renders an image.
             this.ItsReportImageSize = new Size(ReportBuilder.Properties.Settings.Default.ThumbnailWidth, ReportBuilder.Properties.Settings.Default.ThumbnailHeight);
@@ -193,7 +193,7 @@ namespace RalnoVan.ReportBuilder.ViewModel
 
             this.ItsOriginalImage = baseView.CreateReportImage(ReportBuilderSideBarView.DEFAULT_IMAGE_SIZE.Width, ReportBuilderSideBarView.DEFAULT_IMAGE_SIZE.Height);
             // This falls back only when CustomName is null. An empty custom name is kept.
-            this.ReportBlockName = baseView.ReportInfo.CustomName ?? baseView.ReportInfo.DefaultName;
+            this.ReportBlockName = baseView.ItsReportData.ItsTitle ?? baseView.ItsReportData.ItsBaseName;
 
             // If rendering returns null, the thumbnail and size keep their previous values while
             // the original is now null.

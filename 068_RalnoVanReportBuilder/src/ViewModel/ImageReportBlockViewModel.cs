@@ -7,7 +7,7 @@ using Ionic.Zip;
 
 namespace RalnoVan.ReportBuilder.ViewModel
 {
-    public class ImageReportBlockViewModel : AbstractReportBlockViewModel
+    public partial class ImageReportBlockViewModel : AbstractReportBlockViewModel
     {
         private System.Drawing.Image itsOriginalImage;
         private System.Drawing.Size _itsReportImageSize;

@@ -16,7 +16,7 @@ namespace RalnoVan.ReportBuilder.ViewModel
     /// <summary>
     /// Represents a report table
     /// </summary>
-    public class TableReportBlockViewModel : AbstractReportBlockViewModel
+    public partial class TableReportBlockViewModel : AbstractReportBlockViewModel
     {
         string[][] itsTableContents;
         Image itsThumbnailImage;

@@ -12,7 +12,7 @@ namespace RalnoVan.ReportBuilder.ViewModel
     /// Report block holding a header and plain text, filled from saved settings, built-in defaults,
     /// a custom block or saved XML.
     /// </summary>
-    public sealed class TextReportBlockViewModel : AbstractReportBlockViewModel
+    public sealed partial class TextReportBlockViewModel : AbstractReportBlockViewModel
     {
 
         #region properties

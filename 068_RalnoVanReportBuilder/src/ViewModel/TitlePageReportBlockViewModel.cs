@@ -12,7 +12,7 @@ namespace RalnoVan.ReportBuilder.ViewModel
     /// <summary>
     /// The ViewModel for the title page report block
     /// </summary>
-    public class TitlePageReportBlockViewModel : AbstractReportBlockViewModel
+    public partial class TitlePageReportBlockViewModel : AbstractReportBlockViewModel
     {
         /// <summary>
         /// The original image associated with this report block

@@ -1,0 +1,14 @@
+using RalnoVan.ReportBuilder.Enum;
+
+namespace RalnoVan.ReportBuilder
+{
+    public partial class CustomTextBlock
+    {
+        public string ItsHeaderText => ItsTitle;
+
+        /// <summary>
+        /// A block the user saved is custom text.
+        /// </summary>
+        public TextPanelType ItsTextPanelType => TextPanelType.CustomText;
+    }
+}

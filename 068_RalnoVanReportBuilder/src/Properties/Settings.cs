@@ -1,0 +1,89 @@
+using System.Configuration;
+
+namespace RalnoVan.ReportBuilder.Properties
+{
+    /// <summary>
+    /// The report builder's user settings.
+    /// </summary>
+    internal sealed partial class Settings : ApplicationSettingsBase
+    {
+        private static readonly Settings defaultInstance = (Settings)Synchronized(new Settings());
+
+        public static Settings Default
+        {
+            get { return defaultInstance; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("160")]
+        public int ThumbnailWidth
+        {
+            get { return (int)this["ThumbnailWidth"]; }
+            set { this["ThumbnailWidth"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("120")]
+        public int ThumbnailHeight
+        {
+            get { return (int)this["ThumbnailHeight"]; }
+            set { this["ThumbnailHeight"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
+        public string CompanyLogoPath
+        {
+            get { return (string)this["CompanyLogoPath"]; }
+            set { this["CompanyLogoPath"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
+        public string PreparedBy
+        {
+            get { return (string)this["PreparedBy"]; }
+            set { this["PreparedBy"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("Report")]
+        public string ReportTitle
+        {
+            get { return (string)this["ReportTitle"]; }
+            set { this["ReportTitle"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
+        public string UserInfoText
+        {
+            get { return (string)this["UserInfoText"]; }
+            set { this["UserInfoText"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
+        public string CompanyInfoText
+        {
+            get { return (string)this["CompanyInfoText"]; }
+            set { this["CompanyInfoText"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
+        public string LogoText
+        {
+            get { return (string)this["LogoText"]; }
+            set { this["LogoText"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
+        public string CommentsText
+        {
+            get { return (string)this["CommentsText"]; }
+            set { this["CommentsText"] = value; }
+        }
+    }
+}
