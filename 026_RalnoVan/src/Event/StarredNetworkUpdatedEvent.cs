@@ -1,0 +1,7 @@
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.WiFi.Interfaces;
+
+namespace RalnoVan.Event
+{
+    public class StarredNetworkUpdatedEvent : BaseEvent<INetworkDataGroup> { }
+}
