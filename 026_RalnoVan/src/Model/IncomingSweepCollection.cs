@@ -128,7 +128,7 @@ namespace RalnoVan.Model
 
                 DataRowCollection rows = MyDatabaseConnection.MyDataTable.Rows;
                 string hardwareVersionString = (string)rows[0]["HardwareVersion"];
-                dm.MyHardwareVersion = (HardwareVersion)(Enum.Parse(typeof(HardwareVersion), hardwareVersionString));
+                dm.MyHardwareVersion = (HardwareVersion)(System.Enum.Parse(typeof(HardwareVersion), hardwareVersionString));
                 long pepochSecondsSinceEpoch = (long)rows[0]["StartTime"];
                 // Add throws if this configuration's start time is already stored, so a
                 // configuration can be loaded only once between full clears.
