@@ -1,4 +1,5 @@
 using System;
+using Ralnovan.WiSpy;
 
 namespace RalnoVan.WiSpy
 {
@@ -6,7 +7,7 @@ namespace RalnoVan.WiSpy
     /// Fixed hardware limits and defaults for the 433x model; frequencies are in Hz and bandwidths
     /// in kHz.
     /// </summary>
-    class Capabilities433x : RalnoVan.WiSpy.IDeviceCapabilities
+    class Capabilities433x : Ralnovan.WiSpy.IDeviceCapabilities
     {
         private bool _configurable = true;
         /// <summary>

@@ -4,7 +4,8 @@ using RalnoVan.Utils;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using Ralnovan.WiSpy.Devices;
+using RalnoVan.WiSpy.Devices;
+using RalnoVan.WiSpy;
 
 namespace Ralnovan.WiSpy
 {

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using Ralnovan.WiSpy;
 
 namespace RalnoVan.WiSpy {
     internal class ClientCollection : IEnumerable<Client> {

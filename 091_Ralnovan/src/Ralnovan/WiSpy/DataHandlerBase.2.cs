@@ -1,11 +1,12 @@
 using RalnoVan.Core.IO;
+using Ralnovan.WiSpy;
 
 namespace RalnoVan.WiSpy
 {
     /// <summary>
     /// Common base for handlers that consume one device's data and may expose a file for it.
     /// </summary>
-    public abstract class DataHandlerBase : RalnoVan.WiSpy.IDataHandler
+    public abstract class DataHandlerBase : Ralnovan.WiSpy.IDataHandler
     {
         private Device _device;
 

@@ -2,8 +2,9 @@ using System;
 using System.IO;
 using System.Threading;
 using System.Collections.Generic;
-using Ralnovan.Core;
-using Ralnovan.Core.IO;
+using RalnoVan.Core;
+using RalnoVan.Core.IO;
+using RalnoVan.WiSpy;
 
 namespace Ralnovan.WiSpy
 {

@@ -1,5 +1,6 @@
 using System;
 using RalnoVan.Core.IO;
+using Ralnovan.WiSpy;
 
 namespace RalnoVan.WiSpy
 {

@@ -1,7 +1,8 @@
 using System.Collections.Generic;
-using Ralnovan.Core;
-using Ralnovan.Core.IO;
+using RalnoVan.Core;
+using RalnoVan.Core.IO;
 using System;
+using RalnoVan.WiSpy;
 
 namespace Ralnovan.WiSpy
 {

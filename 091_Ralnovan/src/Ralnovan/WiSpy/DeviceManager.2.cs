@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Net.Sockets;
+using Ralnovan.WiSpy;
 
 using RalnoVan.WiSpy;
 using RalnoVan.Utils;

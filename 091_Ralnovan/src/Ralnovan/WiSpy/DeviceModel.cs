@@ -1,4 +1,5 @@
 using System;
+using Ralnovan.WiSpy;
 
 namespace RalnoVan.WiSpy
 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using RalnoVan.Core.IO;
 using RalnoVan.Utils;
+using Ralnovan.WiSpy;
 
 namespace RalnoVan.WiSpy
 {
@@ -76,7 +77,7 @@ namespace RalnoVan.WiSpy
 
         private void WriteHeader(Device device)
         {
-            DeviceSettings settings = device.SweepSettings;
+            ISweepSettings settings = device.SweepSettings;
 
             _writer.Header.Version = 3;
             _writer.Header.HardwareVersion = (UInt16)device.Version;

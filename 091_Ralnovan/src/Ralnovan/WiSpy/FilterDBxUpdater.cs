@@ -3,6 +3,7 @@ namespace RalnoVan.WiSpy {
     using RalnoVan.Diagnostics;
     using RalnoVan.OS;
     using Microsoft.Win32.SafeHandles;
+    using Ralnovan.WiSpy;
 
     /// <summary>
     /// Accepts devices this updater handles: pid 5000 by serial date, pid 5001 by revision, pid

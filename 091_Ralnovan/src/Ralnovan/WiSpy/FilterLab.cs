@@ -1,6 +1,7 @@
 namespace RalnoVan.WiSpy {
     using System;
     using RalnoVan.Diagnostics;
+    using Ralnovan.WiSpy;
 
     /// <summary>
     /// Accepts every listed model without any firmware or serial check.

@@ -1,6 +1,7 @@
 namespace RalnoVan.WiSpy {
     using System;
     using RalnoVan.Diagnostics;
+    using Ralnovan.WiSpy;
 
     /// <summary>
     /// Accepts the same set of models as FilterLab, by USB id only.

@@ -1,4 +1,5 @@
 using RalnoVan.Core.IO;
+using Ralnovan.WiSpy;
 
 namespace RalnoVan.WiSpy {
     /// <summary>

@@ -2,7 +2,8 @@ using System;
 using System.Windows.Forms;
 using System.Threading;
 using System.Runtime.InteropServices;
-using Ralnovan.WiSpy.Windows;
+using RalnoVan.WiSpy.Windows;
+using RalnoVan.WiSpy;
 
 namespace Ralnovan.WiSpy
 {
@@ -161,7 +162,7 @@ namespace Ralnovan.WiSpy
                 return null;
             }
 
-            Windows.SetupDi.DEV_BROADCAST_HDR devBroadcastHdr = new Ralnovan.WiSpy.Windows.SetupDi.DEV_BROADCAST_HDR();
+            Windows.SetupDi.DEV_BROADCAST_HDR devBroadcastHdr = new RalnoVan.WiSpy.Windows.SetupDi.DEV_BROADCAST_HDR();
 			Marshal.PtrToStructure(m.LParam, devBroadcastHdr);
 
 			if (devBroadcastHdr.dbch_devicetype == WMI.DBT_DEVTYP_DEVICEINTERFACE) {
@@ -172,7 +173,7 @@ namespace Ralnovan.WiSpy
 
 		private bool RegisterForDeviceNotification() {
 			Windows.SetupDi.DEV_BROADCAST_DEVICEINTERFACE devBroadcastDeviceInterface 
-				= new Ralnovan.WiSpy.Windows.SetupDi.DEV_BROADCAST_DEVICEINTERFACE();
+				= new RalnoVan.WiSpy.Windows.SetupDi.DEV_BROADCAST_DEVICEINTERFACE();
 			IntPtr devBroadcastDeviceInterfaceBuffer;
 			int size = Marshal.SizeOf(devBroadcastDeviceInterface);
 

@@ -1,4 +1,5 @@
-using Ralnovan.Core.IO;
+using RalnoVan.Core.IO;
+using RalnoVan.WiSpy;
 
 namespace Ralnovan.WiSpy
 {

@@ -1,3 +1,4 @@
+using RalnoVan.WiSpy;
 namespace Ralnovan.WiSpy
 {
 	/// <summary>

@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading;
 using RalnoVan.Diagnostics;
 using RalnoVan.Model;
+using Ralnovan.WiSpy;
 
 namespace RalnoVan.WiSpy
 {

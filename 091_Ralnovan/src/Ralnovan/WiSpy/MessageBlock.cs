@@ -1,4 +1,5 @@
 using System;
+using RalnoVan.WiSpy;
 
 namespace Ralnovan.WiSpy
 {

@@ -1,3 +1,4 @@
+using Ralnovan.WiSpy;
 namespace RalnoVan.WiSpy
 {
     public abstract class NetworkBlock : INetworkBlock

@@ -2,7 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Net.Sockets;
-using Ralnovan.Core.IO;
+using RalnoVan.Core.IO;
+using RalnoVan.WiSpy;
 
 namespace Ralnovan.WiSpy
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Net.Sockets;
-using Ralnovan.Core.IO;
+using RalnoVan.Core.IO;
+using RalnoVan.WiSpy;
 
 namespace Ralnovan.WiSpy
 {

@@ -1,6 +1,7 @@
 using System;
 using RalnoVan.Core;
 using RalnoVan.WiSpy;
+using Ralnovan.WiSpy;
 
 namespace RalnoVan.WiSpy {
     /// <summary>

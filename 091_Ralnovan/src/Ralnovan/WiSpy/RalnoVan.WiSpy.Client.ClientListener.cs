@@ -4,6 +4,7 @@ namespace RalnoVan.WiSpy
     using System.Net;
     using System.Net.Sockets;
     using System.Threading;
+    using Ralnovan.WiSpy;
 
     /// <summary>
     /// This accepts TCP clients on a background thread. ClientConnected is raised from the accept

@@ -2,8 +2,9 @@ namespace RalnoVan.WiSpy
 {
     using System;
     using System.Net;
+    using Ralnovan.WiSpy;
 
-    public class ServerInfo : RalnoVan.WiSpy.IServerInfo
+    public class ServerInfo : Ralnovan.WiSpy.IServerInfo
     {
         private IPAddress _address;
         private string _hostName;

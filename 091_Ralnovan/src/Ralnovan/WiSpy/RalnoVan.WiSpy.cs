@@ -2,6 +2,7 @@ using System;
 using RalnoVan.Core.IO;
 using RalnoVan.Utils;
 using RalnoVan.WiSpy;
+using Ralnovan.WiSpy;
 
 namespace RalnoVan.WiSpy {
     /// <summary>

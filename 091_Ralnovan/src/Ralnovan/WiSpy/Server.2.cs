@@ -1,6 +1,7 @@
 using System;
 using System.Net.Sockets;
 using System.Collections.Generic;
+using Ralnovan.WiSpy;
 
 using RalnoVan.Core.IO;
 using RalnoVan.Utils;

@@ -1,5 +1,6 @@
 using RalnoVan.Utils;
 using System.Net.Sockets;
+using Ralnovan.WiSpy;
 
 namespace RalnoVan.WiSpy
 {

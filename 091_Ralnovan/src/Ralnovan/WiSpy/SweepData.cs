@@ -1,14 +1,15 @@
-namespace RalnoVan.WiSpy {
+namespace RalnoVan.Core.IO {
     using System;
     using System.Collections.Generic;
     using System.Linq;
     using RalnoVan.Diagnostics;
+    using RalnoVan.Model;
 
     /// <summary>
     /// A sweep of readings together with its timestamp; the bytes are copied, so later changes to
     /// the source array do not reach it.
     /// </summary>
-    public sealed class SweepData : List<byte>, ITimedData, ICloneable
+    public sealed partial class SweepData : List<byte>, ITimedData, ICloneable
     {
         /// <summary>
         /// Stamped with local time on arrival.

@@ -1,4 +1,8 @@
 using RalnoVan.Diagnostics;
+using RalnoVan.WiSpy.Enums;
+using RalnoVan.WiSpy.Capabilities;
+using ISweepSettings = Ralnovan.WiSpy.ISweepSettings;
+using RalnoVan.Core.IO;
 
 namespace RalnoVan.WiSpy
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using RalnoVan.WiSpy;
+using Ralnovan.WiSpy;
 
 namespace RalnoVan.WiSpy
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using RalnoVan.Diagnostics;
 using RalnoVan.WiSpy.Devices;
+using Ralnovan.WiSpy;
 
 namespace RalnoVan.WiSpy
 {
@@ -43,8 +44,8 @@ namespace RalnoVan.WiSpy
         private int _myConfigIdCount = -1;
 
         // this is a hash of all active devices
-        private readonly Dictionary<int, WiSpyLogger> _myDataFileHandlerDictionary =
-            new Dictionary<int, WiSpyLogger>();
+        private readonly Dictionary<int, WiSpyDatabaseHandler> _myDataFileHandlerDictionary =
+            new Dictionary<int, WiSpyDatabaseHandler>();
 
         private HidMonitor _myHidMonitor;
 
@@ -112,7 +113,7 @@ namespace RalnoVan.WiSpy
             set { _myConfigIdCount = value; }
         }
 
-        private Dictionary<int, WiSpyLogger> MyDataFileHandlerDictionary
+        private Dictionary<int, WiSpyDatabaseHandler> MyDataFileHandlerDictionary
         {
             get { return _myDataFileHandlerDictionary; }
         }
@@ -141,7 +142,7 @@ namespace RalnoVan.WiSpy
 
         public void ChangeSettings (ISweepSettings config)
         {
-            WiSpyLogger fileHandler;
+            WiSpyDatabaseHandler fileHandler;
             // Does nothing when no device is active.
             if (!MyDataFileHandlerDictionary.TryGetValue(MyActiveDictionaryIndex, out fileHandler)) {
                 return;
@@ -219,7 +220,7 @@ namespace RalnoVan.WiSpy
         {
             // get a new key and a new device data file handler going
             MyConfigIdCount++;
-            MyDataFileHandlerDictionary[MyConfigIdCount] = new WiSpyLogger(device, MyConfigIdCount, LogDatabase);
+            MyDataFileHandlerDictionary[MyConfigIdCount] = new WiSpyDatabaseHandler(device, MyConfigIdCount, LogDatabase);
 
             // initialize the device
             bool result = MyDataFileHandlerDictionary[MyConfigIdCount].Start();
@@ -281,7 +282,7 @@ namespace RalnoVan.WiSpy
             // get a new key and a new device data file handler going
             MyConfigIdCount++;
 
-            WiSpyLogger dataFileHandler = new WiSpyLogger(e.MyDevice, MyConfigIdCount, LogDatabase);
+            WiSpyDatabaseHandler dataFileHandler = new WiSpyDatabaseHandler(e.MyDevice, MyConfigIdCount, LogDatabase);
             MyDataFileHandlerDictionary[MyConfigIdCount] = dataFileHandler;
 
             // On failure the logger stays in the dictionary under the new key but is not made
@@ -340,7 +341,7 @@ namespace RalnoVan.WiSpy
 
         // generalized initialization routine used by HIDMonitor_DeviceDiscoveredEvent and
         // the user selecting a device from the dropdown to force initialization
-        private bool InitializeDevice (WiSpyLogger dataFileHandler)
+        private bool InitializeDevice (WiSpyDatabaseHandler dataFileHandler)
         {
             bool returnValue = false;
 

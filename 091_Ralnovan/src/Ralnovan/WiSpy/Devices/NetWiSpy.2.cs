@@ -1,4 +1,5 @@
 using System;
+using Ralnovan.WiSpy;
 
 using RalnoVan.Core.IO;
 using RalnoVan.WiSpy;

@@ -5,6 +5,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using RalnoVan.Diagnostics;
+using RalnoVan.Core.IO;
 
 namespace RalnoVan.WiSpy.Devices
 {

@@ -1,5 +1,7 @@
 using System;
 using RalnoVan.WiSpy.Capabilities;
+using RalnoVan.WiSpy.Enums;
+using ISweepSettings = Ralnovan.WiSpy.ISweepSettings;
 
 namespace RalnoVan.WiSpy.Devices
 {

@@ -4,7 +4,9 @@ using System.Threading;
 using RalnoVan.Diagnostics;
 using RalnoVan.WiSpy.Capabilities;
 using RalnoVan.WiSpy.Windows;
-using RalnoVan.WiSpy.Windows.Hid;
+using static RalnoVan.WiSpy.Windows.Hid;
+using RalnoVan.WiSpy.Enums;
+using ISweepSettings = Ralnovan.WiSpy.ISweepSettings;
 
 namespace RalnoVan.WiSpy.Devices
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.IO;
+using Ralnovan.WiSpy;
 
 using RalnoVan.Core.IO;
 using RalnoVan.WiSpy;

@@ -1,5 +1,6 @@
 using RalnoVan.Diagnostics;
 using RalnoVan.WiSpy.Capabilities;
+using RalnoVan.WiSpy.Enums;
 
 namespace RalnoVan.WiSpy.Devices
 {

@@ -1,12 +1,13 @@
 namespace Ralnovan.WiSpy.Devices
 {
-    using Ralnovan.Core.IO;
-    using Ralnovan.WiSpy.Windows.Hid;
+    using RalnoVan.Core.IO;
+    using static RalnoVan.WiSpy.Windows.Hid;
     using System;
     using System.Collections.Generic;
     using System.IO;
     using System.Runtime.InteropServices;
     using System.Threading;
+    using RalnoVan.WiSpy;
 
     /// <summary>
     /// Reads sweeps from a first generation USB device by polling HID feature reports on a

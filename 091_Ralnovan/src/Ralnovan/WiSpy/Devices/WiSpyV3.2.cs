@@ -4,9 +4,10 @@ using System.IO;
 using System.Collections.Generic;
 using    RalnoVan.Core.IO;
 using RalnoVan.WiSpy.Windows.Kernel;
-using RalnoVan.WiSpy.Windows.Hid;
+using static RalnoVan.WiSpy.Windows.Hid;
 using RalnoVan.WiSpy.Windows.CmApi;
 using RalnoVan.Utils;
+using Ralnovan.WiSpy;
 
 namespace RalnoVan.WiSpy.Devices
 {

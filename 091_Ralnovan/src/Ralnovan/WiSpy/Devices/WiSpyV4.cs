@@ -9,7 +9,8 @@ namespace RalnoVan.WiSpy.Devices {
     using RalnoVan.Diagnostics;
     using RalnoVan.OS;
     using RalnoVan.WiSpy;
-
+    using ISweepSettings = Ralnovan.WiSpy.ISweepSettings;
+    
     /// <summary>
     /// Base for devices driven through 32-byte feature reports that start with 0x53; packets are
     /// read on one thread and merged into sweeps on another.

@@ -6,7 +6,7 @@ namespace RalnoVan.WiSpy.Events
 	/// <summary>
 	/// Carries no payload, so subscribers react only to the event being raised.
 	/// </summary>
-	public class CREvent : BaseEvent<EventArgs>
+	public partial class CREvent : BaseEvent<EventArgs>
 	{
 		/// <summary>
 		/// Maps a code to a fixed result; codes that match no case, including the explicitly listed

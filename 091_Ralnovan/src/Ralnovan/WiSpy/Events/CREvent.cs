@@ -4,7 +4,7 @@ using System;
 
 namespace RalnoVan.WiSpy.Events
 {
-    public class CREvent : BaseEvent<EventArgs>
+    public partial class CREvent : BaseEvent<EventArgs>
     {
         #region Properties
         private bool _itsBeenFiredFlag;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using RalnoVan.WiSpy;
+using Ralnovan.WiSpy;
 
 namespace RalnoVan.WiSpy.WiSpy
 {
