@@ -26,8 +26,8 @@ namespace RalnoVan.WiPry.Models
             ItsConfigTag = pc.ItsConfigTag;
             ItsSquelchFlag = pc.ItsSquelchFlag;
 
-            var points = StepSizeHz == 0 ? 1 : (pc.ItsStopFrequencyHz - pc.ItsStartFrequencyHz) / StepSizeHz + 1;
-            PointsPerSweep = (ushort)Math.Max(1, Math.Min(WiPryConstants.MAX_WIPRY_DATA_POINT, Math.Floor(points)));
+            var points = StepSizeHz == 0 ? 1 : Math.Round((pc.ItsStopFrequencyHz - pc.ItsStartFrequencyHz) / (double)StepSizeHz) + 1;
+            PointsPerSweep = (ushort)Math.Max(1, Math.Min(WiPryConstants.MAX_WIPRY_DATA_POINT, points));
             StopFreqHz = StartFreqHz + (ulong)(PointsPerSweep - 1) * StepSizeHz;
         }
 

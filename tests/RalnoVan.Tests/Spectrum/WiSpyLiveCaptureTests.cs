@@ -21,6 +21,8 @@ namespace RalnoVan.Tests.Spectrum
 	/// stand-in HID bus, the device is configured, and the raw input reports a test hands the bus
 	/// come out as sweeps.
 	/// </summary>
+	// Both classes swap the one hidapi library every HidDevice calls, so they do not run at once.
+	[Collection("hidapi bus")]
 	public class WiSpyLiveCaptureTests : IDisposable
 	{
 		private const ushort Vid = 0x1DD5;
