@@ -1,4 +1,3 @@
-using RalnoVan.WiFi.Core.Interfaces.RawSpectralDist;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -9,7 +9,6 @@ using WSXStorage = RalnoVan.WSXStorage;
 using RalnoVan.Infrastructure;
 using RalnoVan.WiSpy.Interfaces;
 using RalnoVan.WiSpy;
-using RalnoVan.WSXStorage;
 
 namespace RalnoVan.Inssider.Office.ViewModels
 {

@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using System.Windows.Input;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Interfaces;
-using RalnoVan.Inssider.Office.Messages;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Interfaces;

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using RalnoVan.WiSpy.Hardware;
 using RalnoVan.WiSpy.Services;
 
 namespace RalnoVan.NetworksPresenter.Office.Windows.Views

@@ -1,5 +1,6 @@
 using RalnoVan.NetworksPresenter.Windows.Interfaces;
 using SkiaSharp;
+using SkiaSharp.Views.WPF;
 using System;
 using System.Collections.Concurrent;
 using System.Windows;

@@ -10,7 +10,6 @@ using RalnoVan.WiFi.Extensions;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Services;
 using System.Collections.Concurrent;
-using RalnoVan.WiFi.Interfaces.Events;
 using BrushConverter = System.Windows.Media.BrushConverter;
 
 namespace RalnoVan.NetworksPresenter.Windows.Helpers

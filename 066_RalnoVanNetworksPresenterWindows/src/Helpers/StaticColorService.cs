@@ -1,6 +1,4 @@
 using RalnoVan.WiFi.Core;
-using RalnoVan.WiFi.Core.Bands;
-using RalnoVan.WiFi.Core.Channels;
 using System;
 using System.Windows;
 using System.Windows.Media;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RalnoVan.Tonic.Common.Enums;
 using RalnoVan.Tonic.Common.Interfaces;
 using RalnoVan.Tonic.Common.Models;
 using System.Linq;

@@ -3,8 +3,6 @@ using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
 
 using RalnoVan.WiFi.Core.Models;
-using RalnoVan.WiFi.Core.Models.Filter;
-using RalnoVan.WiFi.Core.Util;
 using System.Windows.Threading;
 
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels

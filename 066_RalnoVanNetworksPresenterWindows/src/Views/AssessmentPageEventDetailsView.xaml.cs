@@ -1,4 +1,3 @@
-using RalnoVan.WiFiAnalytics.Core;
 using System.ComponentModel.Composition;
 using System.Windows.Controls;
 

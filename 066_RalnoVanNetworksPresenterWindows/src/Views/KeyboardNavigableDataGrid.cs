@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using System.Windows;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Inssider.Overlays;
 using RalnoVan.ReportBuilder;
 
 namespace RalnoVan.NetworksPresenter.Windows.Views
