@@ -3,6 +3,7 @@ using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Inssider.Office.Events;
 using RalnoVan.Inssider.Office.Interfaces;
 using RalnoVan.Inssider.Office.Models;
+using RalnoVan.Inssider.Office.Properties;
 using RalnoVan.WiFi.Interfaces;
 using System.ComponentModel.Composition;
 using RalnoVan.WiFi;

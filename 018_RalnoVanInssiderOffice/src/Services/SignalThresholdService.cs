@@ -1,5 +1,6 @@
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
+using RalnoVan.Infrastructure.SystemSettings;
 using RalnoVan.Inssider.Office.Events;
 using System.ComponentModel.Composition;
 

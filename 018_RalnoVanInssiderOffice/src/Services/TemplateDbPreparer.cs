@@ -1,7 +1,11 @@
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.Infrastructure.ExtensionMethods;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Inssider.Office.Events;
 using RalnoVan.Inssider.Office.Interfaces;
+using RalnoVan.Inssider.Office.Properties;
+using RalnoVan.WSXStorage.Configs;
+using RalnoVan.WSXStorage.Interfaces;
 using System.ComponentModel.Composition;
 using System.IO;
 

@@ -5,13 +5,22 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Threading.Tasks;
 using RalnoVan.Inssider.Interfaces;
+using RalnoVan.Inssider.Office.DataFactories;
 using RalnoVan.Inssider.Office.Interfaces;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Logging;
+using RalnoVan.Infrastructure.Threading;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.WiFiFrontend.Enums;
+using RalnoVan.WiFiFrontend.Logging;
+using RalnoVan.WiFiFrontend.Logging.Events;
 using RalnoVan.WiFiFrontend.ViewModels;
+using RalnoVan.WSXStorage.Builders;
+using RalnoVan.WSXStorage.DataTypeAdapters;
+using RalnoVan.WSXStorage.Interfaces;
+using RalnoVan.WSXStorage.Models;
 using RalnoVan.Leanalytics.Interfaces;
+using RalnoVan.Leanalytics.Models;
 
 namespace RalnoVan.Inssider.Office.Services
 {

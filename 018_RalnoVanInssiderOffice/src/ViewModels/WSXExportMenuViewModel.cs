@@ -9,6 +9,7 @@ using WSXStorage = RalnoVan.WSXStorage;
 using RalnoVan.Infrastructure;
 using RalnoVan.WiSpy.Interfaces;
 using RalnoVan.WiSpy;
+using RalnoVan.WSXStorage;
 
 namespace RalnoVan.Inssider.Office.ViewModels
 {

@@ -2,10 +2,12 @@ using System.ComponentModel.Composition;
 using System.Windows;
 using RalnoVan.Infrastructure.Enums;
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.Infrastructure.ExtensionMethods;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Inssider.Office.Events;
 using RalnoVan.Inssider.Office.Interfaces;
+using RalnoVan.Inssider.Office.Properties;
 using RalnoVan.UnilyticsLogger.Interfaces;
 
 namespace RalnoVan.Inssider.Office.ViewModels

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using RalnoVan.Tonic.Common.Enums;
 using RalnoVan.Tonic.Common.Interfaces;
 using RalnoVan.Tonic.Common.Models;
 using System.Linq;

@@ -12,6 +12,7 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using RalnoVan.Tonic.Common.Interfaces;
 using RalnoVan.Tonic.Common.Events;
+using RalnoVan.Tonic.Common.Enums;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFi.Core.Models;
 using RalnoVan.WiFi.Core.Enums;

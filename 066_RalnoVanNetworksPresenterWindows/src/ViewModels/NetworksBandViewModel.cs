@@ -7,6 +7,7 @@ using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Logging;
 using RalnoVan.Infrastructure.ViewModels;
+using RalnoVan.Tonic.Common.Enums;
 using RalnoVan.Tonic.Common.Events;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.Inssider.Events;

@@ -12,7 +12,9 @@ using RalnoVan.Inssider.Windows.Interfaces;
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;
+using RalnoVan.Networking.Topology;
 using RalnoVan.Provisioning.Models;
+using RalnoVan.SharedHelpers;
 using RalnoVan.UnilyticsLogger.Interfaces;
 using RalnoVan.WiFi.Core;
 using RalnoVan.WiFi.Core.Enums;
@@ -23,9 +25,9 @@ using RalnoVan.WiFiAnalytics.Events;
 using RalnoVan.WiFiAnalytics.Interfaces;
 using RalnoVan.WiFiAnalytics.Models;
 using Microsoft.Practices.Prism.Commands;
+    using Microsoft.Practices.Prism.Commands; // inside the namespace: wins over RalnoVan.Inssider's DelegateCommand
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 {
-    using Microsoft.Practices.Prism.Commands; // inside the namespace: wins over RalnoVan.Inssider's DelegateCommand
     /// <summary>
     /// Dashboard state for the selected starred network group: radios split by band, configuration
     /// and performance observations, alias editing and feedback. It refreshes from the network

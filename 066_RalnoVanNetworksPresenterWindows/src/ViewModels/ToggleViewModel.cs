@@ -1,5 +1,6 @@
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;
+using RalnoVan.NetworksPresenter.Windows.Events;
 using System.ComponentModel.Composition;
 using System.Windows.Controls;
 using RalnoVan.Infrastructure;
