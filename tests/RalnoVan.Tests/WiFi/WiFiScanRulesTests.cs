@@ -116,7 +116,7 @@ namespace RalnoVan.Tests.WiFi
 			Assert.Equal(0, first.CompareTo(new MacAddress("001122334451")));
 		}
 
-		private static void Publish(IEventAggregator aggregator, DateTime headTime, params RawNetworkData[] readings)
+		internal static void Publish(IEventAggregator aggregator, DateTime headTime, params RawNetworkData[] readings)
 		{
 			foreach (RawNetworkData reading in readings)
 			{
@@ -126,7 +126,7 @@ namespace RalnoVan.Tests.WiFi
 				new ApStoreEventArgs(readings.Cast<IRawNetworkData>().ToList(), TimeSpan.FromMinutes(5), false, headTime));
 		}
 
-		private static RawNetworkData Raw(string bssid, string ssid, uint channel)
+		internal static RawNetworkData Raw(string bssid, string ssid, uint channel)
 		{
 			var raw = new RawNetworkData(2407 + 5 * (int)channel, (int)channel, false) { ItsBssid = new MacAddress(bssid), ItsSsid = ssid, ItsRssi = -60 };
 			raw.ItsPhyTypeSettings.ItsPrimaryChannel = channel;
