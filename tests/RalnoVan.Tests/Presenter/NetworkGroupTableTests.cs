@@ -1,8 +1,11 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using ManagedWifi.Wlan;
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.NetworksPresenter.Windows.Views;
 using RalnoVan.Tests.WiFi;
 using RalnoVan.WiFi.App;
 using RalnoVan.WiFi.Enums;
@@ -136,6 +139,49 @@ namespace RalnoVan.Tests.Presenter
 
 				Assert.Equal(new[] { office, null }, announced);
 			}
+		}
+
+		[Theory]
+		[InlineData(ListSortDirection.Ascending, new[] { "Lab", "Office", "Guest" })]
+		[InlineData(ListSortDirection.Descending, new[] { "Guest", "Office", "Lab" })]
+		public void TheGroupSorterOrdersTheTableByTheNamedColumn(ListSortDirection direction, string[] expected)
+		{
+			using (var fixture = new WiFiScanFixture(new SwitchableFilter()))
+			{
+				var provider = fixture.Container.GetExportedValue<INetworkDataProvider>();
+				WiFiScanRulesTests.Publish(fixture.EventAggregator, DateTime.Now,
+					WiFiScanRulesTests.Raw("00:11:22:33:44:50", "Office", 6), WiFiScanRulesTests.Raw("00:11:22:33:55:50", "Office", 11),
+					WiFiScanRulesTests.Raw("00:11:22:33:44:60", "Guest", 1), WiFiScanRulesTests.Raw("00:11:22:33:66:60", "Guest", 6),
+					WiFiScanRulesTests.Raw("00:11:22:33:77:60", "Guest", 11), WiFiScanRulesTests.Raw("a0:b1:c2:d3:e4:f0", "Lab", 1));
+				var rows = new ArrayList(provider.GetAllEssidGroups());
+
+				rows.Sort(new NetworkGroupSorter("ItsNumberOfMembers", direction));
+
+				Assert.Equal(expected, rows.Cast<INetworkDataGroup>().Select(g => g.ItsIdentifier));
+			}
+		}
+
+		[Fact]
+		public void TheGroupSorterPutsEmptyRowsFirstAndTreatsAnUnknownColumnAsEqual()
+		{
+			var byName = new NetworkGroupSorter("ItsIdentifier", ListSortDirection.Ascending);
+			var rows = new ArrayList { new Row("b"), null, new Row("a") };
+
+			rows.Sort(byName);
+
+			Assert.Null(rows[0]);
+			Assert.Equal("a", ((Row)rows[1]).ItsIdentifier);
+			Assert.Equal(0, new NetworkGroupSorter("NoSuchColumn", ListSortDirection.Descending).Compare(new Row("a"), new Row("b")));
+		}
+
+		private sealed class Row
+		{
+			public Row(string identifier)
+			{
+				ItsIdentifier = identifier;
+			}
+
+			public string ItsIdentifier { get; private set; }
 		}
 
 		/// <summary>Stands for the filter panel: hides the groups it is told to and says so.</summary>
