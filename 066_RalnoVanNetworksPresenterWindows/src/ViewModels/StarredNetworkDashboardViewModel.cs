@@ -25,6 +25,7 @@ using RalnoVan.WiFiAnalytics.Events;
 using RalnoVan.WiFiAnalytics.Interfaces;
 using RalnoVan.WiFiAnalytics.Models;
 using Microsoft.Practices.Prism.Commands;
+    using Microsoft.Practices.Prism.Commands; // inside the namespace: wins over RalnoVan.Inssider's DelegateCommand
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 {
     /// <summary>
