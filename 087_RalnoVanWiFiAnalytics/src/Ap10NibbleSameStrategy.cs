@@ -1,5 +1,6 @@
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFiAnalytics.Interfaces;
+using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFiAnalytics;
 
 internal sealed class Ap10NibbleSameStrategy : IApGroupingStrategy

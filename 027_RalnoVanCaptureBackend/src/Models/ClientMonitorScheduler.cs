@@ -5,6 +5,7 @@ using RalnoVan.WiFi.Core.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RalnoVan.WiFi.Interfaces;
 
 namespace RalnoVan.Capture.Backend.Models
 {

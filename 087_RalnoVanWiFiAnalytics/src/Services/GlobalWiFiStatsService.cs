@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
+using RalnoVan.WiFi.Interfaces;
 
 namespace RalnoVan.WiFiAnalytics.Services
 {

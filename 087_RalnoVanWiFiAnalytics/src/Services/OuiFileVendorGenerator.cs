@@ -1,3 +1,5 @@
+using RalnoVan.WiFi.Interfaces;
+
 namespace RalnoVan.WiFiAnalytics.Services
 {
   using System;

@@ -11,6 +11,7 @@ using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
 using RalnoVan.WiFiAnalytics.Events;
 using RalnoVan.WiFiAnalytics.Interfaces;
+using RalnoVan.WiFi.Interfaces;
 
 namespace RalnoVan.WiFiAnalytics.Services
 {

@@ -13,6 +13,7 @@ using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
 using RalnoVan.Capture.Backend.Services;
 using RalnoVan.Capture.PcapReader.Services;
+using RalnoVan.Capture.Pcap.Services;
 using RalnoVan.WiFiAnalytics.Services;
 using Logger = RalnoVan.UnilyticsLogger.Interfaces.IUnilyticsLogger;
 
@@ -85,7 +86,7 @@ namespace RalnoVan.Capture.PcapScanner.Services
         /// Gets the type of the its scanner.
         /// </summary>
         /// <value>The type of the its scanner.</value>
-        public ScannerTypes ItsScannerType { get { return ScannerTypes.PcapFile; } }
+        public ScannerTypes ItsScannerType { get { return ScannerTypes.Pcap; } }
 
         /// <summary>
         /// Sets the data source information for use with filtering packets from a pcap file.
@@ -173,7 +174,7 @@ namespace RalnoVan.Capture.PcapScanner.Services
                 if (extension == ".rampart" || extension == ".json")
                 {
                     _snapshotReaderService.ReadFile(fileName);
-                    _eventAggregator.GetEvent<ChannelSetScanCompletedEvent>().Publish(_snapshotReaderService.Channels.GetChannelSetScanInfo(ScannerTypes.PcapFile, _dsi, false));
+                    _eventAggregator.GetEvent<ChannelSetScanCompletedEvent>().Publish(_snapshotReaderService.Channels.GetChannelSetScanInfo(ScannerTypes.Pcap, _dsi, false));
                 }
                 else
                 {
@@ -237,7 +238,7 @@ namespace RalnoVan.Capture.PcapScanner.Services
             TimeSpan totalTimespan = packetMetaData.Timestamp.Subtract(lastScanTimestamp);
             ChannelScanInfo channelScanInfo = new ChannelScanInfo(channels, lastScanTimestamp, totalTimespan, ScanningState.Scanning, _dsi);
             _eventAggregator.GetEvent<ChannelScanCompletedEvent>().Publish(channelScanInfo);
-            _eventAggregator.GetEvent<ChannelSetScanCompletedEvent>().Publish(channelScanInfo.Channels.GetChannelSetScanInfo(ScannerTypes.PcapFile, _dsi, false));
+            _eventAggregator.GetEvent<ChannelSetScanCompletedEvent>().Publish(channelScanInfo.Channels.GetChannelSetScanInfo(ScannerTypes.Pcap, _dsi, false));
             _eventAggregator.GetEvent<PcapOpenProgressEvent>().Publish(ArrayLoader.DoubleAt(3));
         }
         #endregion
@@ -418,7 +419,7 @@ namespace RalnoVan.Capture.PcapScanner.Services
             channelScanInfo = new ChannelScanInfo(channels, lastTimeStamp, timespan, ScanningState.Scanning, _dsi);
             _eventAggregator.GetEvent<ChannelScanCompletedEvent>().Publish(channelScanInfo);
             _eventAggregator.GetEvent<PcapOpenProgressEvent>().Publish(_pcapStreamReader.ItsProgress);
-            _eventAggregator.GetEvent<ChannelSetScanCompletedEvent>().Publish(channelScanInfo.Channels.GetChannelSetScanInfo(ScannerTypes.PcapFile, _dsi, false));
+            _eventAggregator.GetEvent<ChannelSetScanCompletedEvent>().Publish(channelScanInfo.Channels.GetChannelSetScanInfo(ScannerTypes.Pcap, _dsi, false));
         }
 
         private uint ReadPcapPacket(bool littleEndian, out DateTime timestamp)
@@ -913,7 +914,7 @@ namespace RalnoVan.Capture.PcapScanner.Services
                 if ((heData1 & 0x4000) != 0)
                 {
                     bool isResourceUnit = false;
-                    RuAllocation ruAllocation = RuAllocation.Ru26Tone;
+                    RuAllocation ruAllocation = RuAllocation.TwentySixTone;
                     switch (heData5 & 0xF)
                     {
                         case 0:
@@ -929,31 +930,31 @@ namespace RalnoVan.Capture.PcapScanner.Services
                             packetMetaData.ChannelWidth = ChannelWidth.Channel160MHz;
                             break;
                         case 4:
-                            ruAllocation = RuAllocation.Ru26Tone;
+                            ruAllocation = RuAllocation.TwentySixTone;
                             isResourceUnit = true;
                             break;
                         case 5:
-                            ruAllocation = RuAllocation.Ru52Tone;
+                            ruAllocation = RuAllocation.FiftyTwoTone;
                             isResourceUnit = true;
                             break;
                         case 6:
-                            ruAllocation = RuAllocation.Ru106Tone;
+                            ruAllocation = RuAllocation.OneZeroSixTone;
                             isResourceUnit = true;
                             break;
                         case 7:
-                            ruAllocation = RuAllocation.Ru242Tone;
+                            ruAllocation = RuAllocation.TwoFortyTwoTone;
                             isResourceUnit = true;
                             break;
                         case 8:
-                            ruAllocation = RuAllocation.Ru484Tone;
+                            ruAllocation = RuAllocation.FourEightyFourTone;
                             isResourceUnit = true;
                             break;
                         case 9:
-                            ruAllocation = RuAllocation.Ru996Tone;
+                            ruAllocation = RuAllocation.NineNinetySixTone;
                             isResourceUnit = true;
                             break;
                         case 10:
-                            ruAllocation = RuAllocation.Ru2x996Tone;
+                            ruAllocation = RuAllocation.TwoTimesNineNinetySixTone;
                             isResourceUnit = true;
                             break;
                     }

@@ -1,0 +1,6 @@
+using RalnoVan.Infrastructure.Events;
+
+namespace RalnoVan.WiFi.Core.Events
+{
+    public class ChannelSetScanCompletedEvent : BaseEvent<ChannelSetScanCompletedEventArgs> { }
+}
