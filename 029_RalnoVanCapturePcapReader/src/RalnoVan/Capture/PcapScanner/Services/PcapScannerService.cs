@@ -200,7 +200,7 @@ namespace RalnoVan.Capture.PcapScanner.Services
             }
             if (unilyticsLogger != null)
             {
-                unilyticsLogger.Value.LogCustomEvent("pcap_info", new Dictionary<string, string>
+                unilyticsLogger.Value.LogAsync("pcap_info", new Dictionary<string, string>
                 {
                     { "file_size", _pcapStreamReader.ItsFileSize.ToString() },
                     { "timestamp", _pcapStreamReader.ItsTimestamp.ToString() }
@@ -236,7 +236,7 @@ namespace RalnoVan.Capture.PcapScanner.Services
                 return;
             }
             TimeSpan totalTimespan = packetMetaData.Timestamp.Subtract(lastScanTimestamp);
-            ChannelScanInfo channelScanInfo = new ChannelScanInfo(channels, lastScanTimestamp, totalTimespan, ScanningState.Scanning, _dsi);
+            ChannelScanInfo channelScanInfo = new ChannelScanInfo(channels, lastScanTimestamp, totalTimespan, ScanningState.ScanAllChannels, _dsi);
             _eventAggregator.GetEvent<ChannelScanCompletedEvent>().Publish(channelScanInfo);
             _eventAggregator.GetEvent<ChannelSetScanCompletedEvent>().Publish(channelScanInfo.Channels.GetChannelSetScanInfo(ScannerTypes.Pcap, _dsi, false));
             _eventAggregator.GetEvent<PcapOpenProgressEvent>().Publish(ArrayLoader.DoubleAt(3));
@@ -416,7 +416,7 @@ namespace RalnoVan.Capture.PcapScanner.Services
         {
             ChannelScanInfo channelScanInfo;
             TimeSpan timespan = currentTimestamp.Subtract(lastTimeStamp);
-            channelScanInfo = new ChannelScanInfo(channels, lastTimeStamp, timespan, ScanningState.Scanning, _dsi);
+            channelScanInfo = new ChannelScanInfo(channels, lastTimeStamp, timespan, ScanningState.ScanAllChannels, _dsi);
             _eventAggregator.GetEvent<ChannelScanCompletedEvent>().Publish(channelScanInfo);
             _eventAggregator.GetEvent<PcapOpenProgressEvent>().Publish(_pcapStreamReader.ItsProgress);
             _eventAggregator.GetEvent<ChannelSetScanCompletedEvent>().Publish(channelScanInfo.Channels.GetChannelSetScanInfo(ScannerTypes.Pcap, _dsi, false));

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using RalnoVan.WiFi.Core.Interfaces;
+using RalnoVan.WiFi.Core.Models;
+using RalnoVan.WiFi.Interfaces;
+
+namespace RalnoVan.Tests.Capture
+{
+    /// <summary>
+    /// Test double of the Wi-Fi collections (084 WiFiCollections does not build yet): keeps
+    /// BSSIDs by address, which is all the capture readers touch.
+    /// </summary>
+    internal class BssidOnlyCollections : IWiFiCollections
+    {
+        public ConcurrentDictionary<ulong, IBssidDetails> ItsBssidCollection { get; } = new ConcurrentDictionary<ulong, IBssidDetails>();
+
+        public IBssidDetails GetBssid(IMacAddress macAddress)
+        {
+            IBssidDetails bssid;
+            ItsBssidCollection.TryGetValue(macAddress.Value, out bssid);
+            return bssid;
+        }
+
+        public void AddBssid(IBssidDetails bssid)
+        {
+            ItsBssidCollection.TryAdd(bssid.ItsMacAddress.Value, bssid);
+        }
+
+        public ConcurrentDictionary<ulong, IClientDetails> ItsClientCollection => throw new NotSupportedException();
+        public ConcurrentDictionary<string, IEssidDetails> ItsEssidCollection => throw new NotSupportedException();
+        public ConcurrentDictionary<Channel, IChannelDetails> ItsChannelCollection => throw new NotSupportedException();
+        public ConcurrentDictionary<Channel, IChannelDetails> Channels => throw new NotSupportedException();
+        public List<IApRadioDetails> ItsRadioCollection => throw new NotSupportedException();
+        public IMacAddress ItsConnectedMacAddress => null;
+        public IClientDetails GetClient(IMacAddress macAddress, bool addIfNotFound) { throw new NotSupportedException(); }
+        public IChannelDetails GetChannel(Channel channel) { throw new NotSupportedException(); }
+        public void AddRadio(IApRadioDetails radio) { throw new NotSupportedException(); }
+        public List<IApRadioDetails> GetRadiosOnChannel(Channel channel) { throw new NotSupportedException(); }
+        public void AttachHiddenSsidsToKnownSsids() { throw new NotSupportedException(); }
+        public void AttachBssidToEssid(IBssidDetails bssid, bool okayToSwitchEssids = false, bool isHiddenEssid = false) { throw new NotSupportedException(); }
+        public void TrimTimeSegmentCollections(DateTime trimDateTime) { throw new NotSupportedException(); }
+    }
+}

@@ -1,0 +1,189 @@
+// These jobs need 029 PcapScannerService and 087 PcapWriterService in the library; both stay
+// excluded until SnapshotReaderService (029) and the summary members of 084/083 build (see the
+// capture2 report). Define CAPTURE_FILE_JOBS in the test project to run them then.
+#if CAPTURE_FILE_JOBS
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using RalnoVan.Capture.Backend.Services;
+using RalnoVan.Capture.PcapScanner.Services;
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.WiFi.Core.Events;
+using RalnoVan.WiFi.Core.Interfaces;
+using RalnoVan.WiFi.Core.Models;
+using RalnoVan.WiFi.Interfaces;
+using RalnoVan.WiFiAnalytics.Events;
+using RalnoVan.WiFiAnalytics.Interfaces;
+using RalnoVan.WiFiAnalytics.Services;
+using RalnoVan.UnilyticsLogger.Interfaces;
+using Xunit;
+
+namespace RalnoVan.Tests.Capture
+{
+    public class CaptureFileJobTests : IDisposable
+    {
+        private static readonly DateTime T0 = new DateTime(2026, 3, 4, 5, 6, 7, DateTimeKind.Utc).AddTicks(1234560);
+        private readonly List<string> _files = new List<string>();
+        private readonly CompositionContainer _container;
+        private readonly IEventAggregator _events = new EventAggregator();
+
+        public CaptureFileJobTests()
+        {
+            _container = new CompositionContainer(new TypeCatalog(typeof(PcapScannerService), typeof(PcapWriterService)));
+            _container.ComposeExportedValue<IEventAggregator>(_events);
+            _container.ComposeExportedValue<IWiFiCollections>(new BssidOnlyCollections());
+            _container.ComposeExportedValue<IUnilyticsLogger>(new QuietLogger());
+        }
+
+        public void Dispose()
+        {
+            _container.Dispose();
+            _files.ForEach(File.Delete);
+        }
+
+        [Theory]
+        [InlineData("pcap-le")]
+        [InlineData("pcap-be-ppi")]
+        [InlineData("pcapng")]
+        public void OpeningACaptureFileFillsTheCollectionsFromItsBeacons(string kind)
+        {
+            string file = Temp(kind == "pcapng" ? ".pcapng" : ".pcap");
+            File.WriteAllBytes(file, kind == "pcap-le" ? PcapRadiotap() : kind == "pcapng" ? PcapNgRadiotap() : PcapBigEndianPpi());
+
+            ChannelScanInfo scan = Read(file);
+
+            var bssids = _container.GetExportedValue<IWiFiCollections>().ItsBssidCollection.Values.OrderBy(b => b.ItsMacAddress.Value).ToList();
+            Assert.Equal(new[] { "Office", "Lab" }, bssids.Select(b => ((BssidDetails)b).ItsSsid));
+            Assert.Equal(kind == "pcap-be-ppi" ? new uint[] { 11 } : new uint[] { 6, 36 }, scan.Channels.OrderBy(c => c));
+            Assert.Equal(T0.AddSeconds(1), scan.TimeStamp + scan.Duration);
+        }
+
+        [Fact]
+        public void ASavedCaptureOpensAgainWithItsFrameTimes()
+        {
+            var writer = _container.GetExportedValue<IPcapWriterService>();
+            string file = Temp(".pcap");
+            var packets = new[] { Packet(T0, 6, Beacon(0x10, "Office")), Packet(T0.AddSeconds(2), 36, Beacon(0x20, "Lab")) };
+
+            Assert.True(writer.WritePacketCaptureFile(packets, file));
+            ChannelScanInfo scan = Read(file);
+
+            Assert.Equal(T0.AddSeconds(2), scan.TimeStamp + scan.Duration);
+        }
+
+        private ChannelScanInfo Read(string file)
+        {
+            var done = new ManualResetEventSlim();
+            var scans = new List<ChannelScanInfo>();
+            var failures = new List<string>();
+            _events.GetEvent<ChannelScanCompletedEvent>().Subscribe(scans.Add, true);
+            _events.GetEvent<ScannerFailureEvent>().Subscribe(failures.Add, true);
+            _events.GetEvent<PcapOpenProgressEvent>().Subscribe(p => done.Set(), true);
+            _container.GetExportedValues<IScannerService>().Single().ReadFile(file);
+            Assert.True(done.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Empty(failures);
+            return scans.Last();
+        }
+
+        private static PacketMetaData Packet(DateTime time, uint channel, byte[] frame)
+        {
+            return new PacketMetaData { Timestamp = time, ChannelNumber = channel, Rssi = -50, Noise = -95, Payload = frame, PacketLength = frame.Length };
+        }
+
+        internal static byte[] Beacon(byte last, string ssid)
+        {
+            var frame = new List<byte> { 0x80, 0, 0, 0, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF };
+            byte[] bssid = { 0x00, 0x11, 0x22, 0x33, 0x44, last };
+            frame.AddRange(bssid);
+            frame.AddRange(bssid);
+            frame.AddRange(new byte[2 + 8 + 2 + 2]);
+            frame.Add(0);
+            frame.Add((byte)ssid.Length);
+            frame.AddRange(ssid.Select(c => (byte)c));
+            return frame.ToArray();
+        }
+
+        // Radiotap: TSFT (seconds, microseconds, as the pcap writer puts them), channel, signal.
+        // The channel field holds the channel number itself.
+        private static byte[] Radiotap(DateTime time, ushort channel, byte[] frame)
+        {
+            var m = new MemoryStream();
+            var w = new BinaryWriter(m);
+            w.Write((ushort)0); w.Write((ushort)21); w.Write(0x29u);
+            TimeSpan t = time - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            w.Write((uint)t.TotalSeconds); w.Write((uint)(t.Ticks % TimeSpan.TicksPerSecond / 10));
+            w.Write(channel); w.Write((ushort)0xA0); w.Write((sbyte)-40);
+            w.Write(frame);
+            return m.ToArray();
+        }
+
+        private static byte[] PcapRadiotap()
+        {
+            var m = new MemoryStream();
+            var w = new BinaryWriter(m);
+            w.Write(0xA1B2C3D4u); w.Write((ushort)2); w.Write((ushort)4); w.Write(0); w.Write(0u); w.Write(65535u); w.Write(127u);
+            foreach (var r in new[] { Radiotap(T0, 6, Beacon(0x10, "Office")), Radiotap(T0.AddSeconds(1), 36, Beacon(0x20, "Lab")) })
+            {
+                w.Write(0u); w.Write(0u); w.Write((uint)r.Length); w.Write((uint)r.Length); w.Write(r);
+            }
+            return m.ToArray();
+        }
+
+        private static byte[] PcapBigEndianPpi()
+        {
+            var m = new MemoryStream();
+            var w = new BinaryWriter(m);
+            Action<uint> be = v => w.Write(new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v });
+            be(0xA1B2C3D4u); w.Write(new byte[] { 0, 2, 0, 4 }); be(0); be(0); be(65535u); be(192u);
+            foreach (var p in new[] { Tuple.Create(T0, Beacon(0x10, "Office")), Tuple.Create(T0.AddSeconds(1), Beacon(0x20, "Lab")) })
+            {
+                var r = new MemoryStream();
+                var rw = new BinaryWriter(r);
+                rw.Write((byte)0); rw.Write((byte)0); rw.Write((ushort)32); rw.Write(105u);
+                rw.Write((ushort)2); rw.Write((ushort)20); rw.Write(0UL); rw.Write((ushort)0); rw.Write((ushort)12);
+                rw.Write((ushort)11); rw.Write((ushort)0x140); rw.Write((ushort)0); rw.Write((sbyte)-40); rw.Write((sbyte)-95);
+                rw.Write(p.Item2);
+                TimeSpan t = p.Item1 - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+                be((uint)t.TotalSeconds); be((uint)(t.Ticks % TimeSpan.TicksPerSecond / 10)); be((uint)r.Length); be((uint)r.Length);
+                w.Write(r.ToArray());
+            }
+            return m.ToArray();
+        }
+
+        private static byte[] PcapNgRadiotap()
+        {
+            var m = new MemoryStream();
+            var w = new BinaryWriter(m);
+            w.Write(0x0A0D0D0Au); w.Write(28u); w.Write(0x1A2B3C4Du); w.Write((ushort)1); w.Write((ushort)0); w.Write(ulong.MaxValue); w.Write(28u);
+            w.Write(1u); w.Write(20u); w.Write((ushort)127); w.Write((ushort)0); w.Write(65535u); w.Write(20u);
+            foreach (var p in new[] { Tuple.Create(T0, (ushort)6, Beacon(0x10, "Office")), Tuple.Create(T0.AddSeconds(1), (ushort)36, Beacon(0x20, "Lab")) })
+            {
+                byte[] r = Radiotap(p.Item1, p.Item2, p.Item3);
+                int padded = (r.Length + 3) / 4 * 4;
+                ulong micros = (ulong)((p.Item1 - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).Ticks / 10);
+                w.Write(6u); w.Write((uint)(32 + padded)); w.Write(0u); w.Write((uint)(micros >> 32)); w.Write((uint)micros);
+                w.Write((uint)r.Length); w.Write((uint)r.Length); w.Write(r); w.Write(new byte[padded - r.Length]); w.Write((uint)(32 + padded));
+            }
+            return m.ToArray();
+        }
+
+        private string Temp(string extension)
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + extension);
+            _files.Add(file);
+            return file;
+        }
+
+        private class QuietLogger : IUnilyticsLogger
+        {
+            public System.Threading.Tasks.Task LogAsync(string eventType, Dictionary<string, string> eventProperties = null, Dictionary<string, string> userProperties = null) { return System.Threading.Tasks.Task.FromResult(0); }
+            public void Use(IUnilyticsLoggerClient client, Dictionary<string, string> extraSessionData = null) { }
+            public System.Threading.Tasks.Task<bool> LogAppStoppedAsync(bool withError, IEnumerable<IAppDataCollector> collectors = null) { return System.Threading.Tasks.Task.FromResult(false); }
+        }
+    }
+}
+#endif
