@@ -67,7 +67,7 @@ namespace RalnoVan.Tests.Capture
         {
             var writer = _container.GetExportedValue<IPcapWriterService>();
             string file = Temp(".pcap");
-            var packets = new[] { Packet(T0, 6, Beacon(0x10, "Office")), Packet(T0.AddSeconds(2), 36, Beacon(0x20, "Lab")) };
+            var packets = new[] { Packet(T0, 6, CaptureFrames.Beacon(0x10, "Office")), Packet(T0.AddSeconds(2), 36, CaptureFrames.Beacon(0x20, "Lab")) };
 
             Assert.True(writer.WritePacketCaptureFile(packets, file));
             ChannelScanInfo scan = Read(file);
@@ -94,19 +94,6 @@ namespace RalnoVan.Tests.Capture
             return new PacketMetaData { Timestamp = time, ChannelNumber = channel, Rssi = -50, Noise = -95, Payload = frame, PacketLength = frame.Length };
         }
 
-        internal static byte[] Beacon(byte last, string ssid)
-        {
-            var frame = new List<byte> { 0x80, 0, 0, 0, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF };
-            byte[] bssid = { 0x00, 0x11, 0x22, 0x33, 0x44, last };
-            frame.AddRange(bssid);
-            frame.AddRange(bssid);
-            frame.AddRange(new byte[2 + 8 + 2 + 2]);
-            frame.Add(0);
-            frame.Add((byte)ssid.Length);
-            frame.AddRange(ssid.Select(c => (byte)c));
-            return frame.ToArray();
-        }
-
         // Radiotap: TSFT (seconds, microseconds, as the pcap writer puts them), channel, signal.
         // The channel field holds the channel number itself.
         private static byte[] Radiotap(DateTime time, ushort channel, byte[] frame)
@@ -126,7 +113,7 @@ namespace RalnoVan.Tests.Capture
             var m = new MemoryStream();
             var w = new BinaryWriter(m);
             w.Write(0xA1B2C3D4u); w.Write((ushort)2); w.Write((ushort)4); w.Write(0); w.Write(0u); w.Write(65535u); w.Write(127u);
-            foreach (var r in new[] { Radiotap(T0, 6, Beacon(0x10, "Office")), Radiotap(T0.AddSeconds(1), 36, Beacon(0x20, "Lab")) })
+            foreach (var r in new[] { Radiotap(T0, 6, CaptureFrames.Beacon(0x10, "Office")), Radiotap(T0.AddSeconds(1), 36, CaptureFrames.Beacon(0x20, "Lab")) })
             {
                 w.Write(0u); w.Write(0u); w.Write((uint)r.Length); w.Write((uint)r.Length); w.Write(r);
             }
@@ -139,7 +126,7 @@ namespace RalnoVan.Tests.Capture
             var w = new BinaryWriter(m);
             Action<uint> be = v => w.Write(new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v });
             be(0xA1B2C3D4u); w.Write(new byte[] { 0, 2, 0, 4 }); be(0); be(0); be(65535u); be(192u);
-            foreach (var p in new[] { Tuple.Create(T0, Beacon(0x10, "Office")), Tuple.Create(T0.AddSeconds(1), Beacon(0x20, "Lab")) })
+            foreach (var p in new[] { Tuple.Create(T0, CaptureFrames.Beacon(0x10, "Office")), Tuple.Create(T0.AddSeconds(1), CaptureFrames.Beacon(0x20, "Lab")) })
             {
                 var r = new MemoryStream();
                 var rw = new BinaryWriter(r);
@@ -160,7 +147,7 @@ namespace RalnoVan.Tests.Capture
             var w = new BinaryWriter(m);
             w.Write(0x0A0D0D0Au); w.Write(28u); w.Write(0x1A2B3C4Du); w.Write((ushort)1); w.Write((ushort)0); w.Write(ulong.MaxValue); w.Write(28u);
             w.Write(1u); w.Write(20u); w.Write((ushort)127); w.Write((ushort)0); w.Write(65535u); w.Write(20u);
-            foreach (var p in new[] { Tuple.Create(T0, (ushort)6, Beacon(0x10, "Office")), Tuple.Create(T0.AddSeconds(1), (ushort)36, Beacon(0x20, "Lab")) })
+            foreach (var p in new[] { Tuple.Create(T0, (ushort)6, CaptureFrames.Beacon(0x10, "Office")), Tuple.Create(T0.AddSeconds(1), (ushort)36, CaptureFrames.Beacon(0x20, "Lab")) })
             {
                 byte[] r = Radiotap(p.Item1, p.Item2, p.Item3);
                 int padded = (r.Length + 3) / 4 * 4;
