@@ -1,0 +1,7 @@
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.WiFi.Core.Interfaces;
+
+namespace RalnoVan.WiFiAnalytics.Events
+{
+    public class StateChangeRequestScanClientEvent : BaseEvent<IClientDetails> { }
+}
