@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 
 namespace RalnoVan.Capture.PcapReader.Models
 {
-    public class FileChannelUtilization
+    public partial class FileChannelUtilization
     {
         #region Properties
         /// <summary>

@@ -1,6 +1,6 @@
 namespace RalnoVan.Capture.PcapReader.Models
 {
-    public class FileJsonModel
+    public partial class FileJsonModel
     {
         /// <summary>
         /// The capture file content sits under a top-level "data" key.

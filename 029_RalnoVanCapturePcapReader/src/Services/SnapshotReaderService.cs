@@ -3,7 +3,6 @@ using RalnoVan.AdapterData.Services.Snapshot;
 using RalnoVan.Capture.Backend.Models;
 using RalnoVan.Capture.PcapReader.Models;
 using RalnoVan.Gps.Models;
-using RalnoVan.Gps.Models.GpsMessages;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Wifi.Core;
 using RalnoVan.WiFi.Core;
@@ -24,7 +23,7 @@ namespace RalnoVan.Capture.PcapReader.Services
     /// WiFiCollections and passed to AnalyticsEstimator.
     /// </summary>
     [Export]
-    public class SnapshotReaderService
+    public partial class SnapshotReaderService
     {
         private readonly IEventAggregator _eventAggregator;
         [Import]

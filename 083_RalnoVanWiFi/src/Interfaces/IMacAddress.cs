@@ -27,6 +27,10 @@ namespace RalnoVan.WiFi.Interfaces
 		UInt64 ItsValue { get; }
 		UInt64 GetShifted();
 		/// <summary>
+		/// A copy of ItsBytes, as the pcap writer puts addresses into frames.
+		/// </summary>
+		Byte[] GetBytes();
+		/// <summary>
 		/// True when the locally administered bit of the first octet is set, as in the
 		/// random addresses clients use while probing.
 		/// </summary>

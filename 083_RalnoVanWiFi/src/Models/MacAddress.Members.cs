@@ -41,6 +41,11 @@ namespace RalnoVan.WiFi.Models
         : bytes.All(b => b == 0xFF) ? MacAddressType.Broadcast : MacAddressType.Unknown;
     }
 
+    public byte[] GetBytes()
+    {
+      return (byte[])ItsBytes.Clone();
+    }
+
     public ulong Value
     {
       get { return ItsUlongValue; }

@@ -23,5 +23,10 @@ namespace RalnoVan.WiFi.Core.Enums
         Is80MHz = Eighty,
         Is80Plus80MHz = EightyPlusEighty,
         Is160MHz = OneSixty,
+        ChannelWidth20Mhz = Twenty,
+        ChannelWidth40Mhz = Forty,
+        ChannelWidth80Mhz = Eighty,
+        ChannelWidthDouble80Mhz = EightyPlusEighty,
+        ChannelWidth160Mhz = OneSixty,
     }
 }

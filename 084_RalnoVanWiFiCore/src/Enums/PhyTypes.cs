@@ -18,5 +18,6 @@ namespace RalnoVan.WiFi.Core.Enums
         Ax = 1 << 5,
         Be = 1 << 6,
         Ht = N, Vht = Ac, He = Ax, Eht = Be,
+        PhyTypeUnknown = Unknown, PhyTypeB = B, PhyTypeA = A, PhyTypeG = G, PhyTypeN = N, PhyTypeAC = Ac, PhyTypeAX = Ax,
     }
 }

@@ -16,6 +16,22 @@ namespace RalnoVan.WiFi.Core.Interfaces
     {
         IMacAddress ItsMacAddress { get; }
 
+        /// <summary>
+        /// Names the pcap summary writer (087) uses: the address, the last-heard time, and the
+        /// beacon interval, capability field and information elements of the frame last heard.
+        /// </summary>
+        IMacAddress MacAddress { get; }
+        DateTime LastHeard { get; }
+        ushort Interval { get; set; }
+        ushort Capabilities { get; set; }
+        byte[] InformationElementBytes { get; set; }
+
+        /// <summary>
+        /// The last signal (ItsRssi) and noise floor, null while none was heard.
+        /// </summary>
+        int? RssiAmplitudeDbm { get; }
+        int? NoiseFloorDbm { get; set; }
+
         string ItsVendor { get; set; }
 
         int? ItsRssi { get; set; }

@@ -48,6 +48,11 @@ namespace RalnoVan.WiFi.Core.Interfaces
         ChannelInfo ItsChannelInfo { get; set; }
         ChannelInfo ItsChannel { get; }
 
+        /// <summary>
+        /// The channel of ItsChannelInfo; null while none is known.
+        /// </summary>
+        Channel Channel { get; }
+
         bool ItsConnectedFlag { get; set; }
         bool IsConnected { get; set; }
 

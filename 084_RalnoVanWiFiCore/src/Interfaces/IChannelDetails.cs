@@ -23,6 +23,15 @@ namespace RalnoVan.WiFi.Core.Interfaces
         int? ItsMaxRssi { get; }
         IBssidDetails ItsLoudestBssid { get; }
 
+        /// <summary>
+        /// Names the snapshot reader uses: the channel number, a utilization observed by another
+        /// device, and whether that utilization was given for 2.4 GHz.
+        /// </summary>
+        uint ChannelNumber { get; }
+        double ItsObservedUtilization { get; }
+        bool IsUtilization24Ghz { get; set; }
+        void ObservedUtil(double percentUtilization);
+
         void ProcessPacket(PacketMetaData packet);
         ChannelTimeSegment FinalizeAirtimeSegment(DateTime startTime, TimeSpan scanTimeSpan, bool removeOlderSegmentFlag);
         List<ChannelTimeSegment> GetChannelTimeSegmentsBetweenTime(DateTime startTime, DateTime endTime);

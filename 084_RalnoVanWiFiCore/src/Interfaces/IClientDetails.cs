@@ -14,6 +14,16 @@ namespace RalnoVan.WiFi.Core.Interfaces
     {
         IBssidDetails ItsBssidDetails { get; set; }
 
+        /// <summary>
+        /// ItsBssidDetails under the pcap summary writer's name.
+        /// </summary>
+        IBssidDetails AssociatedBssid { get; }
+
+        /// <summary>
+        /// Bit 0 is set while the client is associated with a BSSID.
+        /// </summary>
+        int ConnectionStatus { get; }
+
         Channel ItsConnectedChannel { get; }
 
         /// <summary>

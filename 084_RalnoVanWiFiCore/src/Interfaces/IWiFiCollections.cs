@@ -18,6 +18,12 @@ namespace RalnoVan.WiFi.Core.Interfaces
         ConcurrentDictionary<string, IEssidDetails> ItsEssidCollection { get; }
         ConcurrentDictionary<Channel, IChannelDetails> ItsChannelCollection { get; }
         ConcurrentDictionary<Channel, IChannelDetails> Channels { get; }
+
+        /// <summary>
+        /// ItsBssidCollection and ItsClientCollection under the pcap summary writer's names.
+        /// </summary>
+        ConcurrentDictionary<ulong, IBssidDetails> AllBssids { get; }
+        ConcurrentDictionary<ulong, IClientDetails> AllClients { get; }
         List<IApRadioDetails> ItsRadioCollection { get; }
         IMacAddress ItsConnectedMacAddress { get; }
 

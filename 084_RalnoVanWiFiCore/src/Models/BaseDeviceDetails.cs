@@ -28,6 +28,20 @@ namespace RalnoVan.WiFi.Core.Models
 
         public string ItsVendor { get; set; }
 
+        public IMacAddress MacAddress => ItsMacAddress;
+
+        public DateTime LastHeard => ItsLastSeenDateTime;
+
+        public ushort Interval { get; set; }
+
+        public ushort Capabilities { get; set; }
+
+        public byte[] InformationElementBytes { get; set; } = new byte[0];
+
+        public int? RssiAmplitudeDbm => ItsRssi;
+
+        public int? NoiseFloorDbm { get; set; }
+
         public int? ItsRssi { get; set; }
 
         public int ItsPacketCount { get; set; }

@@ -56,6 +56,7 @@ namespace RalnoVan.WiFi.Core.Models
 
         public ChannelInfo ItsChannelInfo { get; set; }
         public ChannelInfo ItsChannel => ItsChannelInfo;
+        public Channel Channel => ItsChannelInfo?.ItsChannel;
 
         public bool ItsConnectedFlag { get; set; }
         public bool IsConnected { get => ItsConnectedFlag; set => ItsConnectedFlag = value; }
@@ -111,6 +112,21 @@ namespace RalnoVan.WiFi.Core.Models
                 client.UpdatePacketCountForTime(startTime, endTime);
             }
         }
+
+        // Names the snapshot reader (029) uses.
+        public string Ssid { get => ItsSsid; set => ItsSsid = value; }
+        public ChannelInfo ChannelInfo { get => ItsChannelInfo; set => ItsChannelInfo = value; }
+        public int? Rssi { get => ItsRssi; set => ItsRssi = value; }
+        public int RssiRange { get; set; }
+        public double NoiseDbm { get; set; }
+        public List<double> NoiseDbmHistory { get; set; }
+        public DateTime FirstTimestamp { get; set; }
+        public DateTime LatestTimestamp { get => ItsLastSeenDateTime; set => ItsLastSeenDateTime = value; }
+
+        /// <summary>
+        /// The PHY types a snapshot lists for the BSSID.
+        /// </summary>
+        public List<PhyTypes> PhyTypes { get; } = new List<PhyTypes>();
 
         public override string ToString()
         {

@@ -45,6 +45,47 @@ namespace RalnoVan.WiFi.Core.Models
             ItsChannelWidth = width;
         }
 
+        /// <summary>
+        /// The primary channel number (the snapshot reader's name); setting it picks the
+        /// channel in 2.4 GHz for numbers up to 14, in 5 GHz above.
+        /// </summary>
+        public uint PrimaryChannel
+        {
+            get { return ItsChannelNumber; }
+            set { ItsChannel = new Channel(value, value <= 14 ? ChannelBand.TwoPointFourGHz : ChannelBand.FiveGHz); }
+        }
+
+        public ChannelWidth ChannelWidth
+        {
+            get { return ItsChannelWidth; }
+            set { ItsChannelWidth = value; }
+        }
+
+        /// <summary>
+        /// Centre channel of a bonded (wider than 20 MHz) channel; 0 while none is known.
+        /// </summary>
+        public uint CenterChannel { get; private set; }
+
+        public void SetChannel24GHz(uint centerChannel)
+        {
+            SetCenterChannel(centerChannel, ChannelBand.TwoPointFourGHz);
+        }
+
+        public void SetChannel5GHz(uint centerChannel)
+        {
+            SetCenterChannel(centerChannel, ChannelBand.FiveGHz);
+        }
+
+        /// <summary>
+        /// Keeps the centre channel; with no primary channel yet, the centre one stands for it.
+        /// </summary>
+        private void SetCenterChannel(uint centerChannel, ChannelBand band)
+        {
+            CenterChannel = centerChannel;
+            if (ItsChannel == null)
+                ItsChannel = new Channel(centerChannel, band);
+        }
+
         public Channel GetChannel()
         {
             return ItsChannel;

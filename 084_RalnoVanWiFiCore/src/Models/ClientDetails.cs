@@ -17,6 +17,10 @@ namespace RalnoVan.WiFi.Core.Models
 
         public IBssidDetails ItsBssidDetails { get; set; }
 
+        public IBssidDetails AssociatedBssid => ItsBssidDetails;
+
+        public int ConnectionStatus => ItsBssidDetails == null ? 0 : 1;
+
         public DeviceCategories ItsDeviceCategory { get; set; }
 
         public Channel ItsConnectedChannel

@@ -27,7 +27,9 @@ namespace RalnoVan.Tests.Capture
             ItsBssidCollection.TryAdd(bssid.ItsMacAddress.Value, bssid);
         }
 
-        public ConcurrentDictionary<ulong, IClientDetails> ItsClientCollection => throw new NotSupportedException();
+        public ConcurrentDictionary<ulong, IBssidDetails> AllBssids => ItsBssidCollection;
+        public ConcurrentDictionary<ulong, IClientDetails> AllClients { get; } = new ConcurrentDictionary<ulong, IClientDetails>();
+        public ConcurrentDictionary<ulong, IClientDetails> ItsClientCollection => AllClients;
         public ConcurrentDictionary<string, IEssidDetails> ItsEssidCollection => throw new NotSupportedException();
         public ConcurrentDictionary<Channel, IChannelDetails> ItsChannelCollection => throw new NotSupportedException();
         public ConcurrentDictionary<Channel, IChannelDetails> Channels => throw new NotSupportedException();
