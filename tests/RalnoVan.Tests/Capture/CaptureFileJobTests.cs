@@ -1,7 +1,3 @@
-// These jobs need 029 PcapScannerService and 087 PcapWriterService in the library; both stay
-// excluded until SnapshotReaderService (029) and the summary members of 084/083 build (see the
-// capture2 report). Define CAPTURE_FILE_JOBS in the test project to run them then.
-#if CAPTURE_FILE_JOBS
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -11,6 +7,7 @@ using System.Linq;
 using System.Threading;
 using RalnoVan.Capture.Backend.Services;
 using RalnoVan.Capture.PcapScanner.Services;
+using RalnoVan.Capture.PcapReader.Services;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFi.Core.Interfaces;
@@ -33,7 +30,7 @@ namespace RalnoVan.Tests.Capture
 
         public CaptureFileJobTests()
         {
-            _container = new CompositionContainer(new TypeCatalog(typeof(PcapScannerService), typeof(PcapWriterService)));
+            _container = new CompositionContainer(new TypeCatalog(typeof(PcapScannerService), typeof(SnapshotReaderService), typeof(PcapWriterService)));
             _container.ComposeExportedValue<IEventAggregator>(_events);
             _container.ComposeExportedValue<IWiFiCollections>(new BssidOnlyCollections());
             _container.ComposeExportedValue<IUnilyticsLogger>(new QuietLogger());
@@ -173,4 +170,3 @@ namespace RalnoVan.Tests.Capture
         }
     }
 }
-#endif
