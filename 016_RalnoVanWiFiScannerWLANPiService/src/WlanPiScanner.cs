@@ -7,6 +7,7 @@ using System.Threading;
 using RalnoVan.Capture.Backend.Services;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.WiFi.Core.CaptureAdapter;
+using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFiAnalytics.Enums;
 using RalnoVan.WiFiAnalytics.Interfaces;
 using RalnoVan.WiFiAnalytics.Models;

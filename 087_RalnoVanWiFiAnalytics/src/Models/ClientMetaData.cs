@@ -1,6 +1,6 @@
 using RalnoVan.WiFi.Interfaces;
 
-namespace RalnoVan.WiFi.Core.Models
+namespace RalnoVan.WiFiAnalytics.Models
 {
     /// <summary>
     /// What is known about a client beyond what it transmits: the name it announces, its make,
