@@ -31,8 +31,8 @@ namespace RalnoVan.Tests.Capture
         public ConcurrentDictionary<ulong, IClientDetails> AllClients { get; } = new ConcurrentDictionary<ulong, IClientDetails>();
         public ConcurrentDictionary<ulong, IClientDetails> ItsClientCollection => AllClients;
         public ConcurrentDictionary<string, IEssidDetails> ItsEssidCollection => throw new NotSupportedException();
-        public ConcurrentDictionary<Channel, IChannelDetails> ItsChannelCollection => throw new NotSupportedException();
-        public ConcurrentDictionary<Channel, IChannelDetails> Channels => throw new NotSupportedException();
+        public ConcurrentDictionary<Channel, IChannelDetails> ItsChannelCollection { get; } = new ConcurrentDictionary<Channel, IChannelDetails>();
+        public ConcurrentDictionary<Channel, IChannelDetails> Channels => ItsChannelCollection;
         public List<IApRadioDetails> ItsRadioCollection => throw new NotSupportedException();
         public IMacAddress ItsConnectedMacAddress => null;
         public IClientDetails GetClient(IMacAddress macAddress, bool addIfNotFound) { throw new NotSupportedException(); }
