@@ -79,6 +79,11 @@ namespace AppKit
 				app.Delegate = (NSApplicationDelegate)Activator.CreateInstance(delegateType, true);
 				app.Delegate.AwakeFromNib();
 			}
+			else if (delegateType == null && app.Delegate == null)
+			{
+				Console.Error.WriteLine("AppKit stand-in: no class registered as AppDelegate in {0}; the application runs with no window.",
+					Assembly.GetEntryAssembly()?.GetName().Name);
+			}
 			_loop = new BlockingCollection<Action>();
 			Run(() => app.Delegate?.WillFinishLaunching(new NSNotification("NSApplicationWillFinishLaunchingNotification")));
 			Run(() => app.Delegate?.DidFinishLaunching(new NSNotification("NSApplicationDidFinishLaunchingNotification")));

@@ -276,5 +276,15 @@ namespace AppKit
 		public virtual void SetPositionOfDivider(nfloat position, nint dividerIndex) { _dividers[dividerIndex] = position; }
 		public virtual nfloat GetPositionOfDivider(nint dividerIndex) { nfloat p; return _dividers.TryGetValue(dividerIndex, out p) ? p : 0; }
 		public virtual void DrawDivider(CGRect rect) { }
+		public virtual NSObject WeakDelegate { get; set; }
+
+		/// <summary>The divider's furthest position: the view's extent along the split, less the divider.</summary>
+		public virtual nfloat MaxPositionOfDivider(nint dividerIndex)
+		{
+			nfloat extent = IsVertical ? Frame.Width : Frame.Height;
+			return extent - DividerThickness;
+		}
+
+		public virtual nfloat MinPositionOfDivider(nint dividerIndex) { return 0; }
 	}
 }

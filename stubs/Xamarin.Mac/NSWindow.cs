@@ -44,6 +44,15 @@ namespace AppKit
 
 		public virtual void SetFrame(CGRect frameRect, bool display) { Frame = frameRect; }
 
+		/// <summary>Raised when SetContentSize changes the window's size.</summary>
+		public event EventHandler DidResize;
+
+		public virtual void SetContentSize(CGSize size)
+		{
+			Frame = new CGRect(Frame.X, Frame.Y, size.Width, size.Height);
+			DidResize?.Invoke(this, EventArgs.Empty);
+		}
+
 		public virtual void MakeKeyAndOrderFront(NSObject sender)
 		{
 			if (!IsVisible)

@@ -21,6 +21,30 @@ namespace ObjCRuntime
 		}
 	}
 
+	/// <summary>Opens a native library through the host's dlopen; a missing library answers IntPtr.Zero.</summary>
+	public static class Dlfcn
+	{
+		[System.Runtime.InteropServices.DllImport("libdl.so.2", EntryPoint = "dlopen")]
+		private static extern IntPtr NativeDlopen(string path, int mode);
+
+		public static IntPtr dlopen(string path, int mode)
+		{
+			try
+			{
+				// RTLD_LAZY when the caller gives no mode, as dlopen requires one of LAZY/NOW.
+				return NativeDlopen(path, mode == 0 ? 1 : mode);
+			}
+			catch (DllNotFoundException)
+			{
+				return IntPtr.Zero;
+			}
+			catch (EntryPointNotFoundException)
+			{
+				return IntPtr.Zero;
+			}
+		}
+	}
+
 	/// <summary>A selector name.</summary>
 	public class Selector
 	{

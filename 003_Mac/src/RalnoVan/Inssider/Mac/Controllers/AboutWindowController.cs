@@ -10,6 +10,7 @@ using License = RalnoVan.LicenseModule.Models.License;
 
 namespace RalnoVan.Inssider.Mac.Controllers
 {
+	using License = RalnoVan.LicenseModule.Models.License;
 	[Register ("AboutWindowController")]
     [System.ComponentModel.Composition.Export]
 	public class AboutWindowController : NSWindowController

@@ -21,6 +21,7 @@ using RalnoVan.WiFiFrontend.ViewModels;
 
 namespace RalnoVan.Inssider.Mac.Services
 {
+	using License = RalnoVan.LicenseModule.Models.License;
     /// <summary>
     /// Places region views in the main window and keeps graphs, details, filter tabs, the app state
     /// panel and the help overlay in step with app events.

@@ -11,6 +11,7 @@ using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.Inssider.Mac.Services
 {
+	using License = RalnoVan.LicenseModule.Models.License;
     [Export]
     public class MacLicenseService : InssiderLicenseService
     {
