@@ -202,6 +202,12 @@ namespace Foundation
 			}
 		}
 
+		/// <summary>Points the main bundle at a folder (a test's own Info.plist); the exe's folder otherwise.</summary>
+		public static void SetMainBundlePath(string path)
+		{
+			_main = path == null ? null : new NSBundle(path);
+		}
+
 		public string BundlePath { get; private set; }
 		public string ResourcePath { get { return BundlePath; } }
 

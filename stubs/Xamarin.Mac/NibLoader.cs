@@ -41,14 +41,27 @@ namespace AppKit
 				}
 				foreach (Type t in types)
 				{
-					if (t != null && !t.IsAbstract && baseType.IsAssignableFrom(t)
-						&& t.GetCustomAttributes(typeof(RegisterAttribute), false).Cast<RegisterAttribute>().Any(r => r.Name == name))
+					if (t != null && IsRegistered(t, name, baseType))
 					{
 						return t;
 					}
 				}
 			}
 			return null;
+		}
+
+		private static bool IsRegistered(Type t, string name, Type baseType)
+		{
+			try
+			{
+				return !t.IsAbstract && baseType.IsAssignableFrom(t)
+					&& t.GetCustomAttributes(typeof(RegisterAttribute), false).Cast<RegisterAttribute>().Any(r => r.Name == name);
+			}
+			catch (TypeLoadException)
+			{
+				// A type whose base cannot load here (the library's WPF types under Mono) is no nib class.
+				return false;
+			}
 		}
 
 		/// <summary>Creates an object as a nib would: through its coder, handle or parameterless constructor.</summary>
