@@ -3,6 +3,7 @@ using RalnoVan.Infrastructure.Enums;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Properties;
 using RalnoVan.Provisioning.Services;
+using RalnoVan.Provisioning.Windows.Services;
 
 namespace Chanalyzer
 {
