@@ -26,7 +26,7 @@ namespace RalnoVan
                 }
                 else
                 {
-                    return ItsChanalyzerLicenseService.ItsLicense.ItsLicenseType == License.LicenseTypeEnum.Trial;
+                    return ItsChanalyzerLicenseService.ItsLicense.ItsLicenseType == LicenseModule.Models.License.LicenseTypeEnum.Trial;
                 }
             }
         }

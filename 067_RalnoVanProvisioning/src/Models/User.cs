@@ -19,6 +19,11 @@ namespace RalnoVan.Provisioning.Models
         /// </summary>
         public virtual bool ItsAuthenticatedFlag => !string.IsNullOrEmpty(ItsToken);
 
+        /// <summary>
+        /// True for a guest: a user built without a validated token.
+        /// </summary>
+        public bool ItsGuestFlag => !ItsAuthenticatedFlag;
+
         [CanBeNull]
         public string ItsEmail { get; internal set; }
 
