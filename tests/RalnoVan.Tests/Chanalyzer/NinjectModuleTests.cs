@@ -1,7 +1,7 @@
-using System.Drawing;
 using Ninject;
 using Ninject.Modules;
-using RalnoVan.View;
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.Model.Interface;
 using Xunit;
 
 namespace RalnoVan.Tests.Chanalyzer
@@ -9,32 +9,21 @@ namespace RalnoVan.Tests.Chanalyzer
 	public class NinjectModuleTests
 	{
 		/// <summary>
-		/// None of the first commit's NinjectModules (EventAndSettingsModule, AppBindingsModule,
-		/// VisualizationModule) compiles yet: each waits for missing classes. This module holds the one
-		/// AppBindingsModule line whose type builds now; load AppBindingsModule itself once it compiles.
+		/// The program's first module (001 EventAndSettingsModule, loaded first by the bootstrapper):
+		/// IEventAggregator is handed out as the sticky aggregator singleton, so publishers through
+		/// either interface reach the same subscribers.
 		/// </summary>
-		private sealed class TimeGraphBindings : NinjectModule
-		{
-			public override void Load()
-			{
-				Bind<TimeGraphLines>().To<TimeGraphLines>();
-			}
-		}
-
 		[Fact]
-		public void EachConsumerOfTheTransientTimeGraphLinesGetsItsOwnLines()
+		public void EventAndSettingsModuleSharesOneStickyAggregatorForBothInterfaces()
 		{
 			IKernel kernel = new StandardKernel();
-			kernel.Load(new INinjectModule[] { new TimeGraphBindings() });
+			kernel.Load(new INinjectModule[] { new EventAndSettingsModule() });
 
-			TimeGraphLines first = kernel.Get<TimeGraphLines>();
-			TimeGraphLines second = kernel.Get<TimeGraphLines>();
-			first.ItsTimeGraphLineList.Add(7UL, new TimeGraphLines.TimeGraphLine(7UL, Color.Red));
+			IEventAggregator plain = kernel.Get<IEventAggregator>();
+			IStickyEventAggregator sticky = kernel.Get<IStickyEventAggregator>();
 
-			Assert.NotSame(first, second);
-			Assert.Single(first.ItsTimeGraphLineList);
-			Assert.Empty(second.ItsTimeGraphLineList);
-			Assert.Equal(float.MinValue, second.ItsMaxXValue);
+			Assert.Same(sticky, plain);
+			Assert.Same(plain, kernel.Get<IEventAggregator>());
 		}
 	}
 }
