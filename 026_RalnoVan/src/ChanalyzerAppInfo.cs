@@ -61,7 +61,7 @@ namespace RalnoVan
         /// <returns></returns>
         public override Image GetUpdateAppImage()
         {
-            return new Bitmap(Resources.icon);
+            return new Bitmap(Resources.Properties.Resources.icon);
         }
 
         /// <summary>
@@ -70,7 +70,7 @@ namespace RalnoVan
         /// <returns></returns>
         public override Icon GetUpdateWindowIcon()
         {
-            return Resources.favicon;
+            return Resources.Properties.Resources.favicon;
         }
 
         public string GetUpdateUrl()
@@ -80,13 +80,13 @@ namespace RalnoVan
             if (url == null)
             {
                 url = itsRegistryIO.ReadFromRegistry(
-                    keyPath: MagicStrings.Registry.LOCAL_MACHINE_REGISTRY_PREFIX,
-                    label: MagpieConstants.REGISTRY_URL_KEY,
-                    type: RegistryType.LocalMachine);
+                    regPath: MagicStrings.Registry.LOCAL_MACHINE_REGISTRY_PREFIX,
+                    key: MagpieConstants.REGISTRY_URL_KEY,
+                    registryType: RegistryType.LocalMachine);
 
                 if (url == null)
                 {
-                    url = Settings.Default.AppCastUrl;
+                    url = Resources.Properties.Settings.Default.AppCastUrl;
                 }
             }
 
@@ -95,7 +95,7 @@ namespace RalnoVan
 
         public string GetTitle()
         {
-            return Settings.Default.ApplicationName;
+            return Resources.Properties.Settings.Default.ApplicationName;
         }
 
         #endregion Public Methods

@@ -14,5 +14,32 @@ namespace RalnoVan.Resources.Properties {
                 return defaultInstance;
             }
         }
+        
+        /// <summary>
+        /// The title the updater shows; unset (null) until a settings file holds it.
+        /// </summary>
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        public string ApplicationName {
+            get {
+                return ((string)(this["ApplicationName"]));
+            }
+            set {
+                this["ApplicationName"] = value;
+            }
+        }
+        
+        /// <summary>
+        /// The update feed address when neither a command line nor the registry names one; unset
+        /// (null) until a settings file holds it.
+        /// </summary>
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        public string AppCastUrl {
+            get {
+                return ((string)(this["AppCastUrl"]));
+            }
+            set {
+                this["AppCastUrl"] = value;
+            }
+        }
     }
 }
