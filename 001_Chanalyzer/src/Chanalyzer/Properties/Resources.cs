@@ -1,0 +1,19 @@
+namespace Chanalyzer.Properties
+{
+    /// <summary>
+    /// Chanalyzer's texts. Their values are resources this code base does not hold; each lookup answers
+    /// an opaque key of its own (its name).
+    /// </summary>
+    internal static class Resources
+    {
+        /// <summary>
+        /// The crash-report client's key (see <see cref="RalnoVan.ExceptionHandling.RemoteExceptionLogger"/>).
+        /// </summary>
+        internal static string ExceptionReportingServiceBaseAddressUrl => nameof(ExceptionReportingServiceBaseAddressUrl);
+        internal static string SetupFixed_Body => nameof(SetupFixed_Body);
+        internal static string FailedToFixSetup_Body => nameof(FailedToFixSetup_Body);
+        internal static string FirstRunWindowFormTitleBarText => nameof(FirstRunWindowFormTitleBarText);
+        internal static string Exception_WindowTitle => nameof(Exception_WindowTitle);
+        internal static string PostExceptionMessage_WindowTitle => nameof(PostExceptionMessage_WindowTitle);
+    }
+}
