@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using RalnoVan.Cloud.Models;
+using NetworkTopologyAccessPoint = RalnoVan.Inssider.Cloud.Models.NetworkTopologyAccessPoint;
 using RalnoVan.Infrastructure.Properties;
 
 namespace RalnoVan.Cloud.Interfaces

@@ -1,4 +1,5 @@
 using RalnoVan.WiFi.Core.Interfaces;
+using RalnoVan.WiFi.Interfaces;
 using Newtonsoft.Json;
 using System;
 using System.Linq;

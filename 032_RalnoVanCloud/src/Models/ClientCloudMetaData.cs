@@ -1,6 +1,7 @@
 using System;
 using RalnoVan.WiFi;
 using RalnoVan.WiFi.Core.Interfaces;
+using RalnoVan.WiFi.Interfaces;
 using Newtonsoft.Json;
 
 namespace RalnoVan.Cloud.Models

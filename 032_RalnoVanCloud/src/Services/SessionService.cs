@@ -9,6 +9,11 @@ using System.Timers;
 using RalnoVan.Cloud.Events;
 using RalnoVan.Cloud.Interfaces;
 using RalnoVan.Cloud.Models;
+using Bandwidth = RalnoVan.Inssider.Cloud.Models.Bandwidth;
+using LocalNetworkDetails = RalnoVan.Inssider.Cloud.Models.LocalNetworkDetails;
+using NetworkTopologyAccessPoint = RalnoVan.Inssider.Cloud.Models.NetworkTopologyAccessPoint;
+using RoomSnapshot = RalnoVan.Inssider.Cloud.Models.RoomSnapshot;
+using UserNetworkActivities = RalnoVan.Inssider.Cloud.Models.UserNetworkActivities;
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Properties;
@@ -174,7 +179,7 @@ namespace RalnoVan.Cloud.Services
 			ItsMaxRoomsPerSite = maxRoomsPerSite;
 
 			// Initialize our session cache
-			_sessionCacheService.Initialize(cacheFolderPath);
+			_sessionCacheService.InitializeWithCacheFolderPath(cacheFolderPath);
 
 			ItsCurrentSite = null;
 
@@ -213,7 +218,7 @@ namespace RalnoVan.Cloud.Services
 		{
 			_sessionCacheService = sessionCacheService;
 
-			_sessionCacheService?.Initialize(cacheFolderPath);
+			_sessionCacheService?.InitializeWithCacheFolderPath(cacheFolderPath);
 
 			await UploadCachedSessions().ConfigureAwait(false);
 		}
@@ -227,7 +232,7 @@ namespace RalnoVan.Cloud.Services
 													.Subscribe(OnSnapshotTaken, true);
 
 			_essidDetailsUpdatedEventSubToken =
-				((RalnoVan.Infrastructure.Events.CompositePresentationEvent<ICollection<IEssidDetails>>)_eventAggregator.GetEvent<EssidCollectionUpdatedEvent>())
+				((RalnoVan.Infrastructure.Events.BaseEvent<ICollection<IEssidDetails>>)_eventAggregator.GetEvent<EssidCollectionUpdatedEvent>())
 					.Subscribe(OnEssidCollectionUpdated, true);
 
 			_eventAggregator.GetEvent<RefreshUserEvent>()
@@ -262,7 +267,7 @@ namespace RalnoVan.Cloud.Services
 		public Room CreateRoom(string roomName)
 		{
 			var newRoom = new Room(_newIdIncrementer, roomName);
-			newRoom.SetIsNewRoom(true); // indicates this room should be created in the cloud.
+			newRoom.ItsIsNewRoomFlag = true; // indicates this room should be created in the cloud.
 
 			_newIdIncrementer -= 1;
 
@@ -390,7 +395,7 @@ namespace RalnoVan.Cloud.Services
 			_snapshotTakenFlag = false;
 			// Clearing the snapshots after caching keeps the cached session and the next live
 			// session from sharing rooms.
-			_roomSnapshotService.ClearRoomSnapshots();
+			_roomSnapshotService.Reset();
 
 			var selectedTeam = _user.ItsSelectedTeam;
 			_session = new Session(selectedTeam != null ? selectedTeam.GetId() : (uint?)null);
@@ -402,7 +407,7 @@ namespace RalnoVan.Cloud.Services
 			// Only snapshots not yet acknowledged are sent. If none remain, the method returns
 			// false and nothing is posted. This keeps the 5-second timer from re-sending the same
 			// rooms.
-			session.ItsRoomSnapshots = snapshots.Where(snapshot => !snapshot.ItsSentFlag).ToList();
+			session.ItsRoomSnapshots = snapshots.Where(snapshot => !snapshot.ItsHasBeenSentFlag).ToList();
 
 			if (session.ItsRoomSnapshots.Count == 0)
 				return false;
@@ -421,7 +426,7 @@ namespace RalnoVan.Cloud.Services
 
 			// ItsCurrentSite cannot be null here. A null site makes GetSnapshotsOfCurrentSite
 			// return an empty list, which returns false above.
-			session.ItsNewRooms = ItsCurrentSite.ItsRoomsList.FindAll(room => room.GetIsNewRoom());
+			session.ItsNewRooms = ItsCurrentSite.ItsRoomsList.FindAll(room => room.ItsIsNewRoomFlag);
 			session.ItsBestBandwidth = ItsBestBandwidth;
 
 			return true;
@@ -453,7 +458,7 @@ namespace RalnoVan.Cloud.Services
 			RalnoVanWebResponse webResponse;
 			try
 			{
-				webResponse = await _webRequester.PostSiteSnapshotRequest(_user.GetUserCookie(), session.ItsTeamId, sessionJson, CancellationToken.None)
+				webResponse = await _webRequester.SendSessionAsync(_user.GetUserCookie(), session.ItsTeamId, sessionJson, CancellationToken.None)
 												.ConfigureAwait(false);
 			}
 			catch (OperationCanceledException)
@@ -484,7 +489,7 @@ namespace RalnoVan.Cloud.Services
 					if (roomVisit == null)
 						continue;
 
-					snapshot.ItsSentFlag = true;
+					snapshot.ItsHasBeenSentFlag = true;
 					snapshot.ItsRoomVisitId = roomVisit.visit_id;
 
 					// A negative room id means the room was created locally. The cloud assigned it
@@ -496,7 +501,7 @@ namespace RalnoVan.Cloud.Services
 					var room = ItsCurrentSite.ItsRoomsList.FirstOrDefault(r => r.ItsId == snapshot.ItsRoomId);
 					if (room != null)
 					{
-						room.SetId((int)roomVisit.room_id);
+						room.ItsId = (int)roomVisit.room_id;
 					}
 				}
 
@@ -535,7 +540,7 @@ namespace RalnoVan.Cloud.Services
 			if (_user.Teams == null || _user.Teams.Length == 0)
 			{
 				SensorLogging.ItsLogger.AppendSensorLog("No team organizations available, not obtaining site info");
-				((RalnoVan.Infrastructure.Events.CompositePresentationEvent<List<SiteInfo>>)_eventAggregator.GetEvent<PreviousSiteInfoAvailableEvent>())
+				((RalnoVan.Infrastructure.Events.BaseEvent<List<SiteInfo>>)_eventAggregator.GetEvent<PreviousSiteInfoAvailableEvent>())
 					.Publish(new List<SiteInfo>());
 				return;
 			}
@@ -556,7 +561,7 @@ namespace RalnoVan.Cloud.Services
 				RalnoVanWebResponse webResponse;
 				try
 				{
-					var getListSitesTask = _webRequester.GetListSitesRequest(_user.GetUserCookie(),
+					var getListSitesTask = _webRequester.SendSiteInfoRequestAsync(_user.GetUserCookie(),
 																			 organization.ItsOrganizationId,
 																			 GetEncodedBssids(),
 																			 CancellationToken.None)
@@ -627,7 +632,7 @@ namespace RalnoVan.Cloud.Services
 			{
 				SensorLogging.ItsLogger.AppendSensorLog("Updating id incrementer based on cached site info data");
 				_siteResetInProgressFlag = false;
-				((RalnoVan.Infrastructure.Events.CompositePresentationEvent<List<SiteInfo>>)_eventAggregator.GetEvent<PreviousSiteInfoAvailableEvent>())
+				((RalnoVan.Infrastructure.Events.BaseEvent<List<SiteInfo>>)_eventAggregator.GetEvent<PreviousSiteInfoAvailableEvent>())
 					.Publish(new List<SiteInfo>());
 				return;
 			}
@@ -686,7 +691,7 @@ namespace RalnoVan.Cloud.Services
 			// ItsHasReachedMaxSitesFlag.
 			_numOfSitesCreated = lastSessionMaxId;
 			_siteResetInProgressFlag = false;
-			((RalnoVan.Infrastructure.Events.CompositePresentationEvent<List<SiteInfo>>)_eventAggregator.GetEvent<PreviousSiteInfoAvailableEvent>())
+			((RalnoVan.Infrastructure.Events.BaseEvent<List<SiteInfo>>)_eventAggregator.GetEvent<PreviousSiteInfoAvailableEvent>())
 				.Publish(finalOrderedSiteInfoList);
 		}
 
@@ -853,7 +858,7 @@ namespace RalnoVan.Cloud.Services
 			{
 				foreach (var essid in essidDetails)
 				{
-					foreach (var bssid in essid.ItsBssids.Values)
+					foreach (var bssid in essid.ItsBssidCollection.Values)
 					{
 						// The dictionary is keyed by MAC address, so repeated sightings overwrite
 						// the SSID instead of adding entries. Count is therefore the number of
@@ -893,9 +898,9 @@ namespace RalnoVan.Cloud.Services
 			{
 				// The cache service supplies the timeout. A cancelled upload is swallowed here,
 				// and the next timer tick tries again.
-				using (var cancellationTokenSource = new CancellationTokenSource(TimeSpan.FromSeconds(_sessionCacheService.ItsUploadTimeoutSeconds)))
+				using (var cancellationTokenSource = new CancellationTokenSource(TimeSpan.FromMinutes(_sessionCacheService.ItsCacheSendCancelMinutes)))
 				{
-					await _sessionCacheService.UploadCachedSessions(_user.GetUserCookie(), cancellationTokenSource.Token)
+					await _sessionCacheService.SendCachedEventsFromPreviousSessionsAsync(_user.GetUserCookie(), cancellationTokenSource.Token)
 											  .ConfigureAwait(false);
 				}
 			}

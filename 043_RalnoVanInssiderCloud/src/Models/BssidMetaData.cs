@@ -3,6 +3,7 @@ namespace RalnoVan.Inssider.Cloud.Models
   using System;
 
   using RalnoVan.WiFi.Core.Interfaces;
+  using RalnoVan.WiFi.Interfaces;
 
   using Newtonsoft.Json;
 

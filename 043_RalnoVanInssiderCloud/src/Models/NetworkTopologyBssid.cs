@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using RalnoVan.WiFi.Core;
 using RalnoVan.WiFi.Core.Interfaces;
+using RalnoVan.WiFi.Interfaces;
 using Newtonsoft.Json;
 
 namespace RalnoVan.Inssider.Cloud.Models
