@@ -16,6 +16,8 @@ using RalnoVan.Inssider.Cloud.Models;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using Room = RalnoVan.Cloud.Models.Room;
+using Session = RalnoVan.Cloud.Models.Session;
+using SiteInfo = RalnoVan.Cloud.Models.SiteInfo;
 
 namespace RalnoVan.Tests.Services
 {
