@@ -12,5 +12,6 @@ namespace RalnoVan.Cloud.Interfaces
         void ImportCloudAliases(List<ClientCloudMetaData> metadataList);
         void MarkAliasesSentToCloud(List<ClientCloudMetaData> metadataList);
         List<ClientCloudMetaData> GetClientMetaData();
+        ClientMetaDataSessionInfo SessionInfo { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Interfaces;
+using RalnoVan.WiFi.Models;
 using Newtonsoft.Json;
 using System;
 using System.Linq;
@@ -107,7 +108,7 @@ namespace RalnoVan.Cloud.Models
                 }
             }
             // Null when no address is set, unlike the numeric form, which gives 0.
-            get { return ItsMacAddress != null ? ItsMacAddress.ItsString : null; }
+            get { return ItsMacAddress != null ? ItsMacAddress.ItsStringValue : null; }
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using RalnoVan.WiFi;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Interfaces;
+using RalnoVan.WiFi.Models;
 using Newtonsoft.Json;
 
 namespace RalnoVan.Cloud.Models
@@ -40,7 +41,7 @@ namespace RalnoVan.Cloud.Models
       {
         IMacAddress macAddress = ItsMacAddress;
         // A missing address serializes as 0, though "mac_address" is required on read.
-        return macAddress?.AsUlong() ?? 0;
+        return macAddress?.ItsUlongValue ?? 0;
       }
       set
       {
@@ -80,7 +81,7 @@ namespace RalnoVan.Cloud.Models
       get
       {
         IMacAddress macAddress = ItsMacAddress;
-        return macAddress?.AsAsciiOrDelimitedHexString();
+        return macAddress?.ItsStringValue;
       }
       set
       {

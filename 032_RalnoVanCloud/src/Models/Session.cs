@@ -65,6 +65,18 @@ namespace RalnoVan.Cloud.Models
     [JsonProperty("local_network_details", NullValueHandling = NullValueHandling.Ignore)]
     public LocalNetworkDetails ItsLocalNetworkDetails { get; set; }
 
+    [JsonProperty("access_points", NullValueHandling = NullValueHandling.Ignore)]
+    public List<NetworkTopologyAccessPoint> ItsAccessPoints { get; set; }
+
+    /// <summary>
+    /// The BSSIDs of the site's topology, each with its SSID.
+    /// </summary>
+    [JsonProperty("network_topology", NullValueHandling = NullValueHandling.Ignore)]
+    public Dictionary<ulong, string> ItsNetworkTopology { get; set; }
+
+    [JsonProperty("client_meta_data", NullValueHandling = NullValueHandling.Ignore)]
+    public List<ClientCloudMetaData> ItsClientMetaData { get; set; }
+
     public void SetAppVersion(string appVersion)
     {
       ItsAppVersion = appVersion;

@@ -33,6 +33,9 @@ namespace RalnoVan.Cloud.Models
     [JsonProperty("best_bandwidth", NullValueHandling = NullValueHandling.Ignore)]
     public Bandwidth ItsBestBandwidth { get; set; }
 
+    [JsonProperty("access_points", NullValueHandling = NullValueHandling.Ignore)]
+    public List<NetworkTopologyAccessPoint> ItsAccessPointList { get; set; }
+
     /// <summary>
     /// The organization (team) the site was listed for; set after the lookup.
     /// </summary>

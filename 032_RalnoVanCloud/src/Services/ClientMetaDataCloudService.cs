@@ -18,7 +18,7 @@ namespace RalnoVan.Cloud.Services
     /// and export data to the cloud when instructed.
     /// </summary>
     [Export(typeof(IClientMetaDataCloudService))]
-    public class ClientMetaDataCloudService : IClientMetaDataCloudService
+    public partial class ClientMetaDataCloudService : IClientMetaDataCloudService
     {
         /// <summary>
         /// EventAggregator reference

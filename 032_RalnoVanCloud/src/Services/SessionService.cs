@@ -32,7 +32,7 @@ namespace RalnoVan.Cloud.Services
 	///  exported.  This means it would become impossible to mock as well as change its behavior in the future.
 	/// </summary>
 	[Export(typeof(ISessionService))]
-	public class SessionService : ISessionService, IDisposable
+	public partial class SessionService : ISessionService, IDisposable
 	{
 		/// <summary>
 		/// Services that rely on access to the <see cref="Session" />
@@ -412,16 +412,16 @@ namespace RalnoVan.Cloud.Services
 			if (session.ItsRoomSnapshots.Count == 0)
 				return false;
 
-			session.ItsAccessPoints = _networkTopologyTranslationService.ItsAccessPoints;
+			session.ItsAccessPoints = _networkTopologyTranslationService.GetItsNetworkTopologyAccessPoints();
 
 			lock (_sessionLock)
 			{
-				session.ItsNetworkTopology = _networkTopologyTranslationService.ItsNetworkTopology;
+				session.ItsNetworkTopology = _networkTopologyTranslationService.GetAllBssids();
 			}
 
 			if (_clientMetaDataCloudService != null)
 			{
-				session.ItsClientMetaData = _clientMetaDataCloudService.ItsClientMetaData;
+				session.ItsClientMetaData = _clientMetaDataCloudService.GetClientMetaData();
 			}
 
 			// ItsCurrentSite cannot be null here. A null site makes GetSnapshotsOfCurrentSite
@@ -507,7 +507,7 @@ namespace RalnoVan.Cloud.Services
 
 				if (siteResponse.client_meta_data != null)
 				{
-					_clientMetaDataCloudService.UpdateClientMetaData(siteResponse.client_meta_data);
+					_clientMetaDataCloudService.ImportCloudAliases(siteResponse.client_meta_data);
 				}
 
 				if (siteResponse.user_network_activities != null)
@@ -863,7 +863,7 @@ namespace RalnoVan.Cloud.Services
 						// The dictionary is keyed by MAC address, so repeated sightings overwrite
 						// the SSID instead of adding entries. Count is therefore the number of
 						// distinct BSSIDs.
-						_bssidsSeen[bssid.ItsMacAddress.ToUlong()] = bssid.ItsSsid;
+						_bssidsSeen[bssid.ItsMacAddress.ItsUlongValue] = bssid.ItsSsid;
 					}
 				}
 			}
