@@ -18,6 +18,9 @@ using Xunit;
 using Room = RalnoVan.Cloud.Models.Room;
 using Session = RalnoVan.Cloud.Models.Session;
 using SiteInfo = RalnoVan.Cloud.Models.SiteInfo;
+using SendSiteSnapshotResponse = RalnoVan.Cloud.Models.SendSiteSnapshotResponse;
+using SiteInfoResponse = RalnoVan.Cloud.Models.SiteInfoResponse;
+using Newtonsoft.Json;
 
 namespace RalnoVan.Tests.Services
 {
@@ -100,6 +103,31 @@ namespace RalnoVan.Tests.Services
 			var read = _server.Received.Last();
 			Assert.Equal("Bearer token", read.Headers["Authorization"]);
 			Assert.Equal("7", read.Headers["Team-Id"]);
+		}
+
+		[Fact]
+		public void ASessionSentAsTheSessionServiceSendsItGivesItsRoomsCloudIdsAndTheSiteIsListed()
+		{
+			// A site and a room made locally (negative ids), one snapshot, sent as SessionService.SendSession sends it.
+			var session = new Session(Team) { ItsSiteName = "Office" };
+			session.ItsNewRooms.Add(new Room(-1, "Lab") { ItsIsNewRoomFlag = true });
+			session.ItsRoomSnapshots.Add(new RoomSnapshot { ItsRoomId = -1, ItsTimestamp = 1000 });
+			var info = _container.GetExportedValue<IRalnoVanWiFiInfoService>();
+
+			var sent = info.SendSessionAsync("token", Team, JsonConvert.SerializeObject(session), CancellationToken.None).Result;
+
+			Assert.Equal(RalnoVan.Cloud.HttpRequestResult.Created, sent.GetHttpRequestResult());
+			var answer = JsonConvert.DeserializeObject<SendSiteSnapshotResponse>(sent.GetResponseString()).data;
+			Assert.True(answer.site_id > 0);
+			var visit = Assert.Single(answer.room_visits);
+			Assert.Equal(1000L, visit.timestamp);
+			Assert.True(visit.room_id > 0);
+
+			var listed = info.SendSiteInfoRequestAsync("token", Team, "MTIzNA==", CancellationToken.None).Result;
+			var sites = JsonConvert.DeserializeObject<SiteInfoResponse>(listed.GetResponseString()).data;
+			Assert.Equal(answer.site_id, Assert.Single(sites.sites).id);
+			Assert.Equal(visit.room_id, Assert.Single(sites.sites[0].ItsRoomsList).ItsId);
+			Assert.Equal(1, sites.max_id);
 		}
 
 		[Fact]
