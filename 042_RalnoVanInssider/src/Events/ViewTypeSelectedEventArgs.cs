@@ -1,5 +1,4 @@
 using RalnoVan.Inssider.Enums;
-using RalnoVan.Inssider.ViewModels.BasicMode;
 using System;
 
 namespace RalnoVan.Inssider.Events
