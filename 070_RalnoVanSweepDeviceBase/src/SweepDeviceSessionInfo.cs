@@ -1,6 +1,7 @@
 using RalnoVan.Model;
 using RalnoVan.Model.Interface;
 using RalnoVan.WiSpy.Enums;
+using HardwareVersion = RalnoVan.WiSpy.Enums.HardwareVersion;
 using System;
 using System.Collections.Generic;
 
