@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace RalnoVan.Helper
 {
-  public static class NativeMethods
+  public static partial class NativeMethods
   {
     // Found at http://www.codeproject.com/Articles/20309/Simple-WM-COPYDATA-Interprocess-Communication
     [DllImport("user32.dll", SetLastError = true, CharSet = CharSet.Auto)]
