@@ -21,6 +21,13 @@ namespace RalnoVan.WiFi.Models
     {
     }
 
+    /// <summary>
+    /// Takes the low 48 bits, most significant octet first, as ItsUlongValue gives them back.
+    /// </summary>
+    public MacAddress(ulong value) : this(FromUlong(value))
+    {
+    }
+
     public MacAddress(byte[] bytes)
     {
       if (bytes == null || bytes.Length != 6)
@@ -120,6 +127,16 @@ namespace RalnoVan.WiFi.Models
     private static ulong ToUlong(byte[] bytes)
     {
       return bytes.Aggregate(0UL, (value, b) => (value << 8) | b);
+    }
+
+    private static byte[] FromUlong(ulong value)
+    {
+      byte[] bytes = new byte[6];
+      for (int i = 0; i < 6; i++)
+      {
+        bytes[i] = (byte)(value >> (8 * (5 - i)));
+      }
+      return bytes;
     }
 
     private static string Format(byte[] bytes)

@@ -9,6 +9,8 @@ namespace RalnoVan.WiFi.Core.Enums
         ScanAllChannels,
         ScanEssid,
         MonitorBssid,
-        MonitorClient
+        MonitorClient,
+        StandardPersistence,
+        FreezeFrame
     }
 }

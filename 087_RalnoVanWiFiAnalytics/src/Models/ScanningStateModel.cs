@@ -79,7 +79,7 @@ namespace RalnoVan.WiFiAnalytics.Models
         internal void ApplyScanningState()
         {
             ItsScanningState = ScanningState.StandardPersistence;
-            mEventAggregator.GetEvent<ScanningStateChangedEvent>().Publish(this);
+            mEventAggregator.GetEvent<ScanningStateChangedEvent>().Publish(ItsScanningState);
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace RalnoVan.WiFiAnalytics.Models
         internal void ReloadScanningState()
         {
             ItsScanningState = ScanningState.FreezeFrame;
-            mEventAggregator.GetEvent<ScanningStateChangedEvent>().Publish(this);
+            mEventAggregator.GetEvent<ScanningStateChangedEvent>().Publish(ItsScanningState);
             ItsHasAirtimeFlag = true;
         }
 
@@ -104,7 +104,7 @@ namespace RalnoVan.WiFiAnalytics.Models
             ItsSelectedBssid = null;
             ItsSelectedClient = null;
             ItsHasAirtimeFlag = true;
-            mEventAggregator.GetEvent<ScanningStateChangedEvent>().Publish(this);
+            mEventAggregator.GetEvent<ScanningStateChangedEvent>().Publish(ItsScanningState);
 
         }
 
@@ -121,7 +121,7 @@ namespace RalnoVan.WiFiAnalytics.Models
                 ItsSelectedBssid = bssid;
                 ItsSelectedEssid = bssid.ItsEssidDetails;
             }
-            mEventAggregator.GetEvent<ScanningStateChangedEvent>().Publish(this);
+            mEventAggregator.GetEvent<ScanningStateChangedEvent>().Publish(ItsScanningState);
         }
 
         /// <summary>
@@ -142,7 +142,7 @@ namespace RalnoVan.WiFiAnalytics.Models
                 }
             }
 
-            mEventAggregator.GetEvent<ScanningStateChangedEvent>().Publish(this);
+            mEventAggregator.GetEvent<ScanningStateChangedEvent>().Publish(ItsScanningState);
         }
 
         /// <summary>
