@@ -849,7 +849,7 @@ namespace RalnoVan.Cloud.Services
 
 		private async void OnEssidCollectionUpdated(ICollection<IEssidDetails> essidDetails)
 		{
-			if (_scanningStateModel == null || !_scanningStateModel.ItsIsScanningFlag)
+			if (_scanningStateModel == null || !_scanningStateModel.ItsIsLiveDataFlag)
 				return;
 
 			_scanCount += 1;
