@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using RalnoVan.Cloud.Models;
 using RalnoVan.Cloud.Services;
 using RalnoVan.Cloud.WindowsTools;
@@ -60,6 +62,32 @@ namespace RalnoVan.Tests.Services
 			Assert.True(PostProcessService.ProcessACrashAsync(cache, "crash-9", CancellationToken.None).Result);
 
 			var copy = Assert.Single(Directory.GetFiles(Path.Combine(_root, "storage", "crashes", "sessions")));
+			Assert.Equal("crash-9_1.sesh", Path.GetFileName(copy));
+			Assert.Equal("Office", (string)JObject.Parse(File.ReadAllText(copy))["site_name"]);
+			Assert.Empty(Directory.GetFiles(SessionFolder, "*.sesh"));
+		}
+
+		[Fact]
+		public void MainCopiesTheSessionFolderUnderTheCrashIdIntoTheUsersStorage()
+		{
+			Directory.CreateDirectory(SessionFolder);
+			File.WriteAllText(Path.Combine(SessionFolder, "1700000000.sesh"), "{\"site_name\":\"Office\"}");
+			var main = typeof(RalnoVan.Cloud.Windows.PostProcessor.Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
+			// Main keeps its storage in the user's local application data, which Mono finds through XDG_DATA_HOME.
+			string dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+			Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(_root, "data"));
+			int exitCode;
+			try
+			{
+				exitCode = ((Task<int>)main.Invoke(null, new object[] { new[] { "crash-9", SessionFolder } })).Result;
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
+			}
+
+			Assert.Equal(0, exitCode);
+			var copy = Assert.Single(Directory.GetFiles(Path.Combine(_root, "data", "RalnoVan", "Storage"), "*.sesh", SearchOption.AllDirectories));
 			Assert.Equal("crash-9_1.sesh", Path.GetFileName(copy));
 			Assert.Equal("Office", (string)JObject.Parse(File.ReadAllText(copy))["site_name"]);
 			Assert.Empty(Directory.GetFiles(SessionFolder, "*.sesh"));
