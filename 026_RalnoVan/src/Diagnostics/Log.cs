@@ -41,6 +41,18 @@ namespace RalnoVan.Diagnostics
             AppLog.Error(message, exception);
         }
 
+        public static void Error(string format, params string[] args)
+        {
+            if (args.Length == 0)
+            {
+                AppLog.Error(format);
+            }
+            else
+            {
+                AppLog.ErrorFormat(format, args);
+            }
+        }
+
         public static void Fatal(object message, Exception exception)
         {
             AppLog.Fatal(message, exception);

@@ -1,3 +1,4 @@
+using RalnoVan.Diagnostics;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Helpers;
 using RalnoVan.Inssider.Events;
