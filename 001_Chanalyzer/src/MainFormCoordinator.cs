@@ -4,6 +4,7 @@ using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Forms;
 using Chanalyzer;
+using Chanalyzer.Infrastructure;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Services;
 using RalnoVan.View;
