@@ -165,7 +165,7 @@ namespace RalnoVan.ReportBuilder.View
 			}
 			catch (Exception ex)
 			{
-				Logger.Error(ex.ToString());
+				Log.Error(ex.ToString(), ex);
 				MessageBox.Show(this, "The selected font could not be applied.", "Font", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}

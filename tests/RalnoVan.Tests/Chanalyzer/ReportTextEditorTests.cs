@@ -1,0 +1,41 @@
+using RalnoVan.ReportBuilder.View;
+using Xunit;
+
+namespace RalnoVan.Tests.Chanalyzer
+{
+	/// <summary>
+	/// The report text editor's box (HtmlRichTextBox, inside PropertiesRichTextBox and the text blocks):
+	/// a block's stored HTML description goes in with AddHTML and comes back out with GetHtml.
+	/// </summary>
+	public class ReportTextEditorTests
+	{
+		/// <remarks>
+		/// One line only: Mono's RichTextBox shifts formatting by one character per earlier line break and
+		/// ignores SelectionCharOffset (sup/sub), so those parts of the format are not checked here.
+		/// </remarks>
+		[Fact]
+		public void DescriptionRoundTripsThroughTheEditor()
+		{
+			using (HtmlRichTextBox box = new HtmlRichTextBox())
+			{
+				box.AddHTML("Microwave <strong>on ch 9</strong> &amp; <em>5 GHz</em>");
+
+				Assert.False(box.IsUpdating);
+				Assert.Equal("Microwave on ch 9 & 5 GHz", box.Text);
+				Assert.Equal("Microwave <b>on ch 9</b> &amp; <i>5 GHz</i>", box.GetHtml());
+			}
+		}
+
+		[Fact]
+		public void UnknownTagsAreDroppedAndTextIsEncoded()
+		{
+			using (HtmlRichTextBox box = new HtmlRichTextBox())
+			{
+				box.AddHTML("<span class=\"x\">a &lt; b</span><script>c</script>");
+
+				Assert.Equal("a < bc", box.Text);
+				Assert.Equal("a &lt; bc", box.GetHtml());
+			}
+		}
+	}
+}
