@@ -56,8 +56,8 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         private DispatcherTimer? ItsDataGridUpdateBufferTimer;
         private bool ItsIsDataGridUpdatePendingBackVar;
         private CollectionViewSource ItsNetworksViewSourceBackVar;
-        private DelegateCommand<IEssidDetails> ItsLinkToEssidDetailsCommandBackVar;
-        private DelegateCommand<MouseButtonEventArgs> ItsMouseLeftClickCommandBackVar;
+        private Inssider.DelegateCommand<IEssidDetails> ItsLinkToEssidDetailsCommandBackVar;
+        private Inssider.DelegateCommand<MouseButtonEventArgs> ItsMouseLeftClickCommandBackVar;
 
         #endregion
 
@@ -114,13 +114,13 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             }
         }
 
-        public DelegateCommand<IEssidDetails> ItsLinktoEssidDetailsCommand
+        public Inssider.DelegateCommand<IEssidDetails> ItsLinktoEssidDetailsCommand
         {
             get => ItsLinkToEssidDetailsCommandBackVar;
             private set => ItsLinkToEssidDetailsCommandBackVar = value;
         }
 
-        public DelegateCommand<MouseButtonEventArgs> ItsMouseLeftClickCommand
+        public Inssider.DelegateCommand<MouseButtonEventArgs> ItsMouseLeftClickCommand
         {
             get => ItsMouseLeftClickCommandBackVar;
             private set => ItsMouseLeftClickCommandBackVar = value;

@@ -83,7 +83,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         public ObservableCollection<ClientStatisticsPieChartDataModel> ItsRetryRatioPieChartDataCollection { get => _itsRetryRatioPieChartDataCollection; }
         public CollectionViewSource ItsBandPieChartCollectionViewSource { get => _itsBandPieChartCollectionViewSource; private set => _itsBandPieChartCollectionViewSource = value; }
         public CollectionViewSource ItsRetryRatioPieChartCollectionViewSource { get => _itsRetryRatioPieChartCollectionViewSource; private set => _itsRetryRatioPieChartCollectionViewSource = value; }
-        public DelegateCommand<bool> ItsInformationOrCloseButtonClickCommand { get; private set; }
+        public Inssider.DelegateCommand<bool> ItsInformationOrCloseButtonClickCommand { get; private set; }
 
         [ImportingConstructor]
         public AssessmentPageClientStatisticsViewModel(IEventAggregator eventAggregator, IWiFiCollectionsService wiFiCollections, IThresholdDataService thresholdDataService, ICaptureNavigationWindowService captureNavigationWindowService)

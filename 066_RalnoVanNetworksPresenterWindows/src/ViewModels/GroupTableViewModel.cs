@@ -69,12 +69,12 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 		/// </summary>
 		[Import]
 		private Lazy<IGroupDetailsSynchronizer> _groupDetailsSynchronizer;
-		private DelegateCommand<INetworkDataGroup> _pinCommand;
+		private Inssider.DelegateCommand<INetworkDataGroup> _pinCommand;
     /// <summary>
     /// Bound through ElementName=GroupTableControl in each pin cell, with the row's
     /// INetworkDataGroup as the parameter.
     /// </summary>
-    public DelegateCommand<INetworkDataGroup> ItsPinCommand
+    public Inssider.DelegateCommand<INetworkDataGroup> ItsPinCommand
     {
       get { return _pinCommand; }
       set { _pinCommand = value; }

@@ -23,8 +23,8 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 		/// </summary>
 		[Import]
 		private Lazy<IGroupDetailsSynchronizer> _groupDetailsSynchronizer;
-		private DelegateCommand<object> _groupTypeSelectedCommand;
-		public DelegateCommand<object> ItsGroupTypeSelectedCommand
+		private Microsoft.Practices.Prism.Commands.DelegateCommand<object> _groupTypeSelectedCommand;
+		public Microsoft.Practices.Prism.Commands.DelegateCommand<object> ItsGroupTypeSelectedCommand
 		{
 			get { return _groupTypeSelectedCommand; }
 			private set { _groupTypeSelectedCommand = value; }

@@ -28,7 +28,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         private bool _itsShowProFeaturesFlag;
         private int _itsObservationCount;
         private bool _itsHasStarredNetworkFlag;
-        private DelegateCommand<object> _itsViewTypeSelectedCommand;
+        private Microsoft.Practices.Prism.Commands.DelegateCommand<object> _itsViewTypeSelectedCommand;
 
         #endregion
 
@@ -117,7 +117,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             }
         }
 
-        public DelegateCommand<object> ItsViewTypeSelectedCommand
+        public Microsoft.Practices.Prism.Commands.DelegateCommand<object> ItsViewTypeSelectedCommand
         {
             get
             {

@@ -11,6 +11,7 @@ using RalnoVan.Inssider.Windows.Services;
 
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 {
+    using Enums = RalnoVan.Inssider.Enums;
     [Export]
     public class SearchViewModel : Infrastructure.ViewModels.NotificationObject
     {

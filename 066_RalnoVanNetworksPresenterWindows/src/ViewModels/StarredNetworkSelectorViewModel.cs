@@ -25,7 +25,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         private bool _itsHasStarredNetworkFlag;
         private bool _itsShowStarredNetworkFlag;
         private int _nextStarredNetworkIndex;
-        private DelegateCommand _itsJumpToStarredNetworkCommand;
+        private Microsoft.Practices.Prism.Commands.DelegateCommand _itsJumpToStarredNetworkCommand;
 
         #endregion
 
@@ -63,7 +63,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             }
         }
 
-        public DelegateCommand ItsJumpToStarredNetworkCommand
+        public Microsoft.Practices.Prism.Commands.DelegateCommand ItsJumpToStarredNetworkCommand
         {
             get
             {

@@ -1,6 +1,5 @@
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;
-using RalnoVan.NetworksPresenter.Windows.Events;
 using System.ComponentModel.Composition;
 using System.Windows.Controls;
 using RalnoVan.Infrastructure;

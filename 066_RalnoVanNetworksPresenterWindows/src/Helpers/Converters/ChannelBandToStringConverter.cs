@@ -6,7 +6,7 @@ using RalnoVan.WiFi.Core.Enums;
 
 namespace RalnoVan.NetworksPresenter.Windows.Helpers.Converters
 {
-    [ValueConversion(typeof(Enum), typeof(string))]
+    [ValueConversion(typeof(System.Enum), typeof(string))]
     public class ChannelBandToStringConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
