@@ -15,6 +15,7 @@ using Microsoft.Win32;
 
 namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels
 {
+    using IAlertService = RalnoVan.Inssider.Office.Interfaces.IAlertService;
     /// <summary>
     /// Exported through MEF, so views that import this type receive it from the container rather
     /// than creating it themselves.

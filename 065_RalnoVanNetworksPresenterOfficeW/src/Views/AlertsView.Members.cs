@@ -1,0 +1,13 @@
+namespace RalnoVan.NetworksPresenter.Office.Windows.Views
+{
+    public partial class AlertsView
+    {
+        /// <summary>
+        /// The imported view model becomes the view's data context.
+        /// </summary>
+        public void OnImportsSatisfied()
+        {
+            DataContext = alertsViewModel;
+        }
+    }
+}
