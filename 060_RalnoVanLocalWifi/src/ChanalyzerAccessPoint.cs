@@ -2,6 +2,7 @@ namespace RalnoVan.Local.Wifi
 {
     using System;
     using RalnoVan.Diagnostics;
+    using RalnoVan.Model;
     using RalnoVan.Model.Interface;
     using RalnoVan.WiFi.Interfaces;
     using RalnoVan.WiFi.Models;
@@ -25,7 +26,7 @@ namespace RalnoVan.Local.Wifi
         {
             get { return _rawNetworkData; }
         }
-        public DateTime ItsTimestamp
+        public DateTime MyTimestamp
         {
             get { return _rawNetworkData.Timestamp; }
             // Setting the timestamp writes to this item's own copy of the record, not to the

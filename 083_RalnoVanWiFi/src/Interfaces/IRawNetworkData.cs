@@ -7,7 +7,7 @@ namespace RalnoVan.WiFi.Interfaces
 	/// <summary>
 	/// One reading for a BSSID as reported by a scanner.
 	/// </summary>
-	public interface IRawNetworkData
+	public interface IRawNetworkData : ICloneable
 	{
 		IMacAddress ItsBssid { get; }
 		Int32 ItsFrequency { get; }

@@ -1,3 +1,4 @@
+using System;
 using RalnoVan.WiFi.Enums;
 
 namespace RalnoVan.WiFi.Models
@@ -16,5 +17,15 @@ namespace RalnoVan.WiFi.Models
     public PhyTypeSettings PhyTypeSettings { get { return ItsPhyTypeSettings; } }
     public int SignalStrengthRaw { get { return ItsRssi; } set { ItsRssi = value; } }
     public NetworkType NetworkType { get { return ItsNetworkType; } set { ItsNetworkType = value; } }
+    // Name the Chanalyzer Wi-Fi store uses for the reading time.
+    public DateTime Timestamp { get { return ItsTimestamp; } set { ItsTimestamp = value; } }
+
+    /// <summary>
+    /// A copy of this reading; the byte array of information elements is shared.
+    /// </summary>
+    public object Clone()
+    {
+      return MemberwiseClone();
+    }
   }
 }

@@ -9,7 +9,7 @@ namespace RalnoVan.WiFi.Services
     /// constructed directly.
     /// </summary>
     [Export]
-    public class OuiDownloader
+    public partial class OuiDownloader
     {
         private const string OUI_FILE_URL = "https://oui-updates.example/oui";
 
