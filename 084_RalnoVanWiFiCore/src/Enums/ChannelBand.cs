@@ -36,6 +36,7 @@ namespace RalnoVan.WiFi.Core.Enums
         SixGhz = SixGHz,
         TwoPoint4GhzAndFiveGhz = TwoPointFourAndFiveGHz,
         TwoPointFourAndFiveGhz = TwoPointFourAndFiveGHz,
+        TwoPointFourGhz = TwoPointFourGHz,
         Band24Ghz = TwoPointFourGHz,
         Band5Ghz = FiveGHz,
         _2400 = TwoPointFourGHz,

@@ -24,6 +24,8 @@ namespace RalnoVan.WiFi.Core.Interfaces
         uint? ItsSpacialStreamCount { get; }
         int? ItsMaxRssi { get; }
         double ItsAirTimePercentage { get; }
+        ulong ItsAdvertisingBssid { get; }
+        Channel Channel { get; }
 
         bool IsSameRadio(IBssidDetails bssid);
         bool TryAddBssid(IBssidDetails bssid);

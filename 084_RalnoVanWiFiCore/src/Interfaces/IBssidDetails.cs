@@ -37,7 +37,7 @@ namespace RalnoVan.WiFi.Core.Interfaces
         string ItsEssidAsString { get; set; }
 
         IEssidDetails ItsEssidDetails { get; set; }
-        IEssidDetails ItsEssid { get; }
+        IEssidDetails ItsEssid { get; set; }
         IEssidDetails ParentEssid { get; }
 
         IApRadioDetails ItsStationRadio { get; }
@@ -72,6 +72,17 @@ namespace RalnoVan.WiFi.Core.Interfaces
         double ItsMaxAirTimePercentage { get; set; }
         double ItsNetStumblerChannelUtilization { get; set; }
         DateTime ItsMessageTimeStamp { get; set; }
+
+        /// <summary>
+        /// Share (0 to 1) by which the channel summary picks its strongest BSSID.
+        /// </summary>
+        double ItsPercentage { get; set; }
+        /// <summary>
+        /// Packets of this BSSID on its channel in the time range; null when none are counted.
+        /// </summary>
+        int? ItsPacketCountOnChannel { get; set; }
+        double? ItsChannelUtilization { get; set; }
+        ConnectionType ItsConnectionType { get; set; }
 
         /// <summary>
         /// The SSID to show, or null when none has been heard.

@@ -2,7 +2,7 @@ using RalnoVan.WiFi.Core.Services;
 
 namespace RalnoVan.WiFi.Core.Interfaces
 {
-    public interface ITrimService
+    public partial interface ITrimService
     {
         /// <summary>
         /// The delegate type is nested in the TrimService class itself.

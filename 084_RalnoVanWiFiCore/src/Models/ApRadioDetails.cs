@@ -14,7 +14,7 @@ namespace RalnoVan.WiFi.Core.Models
     /// One physical radio and the BSSIDs it sends, keyed by MAC value. Channel, PHY, MCS and stream
     /// count come from the first BSSID and are never changed afterwards.
     /// </summary>
-    public class ApRadioDetails : IApRadioDetails
+    public partial class ApRadioDetails : IApRadioDetails
     {
         private string _broadcastName;
         private string _alias;

@@ -42,7 +42,7 @@ namespace RalnoVan.WiFi.Core.Models
         public string ItsEssidAsString { get => ItsEssidName; set => ItsEssidName = value; }
 
         public IEssidDetails ItsEssidDetails { get; set; }
-        public IEssidDetails ItsEssid => ItsEssidDetails;
+        public IEssidDetails ItsEssid { get => ItsEssidDetails; set => ItsEssidDetails = value; }
         public IEssidDetails ParentEssid => ItsEssidDetails;
 
         public IApRadioDetails ItsStationRadio { get; private set; }
@@ -90,6 +90,11 @@ namespace RalnoVan.WiFi.Core.Models
         public double ItsMaxAirTimePercentage { get; set; }
         public double ItsNetStumblerChannelUtilization { get; set; }
         public DateTime ItsMessageTimeStamp { get; set; }
+
+        public double ItsPercentage { get; set; }
+        public int? ItsPacketCountOnChannel { get; set; }
+        public double? ItsChannelUtilization { get; set; }
+        public ConnectionType ItsConnectionType { get; set; } = ConnectionType.WLan;
 
         public string ToDisplayString()
         {

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Services;
 
@@ -61,6 +63,50 @@ namespace RalnoVan.WiFi.Core.Models
         public Channel(uint channelNumber, ChannelBand band)
             : this(channelNumber, CenterFrequency(channelNumber, band), band, DefaultWidthMhz)
         {
+        }
+
+        /// <summary>
+        /// The same, with the band first (the collections service's order).
+        /// </summary>
+        public Channel(ChannelBand band, uint channelNumber)
+            : this(channelNumber, band)
+        {
+        }
+
+        // Names the collections service uses.
+        public ChannelBand ItsBand
+        {
+            get { return Band; }
+        }
+
+        public uint ItsChannelNumber
+        {
+            get { return ChannelNumber; }
+        }
+
+        public float ItsCenterFrequency
+        {
+            get { return ChannelFreqMhz; }
+        }
+
+        /// <summary>
+        /// The channels of a band from the full channel tables (2.4, 5 or 6 GHz; an empty list for
+        /// any other band). No region filter is kept here, so both values of allChannels give the
+        /// full table.
+        /// </summary>
+        public static List<Channel> GetChannels(ChannelBand band, bool allChannels)
+        {
+            switch (band)
+            {
+                case ChannelBand.TwoPointFourGHz:
+                    return WiFiChannelSetBuilder.All24GHzChannels.ToList();
+                case ChannelBand.FiveGHz:
+                    return WiFiChannelSetBuilder.All5GHzChannels.ToList();
+                case ChannelBand.SixGHz:
+                    return WiFiChannelSetBuilder.All6GHzChannels.ToList();
+                default:
+                    return new List<Channel>();
+            }
         }
 
         private Channel(uint channelNumber, float channelFreqMhz, ChannelBand band, float channelWidthMhz)

@@ -1,13 +1,26 @@
+using System;
+using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Interfaces;
 
 namespace RalnoVan.WiFi.Core.Models
 {
     public partial class ChannelDetails : IChannelDetails
     {
+        /// <summary>
+        /// A 20 MHz channel of the given band (the collections service's form).
+        /// </summary>
+        public ChannelDetails(ChannelBand band, uint channel, float centerFreqMhz)
+            : this(channel, centerFreqMhz, Channel.DefaultWidthMhz)
+        {
+            ItsBand = band;
+        }
+
         public uint ChannelNumber
         {
             get { return ItsChannelNumber; }
         }
+
+        public ChannelBand ItsBand { get; private set; }
 
         public double ItsObservedUtilization { get; private set; }
 
@@ -16,6 +29,33 @@ namespace RalnoVan.WiFi.Core.Models
         public void ObservedUtil(double percentUtilization)
         {
             ItsObservedUtilization = percentUtilization;
+        }
+
+        // The per-channel summary the collections service keeps: the busiest and the strongest
+        // BSSID, null when the channel has none.
+        public int? ItsPacketCountOnChannel { get; set; }
+        public IBssidDetails ItsPriorityBssid { get; set; }
+        public double? ItsPeakPercentageOnChannel { get; set; }
+        public IBssidDetails ItsStrongestBssid { get; set; }
+        public bool ItsHasLanData { get; set; }
+        public double? ItsChannelUtilization { get; set; }
+
+        public void UpdateTimeRange(DateTime startTime, DateTime endTime)
+        {
+            UpdateChannelStatsBasedOnTimeRange(startTime, endTime);
+        }
+
+        /// <summary>
+        /// Number of clients connected on this channel in the current time range.
+        /// </summary>
+        public void AddClientRelatedChannelStats(int clientCount)
+        {
+            ItsClientCount = clientCount;
+        }
+
+        public void TrimOldData(DateTime trimDateTime)
+        {
+            TrimTimeSegmentCollection(trimDateTime);
         }
     }
 }

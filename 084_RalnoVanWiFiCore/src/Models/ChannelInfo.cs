@@ -12,6 +12,11 @@ namespace RalnoVan.WiFi.Core.Models
 
         public ChannelWidth ItsChannelWidth { get; set; }
 
+        public Channel Channel
+        {
+            get { return ItsChannel; }
+        }
+
         public uint ItsChannelNumber
         {
             get { return ItsChannel?.ChannelNumber ?? 0; }

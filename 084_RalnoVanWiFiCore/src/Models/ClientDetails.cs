@@ -33,6 +33,17 @@ namespace RalnoVan.WiFi.Core.Models
             get { return ItsConnectedChannel?.ChannelNumber ?? 0; }
         }
 
+        /// <summary>
+        /// Whether the client was associated at the end of the selected time range: it has a
+        /// BSSID and had been heard by then.
+        /// </summary>
+        public bool ItsAssociatedAtRangeEndFlag { get; private set; }
+
+        public void UpdateAssociationForTime(DateTime endTime)
+        {
+            ItsAssociatedAtRangeEndFlag = ItsBssidDetails != null && ItsFirstSeenDateTime <= endTime;
+        }
+
         public void UpdateLastSignalSince(TimeSpan sinceLastSignal)
         {
             ItsLastSeenTimeSpan = sinceLastSignal;

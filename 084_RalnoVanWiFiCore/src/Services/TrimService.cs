@@ -17,7 +17,7 @@ namespace RalnoVan.WiFi.Core.Services
     /// this class is used to "throw away" old data in the analysis of the environment.
     /// </summary>
     [Export(typeof(ITrimService))]
-    public class TrimService : ITrimService, IDisposable
+    public partial class TrimService : ITrimService, IDisposable
     {
         /// <summary>
         /// Delegate invoked with the time before which data should be trimmed.

@@ -879,7 +879,7 @@ public class WiFiCollectionsService : IWiFiCollectionsService, IDisposable
     /// </summary>
     private void LoadVendors()
     {
-        this._ItsVendorGenerator.LoadVendorList();
+        this._ItsVendorGenerator.Initialize();
     }
 
     /// <summary>
