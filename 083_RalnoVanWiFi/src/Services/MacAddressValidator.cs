@@ -9,7 +9,7 @@ namespace RalnoVan.WiFi.Services
   /// <summary>
   /// Checks MAC address input as it is typed.
   /// </summary>
-  public class MacAddressValidator : IValidator
+  public partial class MacAddressValidator : IValidator
   {
     private string _input;
     /// <summary>
