@@ -1,0 +1,8 @@
+using RalnoVan.Infrastructure.Events;
+
+namespace RalnoVan.Model
+{
+    public class DataModelProviderEvent : BaseEvent<DataModelProviderEventArgs>
+    {
+    }
+}
