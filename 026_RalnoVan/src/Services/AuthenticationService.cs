@@ -32,6 +32,8 @@ namespace RalnoVan.Services
 {
     using License = RalnoVan.LicenseModule.Models.License;
     using Resources = RalnoVan.Resources.Properties.Resources;
+    using INetworkConnectionService = RalnoVan.Infrastructure.Interfaces.INetworkConnectionService;
+    using IRegistryIO = RalnoVan.Infrastructure.Interfaces.IRegistryIO;
 
     /// <summary>
     /// Exported under both the interface and the concrete type, so MEF can resolve either contract

@@ -18,6 +18,7 @@ using RalnoVan.Provisioning.Events;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.Provisioning.Services;
 using RestSharp.Extensions;
+using INetworkConnectionService = RalnoVan.Infrastructure.Interfaces.INetworkConnectionService;
 
 namespace RalnoVan.ViewModel
 {

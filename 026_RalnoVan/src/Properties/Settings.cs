@@ -1,0 +1,209 @@
+// The settings of the spectrum program's core (026) that its classes read, with the defaults the
+// suite's other settings file (004 Settings.Designer.cs) gives the same names; SweepsInClassifySweepCollection
+// and CheckedWifi have no default there (100 sweeps; no checked networks).
+namespace RalnoVan.Properties
+{
+	internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase
+	{
+		private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+		public static Settings Default
+		{
+			get
+			{
+				return Settings.defaultInstance;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute()]
+		public global::System.Collections.Specialized.StringCollection ActiveSignatures
+		{
+			get
+			{
+				return (global::System.Collections.Specialized.StringCollection)this["ActiveSignatures"];
+			}
+			set
+			{
+				this["ActiveSignatures"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("False")]
+		public bool AutoMode
+		{
+			get
+			{
+				return (bool)this["AutoMode"];
+			}
+			set
+			{
+				this["AutoMode"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("True")]
+		public bool AutoStartWiFi
+		{
+			get
+			{
+				return (bool)this["AutoStartWiFi"];
+			}
+			set
+			{
+				this["AutoStartWiFi"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute()]
+		public global::System.Collections.Generic.HashSet<long> CheckedWifi
+		{
+			get
+			{
+				return (global::System.Collections.Generic.HashSet<long>)this["CheckedWifi"];
+			}
+			set
+			{
+				this["CheckedWifi"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("1.1")]
+		public string DBVersion
+		{
+			get
+			{
+				return (string)this["DBVersion"];
+			}
+			set
+			{
+				this["DBVersion"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("True")]
+		public bool DensityDisplayTransmitters
+		{
+			get
+			{
+				return (bool)this["DensityDisplayTransmitters"];
+			}
+			set
+			{
+				this["DensityDisplayTransmitters"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("0")]
+		public int HeaderCheckboxCheckState
+		{
+			get
+			{
+				return (int)this["HeaderCheckboxCheckState"];
+			}
+			set
+			{
+				this["HeaderCheckboxCheckState"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("True")]
+		public bool LogWiSpyData
+		{
+			get
+			{
+				return (bool)this["LogWiSpyData"];
+			}
+			set
+			{
+				this["LogWiSpyData"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("3")]
+		public int MaxClassifiersToDisplay
+		{
+			get
+			{
+				return (int)this["MaxClassifiersToDisplay"];
+			}
+			set
+			{
+				this["MaxClassifiersToDisplay"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("1.1")]
+		public double MinDBVersionSupported
+		{
+			get
+			{
+				return (double)this["MinDBVersionSupported"];
+			}
+			set
+			{
+				this["MinDBVersionSupported"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("")]
+		public string NetworkGraphViewUserDescription
+		{
+			get
+			{
+				return (string)this["NetworkGraphViewUserDescription"];
+			}
+			set
+			{
+				this["NetworkGraphViewUserDescription"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("")]
+		public string NetworksTableUserDescription
+		{
+			get
+			{
+				return (string)this["NetworksTableUserDescription"];
+			}
+			set
+			{
+				this["NetworksTableUserDescription"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("10")]
+		public int OutlineNoiseFloorGap
+		{
+			get
+			{
+				return (int)this["OutlineNoiseFloorGap"];
+			}
+			set
+			{
+				this["OutlineNoiseFloorGap"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("0.2")]
+		public float OutlineRedDensityLevel
+		{
+			get
+			{
+				return (float)this["OutlineRedDensityLevel"];
+			}
+			set
+			{
+				this["OutlineRedDensityLevel"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("100")]
+		public int SweepsInClassifySweepCollection
+		{
+			get
+			{
+				return (int)this["SweepsInClassifySweepCollection"];
+			}
+			set
+			{
+				this["SweepsInClassifySweepCollection"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("00:01:00")]
+		public global::System.TimeSpan TimeSpan
+		{
+			get
+			{
+				return (global::System.TimeSpan)this["TimeSpan"];
+			}
+			set
+			{
+				this["TimeSpan"] = value;
+			}
+		}
+	}
+}
