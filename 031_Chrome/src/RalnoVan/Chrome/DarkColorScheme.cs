@@ -10,7 +10,7 @@ namespace RalnoVan.Chrome
   /// the app settings. Changes to the default graph line colours are written back to those
   /// settings.
   /// </summary>
-  public class DarkColorScheme : AbstractColorScheme
+  public partial class DarkColorScheme : AbstractColorScheme
   {
     #region Ioc
 

@@ -6,7 +6,7 @@ namespace RalnoVan.Chrome
     /// Reuses the base image scheme and replaces its icons with the light-theme set; any icon not
     /// assigned here keeps the value the base class gives it.
     /// </summary>
-    public class LightImageScheme : DarkImageScheme
+    public partial class LightImageScheme : DarkImageScheme
     {
         /// <summary>
         /// The base constructor is expected to call the overridable Initialize, so this override's
