@@ -19,6 +19,7 @@ using RalnoVan.SweepDeviceBase.Models;
 using Ninject;
 using Trace = System.Diagnostics.Trace;
 using RalnoVan.Infrastructure.Windows.Helpers;
+using RalnoVan.View.DataContext;
 
 
 

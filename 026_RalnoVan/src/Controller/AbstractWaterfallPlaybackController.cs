@@ -16,6 +16,7 @@ using RalnoVan.Model.Interface;
 using RalnoVan.SweepDeviceBase.Events;
 using RalnoVan.SweepDeviceBase.Models;
 using RalnoVan.View;
+using RalnoVan.Model.TimeWindow;
 
 namespace RalnoVan.Controller {
     /// <summary>

@@ -13,6 +13,8 @@ using RalnoVan.SweepDeviceBase.Events;
 using RalnoVan.SweepDeviceBase.Models;
 using RalnoVan.WiSpy.Models;
 using Ninject;
+using RalnoVan.Model.TimeWindow;
+using RalnoVan.View.DataContext;
 
 namespace RalnoVan.Controller
 {

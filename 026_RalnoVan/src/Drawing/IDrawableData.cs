@@ -1,4 +1,5 @@
 using System.Windows.Media.Imaging;
+using RalnoVan.NetworksPresenter.Windows.Drawing;
 
 namespace RalnoVan.Drawing
 {

@@ -3,6 +3,7 @@ using System;
 using RalnoVan.Controller;
 using RalnoVan.View;
 using RalnoVan.Enum;
+using RalnoVan.View.DataContext;
 
 namespace RalnoVan.Helper
 {

@@ -1,5 +1,6 @@
 using RalnoVan.Drawing;
 using System.Windows.Media.Imaging;
+using RalnoVan.NetworksPresenter.Windows.Drawing;
 
 namespace RalnoVan.Helper
 {

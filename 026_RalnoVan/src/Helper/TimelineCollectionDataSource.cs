@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using RalnoVan.Infrastructure.Drawing;
 using RalnoVan.Drawing;
+using RalnoVan.NetworksPresenter.Windows.Drawing;
 
 namespace RalnoVan.Helper
 {

@@ -1,6 +1,7 @@
 using System.Drawing;
 using RalnoVan.Controller;
 using RalnoVan.WiFi.Interfaces;
+using RalnoVan.View.DataContext;
 
 namespace RalnoVan.Interface
 {

@@ -1,5 +1,6 @@
 using RalnoVan.Player;
 using System;
+using RalnoVan.Controller;
 
 namespace RalnoVan.Interface
 {

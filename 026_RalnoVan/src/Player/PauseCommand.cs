@@ -1,5 +1,6 @@
 using RalnoVan.Enum;
 using RalnoVan.Model.Interface;
+using RalnoVan.Controller;
 
 namespace RalnoVan.Player
 {

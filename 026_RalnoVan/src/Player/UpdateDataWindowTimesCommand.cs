@@ -5,6 +5,7 @@ using RalnoVan.Interface;
 using Ninject;
 using System;
 using System.Diagnostics;
+using RalnoVan.Controller;
 
 namespace RalnoVan.Player
 {

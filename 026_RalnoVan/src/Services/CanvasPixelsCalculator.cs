@@ -5,6 +5,7 @@ using RalnoVan.Interface;
 using RalnoVan.WiFi.Converters;
 using RalnoVan.WiFi.Helpers;
 using RalnoVan.WiFi.Interfaces;
+using RalnoVan.View.DataContext;
 
 namespace RalnoVan.Services
 {

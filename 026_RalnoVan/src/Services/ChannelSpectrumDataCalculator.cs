@@ -1,6 +1,7 @@
 using System;
 using RalnoVan.Controller;
 using RalnoVan.SweepDeviceBase.Models;
+using RalnoVan.View.DataContext;
 
 namespace RalnoVan.Services
 {

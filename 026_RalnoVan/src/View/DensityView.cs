@@ -25,6 +25,7 @@ using RalnoVan.Resources;
 using RalnoVan.Services;
 using RalnoVan.SweepDeviceBase.Models;
 using RalnoVan.WiFi.Enums;
+using RalnoVan.View.DataContext;
 
 using MGResources = RalnoVan.Resources.Properties.Resources;
 

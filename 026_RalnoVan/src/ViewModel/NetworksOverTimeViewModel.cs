@@ -24,6 +24,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using RalnoVan.Infrastructure.Windows.UI;
+using RalnoVan.NetworksPresenter.Windows.Drawing;
 
 namespace RalnoVan.ViewModel
 {
