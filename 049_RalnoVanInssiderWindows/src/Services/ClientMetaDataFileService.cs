@@ -15,6 +15,7 @@ namespace RalnoVan.Inssider.Windows.Services
     using RalnoVan.WiFiAnalytics.Interfaces;
     using RalnoVan.WiFiAnalytics.Models;
     using RalnoVan.UnilyticsLogger.Interfaces;
+    using RalnoVan.Diagnostics;
 
     [Export(typeof(IClientMetaDataService))]
     public class ClientMetaDataFileService : IClientMetaDataService, IDisposable
@@ -113,7 +114,7 @@ namespace RalnoVan.Inssider.Windows.Services
                 {
                     CsvConfiguration config = new CsvConfiguration(System.Globalization.CultureInfo.InvariantCulture);
                     config.HasHeaderRecord = false;
-                    using (var reader = new CsvReader(aliasFile, config, false))
+                    using (var reader = new CsvReader(aliasFile, config))
                     {
                         while (reader.Read())
                         {
@@ -216,7 +217,7 @@ namespace RalnoVan.Inssider.Windows.Services
                     // With no handler set, malformed quoting is tolerated instead of failing the
                     // whole load.
                     config.BadDataFound = null;
-                    using (var reader = new CsvReader(metaDataFile, config, false))
+                    using (var reader = new CsvReader(metaDataFile, config))
                     {
                         while (reader.Read())
                         {
@@ -278,7 +279,7 @@ namespace RalnoVan.Inssider.Windows.Services
                 {
                     CsvConfiguration config = new CsvConfiguration(System.Globalization.CultureInfo.InvariantCulture);
                     config.HasHeaderRecord = false;
-                    using (CsvWriter csv = new CsvWriter(metadataFile, config, false))
+                    using (CsvWriter csv = new CsvWriter(metadataFile, config))
                     {
                         foreach (KeyValuePair<ulong, ClientMetaData> kvp in _metaData)
                         {

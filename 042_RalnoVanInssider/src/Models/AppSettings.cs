@@ -1,0 +1,15 @@
+namespace RalnoVan.Inssider.Models
+{
+    /// <summary>
+    /// Keys of the saved settings the Inssider services read and write through IAppSettingsAccessor;
+    /// each is the name of the program's Settings property.
+    /// </summary>
+    public static class AppSettings
+    {
+        public const string LayerOnePrimarySignalThreshold = "primarySignalThreshold";
+        public const string LayerOneSecondarySignalThreshold = "secondarySignalThreshold";
+        public const string LayerTwoChannelAirtimeThreshold = "channelAirtimeThreshold";
+        public const string LayerTwoNonEssidAirtimeThreshold = "nonEssidAirtimeThreshold";
+        public const string ThresholdRetry = "retryThreshold";
+    }
+}
