@@ -12,7 +12,7 @@ namespace RalnoVan.Infrastructure.Windows.Bootup
     /// Base for application information: values come from application resources or the entry
     /// assembly, and subclasses supply the update image and icon.
     /// </summary>
-    public abstract class ApplicationInformationBase : IAppInfoBase
+    public abstract partial class ApplicationInformationBase : IAppInfoBase
     {
         public abstract Image GetUpdateAppImage();
         public abstract Icon GetUpdateWindowIcon();

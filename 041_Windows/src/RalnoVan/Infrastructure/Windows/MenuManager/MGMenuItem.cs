@@ -9,7 +9,7 @@ namespace RalnoVan.Infrastructure.Windows.MenuManager;
 /// Only checked, visibility, display text and enabled raise change notifications. Setting any other
 /// property after the item is bound does not update the view.
 /// </summary>
-public class MGMenuItem : NotificationObject
+public partial class MGMenuItem : NotificationObject
 {
 	private bool _checkedFlag;
 

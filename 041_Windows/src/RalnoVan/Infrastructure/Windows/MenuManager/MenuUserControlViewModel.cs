@@ -67,7 +67,7 @@ public class MenuUserControlViewModel : NotificationObject, IDisposable
 
 	private void HookEvents()
 	{
-		_itsMenuRegistar.MenuItemsChanged += OnItsMenuItemsChanged;
+		_itsMenuRegistar.MenuItemsUpdatedEvent += OnItsMenuItemsChanged;
 	}
 
 	private void OnItsMenuItemsChanged(object sender, EventArgs e)
@@ -77,7 +77,7 @@ public class MenuUserControlViewModel : NotificationObject, IDisposable
 
 	private void DisposeHack()
 	{
-		_itsMenuRegistar.MenuItemsChanged -= OnItsMenuItemsChanged;
+		_itsMenuRegistar.MenuItemsUpdatedEvent -= OnItsMenuItemsChanged;
 	}
 
 	private void RefreshMenuItems()

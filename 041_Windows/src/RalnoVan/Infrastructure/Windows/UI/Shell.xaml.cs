@@ -84,7 +84,7 @@ namespace RalnoVan.Infrastructure.Windows.UI
             }
             else
             {
-                this.InitializeLocation(this._appsettingsAccessor.ReadDefaultSetting<string>(MAIN_WINDOW_PLACEMENT_SETTING_KEY));
+                this.SetPlacement(this._appsettingsAccessor.ReadDefaultSetting<string>(MAIN_WINDOW_PLACEMENT_SETTING_KEY));
             }
         }
 

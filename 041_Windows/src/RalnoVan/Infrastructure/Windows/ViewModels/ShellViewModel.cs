@@ -244,7 +244,7 @@ namespace RalnoVan.Infrastructure.Windows.ViewModels
                 // UserConfirmationResult, so closing goes ahead only when that exact value comes
                 // back. Any other value cancels the close. When this handler is imported, it takes
                 // precedence and applicationCloseHandler is never asked.
-                args.Cancel = await applicationAsyncCloseHandler.ExitApplicationAsync(args) != default(UserConfirmationResult);
+                args.Cancel = await applicationAsyncCloseHandler.CanCloseApplicationAsync(args) != default(UserConfirmationResult);
                 closeConfirmed = !args.Cancel;
             }
             else
@@ -252,7 +252,7 @@ namespace RalnoVan.Infrastructure.Windows.ViewModels
                 // With no close handler imported, closing is always confirmed. With one, only a
                 // Cancel result keeps the window open.
                 closeConfirmed = applicationCloseHandler == null
-                    || applicationCloseHandler.ExitApplication() != UserConfirmationResult.Cancel;
+                    || applicationCloseHandler.CanCloseApplication() != UserConfirmationResult.Cancel;
                 args.Cancel = !closeConfirmed;
             }
 
@@ -298,15 +298,15 @@ namespace RalnoVan.Infrastructure.Windows.ViewModels
 
         private void PopulateMenuData()
         {
-            exitMenuItem = menuService.ExitMenuItem;
+            exitMenuItem = menuService.ItsMenuFactory.ExitMenuItem;
             // The separator is ordered one step after the exit item. For example, an exit item
             // with Order 10 gives a separator with Order 11.
-            var _separatorItem = menuService.CreateSeparator(exitMenuItem.Order + 1);
-            var _fileMenuItem = menuService.FileMenuItem;
+            var _separatorItem = menuService.ItsMenuFactory.CreateSeparator(exitMenuItem.Order + 1);
+            var _fileMenuItem = menuService.ItsMenuFactory.FileMenuItem;
 
             exitMenuItem.Command = ItsExitApplicationShortcutCommand;
-            menuService.AddNewMenuItem(_separatorItem, _fileMenuItem);
-            menuService.AddNewMenuItem(exitMenuItem, _fileMenuItem);
+            menuService.Register(_separatorItem, _fileMenuItem);
+            menuService.Register(exitMenuItem, _fileMenuItem);
         }
         #endregion
 
@@ -383,7 +383,7 @@ namespace RalnoVan.Infrastructure.Windows.ViewModels
 
             string file = TackFileFromObject(dropInfo.Data);
             // The Copy effect is shown only when the handler accepts the file's full path.
-            if (!string.IsNullOrEmpty(file) && fileDropHandler.IsApplicable(file))
+            if (!string.IsNullOrEmpty(file) && fileDropHandler.CanHandleFile(file))
                 dropInfo.Effects = DragDropEffects.Copy;
             else
                 dropInfo.Effects = DragDropEffects.None;
@@ -396,7 +396,7 @@ namespace RalnoVan.Infrastructure.Windows.ViewModels
             if (string.IsNullOrEmpty(file))
                 return;
 
-            fileDropHandler.OnFileDrop(file);
+            fileDropHandler.HandleFile(file);
         }
         #endregion
     }
