@@ -5,9 +5,7 @@ using RalnoVan.Inssider.Services;
 using RalnoVan.Leanalytics;
 using RalnoVan.License.Windows.Services;
 using RalnoVan.LicenseModule.Models;
-using RalnoVan.LicenseModule.REST;
 using RalnoVan.Winssider.ViewModels;
-using RalnoVan.Winssider.Utility;
 
 namespace RalnoVan.Winssider.Services
 {
