@@ -32,7 +32,7 @@ namespace RalnoVan.WiFiAnalytics.Services
 			if (string.IsNullOrEmpty(bssidDetails.Vendor))
 				return false;
 
-			var apGroupingStrategy = this.apGroupingFactory.GetStrategyForVendor(bssidDetails.Vendor);
+			var apGroupingStrategy = this.apGroupingFactory.GetSelectedApGroupingStrategies(bssidDetails.Vendor);
 			if (apGroupingStrategy == null)
 				return false;
 
@@ -168,7 +168,7 @@ namespace RalnoVan.WiFiAnalytics.Services
 			int? key = null;
 			foreach (var ap in currentAccessPoints)
 			{
-				var apGroupingStrategy = this.apGroupingFactory.GetStrategyForVendor(this.GetVendor(ap.Value));
+				var apGroupingStrategy = this.apGroupingFactory.GetSelectedApGroupingStrategies(this.GetVendor(ap.Value));
 				if (apGroupingStrategy == null)
 					continue;
 
@@ -192,7 +192,7 @@ namespace RalnoVan.WiFiAnalytics.Services
 		/// </summary>
 		private int? FindMatchingAPForVendorlessOUI(ConcurrentDictionary<int, IAccessPointDetails> currentAccessPoints, IBssidDetails bssidDetails)
 		{
-			foreach (var apGroupingStrategy in this.apGroupingFactory.Strategies)
+			foreach (var apGroupingStrategy in this.apGroupingFactory.GetAllApGroupingStrategies())
 			{
 				foreach (var ap in currentAccessPoints)
 				{
