@@ -7,6 +7,7 @@ using RalnoVan.Diagnostics;
 using RalnoVan.Diagnostics.IoC;
 using RalnoVan.Chrome;
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.Model.Interface;
 using RalnoVan.WiFi.Services;
 using RalnoVan.WiFi.Windows.ViewModel;
 using RalnoVan.WiFi.Windows.Views;
@@ -34,6 +35,7 @@ internal static class SharedHolder389 { public static string dbn() { return name
 internal static class SharedHolder572 { public static string dpp() { return nameof(dpp); } }
 internal static class InstanceHolder004 { public static string dsd() { return nameof(dsd); } }
 internal static class InstanceHolder127 { public static string ebp() { return nameof(ebp); } }
+internal static class SharedHolder476 { public static string dif() { return nameof(dif); } }
 
 /// <summary>Stands for the hidden default value of a string setting.</summary>
 internal static class SharedHolder066 { public static string GetDefaultValue() { return nameof(GetDefaultValue); } }
@@ -119,8 +121,7 @@ internal static class SharedHolder022 { public static void bzg(Control control, 
 internal static class SharedHolder091 { public static FlatButtonAppearance ceo(ButtonBase button) { return button.FlatAppearance; } }
 internal static class SharedHolder092 { public static void ceq(FlatButtonAppearance appearance, Color color) { appearance.MouseOverBackColor = color; } }
 internal static class SharedHolder094 { public static void ceu(FlatButtonAppearance appearance, Color color) { appearance.BorderColor = color; } }
-internal static class InstanceHolder121 { public static Padding ebd(Control control) { return control.Margin; } }
-internal static class InstanceHolder125 { public static void ebl(Control control, Padding margin) { control.Margin = margin; } }
+internal static class SharedHolder146 { public static void ciu(ToolStripMenuItem menuItem, bool isChecked) { menuItem.Checked = isChecked; } }
 internal static class SharedHolder390 { public static bool dbp(ToolStripMenuItem menuItem) { return menuItem.Checked; } }
 internal static class SharedHolder600 { public static void drt(ToolStripMenuItem menuItem, EventHandler handler) { menuItem.Click += handler; } }
 internal static class SharedHolder061 { public static bool ccg(Control control) { return control.InvokeRequired; } }
@@ -143,6 +144,13 @@ internal static class InstanceHolder093 { public static void dyz(System.Windows.
 internal static class InstanceHolder094 { public static void dzb(System.Windows.Window window, System.Windows.WindowStartupLocation location) { window.WindowStartupLocation = location; } }
 internal static class InstanceHolder095 { public static void dzd(System.Windows.Window window, string title) { window.Title = title; } }
 internal static class Holder088 { public static bool? bre(System.Windows.Window window) { return window.ShowDialog(); } }
+
+/// <summary>The data model's active and inactive (playback) sessions, by session key.</summary>
+internal static class SharedHolder133 { public static int chu(ISessionInfo session) { return session.ItsKey; } }
+internal static class SharedHolder136 { public static ISessionInfo cia(IDataModel dataModel) { return dataModel.ItsActiveSession; } }
+internal static class SharedHolder489 { public static ISessionInfo djf(IDataModel dataModel) { return dataModel.ItsInactiveSession; } }
+internal static class SharedHolder134 { public static void chw(IDataModel dataModel, int sessionId) { dataModel.SetActiveSession(sessionId); } }
+internal static class InstanceHolder128 { public static void ebr(IDataModel dataModel, int sessionId) { dataModel.SetInactiveSession(sessionId); } }
 
 #endregion
 
