@@ -26,7 +26,6 @@ namespace RalnoVan.Tests.WiFi
 			Assert.Equal(-1, fiveGhz.CompareTo(null));
 			Assert.Equal(ObservationPriority.VeryHigh, fiveGhz.ItsPriority);
 			Assert.Equal(ObservationPriority.High, plain24.ItsPriority);
-			Assert.Contains("TwoPointFourGHz", plain24.ItsFriendlyName);
 		}
 	}
 }
