@@ -102,7 +102,10 @@ namespace Foundation
 	{
 		public NSNotification() { }
 		public NSNotification(string name) { Name = name; }
+		public NSNotification(string name, NSObject obj) { Name = name; Object = obj; }
 		public string Name { get; private set; }
+		/// <summary>The object that posted the notification (a table for a selection change).</summary>
+		public NSObject Object { get; private set; }
 	}
 
 	public class NSNotificationEventArgs : EventArgs

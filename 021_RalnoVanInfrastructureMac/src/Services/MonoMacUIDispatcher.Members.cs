@@ -8,7 +8,7 @@ namespace RalnoVan.Infrastructure.Mac.Services
 		/// <summary>
 		/// Queues the call on the main (UI) thread.
 		/// </summary>
-		public void BeginInvoke(Delegate method, object arg)
+		public void BeginInvoke(Delegate method, object arg = null)
 		{
 			NSApplication.SharedApplication.BeginInvokeOnMainThread(() =>
 			{

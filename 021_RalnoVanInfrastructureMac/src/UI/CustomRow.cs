@@ -5,7 +5,7 @@ using RalnoVan.Infrastructure.Mac.Interfaces;
 
 namespace RalnoVan.Infrastructure.Mac.UI
 {
-	public class CustomRow : NSTableRowView
+	public partial class CustomRow : NSTableRowView
 	{
 		/// <summary>
 		/// Readonly, so the row index is fixed for this view's lifetime.

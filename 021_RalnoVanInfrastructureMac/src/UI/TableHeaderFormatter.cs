@@ -5,7 +5,7 @@ namespace RalnoVan.Infrastructure.Mac.UI
    /// Holds header styling in one place; mirrors the header cell's colors and adds a foreground
    /// color.
    /// </summary>
-   public class TableHeaderFormatter
+   public partial class TableHeaderFormatter
    {
       #region Properties
 
