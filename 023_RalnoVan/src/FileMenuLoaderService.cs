@@ -7,6 +7,7 @@ using RalnoVan.Inssider;
 using System.ComponentModel.Composition;
 
 using RalnoVan.Infrastructure.Mac;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 [Export(typeof(IMenuLoaderService))]
 class FileMenuLoaderService : IMenuLoaderService

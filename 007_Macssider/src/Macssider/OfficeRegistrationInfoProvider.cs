@@ -2,6 +2,7 @@ using RalnoVan.Inssider.Services;
 using Foundation;
 using System.ComponentModel.Composition;
 using RalnoVan.Inssider.Mac;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace Macssider
 {

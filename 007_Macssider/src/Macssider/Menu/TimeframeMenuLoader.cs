@@ -10,6 +10,7 @@ using RalnoVan.Inssider.Mac.Services.Menu;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Models;
 using RalnoVan.Inssider.Interfaces;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace Macssider.Menu
 {

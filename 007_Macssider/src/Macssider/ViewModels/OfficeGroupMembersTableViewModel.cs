@@ -14,6 +14,7 @@ using RalnoVan.WiFi.Helpers;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Services;
 using RalnoVan.Inssider.Enums;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace Macssider.ViewModels
 {

@@ -16,7 +16,7 @@ using RalnoVan.Infrastructure.Services;
 
 namespace RalnoVan.Inssider.Mac.Services
 {
-	public abstract class BaseBootstrapper : IDisposable
+	public abstract partial class BaseBootstrapper : IDisposable
 	{
 		protected CompositionContainer _container;
 		

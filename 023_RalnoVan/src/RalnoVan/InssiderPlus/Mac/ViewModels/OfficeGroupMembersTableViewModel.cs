@@ -16,6 +16,7 @@ using RalnoVan.Inssider;
 using RalnoVan.Inssider.Services;
 using RalnoVan.WiFi.Converters;
 using RalnoVan.WiFi.Helpers;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.InssiderPlus.Mac.ViewModels
 {
