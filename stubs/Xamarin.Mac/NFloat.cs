@@ -67,6 +67,8 @@ namespace System
 		public static implicit operator long(nint v) { return v.Value; }
 		public static explicit operator int(nint v) { return (int)v.Value; }
 		public static explicit operator uint(nint v) { return (uint)v.Value; }
+		// A native handle: views made from unmanaged code pass their (nint) handle to the IntPtr base constructor.
+		public static implicit operator IntPtr(nint v) { return new IntPtr(v.Value); }
 
 		public static nint operator +(nint a, nint b) { return new nint(a.Value + b.Value); }
 		public static nint operator -(nint a, nint b) { return new nint(a.Value - b.Value); }

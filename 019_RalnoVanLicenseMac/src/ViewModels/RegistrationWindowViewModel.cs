@@ -7,6 +7,7 @@ using RalnoVan.LicenseModule.Helpers;
 using RalnoVan.LicenseModule.Interfaces;
 using RalnoVan.LicenseModule.Models;
 using LicenseModel = RalnoVan.LicenseModule.Models.License;
+using INetworkConnectionService = RalnoVan.Infrastructure.Interfaces.INetworkConnectionService;
 
 namespace RalnoVan.License.Mac.ViewModels
 {
