@@ -7,30 +7,33 @@ using RalnoVan.Infrastructure.Models;
 namespace RalnoVan.Infrastructure.Services
 {
     /// <summary>
-    /// Tells whether the internet can be reached, through an <see cref="IInternetConnectionChecker"/>
-    /// (the static checker when none is given), and keeps the last known status while StartAsync runs.
+    /// Tells whether the internet can be reached, through the given checker (the shared
+    /// InternetConnectionChecker when none is given); StartAsync repeats the check on a timer.
     /// </summary>
-    public class NetworkConnectionService : INetworkConnectionService
+    public class NetworkConnectionService : INetworkConnectionService, LicenseModule.Interfaces.INetworkConnectionService
     {
+        private static readonly Lazy<NetworkConnectionService> _instance = new Lazy<NetworkConnectionService>(() => new NetworkConnectionService());
         private readonly IInternetConnectionChecker _checker;
         private Timer _timer;
-        private InternetConnectionStatus _status = InternetConnectionStatus.Unknown;
 
-        public NetworkConnectionService(IInternetConnectionChecker checker = null)
+        public static NetworkConnectionService Instance
         {
-            _checker = checker ?? new InternetConnectionCheckerAdapter();
+            get { return _instance.Value; }
         }
+
+        public InternetConnectionStatus ItsInternetConnectStatus { get; private set; }
 
         public event EventHandler<SingleEventArgs<InternetConnectionStatus>> InternetConnectionStatusChangedEvent;
 
-        public InternetConnectionStatus ItsInternetConnectStatus
+        public NetworkConnectionService(IInternetConnectionChecker checker = null)
         {
-            get { return _status; }
+            _checker = checker;
+            ItsInternetConnectStatus = InternetConnectionStatus.Unknown;
         }
 
         public bool IsInternetConnectionAvailable()
         {
-            return _checker.IsConnected();
+            return IsConnected(null);
         }
 
         public void StartAsync(TimeSpan frequency, string url = null)
@@ -41,19 +44,23 @@ namespace RalnoVan.Infrastructure.Services
 
         public void Stop()
         {
-            Timer timer = Interlocked.Exchange(ref _timer, null);
-            timer?.Dispose();
+            _timer?.Dispose();
+            _timer = null;
+        }
+
+        private bool IsConnected(string url)
+        {
+            return _checker != null ? _checker.IsConnected(url) : InternetConnectionChecker.IsConnected(url);
         }
 
         private void Check(string url)
         {
-            InternetConnectionStatus status = _checker.IsConnected(url) ? InternetConnectionStatus.Connected : InternetConnectionStatus.Disconnected;
-            if (status == _status)
+            var status = IsConnected(url) ? InternetConnectionStatus.Connected : InternetConnectionStatus.Disconnected;
+            if (status == ItsInternetConnectStatus)
             {
                 return;
             }
-
-            _status = status;
+            ItsInternetConnectStatus = status;
             InternetConnectionStatusChangedEvent?.Invoke(this, new SingleEventArgs<InternetConnectionStatus>(status));
         }
     }
