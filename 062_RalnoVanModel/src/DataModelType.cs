@@ -9,6 +9,8 @@ namespace RalnoVan.Model
 
         Recording = 1,
 
-        Sweep = 2
+        Sweep = 2,
+
+        Json = 3
     }
 }

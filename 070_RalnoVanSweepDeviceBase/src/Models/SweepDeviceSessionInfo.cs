@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using RalnoVan.Model;
 using RalnoVan.Model.Interface;
 using RalnoVan.WiSpy.Enums;
+using HardwareVersion = RalnoVan.WiSpy.Enums.HardwareVersion;
 
 namespace RalnoVan.SweepDeviceBase.Models
 {

@@ -50,6 +50,20 @@ namespace RalnoVan.WiSpy.Enums
         WISPY_24X_PRO = 30,
         WiSpyDot24X = 31,
         UNKNOWN = 32,
-        HARDWARE_VERSION_2 = 33
+        HARDWARE_VERSION_2 = 33,
+
+        // Names the sweep session info (070) uses
+        Unknown = None,
+        Wispy24x = WiSpy24X,
+        Wispy24x_2 = WiSpy24X2,
+        Wispy24i = WiSpy24I,
+        Wispy900x = WiSpy900X,
+        Wispy950x = WiSpy950X,
+        Wispy24i_2 = 34,
+        Wispy2400i = 35,
+        Wispy2400x = 36,
+        Wispy245x = 37,
+        Wispy2G4i = 38,
+        WispyChromeCDMA = 39
     }
 }
