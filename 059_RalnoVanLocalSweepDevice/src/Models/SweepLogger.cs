@@ -1,13 +1,8 @@
 using System.ComponentModel.Composition;
-using RalnoVan.Local.SweepDevice.Domain;
-using RalnoVan.Local.SweepDevice.Enums;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Model;
-using RalnoVan.Model.Extensions;
 using RalnoVan.SweepDeviceBase.Models;
-using RalnoVan.WiSpy.Analysis.Enums;
 using RalnoVan.WiSpy.Interfaces;
-using RalnoVan.Local.SweepDevice.Extensions;
 using System;
 using RalnoVan.WiSpy.Enums;
 using RalnoVan.Infrastructure.Interfaces;
@@ -16,7 +11,6 @@ using Ninject;
 using Ninject.Extensions.Conventions;
 using Ninject.Parameters;
 using RalnoVan.Model.Interface;
-using RalnoVan.Local.SweepDevice.Support;
 
 namespace RalnoVan.Local.SweepDevice.Models
 {

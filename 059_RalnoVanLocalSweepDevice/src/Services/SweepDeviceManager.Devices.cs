@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.Linq;
+using RalnoVan.Local.SweepDevice.Interface;
+using RalnoVan.Local.SweepDevice.Models;
+using RalnoVan.SweepDeviceBase.Events;
+using RalnoVan.SweepDeviceBase.Models;
+using RalnoVan.WiSpy.Interfaces;
+using RalnoVan.WiSpy.Models;
+
+namespace RalnoVan.Local.SweepDevice.Services
+{
+    /// <summary>
+    /// Starts the device store and gives every device the monitors add a logger of its own, under
+    /// a new session; a removed device's logger is stopped and dropped.
+    /// </summary>
+    public partial class SweepDeviceManager
+    {
+        [ImportingConstructor]
+        public SweepDeviceManager(ISweepDeviceServicesContainer servicesContainer)
+        {
+            _servicesContainer = servicesContainer;
+        }
+
+        public IList<SweepLogger> ItsSweepLoggers
+        {
+            get
+            {
+                lock (_loggerDictionary)
+                {
+                    return _loggerDictionary.Values.ToList();
+                }
+            }
+        }
+
+        public void Start()
+        {
+            if (_started)
+            {
+                return;
+            }
+
+            _started = true;
+            _deviceMonitors = _servicesContainer.ItsDeviceMonitors?.ToList() ?? new List<IDeviceMonitor<ISweepDevice>>();
+            foreach (IDeviceMonitor<ISweepDevice> monitor in _deviceMonitors)
+            {
+                monitor.DeviceAddedEventHandler += OnDeviceAdded;
+                monitor.DeviceRemovedEventHandler += OnDeviceRemoved;
+            }
+
+            _deviceStore = _servicesContainer.ItsDeviceStore;
+            _deviceStore.Open();
+        }
+
+        private void OnDeviceAdded(object sender, EventPayload<ISweepDevice> e)
+        {
+            ISweepDevice device = e.ItsPayload;
+            var session = new SweepDeviceSessionInfo(GetNextSessionId())
+            {
+                ItsLiveFlag = true,
+                ItsHardwareVersion = device.ItsHardwareVersion,
+                ItsSerialNumber = device.ItsDeviceIdentifier.ItsSerialNumber,
+                ItsStartTime = DateTime.Now
+            };
+            var logger = new SweepLogger();
+            lock (_loggerDictionary)
+            {
+                _devices.Add(device);
+                _loggerDictionary[session.ItsKey] = logger;
+            }
+
+            logger.Start(device, session);
+            PublishDeviceList();
+        }
+
+        private void OnDeviceRemoved(object sender, EventPayload<ISweepDevice> e)
+        {
+            List<KeyValuePair<int, SweepLogger>> removed;
+            lock (_loggerDictionary)
+            {
+                _devices.Remove(e.ItsPayload);
+                removed = _loggerDictionary.Where(pair => pair.Value.ItsSweepDevice == e.ItsPayload).ToList();
+                removed.ForEach(pair => _loggerDictionary.Remove(pair.Key));
+                _activeSweepLoggerIndex = -1;
+            }
+
+            removed.ForEach(pair => pair.Value.Stop());
+            PublishDeviceList();
+        }
+
+        private void PublishDeviceList()
+        {
+            List<ISweepDevice> devices;
+            lock (_loggerDictionary)
+            {
+                devices = _devices.ToList();
+            }
+            _eventAggregator?.GetEvent<SweepDeviceListUpdatedEvent>().Publish(devices);
+        }
+
+        public Dictionary<string, string> CollectAppCloseData()
+        {
+            ISweepDevice device = ItsActiveSweepDevice;
+            return new Dictionary<string, string>
+            {
+                { nameof(ItsActiveSweepDevice), device == null ? string.Empty : device.ItsHardwareVersion.ToString() }
+            };
+        }
+
+        public void Dispose()
+        {
+            if (_disposed)
+            {
+                return;
+            }
+
+            _disposed = true;
+            foreach (IDeviceMonitor<ISweepDevice> monitor in _deviceMonitors ?? Enumerable.Empty<IDeviceMonitor<ISweepDevice>>())
+            {
+                monitor.DeviceAddedEventHandler -= OnDeviceAdded;
+                monitor.DeviceRemovedEventHandler -= OnDeviceRemoved;
+            }
+
+            ItsSweepLoggers.ToList().ForEach(logger => logger.Stop());
+            _deviceStore?.Close();
+        }
+    }
+}
