@@ -8,7 +8,7 @@ namespace RalnoVan.Local.SweepDevice.Services
     /// Exported through MEF under the strategy interface only.
     /// </summary>
     [Export(typeof(ISweepDeviceConfigStrategy))]
-    public class SweepDeviceConfigStrategy : ISweepDeviceConfigStrategy
+    public partial class SweepDeviceConfigStrategy : ISweepDeviceConfigStrategy
     {
         /// <summary>
         /// Selector holding the configurations that devices are matched against.

@@ -39,7 +39,7 @@ namespace RalnoVan.Tests.Spectrum
 		private readonly SweepDeviceManager _manager;
 
 		// The program's own filter and selector (059 SweepDeviceFilter, SweepDeviceSelector) have no
-		// bodies in the first commit; these take every device.
+		// bodies in the first commit; the filter takes every device, the selector all but one port.
 		[Export(typeof(IDeviceFilter))]
 		public sealed class AcceptAll : IDeviceFilter
 		{
@@ -47,9 +47,10 @@ namespace RalnoVan.Tests.Spectrum
 		}
 
 		[Export(typeof(IConfigurableDevicesSelector<ISweepDevice>))]
-		public sealed class KeepAll : IConfigurableDevicesSelector<ISweepDevice>
+		public sealed class NotPort34 : IConfigurableDevicesSelector<ISweepDevice>
 		{
-			public IList<ISweepDevice> FilterConfigurableDevices(IEnumerable<ISweepDevice> devices) => devices.ToList();
+			public IList<ISweepDevice> FilterConfigurableDevices(IEnumerable<ISweepDevice> devices) =>
+				devices.Where(d => d.ItsDeviceIdentifier.ItsPath != "usb-3-4").ToList();
 		}
 
 		public SweepDeviceManagerTests()
@@ -58,7 +59,7 @@ namespace RalnoVan.Tests.Spectrum
 			var events = new StickyEventAggregator();
 			ApplicationController.ItsInstance.ItsEventAggregator = events;
 			_container = new CompositionContainer(new TypeCatalog(typeof(SweepDeviceManager), typeof(SweepDeviceServicesContainer),
-				typeof(SweepDeviceStore), typeof(HidApiDeviceMonitor), typeof(AcceptAll), typeof(KeepAll)));
+				typeof(SweepDeviceStore), typeof(SweepDeviceConfigStrategy), typeof(HidApiDeviceMonitor), typeof(AcceptAll), typeof(NotPort34)));
 			_container.ComposeExportedValue<IEventAggregator>(events);
 			_manager = _container.GetExportedValue<SweepDeviceManager>();
 		}
@@ -120,6 +121,22 @@ namespace RalnoVan.Tests.Spectrum
 			Assert.Null(_manager.ItsActiveSweepDevice);
 
 			// xunit waits for the monitor's polling (an async void) to end, so it is stopped here.
+			_manager.Dispose();
+		}
+
+		[Fact]
+		public void AnAnalyzerTheSelectorDropsIsNotSetScanningAndLogsNoSweeps()
+		{
+			var dropped = _bus.Attach("usb-3-4", Vid, 0x2400, (ushort)Usage.VendorGeneric, "Dropped");
+			_manager.Start();
+			Assert.True(WaitFor(() => _manager.ItsSweepLoggers.Count == 1));
+			SweepLogger logger = _manager.ItsSweepLoggers.Single();
+
+			HandSweep(dropped, Sweep(logger.ItsSweepDevice, 10));
+			Thread.Sleep(500);
+
+			Assert.Empty(dropped.FeatureReportsReceived); // never configured nor started
+			Assert.Equal(0, logger.ItsSweepDeviceSessionInfo.ItsSweepCount);
 			_manager.Dispose();
 		}
 
