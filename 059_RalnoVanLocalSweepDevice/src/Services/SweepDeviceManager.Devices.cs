@@ -79,13 +79,18 @@ namespace RalnoVan.Local.SweepDevice.Services
             List<KeyValuePair<int, SweepLogger>> removed;
             lock (_loggerDictionary)
             {
-                _devices.Remove(e.ItsPayload);
                 removed = _loggerDictionary.Where(pair => pair.Value.ItsSweepDevice == e.ItsPayload).ToList();
+            }
+
+            // Stopped before they leave the dictionary, so a logger that is gone is never running.
+            removed.ForEach(pair => pair.Value.Stop());
+            lock (_loggerDictionary)
+            {
+                _devices.Remove(e.ItsPayload);
                 removed.ForEach(pair => _loggerDictionary.Remove(pair.Key));
                 _activeSweepLoggerIndex = -1;
             }
 
-            removed.ForEach(pair => pair.Value.Stop());
             PublishDeviceList();
         }
 
