@@ -6,7 +6,7 @@ namespace RalnoVan.LicenseModule.Interfaces
     /// <summary>
     /// Entry point for obtaining, registering and deactivating the product license.
     /// </summary>
-    public interface ILicenseService
+    public partial interface ILicenseService
     {
         LicenseResponse ItsCurrentLicenseResponse { get; set; }
 

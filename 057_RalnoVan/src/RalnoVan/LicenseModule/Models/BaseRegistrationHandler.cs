@@ -14,7 +14,7 @@ using RalnoVan.Infrastructure.Enums;
 
 namespace RalnoVan.LicenseModule.Models
 {
-    using INetworkConnectionService = RalnoVan.LicenseModule.Interfaces.INetworkConnectionService;
+    using INetworkConnectionService = RalnoVan.Infrastructure.Interfaces.INetworkConnectionService;
     /// <summary>
     /// Base class for handling the actual dialog with the customer's input.
     /// </summary>
@@ -244,7 +244,7 @@ namespace RalnoVan.LicenseModule.Models
             _networkConnectionService.StartMonitoring(TimeSpan.FromSeconds(GracePeriodMonitoringIntervalSeconds), "GracePeriodStarted");
             // Each call adds another handler without removing one. Repeated calls mean a single
             // Connected event triggers the reaction once per subscription.
-            _networkConnectionService.InternetAvailabilityChanged += _networkConnectionService_InternetStatusChangedDuringGracePeriod;
+            _networkConnectionService.InternetConnectionStatusChangedEvent += _networkConnectionService_InternetStatusChangedDuringGracePeriod;
         }
 
         public void ProcessGenuineGracePeriodExpired()
@@ -252,7 +252,7 @@ namespace RalnoVan.LicenseModule.Models
             _eventAggregator.GetEvent<GenuineGracePeriodExpiredEvent>().Publish(EventArgs.Empty);
             // After expiry, the connection is polled every 60 seconds instead of every 30.
             _networkConnectionService.StartMonitoring(TimeSpan.FromSeconds(ExpiredMonitoringIntervalSeconds), "GracePeriodExpired");
-            _networkConnectionService.InternetAvailabilityChanged += _networkConnectionService_InternetStatusChangedAfterGracePeriodExpired;
+            _networkConnectionService.InternetConnectionStatusChangedEvent += _networkConnectionService_InternetStatusChangedAfterGracePeriodExpired;
         }
 
         private void _networkConnectionService_InternetStatusChangedAfterGracePeriodExpired(object sender, SingleEventArgs<InternetConnectionStatus> e)
@@ -269,7 +269,7 @@ namespace RalnoVan.LicenseModule.Models
         {
             // Only a change to Connected matters here. Other status changes keep monitoring
             // running.
-            if (e.Value != InternetConnectionStatus.Connected)
+            if (e.ItsValue != InternetConnectionStatus.Connected)
             {
                 return;
             }
@@ -294,8 +294,8 @@ namespace RalnoVan.LicenseModule.Models
         {
             // Both handlers are removed whatever the current state is. Removing a handler that was
             // never attached has no effect.
-            _networkConnectionService.InternetAvailabilityChanged -= _networkConnectionService_InternetStatusChangedDuringGracePeriod;
-            _networkConnectionService.InternetAvailabilityChanged -= _networkConnectionService_InternetStatusChangedAfterGracePeriodExpired;
+            _networkConnectionService.InternetConnectionStatusChangedEvent -= _networkConnectionService_InternetStatusChangedDuringGracePeriod;
+            _networkConnectionService.InternetConnectionStatusChangedEvent -= _networkConnectionService_InternetStatusChangedAfterGracePeriodExpired;
             _networkConnectionService.StopMonitoring();
         }
 

@@ -10,6 +10,11 @@ namespace RalnoVan.LicenseModule.Models
         GenuineGracePeriodExpired = 2,
         Deactivated = 3,
         InternetError = 4,
-        GenuineFeaturesChanged = 5
+        GenuineFeaturesChanged = 5,
+
+        // Names the registration handler uses
+        SUCCESS = Genuine,
+        CONNECTIONLOST = InternetError,
+        FAILED_BADKEY = 6
     }
 }

@@ -1,3 +1,5 @@
+using System;
+
 namespace RalnoVan.LicenseModule.Models
 {
     /// <summary>
@@ -13,5 +15,17 @@ namespace RalnoVan.LicenseModule.Models
         /// When set, a not-genuine answer is checked once more before it is accepted.
         /// </summary>
         public bool RecheckOnFailure { get; set; }
+
+        /// <summary>
+        /// The start of the grace window, kept in the settings as the check start date.
+        /// </summary>
+        public DateTime GracePeriodStartDate { get { return ItsGraceCheckStartDate; } set { ItsGraceCheckStartDate = value; } }
+
+        public uint GracePeriodLengthInDays { get { return ItsGenuineGraceDays; } }
+
+        /// <summary>
+        /// A grace window of no days is none.
+        /// </summary>
+        public bool IsGracePeriodEnabled { get { return ItsGenuineGraceDays > 0; } }
     }
 }

@@ -60,6 +60,7 @@ namespace RalnoVan.LicenseModule.Models
         // Names the services use for the outcomes above
         Ok = Success,
         Genuine = Success,
+        GENUINE_ONLINE = Success,
         NoInternetError = InternetError,
         InternetNotAvailableError = InternetError,
         KeyRevoked = ProductKeyRevoked,

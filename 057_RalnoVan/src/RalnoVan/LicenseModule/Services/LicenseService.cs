@@ -14,7 +14,7 @@ using Application = System.Windows.Application;
 namespace RalnoVan.LicenseModule.Services
 {
     [Export(typeof(ILicenseService))]
-    public class LicenseService : ILicenseService
+    public partial class LicenseService : ILicenseService
     {
         #region Constructor(s)
 

@@ -99,5 +99,18 @@ namespace RalnoVan.LicenseModule.Services
         {
             return BuildFeatures(remoteDetails, userInfo);
         }
+
+        /// <summary>
+        /// The genuine check the registration handler runs when the connection comes back.
+        /// </summary>
+        public LicenseResponseEnum DoImmediateGenuineLicenseCheck()
+        {
+            return DoGenuineCheck();
+        }
+
+        public LicenseResponseEnum DoGeniueLicenseCheck()
+        {
+            return DoGenuineCheck();
+        }
     }
 }
