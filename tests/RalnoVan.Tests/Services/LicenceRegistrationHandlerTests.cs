@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using Microsoft.Practices.ServiceLocation;
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.Infrastructure.Interfaces;
+using RalnoVan.Infrastructure.Services;
+using RalnoVan.LicenseModule.Helpers;
+using RalnoVan.LicenseModule.Interfaces;
+using RalnoVan.LicenseModule.Models;
+using RalnoVan.LicenseModule.Services;
+using Xunit;
+
+namespace RalnoVan.Tests.Services
+{
+	/// <summary>
+	/// The registration handler's start-up licence check, against the MEF-composed licence service
+	/// and the licence host stand-in, which finds no activation.
+	/// </summary>
+	public class LicenceRegistrationHandlerTests : IDisposable
+	{
+		private readonly CompositionContainer _container;
+		private readonly EventAggregator _events = new EventAggregator();
+
+		public LicenceRegistrationHandlerTests()
+		{
+			_container = new CompositionContainer(new TypeCatalog(typeof(LicenseService), typeof(LicenseInteractionService),
+				typeof(RalnoVanLicenseActivator), typeof(RalnoVanLicenseWebApi)));
+			_container.ComposeExportedValue<IEventAggregator>(_events);
+			var network = new NetworkConnectionService(new Offline());
+			ServiceLocator.SetLocatorProvider(() => new Locator(network));
+		}
+
+		public void Dispose()
+		{
+			ServiceLocator.SetLocatorProvider(null);
+			_container.Dispose();
+		}
+
+		[Fact]
+		public void ALicenceTheHostDoesNotVouchForOpensRegistrationWithoutAGracePeriod()
+		{
+			var graceStarts = new List<int>();
+			_events.GetEvent<GenuineGracePeriodStartedEvent>().Subscribe(graceStarts.Add, true);
+			var service = _container.GetExportedValue<ILicenseService>();
+			var info = new ApplicationRegistrationInfo
+			{
+				ItsApplicationName = "Spectrum",
+				ItsApplicationGuid = "version-guid",
+				ItsDatFileName = "product-" + Guid.NewGuid().ToString("N") + ".dat"
+			};
+			service.Initialize(info);
+			var handler = new Handler(_events, new Settings(), service, _container.GetExportedValue<RalnoVanLicenseActivator>());
+
+			handler.Initialize(info);
+
+			Assert.Equal(1, handler.RegistrationsStarted);
+			Assert.Empty(graceStarts);
+			Assert.Equal(LicenseActivationResponseEnum.FAILED_BADKEY, service.GetLicenseActivationResponseEnum());
+			Assert.Same(info, service.RegistrationInfo);
+		}
+
+		/// <summary>
+		/// The handler with the registration window left out: it counts the times it would open.
+		/// </summary>
+		private sealed class Handler : BaseRegistrationHandler
+		{
+			public Handler(IEventAggregator ea, IAppSettingsAccessor sa, ILicenseService ls, RalnoVanLicenseActivator activator)
+				: base(ea, sa, ls, activator)
+			{
+			}
+
+			public int RegistrationsStarted { get; private set; }
+
+			public override void StartRegistrationProcess()
+			{
+				RegistrationsStarted++;
+			}
+		}
+
+		private sealed class Offline : IInternetConnectionChecker
+		{
+			public bool IsConnected(string url = null) => false;
+		}
+
+		private sealed class Locator : IServiceLocator
+		{
+			private readonly object _network;
+
+			public Locator(RalnoVan.Infrastructure.Interfaces.INetworkConnectionService network)
+			{
+				_network = network;
+			}
+
+			public object GetInstance(Type serviceType) => GetInstance(serviceType, null);
+			public object GetInstance(Type serviceType, string key) => serviceType.IsInstanceOfType(_network) ? _network : null;
+			public TService GetInstance<TService>() => (TService)GetInstance(typeof(TService));
+			public TService GetInstance<TService>(string key) => (TService)GetInstance(typeof(TService), key);
+		}
+
+		private sealed class Settings : IAppSettingsAccessor
+		{
+			private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
+			public T ReadDefaultSetting<T>(string key) => _values.TryGetValue(key, out var value) ? (T)value : default(T);
+			public void WriteDefaultSetting<T>(string key, T value) => _values[key] = value;
+		}
+	}
+}
