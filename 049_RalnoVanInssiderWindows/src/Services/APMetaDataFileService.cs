@@ -108,7 +108,7 @@ namespace RalnoVan.Inssider.Windows.Services
         {
             // The MAC is converted to its numeric form, which is the key for both the dictionary
             // and the first CSV column.
-            var macAddress = (ulong)newMetaData.Mac;
+            var macAddress = newMetaData.Mac.GetShifted();
 
             try
             {
@@ -158,7 +158,7 @@ namespace RalnoVan.Inssider.Windows.Services
                 }
             }
 
-            var macAddressValue = (ulong)macAddress;
+            var macAddressValue = macAddress.GetShifted();
             if (_metaDataDictionary.ContainsKey(macAddressValue))
             {
                 return _metaDataDictionary[macAddressValue];
@@ -187,14 +187,14 @@ namespace RalnoVan.Inssider.Windows.Services
 
                 using (var sr = new StreamReader(_metaDataFilePath))
                 {
-                    var csv = new CsvReader(sr);
+                    var csv = new CsvReader(sr, new CsvConfiguration(System.Globalization.CultureInfo.InvariantCulture) {
 
                     // Rows have no header. The columns are MAC, alias, vendor, make/model and an
                     // optional broadcast name.
-                    csv.Configuration.HasHeaderRecord = false;
+                    HasHeaderRecord = false,
                     // This stops short rows from throwing. Any absent field simply makes its
                     // TryGetField call return false.
-                    csv.Configuration.MissingFieldFound = null;
+                    MissingFieldFound = null });
 
                     while (csv.Read())
                     {
@@ -263,7 +263,7 @@ namespace RalnoVan.Inssider.Windows.Services
                 // through can leave it partly written.
                 using (var stream = new StreamWriter(_metaDataFilePath))
                 {
-                    var csv = new CsvWriter(stream);
+                    var csv = new CsvWriter(stream, System.Globalization.CultureInfo.InvariantCulture);
 
                     using (var dictionaryEnumerator = _metaDataDictionary.GetEnumerator())
                     {
@@ -271,8 +271,8 @@ namespace RalnoVan.Inssider.Windows.Services
                         {
                             var bssidDetails = dictionaryEnumerator.Current.Value;
                             Trace.WriteLine(
-                                $"Saving APMetaData: MAC={(ulong)bssidDetails.Mac}, Alias={bssidDetails.AliasOrSsid}, Vendor={bssidDetails.VendorName}, MakeModel={bssidDetails.ApMakeModel}, BroadcastName={bssidDetails.BroadcastName}");
-                            csv.WriteField((ulong)bssidDetails.Mac);
+                                $"Saving APMetaData: MAC={bssidDetails.Mac.GetShifted()}, Alias={bssidDetails.AliasOrSsid}, Vendor={bssidDetails.VendorName}, MakeModel={bssidDetails.ApMakeModel}, BroadcastName={bssidDetails.BroadcastName}");
+                            csv.WriteField(bssidDetails.Mac.GetShifted());
                             csv.WriteField(bssidDetails.AliasOrSsid);
                             csv.WriteField(bssidDetails.VendorName);
                             csv.WriteField(bssidDetails.ApMakeModel);

@@ -17,6 +17,16 @@ namespace RalnoVan.WiFi.Core.Interfaces
     {
         IMacAddress ItsBssid { get; }
 
+        /// <summary>
+        /// Names the metadata file service (049) uses: Mac is ItsBssid, VendorName ItsVendorName,
+        /// AliasName ItsAlias, BroadcastName ItsBroadcastName.
+        /// </summary>
+        IMacAddress Mac { get; }
+        string VendorName { get; set; }
+        string AliasName { get; set; }
+        string BroadcastName { get; set; }
+        string ApMakeModel { get; set; }
+
         string ItsVendorName { get; set; }
         string ItsVendorname { get; set; }
 

@@ -34,6 +34,14 @@ namespace RalnoVan.WiFi.Core.Interfaces
         DeviceCategories ItsDeviceCategory { get; set; }
 
         /// <summary>
+        /// What the client metadata file (049) restores: the user's alias, the make and model,
+        /// and the name the client broadcasts.
+        /// </summary>
+        string Alias { get; set; }
+        string DeviceMakeModel { get; set; }
+        string Ssid { get; set; }
+
+        /// <summary>
         /// ItsLastSeenTimeSpan becomes the given span.
         /// </summary>
         void UpdateLastSignalSince(TimeSpan sinceLastSignal);

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Interfaces;
+using RalnoVan.WiFi.Models;
 
 namespace RalnoVan.WiFi.Core.Models
 {
@@ -24,13 +25,45 @@ namespace RalnoVan.WiFi.Core.Models
             ItsChannelInfo = new ChannelInfo();
         }
 
+        /// <summary>
+        /// A BSSID known by the numeric form of its MAC (as the metadata file keys it).
+        /// </summary>
+        /// <exception cref="ArgumentOutOfRangeException">The value does not fit in 48 bits.</exception>
+        public BssidDetails(ulong macAddress, string vendor) : this(ToMacAddress(macAddress), vendor)
+        {
+        }
+
+        private static IMacAddress ToMacAddress(ulong macAddress)
+        {
+            if (macAddress > 0xFFFFFFFFFFFFUL)
+            {
+                throw new ArgumentOutOfRangeException(nameof(macAddress), macAddress, "a MAC address has 48 bits");
+            }
+            return new MacAddress(macAddress);
+        }
+
         public IMacAddress ItsBssid => ItsMacAddress;
+        public IMacAddress Mac => ItsMacAddress;
 
         public string ItsVendorName { get => ItsVendor; set => ItsVendor = value; }
         public string ItsVendorname { get => ItsVendor; set => ItsVendor = value; }
 
         public string ItsAlias { get; set; }
         public string ItsBroadcastName { get; set; }
+
+        public string VendorName { get => ItsVendor; set => ItsVendor = value; }
+        public string AliasName { get => ItsAlias; set => ItsAlias = value; }
+        public string BroadcastName { get => ItsBroadcastName; set => ItsBroadcastName = value; }
+        public string ApMakeModel { get; set; }
+
+        /// <summary>
+        /// The alias when one is given, else the SSID; setting it sets the alias.
+        /// </summary>
+        public string AliasOrSsid
+        {
+            get { return String.IsNullOrEmpty(ItsAlias) ? ItsSsid : ItsAlias; }
+            set { ItsAlias = value; }
+        }
 
         public string ItsSsid { get; set; }
         public string ItsBssSsid => ItsSsid;

@@ -23,6 +23,10 @@ namespace RalnoVan.WiFi.Core.Models
 
         public DeviceCategories ItsDeviceCategory { get; set; }
 
+        public string Alias { get; set; }
+        public string DeviceMakeModel { get; set; }
+        public string Ssid { get; set; }
+
         public Channel ItsConnectedChannel
         {
             get { return ItsBssidDetails?.ItsChannelInfo?.ItsChannel; }
