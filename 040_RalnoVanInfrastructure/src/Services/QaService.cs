@@ -7,7 +7,7 @@ namespace RalnoVan.Infrastructure.Services
     /// <summary>
     /// Forces a crash for testing and writes exception reports under local application data.
     /// </summary>
-    public class QaService
+    public partial class QaService
     {
         public void Run()
         {

@@ -1,4 +1,5 @@
 using System.ComponentModel.Composition;
+using Chanalyzer.Infrastructure;
 using RalnoVan.Inssider.Services;
 using RalnoVan.Leanalytics.Interfaces;
 

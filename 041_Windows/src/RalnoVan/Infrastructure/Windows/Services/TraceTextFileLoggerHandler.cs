@@ -11,7 +11,7 @@ namespace RalnoVan.Infrastructure.Windows.Services
     // Class for Logging to a plain text file.
 
     [Export]
-    public class TraceTextFileLoggerHandler : LoggerHandler
+    public partial class TraceTextFileLoggerHandler : LoggerHandler
     {
         /// <summary>
         /// Contract name under which the log file name must be exported for the importing
@@ -30,7 +30,7 @@ namespace RalnoVan.Infrastructure.Windows.Services
         {
             // The company attribute is kept to build the log path later in
             // GetDefaultTraceListener.
-            _appCompany = appInfoBase.GetApplicationAttribute<AssemblyCompanyAttribute>();
+            _appCompany = appInfoBase.GetApplicationAttribute<AssemblyCompanyAttribute>().Company;
         }
 
         /// <summary>
