@@ -7,7 +7,7 @@ namespace RalnoVan.View
     /// the ColorScheme, it allows easy grouping and modifitation
     /// if required.
     /// </summary>
-    public class ViewContext
+    public partial class ViewContext
     {
         /// <summary>
         /// Fixed at construction. The graphics, rectangle and label sizes can be replaced later.

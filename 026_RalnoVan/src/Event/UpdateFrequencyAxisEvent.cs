@@ -1,0 +1,6 @@
+using RalnoVan.Infrastructure.Events;
+
+namespace RalnoVan.Event
+{
+    public class UpdateFrequencyAxisEvent : BaseEvent<FrequencyAxisRedrawEventArgs> { }
+}
