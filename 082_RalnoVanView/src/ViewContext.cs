@@ -1,4 +1,5 @@
 using System.Drawing;
+using RalnoVan.Chrome;
 
 namespace RalnoVan.View
 {
@@ -12,7 +13,7 @@ namespace RalnoVan.View
         /// <summary>
         /// Fixed at construction. The graphics, rectangle and label sizes can be replaced later.
         /// </summary>
-        private readonly ColorScheme itsColorScheme;
+        private readonly AbstractColorScheme itsColorScheme;
         private Graphics itsGraphics;
         private float itsLabelHeight;
         private float itsLabelWidth;
@@ -27,7 +28,7 @@ namespace RalnoVan.View
         /// <param name="colorScheme">
         /// A ColorScheme object governing the colors of the view.
         /// </param>
-        public ViewContext(Graphics graphics, ColorScheme colorScheme)
+        public ViewContext(Graphics graphics, AbstractColorScheme colorScheme)
         {
             ItsGraphics = graphics;
             itsColorScheme = colorScheme;
@@ -49,14 +50,14 @@ namespace RalnoVan.View
         /// The rectangle which shall contain the drawn graph, exclusive of
         /// other elements like labels.
         /// </param>
-        public ViewContext(Graphics graphics, ColorScheme colorScheme, Rectangle graphRect)
+        public ViewContext(Graphics graphics, AbstractColorScheme colorScheme, Rectangle graphRect)
             : this(graphics, colorScheme)
         {
             // The chained constructor runs first, so this overwrites the Empty rectangle it set.
             ItsRectangle = graphRect;
         }
 
-        public ColorScheme ItsColorScheme
+        public AbstractColorScheme ItsColorScheme
         {
             get { return itsColorScheme; }
         }

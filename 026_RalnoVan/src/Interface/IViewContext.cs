@@ -1,5 +1,5 @@
 using System.Drawing;
-using RalnoVan.View;
+using RalnoVan.Chrome;
 
 namespace RalnoVan.Interface
 {
@@ -9,7 +9,7 @@ namespace RalnoVan.Interface
   /// </summary>
   public interface IViewContext
   {
-    ColorScheme ItsColorScheme { get; }
+    AbstractColorScheme ItsColorScheme { get; }
 
     Rectangle ItsRectangle { get; }
 
