@@ -10,6 +10,7 @@ namespace RalnoVan.View
       /// </summary>
       None = 0,
       Centered = 1,
-      Bordering = 2
+      Bordering = 2,
+      Left = Bordering
    }
 }

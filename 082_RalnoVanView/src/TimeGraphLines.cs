@@ -8,7 +8,7 @@ namespace RalnoVan.View
     /// One line per identifier, kept in ascending key order by the SortedList. Adding a key that is
     /// already present throws ArgumentException.
     /// </summary>
-    public class TimeGraphLines
+    public partial class TimeGraphLines
     {
         #region Variables
 

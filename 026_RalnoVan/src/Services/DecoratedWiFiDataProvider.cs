@@ -3,8 +3,8 @@ using System.Linq;
 using RalnoVan.Controller;
 using RalnoVan.Interface;
 using RalnoVan.WiFi.Interfaces;
-using RalnoVan.WiFi.Models.EssidStore;
-using RalnoVan.WiFi.Models.RadioStore;
+using static RalnoVan.WiFi.Models.EssidStore;
+using static RalnoVan.WiFi.Models.RadioStore;
 
 namespace RalnoVan.Services
 {

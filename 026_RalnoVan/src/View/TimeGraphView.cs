@@ -11,7 +11,7 @@ namespace RalnoVan.View
 
     public class TimeGraphView : GraphView
     {
-        private RalnoVan.Controller.TimeGraphLines itsLineData;
+        private TimeGraphLines itsLineData;
 
         private bool itsShowLabelsFlag;
 
@@ -61,13 +61,13 @@ namespace RalnoVan.View
         /// <summary>
         /// Gets or sets the lines shown on the graph
         /// </summary>
-        public RalnoVan.Controller.TimeGraphLines ItsLineData
+        public TimeGraphLines ItsLineData
         {
             get
             {
                 // This never returns null. A fresh empty collection is returned until data is
                 // assigned, so it is a different instance on every call.
-                return this.itsLineData ?? new RalnoVan.Controller.TimeGraphLines();
+                return this.itsLineData ?? new TimeGraphLines();
             }
             set
             {
@@ -613,7 +613,7 @@ namespace RalnoVan.View
                 // points sorts as 0.
                 var orderedLines = ItsLineData.ItsTimeGraphLineList.Values.OrderByDescending(line => (line.ItsPointsList.Any() ? line.ItsPointsList.Last().ItsYValue : 0));
 
-                foreach (RalnoVan.Controller.TimeGraphLines.TimeGraphLine graphLine in orderedLines)
+                foreach (TimeGraphLines.TimeGraphLine graphLine in orderedLines)
                 {
                     if (graphLine.ItsVisibleFlag)
                     {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 
-namespace RalnoVan.View
+namespace RalnoVan.Controller
 {
   /// <summary>
   /// The labels of one graph axis: its range, unit, tick style and one element per label.
@@ -23,7 +23,7 @@ namespace RalnoVan.View
 
     public string ItsUnitString { get; set; }
 
-    public TickMarkControl ItsTickMarkControl { get; set; }
+    public RalnoVan.View.TickMarkControl ItsTickMarkControl { get; set; }
 
     public List<Element> ItsAxisDescriptorList
     {
@@ -76,7 +76,7 @@ namespace RalnoVan.View
         /// <summary>
         /// An axis with this tick style draws neither ticks, grid lines nor labels.
         /// </summary>
-        public const TickMarkControl TICK_SUPRESSOR_DONT_DRAW = TickMarkControl.None;
+        public const RalnoVan.View.TickMarkControl TICK_SUPRESSOR_DONT_DRAW = RalnoVan.View.TickMarkControl.None;
       }
     }
   }
