@@ -6,16 +6,14 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using RalnoVan.DataStoreConnection;
-using RalnoVan.DataStoreConnection.Declarations;
 using RalnoVan.Model.Interface;
-using RalnoVan.Model.Values;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;
 
 namespace RalnoVan.WifiDataStore
 {
-    public class DatabaseUpgrade12To13 : AbstractDatabaseUpgrade
+    public partial class DatabaseUpgrade12To13 : AbstractDatabaseUpgrade
     {
         #region private fields
 
@@ -53,7 +51,7 @@ namespace RalnoVan.WifiDataStore
         public override void UpdateVersion(string newVersion)
         {
             string sqlupdate = StringResources.GetString(29592) + newVersion + StringResources.GetString(29464);
-            RalnoVan.DataStoreConnection.Sqlite.ExecuteNonQuery(mDbConnection, mDatabase, sqlupdate, null);
+            SqlHelpers.ExecuteNonQuery(mDbConnection, mDatabase, sqlupdate, null);
         }
 
         /// <summary>
@@ -75,14 +73,14 @@ namespace RalnoVan.WifiDataStore
             }
             catch (SQLiteException)
             {
-                RalnoVan.DataStoreConnection.Sqlite.RollbackTransaction(mDbConnection, mDatabase);
+                SqlHelpers.RollbackTransaction(mDbConnection, mDatabase);
                 throw;
             }
         }
 
         protected override string GetDataStoreVersion()
         {
-            return (string)RalnoVan.DataStoreConnection.Sqlite.ExecuteScalar(mDbConnection, mDatabase,
+            return (string)SqlHelpers.ExecuteScalar(mDbConnection, mDatabase,
                 StringResources.GetString(23056) + StringResources.GetString(22966), null);
         }
 
@@ -96,12 +94,12 @@ namespace RalnoVan.WifiDataStore
         /// </summary>
         private void AddTables()
         {
-            RalnoVan.DataStoreConnection.Sqlite.BeginTransaction(mDbConnection, mDatabase);
-            RalnoVan.DataStoreConnection.Sqlite.ExecuteNonQuery(mDbConnection, mDatabase, StringResources.GetString(29415), null);
+            SqlHelpers.BeginTransaction(mDbConnection, mDatabase);
+            SqlHelpers.ExecuteNonQuery(mDbConnection, mDatabase, StringResources.GetString(29415), null);
             DropTable(StringResources.GetString(29423));
-            RalnoVan.DataStoreConnection.Sqlite.CommitTransaction(mDbConnection, mDatabase);
+            SqlHelpers.CommitTransaction(mDbConnection, mDatabase);
             // This statement runs after the commit, outside any transaction opened here.
-            RalnoVan.DataStoreConnection.Sqlite.ExecuteNonQuery(mDbConnection, mDatabase, StringResources.GetString(29388), null);
+            SqlHelpers.ExecuteNonQuery(mDbConnection, mDatabase, StringResources.GetString(29388), null);
         }
 
         private void UpgradeToNewTables()
@@ -119,8 +117,8 @@ namespace RalnoVan.WifiDataStore
             sqlupdate.Append(StringResources.GetString(31167));
             sqlupdate.Append(StringResources.GetString(31209));
 
-            RalnoVan.DataStoreConnection.Sqlite.BeginTransaction(mDbConnection, mDatabase);
-            DbDataReader reader = RalnoVan.DataStoreConnection.Sqlite.ExecuteReader(mDbConnection, mDatabase, sqlselect.ToString(), null);
+            SqlHelpers.BeginTransaction(mDbConnection, mDatabase);
+            DbDataReader reader = SqlHelpers.ExecuteReader(mDbConnection, mDatabase, sqlselect.ToString(), null);
             while (reader.Read())
             {
                 IMacAddress bssid = SafeFactory.CreateSafeNonNullMacAddress(reader[StringResources.GetString(31064)].ToString());
@@ -148,10 +146,10 @@ namespace RalnoVan.WifiDataStore
                     DbFactory.CreateDbParameter(StringResources.GetString(30966), dateTime)
                 };
 
-                RalnoVan.DataStoreConnection.Sqlite.ExecuteNonQuery(mDbConnection, mDatabase, sqlupdate.ToString(), param);
+                SqlHelpers.ExecuteNonQuery(mDbConnection, mDatabase, sqlupdate.ToString(), param);
             };
 
-            RalnoVan.DataStoreConnection.Sqlite.CommitTransaction(mDbConnection, mDatabase);
+            SqlHelpers.CommitTransaction(mDbConnection, mDatabase);
         }
 
         /// <summary>
@@ -197,8 +195,8 @@ namespace RalnoVan.WifiDataStore
             sqlupdate.Append(StringResources.GetString(32519));
             sqlupdate.Append(StringResources.GetString(32591));
 
-            RalnoVan.DataStoreConnection.Sqlite.BeginTransaction(mDbConnection, mDatabase);
-            DbDataReader reader = RalnoVan.DataStoreConnection.Sqlite.ExecuteReader(mDbConnection, mDatabase, StringResources.GetString(32365), null);
+            SqlHelpers.BeginTransaction(mDbConnection, mDatabase);
+            DbDataReader reader = SqlHelpers.ExecuteReader(mDbConnection, mDatabase, StringResources.GetString(32365), null);
             while (reader.Read())
             {
                 IMacAddress bssid = SafeFactory.CreateSafeNonNullMacAddress(reader[StringResources.GetString(32264)].ToString());
@@ -228,14 +226,14 @@ namespace RalnoVan.WifiDataStore
 
                 // The scalar result is taken as the id of the inserted network row and remembered
                 // for the raw network key it came from.
-                long nid = Convert.ToInt64(RalnoVan.DataStoreConnection.Sqlite.ExecuteScalar(mDbConnection, mDatabase, sqlupdate.ToString(), param),
+                long nid = Convert.ToInt64(SqlHelpers.ExecuteScalar(mDbConnection, mDatabase, sqlupdate.ToString(), param),
                                            CultureInfo.InvariantCulture);
 
                 // Dictionary.Add throws ArgumentException if an equal key is already present, so
                 // two rows whose keys compare equal abort the whole step.
                 mRawNetworkDataBssidId.Add(newNetwork, nid);
             };
-            RalnoVan.DataStoreConnection.Sqlite.CommitTransaction(mDbConnection, mDatabase);
+            SqlHelpers.CommitTransaction(mDbConnection, mDatabase);
         }
 
         private IRawNetworkData GetSafeRawNetworkData(IMacAddress bssid, DbDataReader reader)
@@ -249,9 +247,9 @@ namespace RalnoVan.WifiDataStore
 
             PhyTypeSettings phyType = new PhyTypeSettings();
             phyType.ChannelCenterFrequency = channelCenterFrequency;
-            phyType.PhyTypes = phyTypeList;
+            phyType.ItsSupportedPhyTypes = phyTypeList;
 
-            RawNetworkData rawNetworkData = new RawNetworkData();
+            RawNetworkData rawNetworkData = new RawNetworkData(0, 0, false);
             rawNetworkData.bssid = bssid;
             rawNetworkData.ssid = ssid;
             rawNetworkData.phySettings = phyType;
@@ -271,7 +269,7 @@ namespace RalnoVan.WifiDataStore
         private void LoadBssidProfiles()
         {
             string sqlselect = StringResources.GetString(20727);
-            DbDataReader reader = RalnoVan.DataStoreConnection.Sqlite.ExecuteReader(mDbConnection, mDatabase, sqlselect, null);
+            DbDataReader reader = SqlHelpers.ExecuteReader(mDbConnection, mDatabase, sqlselect, null);
             while (reader.Read())
             {
                 IMacAddress bssid = SafeFactory.CreateSafeNonNullMacAddress(reader[StringResources.GetString(20663)].ToString());
@@ -291,8 +289,8 @@ namespace RalnoVan.WifiDataStore
             string sqlselect = StringResources.GetString(20574);
             string sqlupdate = StringResources.GetString(20491);
 
-            RalnoVan.DataStoreConnection.Sqlite.BeginTransaction(mDbConnection, mDatabase);
-            DbDataReader reader = RalnoVan.DataStoreConnection.Sqlite.ExecuteReader(mDbConnection, mDatabase, sqlselect, null);
+            SqlHelpers.BeginTransaction(mDbConnection, mDatabase);
+            DbDataReader reader = SqlHelpers.ExecuteReader(mDbConnection, mDatabase, sqlselect, null);
             while (reader.Read())
             {
                 List<DbParameter> param = new List<DbParameter>
@@ -301,9 +299,9 @@ namespace RalnoVan.WifiDataStore
                     DbFactory.CreateDbParameter(StringResources.GetString(22452), reader[StringResources.GetString(22414)])
                 };
 
-                RalnoVan.DataStoreConnection.Sqlite.ExecuteNonQuery(mDbConnection, mDatabase, sqlupdate, param);
+                SqlHelpers.ExecuteNonQuery(mDbConnection, mDatabase, sqlupdate, param);
             }
-            RalnoVan.DataStoreConnection.Sqlite.CommitTransaction(mDbConnection, mDatabase);
+            SqlHelpers.CommitTransaction(mDbConnection, mDatabase);
         }
 
         private string GetFinalStatement()
@@ -316,9 +314,9 @@ namespace RalnoVan.WifiDataStore
         /// </summary>
         private void ExecuteFinalStatement()
         {
-            RalnoVan.DataStoreConnection.Sqlite.BeginTransaction(mDbConnection, mDatabase);
-            RalnoVan.DataStoreConnection.Sqlite.ExecuteNonQuery(mDbConnection, mDatabase, GetFinalStatement(), null);
-            RalnoVan.DataStoreConnection.Sqlite.CommitTransaction(mDbConnection, mDatabase);
+            SqlHelpers.BeginTransaction(mDbConnection, mDatabase);
+            SqlHelpers.ExecuteNonQuery(mDbConnection, mDatabase, GetFinalStatement(), null);
+            SqlHelpers.CommitTransaction(mDbConnection, mDatabase);
         }
 
         #region Parsing methods

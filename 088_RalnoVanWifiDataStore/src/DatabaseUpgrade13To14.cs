@@ -4,7 +4,7 @@ using RalnoVan.Model.Interface;
 
 namespace RalnoVan.WifiDataStore
 {
-    public class DatabaseUpgrade13To14: AbstractDatabaseUpgrade
+    public partial class DatabaseUpgrade13To14: AbstractDatabaseUpgrade
     {
         readonly string _database;
         readonly IDataStoreConnection _dbConnection;

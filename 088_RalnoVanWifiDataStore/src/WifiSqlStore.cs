@@ -29,7 +29,7 @@ namespace RalnoVan.WifiDataStore
     /// initialized flag are static and shared by every instance, while the live path belongs to
     /// each instance.
     /// </summary>
-    public sealed class WifiSqlStore : SqlStoreBase, IDisposable
+    public sealed partial class WifiSqlStore : SqlStoreBase, IDisposable
     {
         #region Static Properties
 
@@ -249,7 +249,7 @@ namespace RalnoVan.WifiDataStore
         public override IEnumerable<IDataElement> GetDataBetweenTimes(ISessionInfo session, DataElementType type, DateTime tailTime, DateTime headTime)
         {
             // Only access points are stored, so every other type is rejected.
-            if (type != DataElementType.ChanalyzerAccessPoint)
+            if (type != DataElementType.Wifi)
             {
                 throw new ArgumentException("Only ChanalyzerAccessPoint can be loaded form this data store.", "type");
             }
@@ -314,7 +314,7 @@ namespace RalnoVan.WifiDataStore
         /// <exception cref="System.ArgumentException">If <paramref name="type"/> is not <see cref="ChanalyzerAccessPoint"/></exception>
         public override IEnumerable<IDataElement> GetLimitedDataAfterTime(ISessionInfo session, DataElementType type, DateTime time, int limit)
         {
-            if (type != DataElementType.ChanalyzerAccessPoint)
+            if (type != DataElementType.Wifi)
             {
                 throw new ArgumentException("Only ChanalyzerAccessPoints can be loaded form this datastore.", "type");
             }
@@ -330,7 +330,7 @@ namespace RalnoVan.WifiDataStore
         /// <exception cref="ArgumentException">If <paramref name="type"/> is not <see cref="RalnoVan.Local.Wifi.ChanalyzerAccessPoint"/></exception>
         public override IEnumerable<IDataElement> GetLimitedDataBeforeTime(ISessionInfo session, DataElementType type, DateTime headTime, int limit)
         {
-            if (type != DataElementType.ChanalyzerAccessPoint)
+            if (type != DataElementType.Wifi)
             {
                 throw new ArgumentException("Only ChanalyzerAccessPoints can be loaded form this datastore.", "type");
             }
@@ -508,7 +508,7 @@ namespace RalnoVan.WifiDataStore
                 return null;
             }
 
-            if (bssid.AddressType == MacAddressType.Unknown)
+            if (bssid.AddressType == RalnoVan.WiFi.Models.MacAddressType.Unknown)
             {
                 return null;
             }
@@ -857,7 +857,7 @@ namespace RalnoVan.WifiDataStore
 
                 while (reader.Read())
                 {
-                    ulong deviceHash = new MacAddress(long.Parse(reader[Schema.DeviceAliasTable.DeviceHash].ToString())).ToUInt64();
+                    ulong deviceHash = new MacAddress((ulong)long.Parse(reader[Schema.DeviceAliasTable.DeviceHash].ToString())).ToUInt64();
                     string name = reader[Schema.DeviceAliasTable.DeviceName].ToString();
                     _DeviceHashToAliasCache[deviceHash] = name;
                 }
@@ -873,7 +873,7 @@ namespace RalnoVan.WifiDataStore
             }
             // This instance is itself subscribed to NewAliasCollectionEvent. The event is raised
             // even after a read error, carrying whatever was read up to that point.
-            _EventAggregator.GetEvent<NewAliasCollectionEvent>().Raise(new NewAliasCollectionEventArgs(_DeviceHashToAliasCache));
+            _EventAggregator.GetEvent<NewAliasCollectionEvent>().Raise(NewAliasCollectionArgs(_DeviceHashToAliasCache));
         }
 
         /// <summary>
@@ -959,11 +959,11 @@ namespace RalnoVan.WifiDataStore
             NetworkType networkType;
             // DBNull, or text that is neither an enum name nor a number, gives
             // NetworkType.Unknown. Name matching is case-sensitive.
-            if (!(value is DBNull) && Enum.TryParse<NetworkType>(value.ToString(), false, out networkType))
+            if (!(value is DBNull) && System.Enum.TryParse<NetworkType>(value.ToString(), false, out networkType))
             {
                 return networkType;
             }
-            networkType = NetworkType.Unknown;
+            networkType = NetworkType.Any;
             return networkType;
         }
 
@@ -996,11 +996,11 @@ namespace RalnoVan.WifiDataStore
 
             // An Unknown or Any PHY type replaces width, PHY type list, PHY type and frequencies
             // as one group, keeping them consistent with each other.
-            if (settings.PhyType == WlanPhyType.Unknown || settings.PhyType == WlanPhyType.Any)
+            if (settings.PhyType == WlanPhyType.Unknown || settings.PhyType == WlanPhyType.None)
             {
                 settings.ChannelWidth = columnSettings.ChannelWidth;
-                settings.PhyTypes = columnSettings.PhyTypes.ToList();
-                settings.PhyType = columnSettings.PhyType;
+                settings.ItsSupportedPhyTypes = columnSettings.PhyTypes.ToList();
+                settings.ItsPhyType = columnSettings.PhyType;
                 settings.Frequencies = columnSettings.Frequencies.ToList();
             }
 
@@ -1025,7 +1025,7 @@ namespace RalnoVan.WifiDataStore
             settings.ShortGuardInterval = Convert.ToInt32(reader[Schema.DataElementsTable.ShortGuardInterval], CultureInfo.InvariantCulture) == 1;
             settings.Band = (ChannelBand)(int)Convert.ToUInt32(reader[Schema.DataElementsTable.Band], CultureInfo.InvariantCulture);
             settings.ChannelWidth = (ChannelWidthSupport)Convert.ToInt32(reader[Schema.DataElementsTable.ChannelWidth], CultureInfo.InvariantCulture);
-            settings.PhyType = (WlanPhyType)Convert.ToInt32(reader[Schema.DataElementsTable.PhyType], CultureInfo.InvariantCulture);
+            settings.ItsPhyType = (WlanPhyType)Convert.ToInt32(reader[Schema.DataElementsTable.PhyType], CultureInfo.InvariantCulture);
 
             // An empty list text makes int.Parse throw FormatException here, which ends the read
             // in ReadDataElementsFromDataBetweenTimes.
@@ -1066,14 +1066,14 @@ namespace RalnoVan.WifiDataStore
                             byte[] informationElements;
                             PhyTypeSettings phyTypeSettings = ReadPhyTypeSettings(reader, out informationElements);
                             NetworkType networkType = ReadNetworkType(reader);
-                            WlanEncryption encryption = (WlanEncryption)Enum.Parse(typeof(WlanEncryption), reader[Schema.DataElementsTable.Encryption].ToString());
+                            WlanEncryption encryption = (WlanEncryption)System.Enum.Parse(typeof(WlanEncryption), reader[Schema.DataElementsTable.Encryption].ToString());
                             string ssid = reader[Schema.DataElementsTable.Ssid].ToString();
-                            string security = WiFiModelConvert.ToSecurityString((WlanAuthentication)Enum.Parse(typeof(WlanAuthentication), reader[Schema.DataElementsTable.Authentication].ToString()), encryption);
-                            byte[] bssid = new MacAddress(long.Parse(reader[Schema.DataElementsTable.Bssid].ToString())).GetBytes();
+                            string security = WiFiModelConvert.ToSecurityString((WlanAuthentication)System.Enum.Parse(typeof(WlanAuthentication), reader[Schema.DataElementsTable.Authentication].ToString()), encryption);
+                            byte[] bssid = new MacAddress((ulong)long.Parse(reader[Schema.DataElementsTable.Bssid].ToString())).GetBytes();
                             int channel = Convert.ToInt32(reader[Schema.DataElementsTable.Channel], CultureInfo.InvariantCulture);
                             DateTime captureTime = WiFiModelConvert.ConvertDateTimeFromStore((long)reader[Schema.DataElementsTable.Timestamp]);
 
-                            var rawNetworkData = new RawNetworkData(captureTime,
+                            var rawNetworkData = NewRawNetworkData(captureTime,
                                                                     bssid,
                                                                     ssid,
                                                                     security,
@@ -1365,7 +1365,7 @@ namespace RalnoVan.WifiDataStore
 
         private string UpgradeToVersion13(string dataPath)
         {
-            PerformDatabaseUpdateUsingUpdateCommand(new DatabaseUpgrade12To13(dataPath, DbConnection));
+            PerformDatabaseUpdateUsingUpdateCommand(new DatabaseUpgrade12To13(dataPath, DbConnection, false));
             return DataStoreVersions.Version13;
         }
 
