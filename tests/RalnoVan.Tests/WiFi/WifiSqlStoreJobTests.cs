@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using RalnoVan.DataStoreConnection;
+using RalnoVan.Diagnostics;
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.Local.Wifi;
+using RalnoVan.Model.Interface;
+using RalnoVan.WiFi.Enums;
+using RalnoVan.WiFi.Interfaces;
+using RalnoVan.WiFi.Models;
+using RalnoVan.WifiDataStore;
+using Xunit;
+
+namespace RalnoVan.Tests.WiFi
+{
+	/// <summary>
+	/// Wi-Fi logging of the spectrum program: scanned networks go into the 088 SQLite store as
+	/// WifiLogger hands them on (ChanalyzerAccessPoint elements of one batch) and are read back by
+	/// time range.
+	/// </summary>
+	public class WifiSqlStoreJobTests : IDisposable
+	{
+		private readonly string _folder = Path.Combine(Path.GetTempPath(), "wifistore-" + Guid.NewGuid().ToString("N"));
+		private readonly SqliteConnection _connection;
+		private readonly EventAggregator _events = new EventAggregator();
+		private readonly WifiSqlStore _store;
+
+		public WifiSqlStoreJobTests()
+		{
+			_connection = new SqliteConnection { ItsLiveDataPath = Path.Combine(_folder, "live", "wifi.db") };
+			_store = new WifiSqlStore(_events, _connection);
+			_store.ReInitializeLiveDataStore();
+		}
+
+		public void Dispose()
+		{
+			_store.Dispose();
+			_connection.Dispose();
+			Directory.Delete(_folder, true);
+		}
+
+		private static ChanalyzerAccessPoint Scanned(string bssid, string ssid, string security, int rssi, DateTime time)
+		{
+			var settings = new PhyTypeSettings { Band = ChannelBand.TwoGhz };
+			settings.ItsPhyType = WlanPhyType.Ht;
+			settings.SetSupportedPhyTypes(new[] { WlanPhyType.Erp, WlanPhyType.Ht });
+			return new ChanalyzerAccessPoint(new RawNetworkData(2437, 6, false)
+			{
+				ItsBssid = new MacAddress(bssid),
+				ItsSsid = ssid,
+				ItsSecurityString = security,
+				ItsRssi = rssi,
+				ItsTimestamp = time,
+				ItsPhyTypeSettings = settings
+			});
+		}
+
+		[Fact]
+		public void ScannedNetworksAreWrittenToTheSqliteFileAndReadBackByTime()
+		{
+			DateTime now = DateTime.Now;
+			_store.LogDataForSession(null, new IDataElement[]
+			{
+				Scanned("00:11:22:33:44:55", "Lab", "WPA2_PSK:CCMP", -48, now),
+				Scanned("02:aa:bb:cc:dd:ee", "Guest", "Open", -71, now.AddMilliseconds(200))
+			});
+
+			Assert.True(File.Exists(_connection.ItsLiveDataPath));
+			List<IRawNetworkData> back = _store.GetDataBetweenTimes(null, DataElementType.Wifi, now.AddSeconds(-1), now.AddSeconds(1))
+				.Cast<ChanalyzerAccessPoint>().Select(ap => ap.ItsRawNetworkData).ToList();
+
+			Assert.Equal(new[] { "Lab", "Guest" }, back.Select(n => n.ItsSsid));
+			Assert.Equal(new[] { new MacAddress("00:11:22:33:44:55"), new MacAddress("02:aa:bb:cc:dd:ee") }.Select(m => m.ItsUlongValue), back.Select(n => n.ItsBssid.ItsUlongValue));
+			Assert.Equal(new[] { "WPA2_PSK:CCMP", "Open" }, back.Select(n => n.ItsSecurityString));
+			Assert.Equal(WlanPhyType.Ht, back[0].ItsPhyTypeSettings.PhyType);
+			Assert.True(back[0].ItsPhyTypeSettings.PhyTypes.SequenceEqual(new[] { WlanPhyType.Erp, WlanPhyType.Ht }));
+			Assert.Equal(ChannelBand.TwoGhz, back[0].ItsPhyTypeSettings.Band);
+			Assert.True(Math.Abs((back[1].ItsTimestamp - now.AddMilliseconds(200)).TotalMilliseconds) < 1);
+			Assert.Equal(now, _store.GetSessionStartTime(null));
+		}
+
+		[Fact]
+		public void RepeatedObservationsOfOneNetworkShareOneAccessPointRowAndAreEachKept()
+		{
+			DateTime now = DateTime.Now;
+			_store.LogDataForSession(null, new IDataElement[] { Scanned("00:11:22:33:44:55", "Lab", "WPA2_PSK", -48, now) });
+			_store.LogDataForSession(null, new IDataElement[] { Scanned("00:11:22:33:44:55", "Lab", "WPA2_PSK", -52, now.AddSeconds(1)) });
+			_store.LogDataForSession(null, new IDataElement[] { Scanned("00:11:22:33:44:55", "Lab renamed", "WPA2_PSK", -50, now.AddSeconds(2)) });
+
+			Assert.Equal(2, _store.GetDataElementCountForSession(null));
+			Assert.Equal(3, _store.GetDataBetweenTimes(null, now.AddSeconds(-1), now.AddSeconds(3)).Count());
+			Assert.Throws<ArgumentException>(() => _store.GetDataBetweenTimes(null, DataElementType.Sweep, now, now));
+		}
+
+		[Fact]
+		public void AFileThatIsNotAnSqliteStoreIsRefusedWithAMessageToTheUser()
+		{
+			_store.LogDataForSession(null, new IDataElement[] { Scanned("00:11:22:33:44:55", "Lab", "Open", -48, DateTime.Now) });
+			string notAStore = Path.Combine(_folder, "notes.db");
+			File.WriteAllText(notAStore, "just some text, not a database");
+			var messages = new List<ErrorMessageEventArgs>();
+			_events.GetEvent<NotifyUserEvent>().Subscribe(messages.Add, true);
+
+			Assert.False(_store.VerifyDataStoreIntegrity(notAStore));
+			Assert.Single(messages);
+			Assert.False(_store.IsPlayingRecording());
+		}
+	}
+}
