@@ -1,6 +1,4 @@
-using RalnoVan.Inssider.Models.Comparers;
 using RalnoVan.WiFi;
-using RalnoVan.WiFi.Comparers;
 using RalnoVan.WiFi.Enums;
 
 namespace RalnoVan.Inssider.Models

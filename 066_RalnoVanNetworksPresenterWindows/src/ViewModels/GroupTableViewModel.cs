@@ -11,15 +11,11 @@ using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Services;
 using RalnoVan.Inssider.ViewModels;
 using RalnoVan.Inssider.Windows.Events;
-using RalnoVan.WiFi.Detectors;
-using RalnoVan.WiFi.Detectors.Outputs;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Extensions;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;
-using RalnoVan.WiFi.Models.Events;
 using System.Windows;
-using RalnoVan.Infrastructure.AmendEvents.InssiderEvents;
 
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 {
