@@ -8,14 +8,14 @@ namespace RalnoVan.Inssider.Services
     using System.Linq;
 
     using RalnoVan.WiFi.Enums;
-    using RalnoVan.WiFi.Extensions;
     using RalnoVan.WiFi.Interfaces;
 
     #endregion
 
     /// <summary>
     /// The filter service the band menus hold on to: a band filter hides the access points of that
-    /// band, so a group is shown while it has a member on a band that is not filtered.
+    /// band (the band the scan gave each one), so a group stays shown while it has a member on a
+    /// band that is not filtered.
     /// </summary>
     [Export]
     [Export(typeof(INetworkDataGroupFilterService))]
@@ -75,7 +75,7 @@ namespace RalnoVan.Inssider.Services
             {
                 return groups;
             }
-            return groups.Where(group => group.ItsMembers.Any(member => !hidden.Contains(((uint)member.ItsFrequency).ToBand())));
+            return groups.Where(group => group.ItsMembers.Any(member => !hidden.Contains(member.ItsPhyTypeSettings.ChannelBand)));
         }
 
         private void OnFiltersUpdated()
