@@ -11,6 +11,7 @@ using RalnoVan.WiSpy.Interfaces;
 using RalnoVan.WiSpy.Models;
 using RalnoVan.Infrastructure.Properties;
 using RalnoVan.UnilyticsLogger.Interfaces;
+using IAppDataCollector = RalnoVan.UnilyticsLogger.Interfaces.IAppDataCollector;
 
 namespace RalnoVan.Inssider.Services
 {

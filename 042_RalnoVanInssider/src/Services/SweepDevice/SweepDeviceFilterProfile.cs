@@ -4,8 +4,8 @@ namespace RalnoVan.Inssider.Services.SweepDevice
     using System.ComponentModel.Composition;
     using System.Linq;
 
-    using WiSpy.Configs;
-    using WiSpy.Interfaces;
+    using RalnoVan.WiSpy.Configs;
+    using RalnoVan.WiSpy.Interfaces;
 
     /// <summary>
     /// Exported under both the interface and the concrete type, so consumers can import either one

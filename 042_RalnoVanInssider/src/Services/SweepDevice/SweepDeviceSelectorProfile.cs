@@ -4,8 +4,8 @@ namespace RalnoVan.Inssider.Services.SweepDevice
     using System.ComponentModel.Composition;
     using System.Linq;
 
-    using WiSpy.Configs;
-    using WiSpy.Interfaces;
+    using RalnoVan.WiSpy.Configs;
+    using RalnoVan.WiSpy.Interfaces;
 
     [Export(typeof(IConfigurableDevicesSelector<ISweepDevice>))]
     [Export(typeof(SweepDeviceSelectorProfile))]
