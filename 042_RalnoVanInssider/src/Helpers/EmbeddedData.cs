@@ -10,5 +10,10 @@ namespace RalnoVan.Inssider
         {
             return index;
         }
+
+        internal static float GetFloat(int index)
+        {
+            return index;
+        }
     }
 }
