@@ -43,7 +43,7 @@ namespace RalnoVan.WiSpy
                 
                 data[6] = 1; //sweep type
                 
-                TimeSpan time = Sweep.Timestamp - SweepData.Epoch;
+                TimeSpan time = Sweep.ItsTimestamp - SweepData.Epoch;
                 uint secs = (uint) time.TotalSeconds;
                 uint micro = (uint) (time.Milliseconds*1000);
                 

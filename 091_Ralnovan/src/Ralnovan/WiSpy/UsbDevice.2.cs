@@ -114,7 +114,7 @@ namespace RalnoVan.WiSpy {
                     byte[] valueCaps = new byte[anArrayLength];
 
                     numberReportTypes = Windows.Hid.HidP_GetValueCaps(
-                            Windows.Hid.HIDP_REPORT_TYPE.HidP_Input, valueCaps, 
+                            Windows.Hid.HidP_Input, valueCaps, 
                             ref anArrayLength, preparsedDataPointer);
                 }
             } catch {

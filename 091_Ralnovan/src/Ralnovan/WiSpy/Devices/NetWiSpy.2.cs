@@ -51,8 +51,8 @@ namespace RalnoVan.WiSpy.Devices {
         }
 
         public void SweepReceived(SweepData sweep) {
-            DateTime time = sweep.Timestamp;
-            if (time.Year > 2000 && sweep.Timestamp.Year < 2030) OnSweepRead(sweep);
+            DateTime time = sweep.ItsTimestamp;
+            if (time.Year > 2000 && sweep.ItsTimestamp.Year < 2030) OnSweepRead(sweep);
         }
 
         #region Overrides

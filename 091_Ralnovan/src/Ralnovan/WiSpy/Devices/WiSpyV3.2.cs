@@ -3,9 +3,9 @@ using System.Threading;
 using System.IO;
 using System.Collections.Generic;
 using    RalnoVan.Core.IO;
-using RalnoVan.WiSpy.Windows.Kernel;
+using RalnoVan.WiSpy.Windows;
 using static RalnoVan.WiSpy.Windows.Hid;
-using RalnoVan.WiSpy.Windows.CmApi;
+using RalnoVan.WiSpy.Windows;
 using RalnoVan.Utils;
 using Ralnovan.WiSpy;
 
