@@ -1,5 +1,6 @@
 using System;
-using Ralnovan.WiSpy;
+using RalnoVan.WiSpy.Capabilities;
+using ISweepSettings = RalnoVan.WiSpy.Interfaces.ISweepSettings;
 namespace RalnoVan.WiSpy
 {
 	/// <summary>

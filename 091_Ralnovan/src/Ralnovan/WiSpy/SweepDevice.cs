@@ -1,7 +1,7 @@
 using RalnoVan.Diagnostics;
 using RalnoVan.WiSpy.Enums;
 using RalnoVan.WiSpy.Capabilities;
-using ISweepSettings = Ralnovan.WiSpy.ISweepSettings;
+using ISweepSettings = RalnoVan.WiSpy.Interfaces.ISweepSettings;
 using RalnoVan.Core.IO;
 
 namespace RalnoVan.WiSpy

@@ -1,7 +1,8 @@
 using System;
 using System.Linq;
 using RalnoVan.WiSpy;
-using Ralnovan.WiSpy;
+using RalnoVan.WiSpy.Capabilities;
+using ISweepSettings = RalnoVan.WiSpy.Interfaces.ISweepSettings;
 
 namespace RalnoVan.WiSpy
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
-using Ralnovan.WiSpy;
+using RalnoVan.WiSpy.Capabilities;
+using ISweepSettings = RalnoVan.WiSpy.Interfaces.ISweepSettings;
 
 namespace RalnoVan.WiSpy
 {

@@ -1,7 +1,7 @@
 using RalnoVan.Diagnostics;
 using RalnoVan.WiSpy.Capabilities;
 using RalnoVan.WiSpy.Enums;
-using ISweepSettings = Ralnovan.WiSpy.ISweepSettings;
+using ISweepSettings = RalnoVan.WiSpy.Interfaces.ISweepSettings;
 namespace RalnoVan.WiSpy.Devices
 {
     /// <summary>

@@ -6,7 +6,8 @@ using RalnoVan.WiSpy.Capabilities;
 using RalnoVan.WiSpy.Windows;
 using static RalnoVan.WiSpy.Windows.Hid;
 using RalnoVan.WiSpy.Enums;
-using ISweepSettings = Ralnovan.WiSpy.ISweepSettings;
+using RalnoVan.Core.IO;
+using ISweepSettings = RalnoVan.WiSpy.Interfaces.ISweepSettings;
 
 namespace RalnoVan.WiSpy.Devices
 {

@@ -7,7 +7,7 @@ using RalnoVan.Core.IO;
 using RalnoVan.WiSpy;
 
 namespace RalnoVan.WiSpy.Devices {
-    public class WiSpy24x : UsbDevice {
+    public class WiSpy24x : RalnoVan.WiSpy.UsbDevice {
         private enum ReportIds : byte {
             Default, Command, Settings, Register, DataPacket
         }

@@ -15,7 +15,7 @@ namespace RalnoVan.WiSpy.Devices
     /// This class provides a device abstraction layer for the WiSpy V3
     /// family of devices.
     /// </summary>
-    public class WiSpyV3 : UsbDevice
+    public class WiSpyV3 : RalnoVan.WiSpy.UsbDevice
     {
         #region ENUM
 

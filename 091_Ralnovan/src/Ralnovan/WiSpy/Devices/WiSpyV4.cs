@@ -7,9 +7,9 @@ namespace RalnoVan.WiSpy.Devices {
     using System.Threading;
     using Microsoft.Win32.SafeHandles;
     using RalnoVan.Diagnostics;
-    using RalnoVan.OS;
+    using RalnoVan.Core.IO;
     using RalnoVan.WiSpy;
-    using ISweepSettings = Ralnovan.WiSpy.ISweepSettings;
+    using ISweepSettings = RalnoVan.WiSpy.Interfaces.ISweepSettings;
     
     /// <summary>
     /// Base for devices driven through 32-byte feature reports that start with 0x53; packets are
