@@ -1,7 +1,7 @@
 namespace RalnoVan.WiSpy {
     using System;
     using RalnoVan.Diagnostics;
-    using RalnoVan.OS;
+    using RalnoVan.WiSpy.Windows;
     using Microsoft.Win32.SafeHandles;
     using Ralnovan.WiSpy;
 

@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using RalnoVan.WiSpy;
+using RalnoVan.WiSpy.Devices;
 
 namespace Ralnovan.WiSpy
 {

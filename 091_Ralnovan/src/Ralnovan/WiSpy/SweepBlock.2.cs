@@ -49,7 +49,7 @@ namespace RalnoVan.WiSpy
                 
                 NetworkMessageFactory.uintToByteArray(ref data, secs, 7, 4);
                 NetworkMessageFactory.uintToByteArray(ref data, micro, 11, 4);
-                Array.Copy(Sweep.Data, 0, data, DATA, Sweep.Count);
+                Array.Copy(Sweep.ToArray(), 0, data, DATA, Sweep.Count);
 
                 return data;
             }

@@ -25,7 +25,7 @@ namespace Ralnovan.WiSpy
 
         #region Properties
 
-        public uint FilterBandwidth
+        public uint FilterBandwidthIndex
         {
             get { return _bandwidth; }
             set { _bandwidth = value; }
@@ -147,7 +147,7 @@ namespace Ralnovan.WiSpy
             s.StopFrequency = this.StopFrequency;
             s.NumberOfReads = this.NumberOfReads;
             Array.Copy(this.FilterBandwidths, s.FilterBandwidths, this.FilterBandwidths.Length);
-            s.FilterBandwidth = this.FilterBandwidth;
+            s.FilterBandwidthIndex = this.FilterBandwidthIndex;
             return s;
         }
 
