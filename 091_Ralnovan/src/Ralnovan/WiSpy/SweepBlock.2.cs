@@ -43,13 +43,13 @@ namespace RalnoVan.WiSpy
                 
                 data[6] = 1; //sweep type
                 
-                TimeSpan time = Sweep.Timestamp - SweepData.Epoch;
+                TimeSpan time = Sweep.ItsTimestamp - SweepData.Epoch;
                 uint secs = (uint) time.TotalSeconds;
                 uint micro = (uint) (time.Milliseconds*1000);
                 
                 NetworkMessageFactory.uintToByteArray(ref data, secs, 7, 4);
                 NetworkMessageFactory.uintToByteArray(ref data, micro, 11, 4);
-                Array.Copy(Sweep.Data, 0, data, DATA, Sweep.Count);
+                Array.Copy(Sweep.ToArray(), 0, data, DATA, Sweep.Count);
 
                 return data;
             }

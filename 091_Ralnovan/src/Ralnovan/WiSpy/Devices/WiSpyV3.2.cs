@@ -3,9 +3,9 @@ using System.Threading;
 using System.IO;
 using System.Collections.Generic;
 using    RalnoVan.Core.IO;
-using RalnoVan.WiSpy.Windows.Kernel;
+using RalnoVan.WiSpy.Windows;
 using static RalnoVan.WiSpy.Windows.Hid;
-using RalnoVan.WiSpy.Windows.CmApi;
+using RalnoVan.WiSpy.Windows;
 using RalnoVan.Utils;
 using Ralnovan.WiSpy;
 
@@ -15,7 +15,7 @@ namespace RalnoVan.WiSpy.Devices
     /// This class provides a device abstraction layer for the WiSpy V3
     /// family of devices.
     /// </summary>
-    public class WiSpyV3 : UsbDevice
+    public class WiSpyV3 : RalnoVan.WiSpy.UsbDevice
     {
         #region ENUM
 
