@@ -115,6 +115,8 @@ namespace RalnoVan.Model
 
         public virtual bool VerifyDataStoreIntegrity(string dataPath) { throw NotKept(); }
 
+        public virtual bool OpenDataModel(string dataModelPath) { throw NotKept(); }
+
         public virtual void ReInitializeLiveDataStore() { throw NotKept(); }
 
         /// <summary>Closes the connection, if the store has one.</summary>

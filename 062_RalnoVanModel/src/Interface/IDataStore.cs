@@ -8,7 +8,7 @@ namespace RalnoVan.Model.Interface
     /// <summary>
     /// Consumer of data, in a database format. Supports writing and reading.
     /// </summary>
-    public interface IDataStore
+    public partial interface IDataStore
     {
         /// <summary>
         /// gets the current path to the output data
@@ -252,6 +252,13 @@ namespace RalnoVan.Model.Interface
         /// Switches data being logged from an alert.kishudb file that's been temporarily copied 
         /// </summary>
         void ReInitializeLiveDataStore();
+
+        /// <summary>
+        /// opens the data stored at the given path, creating it if it does not exist
+        /// </summary>
+        /// <param name="dataModelPath">the path of the data to open</param>
+        /// <returns>true if the data was opened</returns>
+        bool OpenDataModel(string dataModelPath);
 
         /// <summary>
         /// close the Database

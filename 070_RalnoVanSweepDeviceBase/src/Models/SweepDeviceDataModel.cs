@@ -9,10 +9,11 @@ using RalnoVan.SweepDeviceBase.Events;
 using RalnoVan.SweepDeviceBase.Interfaces;
 using RalnoVan.WiSpy.Enums;
 using Ninject;
+using HardwareVersion = RalnoVan.WiSpy.Enums.HardwareVersion;
 
 namespace RalnoVan.SweepDeviceBase.Models
 {
-    public class SweepDeviceDataModel : IDataModel, ISweepDeviceComponent
+    public partial class SweepDeviceDataModel : IDataModel, ISweepDeviceComponent
     {
         protected readonly IEventAggregator _eventAggregator;
         private readonly TimeSpanSynchronizer _timeSpanSynchronizer;
@@ -77,14 +78,14 @@ namespace RalnoVan.SweepDeviceBase.Models
             // The map is aligned first, then the store is written, then NoteStateChangedEvent goes
             // out. Listeners therefore always read the updated notes.
             _UpdateActiveSessionInMap();
-            ItsDataStore.DeleteNote(ItsActiveSession, note);
+            ItsDataStore.DeleteNoteForSession(ItsActiveSession, note);
             _eventAggregator.GetEvent<NoteStateChangedEvent>().Publish(EventArgs.Empty);
         }
 
         private void _AddOrModifyNote(Note note)
         {
             _UpdateActiveSessionInMap();
-            ItsDataStore.AddOrModifyNote(ItsActiveSession, note);
+            ItsDataStore.LogNoteForSession(ItsActiveSession, note);
             _eventAggregator.GetEvent<NoteStateChangedEvent>().Publish(EventArgs.Empty);
         }
 
@@ -97,12 +98,12 @@ namespace RalnoVan.SweepDeviceBase.Models
             _UpdateActiveSessionInMap()
         {
             // Replace the map's entry for the active session with the active session object
-            int activeSessionId = ItsActiveSession.ItsSessionID;
+            int activeSessionId = ItsActiveSession.ItsKey;
             lock(_the_locker)
             {
                 for(int i = 0; i < ItsSessionMap.Count; i++)
                 {
-                    if(ItsSessionMap[i].ItsSessionID == activeSessionId)
+                    if(ItsSessionMap[i].ItsKey == activeSessionId)
                     {
                         ItsSessionMap[i] = ItsActiveSession;
                         return;
@@ -137,12 +138,12 @@ namespace RalnoVan.SweepDeviceBase.Models
 
             try
             {
-                ItsDataStore.InsertSession(info);
+                ItsDataStore.CreateSession(info);
                 // The session is read back from the store so the returned object carries
                 // store-filled fields. It is ordered like GetAllISessionInfo, and its live flag is
                 // taken from the caller's object.
-                ISessionInfo storedSession = GetAllISessionInfo().FirstOrDefault(e => e.ItsSessionID == info.ItsSessionID);
-                storedSession.ItsIsLive = info.ItsIsLive;
+                ISessionInfo storedSession = GetAllISessionInfo().FirstOrDefault(e => e.ItsKey == info.ItsKey);
+                storedSession.ItsLiveFlag = info.ItsLiveFlag;
                 ItsSessionMap.Add(storedSession);
                 lock(_the_locker)
                 {
@@ -167,7 +168,7 @@ namespace RalnoVan.SweepDeviceBase.Models
         protected void
             PublishNewSessionMap()
         {
-            _eventAggregator.GetEvent<SessionMapChangedEvent>().Publish(new SessionMapChangedEventArgs(ItsActiveSession, ItsInactiveSession));
+            _eventAggregator.GetEvent<SessionMapChangedEvent>().Publish(new SessionStateContainer(ItsActiveSession, ItsInactiveSession));
         }
 
         #endregion
@@ -182,16 +183,16 @@ namespace RalnoVan.SweepDeviceBase.Models
             // updated.
             lock(_the_locker)
             {
-                (ItsSessionMap.First(e => e.ItsSessionID == session.ItsSessionID) as SweepDeviceSessionInfo).ItsSessionName =
+                (ItsSessionMap.First(e => e.ItsKey == session.ItsKey) as SweepDeviceSessionInfo).ItsSessionName =
                     (session as SweepDeviceSessionInfo).ItsSessionName;
             }
 
             // The map is renamed first, then the store, then SessionNameChangedEvent is raised. A
             // failure in the store leaves the map renamed.
-            ItsDataStore.UpdateSessionName(session);
+            ItsDataStore.RenameSession(session);
 
             _eventAggregator.GetEvent<SessionNameChangedEvent>()
-                .Publish(new SessionMapChangedEventArgs(ItsActiveSession, ItsInactiveSession));
+                .Publish(new SessionStateContainer(ItsActiveSession, ItsInactiveSession));
         }
 
         public void
@@ -234,11 +235,11 @@ namespace RalnoVan.SweepDeviceBase.Models
             lock(_the_locker)
             {
                 // Update the session's state from the data store
-                foreach(ISessionInfo sess in _sessionList.Where(e => e.ItsSessionID == sessionId))
+                foreach(ISessionInfo sess in _sessionList.Where(e => e.ItsKey == sessionId))
                 {
-                    sess.ItsIsLive = false;
-                    sess.ItsDataElementCount = ItsDataStore.GetDataElementCount(sess);
-                    sess.ItsSessionTimeSpan = ItsDataStore.GetSessionTimeSpan(sess);
+                    sess.ItsLiveFlag = false;
+                    sess.ItsSweepCount = ItsDataStore.GetDataElementCountForSession(sess);
+                    sess.ItsDuration = ItsDataStore.GetSessionDuration(sess);
                 }
 
                 // Everything below here is unnecessary if the device_removed flag is set to false.
@@ -248,7 +249,7 @@ namespace RalnoVan.SweepDeviceBase.Models
                 }
 
                 // If the session is the active one, swap the inactive session in and clear the inactive slot.
-                if(ItsActiveSession.ItsSessionID == sessionId)
+                if(ItsActiveSession.ItsKey == sessionId)
                 {
                     // The swap only happens when an inactive session exists. Afterwards the old
                     // active session sits in the inactive slot and is cleared, so the removed
@@ -262,7 +263,7 @@ namespace RalnoVan.SweepDeviceBase.Models
                 }
 
                 // Oh good, this IS the inactive session.
-                if(ItsInactiveSession.ItsSessionID == sessionId)
+                if(ItsInactiveSession.ItsKey == sessionId)
                 {
                     ItsInactiveSession = SweepDeviceSessionInfo.NULL;
                 }
@@ -274,7 +275,7 @@ namespace RalnoVan.SweepDeviceBase.Models
         public void
             TruncateSessionData(ISessionInfo sessionInfo)
         {
-            sessionInfo.ItsSessionTailTime = DateTime.MaxValue;
+            ((SweepDeviceSessionInfo)sessionInfo).ItsEndTime = DateTime.MaxValue;
             ItsDataStore.TruncateSessionData(sessionInfo);
         }
 
@@ -302,7 +303,7 @@ namespace RalnoVan.SweepDeviceBase.Models
             {
                 // The store is closed before the slots and the map are cleared. No map event is
                 // published here.
-                ItsDataStore.CloseDataModel();
+                ItsDataStore.Close();
 
                 ItsInactiveSession = ItsActiveSession = SweepDeviceSessionInfo.NULL;
 
@@ -321,7 +322,7 @@ namespace RalnoVan.SweepDeviceBase.Models
         {
             // Reads straight from the store rather than from the map, and publishes no event.
             ItsActiveSession = GetAllISessionInfo().FirstOrDefault() ?? SweepDeviceSessionInfo.NULL;
-            return ItsActiveSession.ItsSessionID;
+            return ItsActiveSession.ItsKey;
         }
 
         public DateTime GetUnifiedHeadTime()
@@ -390,7 +391,7 @@ namespace RalnoVan.SweepDeviceBase.Models
         /// </returns>
         public IEnumerable<ISessionInfo> GetAllISessionInfo()
         {
-            IList<IDictionary<string, object>> sessionDictionaryList = ItsDataStore.GetSessionInfoList();
+            IList<IDictionary<string, object>> sessionDictionaryList = ItsDataStore.BuildSessionInfoDictionary();
             IList<ISessionInfo> retList = new List<ISessionInfo>();
             foreach(IDictionary<string, object> sessionDictionary in sessionDictionaryList)
             {
@@ -400,7 +401,7 @@ namespace RalnoVan.SweepDeviceBase.Models
                 // HardwareVersion. The unboxing casts in this block throw InvalidCastException
                 // when a stored value is boxed as another type, for example a double read as
                 // float.
-                session.ItsHardwareVersion = (HardwareVersion)Enum.Parse(typeof(HardwareVersion), adapterType);
+                session.ItsHardwareVersion = (HardwareVersion)System.Enum.Parse(typeof(HardwareVersion), adapterType);
                 session.ItsCountryCode = (int)sessionDictionary[SessionInfoColumnNames.COUNTRY_CODE];
                 session.ItsSessionVisibility = (int)sessionDictionary[SessionInfoColumnNames.DISPLAY_VISIBILITY];
                 session.ItsSubmergedState = (int)sessionDictionary[SessionInfoColumnNames.SUBMERGED];
@@ -418,23 +419,23 @@ namespace RalnoVan.SweepDeviceBase.Models
                 // whatever its constructor set.
                 if(sessionDictionary.ContainsKey(SessionInfoColumnNames.END_TIME))
                 {
-                    session.ItsSessionTailTime = (DateTime)sessionDictionary[SessionInfoColumnNames.END_TIME];
+                    session.ItsEndTime = (DateTime)sessionDictionary[SessionInfoColumnNames.END_TIME];
                 }
 
                 if(sessionDictionary.ContainsKey(SessionInfoColumnNames.START_TIME))
                 {
-                    session.ItsSessionHeadTime = (DateTime)sessionDictionary[SessionInfoColumnNames.START_TIME];
+                    session.ItsStartTime = (DateTime)sessionDictionary[SessionInfoColumnNames.START_TIME];
                 }
 
-                session.ItsSessionTimeSpan = ItsDataStore.GetSessionTimeSpan(session);
-                session.ItsNotes = ItsDataStore.GetNotes(session);
+                session.ItsDuration = ItsDataStore.GetSessionDuration(session);
+                session.ItsNotes = ItsDataStore.GetNotesForSession(session);
 
                 lock(_the_locker)
                 {
                     // Carry the live state over from the matching session already in the map
                     foreach(ISessionInfo existingSession in ItsSessionMap.Where(e => e.Equals(session)))
                     {
-                        session.ItsIsLive = existingSession.ItsIsLive;
+                        session.ItsLiveFlag = existingSession.ItsLiveFlag;
                         break;
                     }
                 }
@@ -445,7 +446,7 @@ namespace RalnoVan.SweepDeviceBase.Models
 
             // Sessions come back newest first by head time. FindFirstValidSessionId takes the
             // first of them, so it picks the most recently started session.
-            return retList.OrderByDescending(e => ((SweepDeviceSessionInfo)e).ItsSessionHeadTime);
+            return retList.OrderByDescending(e => ((SweepDeviceSessionInfo)e).ItsStartTime);
         }
 
         /// <summary>
@@ -470,7 +471,7 @@ namespace RalnoVan.SweepDeviceBase.Models
         public Dictionary<int, ISessionInfo> GetAllSessionsDictionary()
         {
             // Grab all the ISessionInfo known to the current data store
-            return GetAllISessionInfo().ToDictionary(e => e.ItsSessionID);
+            return GetAllISessionInfo().ToDictionary(e => e.ItsKey);
         }
 
         #endregion
@@ -484,12 +485,12 @@ namespace RalnoVan.SweepDeviceBase.Models
 
         public int GetDataElementCountForSession(ISessionInfo session)
         {
-            return ItsDataStore.GetDataElementCount(session);
+            return ItsDataStore.GetDataElementCountForSession(session);
         }
 
         public bool SessionHasDataElements(ISessionInfo session)
         {
-            return ItsDataStore.SessionHasElements(session);
+            return ItsDataStore.SessionHasDataElements(session);
         }
 
         public bool ActiveSessionHasDataElements()
@@ -500,23 +501,23 @@ namespace RalnoVan.SweepDeviceBase.Models
         public IEnumerable<IDataElement> GetDataElements(ISessionInfo session, DateTime tailTime,
                                                          DateTime headTime)
         {
-            return ItsDataStore.GetDataElements(session, tailTime, headTime);
+            return ItsDataStore.GetDataBetweenTimes(session, tailTime, headTime);
         }
         
         public IEnumerable<IDataElement> GetDataElements(ISessionInfo session, DataElementType type,
                                                              DateTime tailTime, DateTime headTime)
         {
-            return ItsDataStore.GetDataElements(session, type, tailTime, headTime);
+            return ItsDataStore.GetDataBetweenTimes(session, type, tailTime, headTime);
         }
         
         public IEnumerable<IDataElement> GetDataElements(ISessionInfo session)
         {
-            return ItsDataStore.GetDataElements(session);
+            return ItsDataStore.GetAllDataForSession(session);
         }
 
         public IEnumerable<IDataElement> GetDataElements(ISessionInfo session, DataElementType type)
         {
-            return ItsDataStore.GetDataElements(session, type);
+            return ItsDataStore.GetAllDataForSession(session, type);
         }
 
 
@@ -546,8 +547,8 @@ namespace RalnoVan.SweepDeviceBase.Models
         /// </summary>
         public Dictionary<int, ISessionInfo> GetLiveSessionsDictionary()
         {
-            return GetAllISessionInfo().Where(e => e.ItsIsLive)
-                .ToDictionary(e => e.ItsSessionID);
+            return GetAllISessionInfo().Where(e => e.ItsLiveFlag)
+                .ToDictionary(e => e.ItsKey);
         }
 
         #endregion
@@ -557,25 +558,25 @@ namespace RalnoVan.SweepDeviceBase.Models
         public DateTime
             GetSessionHeadTime(ISessionInfo session)
         {
-            return ItsDataStore.GetSessionHeadTime(session);
+            return ItsDataStore.GetSessionStartTime(session);
         }
 
         public DateTime
             GetSessionTailTime(ISessionInfo session)
         {
             // Perform a sessionTailTime load if necessary
-            if(session.ItsSessionTailTime == DateTime.MaxValue)
+            if(((SweepDeviceSessionInfo)session).ItsEndTime == DateTime.MaxValue)
             {
-                session.ItsSessionTailTime = ItsDataStore.GetSessionTailTime(session);
+                ((SweepDeviceSessionInfo)session).ItsEndTime = ItsDataStore.GetSessionEndTime(session);
             }
 
-            return session.ItsSessionTailTime;
+            return ((SweepDeviceSessionInfo)session).ItsEndTime ?? DateTime.MaxValue;
         }
 
         public TimeSpan
             GetSessionTimeSpan(ISessionInfo session)
         {
-            return ItsDataStore.GetSessionTimeSpan(session);
+            return ItsDataStore.GetSessionDuration(session);
         }
 
         #endregion
@@ -585,7 +586,7 @@ namespace RalnoVan.SweepDeviceBase.Models
         public IEnumerable<IDataElement> GetSweepsAfterTime(ISessionInfo session, DataElementType type,
                                                             DateTime time, int limit)
         {
-            return ItsDataStore.GetSweepsAfterTime(session, type, time, limit);
+            return ItsDataStore.GetLimitedDataAfterTime(session, type, time, limit);
         }
         
         public IEnumerable<IDataElement> GetSweepsAfterTimeForActiveSession(DataElementType type, DateTime time,
@@ -596,13 +597,13 @@ namespace RalnoVan.SweepDeviceBase.Models
         
         public IEnumerable<IDataElement> GetDataElementsBeforeTimeForActiveSession(DateTime headTime, int limit)
         {
-            return ItsDataStore.GetDataElementsBeforeTime(ItsActiveSession, headTime, limit);
+            return ItsDataStore.GetLimitedDataBeforeTime(ItsActiveSession, headTime, limit);
         }
 
         public IEnumerable<IDataElement> GetDataElementsBeforeTimeForActiveSession(DataElementType type,
                                                                                    DateTime headTime, int limit)
         {
-            return ItsDataStore.GetDataElementsBeforeTime(ItsActiveSession, type, headTime, limit);
+            return ItsDataStore.GetLimitedDataBeforeTime(ItsActiveSession, type, headTime, limit);
         }
 
         #endregion
@@ -648,15 +649,15 @@ namespace RalnoVan.SweepDeviceBase.Models
             // that batch. For example, a batch stamped 10:00:05 and 10:00:02 sets it to 10:00:02.
             // Later batches leave it alone. Min throws InvalidOperationException on an empty
             // batch.
-            if(Equals(session.ItsSessionTailTime, DateTime.MaxValue))
+            if(Equals(((SweepDeviceSessionInfo)session).ItsEndTime, DateTime.MaxValue))
             {
-                session.ItsSessionTailTime = list.Min(x => x.ItsDateTime);
+                ((SweepDeviceSessionInfo)session).ItsEndTime = list.Min(x => x.ItsTimestamp);
             }
             
             // The store is written before SessionDataAvailableEvent goes out, so subscribers that
             // query the store already see the new elements.
-            ItsDataStore.InsertSessionData(session, datesToInsert);
-            _eventAggregator.GetEvent<SessionDataAvailableEvent>().Publish(new SessionDataAvailableEventArgs(session, datesToInsert));
+            ItsDataStore.LogDataForSession(session, datesToInsert);
+            _eventAggregator.GetEvent<SessionDataAvailableEvent>().Publish(new SessionData(session, datesToInsert));
         }
 
         /// <summary>
@@ -692,7 +693,7 @@ namespace RalnoVan.SweepDeviceBase.Models
             {
                 foreach(ISessionInfo session in _sessionList)
                 {
-                    if(session.ItsSessionID == sessionId)
+                    if(session.ItsKey == sessionId)
                     {
                         ItsActiveSession = session;
                         PublishNewSessionMap();
@@ -714,7 +715,7 @@ namespace RalnoVan.SweepDeviceBase.Models
             {
                 foreach(ISessionInfo session in _sessionList)
                 {
-                    if(session.ItsSessionID == sessionId)
+                    if(session.ItsKey == sessionId)
                     {
                         ItsInactiveSession = session;
                         PublishNewSessionMap();
@@ -742,7 +743,7 @@ namespace RalnoVan.SweepDeviceBase.Models
         private void
             _PublishActiveSessionSwappedEventFromSwapActiveSession()
         {
-            _eventAggregator.GetEvent<ActiveSessionSwappedEvent>().Publish(new SessionMapChangedEventArgs(ItsActiveSession, ItsInactiveSession));
+            _eventAggregator.GetEvent<ActiveSessionSwappedEvent>().Publish(new SessionStateContainer(ItsActiveSession, ItsInactiveSession));
         }
 
         /// <summary>

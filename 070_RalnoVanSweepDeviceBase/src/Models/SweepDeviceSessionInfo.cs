@@ -10,7 +10,7 @@ namespace RalnoVan.SweepDeviceBase.Models
     /// <summary>
     /// Session information for a sweep device.
     /// </summary>
-    public class SweepDeviceSessionInfo : ISessionInfo
+    public partial class SweepDeviceSessionInfo : ISessionInfo
     {
         #region Properties
 
