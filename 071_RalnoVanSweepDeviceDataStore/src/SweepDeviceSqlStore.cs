@@ -7,7 +7,7 @@ using RalnoVan.SweepDeviceBase.Models;
 
 namespace RalnoVan.SweepDeviceDataStore;
 
-public sealed class SweepDeviceSqlStore : SqlStoreBase
+public sealed partial class SweepDeviceSqlStore : SqlStoreBase
 {
     public RegisteredEventHandler<DataStoreStateEventArgs> DataStoreStateChangeEvent;
     private readonly IEventAggregator _eventAggregator;

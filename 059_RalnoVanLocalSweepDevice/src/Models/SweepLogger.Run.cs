@@ -9,8 +9,9 @@ using RalnoVan.WiSpy.Models;
 namespace RalnoVan.Local.SweepDevice.Models
 {
     /// <summary>
-    /// Logs the sweeps of one device into one session: every sweep the device store publishes for
-    /// this device is counted in the session and handed to the data model, when one is set.
+    /// Logs the sweeps of one device into one session: the session is created in the data model (when
+    /// one is set) as the logger starts, and every sweep the device store publishes for this device is
+    /// counted in the session and handed to the data model.
     /// </summary>
     public partial class SweepLogger
     {
@@ -26,6 +27,7 @@ namespace RalnoVan.Local.SweepDevice.Models
                 _sweepDevice = sweepDevice;
                 _sweepDeviceSessionInfo = sessionInfo;
                 _sessionId = sessionInfo.ItsKey;
+                _dataModel?.CreateSession(sessionInfo);
                 _subscriptionToken = _eventAggregator.GetEvent<SweepDataAvailableEvent>().Subscribe(OnSweepDataAvailable);
                 _runningFlag = true;
             }
@@ -57,7 +59,7 @@ namespace RalnoVan.Local.SweepDevice.Models
         private void OnSweepDataAvailable(SweepDataEventArgs e)
         {
             SweepData sweep = e.ItsSweepData;
-            IDataElement element;
+            SweepDataElement element;
             lock (_syncLock)
             {
                 // Sweeps of other devices pass by, as do those that arrive after Stop.

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
+using Ninject;
+using RalnoVan.Diagnostics.IoC;
 using RalnoVan.Local.SweepDevice.Interface;
 using RalnoVan.Local.SweepDevice.Models;
 using RalnoVan.SweepDeviceBase.Events;
@@ -63,7 +65,8 @@ namespace RalnoVan.Local.SweepDevice.Services
                 ItsSerialNumber = device.ItsDeviceIdentifier.ItsSerialNumber,
                 ItsStartTime = DateTime.Now
             };
-            var logger = new SweepLogger();
+            // The program's kernel builds the logger, injecting the sweep data model it logs into.
+            var logger = DependencyInjection.Instance.ItsKernel.Get<SweepLogger>();
             lock (_loggerDictionary)
             {
                 _devices.Add(device);

@@ -1,14 +1,20 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using System.Threading;
+using Ninject;
+using RalnoVan.DataStoreConnection;
+using RalnoVan.Diagnostics.IoC;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Local.SweepDevice.Models;
 using RalnoVan.Local.SweepDevice.Services;
 using StickyEventAggregator = RalnoVan.Model.StickyEventAggregator;
+using TimeSpanSynchronizer = RalnoVan.Model.TimeSpanSynchronizer;
 using RalnoVan.Model.Interface;
+using RalnoVan.SweepDeviceBase.Models;
 using RalnoVan.WiSpy.Configs;
 using RalnoVan.WiSpy.Enums;
 using RalnoVan.WiSpy.HidApi.Enumeration;
@@ -23,7 +29,8 @@ namespace RalnoVan.Tests.Spectrum
 	/// <summary>
 	/// Live capture up to the sweep device manager: composed through MEF, it opens the sweep device
 	/// store, the hidapi monitor finds the analyzer on the stand-in bus, and the raw reports the test
-	/// hands the bus reach the manager's logger and its session.
+	/// hands the bus reach the manager's logger, its session and the sweep data model (070) that the
+	/// program's kernel injects into each logger, stored in the data model's SQLite file.
 	/// </summary>
 	// Swaps the one hidapi library every HidDevice calls, as the other hidapi classes do.
 	[Collection("hidapi bus")]
@@ -37,6 +44,17 @@ namespace RalnoVan.Tests.Spectrum
 		private readonly StandInHidApi _bus = new StandInHidApi();
 		private readonly CompositionContainer _container;
 		private readonly SweepDeviceManager _manager;
+		private readonly string _dataFile = Path.Combine(Path.GetTempPath(), "sweeps-" + Guid.NewGuid().ToString("N") + ".db");
+		private readonly SweepDeviceDataModel _dataModel;
+
+		// The program's kernel is one for the process: the "Sweep" data model is bound once and hands out
+		// the model of the test that runs (test classes run one after another).
+		private static SweepDeviceDataModel s_dataModel;
+
+		static SweepDeviceManagerTests()
+		{
+			DependencyInjection.Instance.ItsKernel.Bind<IDataModel>().ToMethod(ctx => s_dataModel).Named("Sweep");
+		}
 
 		// The program's own filter and selector (059 SweepDeviceFilter, SweepDeviceSelector) have no
 		// bodies in the first commit; the filter takes every device, the selector all but one port.
@@ -58,6 +76,9 @@ namespace RalnoVan.Tests.Spectrum
 			HidDevice.ItsHidApi = _bus;
 			var events = new StickyEventAggregator();
 			ApplicationController.ItsInstance.ItsEventAggregator = events;
+			_dataModel = new SweepDeviceDataModel(events, new RalnoVan.SweepDeviceDataStore.SweepDeviceSqlStore(events, new SqliteConnection()), new TimeSpanSynchronizer());
+			_dataModel.OpenDataModel(_dataFile);
+			s_dataModel = _dataModel;
 			_container = new CompositionContainer(new TypeCatalog(typeof(SweepDeviceManager), typeof(SweepDeviceServicesContainer),
 				typeof(SweepDeviceStore), typeof(SweepDeviceConfigStrategy), typeof(HidApiDeviceMonitor), typeof(AcceptAll), typeof(NotPort34)));
 			_container.ComposeExportedValue<IEventAggregator>(events);
@@ -68,6 +89,8 @@ namespace RalnoVan.Tests.Spectrum
 		{
 			_manager.Dispose();
 			_container.Dispose();
+			_dataModel.CloseDataModel();
+			File.Delete(_dataFile);
 			HidDevice.ItsHidApi = _previousHidApi;
 			ApplicationController.ItsInstance.ItsEventAggregator = _previousEvents;
 		}
@@ -121,6 +144,38 @@ namespace RalnoVan.Tests.Spectrum
 			Assert.Null(_manager.ItsActiveSweepDevice);
 
 			// xunit waits for the monitor's polling (an async void) to end, so it is stopped here.
+			_manager.Dispose();
+		}
+
+		[Fact]
+		public void SweepsOfAFoundAnalyzerAreStoredInItsSessionOfTheSweepDataModel()
+		{
+			var attached = _bus.Attach("usb-3-1", Vid, 0x2400, (ushort)Usage.VendorGeneric, "Analyzer");
+			_manager.Start();
+			Assert.True(WaitFor(() => _manager.ItsSweepLoggers.Count == 1));
+			SweepLogger logger = _manager.ItsSweepLoggers.Single();
+			Assert.Same(_dataModel, logger.ItsDataModel);
+
+			byte[] first = Sweep(logger.ItsSweepDevice, 100), second = Sweep(logger.ItsSweepDevice, 150);
+			HandSweep(attached, first);
+			HandSweep(attached, second);
+
+			ISessionInfo session = logger.ItsSweepDeviceSessionInfo;
+			Assert.True(WaitFor(() => _dataModel.GetDataElementCountForSession(session) == 2));
+			var stored = _dataModel.GetDataElements(session).Cast<SweepDataElement>().ToList();
+			Assert.Equal(first, stored[0].ItsPayload);
+			Assert.Equal(second, stored[1].ItsPayload);
+
+			// The model reads the session back from its store, with the device's hardware version.
+			var known = (SweepDeviceSessionInfo)_dataModel.GetAllSessionsDictionary()[session.ItsKey];
+			Assert.Equal(HardwareVersion.WiSpy24X, known.ItsHardwareVersion);
+
+			_bus.Detach(attached);
+			Assert.True(WaitFor(() => _manager.ItsSweepLoggers.Count == 0));
+			// Finalizing on unplug takes the count and span of the session from the store.
+			ISessionInfo mapped = _dataModel.ItsSessionMap.First(s => s.ItsKey == session.ItsKey);
+			Assert.False(mapped.ItsLiveFlag);
+			Assert.Equal(2, mapped.ItsSweepCount);
 			_manager.Dispose();
 		}
 
