@@ -66,14 +66,15 @@ namespace RalnoVan.Local.SweepDevice.Services
                 ItsStartTime = DateTime.Now
             };
             // The program's kernel builds the logger, injecting the sweep data model it logs into.
+            // It is started first, so that a logger the manager lists is always a running one.
             var logger = DependencyInjection.Instance.ItsKernel.Get<SweepLogger>();
+            logger.Start(device, session);
             lock (_loggerDictionary)
             {
                 _devices.Add(device);
                 _loggerDictionary[session.ItsKey] = logger;
             }
 
-            logger.Start(device, session);
             PublishDeviceList();
         }
 

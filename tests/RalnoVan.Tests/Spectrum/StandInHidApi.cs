@@ -5,6 +5,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Threading;
 using RalnoVan.WiSpy.HidApi.Models;
 
 namespace RalnoVan.Tests.Spectrum
@@ -26,7 +27,8 @@ namespace RalnoVan.Tests.Spectrum
 		private readonly List<Device> _devices = new List<Device>();
 		private readonly Dictionary<IntPtr, Device> _open = new Dictionary<IntPtr, Device>();
 		private readonly List<IntPtr> _allocations = new List<IntPtr>();
-		private int _nextHandle = 1;
+		// Handles are unique across buses: a reader left over from an earlier test finds no device here.
+		private static int s_lastHandle;
 
 		public Device Attach(string path, ushort vid, ushort pid, ushort usage, string product = "")
 		{
@@ -85,7 +87,7 @@ namespace RalnoVan.Tests.Spectrum
 				{
 					return IntPtr.Zero;
 				}
-				var handle = new IntPtr(_nextHandle++);
+				var handle = new IntPtr(Interlocked.Increment(ref s_lastHandle));
 				_open[handle] = device;
 				return handle;
 			}

@@ -161,7 +161,7 @@ namespace RalnoVan.Tests.Spectrum
 			HandSweep(attached, second);
 
 			ISessionInfo session = logger.ItsSweepDeviceSessionInfo;
-			Assert.True(WaitFor(() => _dataModel.GetDataElementCountForSession(session) == 2));
+			Assert.True(WaitFor(() => _dataModel.GetDataElementCountForSession(session) == 2), "stored: " + _dataModel.GetDataElementCountForSession(session) + ", counted: " + session.ItsSweepCount);
 			var stored = _dataModel.GetDataElements(session).Cast<SweepDataElement>().ToList();
 			Assert.Equal(first, stored[0].ItsPayload);
 			Assert.Equal(second, stored[1].ItsPayload);
