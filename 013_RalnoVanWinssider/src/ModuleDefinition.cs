@@ -5,7 +5,6 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Properties;
 using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Services;
-using RalnoVan.Inssider.Utility;
 using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Infrastructure.Windows.Properties;
@@ -22,7 +21,7 @@ namespace RalnoVan.Winssider
 	/// Base module for the Prism shell; subclasses build the UI in ComposeUI after the imports
 	/// below are satisfied.
 	/// </summary>
-	public abstract class ModuleDefinition : IModule
+	public abstract partial class ModuleDefinition : IModule
     {
         #region Fields
 

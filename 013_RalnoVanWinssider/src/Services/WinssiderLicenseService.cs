@@ -10,7 +10,6 @@ using RalnoVan.License.Windows.Views;
 using RalnoVan.Infrastructure.Properties;
 using RalnoVan.Infrastructure.Windows.Events;
 using RalnoVan.Leanalytics;
-using RalnoVan.LicenseModule.Authentication;
 using RalnoVan.Leanalytics.Interfaces;
 
 namespace RalnoVan.Winssider.Services
@@ -18,7 +17,7 @@ namespace RalnoVan.Winssider.Services
     /// <summary>
     /// Adds the about window and analytics imports to the shared license logic.
     /// </summary>
-    public class WinssiderLicenseService : InssiderLicenseService
+    public partial class WinssiderLicenseService : InssiderLicenseService
     {
         /// <summary>
         /// Lazy, so the about view model is created only when it is first used.

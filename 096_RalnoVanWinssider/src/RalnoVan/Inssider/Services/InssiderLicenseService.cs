@@ -12,18 +12,17 @@ using RalnoVan.LicenseModule.Enums;
 using RalnoVan.LicenseModule.Models;
 using RalnoVan.Leanalytics.Helper;
 using RalnoVan.Infrastructure;
-using RalnoVan.Infrastructure.Serializers;
-using RalnoVan.Leanalytics.Helper.Windows;
 using RalnoVan.Infrastructure.Properties;
 using Action = System.Action;
 using Path = System.IO.Path;
 
 namespace RalnoVan.Inssider.Services
 {
+    using License = RalnoVan.LicenseModule.Models.License;
     /// <summary>
     /// Base licence service; subclasses decide how an invalid licence is handled.
     /// </summary>
-    public abstract class InssiderLicenseService
+    public abstract partial class InssiderLicenseService
     {
         private ApplicationRegistrationInfo _appRegistrationInfo;
         /// <summary>

@@ -1,0 +1,19 @@
+namespace RalnoVan.Winssider
+{
+	public abstract partial class ModuleDefinition
+	{
+		/// <summary>
+		/// Called by the module initializer once the imports are satisfied: the licence is
+		/// verified first, and the UI is composed only for a verified licence.
+		/// </summary>
+		public void Initialize()
+		{
+			_licenseService.Verify();
+
+			if (_licenseService.IsLicenseVerified)
+			{
+				ComposeUI();
+			}
+		}
+	}
+}
