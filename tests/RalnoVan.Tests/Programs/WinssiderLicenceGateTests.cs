@@ -37,6 +37,27 @@ namespace RalnoVan.Tests.Programs
 		[Fact]
 		public void WithTheLicenceRefusedTheWinssiderModuleAsksTheShellToShutDownAndComposesNoUI()
 		{
+			GateRegistrationHandler.Cached = null;
+
+			AssertTheGateRefuses();
+		}
+
+		[Fact]
+		public void ALicenceOfTheInvalidTypeIsRefusedAsWell()
+		{
+			GateRegistrationHandler.Cached = RalnoVan.LicenseModule.Models.License.Invalid();
+			try
+			{
+				AssertTheGateRefuses();
+			}
+			finally
+			{
+				GateRegistrationHandler.Cached = null;
+			}
+		}
+
+		private static void AssertTheGateRefuses()
+		{
 			var catalog = new ModuleCatalog();
 			catalog.AddModule(new ModuleInfo(nameof(GateModule), typeof(GateModule).AssemblyQualifiedName));
 			var bootstrapper = new GateBootstrapper(catalog);
@@ -75,7 +96,8 @@ namespace RalnoVan.Tests.Programs
 		}
 
 		/// <summary>
-		/// The registration handler with its registration window left out (WPF does not run here).
+		/// The registration handler with its registration window left out (WPF does not run here); a test may
+		/// hand it the licence it has cached, else it asks the licence service.
 		/// </summary>
 		[Export(typeof(BaseRegistrationHandler))]
 		public sealed class GateRegistrationHandler : BaseRegistrationHandler
@@ -85,6 +107,10 @@ namespace RalnoVan.Tests.Programs
 				: base(ea, sa, ls, activator)
 			{
 			}
+
+			public static RalnoVan.LicenseModule.Models.License Cached;
+
+			public override RalnoVan.LicenseModule.Models.License GetCachedLicense() => Cached ?? base.GetCachedLicense();
 		}
 
 		private sealed class GateBootstrapper : MefBootstrapper
