@@ -154,7 +154,7 @@ internal sealed class MainFormLayout
     /// </summary>
     public void ApplyTrialVisibility(bool value) {
         // The trial hideable must be set before this is called.
-        this.GetTrialHideable().SetVisibility(value);
+        this.GetTrialHideable().Visible = value;
     }
 
     /// <summary>

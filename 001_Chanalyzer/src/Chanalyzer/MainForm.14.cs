@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Chanalyzer.Properties;
 using RalnoVan;
+using RalnoVan.Controller;
 using RalnoVan.Event;
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Windows;

@@ -14,6 +14,7 @@ using RalnoVan.Model.Interface;
 using RalnoVan.View;
 using RalnoVan.WiSpy.Configs;
 using RalnoVan.WiSpy.Interfaces;
+using TabIconType = RalnoVan.Enum.TabIconType;
 
 namespace Chanalyzer
 {

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
+using RalnoVan.Controller;
 using RalnoVan.Event;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.View;

@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using RalnoVan.Helper;
 using RalnoVan.UnilyticsLogger.Services;
+using Chanalyzer.Infrastructure;
 
 namespace RalnoVan.View
 {

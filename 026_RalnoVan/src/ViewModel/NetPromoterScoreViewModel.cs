@@ -4,7 +4,7 @@ using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.UnilyticsLogger.Events;
 using RalnoVan.UnilyticsLogger.Interfaces;
-using RalnoVan.UnilyticsLogger.Model;
+using Chanalyzer.Infrastructure;
 using RalnoVan.UnilyticsLogger.Services;
 using Microsoft.Practices.Prism.Commands;
 using System;
