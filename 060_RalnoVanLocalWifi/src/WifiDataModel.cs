@@ -129,7 +129,7 @@ namespace RalnoVan.Local.Wifi
             // Every row must have "Id" as an int, "CreatedAt" and "StartTime" as a DateTime. A
             // missing key throws KeyNotFoundException, and a wrong type throws
             // InvalidCastException.
-            IList<IDictionary<string, object>> dictionaries = ItsDataStore.GetAllSessions();
+            IList<IDictionary<string, object>> dictionaries = ItsDataStore.BuildSessionInfoDictionary();
 
             IList<ISessionInfo> allISessionInfo = new List<ISessionInfo>();
             foreach (IDictionary<string, object> dict in dictionaries)
@@ -143,7 +143,7 @@ namespace RalnoVan.Local.Wifi
                 sessionInfo.Initialize();
                 // The duration is fetched from the store separately for each session, which means
                 // one extra store call per row.
-                sessionInfo.ItsDuration = ItsDataStore.GetSessionTimeSpan(sessionInfo);
+                sessionInfo.ItsDuration = ItsDataStore.GetSessionDuration(sessionInfo);
                 allISessionInfo.Add(sessionInfo);
             }
             return allISessionInfo;
@@ -176,7 +176,7 @@ namespace RalnoVan.Local.Wifi
             {
                 return 0;
             }
-            return ItsDataStore.GetDataElementCountInSession(ItsActiveSession);
+            return ItsDataStore.GetDataElementCountForSession(ItsActiveSession);
         }
 
         public int GetDataElementCountForSession(ISessionInfo session)
@@ -191,7 +191,7 @@ namespace RalnoVan.Local.Wifi
         /// <returns></returns>
         public bool SessionHasDataElements(ISessionInfo session)
         {
-            return ItsDataStore.DataElementsExistInSession(session);
+            return ItsDataStore.SessionHasDataElements(session);
         }
 
         /// <summary>
@@ -211,7 +211,7 @@ namespace RalnoVan.Local.Wifi
         public IEnumerable<IDataElement> GetDataElements(ISessionInfo session, DateTime tailTime, DateTime headTime)
         {
             // Always queries the active session; the session argument is ignored.
-            return ItsDataStore.GetDataElements(ItsActiveSession, tailTime, headTime);
+            return ItsDataStore.GetDataBetweenTimes(ItsActiveSession, tailTime, headTime);
         }
 
         /// <summary>
@@ -223,7 +223,7 @@ namespace RalnoVan.Local.Wifi
         public IEnumerable<IDataElement> GetDataElements(ISessionInfo session, DataElementType type, DateTime tailTime, DateTime headTime)
         {
             // Always queries the active session here as well, ignoring the session argument.
-            return ItsDataStore.GetDataElements(ItsActiveSession, type, tailTime, headTime);
+            return ItsDataStore.GetDataBetweenTimes(ItsActiveSession, type, tailTime, headTime);
         }
 
         public IEnumerable<IDataElement> GetDataElements(ISessionInfo session)
@@ -267,7 +267,7 @@ namespace RalnoVan.Local.Wifi
         /// <returns></returns>
         public DateTime GetSessionHeadTime(ISessionInfo session)
         {
-            return ItsDataStore.GetSessionHeadTime(session);
+            return ItsDataStore.GetSessionEndTime(session);
         }
 
         /// <summary>
@@ -277,7 +277,7 @@ namespace RalnoVan.Local.Wifi
         /// <returns></returns>
         public DateTime GetSessionTailTime(ISessionInfo session)
         {
-            return ItsDataStore.GetSessionTailTime(session);
+            return ItsDataStore.GetSessionStartTime(session);
         }
 
         /// <summary>
@@ -287,7 +287,7 @@ namespace RalnoVan.Local.Wifi
         /// <returns></returns>
         public TimeSpan GetSessionTimeSpan(ISessionInfo session)
         {
-            return ItsDataStore.GetSessionTimeSpan(session);
+            return ItsDataStore.GetSessionDuration(session);
         }
 
         public void Initialize()
@@ -312,7 +312,7 @@ namespace RalnoVan.Local.Wifi
             {
                 return;
             }
-            ItsDataStore.InsertDataElements(session, dataElements);
+            ItsDataStore.LogDataForSession(session, dataElements);
         }
 
         /// <summary>
@@ -326,7 +326,7 @@ namespace RalnoVan.Local.Wifi
 
         public bool IsPlayingRecording()
         {
-            return ItsDataStore.IsRecordingLoaded();
+            return ItsDataStore.IsPlayingRecording();
         }
 
         public void UpdateSessionName(ISessionInfo session)
@@ -390,7 +390,7 @@ namespace RalnoVan.Local.Wifi
         /// </summary>
         public bool OpenDataModel(string dataModelPath)
         {
-            return ItsDataStore.Open(dataModelPath);
+            return ItsDataStore.OpenDataModel(dataModelPath);
         }
 
         public void CloseDataModel()

@@ -51,9 +51,9 @@ namespace RalnoVan.Local.Wifi
             // The data model is resolved by name from the Ninject container; the name comes from
             // the resource table.
             ItsDataModel = 
-                NinjectContainerManager.Get().Container.Get<IDataModel>(ResourceDecoder.GetStringFromTable(9870));
+                RalnoVan.Diagnostics.IoC.DependencyInjection.Instance.ItsKernel.Get<IDataModel>(ResourceDecoder.GetStringFromTable(9870));
 
-            _wiFiDataEmitter = ServicesContainer.GetWifiDataDirector(wsc);
+            _wiFiDataEmitter = wsc.ItsWiFiDataEmitter;
         }
 
 #region IDISPOSABLE MEMBERS
@@ -78,7 +78,7 @@ namespace RalnoVan.Local.Wifi
 
                 try
                 {
-                    _wiFiDataEmitter.Start(false); 
+                    _wiFiDataEmitter.Start(); 
                     
                 }
                 catch (Exception ex)
@@ -184,7 +184,7 @@ namespace RalnoVan.Local.Wifi
 
             if(data.Count > 0)
             {
-                ItsDataModel.AddCurrentData(data);
+                ItsDataModel.InsertDataElementsInActiveSession(data);
             }
         }
 
@@ -221,7 +221,7 @@ namespace RalnoVan.Local.Wifi
                 // Direct cast: any element that is not a ChanalyzerAccessPoint throws
                 // InvalidCastException here, outside the try block below, and the rest of the list
                 // is not queued.
-                var accessPoint = (ChanalyzerAccessPoint)chanWifiData;
+                var accessPoint = new ChanalyzerAccessPoint(chanWifiData);
 
                 try
                 {

@@ -98,7 +98,7 @@ namespace RalnoVan.Local.Wifi
         /// </summary>
         private void OnNetworkAdapterSelectedEvent(NetworkAdapterInfo e)
         {
-            _wifiDataEmitter.UpdateNetworkAdapterInfo(e);
+            _wifiDataEmitter.RescanWithNetworkAdapter(e);
         }
     }
 }

@@ -119,6 +119,12 @@ namespace RalnoVan.Model
 
         public virtual void ReInitializeLiveDataStore() { throw NotKept(); }
 
+        /// <summary>Whether the store has a connection with its data file open.</summary>
+        public virtual bool IsOpen()
+        {
+            return DbConnection != null && !DbConnection.IsClosed;
+        }
+
         /// <summary>Closes the connection, if the store has one.</summary>
         public virtual void Close()
         {
