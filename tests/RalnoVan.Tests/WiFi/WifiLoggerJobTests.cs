@@ -123,5 +123,30 @@ namespace RalnoVan.Tests.WiFi
 			Assert.Equal("WPA2_PSK", office.ItsSecurityString);
 			Assert.Equal("Open", back.First(n => n.ItsSsid == "Guest").ItsSecurityString);
 		}
+
+		[Fact]
+		public void TheDataModelDropsReadingsWhileItsStoreIsClosedAndCountsNone()
+		{
+			var reading = new ChanalyzerAccessPoint(new RawNetworkData(2437, 6, false)
+			{
+				ItsBssid = new MacAddress("00:11:22:33:44:55"),
+				ItsSsid = "Lab",
+				ItsSecurityString = "Open",
+				ItsTimestamp = DateTime.Now,
+				ItsPhyTypeSettings = new PhyTypeSettings()
+			});
+
+			s_dataModel.InsertDataElementsInActiveSession(new IDataElement[] { reading });
+			Assert.Equal(0, s_dataModel.GetDataElementCountForActiveSession());
+			Assert.False(File.Exists(_connection.ItsLiveDataPath));
+
+			_store.ReInitializeLiveDataStore();
+			s_dataModel.InsertDataElementsInActiveSession(new IDataElement[] { reading });
+			Assert.Equal(1, s_dataModel.GetDataElementCountForActiveSession());
+
+			s_dataModel.CloseDataModel();
+			Assert.False(_store.IsOpen());
+			Assert.Equal(0, s_dataModel.GetDataElementCountForActiveSession());
+		}
 	}
 }

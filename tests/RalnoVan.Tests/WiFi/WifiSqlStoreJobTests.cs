@@ -57,8 +57,9 @@ namespace RalnoVan.Tests.WiFi
 			});
 		}
 
+		// The logging job itself (scan -> WifiLogger -> WifiDataModel -> this store) is WifiLoggerJobTests.
 		[Fact]
-		public void ScannedNetworksAreWrittenToTheSqliteFileAndReadBackByTime()
+		public void PhyTypesAndCaptureTimeOfAReadingSurviveTheStoreAndItsFirstReadingStartsTheSession()
 		{
 			DateTime now = DateTime.Now;
 			_store.LogDataForSession(null, new IDataElement[]
@@ -67,13 +68,9 @@ namespace RalnoVan.Tests.WiFi
 				Scanned("02:aa:bb:cc:dd:ee", "Guest", "Open", -71, now.AddMilliseconds(200))
 			});
 
-			Assert.True(File.Exists(_connection.ItsLiveDataPath));
 			List<IRawNetworkData> back = _store.GetDataBetweenTimes(null, DataElementType.Wifi, now.AddSeconds(-1), now.AddSeconds(1))
 				.Cast<ChanalyzerAccessPoint>().Select(ap => ap.ItsRawNetworkData).ToList();
 
-			Assert.Equal(new[] { "Lab", "Guest" }, back.Select(n => n.ItsSsid));
-			Assert.Equal(new[] { new MacAddress("00:11:22:33:44:55"), new MacAddress("02:aa:bb:cc:dd:ee") }.Select(m => m.ItsUlongValue), back.Select(n => n.ItsBssid.ItsUlongValue));
-			Assert.Equal(new[] { "WPA2_PSK:CCMP", "Open" }, back.Select(n => n.ItsSecurityString));
 			Assert.Equal(WlanPhyType.Ht, back[0].ItsPhyTypeSettings.PhyType);
 			Assert.True(back[0].ItsPhyTypeSettings.PhyTypes.SequenceEqual(new[] { WlanPhyType.Erp, WlanPhyType.Ht }));
 			Assert.Equal(ChannelBand.TwoGhz, back[0].ItsPhyTypeSettings.Band);
