@@ -7,7 +7,7 @@ namespace RalnoVan.Inssider.Services
 {
     // This class stores a dictionary of it's string keys to boolean values, each representing
     // the existence or non-existence of specific features of the application.
-    public class BaseAppFeatureProvider : IAppFeatureProvider
+    public partial class BaseAppFeatureProvider : IAppFeatureProvider
     {
         /// <summary>
         /// Each key maps to true when that feature is present and false when it is absent.
