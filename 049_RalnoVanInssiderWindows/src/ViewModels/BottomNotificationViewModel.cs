@@ -6,6 +6,7 @@ using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Windows.Interfaces;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.Provisioning.Services;
+using RalnoVan.Provisioning.Windows.Services;
 using Microsoft.Practices.Prism.Commands;
 using System;
 using System.Collections.Generic;

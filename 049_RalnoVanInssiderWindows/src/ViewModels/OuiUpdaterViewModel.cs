@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Threading.Tasks;
 using RalnoVan.Inssider.Windows.Enums;
+using RalnoVan.WiFiScanner.Windows.Enums;
 using RalnoVan.Inssider.Windows.Services;
 using RalnoVan.Infrastructure.ViewModels;
 

@@ -15,6 +15,7 @@ namespace RalnoVan.Inssider.Windows.ViewModels
     using RalnoVan.Inssider.Windows.Services;
     using RalnoVan.Provisioning.Models;
     using RalnoVan.Provisioning.Services;
+    using RalnoVan.Provisioning.Windows.Services;
 
     using System;
     using System.Collections.Generic;

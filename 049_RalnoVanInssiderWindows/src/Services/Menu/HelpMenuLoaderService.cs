@@ -12,6 +12,7 @@ using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Infrastructure.Windows.Utilities;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.Provisioning.Services;
+using RalnoVan.Provisioning.Windows.Services;
 using RalnoVan.Networking;
 using RestSharp;
 using System.ComponentModel.Composition;

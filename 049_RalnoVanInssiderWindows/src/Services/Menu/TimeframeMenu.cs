@@ -5,6 +5,7 @@ using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.UnilyticsLogger.Interfaces;
+using IAppDataCollector = RalnoVan.UnilyticsLogger.Interfaces.IAppDataCollector;
 using Microsoft.Practices.Prism.Commands;
 using System;
 using System.Collections.Generic;
