@@ -11,7 +11,6 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Models;
 using RalnoVan.Inssider.Windows.Models;
-using RalnoVan.Networking.Interfaces;
 using RalnoVan.WiFi.Core.Interfaces;
 
 namespace RalnoVan.Inssider.Windows.Services

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel.Design;
 using RalnoVan.Infrastructure.ViewModels;
-using RalnoVan.Inssider.Windows.Properties;
-using RalnoVan.RaygunLogging;
 
 namespace RalnoVan.Inssider.Windows.ViewModels
 {

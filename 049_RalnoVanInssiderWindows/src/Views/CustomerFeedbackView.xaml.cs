@@ -2,7 +2,6 @@ using System.Windows;
 using RalnoVan.Inssider.Windows.Services.Menu;
 using WPFLocalizeExtension.Engine;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Inssider.Windows.Properties;
 
 namespace RalnoVan.Inssider.Windows.Views
 {

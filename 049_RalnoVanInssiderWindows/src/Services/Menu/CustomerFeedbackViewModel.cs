@@ -1,3 +1,4 @@
+using Chanalyzer.Infrastructure;
 using System.ComponentModel.Composition;
 using RalnoVan.Inssider.Services;
 using RalnoVan.Infrastructure.Events;
@@ -6,10 +7,7 @@ using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Inssider.Windows.Views;
 using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Inssider.Events;
-using RalnoVan.Inssider.Windows.Properties;
-using RalnoVan.UnilyticsLogger.Mixpanel;
 using RalnoVan.UnilyticsLogger.Services;
-using RalnoVan.UnilyticsLogger.Windows.Services;
 using WPFLocalizeExtension.Engine;
 using RalnoVan.UnilyticsLogger;
 

@@ -1,3 +1,4 @@
+using Chanalyzer.Infrastructure;
 using System.ComponentModel.Composition;
 using System.Windows;
 using RalnoVan.Infrastructure.Windows.MenuManager;
