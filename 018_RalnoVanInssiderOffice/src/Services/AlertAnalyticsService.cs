@@ -1,8 +1,6 @@
 using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Inssider.Core.Events;
 using RalnoVan.Leanalytics.Interfaces;
-using RalnoVan.Leanalytics.Templates;
 using RalnoVan.WiFi;
 
 namespace RalnoVan.Inssider.Office.Services

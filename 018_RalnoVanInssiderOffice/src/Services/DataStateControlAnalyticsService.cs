@@ -1,5 +1,4 @@
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Inssider.AccessPointManagement;
 using RalnoVan.Leanalytics.Interfaces;
 using System;
 using System.ComponentModel.Composition;

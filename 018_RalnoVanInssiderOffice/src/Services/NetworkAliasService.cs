@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using CsvHelper;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.ExtensionMethods;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Logging;
 using RalnoVan.Inssider.Office.Events;

@@ -1,6 +1,5 @@
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
-using RalnoVan.Infrastructure.SystemSettings;
 using RalnoVan.Inssider.Office.Events;
 using System.ComponentModel.Composition;
 

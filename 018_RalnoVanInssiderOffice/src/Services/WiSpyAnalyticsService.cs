@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Inssider.Core.Events;
 using RalnoVan.Leanalytics.Interfaces;
-using RalnoVan.Leanalytics.Templates;
 
 namespace RalnoVan.Inssider.Office.Services
 {

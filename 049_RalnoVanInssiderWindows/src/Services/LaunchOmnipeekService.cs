@@ -7,6 +7,7 @@ using RalnoVan.Inssider.Windows.Interfaces;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Inssider.Models;
+using RalnoVan.Inssider.Utility;
 using UnilyticsLogger = RalnoVan.UnilyticsLogger;
 
 namespace RalnoVan.Inssider.Windows.Services

@@ -3,6 +3,7 @@ using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Windows.Views;
 using RalnoVan.Inssider.Enums;
+using RalnoVan.Inssider.Windows.Properties;
 using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Inssider.Interfaces;
 

@@ -11,6 +11,7 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Models;
 using RalnoVan.Inssider.Windows.Models;
+using RalnoVan.Networking.Interfaces;
 using RalnoVan.WiFi.Core.Interfaces;
 
 namespace RalnoVan.Inssider.Windows.Services

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Text;
 using RalnoVan.ExceptionHandling;
 using RalnoVan.ExceptionHandling.ViewModels;
+using RalnoVan.ExceptionHandling.Views;
 using RalnoVan.Infrastructure.Events;
 
 namespace RalnoVan.Inssider.Windows.Services

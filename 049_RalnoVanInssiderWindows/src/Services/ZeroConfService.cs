@@ -6,6 +6,7 @@ using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Zeroconf;
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.Networking.Interfaces;
 using RalnoVan.UnilyticsLogger.Interfaces;
 using RalnoVan.WiFi.Core.Interfaces;
 using System.Collections.Generic;

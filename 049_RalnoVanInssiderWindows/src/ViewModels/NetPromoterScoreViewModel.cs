@@ -4,6 +4,7 @@ using System.Windows.Input;
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;
+using RalnoVan.Inssider.Windows.Properties;
 using RalnoVan.LicenseModule;
 using RalnoVan.UnilyticsLogger.Services;
 using Microsoft.Practices.Prism.Regions;

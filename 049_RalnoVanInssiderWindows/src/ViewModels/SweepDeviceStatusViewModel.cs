@@ -2,6 +2,7 @@ using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Tonic.Common.Events;
+using RalnoVan.Tonic.SweepDevice.Events;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiSpy.Configs;

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Controls;
+using RalnoVan.Inssider.Properties;
 using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Inssider.Helpers;
 using RalnoVan.Inssider.Windows.Services;

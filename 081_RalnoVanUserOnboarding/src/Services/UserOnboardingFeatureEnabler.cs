@@ -1,12 +1,8 @@
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Office.ABTesting;
-using RalnoVan.Inssider.Office.ABTesting.Interfaces;
-using RalnoVan.Inssider.Office.Discoverability;
-using RalnoVan.Inssider.Office.Discoverability.Interfaces;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Models;
-using RalnoVan.Infrastructure.Util;
 using RalnoVan.UnilyticsLogger.Interfaces;
 using System.ComponentModel.Composition;
 using System.Windows;

@@ -1,10 +1,8 @@
 using RalnoVan.Inssider;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Office.ABTesting;
-using RalnoVan.Infrastructure.Commands;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.UnilyticsLogger.Interfaces;
-using RalnoVan.UnilyticsLogger.Models;
 using RalnoVan.UserOnboarding.Events;
 using System.ComponentModel.Composition;
 using System.Windows.Input;

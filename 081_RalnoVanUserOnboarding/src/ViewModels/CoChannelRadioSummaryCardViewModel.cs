@@ -1,7 +1,4 @@
 using RalnoVan.Inssider.Office.ABTesting;
-using RalnoVan.Inssider.Office.ABTesting.Interfaces;
-using RalnoVan.Inssider.Office.Wifi;
-using RalnoVan.UnilyticsLogger.Constants;
 using System.ComponentModel.Composition;
 using System.Windows.Input;
 

@@ -1,5 +1,3 @@
-using RalnoVan.Inssider.Office.ABTesting.Interfaces;
-using RalnoVan.UnilyticsLogger.Constants;
 using System.ComponentModel.Composition;
 using System.Windows.Input;
 

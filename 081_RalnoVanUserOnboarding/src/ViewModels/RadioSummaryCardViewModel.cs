@@ -1,6 +1,3 @@
-using RalnoVan.Inssider.Office.ABTesting.Interfaces;
-using RalnoVan.Inssider.Office.Wifi;
-using RalnoVan.UnilyticsLogger.Constants;
 using System.ComponentModel.Composition;
 using System.Windows.Input;
 

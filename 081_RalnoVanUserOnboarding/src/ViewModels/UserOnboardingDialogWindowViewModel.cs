@@ -1,10 +1,7 @@
-using RalnoVan.Infrastructure.Commands;
-using RalnoVan.Infrastructure.Constants;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Infrastructure.Models;
 using RalnoVan.UnilyticsLogger.Interfaces;
-using RalnoVan.UnilyticsLogger.Models;
 using System;
 using System.ComponentModel.Composition;
 using System.Windows.Input;

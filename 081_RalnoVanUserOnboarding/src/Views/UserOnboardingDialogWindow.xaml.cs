@@ -1,8 +1,5 @@
 using System.ComponentModel.Composition;
 using System.Windows;
-using RalnoVan.Infrastructure.UiThreadExecutor;
-using RalnoVan.Inssider.Controls;
-using RalnoVan.Inssider.Converters;
 using RalnoVan.UserOnboarding.ViewModels;
 
 namespace RalnoVan.UserOnboarding.Views

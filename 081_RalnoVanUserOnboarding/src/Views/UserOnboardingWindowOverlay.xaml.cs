@@ -3,8 +3,6 @@ namespace RalnoVan.UserOnboarding.Views
     using System.Diagnostics.CodeAnalysis;
     using System.Windows;
     using System.Windows.Controls;
-    using RalnoVan.Inssider.Views;
-    using RalnoVan.Inssider.Views.HeaderBarSections;
 
     /// <summary>
     /// Interaction logic for UserOnboardingWindowOverlay.xaml

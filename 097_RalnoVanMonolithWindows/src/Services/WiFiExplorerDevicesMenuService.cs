@@ -1,7 +1,5 @@
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Windows.MenuManager;
-using RalnoVan.Infrastructure.Windows.MenuManager.Items;
-using RalnoVan.Monolith.Windows.Layouts;
 using RalnoVan.WiFiAnalytics.Interfaces;
 using System.ComponentModel.Composition;
 

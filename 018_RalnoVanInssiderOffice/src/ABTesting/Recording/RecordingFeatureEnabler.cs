@@ -4,7 +4,6 @@ using RalnoVan.Inssider.Office.Interfaces;
 using RalnoVan.Infrastructure.Interfaces;
 using System.Diagnostics.CodeAnalysis;
 using RalnoVan.WiSpy.Interfaces;
-using RalnoVan.Inssider.Office.Leanalytics;
 using RalnoVan.WiSpy;
 
 namespace RalnoVan.Inssider.Office.ABTesting.Recording

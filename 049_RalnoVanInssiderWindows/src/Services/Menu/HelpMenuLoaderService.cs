@@ -1,4 +1,5 @@
 #region
+using RalnoVan.Provisioning.Windows.Services;
 
 using System;
 using RalnoVan.Inssider.Interfaces;
@@ -7,10 +8,11 @@ using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Inssider.Windows.Views;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Windows.Bootup;
+using RalnoVan.Infrastructure.Windows.Menu;
 using RalnoVan.Infrastructure.Windows.MenuManager;
+using RalnoVan.Infrastructure.Windows.Utilities;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.Provisioning.Services;
-using RalnoVan.Provisioning.Windows.Services;
 using RalnoVan.Networking;
 using RestSharp;
 using System.ComponentModel.Composition;

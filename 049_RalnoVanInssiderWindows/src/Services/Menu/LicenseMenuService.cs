@@ -1,6 +1,7 @@
 using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Windows.MenuManager;
+using RalnoVan.Inssider.Windows.Properties;
 using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Infrastructure.Windows.Services;
 using RalnoVan.Inssider.Windows.Views;
