@@ -15,6 +15,6 @@ namespace RalnoVan.Inssider.Windows.ViewModels
         /// Read-only pass-through: the current threshold always comes from SignalThresholdService
         /// at read time.
         /// </summary>
-        public int ItsSignalThreshold => _signalThresholdService.ItsThreshold;
+        public int ItsSignalThreshold => _signalThresholdService.ItsSignalThreshold;
     }
 }
