@@ -1,3 +1,4 @@
+using Chanalyzer.Infrastructure;
 using System.ComponentModel.Composition;
 using System.Windows.Input;
 using RalnoVan.Infrastructure;

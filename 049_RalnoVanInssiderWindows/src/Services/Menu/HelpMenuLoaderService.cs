@@ -1,4 +1,5 @@
 #region
+using RalnoVan.Provisioning.Windows.Services;
 
 using System;
 using RalnoVan.Inssider.Interfaces;
