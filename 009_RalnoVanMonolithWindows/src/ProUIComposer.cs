@@ -202,6 +202,4 @@ namespace RalnoVan.Monolith.Windows
         [Import]
         private SaveCaptureViewModel _saveCaptureViewModel;
     }
-
-    public enum Skin { Light, Dark }
 }

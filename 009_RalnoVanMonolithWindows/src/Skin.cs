@@ -1,0 +1,4 @@
+namespace RalnoVan.Monolith.Windows
+{
+    public enum Skin { Light, Dark }
+}
