@@ -16,6 +16,8 @@ using RalnoVan.ViewModel;
 
 namespace RalnoVan.Services
 {
+    using License = RalnoVan.LicenseModule.Models.License;
+    using Constants = RalnoVan.Chrome.Constants;
     /// <summary>
     /// Magpie updater that blocks the download for licences not entitled to updates and shows a
     /// renewal message instead.

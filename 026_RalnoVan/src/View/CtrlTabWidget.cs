@@ -21,7 +21,7 @@ using Point = System.Drawing.Point;
 using Rectangle = System.Drawing.Rectangle;
 using Region = System.Drawing.Region;
 using Size = System.Drawing.Size;
-using SystemColors = System.Windows.Forms.SystemColors;
+using SystemColors = System.Drawing.SystemColors;
 using TabControl = System.Windows.Forms.TabControl;
 using TableLayoutPanel = System.Windows.Forms.TableLayoutPanel;
 using MessageBox = System.Windows.MessageBox;
@@ -251,7 +251,7 @@ namespace RalnoVan.View
             // Hide rather than Close keeps the instance reusable for the next ShowTabWidget call.
             AnimateWindow(Handle, 100, 327680 + 16);
             Hide();
-            ((CompositePresentationEvent<TabSelectedEventArgs>)_eventAggregator.GetEvent<TabSelectedEvent>()).Publish(new TabSelectedEventArgs(Convert.ToInt32(_tblModeTabs.Controls[SelectedIndex].Tag.ToString(), CultureInfo.InvariantCulture), _tblModeTabs.Controls[SelectedIndex].Text.Trim(), ItsBogusKey));
+            ((BaseEvent<TabSelectedEventArgs>)_eventAggregator.GetEvent<TabSelectedEvent>()).Publish(new TabSelectedEventArgs(Convert.ToInt32(_tblModeTabs.Controls[SelectedIndex].Tag.ToString(), CultureInfo.InvariantCulture), _tblModeTabs.Controls[SelectedIndex].Text.Trim(), ItsBogusKey));
         }
         private void OnLabelClick(object sender, EventArgs e)
         {

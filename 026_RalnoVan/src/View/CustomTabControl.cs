@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using RalnoVan.Chrome;
 using RalnoVan.Event;
-using RalnoVan.Infrastructure.Commands;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Interface;
 using StyleProvider = RalnoVan.Chrome.StyleProvider;
@@ -97,13 +96,13 @@ namespace RalnoVan.View
         private void SubscribeEvents()
         {
             MouseUp += OnTabMouseUp;
-            ((CompositePresentationEvent<EventArgs>) _eventAggregator.GetEvent<ColorSchemeChangedEvent>()).Subscribe(OnColorSchemeChanged);
+            ((BaseEvent<EventArgs>) _eventAggregator.GetEvent<ColorSchemeChangedEvent>()).Subscribe(OnColorSchemeChanged);
         }
 
         private void UnsubscribeEvents()
         {
             MouseUp -= OnTabMouseUp;
-            ((CompositePresentationEvent<EventArgs>)_eventAggregator.GetEvent<ColorSchemeChangedEvent>()).Unsubscribe(OnColorSchemeChanged);
+            ((BaseEvent<EventArgs>)_eventAggregator.GetEvent<ColorSchemeChangedEvent>()).Unsubscribe(OnColorSchemeChanged);
         }
 
         /// <summary>
@@ -158,7 +157,7 @@ namespace RalnoVan.View
                             continue;
                         }
 
-                        ((CompositePresentationEvent<TabHeaderRightClickedEventArgs>)_eventAggregator.GetEvent<TabHeaderRightClickedEvent>()).Publish(new TabHeaderRightClickedEventArgs(tabPage, e.Location));
+                        ((BaseEvent<TabHeaderRightClickedEventArgs>)_eventAggregator.GetEvent<TabHeaderRightClickedEvent>()).Publish(new TabHeaderRightClickedEventArgs(tabPage, e.Location));
                         return;
                     }
 

@@ -8,6 +8,7 @@ using System.Windows.Input;
 
 namespace RalnoVan.ViewModel
 {
+    using License = RalnoVan.LicenseModule.Models.License;
     /// <summary>
     /// Backs the window shown when the support plan has lapsed. It links to the FAQ and to the
     /// renewal page for the cached product key.

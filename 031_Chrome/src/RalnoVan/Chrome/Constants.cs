@@ -1,0 +1,14 @@
+namespace RalnoVan.Chrome
+{
+    /// <summary>
+    /// Names the updater's windows and resources are known by.
+    /// </summary>
+    public static class Constants
+    {
+        /// <summary>Name of the updater's preferences window.</summary>
+        public const string PreferencesWindowName = "PreferencesWindow";
+
+        /// <summary>Resource key under which the logo dictionary is added to a window.</summary>
+        public const string RalnoVanLogoDictionaryName = "RalnoVanLogoDictionary";
+    }
+}
