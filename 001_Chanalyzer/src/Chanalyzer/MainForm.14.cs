@@ -18,7 +18,6 @@ using RalnoVan.WiFi.Windows.Views;
 using RalnoVan.WiSpy.Interfaces;
 using Ninject;
 using Application = System.Windows.Application;
-using WirelessLan = RalnoVan.Local.SweepDevice.Data.Models.WirelessLan;
 
 namespace Chanalyzer
 {
