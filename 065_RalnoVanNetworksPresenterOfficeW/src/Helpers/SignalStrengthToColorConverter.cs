@@ -1,4 +1,3 @@
-using RalnoVan.WiFi.Exceptions;
 using System.Windows.Data;
 using System.Windows.Media;
 

@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Models;
 using RalnoVan.ReportBuilder.Models;
-using RalnoVan.Inssider.Windows.UnilyticsLogging;
 using RalnoVan.Infrastructure.ViewModels;
 
 namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels

@@ -1,8 +1,6 @@
 using System.ComponentModel.Composition;
 using RalnoVan.Inssider;
-using RalnoVan.Inssider.NIC;
 using RalnoVan.Inssider.Office;
-using RalnoVan.Inssider.Settings;
 using RalnoVan.NetworksPresenter.Windows.ViewModels;
 using Microsoft.Practices.Prism.PubSubEvents;
 using RalnoVan.WiFi;

@@ -3,7 +3,6 @@ using System.Windows.Media;
 using RalnoVan.Inssider.Drawing;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.WiFi.Enums;
-using RalnoVan.Inssider.Windows.UserInterfaceHelpers;
 
 namespace RalnoVan.NetworksPresenter.Windows.Drawing
 {

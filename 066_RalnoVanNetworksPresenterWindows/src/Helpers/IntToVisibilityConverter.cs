@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Data;
 
-using RalnoVan.InSSIDer.AdapterProviders.Ndis;
 
 namespace RalnoVan.NetworksPresenter.Windows.Helpers
 {

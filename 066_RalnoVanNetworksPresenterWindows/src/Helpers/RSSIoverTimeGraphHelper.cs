@@ -6,7 +6,6 @@ using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;
 using RalnoVan.WiFi.Extensions;
 using Brushes = System.Windows.Media.Brushes;
-using RalnoVan.Infrastructure.AmendEvents.InssiderEvents;
 
 namespace RalnoVan.NetworksPresenter.Windows.Helpers
 {

@@ -3,7 +3,6 @@ using RalnoVan.NetworksPresenter.Windows.Controller;
 using RalnoVan.NetworksPresenter.Windows.Drawing;
 using RalnoVan.NetworksPresenter.Windows.Interfaces;
 using RalnoVan.NetworksPresenter.Windows.Models;
-using RalnoVan.Tonic.SweepDevice.Interfaces;
 using RalnoVan.WiSpy.Enums;
 using System;
 using System.Windows;

@@ -4,14 +4,12 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using RalnoVan.Infrastructure;
-using RalnoVan.Infrastructure.AmendEvents.InssiderEvents;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider;
 using RalnoVan.Inssider.Drawing;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Helpers;
 using RalnoVan.Inssider.Interfaces;
-using RalnoVan.Inssider.Extensions;
 using RalnoVan.Inssider.ViewModels;
 using RalnoVan.Inssider.Windows.Helpers;
 using RalnoVan.Inssider.Windows.Services;
@@ -24,7 +22,6 @@ using RalnoVan.WiFi.Extensions;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Services;
 using RalnoVan.WiFi.Models;
-using RalnoVan.WiFi.Models.Events;
 
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 {

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using RalnoVan.Local.WiSpy.Events;
-using RalnoVan.NetworksPresenter.Windows.Commands;
 using RalnoVan.NetworksPresenter.Windows.Controller;
 using RalnoVan.NetworksPresenter.Windows.Drawing;
 using RalnoVan.NetworksPresenter.Windows.Interfaces;
@@ -29,9 +28,7 @@ using RalnoVan.Tonic.Common.Interfaces;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFi.Core.Models;
-using RalnoVan.WiFiAnalytics.Core.Events;
 using RalnoVan.WiFiAnalytics.Models;
-using RalnoVan.Tonic.SweepDevice.Events;
 
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 {

@@ -1,8 +1,6 @@
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Drawing;
-using RalnoVan.Inssider.Perf;
 using RalnoVan.Infrastructure.ViewModels;
-using RalnoVan.NetworksPresenter.Windows.Events;
 using RalnoVan.NetworksPresenter.Windows.Helpers;
 using RalnoVan.NetworksPresenter.Windows.Models;
 using RalnoVan.NetworksPresenter.Windows.Views;
@@ -10,7 +8,6 @@ using RalnoVan.Windows;
 using RalnoVan.WiFi.Core;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
-using RalnoVan.WiFi.Core.Helpers;
 using RalnoVan.WiFi.Core.Interfaces;
 using SciChart.Charting.Model.ChartSeries;
 using SciChart.Charting.Model.DataSeries;

@@ -4,11 +4,8 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using RalnoVan.Infrastructure;
-using RalnoVan.Infrastructure.AmendEvents.InssiderEvents;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
-using RalnoVan.Inssider.DataManager;
-using RalnoVan.Inssider.DataManager.Enums;
 using RalnoVan.Inssider.Drawing;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Helpers;
@@ -21,14 +18,12 @@ using RalnoVan.Inssider.Windows.Interfaces;
 using RalnoVan.Inssider.Windows.Services;
 using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Inssider.Windows.Events;
-using RalnoVan.Inssider.Extensions;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.NetworksPresenter.Windows.Helpers;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Extensions;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;
-using RalnoVan.WiFi.Models.Events;
 
 
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Events;
-using RalnoVan.WiFi.Core.Model;
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;

@@ -7,11 +7,9 @@ using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Windows.Helpers;
 using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Inssider.Windows.Events;
-using RalnoVan.Infrastructure.AmendEvents.InssiderEvents;
 using RalnoVan.NetworksPresenter.Windows.Helpers;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Services;
-using RalnoVan.WiFi.Models.Events;
 using RalnoVan.Infrastructure.ViewModels;
 
 using System.ComponentModel.Composition;
