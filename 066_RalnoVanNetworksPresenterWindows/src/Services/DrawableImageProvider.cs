@@ -13,7 +13,7 @@ using SkiaSharp.Views.WPF;
 
 namespace RalnoVan.NetworksPresenter.Windows.Services
 {
-    public class DrawableImageProvider : IDrawableImageProvider
+    public class DrawableImageProvider : Interfaces.IDrawableImageProvider
     {
         private readonly TonicSweepDataProcessor itsSweepDataProcessor;
         private readonly WaterfallController itsWaterfallController;

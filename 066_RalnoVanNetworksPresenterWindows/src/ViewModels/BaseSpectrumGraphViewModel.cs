@@ -30,6 +30,8 @@ using RalnoVan.WiFiAnalytics.Models;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.WiSpy.Enums;
 using Microsoft.Practices.Prism.Commands;
+using IDrawableImageProvider = RalnoVan.NetworksPresenter.Windows.Interfaces.IDrawableImageProvider;
+using ChannelBand = RalnoVan.WiFi.Core.Enums.ChannelBand;
 
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 {

@@ -29,6 +29,7 @@ using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFi.Core.Models;
 using RalnoVan.WiFiAnalytics.Models;
+using IDrawableImageProvider = RalnoVan.NetworksPresenter.Windows.Interfaces.IDrawableImageProvider;
 
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 {

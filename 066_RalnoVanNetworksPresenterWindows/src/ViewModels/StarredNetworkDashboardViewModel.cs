@@ -23,9 +23,9 @@ using RalnoVan.WiFiAnalytics.Events;
 using RalnoVan.WiFiAnalytics.Interfaces;
 using RalnoVan.WiFiAnalytics.Models;
 using Microsoft.Practices.Prism.Commands;
-    using Microsoft.Practices.Prism.Commands; // inside the namespace: wins over RalnoVan.Inssider's DelegateCommand
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 {
+    using Microsoft.Practices.Prism.Commands; // inside the namespace: wins over RalnoVan.Inssider's DelegateCommand
     /// <summary>
     /// Dashboard state for the selected starred network group: radios split by band, configuration
     /// and performance observations, alias editing and feedback. It refreshes from the network
