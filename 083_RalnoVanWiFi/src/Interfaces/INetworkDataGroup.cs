@@ -30,6 +30,10 @@ namespace RalnoVan.WiFi.Interfaces
 		String ItsPhyTypesString { get; }
 		String ItsMembersSsids { get; }
 		Boolean ItsMemberConnectedFlag { get; }
+		/// <summary>
+		/// Clients of the members that report a count; null when no member reports one.
+		/// </summary>
+		Int32? ItsClientCount { get; }
 		string ItsAlias { get; set; }
 		/// <summary>
 		/// Groups that overlap with this one, filled by SetHarmonyInfo.

@@ -16,6 +16,11 @@ namespace RalnoVan.WiFi.Models
     private const uint LAST_TWO_GHZ_CHANNEL = 14;
 
     /// <summary>
+    /// Sum of the members' client counts; null when no member reports one.
+    /// </summary>
+    public int? ItsClientCount { get; protected set; }
+
+    /// <summary>
     /// Takes the members and works out the values shown for the whole group.
     /// </summary>
     protected AbstractNetworkDataGroup(string identifier, IEnumerable<IAccessPoint> members)
@@ -33,6 +38,8 @@ namespace RalnoVan.WiFi.Models
       ItsMaxDataRate = list.Count > 0 ? list.Max(m => m.ItsMaxDataRate) : 0;
       ItsMinDataRate = list.Count > 0 ? list.Min(m => m.ItsMinDataRate) : 0;
       ItsMemberConnectedFlag = list.Any(m => m.ItsConnectedFlag);
+      List<int> clientCounts = list.Where(m => m.ItsPhyTypeSettings.ItsClientCount.HasValue).Select(m => m.ItsPhyTypeSettings.ItsClientCount.Value).ToList();
+      ItsClientCount = clientCounts.Count > 0 ? clientCounts.Sum() : (int?)null;
       ItsSecurityList = new SortedSet<string>(list.Where(m => !string.IsNullOrEmpty(m.ItsSecurityString)).Select(m => m.ItsSecurityString));
       ItsSignal = list.Count > 0 ? list.Max(m => m.ItsRssiData.ItsLastReadRssi) : float.NegativeInfinity;
       ItsPhyTypes = list.SelectMany(m => m.ItsPhyTypes).Distinct().OrderBy(p => p, StringComparer.Ordinal).ToList();

@@ -48,5 +48,9 @@ namespace RalnoVan.WiFi.Models
     public List<double> SupportedDataRates { get { return ItsRates; } set { SetRates(value); } }
     public List<double> BasicRateSet { get; set; }
     public uint OperationalFrequencyInMhz { get; set; }
+    /// <summary>
+    /// Stations the access point says are associated; null when it does not say.
+    /// </summary>
+    public int? ItsClientCount { get; set; }
   }
 }

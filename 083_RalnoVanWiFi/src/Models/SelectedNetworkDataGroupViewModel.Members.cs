@@ -38,6 +38,7 @@ namespace RalnoVan.WiFi.Models
     public String ItsPhyTypesString { get { return ItsUnderlyingNetworkDataGroup.ItsPhyTypesString; } }
     public String ItsMembersSsids { get { return ItsUnderlyingNetworkDataGroup.ItsMembersSsids; } }
     public Boolean ItsMemberConnectedFlag { get { return ItsUnderlyingNetworkDataGroup.ItsMemberConnectedFlag; } }
+    public Int32? ItsClientCount { get { return ItsUnderlyingNetworkDataGroup.ItsClientCount; } }
     public HarmonyDataGroup ItsOverlappingHarmonyDataGroup { get { return ItsUnderlyingNetworkDataGroup.ItsOverlappingHarmonyDataGroup; } set { ItsUnderlyingNetworkDataGroup.ItsOverlappingHarmonyDataGroup = value; } }
     public HarmonyDataGroup ItsCoChannelHarmonyDataGroup { get { return ItsUnderlyingNetworkDataGroup.ItsCoChannelHarmonyDataGroup; } set { ItsUnderlyingNetworkDataGroup.ItsCoChannelHarmonyDataGroup = value; } }
     public String ItsMaskedIdentifier { get { return ItsUnderlyingNetworkDataGroup.ItsMaskedIdentifier; } }

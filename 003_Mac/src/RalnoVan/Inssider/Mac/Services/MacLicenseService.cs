@@ -33,7 +33,7 @@ namespace RalnoVan.Inssider.Mac.Services
         /// Library and Score licences are treated as invalid when registration is cancelled, which
         /// ends the app; any other type goes on to post-verify as usual.
         /// </summary>
-        protected override void CancelRegistrationEventHandler(License license) {
+        protected void CancelRegistrationEventHandler(License license) {
             if (license.ItsLicenseType == License.LicenseTypeEnum.Library || license.ItsLicenseType == License.LicenseTypeEnum.Score) {
                 HandleInvalidLicense(license);
             }
@@ -64,7 +64,7 @@ namespace RalnoVan.Inssider.Mac.Services
             base.PostVerifyLicense(license);
         }
 
-        protected override bool DeactivationRequested() {
+        protected bool DeactivationRequested() {
             // A "deactivate" user default set to true asks for deactivation; if the key is
             // missing, BoolForKey returns false.
             return NSUserDefaults.StandardUserDefaults.BoolForKey("deactivate");
