@@ -9,7 +9,8 @@ namespace RalnoVan.LicenseModule.Models
         /// The possible user privledge levels in terms of what features should be lit and how the application should act.
         /// </summary>
         public enum LicenseTypeEnum { None, Trial, Full, Enterprise, Subscription, Invalid, ValidNoGraceBase, ValidNoGraceEnterprise, Single, Server, NotAvailable, SubscriptionNotGenuine, TrialNotGenuine, Perpetual,
-            IntegratedEdition, IntegratedEditionTrial, IntegratedEditionExpired, UsageTrial, UsageFull, UsageExpired, MetaCare, MetaCareTrial, Unknown, NotLicensed, Business };
+            IntegratedEdition, IntegratedEditionTrial, IntegratedEditionExpired, UsageTrial, UsageFull, UsageExpired, MetaCare, MetaCareTrial, Unknown, NotLicensed, Business,
+            Pirated, Registered, Library, Score };
         /// <summary>
         /// Left null by every constructor and factory shown, so callers must check before use.
         /// </summary>
