@@ -183,7 +183,7 @@ namespace AppKit
 			SelectedRow = newRow;
 			if (changed)
 			{
-				(WeakDelegate as NSTableViewSource)?.SelectionDidChange(new NSNotification("NSTableViewSelectionDidChangeNotification"));
+				(WeakDelegate as NSTableViewSource)?.SelectionDidChange(new NSNotification("NSTableViewSelectionDidChangeNotification", this));
 			}
 		}
 

@@ -7,7 +7,7 @@ namespace RalnoVan.WiFi.Models
   /// <summary>
   /// A filtered list of groups, plus the count before filtering.
   /// </summary>
-  public class NetworkDataGroupCollectionInfo
+  public partial class NetworkDataGroupCollectionInfo
   {
     /// <summary>
     /// Count of the full collection, before any filter was applied.

@@ -4,8 +4,10 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using RalnoVan.Infrastructure.Drawing;
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Events;
 using RalnoVan.WiFi.Interfaces;
+using RalnoVan.WiFi.Models;
 
 namespace RalnoVan.WiFi.Services
 {
@@ -36,11 +38,19 @@ namespace RalnoVan.WiFi.Services
 			this.UpdateNetworkData((ApStoreEventArgs)null);
 		}
 
+		/// <summary>
+		/// Group counts of the last update before the filters were applied.
+		/// </summary>
+		private int ItsEssidGroupFullCount;
+		private int ItsRadioGroupFullCount;
+
 		private void UpdateEssidNetworks(ApStoreEventArgs args)
 		{
 			lock (ItsEssidGroupLock)
 			{
-				this.ItsEssidStore.NetworkDataGroups = this.FilterAndSetHarmony(this.ItsEssidStore.CreateNetworkDataGroups());
+				List<INetworkDataGroup> groups = this.ItsEssidStore.CreateNetworkDataGroups();
+				this.ItsEssidGroupFullCount = groups.Count;
+				this.ItsEssidStore.NetworkDataGroups = this.FilterAndSetHarmony(groups);
 			}
 		}
 
@@ -48,8 +58,22 @@ namespace RalnoVan.WiFi.Services
 		{
 			lock (ItsRadioGroupLock)
 			{
-				this.ItsRadioStore.NetworkDataGroups = this.FilterAndSetHarmony(this.ItsRadioStore.CreateNetworkDataGroups());
+				List<INetworkDataGroup> groups = this.ItsRadioStore.CreateNetworkDataGroups();
+				this.ItsRadioGroupFullCount = groups.Count;
+				this.ItsRadioStore.NetworkDataGroups = this.FilterAndSetHarmony(groups);
 			}
+		}
+
+		/// <summary>
+		/// Hands the filtered groups of the selected group type, and their count before filtering,
+		/// to the group tables.
+		/// </summary>
+		private void PublishSelectedTypeGroups()
+		{
+			bool radio = this.ItsSelectedGroupType == GroupType.Radio;
+			List<INetworkDataGroup> groups = radio ? this.GetAllRadioGroups() : this.GetAllEssidGroups();
+			int fullCount = radio ? this.ItsRadioGroupFullCount : this.ItsEssidGroupFullCount;
+			this.ItsEventAggregator.GetEvent<NetworkDataGroupAvailableEvent>().Publish(new NetworkDataGroupCollectionInfo(groups, (uint)fullCount));
 		}
 
 		private List<INetworkDataGroup> FilterAndSetHarmony(List<INetworkDataGroup> groups)

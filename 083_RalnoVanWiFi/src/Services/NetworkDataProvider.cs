@@ -261,6 +261,7 @@ namespace RalnoVan.WiFi.Services
 			this.ApplyColors();
 
 			this.ItsEventAggregator.GetEvent<DataUpdatedEvent>().Publish(new DataUpdatedEventHandlerArgs(this.GetAllEssidGroups(), this.GetAllRadioGroups(), this.ItsEssidStore.ItsEssidGroupLschChannels));
+			this.PublishSelectedTypeGroups();
 		}
 		/// <summary>
 		/// Only the scan-data subscription is removed. The filter-service handler and the timer are
