@@ -3,6 +3,7 @@ using AppKit;
 using Foundation;
 using RalnoVan.Inssider.Mac.Services;
 using System.ComponentModel.Composition;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 
 namespace Macssider

@@ -1,7 +1,6 @@
 using System;
 using Foundation;
 using RalnoVan.Inssider.Services;
-using RalnoVan.Inssider.Views;
 
 namespace RalnoVan.Inssider.Mac
 {
