@@ -116,7 +116,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Services
         }
 
         private void ProcessDataFromChannelScanStartToDateTime(DateTime inStartDateTime, DateTime inEndDateTime) {
-            ProcessChannelDetailsFromProvideDateTimeRange(itsWiFiCollectionsService.ChannelToChannelDetailsMap, inStartDateTime, inEndDateTime);
+            ProcessChannelDetailsFromProvideDateTimeRange(itsWiFiCollectionsService.ItsChannelDetailsCollection, inStartDateTime, inEndDateTime);
 		}
 		private void ProcessChannelDetailsFromProvideDateTimeRange(ConcurrentDictionary<Channel, ChannelDetails> inChannelToDetailsMap,
 													 				DateTime inStartDateTime, DateTime inEndDateTime) {

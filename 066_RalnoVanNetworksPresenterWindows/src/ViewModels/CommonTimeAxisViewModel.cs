@@ -63,7 +63,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             _navigationService = captureNavigationWindowService;
             // The int cast drops any fractional part of the timeframe, and the TimeSpan holds
             // whole seconds only; for example a timeframe of 90.7 gives 90 seconds.
-            _graphDataCaptureLength = new TimeSpan(0, 0, (int)_timeframeSynchronizer.Timeframe);
+            _graphDataCaptureLength = new TimeSpan(0, 0, (int)_timeframeSynchronizer.ItsTimeframeOption);
             _itsXAxisRange = new DoubleRange(0, _graphDataCaptureLength.TotalSeconds);
             // Placeholder range until the first timer tick replaces it.
             ItsTimeVisibleRange = DateRange.Today;
@@ -84,7 +84,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             // back one capture length, so its width is fixed.
             if(_scanningStateModel.IsViewingCapture)
             {
-                DateTime upperBound = _navigationService.NavigationFinalTime;
+                DateTime upperBound = _navigationService.ItsEndTime;
                 DateTime lowerBound = upperBound.Subtract(_graphDataCaptureLength);
 
                 ItsTimeVisibleRange = new DateRange(lowerBound, upperBound);
@@ -95,8 +95,8 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
                 // Otherwise the window spans the navigation initial to final times, and the X axis
                 // runs from 0 to that span in seconds; for example 10:00:00 to 10:02:00 gives 0 to
                 // 120.
-                DateTime lowerBound = _navigationService.NavigationInitialTime;
-                DateTime upperBound = _navigationService.NavigationFinalTime;
+                DateTime lowerBound = _navigationService.ItsStartTime;
+                DateTime upperBound = _navigationService.ItsEndTime;
                 TimeSpan visibleSpan = upperBound.Subtract(lowerBound);
                 ItsTimeVisibleRange = new DateRange(lowerBound, upperBound);
                 ItsXAxisRange = new DoubleRange(0, visibleSpan.TotalSeconds);

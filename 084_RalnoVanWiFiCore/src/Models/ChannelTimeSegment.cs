@@ -19,6 +19,11 @@ namespace RalnoVan.WiFi.Core.Models
 
         public TimeSpan ItsAirTimeSpan { get; private set; }
 
+        /// <summary>
+        /// ItsAirTimePercentage under the name the box plot reads.
+        /// </summary>
+        public double? ItsAirtimePercentage { get { return ItsAirTimePercentage; } set { ItsAirTimePercentage = value; } }
+
         public int ItsNonBeaconPacketCount { get; private set; }
 
         /// <summary>

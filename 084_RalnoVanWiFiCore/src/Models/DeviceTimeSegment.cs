@@ -6,7 +6,7 @@ namespace RalnoVan.WiFi.Core.Models
     /// One time step of an ESSID's history: its strongest signal and how many clients and
     /// devices it had.
     /// </summary>
-    public class DeviceTimeSegment : BaseTimeSegment
+    public class DeviceTimeSegment : TimeSegment
     {
         public DateTime ItsLastTimeSegment { get; set; }
 

@@ -13,7 +13,7 @@ namespace RalnoVan.WiFiAnalytics.Models
     /// constructor.
     /// </summary>
     [Export]
-    public class ScanningStateModel
+    public partial class ScanningStateModel
     {
         // Backfield Variables ************************************************
         private IEventAggregator mEventAggregator;
