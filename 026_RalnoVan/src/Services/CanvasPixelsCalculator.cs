@@ -95,7 +95,7 @@ namespace RalnoVan.Services
         /// </summary>
         public bool BssidIsFullyInView(IAccessPoint bssid)
         {
-            float centerFreq = bssid.CenterFrequency();
+            float centerFreq = ChannelConverter.ChannelToCenterFrequencyMhz(bssid.ItsPhyTypeSettings);
             float halfWidth = ChannelConverter.ChannelToChannelWidthMhz(bssid.ItsPhyTypeSettings)/2;
             bool lowerBoundsCheck = (centerFreq - halfWidth) < ItsFrequencyDescriptor.ItsMinFrequencyMhz;
             bool upperBoundsCheck = (centerFreq + halfWidth) > ItsFrequencyDescriptor.ItsMaxFrequencyMhz;

@@ -349,7 +349,7 @@ namespace RalnoVan.View
             this.ItsXAxisDescriptor.ItsTickMarkControl = TickMarkControl.Centered;
             // Wi-Fi labels use the channel string and centred ticks; the other channel styles
             // below use the channel number with bordering ticks.
-            foreach (var channel in ChannelFactory.GetPartialChannelsWithRange(ChannelBand.All, this.ItsFrequencyDescriptor.ItsMinFrequencyMhz, this.ItsFrequencyDescriptor.ItsMaxFrequencyMhz))
+            foreach (var channel in RalnoVan.WiFi.Services.ChannelFactory.GetPartialChannelsWithRange(ChannelBand.All, this.ItsFrequencyDescriptor.ItsMinFrequencyMhz, this.ItsFrequencyDescriptor.ItsMaxFrequencyMhz))
             {
                 this.ItsXAxisDescriptor
                     .Add(channel.ItsChannelString, channel.ItsCenterFreqMhz, channel.ItsChannelWidthMhz);
@@ -361,7 +361,7 @@ namespace RalnoVan.View
         {
             this.ItsXAxisDescriptor.ItsUnitString = @"ZigBee MHz";
             this.ItsXAxisDescriptor.ItsTickMarkControl = TickMarkControl.Bordering;
-            foreach (var channel in ChannelFactory.GetPartialChannelsWithRange(ChannelBand.Zigbee, this.ItsFrequencyDescriptor.ItsMinFrequencyMhz, this.ItsFrequencyDescriptor.ItsMaxFrequencyMhz))
+            foreach (var channel in RalnoVan.WiFi.Services.ChannelFactory.GetPartialChannelsWithRange(ChannelBand.Zigbee, this.ItsFrequencyDescriptor.ItsMinFrequencyMhz, this.ItsFrequencyDescriptor.ItsMaxFrequencyMhz))
             {
                 this.ItsXAxisDescriptor
                     .Add(
@@ -376,7 +376,7 @@ namespace RalnoVan.View
         {
             this.ItsXAxisDescriptor.ItsUnitString = @"Bluetooth Classic MHz";
             this.ItsXAxisDescriptor.ItsTickMarkControl = TickMarkControl.Bordering;
-            foreach (var channel in ChannelFactory.GetPartialChannelsWithRange(ChannelBand.BluetoothClassic, this.ItsFrequencyDescriptor.ItsMinFrequencyMhz, this.ItsFrequencyDescriptor.ItsMaxFrequencyMhz))
+            foreach (var channel in RalnoVan.WiFi.Services.ChannelFactory.GetPartialChannelsWithRange(ChannelBand.BluetoothClassic, this.ItsFrequencyDescriptor.ItsMinFrequencyMhz, this.ItsFrequencyDescriptor.ItsMaxFrequencyMhz))
             {
                 this.ItsXAxisDescriptor
                     .Add(
@@ -391,7 +391,7 @@ namespace RalnoVan.View
         {
             this.ItsXAxisDescriptor.ItsUnitString = @"Bluetooth LE MHz";
             this.ItsXAxisDescriptor.ItsTickMarkControl = TickMarkControl.Bordering;
-            foreach (var channel in ChannelFactory.GetPartialChannelsWithRange(ChannelBand.BluetoothLe, this.ItsFrequencyDescriptor.ItsMinFrequencyMhz, this.ItsFrequencyDescriptor.ItsMaxFrequencyMhz))
+            foreach (var channel in RalnoVan.WiFi.Services.ChannelFactory.GetPartialChannelsWithRange(ChannelBand.BluetoothLe, this.ItsFrequencyDescriptor.ItsMinFrequencyMhz, this.ItsFrequencyDescriptor.ItsMaxFrequencyMhz))
             {
                 this.ItsXAxisDescriptor
                     .Add(

@@ -17,6 +17,10 @@ namespace RalnoVan.WiFi.Enums
 		NineHundredMhzIsm,
 		Unknown,
 		SixGhz,
+		All,
+		Zigbee,
+		BluetoothClassic,
+		BluetoothLe,
 		TwoPointFourG = TwoGhz, FiveGHz = FiveGhz, Undefined = Unknown,
 	}
 }

@@ -5,7 +5,7 @@ namespace RalnoVan.WiFi.Models
   /// <summary>
   /// Frequency span of one channel, in MHz, between the min and max edges.
   /// </summary>
-  public class Channel
+  public partial class Channel
   {
     public float ItsCenterFreqMhz { get; private set; }
     public float ItsMaxFreqMhz { get; private set; }

@@ -4,7 +4,7 @@ using RalnoVan.WiFi.Models;
 
 namespace RalnoVan.WiFi.Services
 {
-    public class ChannelFactory
+    public partial class ChannelFactory
     {
         /// <summary>
         /// Static caches shared across the process, built once and reused.
