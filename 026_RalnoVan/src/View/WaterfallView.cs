@@ -181,7 +181,7 @@ namespace RalnoVan.View
             yAxisDescriptor.ItsMaxValue = totalSeconds;
             yAxisDescriptor.ItsDefaultLabelColor = context.ItsColorScheme.ItsAxisLabelColor;
             yAxisDescriptor.ItsUnitString = "";
-            yAxisDescriptor.ItsTickMarkControl = RalnoVan.Enum.TickMarkControl.Centered;
+            yAxisDescriptor.ItsTickMarkControl = TickMarkControl.Centered;
             ItsYAxisDescriptor = yAxisDescriptor;
             CalculateYAxisStepSize(context, totalSeconds);
             System.DateTime date = GetFirstLabelTime();
@@ -377,7 +377,7 @@ namespace RalnoVan.View
             {
                 float frequencyMhz = MhzAtAbsolutePixel(ItsViewContext.ItsRectangle, e.X);
                 ItsSelectedMarker.ItsFrequencyMhz = ClipFrequencyToFrequencyDescriptor(frequencyMhz);
-                ((RalnoVan.Infrastructure.Events.CompositePresentationEvent<System.EventArgs>)_eventAggregator.GetEvent<RalnoVan.Event.MarkerChangedEvent>()).Publish(System.EventArgs.Empty);
+                ((RalnoVan.Infrastructure.Events.BaseEvent<System.EventArgs>)_eventAggregator.GetEvent<RalnoVan.Event.MarkerChangedEvent>()).Publish(System.EventArgs.Empty);
             }
             base.OnMouseMove(e);
         }
