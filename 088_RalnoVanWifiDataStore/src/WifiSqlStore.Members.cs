@@ -57,16 +57,5 @@ namespace RalnoVan.WifiDataStore
                 ItsInformationElements = informationElements
             };
         }
-
-        /// <summary>
-        /// The event data keeps its collection behind a private setter and has no constructor that
-        /// takes one, so the collection is set through reflection.
-        /// </summary>
-        private static NewAliasCollectionEventArgs NewAliasCollectionArgs(Dictionary<ulong, string> aliases)
-        {
-            var eventArgs = new NewAliasCollectionEventArgs();
-            typeof(NewAliasCollectionEventArgs).GetProperty("ItsAliasCollection").SetValue(eventArgs, aliases, null);
-            return eventArgs;
-        }
     }
 }

@@ -873,7 +873,7 @@ namespace RalnoVan.WifiDataStore
             }
             // This instance is itself subscribed to NewAliasCollectionEvent. The event is raised
             // even after a read error, carrying whatever was read up to that point.
-            _EventAggregator.GetEvent<NewAliasCollectionEvent>().Raise(NewAliasCollectionArgs(_DeviceHashToAliasCache));
+            _EventAggregator.GetEvent<NewAliasCollectionEvent>().Raise(new NewAliasCollectionEventArgs(_DeviceHashToAliasCache));
         }
 
         /// <summary>

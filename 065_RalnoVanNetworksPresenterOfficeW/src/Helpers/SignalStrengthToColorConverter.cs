@@ -1,3 +1,4 @@
+using RalnoVan.WiFi.Exceptions;
 using System.Windows.Data;
 using System.Windows.Media;
 

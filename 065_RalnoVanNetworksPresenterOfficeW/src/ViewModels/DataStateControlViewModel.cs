@@ -1,4 +1,5 @@
 using System.Windows.Input;
+using RalnoVan.Infrastructure.Commands;
 
 namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels {
     using System.ComponentModel.Composition;

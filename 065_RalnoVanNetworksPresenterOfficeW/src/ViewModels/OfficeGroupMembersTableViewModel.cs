@@ -1,5 +1,6 @@
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
+using RalnoVan.Infrastructure.Windows.Resources;
 using RalnoVan.Inssider;
 using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.Inssider.Windows.Resources;

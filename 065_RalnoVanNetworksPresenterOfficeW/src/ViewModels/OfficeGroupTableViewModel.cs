@@ -1,7 +1,9 @@
 using System.ComponentModel.Composition;
 using System.Linq.Expressions;
 using RalnoVan.Inssider;
+using RalnoVan.Inssider.NIC;
 using RalnoVan.Inssider.Office;
+using RalnoVan.Inssider.Settings;
 using RalnoVan.NetworksPresenter.Windows.ViewModels;
 using RalnoVan.ReportBuilder;
 using RalnoVan.ReportBuilder.Models;

@@ -11,6 +11,7 @@ using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Models;
 using RalnoVan.Inssider.Services;
+using RalnoVan.Inssider.Windows.Messages;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.WiSpy.Services;
 

@@ -3,6 +3,7 @@ using System.Windows.Media;
 using RalnoVan.Inssider.Drawing;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.WiFi.Enums;
+using RalnoVan.Inssider.Windows.UserInterfaceHelpers;
 
 namespace RalnoVan.NetworksPresenter.Windows.Drawing
 {

@@ -8,6 +8,7 @@ using RalnoVan.Inssider.Helpers;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Models;
 using RalnoVan.Inssider.Services;
+using RalnoVan.Inssider.Settings;
 using RalnoVan.Inssider.Windows.Services;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Interfaces;

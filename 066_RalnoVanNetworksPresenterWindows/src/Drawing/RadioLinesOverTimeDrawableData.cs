@@ -6,6 +6,7 @@ using RalnoVan.Inssider.Drawing;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Helpers;
 using RalnoVan.Inssider.Interfaces;
+using RalnoVan.Inssider.Settings;
 using RalnoVan.Inssider.Windows.Services;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Interfaces;

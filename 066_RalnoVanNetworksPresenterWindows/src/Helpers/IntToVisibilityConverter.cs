@@ -3,6 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Data;
 
+using RalnoVan.InSSIDer.AdapterProviders.Ndis;
 
 namespace RalnoVan.NetworksPresenter.Windows.Helpers
 {

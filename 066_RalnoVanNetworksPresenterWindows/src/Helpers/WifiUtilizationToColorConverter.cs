@@ -1,3 +1,4 @@
+using RalnoVan.Inssider.Utilization;
 using RalnoVan.Inssider.Windows;
 using System.Windows.Data;
 using System.Windows.Media;

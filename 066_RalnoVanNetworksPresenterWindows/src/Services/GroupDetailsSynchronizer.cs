@@ -7,6 +7,7 @@ using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.NetworksPresenter.Windows.ViewModels;
 using RalnoVan.WiFi.Enums;
+using RalnoVan.WiFi.Models.Events;
 using Microsoft.Practices.Prism.Regions;
 
 namespace RalnoVan.NetworksPresenter.Windows.Services

@@ -3,6 +3,7 @@ using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Windows;
 using RalnoVan.Inssider.Windows.Events;
+using RalnoVan.Networking.Interfaces;
 using RalnoVan.Tonic.Common.Events;
 using RalnoVan.Tonic.Common.Interfaces;
 using RalnoVan.Tonic.Common.Utilities;

@@ -1,13 +1,16 @@
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Inssider.Events;
+using RalnoVan.Inssider.Extensions;
 using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.Inssider.Windows.Interfaces;
 using RalnoVan.NetworksPresenter.Windows.Models;
 using RalnoVan.NetworksPresenter.Windows.Services;
 using RalnoVan.Tonic.Common.Events;
+using RalnoVan.Tonic.Common.Extensions;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
+using RalnoVan.WiFi.Core.Extensions;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
 using RalnoVan.WiFiAnalytics.Events;

@@ -1,14 +1,17 @@
 using RalnoVan.Cloud.Core;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
+using RalnoVan.Inssider.Base.Graphs;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.NetworksPresenter.Windows.Drawing;
 using RalnoVan.NetworksPresenter.Windows.Helpers;
 using RalnoVan.NetworksPresenter.Windows.Views;
+using RalnoVan.NetworksPresenter.Windows.Views.Dashboard;
 using RalnoVan.UnilyticsLogger;
 
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
+using RalnoVan.WiFi.Core.Helpers;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
 using RalnoVan.WiFiAnalytics.Events;

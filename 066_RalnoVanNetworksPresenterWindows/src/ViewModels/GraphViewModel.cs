@@ -7,6 +7,7 @@ using RalnoVan.Inssider.Events;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Tonic.Common.Enums;
+using RalnoVan.WiFi.Core.Collections;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.Tonic.Common.Events;
 using RalnoVan.WiFi.Core.Events;

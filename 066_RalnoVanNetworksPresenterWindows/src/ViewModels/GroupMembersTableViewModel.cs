@@ -13,6 +13,7 @@ using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;
+using RalnoVan.WiFi.Models.Events;
 using RalnoVan.WiFi.Services;
 using RalnoVan.Infrastructure.ViewModels;
 

@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.ComponentModel.Composition;
+using RalnoVan.NetworksPresenter.Windows.Converters;
 using RalnoVan.NetworksPresenter.Windows.ViewModels;
 using RalnoVan.WiFi.Core.Interfaces;
 

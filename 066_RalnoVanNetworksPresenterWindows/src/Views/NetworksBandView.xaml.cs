@@ -1,4 +1,5 @@
 using RalnoVan.Inssider.Services;
+using RalnoVan.Inssider.Tools;
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.NetworksPresenter.Windows.Services;

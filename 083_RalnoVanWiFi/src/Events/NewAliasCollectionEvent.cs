@@ -8,7 +8,7 @@ namespace RalnoVan.WiFi.Events
     /// Event data for a whole set of aliases loaded at once, keyed by radio hardware address as
     /// ulong.
     /// </summary>
-    public class NewAliasCollectionEventArgs : EventArgs
+    public partial class NewAliasCollectionEventArgs : EventArgs
     {
         public Dictionary<ulong, string> ItsAliasCollection { get; private set; }
     }
