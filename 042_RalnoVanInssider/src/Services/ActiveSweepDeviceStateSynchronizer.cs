@@ -46,7 +46,7 @@ namespace RalnoVan.Inssider.Services
             eventAggregator.GetEvent<ActiveDeviceWillSwapEvent>().Subscribe(DeviceWillSwapHandler);
             // The true argument asks the aggregator to keep a strong reference to the handler.
             eventAggregator.GetEvent<ActiveDeviceDidSwapEvent>().Subscribe(DeviceDidSwapHandler, true);
-            ((CompositePresentationEvent<List<ISweepDevice>>)eventAggregator.GetEvent<InitialHidDeviceEnumerationCompletedEvent>()).Subscribe(InitialHidDeviceEnumerationCompletedHandler);
+            ((BaseEvent<List<ISweepDevice>>)eventAggregator.GetEvent<InitialHidDeviceEnumerationCompletedEvent>()).Subscribe(InitialHidDeviceEnumerationCompletedHandler);
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using RalnoVan.Inssider.Windows.Enums;
+using RalnoVan.WiFiScanner.Windows.Enums;
 
 namespace RalnoVan.Inssider.Windows.Converters
 {

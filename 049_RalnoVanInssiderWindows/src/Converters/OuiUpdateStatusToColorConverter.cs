@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Windows.Data;
 using System.Windows.Media;
 using RalnoVan.Inssider.Windows.Enums;
+using RalnoVan.WiFiScanner.Windows.Enums;
 
 namespace RalnoVan.Inssider.Windows.Converters
 {

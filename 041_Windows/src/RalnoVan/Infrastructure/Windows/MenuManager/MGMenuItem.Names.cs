@@ -8,6 +8,13 @@ namespace RalnoVan.Infrastructure.Windows.MenuManager;
 public partial class MGMenuItem
 {
 	/// <summary>
+	/// For callers that set the item's members in an object initializer.
+	/// </summary>
+	public MGMenuItem()
+	{
+	}
+
+	/// <summary>
 	/// The item's weight: the comparer puts heavier items first.
 	/// </summary>
 	public int Index => ItsWeight;
