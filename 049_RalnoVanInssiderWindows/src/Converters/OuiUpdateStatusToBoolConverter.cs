@@ -21,7 +21,7 @@ namespace RalnoVan.Inssider.Windows.Converters
 
             OuiUpdateStatusEnum val;
             // Case-insensitive. An unparsable value leaves val at the enum default.
-            Enum.TryParse(value.ToString(), true, out val);
+            System.Enum.TryParse(value.ToString(), true, out val);
 
             if (returnInvert)
                 return val == OuiUpdateStatusEnum.Updating; //Used for closing buttons on dialog so user cant close in middle of update

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Windows.Data;
 using System.Windows.Media;
 using RalnoVan.Inssider.Windows.Enums;
-using RalnoVan.WiFiScanner.Windows.Enums;
 
 namespace RalnoVan.Inssider.Windows.Converters
 {

@@ -162,7 +162,7 @@ namespace RalnoVan.Inssider.Windows.ViewModels
             // A failure leaves the updated flag untouched, shows the status on a second toast line
             // and resets progress to 0 for the next attempt.
             ItsIsUpdatingFlag = false;
-            ItsEventAggregator.GetEvent<ToastEvent>().Publish($"Update Failed...\n{errorStatus}");
+            ItsEventAggregator.GetEvent<ToastEvent>().Publish(new NotificationEventArgs($"Update Failed...\n{errorStatus}"));
             ItsProgress = 0;
         }
 

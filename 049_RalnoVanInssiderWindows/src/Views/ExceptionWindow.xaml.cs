@@ -16,7 +16,7 @@ namespace RalnoVan.Inssider.Windows.Views
             InitializeComponent();
             // If the "_appTitle" resource is missing, the indexer yields null and "Application" is
             // used, so both the message and the title always have a name.
-            var appName = App.Current.Resources["_appTitle"] ?? "Application";
+            var appName = Application.Current.Resources["_appTitle"] ?? "Application";
             Message.Text = $"{appName} needs to close because of an unexpected error. This crash report will help us fix the issue.";
             Title = $"{appName} Crash Report";
         }

@@ -1,7 +1,6 @@
 using System.Media;
 using System.Windows;
 using System.Windows.Controls;
-using RalnoVan.Infrastructure.Globalization;
 
 namespace RalnoVan.Infrastructure.Windows.Sparkle
 {
