@@ -21,5 +21,25 @@ namespace RalnoVan.Infrastructure.Drawing
         {
             return FromArgb(255, r, g, b);
         }
+
+        public static bool operator ==(Color left, Color right)
+        {
+            return left.A == right.A && left.R == right.R && left.G == right.G && left.B == right.B;
+        }
+
+        public static bool operator !=(Color left, Color right)
+        {
+            return !(left == right);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Color && this == (Color)obj;
+        }
+
+        public override int GetHashCode()
+        {
+            return (A << 24) | (R << 16) | (G << 8) | B;
+        }
     }
 }
