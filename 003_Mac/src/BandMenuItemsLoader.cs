@@ -52,7 +52,7 @@ internal class BandMenuItemsLoader : IViewMenuItemsLoader
       if (_ghz5MenuItem.State != NSCellStateValue.Off)
       {
         string error;
-        if (!_networkDataGroupFilterService.TryAddingBandFilter(ChannelBand.TwoDotFourGhz.ToString(), out error))
+        if (!_networkDataGroupFilterService.TryAddingBandFilter(ChannelBand.TwoGhz.ToString(), out error))
         {
           // If the filter service rejects the filter, the item stays checked and no event is
           // published.
@@ -68,7 +68,7 @@ internal class BandMenuItemsLoader : IViewMenuItemsLoader
     }
     else
     {
-      _networkDataGroupFilterService.RemoveBandFilter(ChannelBand.TwoDotFourGhz.ToString());
+      _networkDataGroupFilterService.RemoveBandFilter(ChannelBand.TwoGhz.ToString());
       _ghz24MenuItem.State = NSCellStateValue.On;
     }
 

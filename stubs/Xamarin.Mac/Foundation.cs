@@ -88,6 +88,8 @@ namespace Foundation
 		public string Value { get; private set; }
 		public CoreText.CTStringAttributes Attributes { get; private set; }
 		public NSDictionary Dictionary { get; private set; }
+		/// <summary>Nothing is laid out here, so a string measures empty.</summary>
+		public CoreGraphics.CGSize Size { get { return CoreGraphics.CGSize.Empty; } }
 		public override string ToString() { return Value; }
 	}
 

@@ -20,6 +20,7 @@ namespace System
 		public static implicit operator nfloat(float v) { return new nfloat(v); }
 		public static implicit operator nfloat(double v) { return new nfloat(v); }
 		public static implicit operator nfloat(int v) { return new nfloat(v); }
+		public static implicit operator nfloat(byte v) { return new nfloat(v); }
 		public static implicit operator nfloat(long v) { return new nfloat(v); }
 		public static implicit operator nfloat(uint v) { return new nfloat(v); }
 		public static implicit operator nfloat(nint v) { return new nfloat(v.Value); }

@@ -12,17 +12,17 @@ namespace RalnoVan.License.Mac.Services
 
     public class MacRegistryIO : IRegistryIO
     {
-        public string ReadFromRegistry(string regPath, string key, RegistryType registryType = RegistryType.User)
+        public string ReadFromRegistry(string regPath, string key, RegistryType registryType = RegistryType.CurrentUser)
 		{
 			// Callers get null for every key and path, the same as a missing entry.
 			return null;
 		}
 
-        public void WriteToRegistry(string regPath, string key, string value, RegistryType registryType = RegistryType.User)
+        public void WriteToRegistry(string regPath, string key, string value, RegistryType registryType = RegistryType.CurrentUser)
 		{
 		}
 
-        public void DeleteRegistryEntry(string regPath, RegistryType registryType = RegistryType.User)
+        public void DeleteRegistryEntry(string regPath, RegistryType registryType = RegistryType.CurrentUser)
 		{
 		}
     }

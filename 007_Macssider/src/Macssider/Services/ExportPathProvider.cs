@@ -2,6 +2,7 @@ using AppKit;
 using System.ComponentModel.Composition;
 using System.Threading.Tasks;
 using RalnoVan.Inssider.Office.Interfaces;
+using RalnoVan.Inssider.Interfaces;
 
 namespace Macssider.Services
 {

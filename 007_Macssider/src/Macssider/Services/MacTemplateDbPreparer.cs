@@ -1,5 +1,6 @@
 using System.ComponentModel.Composition;
 using RalnoVan.Inssider.Office.Interfaces;
+using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Office.Services;
 using RalnoVan.WiFi.Services;
 using RalnoVan.Infrastructure.Mac.Services;
