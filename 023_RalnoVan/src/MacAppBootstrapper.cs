@@ -9,7 +9,6 @@ using RalnoVan.Inssider;
 using RalnoVan.Inssider.Drawing;
 using RalnoVan.Inssider.Mac.Services;
 using RalnoVan.Inssider.Services;
-using RalnoVan.Inssider.Settings;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.Provisioning.Mac.Services;
 using RalnoVan.WiFi.Enums;
@@ -19,9 +18,7 @@ using RalnoVan.WiSpy.Services;
 using Foundation;
 using System.Reflection;
 using System.IO;
-using RalnoVan.NetworksPresenter.Mac.Presenters;
 using CoreGraphics;
-using RalnoVan.NetworksPresenter.Mac.Helpers;
 
 internal class MacAppBootstrapper : BaseBootstrapper
 {
