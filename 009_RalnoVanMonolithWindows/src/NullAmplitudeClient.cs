@@ -3,7 +3,7 @@ using RestSharp;
 
 namespace RalnoVan.Monolith.Windows
 {
-	public class NullAmplitudeClient : IUnilyticsLoggerClient
+	public partial class NullAmplitudeClient : IUnilyticsLoggerClient
 	{
 	}
 }
