@@ -1,6 +1,7 @@
 using System.ComponentModel.Composition;
 using System.Windows.Controls;
 using RalnoVan.InssiderPro.ViewModels;
+using RalnoVan.Monolith.Windows.ViewModels;
 
 namespace RalnoVan.InssiderPro.Views
 {
