@@ -6,6 +6,7 @@ using RalnoVan.Inssider.Windows.Interfaces;
 using RalnoVan.WiFiAnalytics.Events;
 using RalnoVan.Capture.Pcap.Interfaces;
 using RalnoVan.WiFiAnalytics.Models;
+using RalnoVan.WiFiAnalytics.Interfaces;
 
 namespace RalnoVan.Monolith.Windows.Services
 {
