@@ -32,6 +32,19 @@ namespace RalnoVan.Infrastructure.ViewModels
         }
 
         /// <summary>
+        /// The name other view models of the project call OnPropertyChanged by; the same.
+        /// </summary>
+        protected void NotifyPropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            RaisePropertyChanged(propertyName);
+        }
+
+        protected void NotifyPropertyChanged<T>(Expression<Func<T>> propertyExpression)
+        {
+            RaisePropertyChanged(propertyExpression);
+        }
+
+        /// <summary>
         /// Stores the value and raises the property only when the value differs.
         /// </summary>
         protected bool SetProperty<T>(ref T storage, T value, [CallerMemberName] string propertyName = null)
