@@ -1,9 +1,7 @@
 using System.ComponentModel.Composition;
 using System.Linq.Expressions;
 using RalnoVan.Inssider;
-using RalnoVan.Inssider.NIC;
 using RalnoVan.Inssider.Office;
-using RalnoVan.Inssider.Settings;
 using RalnoVan.NetworksPresenter.Windows.ViewModels;
 using RalnoVan.ReportBuilder;
 using RalnoVan.ReportBuilder.Models;
@@ -18,7 +16,7 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels
     /// IReportDelegate contract.
     /// </summary>
     [Export]
-    public class OfficeGroupTableViewModel : GroupTableViewModel, IReportDelegate
+    public partial class OfficeGroupTableViewModel : GroupTableViewModel, IReportDelegate
     {
 
     }
