@@ -6,10 +6,7 @@ using RalnoVan.Inssider;
 using RalnoVan.Inssider.Services;
 using RalnoVan.WiFi;
 using RalnoVan.Infrastructure.Interfaces;
-using RalnoVan.Infrastructure.Filters;
 using RalnoVan.Infrastructure;
-using RalnoVan.Infrastructure.Localization;
-using RalnoVan.Infrastructure.Validation;
 using RalnoVan.Infrastructure.Windows;
 
 namespace Inssider.Filters.Windows.ViewModels
