@@ -3,7 +3,7 @@ using RalnoVan.Infrastructure.Interfaces;
 
 namespace RalnoVan.Chrome
 {
-    public class StyleProvider
+    public partial class StyleProvider
     {
         public IImageScheme ItsDispalyImageScheme { get; set; }
 
