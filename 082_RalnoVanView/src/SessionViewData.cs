@@ -3,7 +3,7 @@ namespace RalnoVan.View
 	/// <summary>
 	/// This is a structure to hold the values for the Session View table.
 	/// </summary>
-    public struct SessionViewData
+    public partial struct SessionViewData
     {
 		/// <summary>
 		/// This is a struct, so it is copied on assignment and edits to a copy never reach the

@@ -1,0 +1,38 @@
+namespace RalnoVan.View {
+    using System.Drawing;
+
+    /// <summary>
+    ///   Keys the views read that the generated class lacks. Their .resx is not in the first commit:
+    ///   an image is a blank placeholder, a string returns an opaque key of its own (its name).
+    /// </summary>
+    internal sealed partial class Resources {
+
+        private static Bitmap Blank() {
+            return new Bitmap(1, 1);
+        }
+
+        internal static Bitmap ExclamIcon => Blank();
+
+        internal static Bitmap LongGripOff => Blank();
+
+        internal static Bitmap SortAscending => Blank();
+
+        internal static Bitmap SortDescending => Blank();
+
+        internal static Bitmap warning => Blank();
+
+        internal static string NotesTooltipBack => nameof(NotesTooltipBack);
+
+        internal static string NotesTooltipDelete => nameof(NotesTooltipDelete);
+
+        internal static string NotesTooltipEdit => nameof(NotesTooltipEdit);
+
+        internal static string NotesTooltipJumpTo => nameof(NotesTooltipJumpTo);
+
+        internal static string NotesTooltipNext => nameof(NotesTooltipNext);
+
+        internal static string NotesTooltipSend => nameof(NotesTooltipSend);
+
+        internal static string SessionManager_delete_confirm => nameof(SessionManager_delete_confirm);
+    }
+}
