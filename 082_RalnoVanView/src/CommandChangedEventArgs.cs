@@ -6,7 +6,7 @@ namespace RalnoVan.View
     /// Carries the player state for a command-changed event. The state is fixed when the event is
     /// created.
     /// </summary>
-    public class CommandChangedEventArgs : EventArgs
+    public partial class CommandChangedEventArgs : EventArgs
     {
         public CommandChangedEventArgs(PlayerState state)
         {

@@ -15,6 +15,7 @@ namespace RalnoVan.View
 		SettingTimeSpan = 4,
 		MovingHead = 5,
 		ResettingTail = 6,
-		Rewinding = 7
+		Rewinding = 7,
+		Play = 8, Pause = 9, Rewind = 10, PlayToCurrent = 11, Resume = 12
 	}
 }

@@ -6,6 +6,7 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Model.Events;
 using RalnoVan.Model.Interface;
 using RalnoVan.UnilyticsLogger.Interfaces;
+using RalnoVan.View;
 
 namespace RalnoVan.Services
 {

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using log4net;
 using log4net.Config;
 using RalnoVan.Diagnostics;
-using TimeCourseGraph;
+using static RalnoVan.View.TimeCourseGraph;
 
 namespace RalnoVan.View
 {
@@ -109,7 +109,7 @@ namespace RalnoVan.View
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			DrawMe(e.Graphics, ColorSchemes.Instance.MyDisplayScheme);
+			DrawMe(e.Graphics, ColorSchemes.Instance.ItsDisplayScheme);
 		}
 
 
@@ -266,7 +266,7 @@ namespace RalnoVan.View
             SuspendLayout();
             AutoScaleDimensions = new SizeF(6F, 13F);
             AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            BackColor = ColorSchemes.Instance.MyDisplayScheme.GraphBackColor;
+            BackColor = ColorSchemes.Instance.ItsDisplayScheme.GraphBackColor;
             Name = "NetworksLegend";
             Size = new Size(162, 207);
             ResumeLayout(false);

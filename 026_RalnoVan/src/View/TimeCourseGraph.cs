@@ -486,7 +486,7 @@ namespace RalnoVan.View
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			Rectangle myRect = GetMyRectangle(e.Graphics, Width, Height);
-			DrawGraph(e.Graphics, myRect, ColorSchemes.Instance.MyDisplayScheme);
+			DrawGraph(e.Graphics, myRect, ColorSchemes.Instance.ItsDisplayScheme);
 		}
 
 		/// <summary>

@@ -1,0 +1,17 @@
+// The string resources of the spectrum program's core (026) that its built classes read. Their .resx is
+// not in the first commit: each lookup returns an opaque key of its own (its name), never a guessed text.
+namespace RalnoVan.Properties
+{
+	internal static class Resources
+	{
+		internal static string FAST_FORWARD_BUTTON => nameof(FAST_FORWARD_BUTTON);
+
+		internal static string PAUSE_BUTTON => nameof(PAUSE_BUTTON);
+
+		internal static string PLAY_BUTTON => nameof(PLAY_BUTTON);
+
+		internal static string RESUME_BUTTON => nameof(RESUME_BUTTON);
+
+		internal static string REWIND_BUTTON => nameof(REWIND_BUTTON);
+	}
+}
