@@ -9,5 +9,6 @@ namespace RalnoVan.WiFiScanner.Windows.Models
     /// </summary>
     public class ScanAdapterInfo : BaseAdapterInfo
     {
+        public ScanAdapterInfo(string name) : base(name) { }
     }
 }

@@ -9,6 +9,8 @@ namespace RalnoVan.WiFi.Enums
 		Low = 1,
 		Medium = 2,
 		High = 3,
-		Full = 4
+		Full = 4,
+		// The icon converter's bar names for the same five levels.
+		NoSignal = None, OneBar = Low, TwoBars = Medium, ThreeBars = High, FourBars = Full
 	}
 }

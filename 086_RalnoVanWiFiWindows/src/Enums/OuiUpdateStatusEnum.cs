@@ -9,6 +9,8 @@ namespace RalnoVan.WiFi.Windows.Enums
         NotStarted,
         InProgress,
         Completed,
-        Failed
+        Failed,
+        Downloading = InProgress, // the converters' names for the same two states
+        Error = Failed
     }
 }
