@@ -19,7 +19,7 @@ namespace RalnoVan.WiFi.Windows.Converters
             // A null value throws at the next line.
             Boolean.TryParse(parameter.ToString(), out var flag1);
             // An unparsable status leaves the enum at its default value, not an error.
-            Enum.TryParse<OuiUpdateStatusEnum>(value.ToString(), false, out var updateStatusEnum);
+            System.Enum.TryParse<OuiUpdateStatusEnum>(value.ToString(), false, out var updateStatusEnum);
             return flag1
                 ? updateStatusEnum == OuiUpdateStatusEnum.Downloading
                 : updateStatusEnum != OuiUpdateStatusEnum.Downloading;

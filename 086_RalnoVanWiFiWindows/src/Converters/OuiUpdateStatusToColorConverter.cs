@@ -12,7 +12,7 @@ namespace RalnoVan.WiFi.Windows.Converters
         {
             // A null or unparsable value gives an empty string rather than a brush.
             if (value != null
-                && Enum.TryParse<OuiUpdateStatusEnum>(value.ToString(), out var updateStatusEnum))
+                && System.Enum.TryParse<OuiUpdateStatusEnum>(value.ToString(), out var updateStatusEnum))
             {
                 // Only Error is red. Every other status, including Downloading and Completed, is
                 // green.

@@ -12,7 +12,7 @@ namespace RalnoVan.WiFi.Windows.Converters
             // Null or text that is not an enum name or number yields empty text, so no message is
             // shown.
             if (value == null
-                || !Enum.TryParse<OuiUpdateStatusEnum>(value.ToString(), out var result))
+                || !System.Enum.TryParse<OuiUpdateStatusEnum>(value.ToString(), out var result))
             {
                 return string.Empty;
             }
