@@ -36,6 +36,11 @@ namespace RalnoVan.Provisioning.Models
         [CanBeNull]
         public Team ItsSelectedTeam { get; set; }
 
+        /// <summary>
+        /// True for a user with a paid subscription; false for a guest and until the sign-in says so.
+        /// </summary>
+        public bool ItsPaidUserFlag { get; internal set; }
+
         public bool IsLoggedIn()
         {
             return ItsAuthenticatedFlag;

@@ -112,7 +112,7 @@ namespace RalnoVan.LicenseModule.Helpers
                     return license.IsValid;
                 case License.LicenseTypeEnum.Enterprise:
                 case License.LicenseTypeEnum.ValidNoGraceEnterprise:
-                    return handler.CheckEnterpriseLicenseValidity(license);
+                    return handler.Verify(license);
                 default:
                     // Any enum value not listed here throws rather than granting or denying
                     // access.

@@ -4,6 +4,7 @@ using RalnoVan.Infrastructure.Properties;
 
 namespace RalnoVan.LicenseModule.Helpers
 {
+    using License = RalnoVan.LicenseModule.Models.License;
     public static class LicenseReponseValidationExtensions
     {
         /// <summary>

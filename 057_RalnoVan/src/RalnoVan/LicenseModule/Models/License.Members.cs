@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Xml.Serialization;
 
 namespace RalnoVan.LicenseModule.Models
@@ -26,6 +27,23 @@ namespace RalnoVan.LicenseModule.Models
         public DateTime ItsGracePeriodStartDateTime { get; set; }
 
         public int ItsNumDaysInGracePeriod { get; set; }
+
+        /// <summary>
+        /// End of the maintenance term; DateTime.MinValue until a license says otherwise.
+        /// </summary>
+        public DateTime MetaCareExpiration { get; set; }
+
+        /// <summary>
+        /// Feature keys and values of the license; empty until a license says otherwise.
+        /// </summary>
+        public Dictionary<string, string> Features { get; set; } = new Dictionary<string, string>();
+
+        public int ExpirationDaysRemaining { get; set; }
+
+        /// <summary>
+        /// False until whoever reads the license sets it.
+        /// </summary>
+        public bool IsValid { get; set; }
     }
 
     /// <summary>

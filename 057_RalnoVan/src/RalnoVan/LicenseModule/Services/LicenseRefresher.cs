@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
 using System.Threading.Tasks;
-using RalnoVan.LicenseModule.EventArgs;
-using RalnoVan.LicenseModule.Exceptions;
 using RalnoVan.LicenseModule.Interfaces;
 using RalnoVan.LicenseModule.Models;
 using RalnoVan.Infrastructure.Enums;
