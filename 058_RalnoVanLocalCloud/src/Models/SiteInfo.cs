@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.ComponentModel;
+using NetworkTopologyAccessPoint = RalnoVan.Inssider.Cloud.Models.NetworkTopologyAccessPoint;
 
 namespace RalnoVan.Local.Cloud.Models
 {
