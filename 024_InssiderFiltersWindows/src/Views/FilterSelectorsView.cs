@@ -19,9 +19,5 @@ namespace Inssider.Filters.Windows.Views
         /// </summary>
         [Import]
         private FilterSelectorSource filterSelectorSource;
-        /// <summary>
-        /// Keeps InitializeComponent from loading the XAML more than once.
-        /// </summary>
-        private bool _contentLoaded;
     }
 }

@@ -16,6 +16,5 @@ namespace Inssider.Filters.Windows.Views
         /// </summary>
         [Import]
         private IFilterTabHandler filterTabHandler;
-        private bool _contentLoaded;
     }
 }

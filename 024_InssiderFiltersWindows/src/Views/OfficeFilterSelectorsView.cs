@@ -16,6 +16,5 @@ namespace Inssider.Filters.Windows.Views
         /// </summary>
         [Import]
         private FilterSelectorSource officeFilterSelectorSource;
-        private bool _contentLoaded;
     }
 }

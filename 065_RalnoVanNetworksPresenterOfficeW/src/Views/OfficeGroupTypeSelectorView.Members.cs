@@ -1,0 +1,13 @@
+namespace RalnoVan.NetworksPresenter.Office.Windows.Views
+{
+    public partial class OfficeGroupTypeSelectorView
+    {
+        /// <summary>
+        /// Nothing more is known of what the view does once its imports are in; the committed
+        /// code names no handler or view model to join here.
+        /// </summary>
+        public void OnImportsSatisfied()
+        {
+        }
+    }
+}
