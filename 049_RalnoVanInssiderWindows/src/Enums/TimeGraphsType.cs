@@ -117,6 +117,52 @@ namespace RalnoVan.Inssider.Windows.Enums
 		/// <summary>
 		/// The graph is for the time chart Device Count
 		/// </summary>
-		DeviceCount
+		DeviceCount,
+
+		// The names below are those the 066 time-graph views and services use; they follow
+		// DeviceCount so the members above keep their values.
+		AccessPoint,
+		AdditionalNetwork,
+		Airtime,
+		AirtimeTimeGraph,
+		ApTransmitDataRate,
+		ApTransmitMcsIndex,
+		Bandwith80plut,
+		BandwithLegacy,
+		BssidClientCountTimeGraph,
+		CaptureNetworkTimeAverage,
+		ChannelAirShowSelector,
+		ChannelCapacity,
+		ChannelCongestionEstimatedDuty,
+		ChannelUtilizationTimeGraph,
+		ChosenBssidSignalStrength,
+		ChosenChannelConnectedApsSignalStrength,
+		ChosenChannelConnectedClientsSignalStrength,
+		ClientAirtimeTimeGraph,
+		ClientCountTimeGraph,
+		ClientDataRateTimeGraph,
+		ClientSignalTimeGraph,
+		ClientTransmitMcsIndex,
+		EventsChart,
+		Network,
+		NetworkAirtimeTimeGraph,
+		NetworkCountTimeGraph,
+		NetworkSignalUtilizationAverage,
+		None,
+		ReceiveRateTimeGraph,
+		RetryRateTimeGraph,
+		SignalTimeGraph,
+		SignalToNoise,
+		SignalUtilization,
+		SpectrumAmplitudeAverage,
+		SpectrumDutyCycle,
+		SpectrumSignals,
+		SpectrumTimeGraph,
+		SpectrumUtilizationAverage,
+		TrafficLoadAverage,
+		TransmitRateTimeGraph,
+		Utilization24,
+		Utilization24Average,
+		VisibleDwellTime
 	}
 }
