@@ -1,6 +1,5 @@
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
-using RalnoVan.Infrastructure.Windows.Resources;
 using RalnoVan.Inssider;
 using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.Inssider.Windows.Resources;

@@ -13,7 +13,6 @@ using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;
-using RalnoVan.WiFi.Models.Events;
 using RalnoVan.WiFi.Services;
 using RalnoVan.Infrastructure.ViewModels;
 
