@@ -2,26 +2,15 @@ using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Interop;
 using Microsoft.Practices.Prism.MefExtensions;
-using RalnoVan.Infrastructure.Bootup;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Services.Persistence;
 using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Infrastructure.Windows.Services;
 using RalnoVan.Infrastructure.Windows.UI;
 using RalnoVan.Inssider.Events;
-using RalnoVan.Inssider.Features.MenuManager;
 using RalnoVan.Inssider.Services;
-using RalnoVan.Inssider.Windows.Properties;
-using RalnoVan.Inssider.Windows.Systems;
-using RalnoVan.UnilyticsLogger.Mixpanel;
 using RalnoVan.UnilyticsLogger.Services;
-using RalnoVan.UnilyticsLogger.Windows.Services;
-using RalnoVan.UnilyticsLogger.Windows.Services.Output;
 using WPFLocalizeExtension.Engine;
-using RalnoVan.UnilyticsLogger.NPS.Windows;
-using RalnoVan.Inssider.Properties;
-using RalnoVan.Inssider.Drawables;
 using RalnoVan.WiFi.App;
 
 namespace RalnoVan.Inssider.Windows.Services

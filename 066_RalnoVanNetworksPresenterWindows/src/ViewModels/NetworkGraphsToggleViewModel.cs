@@ -5,11 +5,8 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.WiFiAnalytics.Events;
-using RalnoVan.WiFiAnalytics.Models.WaterfallGraph;
-using RalnoVan.WiFiAnalytics.ViewModels.WaterfallGraph;
 using System.Windows.Controls;
 using RalnoVan.NetworksPresenter.Windows.Views;
-using RalnoVan.Tonic.SweepDevice;
 
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 {
