@@ -6,7 +6,6 @@ using System.Windows.Ink;
 using System.Windows.Markup;
 using System.ComponentModel.Composition;
 using RalnoVan.Inssider.Windows.ViewModels;
-using RalnoVan.Inssider.Filters;
 
 namespace RalnoVan.Inssider.Windows.Views
 {
