@@ -4,7 +4,7 @@ using RalnoVan.Model.Interface;
 namespace RalnoVan.Model
 {
     /// <summary>Implements TextReader to read characters from a byte stream in a particular encoding.</summary>
-    public class StreamReader : System.IO.StreamReader, IStreamReader
+    public partial class StreamReader : System.IO.StreamReader, IStreamReader
     {
         /// <summary>
         /// Private, so only code inside this class can create instances.

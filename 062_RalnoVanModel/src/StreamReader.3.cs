@@ -9,7 +9,7 @@ namespace RalnoVan.Model
   /// The base is written out in full because inside this namespace the bare name StreamReader means
   /// this class. All reading behaviour comes from the framework reader.
   /// </summary>
-  public class StreamReader : System.IO.StreamReader, IStreamReader
+  public partial class StreamReader : System.IO.StreamReader, IStreamReader
   {
     public StreamReader(string path)
       : base(path)

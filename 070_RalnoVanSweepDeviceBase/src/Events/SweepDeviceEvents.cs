@@ -2,6 +2,7 @@ using RalnoVan.Infrastructure.Events;
 using System;
 using RalnoVan.WiSpy.Interfaces;
 using RalnoVan.Model.Interface;
+using RalnoVan.Controller;
 
 namespace RalnoVan.SweepDeviceBase.Events
 {
