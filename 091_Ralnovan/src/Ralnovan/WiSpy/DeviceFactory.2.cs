@@ -51,7 +51,7 @@ namespace RalnoVan.WiSpy
             else if ((id.Contains("vid_1781") && id.Contains("pid_083e")) ||
                      (id.Contains("vid_04b4") && id.Contains("pid_0bad")))
             {
-                device = new RalnoVan.WiSpy.Devices.WiSpyV1(pathName);
+                device = new Ralnovan.WiSpy.Devices.WiSpyV1(pathName);
                 device.SweepSettings = RalnoVan.WiSpy.SweepSettingsFactory.CreateDefaultSettings(device.Capabilities);
             }
             else if (id.Contains("vid_1781") && id.Contains("pid_083f"))

@@ -12,6 +12,8 @@ namespace Ralnovan.WiSpy
 		/// </summary>
 		uint FilterBandwidthIndex { get; set; }
 
+		string Name { get; set; }
+
 		/// <summary>
 		/// Start frequency GHz
 		/// </summary>
