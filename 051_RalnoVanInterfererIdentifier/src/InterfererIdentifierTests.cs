@@ -1,7 +1,7 @@
 using NUnit.Framework;
 using RalnoVan.Model;
 using RalnoVan.Resources;
-using RalnoVan.Logging;
+using RalnoVan.Diagnostics;
 using RalnoVan.InterfererIdentifier.Model;
 
 namespace RalnoVan.InterfererIdentifier
