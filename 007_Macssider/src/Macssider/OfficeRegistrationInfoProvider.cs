@@ -20,7 +20,7 @@ namespace Macssider
                 return ((NSString)NSBundle.MainBundle.ObjectForInfoDictionary("CFBundleDisplayName")).ToString();
             }
         }
-        public override string ItsPostLicensedUrl { get { return POST_LICENSING_URL; } }
+        protected override string ItsPostLicensedUrl { get { return POST_LICENSING_URL; } }
         protected override string ItsVersionGuid { get { return VERSION_GUID; } }
         protected override int ItsVersionId { get { return VERSION_ID; } }
         /// <summary>

@@ -16,7 +16,7 @@ namespace RalnoVan.Inssider.Office.Services
     /// </summary>
     [Export(typeof(IChannelDataProvider))]
     [Export(typeof(ChannelDataProvider))]
-    public class ChannelDataProvider : IDisposable, IChannelDataProvider
+    public partial class ChannelDataProvider : IDisposable, IChannelDataProvider
     {
         private readonly IAccessPointStore _itsAccessPointStore;
         private readonly IChannelBandProvider _itsChannelBandProvider;

@@ -29,7 +29,7 @@ namespace Macssider
 			get { return APP_NAME; }
 		}
 
-		public override string ItsPostLicensedUrl
+		protected override string ItsPostLicensedUrl
 		{
 			get { return POST_LICENSE_URL; }
 		}

@@ -13,7 +13,7 @@ namespace RalnoVan.Inssider.Drawing
     /// This class determines what the range of the drawing should be for the output based on events.
     /// </summary>
     [Export]
-    public class NetworkDrawingSizeInitializer
+    public partial class NetworkDrawingSizeInitializer
     {
         // The event aggregator where the events are coming from and subscribed to.
         private readonly IEventAggregator _itsEventAggregator;

@@ -6,6 +6,8 @@ namespace RalnoVan.Inssider.Enums
     public enum GroupTableDisplayMode
     {
         Full,
-        Partial
+        Partial,
+        Summary,
+        Detail = Partial, PartialTable = Partial, Default = Full, FullTable = Full
     }
 }

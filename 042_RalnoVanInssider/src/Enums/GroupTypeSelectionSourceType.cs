@@ -7,6 +7,8 @@ namespace RalnoVan.Inssider.Enums
     {
         ViewMenu,
         Buttons,
-        Link
+        Link,
+        Dropdown,
+        Menu = ViewMenu
     }
 }

@@ -10,6 +10,9 @@ namespace RalnoVan.Inssider.Enums
         /// Left is zero and Right is one; a saved integer maps back by position.
         /// </summary>
         Left,
-        Right
+        Right,
+        AxisCenter,
+        AnyGhzBand,
+        AxisLeft = Left
     }
 }

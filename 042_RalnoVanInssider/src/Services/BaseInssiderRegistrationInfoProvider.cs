@@ -6,11 +6,12 @@ namespace RalnoVan.Inssider.Services
     /// </summary>
     public abstract class BaseInssiderRegistrationInfoProvider
     {
-        protected abstract string ItsTitleIcon { get; }
+        // The Mac editions show no title icon, logo or trial link: they keep these null.
+        protected virtual string ItsTitleIcon { get { return null; } }
 
         protected abstract string ItsDatFullPath { get; }
 
-        protected abstract string ItsApplicationLogo { get; }
+        protected virtual string ItsApplicationLogo { get { return null; } }
 
         protected abstract string ItsApplicationName { get; }
 
@@ -22,6 +23,6 @@ namespace RalnoVan.Inssider.Services
 
         public abstract string ItsBuyNowUrl { get; }
 
-        public abstract string ItsRequestTrialUrl { get; }
+        public virtual string ItsRequestTrialUrl { get { return null; } }
     }
 }
