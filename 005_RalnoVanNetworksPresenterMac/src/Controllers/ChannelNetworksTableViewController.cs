@@ -5,7 +5,6 @@ using Foundation;
 using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Mac.Prismac;
 using RalnoVan.NetworksPresenter.Mac.UI;
-using RalnoVan.Infrastructure.Wrappers;
 using RalnoVan.NetworksPresenter.Mac.ViewModels;
 using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 

@@ -8,7 +8,6 @@ using RalnoVan.Infrastructure.Mac.Prismac;
 using RalnoVan.NetworksPresenter.Mac.UI;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.NetworksPresenter.Mac.Interfaces;
-using RalnoVan.Infrastructure.Wrappers;
 using RalnoVan.NetworksPresenter.Mac.ViewModels;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Services;

@@ -7,6 +7,7 @@ using Foundation;
 using System.Collections.Generic;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Services;
+using RalnoVan.Inssider.Office.Services;
 using RalnoVan.Inssider.Models;
 using RalnoVan.Inssider.Events;
 using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;

@@ -4,7 +4,6 @@ using AppKit;
 using Foundation;
 using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Mac.Prismac;
-using RalnoVan.Infrastructure.Wrappers;
 using RalnoVan.NetworksPresenter.Mac.ViewModels;
 using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 

@@ -205,7 +205,7 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
 		/// </summary>
 		public void TrySelectingGroupFromSelectedMember()
 		{
-			((GroupTableViewModel)ItsTableViewModel).ReselectPreviousSelectedRow();
+			((GroupTableViewModel)ItsTableViewModel).ForceRefresh();
 			_readyToReselectTableView = true;
 		}
 

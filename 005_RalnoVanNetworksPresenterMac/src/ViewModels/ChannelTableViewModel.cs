@@ -7,6 +7,7 @@ using Foundation;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Models;
+using RalnoVan.Inssider.Office.Interfaces;
 using RalnoVan.NetworksPresenter.Mac.Services;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.Infrastructure.Events;

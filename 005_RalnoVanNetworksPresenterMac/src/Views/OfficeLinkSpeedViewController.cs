@@ -2,6 +2,7 @@ using Foundation;
 using System;
 using AppKit;
 using RalnoVan.Inssider.ViewModels;
+using RalnoVan.Inssider.Office.ViewModels;
 using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Mac.Prismac;
 using System.ComponentModel;

@@ -12,7 +12,7 @@ namespace RalnoVan.Inssider.Office.Services
     /// release it.
     /// </summary>
     [Export]
-    public class ActiveWiSpyStateSynchronizer : NotificationObject, IDisposable
+    public partial class ActiveWiSpyStateSynchronizer : NotificationObject, IDisposable
     {
         private readonly IEventAggregator _eventAggregator;
         private bool _itsWiSpyActiveFlag;

@@ -10,7 +10,7 @@ namespace RalnoVan.Inssider.Services
     /// Exported without a contract type, so importers must ask for this concrete class.
     /// </summary>
     [Export]
-    public class ActiveWiSpyStateSynchronizer : NotificationObject, IDisposable
+    public partial class ActiveWiSpyStateSynchronizer : NotificationObject, IDisposable
     {
         private readonly IEventAggregator _eventAggregator;
         private bool _disposed;

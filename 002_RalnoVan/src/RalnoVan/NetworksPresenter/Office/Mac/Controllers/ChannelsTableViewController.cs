@@ -6,7 +6,6 @@ using RalnoVan.Infrastructure.Mac.Interfaces;
 using RalnoVan.NetworksPresenter.Mac.Services;
 using RalnoVan.NetworksPresenter.Mac.ViewModels;
 using CoreGraphics;
-using RalnoVan.Infrastructure.Mac.Controllers;
 
 namespace RalnoVan.NetworksPresenter.Office.Mac.Controllers
 {
