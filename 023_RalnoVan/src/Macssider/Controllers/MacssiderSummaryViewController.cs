@@ -1,6 +1,7 @@
 using RalnoVan.NetworksPresenter.Mac.UI;
 using Foundation;
 using System.ComponentModel.Composition;
+using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace Macssider.Controllers
 {
