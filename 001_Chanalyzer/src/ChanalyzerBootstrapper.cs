@@ -38,6 +38,8 @@ using RalnoVan.WiPry.LibUsb;
 using RalnoVan.WiSpy.HidApi.Services;
 using RalnoVan.WiSpy.Services;
 using RalnoVan.Resources;
+using RalnoVan.WiFiAnalytics.Interfaces;
+using IAppDataCollector = Chanalyzer.Infrastructure.IAppDataCollector;
 
 /// <summary>
 /// Composes the application's services and starts it.
@@ -302,7 +304,7 @@ internal sealed partial class ChanalyzerBootstrapper: IChanalyzerBootstrapper, I
 		AuthenticationService<User> authenticationService = new AuthenticationService<User>(tokenRepository, authServer, null);
 		// The current user is read once at composition, so importers get a snapshot taken before
 		// sign-in runs.
-		User user = authenticationService.CurrentUser;
+		User user = authenticationService.CurrentUser();
 		_compositionContainer.ComposeExportedValue<ChanalyzerTokenRepository>(tokenRepository);
 		_compositionContainer.ComposeExportedValue<AuthenticationService<User>>(authenticationService);
 		_compositionContainer.ComposeExportedValue<User>(user);
