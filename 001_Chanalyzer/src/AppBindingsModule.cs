@@ -13,6 +13,7 @@ using RalnoVan.Local.SweepDevice;
 using RalnoVan.Local.SweepDevice.Models;
 using RalnoVan.Local.Wifi;
 using RalnoVan.Local.Wifi.Interface;
+using RalnoVan.Markers;
 using RalnoVan.Wifi.Filters.Controllers;
 using RalnoVan.Model;
 using RalnoVan.Model.Interface;

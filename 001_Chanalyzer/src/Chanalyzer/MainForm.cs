@@ -10,6 +10,7 @@ using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Interface;
 using RalnoVan.Local.SweepDevice.Services;
 using RalnoVan.Local.Wifi.Interface;
+using RalnoVan.Markers;
 using RalnoVan.Model;
 using RalnoVan.Model.Interface;
 using RalnoVan.SweepDeviceBase.Services;
