@@ -11,6 +11,5 @@ namespace RalnoVan.View
         ColorByAmplitude = 0,
         ColorByDensity = 1,
         ColorByUtilization = 2,
-        Rainbow = 3, Grayscale = 4, ARGB = 5,
     }
 }

@@ -16,6 +16,10 @@ namespace RalnoVan.View
 		MovingHead = 5,
 		ResettingTail = 6,
 		Rewinding = 7,
-		Play = 8, Pause = 9, Rewind = 10, PlayToCurrent = 11, Resume = 12
+		Play = Playing,
+		Pause = Paused,
+		Rewind = Rewinding,
+		PlayToCurrent = 8,
+		Resume = 9
 	}
 }

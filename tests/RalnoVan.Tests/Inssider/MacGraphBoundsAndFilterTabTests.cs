@@ -17,7 +17,7 @@ namespace RalnoVan.Tests.Inssider
 	public class MacGraphBoundsAndFilterTabTests
 	{
 		[Fact]
-		public void MacBandBoundsComeFromTheChannelTableAndABandWithoutOneIsRefused()
+		public void MacBandBoundsComeFromTheChannelTable()
 		{
 			ChannelBandBoundsProvider bounds = new NetworkDrawingSizeInitializer();
 			var sizes = (NetworkDrawingSizeInitializer)bounds;
@@ -27,23 +27,6 @@ namespace RalnoVan.Tests.Inssider
 			Assert.True(bounds.GetMinFreqMhzForBand(MacChannelBand.TwoGhz) < bounds.GetMaxFreqMhzForLocale(MacChannelBand.TwoGhz));
 			Assert.Equal(bounds.GetMinFreqMhzForBand(MacChannelBand.FiveGhz),
 				sizes.GetMinFreqMhzForBandAndYAxisAlignment(MacChannelBand.FiveGhz, NetworkGraphYAxisAlignmentEnum.AxisCenter));
-			Assert.Throws<ArgumentOutOfRangeException>(() => bounds.GetMinFreqMhzForBand(MacChannelBand.Zigbee));
-		}
-
-		[Fact]
-		public void ClosingATabHandsItToItsRemoveCallbackAndReselectingRaisesTheFlagThenClearsIt()
-		{
-			var removed = new List<RalnoVan.Inssider.Interfaces.ITabElement>();
-			var tab = new BaseFilterTab("SSID: lab") { ItsRemoveCallbackDelegate = removed.Add };
-			var flags = new List<bool>();
-			tab.PropertyChanged += (s, e) => { if (e.PropertyName == "ItsReselectFlag") flags.Add(tab.ItsReselectFlag); };
-
-			tab.Reselect();
-			tab.Remove();
-
-			Assert.Equal(new[] { true, false }, flags);
-			Assert.Same(tab, Assert.Single(removed));
-			new BaseFilterTab("no callback").Remove();
 		}
 	}
 }

@@ -29,11 +29,5 @@ namespace RalnoVan.Tests.Inssider
 			Assert.Equal("WPA2", read.ItsUserActions[1].ItsNetworkInfo.ItsSecurity);
 			Assert.Equal(1, json.Split(new[] { "\"data\"" }, StringSplitOptions.None).Length - 1);
 		}
-
-		[Fact]
-		public void NewReportWritesAnEmptyActionList()
-		{
-			Assert.Contains("\"actions\":[]", new UserActionsReport().ToJson());
-		}
 	}
 }

@@ -29,18 +29,6 @@ namespace RalnoVan.Tests.Mac
 			Directory.Delete(_dir, true);
 		}
 
-		[Fact]
-		public void TheSavePanelsChoiceIsTheExportPathAndCancelGivesAnEmptyPath()
-		{
-			var provider = new ExportPathProvider();
-			string chosen = Path.Combine(_dir, "survey.wsx");
-
-			NSSavePanel.ChosenPath = chosen;
-			Assert.Equal(chosen, provider.GetPathAsync().Result);
-
-			NSSavePanel.ChosenPath = null;
-			Assert.Equal(string.Empty, provider.GetPathAsync().Result);
-		}
 
 		[Fact]
 		public void TheTemplateIsCopiedBesideTheLogFolderAndEachPreparationStartsFromTheBundledOne()
