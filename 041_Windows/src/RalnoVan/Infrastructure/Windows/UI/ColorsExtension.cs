@@ -7,6 +7,11 @@ namespace RalnoVan.Infrastructure.Windows.UI
 	public static class ColorsExtension
 	{
 		/// <summary>
+		/// Names the 066 drawables and converters call: a plain (unfrozen) brush of the colour.
+		/// </summary>
+		public static SolidColorBrush ToSolidColorBrush(this System.Windows.Media.Color color) { return new SolidColorBrush(color); }
+		public static System.Windows.Media.Brush ToMediaBrush(this System.Windows.Media.Color color) { return new SolidColorBrush(color); }
+		/// <summary>
 		/// Every brush these methods return is frozen, so callers cannot change its colour later.
 		/// </summary>
 		public static SolidColorBrush ToFrozenSolidBrush(this System.Windows.Media.Color color)
