@@ -10,5 +10,17 @@ namespace RalnoVan.WiFiFrontend.Enums
         NoData,
         AllDataFiltered,
         AwaitingRegistration,
+        AdapterSearchError,
+        SubscriptionWiFiAdapterWaiting,
+        Record,
+        Synching,
+
+        // Names the Mac and Office callers use for the states above.
+        Initial = Normal,
+        NoAdaptersMessage = NoAdapters,
+        DataWaitingMessage = NoData,
+        DataFilteredOut = AllDataFiltered,
+        RegistrationWaitingMessage = AwaitingRegistration,
+        LicenseRegistration = AwaitingRegistration,
     }
 }
