@@ -22,5 +22,7 @@ namespace RalnoVan.WiFi.Enums
 		BluetoothClassic,
 		BluetoothLe,
 		TwoPointFourG = TwoGhz, FiveGHz = FiveGhz, Undefined = Unknown,
+		TwoGhzChannels = TwoGhz, TwoPointFourGhz = TwoGhz, GHz2_4 = TwoGhz, TWO_DOT_FOUR = TwoGhz,
+		FiveGhzChannels = FiveGhz, DualBand = Both, ALL = All,
 	}
 }

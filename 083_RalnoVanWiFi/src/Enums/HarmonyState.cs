@@ -10,6 +10,17 @@ namespace RalnoVan.WiFi.Enums
 		CoChannel = 1,
 		SelfStomping = 2,
 		Overlapping = 3,
-		Selected = 4
+		Selected = 4,
+		// States the Mac graph illustrators group access points by.
+		SAFE = 5,
+		COMPLIANCE_HOLE = 6,
+		POTENTIAL_INTERFERENCE = 7,
+		CONFIRMED_INTERFERENCE = 8,
+		UNHARMONIZED = 9,
+		Bluetooth = 10,
+		Interferer = 11,
+		Neighbor = 12,
+		Noise = 13,
+		Microwave = 14
 	}
 }

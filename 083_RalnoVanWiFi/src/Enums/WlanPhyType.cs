@@ -11,6 +11,9 @@ namespace RalnoVan.WiFi.Enums
 		Ht = 6,
 		Vht = 7,
 		Dot11N = Ht,
+		// Names the Mac illustrators and the Windows converters use.
+		DSS = Dsss, DSSS = Dsss, FHSS = Fhss, HRDSSS = Hrdsss, ERP = Erp, OFDM24 = Erp,
+		OFDM = Ofdm, VHT = Vht, Ac = Vht,
 		/// <summary>
 		/// Sits far outside the other values so it cannot collide with them.
 		/// </summary>

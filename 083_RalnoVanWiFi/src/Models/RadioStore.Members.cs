@@ -73,6 +73,35 @@ namespace RalnoVan.WiFi.Models
       }
     }
 
+    /// <summary>
+    /// One access point (the first) of each other radio whose access point is co-channel to the
+    /// selection, as the harmony state calculator marked it.
+    /// </summary>
+    public List<IAccessPoint> GetRepresentativeCoApsList(RadioGroup radioGroup)
+    {
+      return GetRepresentatives(radioGroup, HarmonyState.CoChannel);
+    }
+
+    /// <summary>
+    /// One access point (the first) of each other radio whose access point overlaps the
+    /// selection, as the harmony state calculator marked it.
+    /// </summary>
+    public List<IAccessPoint> GetRepresentativeOverlappingApsList(RadioGroup radioGroup)
+    {
+      return GetRepresentatives(radioGroup, HarmonyState.Overlapping);
+    }
+
+    private List<IAccessPoint> GetRepresentatives(RadioGroup radioGroup, HarmonyState state)
+    {
+      lock (_radioLock)
+      {
+        return _RadioAccessPointDictionary.Values
+          .Select(members => members.FirstOrDefault(ap => ap.ItsHarmonyState == state))
+          .Where(ap => ap != null && !radioGroup.ItsMembers.Contains(ap))
+          .ToList();
+      }
+    }
+
     public void Dispose()
     {
       _eventAggregator.GetEvent<NewAccessPointsAvailableEvent>().Unsubscribe(_newApToken);

@@ -20,10 +20,23 @@ namespace RalnoVan.WiFi.Services
                 .ToList();
         }
 
+        /// <summary>
+        /// The channels of the band, lowest first. This factory has no regional filtering, so
+        /// the unfiltered flag changes nothing.
+        /// </summary>
+        public static List<Channel> GetChannelsByBand(ChannelBand band, bool unfiltered)
+        {
+            return GetChannels(band).ToList();
+        }
+
         private static IEnumerable<Channel> GetChannels(ChannelBand band)
         {
             switch (band)
             {
+                case ChannelBand.TwoGhz:
+                case ChannelBand.FiveGhz:
+                case ChannelBand.SixGhz:
+                    return GetChannels(ChannelBand.All).Where(channel => ChannelConverter.ConvertToChannelBand((uint)(channel.ItsCenterFreqMhz * 1000)) == band);
                 case ChannelBand.All:
                     // 2.4 GHz channels 1 to 14 are 22 MHz wide; 5 GHz channels 36 to 165 and 6 GHz
                     // channels 1 to 233 are 20 MHz wide, four channel numbers apart.

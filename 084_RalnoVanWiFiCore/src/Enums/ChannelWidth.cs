@@ -28,5 +28,10 @@ namespace RalnoVan.WiFi.Core.Enums
         ChannelWidth80Mhz = Eighty,
         ChannelWidthDouble80Mhz = EightyPlusEighty,
         ChannelWidth160Mhz = OneSixty,
+        TwentyMHz = Twenty,
+        FourtyMHz = Forty,
+        EightyMHz = Eighty,
+        OneSixtyMHz = OneSixty,
+        EightyPlus = EightyPlusEighty,
     }
 }
