@@ -5,7 +5,7 @@ namespace RalnoVan.WiFi.Events
     /// <summary>
     /// Event data announcing that one radio's alias was changed by the user.
     /// </summary>
-    public class AliasModifiedEventArgs : EventArgs
+    public partial class AliasModifiedEventArgs : EventArgs
     {
         /// <summary>
         /// Hardware address of the renamed radio, packed into a ulong.

@@ -56,7 +56,7 @@ namespace RalnoVan.WiFi.Models
       {
         foreach (IAccessPoint ap in accessPoints)
         {
-          EssidDictionaryKey key = new EssidDictionaryKey(ap.ItsSsid, ap.ItsVendorName);
+          EssidDictionaryKey key = new EssidDictionaryKey(ap);
           List<IAccessPoint> members;
           if (!_EssidAccessPointDictionary.TryGetValue(key, out members))
           {
@@ -96,6 +96,14 @@ namespace RalnoVan.WiFi.Models
       {
         _essidName = essidName ?? string.Empty;
         _vendorName = vendorName ?? string.Empty;
+      }
+
+      /// <summary>
+      /// The key the store files the access point under.
+      /// </summary>
+      public EssidDictionaryKey(IAccessPoint ap)
+        : this(ap.ItsSsid, ap.ItsVendorName)
+      {
       }
 
       public string ItsEssidName { get { return _essidName; } }

@@ -45,7 +45,7 @@ namespace RalnoVan.WiFi.Models
       {
         foreach (IAccessPoint ap in accessPoints)
         {
-          RadioDictionaryKey key = new RadioDictionaryKey(ap.ItsBssid.ItsUlongRadioValue, ap.ItsPhyTypeSettings.ChannelBand, ap.ItsFrequency);
+          RadioDictionaryKey key = new RadioDictionaryKey(ap);
           List<IAccessPoint> members;
           if (!_RadioAccessPointDictionary.TryGetValue(key, out members))
           {
@@ -115,6 +115,14 @@ namespace RalnoVan.WiFi.Models
         _radioSqueeze = radioSqueeze;
         _channelBand = channelBand;
         _frequency = frequency;
+      }
+
+      /// <summary>
+      /// The key the store files the access point under.
+      /// </summary>
+      public RadioDictionaryKey(IAccessPoint ap)
+        : this(ap.ItsBssid.ItsUlongRadioValue, ap.ItsPhyTypeSettings.ChannelBand, ap.ItsFrequency)
+      {
       }
 
       public int CompareTo(RadioDictionaryKey other)

@@ -39,6 +39,18 @@ namespace RalnoVan.WiFi.Core.Enums
         /// Bits 0 to 23 are used; 1 &lt;&lt; 31 would make the value negative.
         /// </summary>
         AssumedSuccessfulConnection = 1 << 23,    // does not imply finishing association
+
+        // Names the network list converters use for the flags above.
+        BeamformingReport = Beamforming,
+        PowerReport = SpectrumPowerReport,
+        ProbeRequest = TargetedProbeRequest,
+        SuccessfulWpaEnterprise = Successful8021X,
+        FailedWpaEnterprise = Failed8021X,
+        SuccessfulWpa = SuccessfulWPA,
+        AssumedSucessfulWPA = AssumedSuccessfullWPA,
+        HighOtaRetransmission = ChannelAirtimeExceeds,
+        ExcessiveRetries = ExcessiveApRetries,
+        HighRoamToTwoPointFour = ClientsRoamToTwoGHz,
     }
 
     /// <summary>

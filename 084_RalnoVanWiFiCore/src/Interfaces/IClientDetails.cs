@@ -34,6 +34,11 @@ namespace RalnoVan.WiFi.Core.Interfaces
         DeviceCategories ItsDeviceCategory { get; set; }
 
         /// <summary>
+        /// The client's IP address as text, null while none is known.
+        /// </summary>
+        string DeviceIpAddress { get; set; }
+
+        /// <summary>
         /// What the client metadata file (049) restores: the user's alias, the make and model,
         /// and the name the client broadcasts.
         /// </summary>

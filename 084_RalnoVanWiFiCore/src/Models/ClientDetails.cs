@@ -23,6 +23,8 @@ namespace RalnoVan.WiFi.Core.Models
 
         public DeviceCategories ItsDeviceCategory { get; set; }
 
+        public string DeviceIpAddress { get; set; }
+
         public string Alias { get; set; }
         public string DeviceMakeModel { get; set; }
         public string Ssid { get; set; }

@@ -94,6 +94,30 @@ namespace RalnoVan.WiFi.Core.Models
             }
         }
 
+        /// <summary>
+        /// <see cref="AirTime"/> in microseconds.
+        /// </summary>
+        public double GetDurationUs()
+        {
+            return AirTime.Ticks / 10.0;
+        }
+
+        /// <summary>
+        /// The signal in dBm.
+        /// </summary>
+        public int GetMeasuredPower()
+        {
+            return Rssi;
+        }
+
+        /// <summary>
+        /// The Retry bit (0x08) of the frame control field's flags byte.
+        /// </summary>
+        public bool IsRetry()
+        {
+            return Payload != null && Payload.Length >= 2 && (Payload[1] & 0x08) != 0;
+        }
+
         // Names the capture writer uses.
         public uint Channel { get => ChannelNumber; set => ChannelNumber = value; }
         public int Signal { get => Rssi; set => Rssi = value; }
