@@ -45,7 +45,7 @@ namespace RalnoVan.WiFi.Models
       {
         foreach (IAccessPoint ap in accessPoints)
         {
-          RadioDictionaryKey key = new RadioDictionaryKey(ap.ItsBssid.ItsUlongRadioValue, ap.ItsPhyTypeSettings.ChannelBand, ap.ItsFrequency);
+          RadioDictionaryKey key = new RadioDictionaryKey(ap);
           List<IAccessPoint> members;
           if (!_RadioAccessPointDictionary.TryGetValue(key, out members))
           {
@@ -73,6 +73,35 @@ namespace RalnoVan.WiFi.Models
       }
     }
 
+    /// <summary>
+    /// One access point (the first) of each other radio whose access point is co-channel to the
+    /// selection, as the harmony state calculator marked it.
+    /// </summary>
+    public List<IAccessPoint> GetRepresentativeCoApsList(RadioGroup radioGroup)
+    {
+      return GetRepresentatives(radioGroup, HarmonyState.CoChannel);
+    }
+
+    /// <summary>
+    /// One access point (the first) of each other radio whose access point overlaps the
+    /// selection, as the harmony state calculator marked it.
+    /// </summary>
+    public List<IAccessPoint> GetRepresentativeOverlappingApsList(RadioGroup radioGroup)
+    {
+      return GetRepresentatives(radioGroup, HarmonyState.Overlapping);
+    }
+
+    private List<IAccessPoint> GetRepresentatives(RadioGroup radioGroup, HarmonyState state)
+    {
+      lock (_radioLock)
+      {
+        return _RadioAccessPointDictionary.Values
+          .Select(members => members.FirstOrDefault(ap => ap.ItsHarmonyState == state))
+          .Where(ap => ap != null && !radioGroup.ItsMembers.Contains(ap))
+          .ToList();
+      }
+    }
+
     public void Dispose()
     {
       _eventAggregator.GetEvent<NewAccessPointsAvailableEvent>().Unsubscribe(_newApToken);
@@ -86,6 +115,14 @@ namespace RalnoVan.WiFi.Models
         _radioSqueeze = radioSqueeze;
         _channelBand = channelBand;
         _frequency = frequency;
+      }
+
+      /// <summary>
+      /// The key the store files the access point under.
+      /// </summary>
+      public RadioDictionaryKey(IAccessPoint ap)
+        : this(ap.ItsBssid.ItsUlongRadioValue, ap.ItsPhyTypeSettings.ChannelBand, ap.ItsFrequency)
+      {
       }
 
       public int CompareTo(RadioDictionaryKey other)
