@@ -12,6 +12,8 @@ using RalnoVan.Resources.Properties;
 using RalnoVan.ReportBuilder;
 using RalnoVan.ReportBuilder.Enum;
 using RalnoVan.ReportBuilder.Interface;
+using IReportable = RalnoVan.ReportBuilder.Interface.IReportable;
+using ReportData = RalnoVan.ReportBuilder.ReportData;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Model.Events;
 using RalnoVan.Model.Interface;

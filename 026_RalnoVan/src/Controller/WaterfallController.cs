@@ -16,6 +16,8 @@ namespace RalnoVan.Controller
     using RalnoVan.ReportBuilder;
     using RalnoVan.ReportBuilder.Enum;
     using RalnoVan.ReportBuilder.Interface;
+    using IReportable = RalnoVan.ReportBuilder.Interface.IReportable;
+    using ReportData = RalnoVan.ReportBuilder.ReportData;
     using RalnoVan.Resources.Properties;
     using RalnoVan.SweepDeviceBase.Events;
     using RalnoVan.SweepDeviceBase.Models;

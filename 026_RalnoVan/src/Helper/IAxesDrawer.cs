@@ -1,6 +1,7 @@
 using RalnoVan.Drawing;
 using System.Windows.Media.Imaging;
 using RalnoVan.NetworksPresenter.Windows.Drawing;
+using IDrawableData = RalnoVan.NetworksPresenter.Windows.Drawing.IDrawableData;
 
 namespace RalnoVan.Helper
 {
