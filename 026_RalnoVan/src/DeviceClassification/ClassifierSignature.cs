@@ -6,6 +6,7 @@ using RalnoVan.Properties;
 
 namespace RalnoVan.DeviceClassification
 {
+    using Settings = RalnoVan.Properties.Settings;
     /// <summary>
     /// Stores and processes classifier signatures
     /// </summary>
