@@ -1,5 +1,6 @@
 using RalnoVan.Infrastructure.Drawing;
 using System;
+using Color = System.Drawing.Color;
 
 namespace RalnoVan.WiSpy.Services
 {

@@ -12,7 +12,7 @@ using RalnoVan.WiSpy.Models;
 
 namespace RalnoVan.WiSpy.Services
 {
-    public class DensityDataProcessor : IDisposable, IDensityDataProcessor
+    public partial class DensityDataProcessor : IDisposable, IDensityDataProcessor
     {
         private readonly IEventAggregator ItsEventAggregator;
 
