@@ -1,0 +1,17 @@
+using System;
+
+namespace RalnoVan.Tonic.Common.Interfaces
+{
+    /// <summary>
+    /// The signed-in account as the sign-in service reports it.
+    /// </summary>
+    public interface IPrincipal
+    {
+        bool IsSubscribed { get; }
+
+        /// <summary>
+        /// When the account's subscription or trial ends.
+        /// </summary>
+        DateTime EndDateTime { get; }
+    }
+}
