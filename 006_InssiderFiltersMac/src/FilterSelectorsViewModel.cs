@@ -3,6 +3,7 @@ using System.ComponentModel.Composition;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Models;
 using RalnoVan.Inssider.Services;
+using ITabElement = RalnoVan.Inssider.Interfaces.ITabElement;
 
 namespace Inssider.Filters.Mac
 {

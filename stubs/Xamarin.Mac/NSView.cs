@@ -192,6 +192,14 @@ namespace AppKit
 		private NSAttributedString _attributedTitle;
 		public virtual NSCellStateValue State { get; set; }
 		public virtual NSImage Image { get; set; }
+		public virtual string KeyEquivalent { get; set; } = string.Empty;
+		public virtual NSButtonCell Cell { get; } = new NSButtonCell();
+	}
+
+	public class NSButtonCell : NSCell
+	{
+		public NSButtonCell() { }
+		public NSButtonCell(IntPtr handle) : base(handle) { }
 	}
 
 	public class NSImageView : NSControl
@@ -256,6 +264,14 @@ namespace AppKit
 		public virtual NSScrollerKnobStyle ScrollerKnobStyle { get; set; }
 		public virtual NSBorderType BorderType { get; set; }
 		public virtual NSView DocumentView { get; set; }
+		public virtual bool AutohidesScrollers { get; set; }
+		public virtual NSClipView ContentView { get; } = new NSClipView();
+	}
+
+	public class NSClipView : NSView
+	{
+		public NSClipView() { }
+		public NSClipView(IntPtr handle) : base(handle) { }
 	}
 
 	public class NSSplitViewDelegate : NSObject

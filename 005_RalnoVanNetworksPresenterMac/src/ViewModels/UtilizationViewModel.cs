@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
-using RalnoVan.Inssider.ExtensionMethods;
 using RalnoVan.Inssider.Services;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Events;

@@ -25,5 +25,14 @@ namespace RalnoVan.Infrastructure.Mac.Helpers
 			parent.AddConstraints(constraints);
 			return constraints;
 		}
+
+		/// <summary>
+		/// Adds the child to the parent and makes it fill the parent.
+		/// </summary>
+		public static void AddSubviewAndFill(this NSView parent, NSView child)
+		{
+			parent.AddSubview(child);
+			ConstraintFill(parent, child, 0);
+		}
 	}
 }

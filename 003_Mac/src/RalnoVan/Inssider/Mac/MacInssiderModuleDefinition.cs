@@ -1,11 +1,7 @@
 using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Mac.Interfaces;
 using RalnoVan.Inssider;
-using RalnoVan.Inssider.Mac.InssiderLogic;
 using RalnoVan.Inssider.ViewModels;
-using RalnoVan.Inssider.Widget;
-using RalnoVan.Leanalytics.LeanalyticsHelper;
-using RalnoVan.WiFi.Xamarin.Mac;
 
 namespace RalnoVan.Inssider.Mac
 {

@@ -12,7 +12,7 @@ namespace RalnoVan.InssiderPlus.Mac
         [CanBeNull]
         internal static AuthenticatedUser ToPlusUser(this User @this)
         {
-            if (@this.ItsNotAuthenticatedFlag)
+            if (@this.ItsGuestFlag)
                 return null;
 
             return new AuthenticatedUser(@this);

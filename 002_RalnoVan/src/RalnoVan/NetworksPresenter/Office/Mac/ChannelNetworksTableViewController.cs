@@ -12,6 +12,7 @@ using RalnoVan.NetworksPresenter.Mac.ViewModels;
 using RalnoVan.NetworksPresenter.Office.Mac.ViewModels;
 using RalnoVan.WiFi;
 using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
+using ChannelNetworksTableViewModel = RalnoVan.NetworksPresenter.Office.Mac.ViewModels.ChannelNetworksTableViewModel;
 
 namespace RalnoVan.NetworksPresenter.Office.Mac
 {

@@ -11,6 +11,7 @@ using RalnoVan.WiFi.Enums;
 using System.Collections.Generic;
 using RalnoVan.NetworksPresenter.Mac.ViewModels;
 using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
+using ChannelTableViewModel = RalnoVan.NetworksPresenter.Office.Mac.ViewModels.ChannelTableViewModel;
 
 namespace RalnoVan.NetworksPresenter.Office.Mac
 {

@@ -7,6 +7,7 @@ using Foundation;
 using RalnoVan.Inssider.Models;
 using RalnoVan.Inssider.Office.Events;
 using RalnoVan.Inssider.Office.Services;
+using RalnoVan.Inssider.Services;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Mac.Interfaces;
 using RalnoVan.NetworksPresenter.Mac.Services;
