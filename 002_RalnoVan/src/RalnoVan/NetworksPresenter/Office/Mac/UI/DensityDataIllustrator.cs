@@ -6,6 +6,7 @@ using RalnoVan.NetworksPresenter.Mac.UI;
 using RalnoVan.NetworksPresenter.Office.Mac.Services;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiSpy.Services;
+using DensityDataBoundsCalculator = RalnoVan.NetworksPresenter.Office.Mac.Services.DensityDataBoundsCalculator;
 
 namespace RalnoVan.NetworksPresenter.Office.Mac.UI
 {
