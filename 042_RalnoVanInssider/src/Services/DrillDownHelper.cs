@@ -1,8 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
+using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Interfaces;
+using RalnoVan.Inssider.Office.Events;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Services;
@@ -12,19 +15,22 @@ namespace RalnoVan.Inssider.Services
     /// <summary>
     /// Follows the links of the tables and the summary: a link switches the grouping to the one
     /// it names (as chosen from a link) and selects the group of that grouping that holds the
-    /// access point; a channel link switches to the channel grouping.
+    /// access point; a channel link switches to the channel grouping. Each then asks the UI to show
+    /// the table it leads to (LinkToGroupTableEvent, or LinkToChannlesTableEvent with the channel).
     /// </summary>
     [Export]
     public class DrillDownHelper
     {
         private readonly NetworkDataProvider _networkDataProvider;
         private readonly ISelectedGroupTypeSynchronizer _selectedGroupTypeSynchronizer;
+        private readonly IEventAggregator _eventAggregator;
 
         [ImportingConstructor]
-        public DrillDownHelper(NetworkDataProvider networkDataProvider, ISelectedGroupTypeSynchronizer selectedGroupTypeSynchronizer)
+        public DrillDownHelper(NetworkDataProvider networkDataProvider, ISelectedGroupTypeSynchronizer selectedGroupTypeSynchronizer, IEventAggregator eventAggregator)
         {
             _networkDataProvider = networkDataProvider;
             _selectedGroupTypeSynchronizer = selectedGroupTypeSynchronizer;
+            _eventAggregator = eventAggregator;
         }
 
         /// <summary>
@@ -41,6 +47,7 @@ namespace RalnoVan.Inssider.Services
             if (CanDrillDownToChannelGroup(channel))
             {
                 _selectedGroupTypeSynchronizer.SynchronizeWithGroupType(GroupType.Channels, GroupTypeSelectionSourceType.Link);
+                _eventAggregator.GetEvent<LinkToChannlesTableEvent>().Publish(channel.Value);
             }
         }
 
@@ -63,6 +70,7 @@ namespace RalnoVan.Inssider.Services
             _selectedGroupTypeSynchronizer.SynchronizeWithGroupType(groupType, GroupTypeSelectionSourceType.Link);
             _networkDataProvider.ItsSelectedGroupType = groupType;
             _networkDataProvider.SetSelectedGroup(dataGroup);
+            _eventAggregator.GetEvent<LinkToGroupTableEvent>().Publish(EventArgs.Empty);
         }
 
         private IEnumerable<INetworkDataGroup> GroupsOfType(GroupType groupType)

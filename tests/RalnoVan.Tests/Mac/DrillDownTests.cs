@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.Inssider.Office.Events;
 using RalnoVan.Inssider.Services;
 using RalnoVan.Tests.WiFi;
 using RalnoVan.WiFi.Enums;
@@ -42,6 +43,12 @@ namespace RalnoVan.Tests.Mac
 				Assert.True(helper.CanDrillDownToChannelGroup(guest.ItsChannelNumber));
 				Assert.False(helper.CanDrillDownToChannelGroup(null));
 				Assert.False(helper.CanDrillDownToChannelGroup(0));
+				// A channel link asks the UI for the channels table at that channel.
+				uint shownChannel = 0;
+				fixture.EventAggregator.GetEvent<LinkToChannlesTableEvent>().Subscribe(c => shownChannel = c, ThreadOption.PublisherThread, true);
+				helper.DrillDownToChannelGroup(guest);
+				Assert.Equal(1u, shownChannel);
+				Assert.Equal(GroupType.Channels, container.GetExportedValue<SelectedGroupTypeSynchronizer>().ItsSelectedGroupType);
 			}
 		}
 	}
