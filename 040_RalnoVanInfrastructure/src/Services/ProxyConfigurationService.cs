@@ -6,6 +6,7 @@ using System.Net;
 using RalnoVan.Infrastructure.Properties;
 using RalnoVan.Infrastructure.Helpers;
 using RalnoVan.Infrastructure.Interfaces;
+using ICredentials = RalnoVan.Infrastructure.Interfaces.ICredentials;
 
 namespace RalnoVan.Infrastructure.Services
 {
