@@ -17,7 +17,7 @@ namespace RalnoVan.Inssider.Services
     [Export]
     public class AccessPointColorProvider
     {
-        private static readonly Color[] Palette =
+        internal static readonly Color[] Palette =
         {
             Color.FromArgb(255, 31, 119, 180),
             Color.FromArgb(255, 255, 127, 14),

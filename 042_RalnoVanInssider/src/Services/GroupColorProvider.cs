@@ -12,7 +12,7 @@ namespace RalnoVan.Inssider.Services
     #endregion
 
     /// <summary>
-    /// Gives each network group its own colour: the next colour of a fixed palette, the first time
+    /// Gives each network group its own colour: the next colour of the access points' palette, the first time
     /// the group (by identifier) is asked for; the same colour every time after. Its access points
     /// are drawn in the group's colour, the connected one filled.
     /// </summary>
@@ -20,20 +20,6 @@ namespace RalnoVan.Inssider.Services
     [Export(typeof(IGroupColorProvider))]
     public class GroupColorProvider : IGroupColorProvider
     {
-        private static readonly Color[] Palette =
-        {
-            Color.FromArgb(255, 31, 119, 180),
-            Color.FromArgb(255, 255, 127, 14),
-            Color.FromArgb(255, 44, 160, 44),
-            Color.FromArgb(255, 214, 39, 40),
-            Color.FromArgb(255, 148, 103, 189),
-            Color.FromArgb(255, 140, 86, 75),
-            Color.FromArgb(255, 227, 119, 194),
-            Color.FromArgb(255, 127, 127, 127),
-            Color.FromArgb(255, 188, 189, 34),
-            Color.FromArgb(255, 23, 190, 207),
-        };
-
         private readonly Dictionary<string, Color> _colors = new Dictionary<string, Color>();
 
         public Color GetColorBrush(INetworkDataGroup networkDataGroup)
@@ -44,7 +30,7 @@ namespace RalnoVan.Inssider.Services
                 Color color;
                 if (!_colors.TryGetValue(key, out color))
                 {
-                    color = Palette[_colors.Count % Palette.Length];
+                    color = AccessPointColorProvider.Palette[_colors.Count % AccessPointColorProvider.Palette.Length];
                     _colors.Add(key, color);
                 }
                 return color;
