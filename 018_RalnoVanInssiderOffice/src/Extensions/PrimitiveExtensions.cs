@@ -3,7 +3,7 @@ namespace RalnoVan.Inssider.Office.Extensions
     /// <summary>
     /// Extensions of primitive types.
     /// </summary>
-    public static class PrimitiveExtensions
+    public static partial class PrimitiveExtensions
     {
         /// <summary>
         /// Text shown when no dBm value is present.
