@@ -2,6 +2,7 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Inssider.Office.Events;
 using RalnoVan.Inssider.Office.Interfaces;
+using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Leanalytics.Interfaces;
 using System;
 using System.ComponentModel.Composition;
@@ -17,7 +18,7 @@ namespace RalnoVan.Inssider.Office.ViewModels
     /// Exported as its own type, so MEF importers must ask for WSXExportMenuViewModel itself.
     /// </summary>
     [Export]
-    public class WSXExportMenuViewModel : NotificationObject
+    public partial class WSXExportMenuViewModel : NotificationObject
     {
         /// <summary>
         /// Analytics event key for export menu clicks; changing it changes the name usage is
