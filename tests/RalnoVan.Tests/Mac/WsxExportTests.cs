@@ -5,6 +5,7 @@ using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
 using AppKit;
+using Macssider.Menu;
 using Macssider.Services;
 using RalnoVan.DataStoreConnection;
 using RalnoVan.Model.Interface;
@@ -26,8 +27,8 @@ using ISessionInfo = RalnoVan.Tonic.Common.Interfaces.ISessionInfo;
 namespace RalnoVan.Tests.Mac
 {
 	/// <summary>
-	/// The Macssider File > Export... job: 018's WSXExportMenuViewModel, composed through MEF with
-	/// the WSXConfigurator, the recording (WsxDataModel over the SQLite store), Macssider's
+	/// The Macssider File > Export... job: the menu item of 007's WSXExportMenuLoader runs 018's
+	/// WSXExportMenuViewModel, composed through MEF with the WSXConfigurator, the recording (WsxDataModel over the SQLite store), Macssider's
 	/// MacTemplateDbPreparer and ExportPathProvider, saves the handed-in capture as a .wsx file.
 	/// </summary>
 	public class WsxExportTests : IDisposable
@@ -46,7 +47,7 @@ namespace RalnoVan.Tests.Mac
 
 			_container = new CompositionContainer(new TypeCatalog(typeof(WSXExportMenuViewModel), typeof(WSXConfigurator),
 				typeof(WsxDataModel), typeof(SweepDeviceSQLiteStore), typeof(MacTemplateDbPreparer), typeof(ExportPathProvider),
-				typeof(RecordingFeatureEnabler)));
+				typeof(RecordingFeatureEnabler), typeof(WSXExportMenuLoader)));
 			_container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
 			_container.ComposeExportedValue<IDataStoreConnection>(new SqliteConnection());
 			_container.ComposeExportedValue<OuiPathsProvider>(new LogPaths(Path.Combine(_dir, "Home", "Logs")));
@@ -72,9 +73,12 @@ namespace RalnoVan.Tests.Mac
 
 			string chosen = Path.Combine(_dir, "office.wsx");
 			NSSavePanel.ChosenPath = chosen;
+			// File > Export... as the program's menu loader puts it in the File menu.
+			var fileMenu = new NSMenu("File");
+			_container.GetExportedValue<WSXExportMenuLoader>().Load(fileMenu);
 			var menu = _container.GetExportedValue<WSXExportMenuViewModel>();
 			Assert.True(menu.ItsExportCommand.CanExecute(null));
-			menu.ItsExportCommand.Execute(null);
+			fileMenu.ItemWithTitle("Export...").PerformActivate();
 
 			Assert.True(File.Exists(chosen));
 			Assert.True(menu.ItsCanExportFlag);
