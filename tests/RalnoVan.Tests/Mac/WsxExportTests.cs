@@ -28,8 +28,9 @@ namespace RalnoVan.Tests.Mac
 {
 	/// <summary>
 	/// The Macssider File > Export... job: the menu item of 007's WSXExportMenuLoader runs 018's
-	/// WSXExportMenuViewModel, composed through MEF with the WSXConfigurator, the recording (WsxDataModel over the SQLite store), Macssider's
-	/// MacTemplateDbPreparer and ExportPathProvider, saves the handed-in capture as a .wsx file.
+	/// WSXExportMenuViewModel, composed through MEF with the WSXConfigurator, the recording
+	/// (WsxDataModel over the SQLite store), Macssider's MacTemplateDbPreparer and
+	/// ExportPathProvider, and saves the handed-in capture as a .wsx file.
 	/// </summary>
 	public class WsxExportTests : IDisposable
 	{
