@@ -24,5 +24,6 @@ namespace RalnoVan.WiFi.Enums
 		TwoPointFourG = TwoGhz, FiveGHz = FiveGhz, Undefined = Unknown,
 		TwoGhzChannels = TwoGhz, TwoPointFourGhz = TwoGhz, GHz2_4 = TwoGhz, TWO_DOT_FOUR = TwoGhz,
 		FiveGhzChannels = FiveGhz, DualBand = Both, ALL = All,
+		TWO_POINT_4_GHZ = TwoGhz, Band2_4GHz = TwoGhz, ChannelBand_2_4Ghz = TwoGhz, ChannelBand_5Ghz = FiveGhz, FIVE_GHZ = FiveGhz,
 	}
 }

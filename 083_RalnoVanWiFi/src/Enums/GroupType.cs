@@ -11,12 +11,24 @@ namespace RalnoVan.WiFi.Enums
 		Unknown = 3,
 		NonWiFi = 4,
 		Samples = 5,
+		// The Mac link-speed views hide the link speed for these and the Office channel table
+		// shows its utilization column for Office; their callers do not show which grouping they
+		// are, so they are values of their own that NetworkDataProvider never selects.
+		BSSID = 6,
+		Office = 7,
 		// Names the Mac callers use: an access point is grouped by radio, an SSID by ESSID;
 		// the physical view lists radios, the logical view networks.
 		Accesspoint = Radio,
 		Ssid = Essid,
 		Physical = Radio,
 		Logical = Essid,
-		ChannelGroup = Channels
+		ChannelGroup = Channels,
+		// Drill-downs: from a radio or its MAC address to its radio group, from an SSID to its
+		// ESSID group; a co-channel radio's strongest group is a radio group.
+		RadioGroup = Radio,
+		MacAddress = Radio,
+		GroupByBssid = Radio,
+		Access = Radio,
+		GroupByPhyType = Essid
 	}
 }

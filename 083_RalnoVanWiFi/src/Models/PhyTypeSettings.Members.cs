@@ -52,5 +52,9 @@ namespace RalnoVan.WiFi.Models
     /// Stations the access point says are associated; null when it does not say.
     /// </summary>
     public int? ItsClientCount { get; set; }
+    /// <summary>
+    /// Share (0 to 1) of the channel's airtime in use, as the access point reports it; null when it does not say.
+    /// </summary>
+    public double? ItsChannelUtilization { get; set; }
   }
 }

@@ -26,6 +26,11 @@ namespace RalnoVan.WiFi.Core.Enums
         UNII6,
         UNII7,
         UNII8,
+        /// <summary>
+        /// The band selection under which the 066 band view shows its 6 GHz view; its caller does
+        /// not show which bands it spans, so it is a value of its own.
+        /// </summary>
+        Both6Ghz,
 
         None = Unknown,
         TwoGhz = TwoPointFourGHz,
@@ -63,5 +68,21 @@ namespace RalnoVan.WiFi.Core.Enums
         Both = TwoPointFourAndFiveGHz,
         Ghz50AndGhz24 = TwoPointFourAndFiveGHz,
         Unii1 = UNII1,
+        TwoPointFourSixGhz = TwoPointFourGHz,
+        TwoFourAndFive = TwoPointFourAndFiveGHz,
+        GHz2 = TwoPointFourGHz,
+        GHz5 = FiveGHz,
+        GHz6 = SixGHz,
+        Band2ghz = TwoPointFourGHz,
+        Band6ghz = SixGHz,
+        Band24GHz = TwoPointFourGHz,
+        Band2GHz = TwoPointFourGHz,
+        Band2Point4GHz = TwoPointFourGHz,
+        Band5GHz = FiveGHz,
+        TwoDotFourGhz = TwoPointFourGHz,
+        _24GHz = TwoPointFourGHz,
+        _5GHz = FiveGHz,
+        WiFi2_4 = TwoPointFourGHz,
+        ChannelBandUnknown = Unknown,
     }
 }

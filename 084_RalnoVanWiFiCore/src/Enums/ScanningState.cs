@@ -46,6 +46,16 @@ namespace RalnoVan.WiFi.Core.Enums
         Stopping,
         TimelineView,
         Viewing,
-        Wifi
+        Wifi,
+        // InssiderPro's composer switches its dashboard on these three; nothing shows which scan
+        // they stand for, so they are values of their own.
+        NoSite,
+        NoRoom,
+        UploadingSnapshot,
+        // The scanner controller's names: each starts the scan of the same name.
+        FindingNetworks = ScanAllChannels,
+        FindingEssids = ScanEssid,
+        FindingBssids = MonitorBssid,
+        FindingClients = MonitorClient
     }
 }

@@ -27,6 +27,12 @@ namespace RalnoVan.WiFi.Core.Interfaces
         Channel ItsConnectedChannel { get; }
 
         /// <summary>
+        /// ItsFirstSeenDateTime and ItsLastSeenDateTime under the 066 statistics view's names.
+        /// </summary>
+        DateTime FirstSeenDateTime { get; }
+        DateTime LastSeenDateTime { get; }
+
+        /// <summary>
         /// The number of ItsConnectedChannel, or 0 when the client is on no known channel.
         /// </summary>
         uint ItsConnectedChannelNumber { get; }

@@ -23,6 +23,9 @@ namespace RalnoVan.WiFi.Core.Models
 
         public DeviceCategories ItsDeviceCategory { get; set; }
 
+        public DateTime FirstSeenDateTime => ItsFirstSeenDateTime;
+        public DateTime LastSeenDateTime => ItsLastSeenDateTime;
+
         public string DeviceIpAddress { get; set; }
 
         public string Alias { get; set; }
