@@ -15,6 +15,10 @@ namespace RalnoVan.WiFi.Interfaces
 		Double ItsApScore { get; set; }
 		IMacAddress ItsBssid { get; }
 		UInt32 ItsChannelNumber { get; }
+		/// <summary>
+		/// ItsChannelNumber under the channel string converter's name.
+		/// </summary>
+		UInt32 BeaconChannel { get; }
 		ChannelWidthSupport ItsChannelWidth { get; set; }
 		/// <summary>
 		/// Used to sort access points by channel.

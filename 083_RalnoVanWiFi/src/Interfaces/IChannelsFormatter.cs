@@ -8,5 +8,10 @@ namespace RalnoVan.WiFi.Interfaces
 		/// Turns phy settings into a channel label for display.
 		/// </summary>
 		string FormatChannels(PhyTypeSettings phyTypeSettings);
+
+		/// <summary>
+		/// Turns one channel number into its label for display.
+		/// </summary>
+		string ChannelToString(uint channel);
 	}
 }

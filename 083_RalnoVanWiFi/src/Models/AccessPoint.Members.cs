@@ -24,6 +24,8 @@ namespace RalnoVan.WiFi.Models
       UpdateHistoricalData(data);
     }
 
+    public uint BeaconChannel { get { return ItsChannelNumber; } }
+
     public bool IsSameRadio(IAccessPoint other)
     {
       return other != null && ItsBssid.ItsUlongRadioValue == other.ItsBssid.ItsUlongRadioValue;
