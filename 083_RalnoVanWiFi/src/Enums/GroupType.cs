@@ -16,6 +16,9 @@ namespace RalnoVan.WiFi.Enums
 		// are, so they are values of their own that NetworkDataProvider never selects.
 		BSSID = 6,
 		Office = 7,
+		// Chanalyzer's two legend modes: one row per access point, or grouped rows.
+		None = 8,
+		Group = 9,
 		// Names the Mac callers use: an access point is grouped by radio, an SSID by ESSID;
 		// the physical view lists radios, the logical view networks.
 		Accesspoint = Radio,
@@ -29,6 +32,7 @@ namespace RalnoVan.WiFi.Enums
 		MacAddress = Radio,
 		GroupByBssid = Radio,
 		Access = Radio,
-		GroupByPhyType = Essid
+		GroupByPhyType = Essid,
+		ESSID = Essid
 	}
 }
