@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using RalnoVan.WiFi.Core.Enums;
 
 namespace RalnoVan.WiFi.Core.Models
@@ -19,9 +22,19 @@ namespace RalnoVan.WiFi.Core.Models
             return phyType != PhyTypes.Unknown && (ItsPhyTypes & phyType) == phyType;
         }
 
+        /// <summary>
+        /// The set standards' names joined with "/", e.g. "B/G/N". Each bit is named by its first
+        /// declared name: Enum.ToString would list PhyTypes' second name for 0 with every value.
+        /// </summary>
         public override string ToString()
         {
-            return ItsPhyTypes == PhyTypes.Unknown ? string.Empty : ItsPhyTypes.ToString().Replace(", ", "/");
+            return string.Join("/", BitNames.Where(bit => Has(bit.Key)).Select(bit => bit.Value));
         }
+
+        private static readonly KeyValuePair<PhyTypes, string>[] BitNames = typeof(PhyTypes)
+            .GetFields(BindingFlags.Public | BindingFlags.Static)
+            .GroupBy(field => (PhyTypes)field.GetValue(null))
+            .Select(names => new KeyValuePair<PhyTypes, string>(names.Key, names.First().Name))
+            .ToArray();
     }
 }

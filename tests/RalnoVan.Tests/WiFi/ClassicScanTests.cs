@@ -48,6 +48,8 @@ namespace RalnoVan.Tests.WiFi
 				Assert.Equal(new[] { -48, -71 }, office.Select(m => m.ItsRssiData.ItsLastReadRssi));
 				Assert.Equal(new[] { "WPA2_PSK", "WPA2_PSK" }, office.Select(m => m.ItsSecurityString));
 				Assert.Equal(54, office[0].ItsMaxDataRate);
+				// The phy names the network table shows are the primary names (WlanPhyType's order).
+				Assert.Equal(new[] { "Ht", "Vht" }, office.Select(m => m.ItsPhyTypes.Last()));
 				var guest = essids[0].ItsMembers.Single();
 				Assert.Equal(-70, guest.ItsRssiData.ItsLastReadRssi);
 				Assert.Equal("Open", guest.ItsSecurityString);
