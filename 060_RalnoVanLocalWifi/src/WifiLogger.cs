@@ -27,7 +27,7 @@ namespace RalnoVan.Local.Wifi
     ///            into a queue.  A handler thread periodically empties 
     ///            the queue and adds the data to the model.
     /// </summary>
-    public class WifiLogger : IDisposable
+    public partial class WifiLogger : IDisposable
     {
         private readonly IEventAggregator _eventAggregator;
         private SubscriptionToken _newWifiDataAvailableEventToken;

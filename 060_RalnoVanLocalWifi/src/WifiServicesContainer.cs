@@ -16,7 +16,7 @@ namespace RalnoVan.Local.Wifi
     /// instead of each service.
     /// </summary>
     [Export]
-    public class WifiServicesContainer
+    public partial class WifiServicesContainer
     {
         private readonly IEventAggregator _eventAggregator;
         private readonly INetworkDataProvider _networkDataProvider;

@@ -5,7 +5,7 @@ namespace RalnoVan.WiFi.Models
   /// <summary>
   /// Read-only list of the adapters found.
   /// </summary>
-  public class NetworkAdapterListInfo
+  public partial class NetworkAdapterListInfo
   {
     public ReadOnlyCollection<NetworkAdapterInfo> ItsNetworkAdapters { get; private set; }
   }

@@ -12,7 +12,7 @@ namespace RalnoVan.WiFi.Services
   /// Shared through MEF. Keeps the list of wireless adapters and which one is selected.
   /// </summary>
   [Export]
-  public class NetworkAdaptersProvider
+  public partial class NetworkAdaptersProvider
   {
     private readonly IEventAggregator _eventAggregator;
 
