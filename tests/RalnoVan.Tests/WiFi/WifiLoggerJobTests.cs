@@ -11,6 +11,7 @@ using RalnoVan.DataStoreConnection;
 using RalnoVan.Diagnostics.IoC;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Local.Wifi;
+using RalnoVan.Local.Wifi.Interface;
 using RalnoVan.Model.Interface;
 using RalnoVan.WiFi.App;
 using RalnoVan.WiFi.Events;
@@ -122,6 +123,35 @@ namespace RalnoVan.Tests.WiFi
 			Assert.Equal(new long[] { -71, -48 }, rssis.OrderBy(r => r));
 			Assert.Equal("WPA2_PSK", office.ItsSecurityString);
 			Assert.Equal("Open", back.First(n => n.ItsSsid == "Guest").ItsSecurityString);
+		}
+
+		[Fact]
+		public void TheDeviceManagerListsTheAdapterForTheMenuAndItsSelectionLogsItsScans()
+		{
+			_fixture.Adapter.SetBssList(new[] { WiFiScanFixture.Bss("00:11:22:33:44:50", "Office", -48, 90, 2437000, Dot11PhyType.Ht, 0x8002, 108) },
+				new[] { WiFiScanFixture.Network("Office", Dot11AuthAlgorithm.RSNA_PSK, Dot11CipherAlgorithm.CCMP) });
+			_fixture.Container.ComposeExportedValue<IWiFiDataDirector>(_fixture.Container.GetExportedValue<PassThroughWiFiDataDirector>());
+			var services = new CompositionContainer(new TypeCatalog(typeof(WifiServicesContainer)), _fixture.Container);
+			var wifiServices = services.GetExportedValue<WifiServicesContainer>();
+			_store.ReInitializeLiveDataStore();
+
+			// The manager starts listing the adapters as it is made; the list reaches the menu's selector.
+			WifiDeviceManager manager = null;
+			_fixture.Next<DeviceManagerInterfaceListUpdatedEvent, EventArgs>(() => manager = new WifiDeviceManager(_fixture.EventAggregator, wifiServices), Timeout);
+			using (manager)
+			{
+				var selector = new WifiInterfaceSelector(manager);
+				Assert.Equal(new[] { "test adapter" }, selector.InterfaceNames);
+				_fixture.Next<WifiScanStartEvent, EventArgs>(() => selector.SelectInterface("test adapter", s_dataModel), Timeout);
+				Assert.Equal(_fixture.Adapter.InterfaceGuid, wifiServices.Adapter.SelectedAdapter.ItsGuid);
+				for (int i = 0; i < 100 && s_dataModel.GetDataElementCountForActiveSession() < 1; i++)
+				{
+					Thread.Sleep(100);
+				}
+				selector.SelectInterface("no such adapter", s_dataModel);
+			}
+			services.Dispose();
+			Assert.True(s_dataModel.GetDataElementCountForActiveSession() >= 1);
 		}
 
 		[Fact]
