@@ -10,6 +10,7 @@ using RalnoVan.Inssider.Services;
 using RalnoVan.Inssider.Office.Services;
 using RalnoVan.Inssider.Models;
 using RalnoVan.Inssider.Events;
+using RalnoVan.Inssider.Office.Events;
 using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Mac.Controllers

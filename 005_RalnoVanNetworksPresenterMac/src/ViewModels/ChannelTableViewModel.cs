@@ -6,6 +6,7 @@ using AppKit;
 using Foundation;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Events;
+using RalnoVan.Inssider.Office.Events;
 using RalnoVan.Inssider.Models;
 using RalnoVan.Inssider.Office.Interfaces;
 using RalnoVan.NetworksPresenter.Mac.Services;
