@@ -12,7 +12,6 @@ using System.Windows.Input;
 using Microsoft.Practices.Prism.Commands;
 using RalnoVan.Inssider.Office.Services;
 using System;
-using RalnoVan.Inssider.Office.Messages;
 using RalnoVan.Inssider.Helpers;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Infrastructure;

@@ -1,5 +1,4 @@
 using System.Windows.Input;
-using RalnoVan.Infrastructure.Commands;
 
 namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels {
     using System.ComponentModel.Composition;

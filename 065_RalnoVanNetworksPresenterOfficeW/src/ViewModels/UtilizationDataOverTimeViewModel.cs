@@ -11,7 +11,6 @@ using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Models;
 using RalnoVan.Inssider.Services;
-using RalnoVan.Inssider.Windows.Messages;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.WiSpy.Services;
 

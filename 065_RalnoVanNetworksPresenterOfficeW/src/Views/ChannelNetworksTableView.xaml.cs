@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Inssider.Windows.Messages;
 using RalnoVan.ReportBuilder.Models;
 
 namespace RalnoVan.NetworksPresenter.Office.Windows.Views

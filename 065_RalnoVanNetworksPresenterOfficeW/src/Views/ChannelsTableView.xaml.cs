@@ -6,10 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Inssider.Windows.Messages;
-using RalnoVan.NetworksPresenter.Office.Windows.Events;
 using RalnoVan.ReportBuilder.Models;
-using RalnoVan.Inssider.Windows.UnilyticsLogging;
 
 namespace RalnoVan.NetworksPresenter.Office.Windows.Views
 {

@@ -1,0 +1,18 @@
+namespace RalnoVan.NetworksPresenter.Office.Windows.Views
+{
+    public partial class ChannelsTableView
+    {
+        public ChannelsTableView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// The setter import already makes the view model the data context; the committed code
+        /// names nothing more to join once the imports are in.
+        /// </summary>
+        public void OnImportsSatisfied()
+        {
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System.Windows;
+using RalnoVan.NetworksPresenter.Windows.ViewModels;
+
+namespace RalnoVan.NetworksPresenter.Office.Windows.Views
+{
+    public partial class OfficeDataOverTimeView
+    {
+        public OfficeDataOverTimeView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// A size set through a binding skips the CLR setter; it reaches the data-over-time view
+        /// model's size command here. Any other data context is left alone.
+        /// </summary>
+        private static void ControlSizeChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var viewModel = ((OfficeDataOverTimeView)d).DataContext as DataOverTimeViewModel;
+            if (viewModel != null && viewModel.ItsSizeChangedCommand != null)
+            {
+                viewModel.ItsSizeChangedCommand.Execute(e.NewValue);
+            }
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System.Windows;
+using RalnoVan.NetworksPresenter.Windows.ViewModels;
+
+namespace RalnoVan.NetworksPresenter.Office.Windows.Views
+{
+    public partial class OfficeTwoGhzView
+    {
+        public OfficeTwoGhzView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// A size set through a binding skips the CLR setter; it reaches the band view model's
+        /// size command here. Any other data context is left alone.
+        /// </summary>
+        private static void ControlSizeChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var viewModel = ((OfficeTwoGhzView)d).DataContext as BaseNetworkViewModel;
+            if (viewModel != null && viewModel.ItsSizeChangedCommand != null)
+            {
+                viewModel.ItsSizeChangedCommand.Execute(e.NewValue);
+            }
+        }
+
+        /// <summary>
+        /// The committed half of the view holds no subscription or resource to release.
+        /// </summary>
+        public void Dispose()
+        {
+        }
+    }
+}
