@@ -8,7 +8,6 @@ using RalnoVan.Inssider.ViewModels;
 using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.WiFi.Enums;
-using RalnoVan.WiFi.Models.Events;
 using RalnoVan.WiFi.Services;
 using RalnoVan.Infrastructure.ViewModels;
 
