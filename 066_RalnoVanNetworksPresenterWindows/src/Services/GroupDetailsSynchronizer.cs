@@ -7,7 +7,7 @@ using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.NetworksPresenter.Windows.ViewModels;
 using RalnoVan.WiFi.Enums;
-using RalnoVan.WiFi.Models.Events;
+using DashboardViewModel = RalnoVan.Winssider.ViewModels.DashboardViewModel;
 using Microsoft.Practices.Prism.Regions;
 
 namespace RalnoVan.NetworksPresenter.Windows.Services
