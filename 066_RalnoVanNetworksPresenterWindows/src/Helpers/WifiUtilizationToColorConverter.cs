@@ -1,4 +1,3 @@
-using RalnoVan.Inssider.Utilization;
 using RalnoVan.Inssider.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
