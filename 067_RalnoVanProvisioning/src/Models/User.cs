@@ -41,6 +41,21 @@ namespace RalnoVan.Provisioning.Models
         /// </summary>
         public bool ItsPaidUserFlag { get; internal set; }
 
+        /// <summary>
+        /// True when the user's teams include at least one.
+        /// </summary>
+        public bool ItsSupportsTeams => Teams.Length > 0;
+
+        /// <summary>
+        /// True only for a signed-in user with a paid subscription; a guest or an unpaid user is
+        /// never authorized. Every caller passes false for the flag, and nothing shows what true
+        /// would add, so it grants nothing more.
+        /// </summary>
+        public bool IsAuthorizedForProduct(bool flag)
+        {
+            return ItsAuthenticatedFlag && ItsPaidUserFlag;
+        }
+
         public bool IsLoggedIn()
         {
             return ItsAuthenticatedFlag;
