@@ -9,7 +9,7 @@ using System.ComponentModel;
 
 namespace RalnoVan.Html
 {
-    public static class LinkHelper
+    public static partial class LinkHelper
     {
         #region Constants
 

@@ -1,4 +1,3 @@
-using RalnoVan.Extensions;
 using RalnoVan.Helper;
 using RalnoVan.Infrastructure.Enums;
 using RalnoVan.Infrastructure.Events;
@@ -31,6 +30,7 @@ using System.Windows;
 namespace RalnoVan.Services
 {
     using License = RalnoVan.LicenseModule.Models.License;
+    using Constants = RalnoVan.Chrome.Constants;
     using Resources = RalnoVan.Resources.Properties.Resources;
     using INetworkConnectionService = RalnoVan.Infrastructure.Interfaces.INetworkConnectionService;
     using IRegistryIO = RalnoVan.Infrastructure.Interfaces.IRegistryIO;

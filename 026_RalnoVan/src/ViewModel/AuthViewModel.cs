@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Net;
 using System.Security;
 using System.Threading.Tasks;
-using RalnoVan.Extensions;
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;

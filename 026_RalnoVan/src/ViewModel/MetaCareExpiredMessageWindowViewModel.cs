@@ -1,3 +1,4 @@
+using RalnoVan.Html;
 using RalnoVan.Helper;
 using RalnoVan.Infrastructure.Properties;
 using RalnoVan.Infrastructure.ViewModels;

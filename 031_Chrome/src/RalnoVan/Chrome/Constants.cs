@@ -10,5 +10,8 @@ namespace RalnoVan.Chrome
 
         /// <summary>Resource key under which the logo dictionary is added to a window.</summary>
         public const string RalnoVanLogoDictionaryName = "RalnoVanLogoDictionary";
+
+        /// <summary>Usage-log category of the licence events (hidden; an opaque key of its own).</summary>
+        public static string UniLyticsUsageCategory => nameof(UniLyticsUsageCategory);
     }
 }

@@ -4,7 +4,7 @@ using Mindscape.Raygun4Net;
 
 namespace RalnoVan.ExceptionHandling
 {
-    public class RemoteExceptionLogger
+    public partial class RemoteExceptionLogger
     {
         public RemoteExceptionLogger(string apiKey)
         {
