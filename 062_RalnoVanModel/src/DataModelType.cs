@@ -11,6 +11,18 @@ namespace RalnoVan.Model
 
         Sweep = 2,
 
-        Json = 3
+        /// <summary>
+        /// The player's and the views' name for the sweep-device model (bound by the name "Sweep").
+        /// </summary>
+        SweepDevice = Sweep,
+
+        Json = 3,
+
+        /// <summary>
+        /// The Wi-Fi data model (bound by the name "Wifi").
+        /// </summary>
+        Wifi = 4,
+
+        WiFi = Wifi
     }
 }

@@ -1,6 +1,7 @@
 using RalnoVan.Player;
 using System;
 using RalnoVan.Controller;
+using Command = RalnoVan.Player.Command;
 
 namespace RalnoVan.Interface
 {
@@ -8,7 +9,7 @@ namespace RalnoVan.Interface
   /// The player is disposable, so its owner must dispose it. ItsLastTick is nullable and may hold
   /// no time at all.
   /// </summary>
-  public interface IDataPlayer : IDisposable
+  public partial interface IDataPlayer : IDisposable
   {
     Command ItsCurrentCommand { get; set; }
     DateTime? ItsLastTick { get; set; }
