@@ -127,10 +127,22 @@ public sealed partial class SweepDeviceSqlStore
 
     public override LockingList<IDataElement> GetAllDataForSession(ISessionInfo session)
     {
+        return ReadSweeps("select id, timestamp, data from sweeps where session_id = @id order by timestamp", IdParameter(session));
+    }
+
+    /// <summary>The session's sweeps from the tail time to the head time, both included, oldest first.</summary>
+    public override IEnumerable<IDataElement> GetDataBetweenTimes(ISessionInfo session, DateTime tailTime, DateTime headTime)
+    {
+        return ReadSweeps("select id, timestamp, data from sweeps where session_id = @id and timestamp >= @tail and timestamp <= @head order by timestamp",
+            IdParameter(session), SqliteConnection.CreateParameter("@tail", tailTime.Ticks), SqliteConnection.CreateParameter("@head", headTime.Ticks));
+    }
+
+    private LockingList<IDataElement> ReadSweeps(string query, params DbParameter[] parameters)
+    {
         var sweeps = new LockingList<IDataElement>();
         lock (DbConnection.ItsQueryLock)
         {
-            using (DbDataReader reader = ExecuteReader(DbConnection, ItsCurrentDataPath, "select id, timestamp, data from sweeps where session_id = @id order by timestamp", new[] { IdParameter(session) }))
+            using (DbDataReader reader = ExecuteReader(DbConnection, ItsCurrentDataPath, query, parameters))
             {
                 while (reader.Read())
                 {

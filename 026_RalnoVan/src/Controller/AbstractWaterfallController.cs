@@ -12,6 +12,7 @@ using RalnoVan.Model.Events;
 using RalnoVan.Model.Interface;
 using RalnoVan.SweepDeviceBase.Models;
 using RalnoVan.WiSpy.Enums;
+using HardwareVersion = RalnoVan.WiSpy.Enums.HardwareVersion;
 
 namespace RalnoVan.Controller {
     /// <summary>

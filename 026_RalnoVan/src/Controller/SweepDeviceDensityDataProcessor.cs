@@ -12,6 +12,7 @@ using RalnoVan.Model.Interface;
 using RalnoVan.SweepDeviceBase.Events;
 using RalnoVan.SweepDeviceBase.Models;
 using RalnoVan.WiSpy.Models;
+using SweepData = RalnoVan.WiSpy.Models.SweepData;
 using Ninject;
 using RalnoVan.Model.TimeWindow;
 using RalnoVan.View.DataContext;

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Threading;
 using RalnoVan.Diagnostics;
 using RalnoVan.Event;
@@ -304,7 +305,16 @@ namespace RalnoVan.Player
                     lock (_commandChangeLock)
                     {
                         Command command = ItsCurrentCommand;
-                        command.Execute();
+                        try
+                        {
+                            command.Execute();
+                        }
+                        catch (Exception ex)
+                        {
+                            // A failing step is logged and the player goes on with the next tick.
+                            Trace.TraceError("DataPlayer: {0} failed: {1}", command.GetType().Name, ex);
+                        }
+
                         _lastExecutedState = command.ItsState;
                     }
                 }

@@ -558,7 +558,7 @@ namespace RalnoVan.SweepDeviceBase.Models
         public DateTime
             GetSessionHeadTime(ISessionInfo session)
         {
-            return ItsDataStore.GetSessionStartTime(session);
+            return ItsDataStore.GetSessionEndTime(session);
         }
 
         public DateTime
@@ -567,7 +567,7 @@ namespace RalnoVan.SweepDeviceBase.Models
             // Perform a sessionTailTime load if necessary
             if(((SweepDeviceSessionInfo)session).ItsEndTime == DateTime.MaxValue)
             {
-                ((SweepDeviceSessionInfo)session).ItsEndTime = ItsDataStore.GetSessionEndTime(session);
+                ((SweepDeviceSessionInfo)session).ItsEndTime = ItsDataStore.GetSessionStartTime(session);
             }
 
             return ((SweepDeviceSessionInfo)session).ItsEndTime ?? DateTime.MaxValue;
