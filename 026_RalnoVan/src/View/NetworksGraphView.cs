@@ -13,7 +13,7 @@ using RalnoVan.ReportBuilder.Interface;
 
 namespace RalnoVan.View
 {
-	public partial class NetworksGraphView : UserControl, IReportable
+	public partial class NetworksGraphView : UserControl, RalnoVan.ReportBuilder.Interface.IReportable
 	{
 		/// <summary>
 		/// Resolved before InitializeComponent, because the XAML-wired handlers read settings
@@ -23,7 +23,7 @@ namespace RalnoVan.View
 
 		private bool _showInAddToReportFlag;
 
-		private ReportData _reportData;
+		private RalnoVan.ReportBuilder.ReportData _reportData;
 
 		public bool ItsShowInAddToReportFlag
 		{
@@ -31,7 +31,7 @@ namespace RalnoVan.View
             private set { _showInAddToReportFlag = value; }
 		}
 
-		public ReportData ItsReportData
+		public RalnoVan.ReportBuilder.ReportData ItsReportData
 		{
 			get
 			{
@@ -58,7 +58,7 @@ namespace RalnoVan.View
 		private void InitializeReportData()
 		{
 			string displayName = RalnoVan.Resources.Properties.Resources.WifiGraphDisplayName;
-			ReportData reportData = new ReportData()
+			RalnoVan.ReportBuilder.ReportData reportData = new RalnoVan.ReportBuilder.ReportData()
 			{
 				ItsBaseName = displayName,
 				ItsTitle = displayName,

@@ -15,7 +15,7 @@ namespace RalnoVan.View
     /// values are copied from the group when Initialize runs and are not refreshed if the group
     /// changes afterwards.
     /// </summary>
-    public class WifiTableRow : NotificationObject, IWifiTableRow
+    public partial class WifiTableRow : NotificationObject, IWifiTableRow
     {
         /// <summary>
         /// Not referenced anywhere in this class.
