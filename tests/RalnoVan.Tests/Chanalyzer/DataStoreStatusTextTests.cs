@@ -41,7 +41,7 @@ namespace RalnoVan.Tests.Chanalyzer
 			Publish(Activity.Opened, State.Unwinding, "Lab.wsx");
 			Publish(Activity.New, State.Cleared);
 
-			Assert.Equal(new[] { Localization.LOADING_NEW_FILE, string.Empty, "File opened: Lab.wsx", null }, _texts);
+			Assert.Equal(new[] { RalnoVan.Controller.Localization.LOADING_NEW_FILE, string.Empty, "File opened: Lab.wsx", null }, _texts);
 		}
 
 		[Fact]
