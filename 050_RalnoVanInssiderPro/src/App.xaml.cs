@@ -1,4 +1,3 @@
-using RalnoVan.Cloud.Core.Services;
 using RalnoVan.InssiderPro.Properties;
 using RalnoVan.InssiderPro.Resources;
 using RalnoVan.Provisioning.Models;

@@ -1,11 +1,5 @@
 using System.ComponentModel.Composition;
-using RalnoVan.Infrastructure.Distributing.Manifesting;
 using RalnoVan.Infrastructure.Interfaces;
-using RalnoVan.Infrastructure.Windows.Attribution;
-using RalnoVan.Infrastructure.Windows.ThemeService;
-using RalnoVan.Infrastructure.Windows.ThemeService.Themes;
-using RalnoVan.Inssider.Windows.FilterOptions;
-using RalnoVan.Inssider.Windows.GraphingOptions;
 using RalnoVan.Inssider.Windows.Services;
 namespace RalnoVan.InssiderPro
 {
@@ -14,7 +8,7 @@ namespace RalnoVan.InssiderPro
 	/// interface is imported.
 	/// </summary>
 	[Export(typeof(IAppSettingsAccessor))]
-	public class ProSettingsAccessor : SettingsAccessor
+	public partial class ProSettingsAccessor : SettingsAccessor
 	{
 	}
 }

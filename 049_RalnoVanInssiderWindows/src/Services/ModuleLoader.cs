@@ -4,7 +4,7 @@ using RalnoVan.Infrastructure.Windows.Bootup;
 
 namespace RalnoVan.Inssider.Windows.Services
 {
-    public class ModuleLoader : IModuleLoader
+    public partial class ModuleLoader : IModuleLoader
     {
         /// <summary>
         /// GUIDs of the modules this loader is allowed to load.

@@ -323,7 +323,7 @@ namespace RalnoVan.Inssider.Windows.Services
                         else
                         {
                             TimeGraphsType timeGraphTypeEnum;
-                            Enum.TryParse(item.Value, out timeGraphTypeEnum);
+                            System.Enum.TryParse(item.Value, out timeGraphTypeEnum);
                             oldTimeGraphList.Add(timeGraphTypeEnum);
                         }
                     }
@@ -400,7 +400,7 @@ namespace RalnoVan.Inssider.Windows.Services
             {
                 string timeGraphTypeValue = item.Descendants("ItsTimeGraphType").FirstOrDefault()?.Value;
                 TimeGraphsType timeGraphTypeEnum;
-                Enum.TryParse(timeGraphTypeValue, out timeGraphTypeEnum);
+                System.Enum.TryParse(timeGraphTypeValue, out timeGraphTypeEnum);
                 string isTimeGraphSelectedBool = item.Descendants("ItsSelectedFlag").FirstOrDefault()?.Value;
 
                 if(timeGraphTypeValue.Equals("SignalStrength"))

@@ -1,0 +1,24 @@
+using System;
+using System.Text;
+
+namespace RalnoVan.Inssider.Windows
+{
+    internal static class ExceptionExtensions
+    {
+        /// <summary>
+        /// The exception's type and message, followed by those of its inner exceptions, for a log line.
+        /// </summary>
+        internal static string NiceMessage(this Exception exception)
+        {
+            var text = new StringBuilder();
+            for (var current = exception; current != null; current = current.InnerException)
+            {
+                if (text.Length > 0)
+                    text.Append(" -> ");
+                text.Append(current.GetType().Name).Append(": ").Append(current.Message);
+            }
+
+            return text.ToString();
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System.Drawing;
+using RalnoVan.Infrastructure.Windows.Bootup;
+
+namespace RalnoVan.InssiderPro
+{
+    /// <summary>
+    /// The program's information (name, version, title from its assembly, as the base reads them).
+    /// </summary>
+    public class ProAppInfo : ApplicationInformationBase
+    {
+        /// <summary>
+        /// No update image ships with this build.
+        /// </summary>
+        public override Image GetUpdateAppImage()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// No update window icon ships with this build.
+        /// </summary>
+        public override Icon GetUpdateWindowIcon()
+        {
+            return null;
+        }
+    }
+}

@@ -1,0 +1,65 @@
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using System.Reflection;
+using RalnoVan.Infrastructure.Windows.Bootup;
+using RalnoVan.Inssider.Windows.Services;
+using RalnoVan.Provisioning.Models;
+
+namespace RalnoVan.InssiderPro
+{
+    /// <summary>
+    /// The product's bootstrapper, made by <see cref="ProProductSelector"/> for a signed-in, paid user: the
+    /// Prism bootstrapper over this program's and the library's parts, with the scanner and network list
+    /// modules.
+    /// </summary>
+    public sealed class ProBootstrapper : BaseBootstrapper
+    {
+        /// <summary>
+        /// The modules of this program (WlanModuleDefinition, NetworksPresenterModuleDefinition).
+        /// </summary>
+        private static readonly string[] SupportedModulesGuids =
+        {
+            "7550093C-F499-42EA-91F4-0F0BB407B2A4",
+            "5E61CFE0-A618-94E4-6A94-15DDDBF9A9E6"
+        };
+
+        private readonly User user;
+
+        internal ProBootstrapper(User user)
+        {
+            this.user = user;
+        }
+
+        /// <summary>
+        /// No analytics key ships with this build.
+        /// </summary>
+        protected override string ItsAmplitudeApiKey => null;
+
+        /// <summary>
+        /// The program's own registry key, where its sign-in token is kept too (InssiderProTokenRepository).
+        /// </summary>
+        protected override string ItsOptInRegistryPath => @"SOFTWARE\RalnoVan\InssiderPro";
+
+        protected override void ConfigureAggregateCatalog()
+        {
+            base.AggregateCatalog.Catalogs.Add(new AssemblyCatalog(Assembly.GetExecutingAssembly()));
+            base.ConfigureAggregateCatalog();
+        }
+
+        protected override void ConfigureContainer()
+        {
+            base.ConfigureContainer();
+            Container.ComposeExportedValue<IModuleLoader>(new ModuleLoader(SupportedModulesGuids));
+            Container.ComposeExportedValue(this.user);
+            ComposeLoggers();
+        }
+
+        /// <summary>
+        /// The loggers are MEF parts of the library (ExceptionLogger, TraceTextFileLoggerHandler); the modules
+        /// import them.
+        /// </summary>
+        protected override void ComposeLoggers()
+        {
+        }
+    }
+}

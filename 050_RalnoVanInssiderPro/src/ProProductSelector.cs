@@ -1,0 +1,40 @@
+using System.Linq;
+using RalnoVan.Infrastructure.Properties;
+using RalnoVan.Infrastructure.Windows.Bootup;
+using RalnoVan.Provisioning.Models;
+
+namespace RalnoVan.InssiderPro
+{
+    /// <summary>
+    /// Chooses what App.OnStartup runs for the user the stored token gives: the product's bootstrapper only
+    /// for a signed-in user with a paid subscription; otherwise null, and App shows the sign-in window
+    /// (AuthenticationBootstrapper). A guest never gets the product.
+    /// </summary>
+    public static class ProProductSelector
+    {
+        /// <summary>
+        /// Makes the first of the user's teams that holds a subscription the selected team, unless one is
+        /// selected already. A guest has no teams, so nothing is selected for it.
+        /// </summary>
+        public static void SelectInssiderTeam([CanBeNull] User user)
+        {
+            if (user == null || user.ItsGuestFlag || user.ItsSelectedTeam != null)
+                return;
+
+            user.ItsSelectedTeam = user.Teams.FirstOrDefault(team => team.ItsSubscription != null);
+        }
+
+        /// <summary>
+        /// The product's bootstrapper for a signed-in, paid user whose trial has not ended; null for a
+        /// guest, an unpaid user or an ended trial (the sign-in gate then decides).
+        /// </summary>
+        [CanBeNull]
+        public static Bootstrapper AuthorizedProduct([CanBeNull] User user, bool trialEnded)
+        {
+            if (user == null || user.ItsGuestFlag || !user.ItsPaidUserFlag || trialEnded)
+                return null;
+
+            return new ProBootstrapper(user);
+        }
+    }
+}
