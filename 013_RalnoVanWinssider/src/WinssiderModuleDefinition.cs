@@ -11,7 +11,7 @@ namespace RalnoVan.Winssider
     /// will not match this module.
     /// </summary>
     [RalnoVanModule(typeof(WinssiderModuleDefinition), Guid = WinssiderModuleDefinition.WINSSIDER_MODULE_GUID)]
-    public class WinssiderModuleDefinition : ModuleDefinition
+    public partial class WinssiderModuleDefinition : ModuleDefinition
     {
         #region Fields
 

@@ -1,24 +1,20 @@
 using System.ComponentModel.Composition;
 using System.Windows;
-using Inssider.Filters.Windows.Presenters;
 using Inssider.Filters.Windows.Views;
 using Microsoft.Practices.Prism.Regions;
-using RalnoVan.Inssider.Bootup;
 using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Infrastructure.Windows.Services;
 using RalnoVan.Infrastructure.Windows.UI;
 using RalnoVan.Inssider.Services;
 using RalnoVan.WiFiFrontend.Windows.Views;
-using RalnoVan.WiFiFrontend.Windows.Presenters;
 using RalnoVan.WiFiFrontend.ViewModels;
 using RalnoVan.Winssider.Views;
-using RalnoVan.NetworksPresenter.Windows.Presenters;
 using InssiderFilters = Inssider.Filters.Windows;
 
 namespace RalnoVan.Winssider.Services
 {
     ///<inheritdoc></inheritdoc>
-    public abstract class UIComposer
+    public abstract partial class UIComposer
     {
 	    #region Imports
 

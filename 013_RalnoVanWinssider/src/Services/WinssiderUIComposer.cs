@@ -1,24 +1,19 @@
 using System.ComponentModel.Composition;
-using RalnoVan.Inssider.Menu;
 using RalnoVan.Inssider.Services;
 
 using RalnoVan.Infrastructure.Windows.MenuManager;
-using RalnoVan.Inssider.Services.Menu;
-using RalnoVan.NetworksPresenter.Windows.Presenters;
 using RalnoVan.NetworksPresenter.Windows.Views;
 using RalnoVan.NetworksPresenter.Windows.ViewModels;
 
 using Microsoft.Practices.Prism.Regions;
-using RalnoVan.Winssider.Enums;
 using RalnoVan.Winssider.ViewModels;
-using RalnoVan.Winssider.Services.Menu;
 using RalnoVan.Winssider.Views;
 
 namespace RalnoVan.Winssider.Services
 {
     ///<inheritdoc></inheritdoc>
 	[Export]
-    public class WinssiderUIComposer : UIComposer, IPartImportsSatisfiedNotification
+    public partial class WinssiderUIComposer : UIComposer, IPartImportsSatisfiedNotification
     {
 	    #region Imports
 
