@@ -146,7 +146,7 @@ namespace RalnoVan.Tests.Programs
 				events.GetEvent<ApplicationShutdownRequestEvent>().Subscribe(e => ShutdownRequests++, true);
 				Container.ComposeExportedValue<IEventAggregator>(events);
 				Container.ComposeExportedValue<IAppSettingsAccessor>(new MemorySettings());
-				Container.ComposeExportedValue<IModuleLoader>(new ModuleLoader(new[] { WinssiderModuleGuid }));
+				Container.ComposeExportedValue<IModuleLoader>(new RalnoVan.Winssider.Services.ModuleLoader(new[] { WinssiderModuleGuid }));
 				Container.ComposeExportedValue<ApplicationInformationBase>(new GateAppInfo());
 				Container.ComposeExportedValue(TraceTextFileLoggerHandler.TRACE_LOG_FILENAME_KEY, Path.Combine(Path.GetTempPath(), "gate-trace-" + Guid.NewGuid().ToString("N") + ".log"));
 				// ExceptionLogger hooks the WPF dispatcher in its constructor, and Winssider has no registration info
