@@ -12,6 +12,8 @@ using System.Windows.Resources;
 
 namespace RalnoVan.InssiderPro
 {
+    using Settings = RalnoVan.InssiderPro.Properties.Settings;
+
     /// <summary>
     /// Interaction logic for App.xaml
     /// </summary>

@@ -6,6 +6,8 @@ using RalnoVan.InssiderPro.Properties;
 
 namespace RalnoVan.InssiderPro
 {
+	using Settings = RalnoVan.InssiderPro.Properties.Settings;
+
 	public partial class ProSettingsAccessor
 	{
 		/// <summary>

@@ -12,6 +12,9 @@ namespace RalnoVan.Inssider.Enums
         AllNetworkView,
         EssidView,
         BssidView,
-        ClientView
+        ClientView,
+        ESSID = EssidView,
+        BSSID = BssidView,
+        Client = ClientView
     }
 }
