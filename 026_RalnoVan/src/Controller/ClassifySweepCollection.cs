@@ -182,7 +182,7 @@ namespace RalnoVan.Controller
     }
   }
 
-  public sealed class DataWindowDataEventArgs<T> : DataWindowEventArgs
+  public sealed partial class DataWindowDataEventArgs<T> : DataWindowEventArgs
   {
     private List<T> _addedData;
     private List<T> _removedData;

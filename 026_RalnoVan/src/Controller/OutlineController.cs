@@ -8,6 +8,7 @@ using RalnoVan.SweepDeviceBase.Events;
 using RalnoVan.SweepDeviceBase.Interfaces;
 using RalnoVan.SweepDeviceBase.Models;
 using RalnoVan.WiSpy.Models;
+using SweepData = RalnoVan.WiSpy.Models.SweepData;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -193,7 +194,7 @@ namespace RalnoVan.Controller
                 Reconfigure();
 
                 newSweeps =
-                    DataWindowProvider.ItsDataWindow.GetClonedData(ItsDataModel.ItsActiveSession).OrderBy(x => x.ItsTimestamp).Take(ItsOutlineSweepData.ItsSizeCap);
+                    DataWindowProvider.ItsDataWindow.GetClonedData(ItsDataModel.ItsActiveSession).OrderBy(x => x.MyTimestamp).Take(ItsOutlineSweepData.ItsSizeCap);
             }
 
             ItsOutlineSweepData.AddRange(newSweeps);

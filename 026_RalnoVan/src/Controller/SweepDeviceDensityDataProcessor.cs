@@ -15,6 +15,7 @@ using RalnoVan.WiSpy.Models;
 using SweepData = RalnoVan.WiSpy.Models.SweepData;
 using Ninject;
 using RalnoVan.Model.TimeWindow;
+using DataWindowAlteredEventArgs = RalnoVan.Model.Events.DataWindowAlteredEventArgs;
 using RalnoVan.View.DataContext;
 
 namespace RalnoVan.Controller
