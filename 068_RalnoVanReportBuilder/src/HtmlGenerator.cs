@@ -312,7 +312,7 @@ namespace RalnoVan.ReportBuilder
 			{
 				// The counter starts at 0 and advances for every block, including page breaks and
 				// blocks of no listed type, so the third block gets label 2.
-				pageLabel = String.Format(Resources.ReportFormatPageN, i++);
+				pageLabel = String.Format(RalnoVanResources.Resources.ReportFormatPageN, i++);
 				sb.AppendFormat(EmbeddedResourceTable.LookupString(6623), pageLabel);
 
 				// A block that matches none of these types still gets its page label but adds
