@@ -69,6 +69,9 @@ namespace Chanalyzer
             resumeMenuItem.Enabled = false;
         }
 
+        // Start-up and reset calls (true) take the start-up update; calls after a session plays (false) the playback one.
+        private void UpdateMenuState(bool startup) { if (startup) UpdateMenuState2(); else UpdateMenuState(); }
+
         private void UpdateViewState()
         {
             BuildDeviceMenu(false);
