@@ -156,15 +156,15 @@ namespace RalnoVan.ReportBuilder
 			sb.Append(EmbeddedResourceTable.LookupString(12680));
 			sb.AppendFormat(EmbeddedResourceTable.LookupString(12754), WebUtility.HtmlEncode(viewModel.Title));
 
-			if (viewModel.Graph != null)
+			if (viewModel.ItsOriginalImage != null)
 			{
-				var fileName = GenerateImage(viewModel.Graph);
+				var fileName = GenerateImage(viewModel.ItsOriginalImage);
 
 				sb.Append(EmbeddedResourceTable.LookupString(12664));
 				sb.AppendFormat(EmbeddedResourceTable.LookupString(12584), EmbeddedResourceTable.LookupString(12599), fileName);
 				// The title is encoded again here and sits next to the size taken from the view
 				// model, not from the image.
-				sb.AppendFormat(EmbeddedResourceTable.LookupString(12572), WebUtility.HtmlEncode(viewModel.Title), viewModel.Size.Width, viewModel.Size.Height);
+				sb.AppendFormat(EmbeddedResourceTable.LookupString(12572), WebUtility.HtmlEncode(viewModel.Title), viewModel.ItsReportImageSize.Width, viewModel.ItsReportImageSize.Height);
 			}
 
 			sb.Append(EmbeddedResourceTable.LookupString(13231));
@@ -183,13 +183,13 @@ namespace RalnoVan.ReportBuilder
 			sb.Append(EmbeddedResourceTable.LookupString(13506));
 			sb.AppendFormat(EmbeddedResourceTable.LookupString(13543), WebUtility.HtmlEncode(viewModel.Title));
 
-			if (viewModel.Image != null)
+			if (viewModel.ItsOriginalImage != null)
 			{
-				var fileName = GenerateImage(viewModel.Image);
+				var fileName = GenerateImage(viewModel.ItsOriginalImage);
 
 				sb.Append(EmbeddedResourceTable.LookupString(13721));
 				sb.AppendFormat(EmbeddedResourceTable.LookupString(13469), EmbeddedResourceTable.LookupString(13415), fileName);
-				sb.AppendFormat(EmbeddedResourceTable.LookupString(13685), WebUtility.HtmlEncode(viewModel.Title), viewModel.Size.Width, viewModel.Size.Height);
+				sb.AppendFormat(EmbeddedResourceTable.LookupString(13685), WebUtility.HtmlEncode(viewModel.Title), viewModel.ItsReportImageSize.Width, viewModel.ItsReportImageSize.Height);
 			}
 
 			sb.Append(EmbeddedResourceTable.LookupString(14073));

@@ -54,4 +54,8 @@ internal static class InstanceHolder052 { public static void dvv(Form form, Even
 /// <summary>The view state follows the selected tab.</summary>
 internal static class InstanceHolder025 { public static void dtt(TabControl tabControl, EventHandler handler) { tabControl.SelectedIndexChanged += handler; } }
 
+/// <summary>The tab panel scrolls once it is smaller than the size given with it.</summary>
+internal static class InstanceHolder010 { public static void dsp(ScrollableControl panel, bool autoScroll) { panel.AutoScroll = autoScroll; } }
+internal static class InstanceHolder011 { public static void dsr(ScrollableControl panel, System.Drawing.Size size) { panel.AutoScrollMinSize = size; } }
+
 #endregion

@@ -569,7 +569,7 @@ namespace RalnoVan.ReportBuilder.View
 
         public void GeneratePreview()
         {
-            ReportGenerator.GenerateHtml(GetPreviewReportOutputArgsFromReportBlocks());
+            HtmlGenerator.Generate(GetPreviewReportOutputArgsFromReportBlocks());
             if (ItsPreviewView != null)
             {
                 ItsPreviewView.Navigate(ItsPreviewFileName, false);
@@ -611,7 +611,7 @@ namespace RalnoVan.ReportBuilder.View
                 {
                     // HTML export writes straight to the chosen file's folder and name, using the
                     // title page's ReportTitle rather than the Title used for the preview.
-                    ReportGenerator.GenerateHtml(GetHtmlReportOutputArgsFromReportBlocks());
+                    HtmlGenerator.Generate(GetHtmlReportOutputArgsFromReportBlocks());
                 }
                 else if (extension == EmbeddedResourceTable.LookupString(10649))
                 {
