@@ -34,6 +34,61 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
         }
 
         /// <summary>
+        /// Draws an access point as a skewed rectangle over its channel width in MHz. When a group is
+        /// selected, a compliance-hole access point gets the thicker outline.
+        /// </summary>
+        internal void DrawAccessPointSkewedRectangle(int signalStrength, float channelCenterFreqMhz, CGColor cgColor, bool selectOn, bool isComplianceHole, bool doFill, float channelWidthMhz, ICGContext context, DrawingSizeInitializer drawingSizeInitializer)
+        {
+            this.Draw(signalStrength, channelCenterFreqMhz, cgColor, selectOn, isComplianceHole, doFill, channelWidthMhz, false, context, drawingSizeInitializer);
+        }
+
+        /// <summary>
+        /// The 802.11ac shape: the same skewed rectangle over the (wider) ac channel width.
+        /// </summary>
+        internal void DrawAccessPointAcSkewedRectangle(int signalStrength, float channelCenterFreqMhz, CGColor cgColor, bool selectOn, bool isComplianceHole, bool doFill, float channelWidthMhz, ICGContext context, DrawingSizeInitializer drawingSizeInitializer)
+        {
+            this.Draw(signalStrength, channelCenterFreqMhz, cgColor, selectOn, isComplianceHole, doFill, channelWidthMhz, false, context, drawingSizeInitializer);
+        }
+
+        /// <summary>
+        /// Draws the network name with its left edge at the channel center, just above the shape's
+        /// top, kept inside the margins, on the same black backdrop as DrawStringForGraph.
+        /// </summary>
+        internal void DrawWiFiLabelInTopLeftCorner(string msg, int signalStrength, float channelCenterFreqMhz, CGColor cgColor, ICGContext context, DrawingSizeInitializer drawingSizeInitializer)
+        {
+            base.Draw(context, drawingSizeInitializer);
+
+            var attributedString = new NSAttributedString(msg ?? string.Empty,
+                new CTStringAttributes
+                {
+                    ForegroundColorFromContext = true,
+                    Font = new CTFont(_fontDictionaryProvider.ItsFontName, (nfloat)_fontDictionaryProvider.ItsFontSize)
+                });
+            var nsSize = attributedString.Size;
+
+            var textX = _leftMargin + (channelCenterFreqMhz - _minHorizontalValue) * _pixelsPerPointHorizontal;
+            var textY = _bottomMargin + ((float)signalStrength - _minVerticalValue) * _pixelsPerPointVertical + 4;
+            if (textX + nsSize.Width + 5 > _bounds.Width - _rightMargin)
+                textX = _bounds.Width - _rightMargin - nsSize.Width - 5;
+            if (textX - 5 < _leftMargin)
+                textX = _leftMargin + 5;
+
+            _context.TextPosition = new CGPoint(textX, textY);
+            _context.ItsStrokeColor = cgColor;
+            _context.ItsLineWidth = 1.0f;
+            _context.ItsTextDrawingMode = CGTextDrawingMode.Fill;
+            _context.SelectFont(_fontDictionaryProvider.ItsFontName, _fontDictionaryProvider.ItsFontSize, CGTextEncoding.MacRoman);
+
+            var labelBackdropRect = new CGRect(new CGPoint(textX - 4, textY - 4), new CGSize(nsSize.Width + 7, nsSize.Height / 2 + 8));
+            _context.ItsFillColor = new CGColor(0.0f, 0.0f, 0.0f, 1.0f);
+            _context.FillRect(labelBackdropRect);
+            _context.StrokeRect(labelBackdropRect);
+
+            _context.ItsFillColor = cgColor;
+            _context.ShowText(attributedString.Value);
+        }
+
+        /// <summary>
         /// Takes lineWidth as the channel width in MHz, not as a stroke width. The shape spans from
         /// center minus half the width to center plus half the width.
         /// </summary>
