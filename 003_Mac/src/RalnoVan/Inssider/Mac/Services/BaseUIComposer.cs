@@ -154,10 +154,10 @@ namespace RalnoVan.Inssider.Mac.Services
                     _mainWindowController.HideAppStateContainer();
                     break;
                 case WiFiAppStateType.AdapterSearchError:
-                    _mainWindowController.ShowAppStateContainer(showMessage: false);
+                    _mainWindowController.ShowAppStateContainer(fillView: false);
                     break;
                 default:
-                    _mainWindowController.ShowAppStateContainer(showMessage: true);
+                    _mainWindowController.ShowAppStateContainer(fillView: true);
                     break;
             }
         }
