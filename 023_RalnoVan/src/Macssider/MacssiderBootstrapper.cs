@@ -7,6 +7,7 @@ using RalnoVan.NetworksPresenter.Mac;
 using RalnoVan.Infrastructure;
 using RalnoVan.WiFi;
 using RalnoVan.WiFi.Services;
+using Microsoft.Practices.ServiceLocation;
 
 namespace Macssider
 {
