@@ -11,6 +11,7 @@ using RalnoVan.WiSpy.Events;
 using RalnoVan.NetworksPresenter.Mac.Services;
 using RalnoVan.Infrastructure.Models;
 using RalnoVan.WiSpy.Services;
+using RalnoVan.Inssider.Office.Events;
 
 namespace RalnoVan.NetworksPresenter.Mac.ViewModels
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using RalnoVan.WiFi.Core.Models;
+using RalnoVan.Inssider.Models;
 
 namespace RalnoVan.Inssider.Services
 {
@@ -11,10 +11,10 @@ namespace RalnoVan.Inssider.Services
     {
         private readonly float _stepSizeHz;
         private readonly float _startHz;
-        private readonly ChannelDetails _channel;
+        private readonly NetworkChannel _channel;
         private readonly IList<KeyValuePair<DateTime, float[]>> _utilizationData;
 
-        public UtilizationCalculator(ChannelDetails channel, IList<KeyValuePair<DateTime, float[]>> utilizationData, float sweepStepSizeHz, float sweepStartHz)
+        public UtilizationCalculator(NetworkChannel channel, IList<KeyValuePair<DateTime, float[]>> utilizationData, float sweepStepSizeHz, float sweepStartHz)
         {
             _channel = channel;
             _utilizationData = utilizationData;
@@ -27,8 +27,8 @@ namespace RalnoVan.Inssider.Services
             var retList = new List<KeyValuePair<DateTime, int>>();
             foreach (var pair in _utilizationData)
             {
-                var startHz = (float)_channel.StartFrequencyMHz * 1000000;
-                var endHz = (float)_channel.EndFrequencyMHz * 1000000;
+                var startHz = (float)_channel.ItsMinFreqMhz * 1000000;
+                var endHz = (float)_channel.ItsMaxFreqMhz * 1000000;
                 // Converts the channel edges to bin indexes by truncation; with a 2,400 MHz start
                 // and a 1 MHz step, a channel from 2,401 to 2,423 MHz uses bins 1 through 23.
                 var startFreqIndex = (int)((startHz - _startHz) / _stepSizeHz);
