@@ -11,6 +11,7 @@ using RalnoVan.Inssider.Events;
 using RalnoVan.NetworksPresenter.Office.Mac.Views;
 using RalnoVan.Inssider.Mac.Services;
 using Inssider.Filters.Mac.Controllers;
+using DensityDataIllustrator = RalnoVan.NetworksPresenter.Office.Mac.UI.DensityDataIllustrator;
 
 namespace Macssider
 {
@@ -43,9 +44,9 @@ namespace Macssider
             _mainWindowController.ItsGroupSelectorRegionWidthConstraint.Constant = 212;
 
             // Scale factor 1.0; each illustrator draws only the processor for its own band.
-            DensityDataIllustrator twoGhzIllustrator = new DensityDataIllustrator(_twoGhzDensityProcessor, ChannelBand.TwoGhz, 1.0f, FontDictionaryProvider.FontDictionaryProviderInstance());
+            DensityDataIllustrator twoGhzIllustrator = new DensityDataIllustrator(_twoGhzDensityProcessor, ChannelBand.TwoGhz, 1, FontDictionaryProvider.FontDictionaryProviderInstance());
             _twoGhzViewController.View.AddIllustrator(twoGhzIllustrator);
-            DensityDataIllustrator fiveGhzIllustrator = new DensityDataIllustrator(_fiveGhzDensityProcessor, ChannelBand.FiveGhz, 1.0f, FontDictionaryProvider.FontDictionaryProviderInstance());
+            DensityDataIllustrator fiveGhzIllustrator = new DensityDataIllustrator(_fiveGhzDensityProcessor, ChannelBand.FiveGhz, 1, FontDictionaryProvider.FontDictionaryProviderInstance());
             _fiveGhzViewController.View.AddIllustrator(fiveGhzIllustrator);
 
 			// Applies the group type already selected, because no event has fired for it yet.

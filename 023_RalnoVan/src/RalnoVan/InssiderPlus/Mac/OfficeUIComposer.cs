@@ -148,7 +148,7 @@ namespace RalnoVan.InssiderPlus.Mac
         /// </summary>
         void SwitchToGroupType(GroupType in_itsGroupType)
         {
-            if (GroupType.Channel == in_itsGroupType)
+            if (GroupType.Channels == in_itsGroupType)
             {
                 _mainWindowController.HideFilterTabsContainer();
                 _filterSelectorsViewController.View.Hidden = true;

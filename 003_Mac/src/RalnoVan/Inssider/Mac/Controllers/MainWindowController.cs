@@ -11,7 +11,7 @@ namespace RalnoVan.Inssider.Mac.Controllers
 {
 	[System.ComponentModel.Composition.Export]
 	[Register("MainWindowController")]
-	public class MainWindowController : NSWindowController
+	public partial class MainWindowController : NSWindowController
 	{
 		
 		const int DetailsHeight = 0;
