@@ -11,6 +11,11 @@ namespace RalnoVan.Inssider
             return index;
         }
 
+        internal static long GetLong(int index)
+        {
+            return index;
+        }
+
         internal static float GetFloat(int index)
         {
             return index;
