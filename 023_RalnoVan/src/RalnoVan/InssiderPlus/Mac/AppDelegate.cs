@@ -14,6 +14,7 @@ using RalnoVan.Provisioning.Services;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.Provisioning.Mac.Services;
 using RalnoVan.Provisioning.Windows.Services;
+using AuthServer = RalnoVan.Provisioning.Services.AuthServer;
 using RalnoVan.InssiderPlus.Mac.Controllers;
 using System.Reflection;
 using Sparkle;
