@@ -14,6 +14,7 @@ using RalnoVan.NetworksPresenter.Mac.Views;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Events;
 using RalnoVan.WiFi.Interfaces;
+using RalnoVan.Inssider.Office.Events;
 using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Mac.ViewModels
