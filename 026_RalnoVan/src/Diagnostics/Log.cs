@@ -26,6 +26,18 @@ namespace RalnoVan.Diagnostics
             AppLog.FatalFormat(format, args);
         }
 
+        public static void Debug(string format, params object[] args)
+        {
+            if (args.Length == 0)
+            {
+                AppLog.Debug(format);
+            }
+            else
+            {
+                AppLog.DebugFormat(format, args);
+            }
+        }
+
         public static void Info(object message)
         {
             AppLog.Info(message);

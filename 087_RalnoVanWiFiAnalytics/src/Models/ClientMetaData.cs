@@ -16,11 +16,14 @@ namespace RalnoVan.WiFiAnalytics.Models
 
         public string DeviceMake { get; set; }
 
-        public string DeviceType { get; set; }
+        /// <summary>
+        /// The three numbers the client metadata file keeps per client (zero or null: not known).
+        /// </summary>
+        public uint? DeviceType { get; set; }
 
-        public string DeviceOsType { get; set; }
+        public uint? DeviceOsType { get; set; }
 
-        public string DeviceOsVersion { get; set; }
+        public double? DeviceOsVersion { get; set; }
 
         public ClientMetaData()
         {
