@@ -1,4 +1,5 @@
 using RalnoVan.WiSpy.Enums;
+using RalnoVan.WiSpy.Interfaces;
 
 namespace RalnoVan.Tonic.Common.Interfaces
 {
@@ -12,5 +13,12 @@ namespace RalnoVan.Tonic.Common.Interfaces
         uint ItsChannelBand { get; set; }
         bool ItsLiveFlag { get; set; }
         HardwareVersion ItsHardwareVersion { get; set; }
+
+        // The sweep settings the session was recorded with (the band processors size their
+        // buffers from them).
+        IDeviceConfig ItsDeviceConfig { get; set; }
+        int ItsReadingsPerSweep { get; set; }
+        float ItsStartingFrequencyKhz { get; set; }
+        float ItsStepSizeHz { get; set; }
     }
 }
