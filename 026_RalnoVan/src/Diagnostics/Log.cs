@@ -26,6 +26,16 @@ namespace RalnoVan.Diagnostics
             AppLog.FatalFormat(format, args);
         }
 
+        public static void Debug(object message)
+        {
+            AppLog.Debug(message);
+        }
+
+        public static void Verbose(object message)
+        {
+            AppLog.Logger.Log(typeof(Log), log4net.Core.Level.Verbose, message, null);
+        }
+
         public static void Info(object message)
         {
             AppLog.Info(message);

@@ -15,5 +15,10 @@ namespace RalnoVan.Inssider
         {
             return index;
         }
+
+        internal static double GetDouble(int index)
+        {
+            return index;
+        }
     }
 }

@@ -4,7 +4,7 @@ using Color = System.Drawing.Color;
 
 namespace RalnoVan.WiSpy.Services
 {
-    public class ColorCalculator
+    public partial class ColorCalculator
     {
         /// <summary>
         /// Shared by all callers; must be assigned before GetColorUsingAlgorithm runs.
