@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using RalnoVan.Diagnostics;
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Drawing;
 using RalnoVan.Infrastructure.Events;
@@ -17,6 +18,7 @@ using RalnoVan.WiSpy.Events;
 using RalnoVan.WiSpy.Interfaces;
 using RalnoVan.WiSpy.Models;
 using RalnoVan.WiSpy.Services;
+using ChannelBand = RalnoVan.WiFi.Core.Enums.ChannelBand;
 
 namespace RalnoVan.Inssider.Services
 {
@@ -86,20 +88,20 @@ namespace RalnoVan.Inssider.Services
         void OnSweepDataReceived(SweepDataAlteredEventArgs<SweepDataElement> sweepDataMessage)
         {
             // Getting the last message in the queue
-            ISessionInfo data = sweepDataMessage.GetMostRecentClearingPreviousSessions();
+            ISessionInfo data = sweepDataMessage.ItsSessionInfo;
             // Messages for other channel bands, or with no session, are dropped before any state
             // is touched, so hardware version and buffers only change for this processor's band.
-            if (data == null || data.ChannelBandValue != this.channelBand)
+            if (data == null || data.ItsChannelBand != this.channelBand)
                 return;
 
             string bandDescription = String.Format("Channel band {0}", channelBand);
-            ItsHardwareVersion = data.HardwareVersion;
+            ItsHardwareVersion = data.ItsHardwareVersion;
 
             // A live message only rebuilds buffers when the device serial number differs from the
             // selected one; a paused session rebuilds them on every message.
-            if (data.IsLive)
+            if (data.ItsLiveFlag)
             {
-                IDeviceConfig currentDevice = data.DeviceConfig;
+                IDeviceConfig currentDevice = data.ItsDeviceConfig;
                 if (!IsSelectedDevice(currentDevice))
                 {
                     if (currentDevice == null)
@@ -109,7 +111,7 @@ namespace RalnoVan.Inssider.Services
                     else
                     {
                         Log.Debug(String.Format("{0}: New device selected, start: {1} kHz, points: {2}",
-                            bandDescription, currentDevice.StartFrequencyKHz, currentDevice.SweepPoints));
+                            bandDescription, currentDevice.ItsStartFreqKhz, currentDevice.ItsPointsPerSweep));
 
                         // Multiplier and window length must be set before the device settings,
                         // because the sampled column in AccumulateColumn depends on
@@ -118,17 +120,17 @@ namespace RalnoVan.Inssider.Services
                         selectedDevice = currentDevice;
                         // After Reset clears selectedDevice, the next live message counts as a new
                         // device and reallocates every buffer.
-                        UpdateDeviceSettings(selectedDevice.SweepPoints, selectedDevice.StartFrequencyKHz, selectedDevice.StepSizeHz);
+                        UpdateDeviceSettings(selectedDevice.ItsPointsPerSweep, selectedDevice.ItsStartFreqKhz, selectedDevice.ItsStepSizeHz);
                     }
                 }
             }
             else
             {
                 Log.Debug(String.Format("{0}: Session data received, channel band: {1}, points: {2}",
-                    bandDescription, data.ChannelBandValue, data.SweepPoints));
+                    bandDescription, data.ItsChannelBand, data.ItsReadingsPerSweep));
 
                 UpdateRssiMultiplier();
-                UpdateDeviceSettings((ushort)data.SweepPoints, data.StartFrequencyKHz, (uint)data.StepSizeHz);
+                UpdateDeviceSettings((ushort)data.ItsReadingsPerSweep, data.ItsStartingFrequencyKhz, (uint)data.ItsStepSizeHz);
             }
 
             ProcessSweepData(sweepDataMessage);
@@ -140,10 +142,10 @@ namespace RalnoVan.Inssider.Services
             if (selectedDevice == null || device == null)
                 return false;
 
-            DeviceIdentifier identifier = selectedDevice.GetDeviceIdentifier();
-            string selectedIdentifier = identifier.SerialNumber;
-            identifier = device.GetDeviceIdentifier();
-            return selectedIdentifier == identifier.SerialNumber;
+            DeviceIdentifier identifier = selectedDevice.ItsDeviceIdentifier;
+            string selectedIdentifier = identifier.ItsSerialNumber;
+            identifier = device.ItsDeviceIdentifier;
+            return selectedIdentifier == identifier.ItsSerialNumber;
         }
 
         void SubscribeToEvents()
@@ -193,9 +195,9 @@ namespace RalnoVan.Inssider.Services
 
             // Removed sweeps undo the tally that SetTally added, using the same column clamping,
             // so each cell keeps a count of the sweeps still held.
-            Parallel.ForEach(eventArgs.RemovedElements, element =>
+            Parallel.ForEach(eventArgs.ItsRemovedData, element =>
             {
-                Parallel.For(0, element.Count, binIndex =>
+                Parallel.For(0, element.ItsPayloadCount, binIndex =>
                 {
                     int column = element[binIndex] - sweepIndex_end;
                     if (column < 0)
@@ -211,15 +213,15 @@ namespace RalnoVan.Inssider.Services
 
             // Sweeps are added in parallel and each publishes its own update, so listeners can
             // receive them out of order.
-            Parallel.ForEach(eventArgs.AddedElements, element =>
+            Parallel.ForEach(eventArgs.ItsAddedData, element =>
             {
-                AddSweep(element, eventArgs.SweepCount);
+                AddSweep(element, eventArgs.ItsTotalSweepCount);
 
                 // While paused the grid and color map still update, but no per-channel data is
                 // published.
                 if (!isPaused)
                     eventAggregator.GetEvent<DensityDataProcessor_NewChannelDataAvailableEvent>()
-                        .Publish(new NewChannelDataEventArgs(selectedDevice, element, sampleValues));
+                        .Publish(new ChannelSweepData(selectedDevice, element, sampleValues));
             });
         }
 
@@ -317,7 +319,7 @@ namespace RalnoVan.Inssider.Services
             float peak = EmbeddedData.GetFloat(8);
             int column = visibleWidth / EmbeddedData.GetInt(6);
 
-            for (int row = 0; row < data.Count; row++)
+            for (int row = 0; row < data.ItsPayloadCount; row++)
             {
                 if (peak < sweepGrid[row, column])
                     peak = sweepGrid[row, column];
