@@ -25,6 +25,24 @@ namespace RalnoVan.Inssider.Events
             }
         }
 
+        // Names the 066 graph view models read: the view type, and the skipped flag, which the
+        // drill-downs to a details view set, as the secondary-view flag.
+        public ViewType ViewType
+        {
+            get { return _viewType; }
+        }
+
+        public bool IsSecondaryView
+        {
+            get { return _viewChangeSkippedFlag; }
+        }
+
+        /// <summary>
+        /// Whether the selected view is paused (the airtime charts then stop refreshing); no
+        /// publisher here sets it, so it stays false.
+        /// </summary>
+        public bool IsPaused { get; set; }
+
         /// <summary>
         /// The skipped flag defaults to false, so callers that omit it report a normal view change.
         /// </summary>
