@@ -60,7 +60,26 @@ namespace RalnoVan.Tests.WiFi
 			{
 				types = e.Types;
 			}
-			return types.Where(t => t != null && t.Namespace != null && t.Namespace.StartsWith("RalnoVan.WiFi", StringComparison.Ordinal));
+			return types.Where(t => t != null && t.Namespace != null && t.Namespace.StartsWith("RalnoVan.WiFi", StringComparison.Ordinal) && MonoCanLoad(t));
+		}
+
+		/// <summary>
+		/// A type whose members name a WPF type (083 ColorThemer's System.Windows.Media.Color) loads,
+		/// but MEF's look at those members fails under Mono.
+		/// </summary>
+		private static bool MonoCanLoad(Type type)
+		{
+			try
+			{
+				foreach (var member in type.GetMembers(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic |
+					System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.DeclaredOnly))
+					member.IsDefined(typeof(ExportAttribute), false);
+				return true;
+			}
+			catch (System.IO.FileNotFoundException)
+			{
+				return false;
+			}
 		}
 
 		public void Dispose()
