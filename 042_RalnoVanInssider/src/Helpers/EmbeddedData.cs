@@ -20,5 +20,10 @@ namespace RalnoVan.Inssider
         {
             return index;
         }
+
+        internal static double GetDouble(int index)
+        {
+            return index;
+        }
     }
 }
