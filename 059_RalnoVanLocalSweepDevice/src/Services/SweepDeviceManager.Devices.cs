@@ -36,6 +36,20 @@ namespace RalnoVan.Local.SweepDevice.Services
             }
         }
 
+        /// <summary>
+        /// The number of sweep devices the manager lists now.
+        /// </summary>
+        public int DeviceCount
+        {
+            get
+            {
+                lock (_loggerDictionary)
+                {
+                    return _devices.Count;
+                }
+            }
+        }
+
         public void Start()
         {
             if (_started)
