@@ -22,26 +22,26 @@ internal sealed class DeviceConfigComparer : IEqualityComparer<IDeviceConfig>
             return false;
         }
 
-        if (string.IsNullOrWhiteSpace(x.Name) ||
-            string.IsNullOrWhiteSpace(y.Name))
+        if (string.IsNullOrWhiteSpace(x.ItsName) ||
+            string.IsNullOrWhiteSpace(y.ItsName))
         {
             return false;
         }
 
-        if (!string.Equals(x.Name, y.Name) &&
+        if (!string.Equals(x.ItsName, y.ItsName) &&
             !string.Equals(
-                this.GetDisplayStringForId(x.Name),
-                this.GetDisplayStringForId(y.Name)))
+                this.GetDisplayStringForId(x.ItsName),
+                this.GetDisplayStringForId(y.ItsName)))
         {
             return false;
         }
 
-        if (x.DeviceType != y.DeviceType)
+        if (x.ItsDeviceIdentifier.ItsHardwareVersion != y.ItsDeviceIdentifier.ItsHardwareVersion)
         {
             return false;
         }
 
-        return x.SerialNumber == y.SerialNumber;
+        return x.ItsDeviceIdentifier.ItsSerialNumber == y.ItsDeviceIdentifier.ItsSerialNumber;
     }
 
     public int GetHashCode(IDeviceConfig obj)

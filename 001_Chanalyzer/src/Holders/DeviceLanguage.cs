@@ -1,0 +1,19 @@
+namespace Chanalyzer
+{
+    /// <summary>
+    /// Resource class of the devices' display names (key holder): no resource file of it is in the
+    /// first commit, so each lookup hands back an opaque key of its own made of the name asked for.
+    /// </summary>
+    internal static class DeviceLanguage
+    {
+        internal static KeyLookup ResourceManager { get; } = new KeyLookup();
+
+        internal sealed class KeyLookup
+        {
+            internal string GetString(string name)
+            {
+                return nameof(DeviceLanguage) + "." + name;
+            }
+        }
+    }
+}
