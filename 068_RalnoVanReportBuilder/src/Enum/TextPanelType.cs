@@ -48,6 +48,13 @@ namespace RalnoVan.ReportBuilder.Enum
         Logo,
         Comments,
         Description,
-        CustomText
+        CustomText,
+
+        // The text styles the side bar's add-text menu items are tagged with.
+        Standard,
+        LeftIndent,
+        Bold,
+        Italics,
+        BoldItalics
     }
 }

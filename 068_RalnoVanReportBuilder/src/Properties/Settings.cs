@@ -85,5 +85,23 @@ namespace RalnoVan.ReportBuilder.Properties
             get { return (string)this["CommentsText"]; }
             set { this["CommentsText"] = value; }
         }
+
+        /// <summary>The report window's size when last resized (empty: the window's own size).</summary>
+        [UserScopedSetting]
+        [DefaultSettingValue("0, 0")]
+        public System.Drawing.Size BrowserWindowSize
+        {
+            get { return (System.Drawing.Size)this["BrowserWindowSize"]; }
+            set { this["BrowserWindowSize"] = value; }
+        }
+
+        /// <summary>The report window's location when last moved (empty: the system's placement).</summary>
+        [UserScopedSetting]
+        [DefaultSettingValue("0, 0")]
+        public System.Drawing.Point BrowserWindowLocation
+        {
+            get { return (System.Drawing.Point)this["BrowserWindowLocation"]; }
+            set { this["BrowserWindowLocation"] = value; }
+        }
     }
 }
