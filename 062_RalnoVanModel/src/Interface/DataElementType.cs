@@ -23,6 +23,11 @@ namespace RalnoVan.Model.Interface
         /// <summary>
         /// a sweep kept as it came (the sweep-device elements' default)
         /// </summary>
-        Valid = 6
+        Valid = 6,
+
+        /// <summary>
+        /// spectrum sweeps (the density processor's and the recording upgrade's name for Valid)
+        /// </summary>
+        Spectrum = Valid
     }
 }

@@ -4,7 +4,7 @@ namespace RalnoVan.View.DataContext
     /// This class is the domain and business logic of the configuration file for the MireNia.View.  Configurable parameters for the application, such as frequency span and readings per sweep are defined here.
     /// 
     /// </summary>
-    public class ConfigDataDefinition
+    public partial class ConfigDataDefinition
     {
         /// <summary>
         /// This is an instance field, not a const. ItsDeviceModelReadingsPerSweep is never clamped
