@@ -32,16 +32,16 @@ internal static class PlayerStarter
         {
             if (isPlaying)
             {
-                wifiDeviceManager.Start();
+                wifiDeviceManager.StartScan();
             }
 
-            dataPlayer.SeekToTime(dateTimeProvider.Now, false);
+            dataPlayer.SeekToTime(dateTimeProvider.GetCurrentDateTime(), false);
             dataPlayer.Play();
             return;
         }
 
         // Recorded data pauses the Wi-Fi device and stops the player.
-        wifiDeviceManager.Pause();
+        wifiDeviceManager.StopScan();
         // The cursor time is read before Stop so that playback can resume from the same point.
         DateTime cursorTime = dataModel.GetCursorPositionTime();
         dataPlayer.Stop();
