@@ -43,6 +43,12 @@ namespace Ninject
         {
             return (T)root.Resolve(typeof(T), name, parameters);
         }
+
+        /// <summary>One instance from each binding of <typeparamref name="T"/>.</summary>
+        public static IEnumerable<T> GetAll<T>(this IResolutionRoot root)
+        {
+            return ((StandardKernel)root).ResolveAll(typeof(T)).Cast<T>();
+        }
     }
 
     /// <summary>
@@ -88,6 +94,15 @@ namespace Ninject
             lock (_sync)
             {
                 return Activate(FindBinding(service, name), parameters ?? NoParameters);
+            }
+        }
+
+        /// <summary>Activates every binding of <paramref name="service"/>, named or not.</summary>
+        public List<object> ResolveAll(Type service)
+        {
+            lock (_sync)
+            {
+                return _bindings.Where(b => Matches(b, service, null)).ToList().Select(b => Activate(b, NoParameters)).ToList();
             }
         }
 
