@@ -26,7 +26,7 @@ namespace RalnoVan.Controller
     /// leave the window, rebuilds them when the window or session changes, and publishes the
     /// results through NewDensityDataEvent.
     /// </summary>
-    public class SweepDeviceDensityDataProcessor : IDisposable
+    public partial class SweepDeviceDensityDataProcessor : IDisposable
     {
         #region Private Fields
         readonly IEventAggregator ItsEventAggregator;
