@@ -13,6 +13,8 @@ using RalnoVan.WiSpy.Enums;
 
 namespace RalnoVan.Controller
 {
+    using License = RalnoVan.LicenseModule.Models.License;
+    using Settings = RalnoVan.Resources.Properties.Settings;
     /// <summary>
     /// Builds the About dialog data once, in the constructor. Licence details are applied before
     /// user details, so a signed-in user's email overwrites the licensee line.

@@ -2,7 +2,9 @@ using RalnoVan.Diagnostics.IoC;
 using RalnoVan.Helper;
 using RalnoVan.Interface;
 using RalnoVan.Resources.Properties;
+using RalnoVan.Html;
 using RalnoVan.Infrastructure.Windows.Helpers;
+using RalnoVan.Localization;
 using Ninject;
 using System;
 using System.ComponentModel;
@@ -79,7 +81,7 @@ namespace RalnoVan.View
       {
          RalnoVanLogo.Image                   = ItsInfo.ItsImage;
          Text                                 = ItsInfo.ItsAppDisplayName;
-         lblEntitlement.Text                  = string.Format(Resources.Properties.Resources.ProductAndVersionOnAboutForm
+         lblEntitlement.Text                  = string.Format(RalnoVan.Resources.Properties.Resources.ProductAndVersionOnAboutForm
                                                             , ItsInfo.ItsAppName);
          lbl_VersionNumber.Text               = ItsInfo.ItsVersion;
          lblCopyright.Text                    = ItsInfo.ItsCopyright;
@@ -103,12 +105,12 @@ namespace RalnoVan.View
             lnklblManageOrganization.Text        = LocalizedValueResolver.Localize(ChAir.MANAGE_ORGANIZATION);
 
             lblLicenseKey.Text                   = string.Format("{0} {1}"
-                                                               , Resources.Properties.Resources.LicenseKeyLebel
-                                                               , string.IsNullOrEmpty(ItsInfo.ItsBaseKey) ? Resources.Properties.Resources.LicenseTrial : ItsInfo.ItsBaseKey);
+                                                               , RalnoVan.Resources.Properties.Resources.LicenseKeyLebel
+                                                               , string.IsNullOrEmpty(ItsInfo.ItsBaseKey) ? RalnoVan.Resources.Properties.Resources.LicenseTrial : ItsInfo.ItsBaseKey);
             lblLicensee.Text                     = GetEntitlementText();
             // The check is a substring match against the localized organization type name, so it
             // relies on ItsLicenseType using the same language resource.
-            ItsOrganizationLicenseFlag           = ItsInfo.ItsLicenseType.Contains(Resources.Properties.Resources.License_Type_Organization);
+            ItsOrganizationLicenseFlag           = ItsInfo.ItsLicenseType.Contains(RalnoVan.Resources.Properties.Resources.License_Type_Organization);
 
             if (ItsIsFreeTrialFlag) // Don't show licensee name for a free trial.
                lblOrgName.Visible                = false;
@@ -154,17 +156,17 @@ namespace RalnoVan.View
       private string GetEntitlementText()
       {
          if (ItsIsFreeTrialFlag)
-            return string.Format("{0} {1}", Resources.Properties.Resources.TrialEnds
-                                           ,ItsInfo.ItsEntitlement.ToString(Resources.Properties.Resources.ConfirmActivateDateFormat));
+            return string.Format("{0} {1}", RalnoVan.Resources.Properties.Resources.TrialEnds
+                                           ,ItsInfo.ItsEntitlement.ToString(RalnoVan.Resources.Properties.Resources.ConfirmActivateDateFormat));
          string entitlementText = string.Empty;
-         if (ItsInfo.ItsEnabledFeatures.Contains(Resources.Properties.Resources.MetaCareFeatureKey))
-            entitlementText = string.Format("{0} {1}", Resources.Properties.Resources.EntitlementEnds
-                                             , ItsInfo.ItsEntitlement.ToString(Resources.Properties.Resources.ConfirmActivateDateFormat));
+         if (ItsInfo.ItsEnabledFeatures.Contains(RalnoVan.Resources.Properties.Resources.MetaCareFeatureKey))
+            entitlementText = string.Format("{0} {1}", RalnoVan.Resources.Properties.Resources.EntitlementEnds
+                                             , ItsInfo.ItsEntitlement.ToString(RalnoVan.Resources.Properties.Resources.ConfirmActivateDateFormat));
          List<string> possibleFeatures = new List<string>();
-         if (ItsInfo.ItsEnabledFeatures.Contains(Resources.Properties.Resources.LabFeatureLicenseKey))
-            possibleFeatures.Add(Resources.Properties.Resources.LabFeatureLicenseName);
-         if (ItsInfo.ItsEnabledFeatures.Contains(Resources.Properties.Resources.ReportBuilderFeatureLicenseKey))
-            possibleFeatures.Add(Resources.Properties.Resources.ReportBuilderFeatureLicenseName);
+         if (ItsInfo.ItsEnabledFeatures.Contains(RalnoVan.Resources.Properties.Resources.LabFeatureLicenseKey))
+            possibleFeatures.Add(RalnoVan.Resources.Properties.Resources.LabFeatureLicenseName);
+         if (ItsInfo.ItsEnabledFeatures.Contains(RalnoVan.Resources.Properties.Resources.ReportBuilderFeatureLicenseKey))
+            possibleFeatures.Add(RalnoVan.Resources.Properties.Resources.ReportBuilderFeatureLicenseName);
          var featureKeyListString = FormatWithAnd(possibleFeatures);
 
          return string.Format("{0} {1}{2}"
@@ -240,12 +242,12 @@ namespace RalnoVan.View
 
       private void LinkToWebsiteClick(object sender, LinkLabelLinkClickedEventArgs e)
       {
-         LinkHelper.OpenLink(ItsInfo.ItsLinkToWebsite, Resources.Properties.Resources.RalnoVanUrlForAboutDialog);
+         LinkHelper.OpenLink(ItsInfo.ItsLinkToWebsite, RalnoVan.Resources.Properties.Resources.RalnoVanUrlForAboutDialog);
       }
 
       private void Manage_RalnoVan_Cloud_Link_Clicked(object sender, LinkLabelLinkClickedEventArgs e)
       {
-         LinkHelper.OpenLink(BuyNowDirector.GetManagerUrl(ItsInfo.ItsBaseKey), Resources.Properties.Resources.AboutManageOrganizationLink);
+         LinkHelper.OpenLink(BuyNowDirector.GetManagerUrl(ItsInfo.ItsBaseKey), RalnoVan.Resources.Properties.Resources.AboutManageOrganizationLink);
       }
 
       private void AcceptButtonClick(object sender, EventArgs e)

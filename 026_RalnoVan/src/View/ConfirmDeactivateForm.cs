@@ -11,7 +11,7 @@ namespace RalnoVan.View
 	using Ninject.Parameters;
 	
 
-	public class ConfirmDeactivateForm : Form
+	public partial class ConfirmDeactivateForm : Form
 	{
 		private IStickyEventAggregator ItsEventAggregator;
 		private IChanalyzerAuthenticationService ItsAuthenticationService;

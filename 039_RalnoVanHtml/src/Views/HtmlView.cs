@@ -4,7 +4,7 @@ using RalnoVan.Diagnostics;
 
 namespace RalnoVan.Html.Views
 {
-    public class HtmlView: UserControl
+    public partial class HtmlView: UserControl
     {
         public readonly RegisteredEventHandler<WebBrowserDocumentCompletedEventArgs> BrowserLoadedEvent = new RegisteredEventHandler<WebBrowserDocumentCompletedEventArgs>();
         public readonly RegisteredEventHandler<WebBrowserNavigatingEventArgs> NavigationRequestedEvent = new RegisteredEventHandler<WebBrowserNavigatingEventArgs>();

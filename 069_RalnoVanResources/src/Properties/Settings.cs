@@ -41,5 +41,18 @@ namespace RalnoVan.Resources.Properties {
                 this["AppCastUrl"] = value;
             }
         }
+        
+        /// <summary>
+        /// The maker's web site the About form links to; unset (null) until a settings file holds it.
+        /// </summary>
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        public string RalnoVanSiteLink {
+            get {
+                return ((string)(this["RalnoVanSiteLink"]));
+            }
+            set {
+                this["RalnoVanSiteLink"] = value;
+            }
+        }
     }
 }

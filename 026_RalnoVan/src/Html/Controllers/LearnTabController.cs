@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using RalnoVan.Html.Views;
 using RalnoVan.Infrastructure.Windows.Helpers;
+using RalnoVan.Localization;
 
 namespace RalnoVan.Html.Controllers
 {
@@ -77,7 +78,7 @@ namespace RalnoVan.Html.Controllers
          ItsDefaultUrl = string.Format("{0}\\index.html", ItsBaseUrl);
 
          ItsView                        = new HtmlView(ItsEventAggregator, ItsStyleProvider, ItsLicenseService);
-         ItsView.Name                   = string.Format("{0} Tab", Resources.Properties.Resources.LearnTabName);
+         ItsView.Name                   = string.Format("{0} Tab", RalnoVan.Resources.Properties.Resources.LearnTabName);
          ItsView.ItsDefaultUrl          = ItsDefaultUrl;
          ItsView.ItsBaseUrl             = ItsBaseUrl;
          // The help view is created with its context menu turned off.
