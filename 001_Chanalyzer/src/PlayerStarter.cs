@@ -32,7 +32,7 @@ internal static class PlayerStarter
         {
             if (isPlaying)
             {
-                wifiDeviceManager.StartScan();
+                wifiDeviceManager.Start();
             }
 
             dataPlayer.SeekToTime(dateTimeProvider.GetCurrentDateTime(), false);
@@ -41,7 +41,7 @@ internal static class PlayerStarter
         }
 
         // Recorded data pauses the Wi-Fi device and stops the player.
-        wifiDeviceManager.StopScan();
+        wifiDeviceManager.Pause();
         // The cursor time is read before Stop so that playback can resume from the same point.
         DateTime cursorTime = dataModel.GetCursorPositionTime();
         dataPlayer.Stop();
