@@ -11,7 +11,7 @@ namespace RalnoVan.Local.SweepDevice.Models
     /// </summary>
     [Export(typeof(IDeviceFilter))]
     [Export(typeof(SweepDeviceFilter))]
-    public class SweepDeviceFilter : IDeviceFilter
+    public partial class SweepDeviceFilter : IDeviceFilter
     {
         /// <summary>
         /// Identifiers checked by IsKnownDevice; a device passes the filter if any of them matches.
@@ -23,10 +23,10 @@ namespace RalnoVan.Local.SweepDevice.Models
         /// </summary>
         /// <param name="deviceIdentifier"></param>
         /// <returns>True if identifier is known. Otherwise false.</returns>
-        public bool IsKnownDevice(IDeviceIdentifier deviceIdentifier)
+        public bool IsKnownDevice(DeviceIdentifier deviceIdentifier)
         {
             // Returns false when the cache is empty, since Any over no items is false.
-            return _DeviceIdentifierCache.Any(identifier => { return identifier.IsMatch(deviceIdentifier); });
+            return _DeviceIdentifierCache.Any(identifier => { return identifier.VidPidEquals(deviceIdentifier); });
         }
     }
 }
