@@ -64,6 +64,10 @@ namespace RalnoVan.WiSpy.Enums
         Wispy2400x = 36,
         Wispy245x = 37,
         Wispy2G4i = 38,
-        WispyChromeCDMA = 39
+        WispyChromeCDMA = 39,
+
+        // Wi-Fi hardware the waterfall controller names (its noise-floor search differs)
+        WiFiAnalyzer = 40,
+        WiFiManagement = 41
     }
 }
