@@ -35,7 +35,7 @@ internal static class PlayerStarter
                 wifiDeviceManager.Start();
             }
 
-            dataPlayer.SeekToTime(dateTimeProvider.Now, false);
+            dataPlayer.SeekToTime(dateTimeProvider.GetCurrentDateTime(), false);
             dataPlayer.Play();
             return;
         }
