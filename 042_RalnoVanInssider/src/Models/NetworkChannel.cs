@@ -6,7 +6,7 @@ using RalnoVan.Infrastructure.ViewModels;
 
 namespace RalnoVan.Inssider.Models
 {
-    public class NetworkChannel : NotificationObject
+    public partial class NetworkChannel : NotificationObject
     {
         #region Ivars
 
