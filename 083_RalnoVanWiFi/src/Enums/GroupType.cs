@@ -33,6 +33,12 @@ namespace RalnoVan.WiFi.Enums
 		GroupByBssid = Radio,
 		Access = Radio,
 		GroupByPhyType = Essid,
-		ESSID = Essid
+		ESSID = Essid,
+		// The Office members tables' link columns: the SSID column opens the network's ESSID
+		// group, the MAC/BSSID column its radio group.
+		SSID = Essid,
+		NetworkGroup = Essid,
+		MAC = Radio,
+		AccessPointGroup = Radio
 	}
 }
