@@ -1,0 +1,68 @@
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using System.Reflection;
+using AppKit;
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.Inssider.Models;
+using RalnoVan.Inssider.Office.Events;
+using RalnoVan.Inssider.Office.Services;
+using RalnoVan.NetworksPresenter.Mac.Controllers;
+using RalnoVan.WiFi.Interfaces;
+using Xunit;
+
+namespace RalnoVan.Tests.Mac
+{
+	/// <summary>
+	/// The Mac channel summary (005 ChannelSummaryViewController) composed with 018's
+	/// ChannelDataProvider: the channel picked in the channel table fills its labels, the
+	/// spectrum utilization among them; fresh channel data re-reads the provider's selection.
+	/// </summary>
+	public class ChannelSummaryTests
+	{
+		[Fact]
+		public void TheSelectedChannelsUtilizationAndCountsFillTheSummary()
+		{
+			var events = new EventAggregator();
+			using (var container = new CompositionContainer(new TypeCatalog(typeof(ChannelSummaryViewController), typeof(ChannelDataProvider))))
+			{
+				container.ComposeExportedValue<IEventAggregator>(events);
+				var summary = container.GetExportedValue<ChannelSummaryViewController>();
+				var provider = container.GetExportedValue<ChannelDataProvider>();
+				Assert.NotNull(summary.View); // the summary's view is loaded (its labels made) when it is shown
+
+				var channel = new NetworkChannel
+				{
+					ItsMaxDbm = -52.4f,
+					ItsMaxOverlappingDbm = null,
+					ItsOnChannelNetworks = new List<IAccessPoint> { null, null },
+					ItsOverlappingNetworks = new List<IAccessPoint>(),
+					ItsSpectrumUtilization = 0.25
+				};
+				provider.SetSelectedChannel(channel);
+
+				Assert.Equal(0.25.ToString("N1") + "%", Label(summary, "_wifiUtilizationLabel"));
+				Assert.Equal("2", Label(summary, "_onChannelNetworksLabel"));
+				Assert.Equal("-52 dBm", Label(summary, "_onChannelNetworksMaxSignalLabel"));
+				Assert.Equal("0", Label(summary, "_overlappingNetworksLabel"));
+
+				// New readings for the selected channel show when the next channel data arrives.
+				channel.ItsSpectrumUtilization = 0.4;
+				events.GetEvent<ChannelDataAvailableEvent>().Publish(new List<NetworkChannel> { channel });
+				Assert.Equal(0.4.ToString("N1") + "%", Label(summary, "_wifiUtilizationLabel"));
+
+				// Clearing the selection leaves the last figures standing.
+				provider.SetSelectedChannel(null);
+				Assert.Equal("2", Label(summary, "_onChannelNetworksLabel"));
+			}
+		}
+
+		private static string Label(ChannelSummaryViewController summary, string outlet)
+		{
+			var field = (NSTextField)typeof(ChannelSummaryViewController)
+				.GetProperty(outlet, BindingFlags.Instance | BindingFlags.NonPublic)
+				.GetValue(summary);
+			return field.StringValue;
+		}
+	}
+}
