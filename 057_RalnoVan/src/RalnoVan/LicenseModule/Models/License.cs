@@ -10,7 +10,12 @@ namespace RalnoVan.LicenseModule.Models
         /// </summary>
         public enum LicenseTypeEnum { None, Trial, Full, Enterprise, Subscription, Invalid, ValidNoGraceBase, ValidNoGraceEnterprise, Single, Server, NotAvailable, SubscriptionNotGenuine, TrialNotGenuine, Perpetual,
             IntegratedEdition, IntegratedEditionTrial, IntegratedEditionExpired, UsageTrial, UsageFull, UsageExpired, MetaCare, MetaCareTrial, Unknown, NotLicensed, Business,
-            Pirated, Registered, Library, Score };
+            Pirated, Registered, Library, Score,
+            // Names the Mac registration window uses: an unlicensed user holds the type every new
+            // or refused licence has (None); Active is a licence the host activated, which no
+            // licence host here hands out.
+            Active,
+            Unlicensed = None };
         /// <summary>
         /// Left null by every constructor and factory shown, so callers must check before use.
         /// </summary>

@@ -62,6 +62,7 @@ namespace RalnoVan.LicenseModule.Models
         Genuine = Success,
         GENUINE_ONLINE = Success,
         NoInternetError = InternetError,
+        NoInternetConnection = InternetError,
         InternetNotAvailableError = InternetError,
         KeyRevoked = ProductKeyRevoked,
         ClockSkew = DateTimeTamperAlert,
