@@ -6,6 +6,7 @@ using RalnoVan.Infrastructure.Models;
 using RalnoVan.LicenseModule.Models;
 using RalnoVan.License.Mac.Views;
 using RalnoVan.LicenseModule.Interfaces;
+using RalnoVan.LicenseModule.Services;
 
 namespace RalnoVan.License.Mac.Services
 {
@@ -30,10 +31,11 @@ namespace RalnoVan.License.Mac.Services
         public MacLicenseRegistrationHandler(
                IEventAggregator eventAggregator,
                IAppSettingsAccessor settingsAccessor,
-               ILicenseService licenseService)
+               ILicenseService licenseService,
+               RalnoVanLicenseActivator ralnoVanLicenseActivator)
         : base(eventAggregator,
               settingsAccessor,
-              licenseService)
+              licenseService, ralnoVanLicenseActivator)
         {
         }
 

@@ -4,7 +4,7 @@ using System.Text;
 namespace RalnoVan.License.Mac.Services
 {
 	[Export]
-	public static class RegistrationInfoErrorLogger
+	public static partial class RegistrationInfoErrorLogger
 	{
 		/// <summary>
 		/// Appends build details plus a newline; a null value leaves the log text unchanged.

@@ -16,7 +16,7 @@ namespace RalnoVan.License.Mac.ViewModels
     /// aggregator and license service.
     /// </summary>
     [Export]
-    public class RegistrationWindowViewModel {
+    public partial class RegistrationWindowViewModel {
         private  readonly IEventAggregator ItsEventAggregator;
         private readonly ILicenseService ItsLicenseService;
 
