@@ -60,6 +60,7 @@ namespace AppKit
 		public virtual CGRect Bounds { get { return new CGRect(0, 0, Frame.Width, Frame.Height); } set { Frame = new CGRect(Frame.X, Frame.Y, value.Width, value.Height); } }
 		public virtual bool Hidden { get; set; }
 		public virtual bool NeedsDisplay { get; set; }
+		public virtual bool NeedsLayout { get; set; }
 		/// <summary>Nothing is laid out here.</summary>
 		public virtual void LayoutSubtreeIfNeeded() { }
 		public virtual bool WantsLayer { get; set; }
