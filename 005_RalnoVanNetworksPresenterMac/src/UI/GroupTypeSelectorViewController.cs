@@ -15,7 +15,7 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
     [Export(typeof(GroupTypeSelectorViewController))]
     [RegionViewController("GroupTypeSelectorContentRegion")]
     [Register("GroupTypeSelectorViewController")]
-    public class GroupTypeSelectorViewController : NSViewController
+    public partial class GroupTypeSelectorViewController : NSViewController
     {
         [Import]
         internal GroupTypeSelectorViewModel ItsViewModel { get; set; }
