@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Reflection;
+using System.Threading;
 using AppKit;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Models;
@@ -48,7 +50,13 @@ namespace RalnoVan.Tests.Mac
 
 				// New readings for the selected channel show when the next channel data arrives.
 				channel.ItsSpectrumUtilization = 0.4;
+				// (The summary takes channel data on the UI thread: it may arrive after Publish returns.)
 				events.GetEvent<ChannelDataAvailableEvent>().Publish(new List<NetworkChannel> { channel });
+				var until = DateTime.Now.AddSeconds(5);
+				while (Label(summary, "_wifiUtilizationLabel") != 0.4.ToString("N1") + "%" && DateTime.Now < until)
+				{
+					Thread.Sleep(20);
+				}
 				Assert.Equal(0.4.ToString("N1") + "%", Label(summary, "_wifiUtilizationLabel"));
 
 				// Clearing the selection leaves the last figures standing.
