@@ -251,7 +251,7 @@ namespace RalnoVan.View
 			get { return _selectedAmplitudeMarkerIndex; }
 			set { _selectedAmplitudeMarkerIndex = value; }
 		}
-		protected Marker ItsSelectedFreqMarker
+		protected Markers.Marker ItsSelectedFreqMarker
 		{
 			get { return _selectedFreqMarker; }
 			set { _selectedFreqMarker = value; }
@@ -1160,9 +1160,9 @@ namespace RalnoVan.View
 			}
 			return null;
 		}
-		private Marker GetFrequencyMarkerAtPosition(Int32 x)
+		private Markers.Marker GetFrequencyMarkerAtPosition(Int32 x)
 		{
-			Marker markerFound = null;
+			Markers.Marker markerFound = null;
 			// Starts far beyond any real pixel distance so the first marker in range is always
 			// taken.
 			Single shortestDistance = Int32.MaxValue;
@@ -1396,7 +1396,7 @@ namespace RalnoVan.View
 						Int32 pixelColor = 0;
 						if (utilization > 0f)
 						{
-							Single hue = ColorCalculator.GetColorUsingAlgorithm(utilization, 0f, (Single)this.ItsDensityMapDefinition.ItsSweepCountList[step], colorScheme.ItsKeyColors).GetHue();
+							Single hue = Chrome.ColorCalculator.GetColorUsingAlgorithm(utilization, 0f, (Single)this.ItsDensityMapDefinition.ItsSweepCountList[step], colorScheme.ItsKeyColors).GetHue();
 							// Brightness starts at 0.4 and rises with density relative to
 							// maxDensity, clamped to the range 0.4 to 1; for example a density of
 							// 50 with maxDensity 100 gives 0.9.
@@ -1850,7 +1850,7 @@ namespace RalnoVan.View
 		private static MarkerCollection _markerCollection;
 		private Int32 _numberOfDisplayableYLabels;
 		private Nullable<System.Int32> _selectedAmplitudeMarkerIndex;
-		private Marker _selectedFreqMarker;
+		private Markers.Marker _selectedFreqMarker;
 		private IEnumerable<IWifiTableRow> _wifiTableData;
 		private object _wifiTableDataLock;
 		private Single _yAxisStepSize;

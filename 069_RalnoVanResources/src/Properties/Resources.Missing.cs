@@ -1,7 +1,7 @@
 namespace RalnoVan.Resources.Properties {
     
     /// <summary>
-    ///   Keys the About form and its controller read that the generated class lacks: each returns an
+    ///   Keys the About form, its controller and DensityView read that the generated class lacks: each returns an
     ///   opaque key of its own (its name).
     /// </summary>
     public partial class Resources {
@@ -17,5 +17,17 @@ namespace RalnoVan.Resources.Properties {
         public static string RalnoVanUrlForAboutDialog => nameof(RalnoVanUrlForAboutDialog);
         
         public static string Trial => nameof(Trial);
+        
+        public static string CharacterizationTool => nameof(CharacterizationTool);
+        
+        public static string FlashingHardware => nameof(FlashingHardware);
+        
+        public static string InterfererOverlayString => nameof(InterfererOverlayString);
+        
+        public static string OverlayString => nameof(OverlayString);
+        
+        public static string ShowSpinToolTip => nameof(ShowSpinToolTip);
+        
+        public static string ToggleWithSpacebar => nameof(ToggleWithSpacebar);
     }
 }

@@ -7,7 +7,7 @@ namespace RalnoVan.View.DataContext
     [SuppressMessage ("Microsoft.Performance", "CA1822:MarkMembersAsStatic", Justification = "Required for Object Property tree")]
     [SuppressMessage ("Microsoft.Naming", "CA1724:TypeNamesShouldNotMatchNamespaces", Justification = "Named consistently with other namespaces")]
     [SuppressMessage ("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors", Justification = "Required to model spectral properties.")]
-	public class DensityMapDefinition
+	public partial class DensityMapDefinition
     {
         /// <summary>
         /// Readonly, so every caller locks the same instance.
