@@ -17,7 +17,7 @@ namespace RalnoVan.View
         private System.ComponentModel.IContainer components;
         private WifiFiltersView WifiFiltersView;
         private WifiTableView WifiTableView;
-        private System.Windows.Forms.Integration.ElementHost WifiTableElementHost;
+        private System.Windows.Forms.Panel WifiTableElementHost;
         #endregion
 
         #region Constructors
@@ -77,7 +77,7 @@ namespace RalnoVan.View
         /// </summary>
         private void InitializeComponent()
         {
-            this.WifiTableElementHost = new System.Windows.Forms.Integration.ElementHost();
+            this.WifiTableElementHost = new System.Windows.Forms.Panel();
             this.SuspendLayout();
             this.WifiFiltersView.Dock = System.Windows.Forms.DockStyle.Top;
             this.WifiFiltersView.Location = new System.Drawing.Point(0, 0);
@@ -93,7 +93,7 @@ namespace RalnoVan.View
             this.WifiTableElementHost.Size = new System.Drawing.Size(802, 357);
             this.WifiTableElementHost.TabIndex = 1;
             this.WifiTableElementHost.Visible = true;
-            this.WifiTableElementHost.Child = this.WifiTableView;
+            this.WifiTableElementHost.Controls.Add(this.WifiTableView);
             // 
             // WifiView
             // 
