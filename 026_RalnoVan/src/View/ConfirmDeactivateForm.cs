@@ -69,7 +69,7 @@ namespace RalnoVan.View
 				this.ConfirmButton.TabIndex = 1;
 				this.ConfirmButton.Text = "Yes, please";
 				this.ConfirmButton.UseVisualStyleBackColor = false;
-				this.ConfirmButton.Click += new EventHandler (this.ConfirmDeactivateForm_OnCancelClick);
+				this.ConfirmButton.Click += new EventHandler (this.ConfirmDeactivateForm_OnConfirmClick);
 				// 
 				// CancelButton
 				// 
@@ -84,7 +84,7 @@ namespace RalnoVan.View
 				this.CancelButton.TabIndex = 2;
 				this.CancelButton.Text = "Cancel";
 				this.CancelButton.UseVisualStyleBackColor = false;
-				this.CancelButton.Click += new EventHandler (this.ConfirmDeactivateForm_OnConfirmClick);
+				this.CancelButton.Click += new EventHandler (this.ConfirmDeactivateForm_OnCancelClick);
 				// 
 				// ItsPromptLabel
 				// 
