@@ -20,6 +20,7 @@ namespace RalnoVan.View
 		Pause = Paused,
 		Rewind = Rewinding,
 		PlayToCurrent = 8,
-		Resume = 9
+		Resume = 9,
+		Refresh = 10
 	}
 }

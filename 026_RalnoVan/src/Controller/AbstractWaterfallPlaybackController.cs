@@ -8,7 +8,7 @@ using System.Threading;
 using RalnoVan.Enum;
 using RalnoVan.Event;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.IoC;
+using static RalnoVan.Infrastructure.IoC;
 using RalnoVan.Interface;
 using RalnoVan.Model;
 using RalnoVan.Model.Events;
@@ -17,6 +17,8 @@ using RalnoVan.SweepDeviceBase.Events;
 using RalnoVan.SweepDeviceBase.Models;
 using RalnoVan.View;
 using RalnoVan.Model.TimeWindow;
+using DataWindowAlteredEventArgs = RalnoVan.Model.Events.DataWindowAlteredEventArgs;
+using PlayerState = RalnoVan.View.PlayerState;
 
 namespace RalnoVan.Controller {
     /// <summary>
@@ -303,7 +305,7 @@ namespace RalnoVan.Controller {
             }
 
             // if we are rewinding
-            if (ItsDataPlayer.ItsCurrentCommand.ItsState == PlayerState.Rewind) {
+            if (ItsDataPlayer.ItsCurrentCommand.ItsState == RalnoVan.Enum.PlayerState.Rewind) {
                 CalculateHeadAndTailPositions();
             }
         }

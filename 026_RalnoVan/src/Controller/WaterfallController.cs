@@ -24,6 +24,7 @@ namespace RalnoVan.Controller
     using RalnoVan.Interface;
     using RalnoVan.View;
     using RalnoVan.WiFi;
+    using Settings = RalnoVan.Settings.Properties.Settings;
 
     /// <summary>
     /// Keeps the waterfall view in step with the active sweep session and supplies an image block
