@@ -13,6 +13,7 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using HardwareVersion = RalnoVan.WiSpy.Enums.HardwareVersion;
 
 namespace RalnoVan.HardwareConfig
 {
