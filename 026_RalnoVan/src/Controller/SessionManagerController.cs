@@ -15,7 +15,6 @@ using RalnoVan.SweepDeviceBase.Models;
 using RalnoVan.UnilyticsLogger.Implementation;
 using RalnoVan.UnilyticsLogger.Interfaces;
 using RalnoVan.View;
-using Strings = RalnoVan.UnilyticsLogger.Implementation.Strings;
 
 namespace RalnoVan.Controller
 {
