@@ -1,5 +1,3 @@
-using RalnoVan.Cloud.Windows.Interfaces;
-using RalnoVan.InssiderPro.Presenters;
 using RalnoVan.InssiderPro.Properties;
 using RalnoVan.InssiderPro.Services;
 using RalnoVan.InssiderPro.Views;
@@ -104,7 +102,7 @@ namespace RalnoVan.InssiderPro
 
             // Each run gets one log file in the local app folder. It is named by start time
             // formatted with the invariant culture, so the name does not depend on locale.
-            Trace.Listeners.Add(traceListener = new TextWriterTraceListener(Path.Combine(PathHelpers.LocalAppDir(), string.Format("IpLog{0}.txt", timeStart.ToString("yyyyMMdd_HHmmss", CultureInfo.InvariantCulture)))));
+            Trace.Listeners.Add(traceListener = new TextWriterTraceListener(Path.Combine(PathHelpers.CombineWithLocalAppDataPath(string.Empty), string.Format("IpLog{0}.txt", timeStart.ToString("yyyyMMdd_HHmmss", CultureInfo.InvariantCulture)))));
             Trace.TraceInformation(CommonStrings.TestToolOpened);
         }
 
