@@ -3,6 +3,9 @@ using RalnoVan.Winssider.Resources;
 
 namespace RalnoVan.Winssider.Services
 {
+    // RalnoVan.MagicStrings (026) would be found first from inside RalnoVan.*; the region names are Winssider's.
+    using MagicStrings = RalnoVan.Winssider.Resources.MagicStrings;
+
     public partial class WinssiderUIComposer
     {
         /// <summary>

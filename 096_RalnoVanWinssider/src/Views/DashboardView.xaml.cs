@@ -3,8 +3,6 @@ using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Controls;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Registration;
-using RalnoVan.Infrastructure.Windows.AttachedBehaviors;
 using RalnoVan.Infrastructure.Windows.UI;
 using RalnoVan.Infrastructure.Windows.UI.Animation;
 using RalnoVan.Winssider.ViewModels;
