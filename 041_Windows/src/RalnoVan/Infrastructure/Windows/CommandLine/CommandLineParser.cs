@@ -8,7 +8,7 @@ namespace RalnoVan.Infrastructure.Windows.CommandLine
 	/// <summary>
 	/// Parses the process's own command line (less the program path) into an options class whose
 	/// members carry [Option] attributes. Arguments the parser does not accept give the options'
-	/// defaults (a new T), so a bad switch never stops the start.
+	/// declared defaults (an empty command line), so a bad switch never stops the start.
 	/// </summary>
 	public static class CommandLineParser<T> where T : class, new()
 	{
@@ -24,8 +24,10 @@ namespace RalnoVan.Infrastructure.Windows.CommandLine
 				T options = null;
 				parser.ParseArguments<T>(args)
 					.WithParsed(parsed => options = parsed)
-					.WithNotParsed(errors => options = new T());
-				return options;
+					.WithNotParsed(errors => options = null);
+				if (options == null)
+					parser.ParseArguments<T>(new string[0]).WithParsed(parsed => options = parsed);
+				return options ?? new T();
 			}
 		}
 	}
