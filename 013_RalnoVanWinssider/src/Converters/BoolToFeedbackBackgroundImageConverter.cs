@@ -9,7 +9,7 @@ namespace RalnoVan.Winssider.Converters
 	/// Office assembly.
 	/// </summary>
 	[ValueConversion(typeof(bool), typeof(string))]
-	public class BoolToFeedbackBackgroundImageConverter : IValueConverter
+	public partial class BoolToFeedbackBackgroundImageConverter : IValueConverter
 	{
 		#region Fields
         /// <summary>

@@ -8,7 +8,7 @@ namespace RalnoVan.Winssider.Converters
 	/// Same true/false mapping as the background converter, but it returns the face icon paths.
 	/// </summary>
 	[ValueConversion(typeof(bool), typeof(string))]
-	public class BoolToFeedbackIconConverter : IValueConverter
+	public partial class BoolToFeedbackIconConverter : IValueConverter
 	{
 		#region Fields
         /// <summary>
