@@ -15,7 +15,7 @@ namespace RalnoVan.Winssider.Services
 	/// </summary>
 	[Export(typeof(ILocalizer))]
 	[Export(typeof(WinssiderLocalizer))]
-	public class WinssiderLocalizer : ILocalizer
+	public partial class WinssiderLocalizer : ILocalizer
     {
         #region Fields
 
