@@ -4,6 +4,8 @@ namespace RalnoVan.Local.Wifi
     using System.Collections.Generic;
     using System.ComponentModel.Composition;
     using System.Linq;
+    using RalnoVan.Model;
+    using DataWindowAlteredEventArgs = RalnoVan.Model.TimeWindow.DataWindowAlteredEventArgs;
     using RalnoVan.Infrastructure.Events;
     using RalnoVan.Local.Wifi.Event;
     using RalnoVan.Model.Events;
@@ -139,7 +141,7 @@ namespace RalnoVan.Local.Wifi
 
                     // The usage event is logged before the MAC is announced, and both happen only
                     // on the first detection.
-                    _unilyticsLogger.SendEvent(UnilyticsEvent.CONNECTED);
+                    _unilyticsLogger.LogAsync(UnilyticsEvent.CONNECTED.ToString());
                     _eventAggregator.GetEvent<ConnectedMacAddressChangedEvent>().Publish(_connectedMac);
                     return;
                 }

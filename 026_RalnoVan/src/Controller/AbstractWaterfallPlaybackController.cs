@@ -373,6 +373,9 @@ namespace RalnoVan.Controller {
             this.ItsWaterfallLineCollection = waterfallLineCollection;
         }
 
+        /// <summary>Alias the main form swaps the two waterfalls' lines by; setting goes through PerformWaterfallPlaybackSwap.</summary>
+        public WaterfallLineCollection Lines { get { return ItsWaterfallLineCollection; } set { PerformWaterfallPlaybackSwap(value); } }
+
         protected IEnumerable<IDataElement> GetDataElements(SweepDeviceSessionInfo newSession) {
             return ItsDataModel.GetDataElements(newSession, ItsDataModel.GetUnifiedTailTime(), ItsDataModel.GetUnifiedHeadTime());
         }

@@ -26,7 +26,6 @@ using RalnoVan.WiFi.Events;
 using RalnoVan.Infrastructure.Models;
 using RalnoVan.Enum;
 using RalnoVan.Event;
-using RalnoVan.InterfererIdentifier.ProcessFiltering;
 
 namespace RalnoVan.Controller
 {

@@ -1,3 +1,5 @@
+using RalnoVan.Controller;
+using RalnoVan.Player;
 using RalnoVan.View;
 
 namespace RalnoVan.Interface
@@ -11,5 +13,16 @@ namespace RalnoVan.Interface
     WaterfallPlaybackView ItsActiveWaterfallPlaybackView { get; }
     WaterfallPlaybackView ItsInactiveWaterfallPlaybackView { get; }
     PlaybackUserControl ItsPlaybackControlsView { get; }
+
+    /// <summary>The waterfalls of the primary (active) and secondary (inactive) slots; the main form swaps their Lines.</summary>
+    AbstractWaterfallPlaybackController PrimaryWaterfall { get; }
+    AbstractWaterfallPlaybackController SecondaryWaterfall { get; }
+
+    /// <summary>The primary and secondary slots whose views the main form shows.</summary>
+    IVisualizationComponent PrimaryComponent { get; }
+    IVisualizationComponent SecondaryComponent { get; }
+
+    /// <summary>Releases the slot views and controllers when the main form closes.</summary>
+    void Reset();
   }
 }
