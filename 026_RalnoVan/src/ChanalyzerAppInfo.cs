@@ -23,6 +23,11 @@ namespace RalnoVan
 
         public string ItsAlternateUpdateUrl { get; set; }
 
+        /// <summary>
+        /// The application's version as text (the analytics client is handed it).
+        /// </summary>
+        public string Version => AppVersion.ToString();
+
         [NotNull]
         public string ItsAmplitudeCachePath
         {

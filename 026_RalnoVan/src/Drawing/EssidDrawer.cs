@@ -7,7 +7,6 @@ using RalnoVan.Chrome.Helper;
 using RalnoVan.Helper;
 using RalnoVan.Interface;
 using RalnoVan.Properties;
-using RalnoVan.WiFi.Controller.Wifi;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;
 

@@ -26,6 +26,17 @@ namespace RalnoVan.ExceptionHandling.ViewModels
         public string ItsTitle { get; private set; }
         public string ItsEmailAddress { get; set; }
         public string ItsMessage { get; private set; }
+
+        /// <summary>
+        /// Keeps the text the user has entered so far (the e-mail address field) and returns it.
+        /// </summary>
+        public string PreserveAndGetUserInputText()
+        {
+            _preservedUserInputText = ItsEmailAddress;
+            return _preservedUserInputText;
+        }
+
+        private string _preservedUserInputText;
         private readonly string _message;
         private readonly string _appName;
     }
