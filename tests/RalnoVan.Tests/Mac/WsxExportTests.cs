@@ -20,6 +20,7 @@ using RalnoVan.Tonic.Common.Models;
 using RalnoVan.WiFi.Services;
 using RalnoVan.WiSpy.Enums;
 using RalnoVan.WSXStorage;
+using RalnoVan.Tests.Spectrum;
 using Xunit;
 using ChannelBand = RalnoVan.WiFi.Core.Enums.ChannelBand;
 using ISessionInfo = RalnoVan.Tonic.Common.Interfaces.ISessionInfo;
@@ -66,11 +67,11 @@ namespace RalnoVan.Tests.Mac
 		public void TheCaptureIsExportedToTheChosenWsxFileAndReadsBack()
 		{
 			var start = new DateTime(2024, 5, 1, 12, 0, 0);
-			var sweeps = new List<SweepDataElement> { Sweep(start, 10, 20, 30, 40), Sweep(start.AddMilliseconds(250), 11, 21, 31, 41) };
+			var sweeps = new List<SweepDataElement> { WsxRecordingTests.Sweep(start, 10, 20, 30, 40), WsxRecordingTests.Sweep(start.AddMilliseconds(250), 11, 21, 31, 41) };
 			var recording = _container.GetExportedValue<IWsxDataModel>();
 			recording.Clear();
-			recording.CreateNewSession(Session());
-			recording.LogNewSweepData(Session(), sweeps);
+			recording.CreateNewSession(WsxRecordingTests.Session(1));
+			recording.LogNewSweepData(WsxRecordingTests.Session(1), sweeps);
 
 			string chosen = Path.Combine(_dir, "office.wsx");
 			NSSavePanel.ChosenPath = chosen;
@@ -92,7 +93,7 @@ namespace RalnoVan.Tests.Mac
 			Assert.Equal(sweeps.Select(s => s.ItsTimestamp), loaded.Select(s => s.ItsTimestamp));
 			saved.CloseDatabase();
 			// The live recording is still the one being written.
-			Assert.Equal(2, recording.GetAllDataForSession(Session()).Count());
+			Assert.Equal(2, recording.GetAllDataForSession(WsxRecordingTests.Session(1)).Count());
 		}
 
 		[Fact]
@@ -107,27 +108,6 @@ namespace RalnoVan.Tests.Mac
 			Assert.True(menu.ItsCanExportFlag);
 			Assert.Empty(Directory.GetFiles(_dir, "*.wsx"));
 			Assert.False(File.Exists(Path.Combine(_dir, "Home", "Template.wsx")));
-		}
-
-		private static TonicSweepDeviceSessionInfo Session()
-		{
-			return new TonicSweepDeviceSessionInfo(1, (uint)ChannelBand.Band2_4GHZ)
-			{
-				ItsLiveFlag = true,
-				ItsHardwareVersion = HardwareVersion.WiSpyDBx,
-				ItsSerialNumber = "serial-1",
-				ItsDeviceName = "analyzer",
-				ItsStartingFrequencyKhz = 2400000,
-				ItsStepSizeHz = 250000,
-				ItsReadingsPerSweep = 4,
-				ItsAmplitudeOffsetDbm = -134f,
-				ItsAmplitudeResolutionDbm = 0.5f
-			};
-		}
-
-		private static SweepDataElement Sweep(DateTime time, params byte[] readings)
-		{
-			return new SweepDataElement(readings, time, WsxDataElementType.SweepDataCompressedV1);
 		}
 
 		private sealed class LogPaths : OuiPathsProvider

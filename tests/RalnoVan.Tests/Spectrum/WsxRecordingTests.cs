@@ -46,7 +46,7 @@ namespace RalnoVan.Tests.Spectrum
 			return container.GetExportedValue<IWsxDataModel>();
 		}
 
-		private static TonicSweepDeviceSessionInfo Session(int id)
+		internal static TonicSweepDeviceSessionInfo Session(int id)
 		{
 			return new TonicSweepDeviceSessionInfo(id, (uint)ChannelBand.Band2_4GHZ)
 			{
@@ -62,7 +62,7 @@ namespace RalnoVan.Tests.Spectrum
 			};
 		}
 
-		private static SweepDataElement Sweep(DateTime time, params byte[] readings)
+		internal static SweepDataElement Sweep(DateTime time, params byte[] readings)
 		{
 			return new SweepDataElement(readings, time, WsxDataElementType.SweepDataCompressedV1);
 		}
