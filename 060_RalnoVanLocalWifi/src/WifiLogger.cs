@@ -137,7 +137,9 @@ namespace RalnoVan.Local.Wifi
 
                 threadRegistry.LogHeartbeat();
 
-                while (true)
+                // Stop clears IsStarted before its Interrupt, so the loop also ends when the store's
+                // catch-all swallows the interrupt (Join would otherwise wait for ever).
+                while (IsStarted)
                 {
                     // Data is handed to the model at most about every 300 ms; the handler only
                     // queues it, so the model is never updated on the publishing thread.
