@@ -8,6 +8,15 @@ namespace RalnoVan.Inssider.Enums
         Assessment = 1, 
         Networks = 2, 
         Channels = 3, 
-        Clients = 4 
+        Clients = 4,
+
+        // Names other callers use for the views above
+        Network = Networks,
+        NetworksView = Networks,
+        ChannelsView = Channels,
+
+        // Views the callers name that match none of the above
+        Dashboard = 5,
+        Legacy = 6
     }
 }

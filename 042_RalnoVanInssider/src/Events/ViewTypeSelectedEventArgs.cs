@@ -51,5 +51,10 @@ namespace RalnoVan.Inssider.Events
             _viewType = viewType;
             _viewChangeSkippedFlag = viewChangeSkippedFlag;
         }
+
+        /// <summary>
+        /// Lets a publisher hand the view type alone, as a normal view change.
+        /// </summary>
+        public static implicit operator ViewTypeSelectedEventArgs(ViewType viewType) => new ViewTypeSelectedEventArgs(viewType);
     }
 }

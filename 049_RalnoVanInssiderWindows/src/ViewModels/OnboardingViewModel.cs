@@ -254,17 +254,17 @@ namespace RalnoVan.Inssider.Windows.ViewModels
         case 2:
           // The current network is preferred. Otherwise the first entry of EssidDetails is used,
           // and when that collection is empty no scan is requested.
-          if (this.networkAnalysisService.CurrentNetwork != null)
+          if (this.networkAnalysisService.ItsStarredNetwork != null)
           {
-            eventAggregator.GetEvent<StateChangeRequestScanNetworkEvent>().Publish(networkAnalysisService.CurrentNetwork);
+            eventAggregator.GetEvent<StateChangeRequestScanNetworkEvent>().Publish(networkAnalysisService.ItsStarredNetwork);
             break;
           }
-          else if (!wiFiCollections.EssidDetails.Any())
+          else if (!wiFiCollections.ItsEssidCollection.Any())
           {
             break;
           }
 
-          var firstNetwork = wiFiCollections.EssidDetails.FirstOrDefault();
+          var firstNetwork = wiFiCollections.ItsEssidCollection.FirstOrDefault();
           var firstNetworkDetails = firstNetwork.Value;
           if (firstNetworkDetails != null)
           {

@@ -7,6 +7,7 @@ using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiSpy.Configs;
 using RalnoVan.WiSpy.Enums;
+using ChannelBand = RalnoVan.WiFi.Core.Enums.ChannelBand;
 
 namespace RalnoVan.Inssider.Windows.ViewModels
 {
@@ -112,7 +113,7 @@ namespace RalnoVan.Inssider.Windows.ViewModels
         private void OnChannelBandChanged(ChannelBand band)
         {
             // Only DualSixGhz maps to the 6 GHz label; every other band value shows as dual band.
-            ItsChannelBand = band == ChannelBand.DualSixGhz ? SixGhz : DualBand;
+            ItsChannelBand = band == ChannelBand.FiveAndSixGhz ? SixGhz : DualBand;
         }
 
         private void OnLiveStatusChanged(bool liveFlag)
@@ -134,14 +135,14 @@ namespace RalnoVan.Inssider.Windows.ViewModels
         /// </summary>
         private void OnSweepDevicePresenceChanged(DeviceIdentifier identifier)
         {
-            var hardwareVersion = identifier.Device;
+            var hardwareVersion = identifier.ItsHardwareVersion;
             switch (hardwareVersion)
             {
-                case var _ when hardwareVersion == HardwareVersion.WiSpyBL:
+                case var _ when hardwareVersion == HardwareVersion.WiSpyLucid:
                     ItsSweepDeviceName = SweepDeviceLucid;
                     break;
                     
-                case var _ when hardwareVersion == HardwareVersion.WiPry:
+                case var _ when hardwareVersion == HardwareVersion.WiPryClarity:
                     ItsSweepDeviceName = SweepDeviceClarity;
                     break;
                     
