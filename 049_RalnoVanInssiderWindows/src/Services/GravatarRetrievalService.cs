@@ -33,7 +33,7 @@ namespace RalnoVan.Inssider.Windows.Services
 
         private void RetrieveUserImageIfMissing()
         {
-            if (!File.Exists(GetImageFilePathFromEmail(ItsUser.Email)))
+            if (!File.Exists(GetImageFilePathFromEmail(ItsUser.ItsEmail)))
             {
                 CreateImageFolderIfNeeded();
                 GetUserGravatarImage();
@@ -92,7 +92,7 @@ namespace RalnoVan.Inssider.Windows.Services
 
         private void RequestGravatarImage()
         {
-            string MD5Hash = MD5HashForUserEmail(ItsUser.Email);
+            string MD5Hash = MD5HashForUserEmail(ItsUser.ItsEmail);
             WebClient client = new WebClient();
             NameValueCollection parameters = new NameValueCollection();
 
@@ -104,7 +104,7 @@ namespace RalnoVan.Inssider.Windows.Services
             string path = gravatarURL + MD5Hash;
             try
             {
-                client.DownloadFile(new Uri(path), GetImageFilePathFromEmail(ItsUser.Email));
+                client.DownloadFile(new Uri(path), GetImageFilePathFromEmail(ItsUser.ItsEmail));
             }
             catch (ArgumentNullException) { return; }
             catch (WebException) { return; }
@@ -112,7 +112,7 @@ namespace RalnoVan.Inssider.Windows.Services
 
             // This is published only after a successful download and carries the email, from which
             // listeners can rebuild the path.
-            ItsEventAggregator.GetEvent<RalnoVan.Inssider.Windows.Events.NewUserProfileImageEvent>().Publish(ItsUser.Email);
+            ItsEventAggregator.GetEvent<RalnoVan.Inssider.Windows.Events.NewUserProfileImageEvent>().Publish(ItsUser.ItsEmail);
         }
     }
 }
