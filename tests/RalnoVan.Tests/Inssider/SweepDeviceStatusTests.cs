@@ -1,0 +1,63 @@
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.Inssider.Windows.ViewModels;
+using RalnoVan.Tonic.Common.Events;
+using RalnoVan.Tonic.SweepDevice.Events;
+using RalnoVan.WiFi.Core.Enums;
+using RalnoVan.WiFi.Core.Events;
+using RalnoVan.WiSpy.Configs;
+using RalnoVan.WiSpy.Enums;
+using ChannelBand = RalnoVan.WiFi.Core.Enums.ChannelBand;
+using Xunit;
+
+namespace RalnoVan.Tests.Inssider
+{
+	/// <summary>
+	/// The status bar's sweep-device indicator as MEF joins its view model: it names the device the
+	/// activation event reports and shows only while a device is attached and the data source is live.
+	/// </summary>
+	public class SweepDeviceStatusTests
+	{
+		private static SweepDeviceStatusViewModel Compose(IEventAggregator events)
+		{
+			var container = new CompositionContainer(new TypeCatalog(typeof(SweepDeviceStatusViewModel)));
+			container.ComposeExportedValue<IEventAggregator>(events);
+			return container.GetExportedValue<SweepDeviceStatusViewModel>();
+		}
+
+		[Fact]
+		public void AnActivatedDeviceIsNamedAndShownWhileLive()
+		{
+			var events = new EventAggregator();
+			var status = Compose(events);
+			Assert.False(status.ItsSweepDeviceStatusVisibilityFlag);
+
+			events.GetEvent<TonicSweepDeviceActivatedEvent>().Publish(new DeviceIdentifier { ItsHardwareVersion = HardwareVersion.WiSpyLucid });
+			Assert.Equal("WiSpy Lucid", status.ItsSweepDeviceName);
+			Assert.True(status.ItsSweepDeviceStatusVisibilityFlag);
+
+			events.GetEvent<LiveStatusChangedEvent>().Publish(false);
+			Assert.False(status.ItsSweepDeviceStatusVisibilityFlag);
+
+			events.GetEvent<LiveStatusChangedEvent>().Publish(true);
+			events.GetEvent<TonicSweepDeviceDeactivatedEvent>().Publish(new DeviceIdentifier());
+			Assert.False(status.ItsSweepDeviceStatusVisibilityFlag);
+		}
+
+		[Fact]
+		public void OtherModelsShowAsDbxAndOnlyTheSixGhzBandIsLabelledSo()
+		{
+			var events = new EventAggregator();
+			var status = Compose(events);
+
+			events.GetEvent<TonicSweepDeviceActivatedEvent>().Publish(new DeviceIdentifier { ItsHardwareVersion = HardwareVersion.WiSpyDBx3 });
+			Assert.Equal("Wi-Spy DBx", status.ItsSweepDeviceName);
+
+			events.GetEvent<ChannelBandChangedEvent>().Publish(ChannelBand.FiveAndSixGhz);
+			Assert.Equal("6 GHz", status.ItsChannelBand);
+			events.GetEvent<ChannelBandChangedEvent>().Publish(ChannelBand.FiveGHz);
+			Assert.Equal("Dual Band", status.ItsChannelBand);
+		}
+	}
+}
