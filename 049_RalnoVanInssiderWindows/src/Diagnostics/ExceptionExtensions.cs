@@ -20,5 +20,14 @@ namespace RalnoVan.Inssider.Windows
 
             return text.ToString();
         }
+
+        /// <summary>
+        /// The exception's type, message and stack trace, inner exceptions included, as the update
+        /// and download services report it.
+        /// </summary>
+        internal static string Dump(this Exception exception)
+        {
+            return exception?.ToString() ?? string.Empty;
+        }
     }
 }

@@ -47,7 +47,7 @@ namespace RalnoVan.Inssider.Windows.Services
 
         private void UpdateApp()
         {
-            var updateUrl = _appInfo.UpdateUrl;
+            var updateUrl = _appInfo.GetUpdateUrl();
             Task.Run(async () =>
             {
                 // Thirty-second timeout for requests to the update feed.
