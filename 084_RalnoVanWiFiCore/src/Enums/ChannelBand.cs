@@ -31,6 +31,10 @@ namespace RalnoVan.WiFi.Core.Enums
         /// not show which bands it spans, so it is a value of its own.
         /// </summary>
         Both6Ghz,
+        /// <summary>
+        /// The 900 MHz band a sweep device can cover (066 spectrum graph); no Wi-Fi channel lies in it.
+        /// </summary>
+        B900MHZ,
 
         None = Unknown,
         TwoGhz = TwoPointFourGHz,
@@ -84,5 +88,8 @@ namespace RalnoVan.WiFi.Core.Enums
         _5GHz = FiveGHz,
         WiFi2_4 = TwoPointFourGHz,
         ChannelBandUnknown = Unknown,
+        B24GHZ = TwoPointFourGHz,
+        B50GHZ = FiveGHz,
+        NoBand = Unknown,
     }
 }

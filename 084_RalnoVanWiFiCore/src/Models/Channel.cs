@@ -73,6 +73,32 @@ namespace RalnoVan.WiFi.Core.Models
         {
         }
 
+        /// <summary>
+        /// The channel centred on a frequency (its number read back from the band's numbering).
+        /// </summary>
+        public Channel(float channelFreqMhz, float channelWidthMhz)
+            : this(NumberOfFrequency(channelFreqMhz), channelFreqMhz, BandOfFrequency(channelFreqMhz), channelWidthMhz)
+        {
+        }
+
+        /// <summary>
+        /// Inverse of CenterFrequency; 0 outside the Wi-Fi bands.
+        /// </summary>
+        public static uint NumberOfFrequency(float frequencyMhz)
+        {
+            switch (BandOfFrequency(frequencyMhz))
+            {
+                case ChannelBand.TwoPointFourGHz:
+                    return frequencyMhz >= 2484 ? 14u : (uint)Math.Round((frequencyMhz - 2407) / 5);
+                case ChannelBand.FiveGHz:
+                    return (uint)Math.Round((frequencyMhz - 5000) / 5);
+                case ChannelBand.SixGHz:
+                    return (uint)Math.Round((frequencyMhz - 5950) / 5);
+                default:
+                    return 0;
+            }
+        }
+
         // Names the collections service uses.
         public ChannelBand ItsBand
         {

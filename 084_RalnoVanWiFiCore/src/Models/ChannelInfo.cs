@@ -60,6 +60,12 @@ namespace RalnoVan.WiFi.Core.Models
             set { ItsChannel = new Channel(value, value <= 14 ? ChannelBand.TwoPointFourGHz : ChannelBand.FiveGHz); }
         }
 
+        /// <summary>
+        /// An 802.11b (DSSS) channel; set by whoever knows the radio's PHY set (nothing in the
+        /// built model does yet, so it stays false).
+        /// </summary>
+        public bool IsBType { get; set; }
+
         public ChannelWidth ChannelWidth
         {
             get { return ItsChannelWidth; }
