@@ -68,6 +68,11 @@ namespace RalnoVan.WiSpy.Enums
 
         // Wi-Fi hardware the waterfall controller names (its noise-floor search differs)
         WiFiAnalyzer = 40,
-        WiFiManagement = 41
+        WiFiManagement = 41,
+
+        // Names the 066 graphs use: the same model spelled differently, and (declared nowhere) the
+        // hardware whose stored sweeps start with unused bytes, a value of its own
+        WiSpyDbx3 = WiSpyDBx3,
+        MetaBypass = 42
     }
 }
