@@ -8,7 +8,6 @@ using RalnoVan.Infrastructure.Extensions;
 using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.Local.WiSpy.Events;
 using RalnoVan.NetworksPresenter.Windows.Models;
-using RalnoVan.NetworksPresenter.Windows.Views.Waterfall;
 using RalnoVan.Tonic.Common;
 using RalnoVan.Tonic.Common.Events;
 using RalnoVan.Tonic.Common.Handlers;
@@ -22,6 +21,7 @@ using RalnoVan.WiSpy;
 using RalnoVan.WiSpy.Configs;
 using RalnoVan.WiSpy.Enums;
 using RalnoVan.WiSpy.Interfaces;
+using ChannelBand = RalnoVan.WiFi.Core.Enums.ChannelBand;
 
 namespace RalnoVan.NetworksPresenter.Windows.Controller
 {
@@ -109,9 +109,9 @@ namespace RalnoVan.NetworksPresenter.Windows.Controller
         {
             // Floor is taken from GetRange and ceiling from GetBaseline; the channel count formula
             // relies on these being the low and high edges.
-            ChannelBand channelBand = (ChannelBand)ItsChannelBand;
-            ItsFrequencyFloorInMegahertz = channelBand.GetRange();
-            ItsFrequencyCeilingInMegahertz = (float)channelBand.GetBaseline();
+            ChannelBand channelBand = ItsChannelBand.GetWiFiChannelBand();
+            ItsFrequencyFloorInMegahertz = channelBand.GetLowestFrequencyInMHz();
+            ItsFrequencyCeilingInMegahertz = (float)channelBand.GetHighestFrequencyInMHz();
         }
 
         private void RegisterEventSubscribers()

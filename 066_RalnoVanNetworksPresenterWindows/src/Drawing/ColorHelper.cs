@@ -3,7 +3,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Windows;
 using RalnoVan.WiFi.Core.Interfaces;
-using RalnoVan.WiFi.Core.Utilities;
 using RalnoVan.WiFi.Core.Enums;
 
 namespace RalnoVan.NetworksPresenter.Windows.Drawing

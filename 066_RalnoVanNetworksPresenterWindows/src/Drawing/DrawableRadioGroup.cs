@@ -9,6 +9,7 @@ using RalnoVan.WiFi.Core.Enums;
 using SkiaSharp;
 using SkiaSharp.Views.WPF;
 using System.Windows.Media.Imaging;
+using RalnoVan.Diagnostics;
 
 namespace RalnoVan.NetworksPresenter.Windows.Drawing
 {

@@ -15,7 +15,7 @@ using RalnoVan.NetworksPresenter.Windows.Interfaces;
 
 namespace RalnoVan.NetworksPresenter.Windows.Drawing
 {
-  public class XAxisDrawableData : IDrawableData
+  public partial class XAxisDrawableData : IDrawableData
   {
     private readonly NetworkDrawingSizeInitializer ndsi;
     private readonly ChannelBand channelBand;

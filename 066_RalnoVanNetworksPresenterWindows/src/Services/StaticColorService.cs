@@ -8,7 +8,7 @@ using RalnoVan.WiFi.Core.Interfaces;
 
 namespace RalnoVan.NetworksPresenter.Windows.Services
 {
-    public static class StaticColorService
+    public static partial class StaticColorService
     {
         /// <summary>
         /// RSSI in dBm. GetColorForBssid gives values below this the weak shade, while -75 itself

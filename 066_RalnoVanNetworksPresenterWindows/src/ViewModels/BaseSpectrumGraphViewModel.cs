@@ -32,6 +32,7 @@ using RalnoVan.WiSpy.Enums;
 using Microsoft.Practices.Prism.Commands;
 using IDrawableImageProvider = RalnoVan.NetworksPresenter.Windows.Interfaces.IDrawableImageProvider;
 using ChannelBand = RalnoVan.WiFi.Core.Enums.ChannelBand;
+using StaticColorService = RalnoVan.NetworksPresenter.Windows.Services.StaticColorService;
 
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 {

@@ -30,6 +30,7 @@ using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFi.Core.Models;
 using RalnoVan.WiFiAnalytics.Models;
 using IDrawableImageProvider = RalnoVan.NetworksPresenter.Windows.Interfaces.IDrawableImageProvider;
+using TimeFrameUpdatedEvent = RalnoVan.Tonic.Common.Events.TimeFrameUpdatedEvent;
 
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 {

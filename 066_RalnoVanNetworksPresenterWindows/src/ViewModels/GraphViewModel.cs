@@ -7,7 +7,6 @@ using RalnoVan.Inssider.Events;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Tonic.Common.Enums;
-using RalnoVan.WiFi.Core.Collections;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.Tonic.Common.Events;
 using RalnoVan.WiFi.Core.Events;
@@ -249,7 +248,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             {
                 // Entering the all-time view republishes every toggle at once, so that view starts
                 // from the current choices. Other view types publish nothing.
-                case ViewType.AllTimeView:
+                case var allTimeView when allTimeView == ViewType.AllTimeView:
                     var eventArgs = new ChannelGraphDisplayTogglesEventArgs()
                     {
                         ItsToggle24GHzGraphs = _show24GHzGraphs,

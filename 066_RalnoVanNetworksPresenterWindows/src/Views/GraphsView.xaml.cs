@@ -8,6 +8,7 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.NetworksPresenter.Windows.Helpers;
 using RalnoVan.NetworksPresenter.Windows.Services;
 using RalnoVan.NetworksPresenter.Windows.ViewModels;
+using StaticColorService = RalnoVan.NetworksPresenter.Windows.Services.StaticColorService;
 
 namespace RalnoVan.NetworksPresenter.Windows.Views
 {
