@@ -26,6 +26,7 @@ namespace RalnoVan.WiFi.Core.Interfaces
             public IEssidDetails ItsAccessPoint => bssid.ItsEssid;
             public ChannelBand WiFiBand => bssid.Channel?.Band ?? ChannelBand.Unknown;
             public int? ItsRssiValue => bssid.ItsRssi;
+            public int? Signal => bssid.ItsRssi;
             public uint ItsChannelNumber => bssid.Channel?.ChannelNumber ?? 0;
         }
 
@@ -33,6 +34,9 @@ namespace RalnoVan.WiFi.Core.Interfaces
         {
             public string Name => essid.ItsName;
             public IEnumerable<IBssidDetails> ItsClients => essid.Bssids.Values;
+            /// <summary>The network the ESSID names: the ESSID itself, its BSSIDs the access points.</summary>
+            public IEssidDetails Network => essid;
+            public IEnumerable<IBssidDetails> AccessPoints => essid.Bssids.Values;
         }
 
         extension(IClientDetails client)
