@@ -5,13 +5,16 @@ using System.Windows.Data;
 using System.Windows.Media;
 using RalnoVan.NetworksPresenter.Windows.Services;
 using RalnoVan.WiFi.Core.Enums;
+using RalnoVan.Infrastructure.Windows.UI;
 
 namespace RalnoVan.NetworksPresenter.Windows.Helpers.Converters
 {
+    using StaticColorService = RalnoVan.NetworksPresenter.Windows.Services.StaticColorService;
+
     /// <summary>
     /// UnsetValue, or a band with no case, gets a new empty brush instead of null.
     /// </summary>
-    [ValueConversion(typeof(Enum), typeof(SolidColorBrush))]
+    [ValueConversion(typeof(System.Enum), typeof(SolidColorBrush))]
     public class ChannelBandToColorConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
