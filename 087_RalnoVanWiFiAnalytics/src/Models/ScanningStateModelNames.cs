@@ -11,11 +11,16 @@ namespace RalnoVan.WiFiAnalytics.Models
     {
         extension(ScanningStateModel model)
         {
-            public bool ItsIsLive => model.ItsIsLiveDataFlag;
             public bool IsScanning => model.ItsIsLiveDataFlag;
             public bool IsRunning => model.ItsIsLiveDataFlag;
             public bool IsReady => model.ItsIsLiveDataFlag || model.ItsPlayingWsxFileFlag;
+            public bool ItsIsLive => model.ItsIsLiveDataFlag;
+            public bool IsLive => model.ItsIsLiveDataFlag;
+            public bool GetLiveStatusState() => model.ItsIsLiveDataFlag;
             public bool ItsCanShowSweepData => model.ItsPlayingWsxFileFlag;
+            public bool HasSweepData => model.ItsPlayingWsxFileFlag;
+            public bool IsSpectrumDataAvailable => model.ItsPlayingWsxFileFlag;
+            public bool GetSweepInitializationState() => model.ItsPlayingWsxFileFlag;
             public IEssidDetails SelectedEssid => model.ItsSelectedEssid;
             public IBssidDetails SelectedBssid => model.ItsSelectedBssid;
             public IClientDetails SelectedClient => model.ItsSelectedClient;
