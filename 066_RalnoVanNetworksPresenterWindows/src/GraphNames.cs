@@ -30,6 +30,11 @@ namespace RalnoVan.NetworksPresenter.Windows
             public bool? ItsToggle5GHzGraphs { get => args.ItsApDensityFlag; set => args.ItsApDensityFlag = value; }
             public bool? ItsToggle6GHzGraphs { get => args.ItsCurrentTraceFlag; set => args.ItsCurrentTraceFlag = value; }
             public bool? ItsToggleRssiGraph { get => args.ItsSpectrumDensityFlag; set => args.ItsSpectrumDensityFlag = value; }
+
+            public bool? NetworkAPs { get => args.ItsNetworkApsFlag; set => args.ItsNetworkApsFlag = value; }
+            public bool? ApDensity { get => args.ItsApDensityFlag; set => args.ItsApDensityFlag = value; }
+            public bool? CurrentTrace { get => args.ItsCurrentTraceFlag; set => args.ItsCurrentTraceFlag = value; }
+            public bool? SpectrumDensity { get => args.ItsSpectrumDensityFlag; set => args.ItsSpectrumDensityFlag = value; }
         }
 
         extension(NetworkViewFilters)
@@ -57,6 +62,7 @@ namespace RalnoVan.NetworksPresenter.Windows
             public static ViewType NetworkGraph => (ViewType)7;
             public static ViewType Desktop => (ViewType)8;
             public static ViewType AllTimeView => (ViewType)9;
+            public static ViewType NetworkGraphView => (ViewType)10;
         }
 
         extension(ViewTypeSelectedEventArgs args)
