@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel.Composition;
-using RalnoVan.Infrastructure.Attached_Behaviors;
 using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Infrastructure.Windows.UI;
@@ -19,7 +18,7 @@ namespace RalnoVan.Winssider
     /// compares against its supported list.
     /// </summary>
     [RalnoVanModule(typeof(WinssiderOfficeModuleDefinition), Guid = GUID)]
-    internal sealed class WinssiderOfficeModuleDefinition: ModuleDefinition
+    internal sealed partial class WinssiderOfficeModuleDefinition: ModuleDefinition
     {
         internal const string GUID = "D1C761B6-96F0-4829-9FAC-B89B79E1267A";
         /// <summary>
@@ -43,7 +42,7 @@ namespace RalnoVan.Winssider
         [Import]
         private NetworkAliasService _itsNetworkAliasService = null;
         [Import]
-        private SignalThresholdService _signalThresholdService = null;
+        private Inssider.Office.Services.SignalThresholdService _signalThresholdService = null;
         /// <summary>
         /// Analytics services, imported only so MEF creates them with the module.
         /// </summary>

@@ -9,7 +9,7 @@ namespace RalnoVan.Winssider.Helpers
     /// WPF ValidationRule for channel entries in the signal threshold settings.
     /// </summary>
     [Export]
-    public class SignalThresholdValidator : ValidationRule
+    public partial class SignalThresholdValidator : ValidationRule
     {
         /// <summary>
         /// Prebuilt failure results, created once per validator and then reused.

@@ -2,25 +2,22 @@ using System;
 using System.ComponentModel.Composition;
 using System.Windows;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Resources;
 using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Infrastructure.Windows.UI;
-using RalnoVan.NetworksPresenter.Infrastructure;
 using RalnoVan.NetworksPresenter.Office.Windows.ViewModels;
 using RalnoVan.NetworksPresenter.Windows.Views;
 using RalnoVan.Inssider.Services;
 using RalnoVan.LicenseModule.Enums;
 using RalnoVan.NetworksPresenter.Office.Windows.Views;
-using RalnoVan.WiFi.Filters;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.Winssider.Resources;
 using RalnoVan.Winssider.ViewModels;
 using RalnoVan.Winssider.Views;
 using Microsoft.Practices.Prism.Regions;
-using RalnoVan.Infrastructure.AttachedBehaviors;
 using RalnoVan.Winssider.Helpers;
 using RalnoVan.WiFiFrontend.ViewModels;
-using RalnoVan.WiFiFrontend.Views;
+using RalnoVan.WiFiFrontend.Events;
+using RalnoVan.Inssider.Windows.ViewModels;
 using Inssider.Filters.Windows.Views;
 
 
@@ -126,7 +123,7 @@ namespace RalnoVan.Winssider.Services
         {
             // Subscribed with keepSubscriberReferenceAlive true, which keeps this composer alive
             // for as long as the event exists.
-            _eventAggregator.GetEvent<ApplicationStateChangedEventArgs.EventAnnouncement>().Subscribe(ApplicationStateContentInitialize, true);
+            _eventAggregator.GetEvent<WiFiAppStateChangedEvent>().Subscribe(ApplicationStateContentInitialize, true);
             // The registered licence argument is ignored; every registration reapplies the licence
             // to the Office UI.
             _eventAggregator.GetEvent<LicenseRegisteredEvent.EventAnnouncement>().Subscribe((License) => { SetLicenseToOfficeApplication(); });
