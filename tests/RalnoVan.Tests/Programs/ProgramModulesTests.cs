@@ -25,7 +25,8 @@ namespace RalnoVan.Tests.Programs
 
 	/// <summary>
 	/// The module leg of the WPF programs' start: the catalog the Prism bootstrapper reads from the Modules assembly,
-	/// and the Winssider module loader that keeps only its edition's modules.
+	/// and the Winssider module loader that keeps only its edition's modules (the start's module run, with the real
+	/// Winssider module, is in WinssiderLicenceGateTests).
 	/// </summary>
 	[Collection("Program start")]
 	public class ProgramModulesTests
@@ -40,23 +41,6 @@ namespace RalnoVan.Tests.Programs
 			"7550093C-F499-42EA-91F4-0F0BB407B2A4",
 			"9CCAC9DD-758A-4207-BD8D-710629BE2A43"
 		};
-
-		[Fact]
-		public void WinssidersStartInitializesTheCatalogsModulesItsLoaderKeepsAndNullModulesForTheRest()
-		{
-			var catalog = ModuleCatalog.CreateFromXaml(CatalogUri);
-			var bootstrapper = new ModulesOnlyBootstrapper(catalog, new ModuleLoader(WinssiderGuids));
-
-			bootstrapper.Run();
-
-			Assert.All(catalog.Modules, m => Assert.Equal(ModuleState.Initialized, m.State));
-			var created = RecordingModuleInitializer.Created;
-			Assert.IsType<WlanModuleDefinition>(created["WlanModuleDefinition"]);
-			Assert.IsType<NetworksPresenterModuleDefinition>(created["NetworksPresenterModuleDefinition"]);
-			// The others are not built yet (or, like the Monolith's module, not of this edition).
-			Assert.All(new[] { "UserOnboardingModuleDefinition", "ProModuleDefinition", "WinssiderModuleDefinition", "WinssiderOfficeModuleDefinition" },
-				name => Assert.IsType<NullModule>(created[name]));
-		}
 
 		[Fact]
 		public void TheCatalogNamesTheLibrarysModuleTypesByTheLibrarysFullAssemblyName()
@@ -78,55 +62,6 @@ namespace RalnoVan.Tests.Programs
 			Assert.False(loader.ShouldLoadModuleWithAttribute(new RalnoVanModuleAttribute(typeof(WlanModuleDefinition)) { Guid = "D1C761B6-96F0-4829-9FAC-B89B79E1267A" }));
 			Assert.False(loader.ShouldLoadModuleWithAttribute(new RalnoVanModuleAttribute(typeof(WlanModuleDefinition))));
 			Assert.False(loader.ShouldLoadModuleWithAttribute(null));
-		}
-
-		/// <summary>Runs the parts and the modules the way the programs' Bootstrapper does, without a shell.</summary>
-		private sealed class ModulesOnlyBootstrapper : MefBootstrapper
-		{
-			private readonly IModuleCatalog catalog;
-			private readonly IModuleLoader loader;
-
-			public ModulesOnlyBootstrapper(IModuleCatalog catalog, IModuleLoader loader)
-			{
-				this.catalog = catalog;
-				this.loader = loader;
-			}
-
-			protected override IModuleCatalog CreateModuleCatalog() { return catalog; }
-
-			protected override void ConfigureAggregateCatalog()
-			{
-				AggregateCatalog.Catalogs.Add(new TypeCatalog(typeof(WlanModuleDefinition), typeof(NetworksPresenterModuleDefinition), typeof(RecordingModuleInitializer)));
-			}
-
-			protected override void ConfigureContainer()
-			{
-				base.ConfigureContainer();
-				Container.ComposeExportedValue<IModuleLoader>(loader);
-			}
-
-			protected override DependencyObject CreateShell() { return null; }
-		}
-
-		/// <summary>The programs' module initializer, noting the module it hands out for each catalog entry.</summary>
-		[Export(typeof(IModuleInitializer))]
-		private sealed class RecordingModuleInitializer : RalnoVanModuleInitializer
-		{
-			public static readonly Dictionary<string, IModule> Created = new Dictionary<string, IModule>();
-
-			[ImportingConstructor]
-			public RecordingModuleInitializer(IModuleLoader moduleLoader, IServiceLocator serviceLocator, ILoggerFacade loggerFacade, DownloadedPartCatalogCollection downloadedPartCatalogs, AggregateCatalog aggregateCatalog)
-				: base(moduleLoader, serviceLocator, loggerFacade, downloadedPartCatalogs, aggregateCatalog)
-			{
-				Created.Clear();
-			}
-
-			protected override IModule CreateModule(ModuleInfo moduleInfo)
-			{
-				IModule module = base.CreateModule(moduleInfo);
-				Created[moduleInfo.ModuleName] = module;
-				return module;
-			}
 		}
 	}
 }

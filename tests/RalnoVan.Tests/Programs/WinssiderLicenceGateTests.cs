@@ -2,10 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
+using System.ComponentModel.Composition.Primitives;
 using System.IO;
 using System.Windows;
 using Microsoft.Practices.Prism.MefExtensions;
+using Microsoft.Practices.Prism.Logging;
+using Microsoft.Practices.Prism.MefExtensions.Modularity;
 using Microsoft.Practices.Prism.Modularity;
+using Microsoft.Practices.ServiceLocation;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Windows.Bootup;
@@ -15,8 +19,10 @@ using RalnoVan.Inssider.Windows.Services;
 using RalnoVan.LicenseModule.Interfaces;
 using RalnoVan.LicenseModule.Models;
 using RalnoVan.LicenseModule.Services;
+using RalnoVan.NetworksPresenter.Windows;
 using RalnoVan.WiFi.App;
 using RalnoVan.WiFi.Services;
+using RalnoVan.WiFi.Windows.NativeWiFi;
 using RalnoVan.Winssider;
 using RalnoVan.Winssider.Services;
 using RalnoVan.Winssider.ViewModels;
@@ -25,14 +31,24 @@ using Xunit;
 namespace RalnoVan.Tests.Programs
 {
 	/// <summary>
-	/// Winssider's licence gate as its start joins it: the Prism bootstrapper hands the Winssider module to the
-	/// programs' module initializer, MEF fills ModuleDefinition's imports (the licence service among them), and
-	/// Initialize verifies the licence before composing the UI. The licence host stand-in finds no activation.
+	/// Winssider's licence gate as its start joins it: the Prism bootstrapper reads the Modules catalog, the
+	/// Winssider module loader keeps its edition's modules, the programs' module initializer has MEF make the real
+	/// WinssiderModuleDefinition (the licence service among its imports), and Initialize verifies the licence
+	/// before ComposeUI hands the views to WinssiderUIComposer. The licence host stand-in finds no activation.
 	/// </summary>
 	[Collection("Program start")]
 	public class WinssiderLicenceGateTests
 	{
-		private const string WinssiderModuleGuid = "9CCAC9DD-758A-4207-BD8D-710629BE2A43";
+		/// <summary>Scanner, analyzer and Winssider module guids, as WinssiderBootstrapper hands them to its ModuleLoader.</summary>
+		private static readonly string[] WinssiderGuids =
+		{
+			"5E61CFE0-A618-94E4-6A94-15DDDBF9A9E6",
+			"7550093C-F499-42EA-91F4-0F0BB407B2A4",
+			"9CCAC9DD-758A-4207-BD8D-710629BE2A43"
+		};
+
+		/// <summary>The pack path 041 Bootstrapper.CreateModuleCatalog builds.</summary>
+		private static readonly Uri CatalogUri = new Uri("/Modules;component/ModuleCatalog.xaml", UriKind.Relative);
 
 		[Fact]
 		public void WithTheLicenceRefusedTheWinssiderModuleAsksTheShellToShutDownAndComposesNoUI()
@@ -58,31 +74,41 @@ namespace RalnoVan.Tests.Programs
 
 		private static void AssertTheGateRefuses()
 		{
-			var catalog = new ModuleCatalog();
-			catalog.AddModule(new ModuleInfo(nameof(GateModule), typeof(GateModule).AssemblyQualifiedName));
+			var catalog = ModuleCatalog.CreateFromXaml(CatalogUri);
 			var bootstrapper = new GateBootstrapper(catalog);
-			GateModule.Composed = 0;
 
+			// Run completes: composing the UI would reach the composer, which is not there (its views are WPF).
 			bootstrapper.Run();
 
-			Assert.Equal(ModuleState.Initialized, Assert.Single(catalog.Modules).State);
+			Assert.All(catalog.Modules, m => Assert.Equal(ModuleState.Initialized, m.State));
+			Assert.IsType<WinssiderModuleDefinition>(GateModuleInitializer.Created["WinssiderModuleDefinition"]);
+			Assert.IsType<WlanModuleDefinition>(GateModuleInitializer.Created["WlanModuleDefinition"]);
+			Assert.IsType<NetworksPresenterModuleDefinition>(GateModuleInitializer.Created["NetworksPresenterModuleDefinition"]);
+			// Not of this edition, or (the Office module) not built yet.
+			Assert.All(new[] { "UserOnboardingModuleDefinition", "ProModuleDefinition", "WinssiderOfficeModuleDefinition" },
+				name => Assert.IsType<NullModule>(GateModuleInitializer.Created[name]));
 			Assert.Equal(1, bootstrapper.ShutdownRequests);
-			Assert.Equal(0, GateModule.Composed);
 			Assert.False(bootstrapper.LicenseService.IsLicenseVerified);
 		}
 
-		/// <summary>
-		/// A Winssider edition module (WinssiderModuleDefinition's guid); its UI composer is not built yet, so it
-		/// counts the times its UI would be composed.
-		/// </summary>
-		[RalnoVanModule(typeof(GateModule), Guid = WinssiderModuleGuid)]
-		public sealed class GateModule : ModuleDefinition
+		/// <summary>The programs' module initializer, noting the module it hands out for each catalog entry.</summary>
+		[Export(typeof(IModuleInitializer))]
+		public sealed class GateModuleInitializer : RalnoVanModuleInitializer
 		{
-			public static int Composed;
+			public static readonly Dictionary<string, IModule> Created = new Dictionary<string, IModule>();
 
-			protected override void ComposeUI()
+			[ImportingConstructor]
+			public GateModuleInitializer(IModuleLoader moduleLoader, IServiceLocator serviceLocator, ILoggerFacade loggerFacade, DownloadedPartCatalogCollection downloadedPartCatalogs, AggregateCatalog aggregateCatalog)
+				: base(moduleLoader, serviceLocator, loggerFacade, downloadedPartCatalogs, aggregateCatalog)
 			{
-				Composed++;
+				Created.Clear();
+			}
+
+			protected override IModule CreateModule(ModuleInfo moduleInfo)
+			{
+				IModule module = base.CreateModule(moduleInfo);
+				Created[moduleInfo.ModuleName] = module;
+				return module;
 			}
 		}
 
@@ -131,8 +157,8 @@ namespace RalnoVan.Tests.Programs
 			protected override void ConfigureAggregateCatalog()
 			{
 				var library = typeof(ModuleDefinition).Assembly;
-				AggregateCatalog.Catalogs.Add(new TypeCatalog(typeof(GateModule), typeof(GateLicenseService), typeof(GateRegistrationHandler),
-					typeof(RalnoVanModuleInitializer), typeof(LicenseService), typeof(LicenseInteractionService),
+				AggregateCatalog.Catalogs.Add(new TypeCatalog(typeof(WinssiderModuleDefinition), typeof(WlanModuleDefinition), typeof(NetworksPresenterModuleDefinition),
+					typeof(InssiderMenuService), typeof(GateLicenseService), typeof(GateRegistrationHandler), typeof(GateModuleInitializer), typeof(LicenseService), typeof(LicenseInteractionService),
 					typeof(RalnoVanLicenseActivator), typeof(RalnoVanLicenseWebApi), typeof(NetworksAnalyticsService),
 					typeof(NetworkAdaptersAnalyticsService), typeof(PassThroughWiFiDataDirector), typeof(WiFiDataEmitter),
 					typeof(WiFiDataProviderFactory), typeof(TraceTextFileLoggerHandler), typeof(WindowsLeanalyticsLogger),
@@ -146,13 +172,19 @@ namespace RalnoVan.Tests.Programs
 				events.GetEvent<ApplicationShutdownRequestEvent>().Subscribe(e => ShutdownRequests++, true);
 				Container.ComposeExportedValue<IEventAggregator>(events);
 				Container.ComposeExportedValue<IAppSettingsAccessor>(new MemorySettings());
-				Container.ComposeExportedValue<IModuleLoader>(new RalnoVan.Winssider.Services.ModuleLoader(new[] { WinssiderModuleGuid }));
+				Container.ComposeExportedValue<IModuleLoader>(new RalnoVan.Winssider.Services.ModuleLoader(WinssiderGuids));
 				Container.ComposeExportedValue<ApplicationInformationBase>(new GateAppInfo());
 				Container.ComposeExportedValue(TraceTextFileLoggerHandler.TRACE_LOG_FILENAME_KEY, Path.Combine(Path.GetTempPath(), "gate-trace-" + Guid.NewGuid().ToString("N") + ".log"));
 				// ExceptionLogger hooks the WPF dispatcher in its constructor, and Winssider has no registration info
 				// provider of its own: neither can be made here, and the gate reads neither.
 				Container.ComposeExportedValue<ExceptionLogger>(null);
 				Container.ComposeExportedValue<BaseInssiderRegistrationInfoProvider>(null);
+				// The composer imports WPF views, which cannot be made (nor its type loaded) here: it is exported by its
+				// contract name alone, as nothing; the gate must not reach it.
+				var batch = new CompositionBatch();
+				const string composer = "RalnoVan.Winssider.Services.WinssiderUIComposer";
+				batch.AddExport(new Export(composer, new Dictionary<string, object> { { CompositionConstants.ExportTypeIdentityMetadataName, composer } }, () => null));
+				Container.Compose(batch);
 			}
 
 			protected override DependencyObject CreateShell() { return null; }
