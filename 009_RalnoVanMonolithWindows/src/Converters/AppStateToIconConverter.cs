@@ -10,7 +10,7 @@ using Application = System.Windows.Application;
 namespace RalnoVan.Monolith.Windows.Converters
 {
     [ValueConversion(typeof(TonicAppState), typeof(string))]
-    public class AppStateToIconConverter : IValueConverter
+    public partial class AppStateToIconConverter : IValueConverter
     {
         #region Fields
         private string _hasData;

@@ -9,7 +9,7 @@ using RalnoVan.Provisioning.Models;
 namespace RalnoVan.Monolith.Windows.Converters
 {
     [ValueConversion(typeof(TonicAppState), typeof (string))]
-    public class AppStateToTextConverter : IValueConverter
+    public partial class AppStateToTextConverter : IValueConverter
     {
         #region Fields
 

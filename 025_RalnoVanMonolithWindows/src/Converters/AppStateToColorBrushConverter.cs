@@ -8,7 +8,7 @@ namespace RalnoVan.Monolith.Windows.Converters
     ///     Will use a converter to binding the Ellips to the SweepDevice Conenction.
     ///     This is basically a healthbar sweepdevice connection.
     /// </summary>
-    public class AppStateToColorBrushConverter : IValueConverter
+    public partial class AppStateToColorBrushConverter : IValueConverter
     {
         /// <summary>
         /// These backing fields are not read by the auto-properties below.

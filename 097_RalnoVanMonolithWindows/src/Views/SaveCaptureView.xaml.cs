@@ -5,7 +5,6 @@ using RalnoVan.Monolith.Windows.ViewModels;
 using RalnoVan.WiFiAnalytics.Services;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Windows;
-using RalnoVan.Monolith.Windows.Setup;
 using RalnoVan.Monolith.Windows.Converters;
 
 namespace RalnoVan.Monolith.Windows.Views
