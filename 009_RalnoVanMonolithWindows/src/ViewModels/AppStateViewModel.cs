@@ -11,7 +11,6 @@ using RalnoVan.Monolith.Windows.Enums;
 using RalnoVan.NetworksPresenter.Windows.Models;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.Tonic.Common.Models;
-using RalnoVan.Tonic.SweepDevice.Interfaces;
 using RalnoVan.WiFiAnalytics.Interfaces;
 using RalnoVan.WiFiAnalytics.Models;
 using Microsoft.Practices.Prism.ViewModel;
@@ -25,7 +24,7 @@ namespace RalnoVan.Monolith.Windows.ViewModels
     /// timers.
     /// </summary>
     [Export(typeof(AppStateViewModel))]
-    public class AppStateViewModel : NotificationObject, IDisposable
+    public partial class AppStateViewModel : NotificationObject, IDisposable
     {
         #region private members
 
