@@ -1,5 +1,6 @@
 using RalnoVan.Event;
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.View;
 using RalnoVan.WiSpy.Configs;
 using RalnoVan.WiSpy.Interfaces;
 using System;
