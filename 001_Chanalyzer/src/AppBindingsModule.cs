@@ -1,3 +1,4 @@
+using Chanalyzer.Properties;
 using RalnoVan;
 using RalnoVan.Chrome;
 using RalnoVan.Controller;
