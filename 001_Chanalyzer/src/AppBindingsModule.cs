@@ -1,3 +1,4 @@
+using Chanalyzer;
 using Chanalyzer.Properties;
 using RalnoVan;
 using RalnoVan.Chrome;
