@@ -19,7 +19,7 @@ namespace RalnoVan.WiFi.Helpers
         public static bool IsInValidRange(this RadioGroup group, ChannelBand channelBand)
         {
             var accessPoint = group.AccessPoints.FirstOrDefault();
-            return accessPoint != null && accessPoint.PhyTypeSettings.GetChannelBand() == channelBand;
+            return accessPoint != null && accessPoint.ItsPhyTypeSettings.ChannelBand == channelBand;
         }
 
         public static float? ChannelWidth(this RadioGroup group)
