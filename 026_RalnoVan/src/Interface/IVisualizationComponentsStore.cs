@@ -14,6 +14,11 @@ namespace RalnoVan.Interface
     WaterfallPlaybackView ItsInactiveWaterfallPlaybackView { get; }
     PlaybackUserControl ItsPlaybackControlsView { get; }
 
+    /// <summary>The density views of the active and inactive slots and of the device finder; each controller and view takes its own from here.</summary>
+    DensityView ItsActiveDensityView { get; }
+    DensityView ItsInactiveDensityView { get; }
+    DensityView ItsDeviceFinderDensityView { get; }
+
     /// <summary>The waterfalls of the primary (active) and secondary (inactive) slots; the main form swaps their Lines.</summary>
     AbstractWaterfallPlaybackController PrimaryWaterfall { get; }
     AbstractWaterfallPlaybackController SecondaryWaterfall { get; }
