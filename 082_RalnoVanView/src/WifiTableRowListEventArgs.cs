@@ -5,7 +5,7 @@ namespace RalnoVan.View
     /// <summary>
     /// Hands the row list to handlers as the same list reference, not a copy.
     /// </summary>
-    public class WifiTableRowListEventArgs : EventArgs
+    public partial class WifiTableRowListEventArgs : EventArgs
     {
         SortableBindingList<WifiTableRow> m_ws;
 

@@ -27,6 +27,8 @@ using RalnoVan.View.DataContext;
 
 namespace RalnoVan.Controller
 {
+    using Settings = RalnoVan.Settings.Properties.Settings;
+
     /// <summary>
     /// Base density chart controller. It subscribes to aggregator events in the constructor, and
     /// Dispose must be called to unsubscribe them.

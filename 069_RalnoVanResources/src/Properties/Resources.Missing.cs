@@ -1,7 +1,7 @@
 namespace RalnoVan.Resources.Properties {
     
     /// <summary>
-    ///   Keys the About form, its controller and DensityView read that the generated class lacks: each returns an
+    ///   Keys the About form, its controller, DensityView and the density controllers read that the generated class lacks: each returns an
     ///   opaque key of its own (its name).
     /// </summary>
     public partial class Resources {
@@ -29,5 +29,9 @@ namespace RalnoVan.Resources.Properties {
         public static string ShowSpinToolTip => nameof(ShowSpinToolTip);
         
         public static string ToggleWithSpacebar => nameof(ToggleWithSpacebar);
+        
+        public static string Watermark => nameof(Watermark);
+        
+        public static string WebsiteOnly => nameof(WebsiteOnly);
     }
 }
