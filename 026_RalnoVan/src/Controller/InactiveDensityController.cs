@@ -3,7 +3,6 @@ using RalnoVan.Event;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Interface;
 using RalnoVan.Model;
-using RalnoVan.Model.Impl;
 using RalnoVan.SweepDeviceBase.Interfaces;
 using RalnoVan.SweepDeviceBase.Models;
 using RalnoVan.View;
