@@ -50,15 +50,15 @@ namespace RalnoVan
                                 {
                                     new NotificationType("NEW_NETWORKS", RM.GetString("ChanPro_View_NewNetworks"))
                                         {
-                                            Icon = Resources.NewNetwork
+                                            Icon = Settings.Resources.NewNetwork
                                         },
                                     new NotificationType("NEW_TRANSMITTERS", RM.GetString("ChanPro_View_NewTransmitters"))
                                         {
-                                            Icon = Resources.NewTransmitter
+                                            Icon = Settings.Resources.NewTransmitter
                                         },
                                     new NotificationType("OTHER", RM.GetString("ChanPro_View_OtherNotification"))
                                         {
-                                            Icon = Resources.RalnovanLogo
+                                            Icon = Settings.Resources.RalnovanLogo
                                         }
                                 };
 
@@ -127,7 +127,7 @@ namespace RalnoVan
         public void Initialize()
         {
             ItsGrowler = new GrowlConnector();
-            var app = new Application(ItsAppName) {Icon = Resources.ChanProLogo};
+            var app = new Application(ItsAppName) {Icon = Settings.Resources.ChanProLogo};
             ItsGrowler.Register(app, notifications);
             ItsPoolingThread.Start();
         }
