@@ -1,3 +1,5 @@
+using Chanalyzer;
+using Chanalyzer.Properties;
 using RalnoVan;
 using RalnoVan.Chrome;
 using RalnoVan.Controller;
