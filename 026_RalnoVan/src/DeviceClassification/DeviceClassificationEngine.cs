@@ -6,6 +6,7 @@ using RalnoVan.Properties;
 
 namespace RalnoVan.DeviceClassification
 {
+    using Settings = RalnoVan.Properties.Settings;
     /// <summary>
     /// Contains and manages the device fingerprints.  This class runs in a seperate thread to analyze 
     /// The RSSI collection and try and match it to known device finger prints.
