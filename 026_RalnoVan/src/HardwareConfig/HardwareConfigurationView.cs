@@ -22,6 +22,8 @@ using RalnoVan.Model.Events;
 using RalnoVan.Model.Interface;
 using RalnoVan.Resources.Properties;
 using RalnoVan.SweepDeviceBase.Events;
+using RalnoVan.View;
+using DeviceManagerEventArgs = RalnoVan.SweepDeviceBase.Events.DeviceManagerEventArgs;
 using RalnoVan.WiSpy.Configs;
 using RalnoVan.WiSpy.Interfaces;
 using Ninject;
