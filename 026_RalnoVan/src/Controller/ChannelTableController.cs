@@ -1,5 +1,7 @@
 namespace RalnoVan.Controller
 {
+    using System.Collections.Generic;
+
     /// <summary>
     /// Keeps the channel table's frequency span; the table is marked outdated whenever the span
     /// changes (or when a density update says so), so that it is rebuilt on its next draw.
@@ -10,6 +12,11 @@ namespace RalnoVan.Controller
         private double itsStopFrequency;
 
         public bool ItsTableDataOutdated { get; set; }
+
+        /// <summary>
+        /// The table's channels, whose powers and grade the active density controller recalculates
+        /// </summary>
+        public List<ChanChannel> ItsChannels { get; } = new List<ChanChannel>();
 
         /// <summary>
         /// Takes the active session's span; an unchanged span leaves the table as it is.

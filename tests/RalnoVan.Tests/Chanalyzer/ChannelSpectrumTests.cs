@@ -1,0 +1,67 @@
+using System.Linq;
+using RalnoVan.Controller;
+using RalnoVan.Services;
+using RalnoVan.SweepDeviceBase.Models;
+using RalnoVan.View.DataContext;
+using Xunit;
+
+namespace RalnoVan.Tests.Chanalyzer
+{
+	/// <summary>
+	/// The channel table's spectrum figures (026 ChannelSpectrumDataCalculator): a channel's powers,
+	/// noise floor and grade come from the session's density trace over the channel's readings.
+	/// </summary>
+	public sealed class ChannelSpectrumTests
+	{
+		private readonly SweepDeviceSessionInfo _session;
+		private readonly ChannelSpectrumDataCalculator _calculator;
+
+		public ChannelSpectrumTests()
+		{
+			// 2400 MHz up in 1 MHz steps, 10 readings; RSSI i reads as (i - 100) dBm.
+			_session = new SweepDeviceSessionInfo(1)
+			{
+				ItsStartingFrequencyKhz = 2400000, ItsStepSizeHz = 1000000, ItsReadingsPerSweep = 10,
+				ItsDataCeiling = 20, ItsMaxRssi = 20, ItsAmplitudeResolutionDbm = 1, ItsAmplitudeOffsetDbm = -100
+			};
+			_session.Initialize();
+			var trace = new DensityTraceDefinition
+			{
+				ItsAveragePowerInRssiPerStep = Enumerable.Repeat(10f, 10).ToArray(),
+				ItsAverageRssiPerStep = Enumerable.Repeat(10f, 10).ToArray(),
+				ItsCurrentRssiPerStep = Enumerable.Repeat(12, 10).ToArray(),
+				ItsMaxRssiPerStep = Enumerable.Repeat(15, 10).ToArray()
+			};
+			_calculator = new ChannelSpectrumDataCalculator(_session, trace, new DensityMapDefinition());
+		}
+
+		[Fact]
+		public void A_channel_in_the_sweep_takes_its_powers_from_the_readings_it_covers()
+		{
+			var channel = new ChanChannel(2402f, 2406f);
+
+			_calculator.CalculateSpectrumDataForChannel(channel, 10);
+
+			// Readings 2..5 are summed and divided by the 5 the span counts (2..6), and the linear
+			// mean is read back at the next table entry up: RSSI 10, 12 and 15.
+			Assert.Equal(-90f, channel.ItsAverageDbm);
+			Assert.Equal(-88f, channel.ItsCurrentDbm);
+			Assert.Equal(-85f, channel.ItsMaxDbm);
+			// The noise floor is the mean raw reading (40 / 5 = RSSI 8).
+			Assert.Equal(-92f, channel.ItsNoiseFloorDbm);
+			// No density above the grading floor (RSSI 100): the channel is clear.
+			Assert.Equal(100f, channel.ItsGrade);
+		}
+
+		[Fact]
+		public void A_channel_outside_the_sweep_is_graded_zero_and_keeps_its_powers()
+		{
+			var channel = new ChanChannel(2395f, 2399f) { ItsGrade = 50f, ItsAverageDbm = -60f };
+
+			_calculator.CalculateSpectrumDataForChannel(channel, 10);
+
+			Assert.Equal(0f, channel.ItsGrade);
+			Assert.Equal(-60f, channel.ItsAverageDbm);
+		}
+	}
+}
