@@ -1,6 +1,7 @@
 // The settings of the spectrum program's core (026) that its classes read, with the defaults the
 // suite's other settings file (004 Settings.Designer.cs) gives the same names; SweepsInClassifySweepCollection
-// and CheckedWifi have no default there (100 sweeps; no checked networks).
+// and CheckedWifi have no default there (100 sweeps; no checked networks); the overview's
+// DensityDisplayUtilization and DisplayNetworksData take 004's DensityDisplayDensity and DensityDisplayNetworks defaults.
 namespace RalnoVan.Properties
 {
 	internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase
@@ -203,6 +204,126 @@ namespace RalnoVan.Properties
 			set
 			{
 				this["TimeSpan"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("False")]
+		public bool DensityDisplayAverage
+		{
+			get
+			{
+				return (bool)this["DensityDisplayAverage"];
+			}
+			set
+			{
+				this["DensityDisplayAverage"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("True")]
+		public bool DensityDisplayCurrent
+		{
+			get
+			{
+				return (bool)this["DensityDisplayCurrent"];
+			}
+			set
+			{
+				this["DensityDisplayCurrent"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("True")]
+		public bool DensityDisplayMax
+		{
+			get
+			{
+				return (bool)this["DensityDisplayMax"];
+			}
+			set
+			{
+				this["DensityDisplayMax"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("True")]
+		public bool DensityDisplayUtilization
+		{
+			get
+			{
+				return (bool)this["DensityDisplayUtilization"];
+			}
+			set
+			{
+				this["DensityDisplayUtilization"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("False")]
+		public bool DisplayInspectorData
+		{
+			get
+			{
+				return (bool)this["DisplayInspectorData"];
+			}
+			set
+			{
+				this["DisplayInspectorData"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("True")]
+		public bool DisplayNetworksData
+		{
+			get
+			{
+				return (bool)this["DisplayNetworksData"];
+			}
+			set
+			{
+				this["DisplayNetworksData"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("0.5")]
+		public float OverviewSplitterTopPanelRatio
+		{
+			get
+			{
+				return (float)this["OverviewSplitterTopPanelRatio"];
+			}
+			set
+			{
+				this["OverviewSplitterTopPanelRatio"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("False")]
+		public bool ShowAverageTraceOverlay
+		{
+			get
+			{
+				return (bool)this["ShowAverageTraceOverlay"];
+			}
+			set
+			{
+				this["ShowAverageTraceOverlay"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("False")]
+		public bool ShowCurrentTraceOverlay
+		{
+			get
+			{
+				return (bool)this["ShowCurrentTraceOverlay"];
+			}
+			set
+			{
+				this["ShowCurrentTraceOverlay"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("False")]
+		public bool ShowMaxTraceOverlay
+		{
+			get
+			{
+				return (bool)this["ShowMaxTraceOverlay"];
+			}
+			set
+			{
+				this["ShowMaxTraceOverlay"] = value;
 			}
 		}
 	}
