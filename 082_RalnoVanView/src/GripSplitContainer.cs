@@ -10,7 +10,7 @@ namespace RalnoVan.View
    /// funcationality of split container and I added custom looking grip to the 
    /// splitter.
    /// </summary>
-   public class GripSplitContainer : SplitContainer
+   public partial class GripSplitContainer : SplitContainer
    {
       /// <summary>
       /// Initializes a new instance of the System.Windows.Forms.SplitContainer class.

@@ -6,7 +6,7 @@ namespace RalnoVan.View
     /// <summary>
     /// Event data for when a trace color is selected by the user
     /// </summary>
-    public class TraceColorSelectedEventArgs : EventArgs
+    public partial class TraceColorSelectedEventArgs : EventArgs
     {
         private Color selectedColor;
 

@@ -6,7 +6,7 @@ namespace RalnoVan.View
     /// <summary>
     /// Carries the overlay check box state at the moment CheckedChanged fired.
     /// </summary>
-    public class TraceOverlayCheckedEventArgs : EventArgs
+    public partial class TraceOverlayCheckedEventArgs : EventArgs
     {
 
         private CheckState itsOverlayCheckState;

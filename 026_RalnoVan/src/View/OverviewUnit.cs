@@ -20,7 +20,9 @@ using Ninject;
 
 namespace RalnoVan.View
 {
-	public class OverviewUnit : UserControl
+	using Settings = RalnoVan.Properties.Settings;
+
+	public partial class OverviewUnit : UserControl
 	{
 		private TraceColorsMenuItem _averageColorsMenuItem;
 		private AbstractColorScheme _colorScheme;

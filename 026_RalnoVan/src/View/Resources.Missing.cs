@@ -15,6 +15,10 @@ namespace RalnoVan.View {
 
         internal static Bitmap LongGripOff => Blank();
 
+        internal static Bitmap longGripOn => Blank();
+
+        internal static Bitmap Overflow_Button => Blank();
+
         internal static Bitmap SortAscending => Blank();
 
         internal static Bitmap SortDescending => Blank();
@@ -34,5 +38,17 @@ namespace RalnoVan.View {
         internal static string NotesTooltipSend => nameof(NotesTooltipSend);
 
         internal static string SessionManager_delete_confirm => nameof(SessionManager_delete_confirm);
+
+        internal static string Pressed => nameof(Pressed);
+
+        internal static string NotPressed => nameof(NotPressed);
+
+        internal static string RecentCurrentTraceColors => nameof(RecentCurrentTraceColors);
+
+        internal static string RecentAverageTraceColors => nameof(RecentAverageTraceColors);
+
+        internal static string RecentMaxTraceColors => nameof(RecentMaxTraceColors);
+
+        internal static string WaterfallDisplayName => nameof(WaterfallDisplayName);
     }
 }

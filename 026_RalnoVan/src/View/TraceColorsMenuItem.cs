@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using RalnoVan.Chrome;
 using RalnoVan.Event;
 using RalnoVan.Infrastructure.Events;
+using File = System.IO.File;
 
 namespace RalnoVan.View
 {
