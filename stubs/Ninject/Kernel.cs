@@ -160,10 +160,10 @@ namespace Ninject
                 throw new ActivationException("Cyclical dependency: " + chain + ".");
             }
 
+            object instance;
             _activating.Add(binding);
             try
             {
-                object instance;
                 if (binding.Method != null)
                 {
                     instance = binding.Method(new Context(this));
@@ -182,13 +182,16 @@ namespace Ninject
                     binding.Instance = instance;
                     binding.HasInstance = true;
                 }
-
-                return instance;
             }
             finally
             {
                 _activating.RemoveAt(_activating.Count - 1);
             }
+
+            // After the singleton is remembered and its binding has left the activation chain, so
+            // Initialize may resolve classes that take this instance.
+            (instance as IInitializable)?.Initialize();
+            return instance;
         }
 
         private object Construct(Type type, IParameter[] parameters)
