@@ -23,5 +23,10 @@ namespace RalnoVan.Markers
         public float? ItsCurrent { get; set; }
 
         public float? ItsMax { get; set; }
+
+        /// <summary>
+        /// The share (percent) of sweeps above the utilization threshold at the marker's frequency.
+        /// </summary>
+        public float? ItsUtilization { get; set; }
     }
 }
