@@ -20,13 +20,13 @@ namespace RalnoVan.View
 	/// <summary>
 	/// Interaction logic for MarkerTableView.xaml
 	/// </summary>
-	public partial class MarkerTableView : UserControl, IReportable
+	public partial class MarkerTableView : UserControl, RalnoVan.ReportBuilder.Interface.IReportable
 	{
 		#region Member Variables
 
 		private readonly IAppSettingsAccessor itsSettingsAccessor;
 		private bool itsShowInAddToReportFlag;
-		private ReportData itsReportData;
+		private RalnoVan.ReportBuilder.ReportData itsReportData;
 
 		#endregion
 
@@ -60,7 +60,7 @@ namespace RalnoVan.View
 			private set => itsShowInAddToReportFlag = value;
 		}
 
-		public ReportData ItsReportData
+		public RalnoVan.ReportBuilder.ReportData ItsReportData
 		{
 			get => this.itsReportData;
 			private set => itsReportData = value;
@@ -112,7 +112,7 @@ namespace RalnoVan.View
 			string itsUserDescription = this.itsSettingsAccessor.ReadDefaultSetting<string>("MarkersTableUserDescription");
 			string text = AppResources.MarkersTableDisplayName;
 
-			ItsReportData = new ReportData()
+			ItsReportData = new RalnoVan.ReportBuilder.ReportData()
 			{
 				ItsBaseName = text,
 				ItsTitle = text,
@@ -193,7 +193,7 @@ namespace RalnoVan.View
 
 			// The foreach casts each item to Marker, so ItemsSource must hold only Marker objects.
 			// A null ItemsSource throws here.
-			foreach (Marker marker in this.MarkerTable.ItemsSource)
+			foreach (RalnoVan.Markers.Marker marker in this.MarkerTable.ItemsSource)
 			{
 				// The formats repeat the StringFormat of each XAML binding, n2 for the readings
 				// and n0 for utilization, so the report text matches what the grid shows. Example:

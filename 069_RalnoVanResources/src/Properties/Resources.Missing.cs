@@ -1,7 +1,7 @@
 namespace RalnoVan.Resources.Properties {
     
     /// <summary>
-    ///   Keys the About form, its controller, DensityView and the density controllers read that the generated class lacks: each returns an
+    ///   Keys the About form, its controller, DensityView, the density controllers and the marker table read that the generated class lacks: each returns an
     ///   opaque key of its own (its name).
     /// </summary>
     public partial class Resources {
@@ -33,5 +33,15 @@ namespace RalnoVan.Resources.Properties {
         public static string Watermark => nameof(Watermark);
         
         public static string WebsiteOnly => nameof(WebsiteOnly);
+        
+        public static string MarkersTableFrequencyColumnHeader => nameof(MarkersTableFrequencyColumnHeader);
+        
+        public static string SensorFeatureName => nameof(SensorFeatureName);
+        
+        public static string avgFeature => nameof(avgFeature);
+        
+        public static string maxFeature => nameof(maxFeature);
+        
+        public static string utilizationFeature => nameof(utilizationFeature);
     }
 }
