@@ -9,6 +9,11 @@ namespace RalnoVan.Model
 
         Recording = 1,
 
+        /// <summary>
+        /// The alias provider's name for a recording being played back from a file.
+        /// </summary>
+        Playback = Recording,
+
         Sweep = 2,
 
         /// <summary>
