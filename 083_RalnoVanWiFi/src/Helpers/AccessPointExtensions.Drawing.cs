@@ -5,7 +5,7 @@ using RalnoVan.WiFi.Interfaces;
 namespace RalnoVan.WiFi.Helpers
 {
 	/// <summary>
-	/// The members of AccessPointExtensions the network drawers and RadioGroupExtensions call, on the
+	/// The members of AccessPointExtensions the network drawers, the networks legend and RadioGroupExtensions call, on the
 	/// built model: centre and width come from the phy settings through ChannelConverter.
 	/// </summary>
 	public static partial class AccessPointExtensions
@@ -21,6 +21,12 @@ namespace RalnoVan.WiFi.Helpers
 		/// </summary>
 		public static float? ChannelWidth(this IAccessPoint accessPoint) =>
 			accessPoint.ItsPhyTypeSettings == null ? (float?)null : ChannelConverter.ChannelToChannelWidthMhz(accessPoint.ItsPhyTypeSettings);
+
+		/// <summary>
+		/// The alias the user gave, else the SSID (an empty alias counts as unset).
+		/// </summary>
+		public static string GetAlias(this IAccessPoint accessPoint) =>
+			!string.IsNullOrEmpty(accessPoint.ItsAlias) ? accessPoint.ItsAlias : accessPoint.ItsSsid;
 
 		/// <summary>
 		/// The DSSS family (802.11 and b) and Erp (g) are drawn as b-style arcs.
