@@ -10,6 +10,7 @@ namespace RalnoVan.ReportBuilder.Enum
         Table = 2,
         Text = 3,
         Image = 4,
-        PageBreak = 5
+        PageBreak = 5,
+        Density = 6
     }
 }
