@@ -9,6 +9,7 @@ using RalnoVan.Inssider;
 using RalnoVan.Tonic.Common.Interfaces;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFiAnalytics.Models;
+using RalnoVan.WiFiAnalytics.Interfaces;
 
 namespace RalnoVan.Monolith.Windows.ViewModels {
     [Export]
