@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using RalnoVan.WiFi;
 using RalnoVan.Inssider.Office.Events;
+using IWiSpySweepDeviceManager = RalnoVan.Inssider.Interfaces.IWiSpySweepDeviceManager;
 
 namespace RalnoVan.Inssider.Office.Services
 {
@@ -18,7 +19,7 @@ namespace RalnoVan.Inssider.Office.Services
     [Export(typeof(IWiSpySweepDeviceManager))]
     [Export(typeof(IAppDataCollector))]
     [Export(typeof(WiSpySweepDeviceManager))]
-    public class WiSpySweepDeviceManager : IAppDataCollector, IDisposable, IWiSpySweepDeviceManager
+    public partial class WiSpySweepDeviceManager : IAppDataCollector, IDisposable, IWiSpySweepDeviceManager
     {
         private readonly IDeviceMonitor<ISweepDevice> _itsDeviceMonitor;
         private readonly IEventAggregator _eventAggregator;
