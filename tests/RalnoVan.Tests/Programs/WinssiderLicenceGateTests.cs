@@ -4,6 +4,7 @@ using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.ComponentModel.Composition.Primitives;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using Microsoft.Practices.Prism.MefExtensions;
 using Microsoft.Practices.Prism.Logging;
@@ -14,15 +15,19 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Infrastructure.Windows.Services;
+using RalnoVan.Inssider.Office.Services;
 using RalnoVan.Inssider.Services;
 using RalnoVan.Inssider.Windows.Services;
 using RalnoVan.LicenseModule.Interfaces;
 using RalnoVan.LicenseModule.Models;
 using RalnoVan.LicenseModule.Services;
 using RalnoVan.NetworksPresenter.Windows;
+using RalnoVan.Tests.Spectrum;
 using RalnoVan.WiFi.App;
 using RalnoVan.WiFi.Services;
 using RalnoVan.WiFi.Windows.NativeWiFi;
+using RalnoVan.WiSpy.HidApi.Services;
+using RalnoVan.WiSpy.Services;
 using RalnoVan.Winssider;
 using RalnoVan.Winssider.Services;
 using RalnoVan.Winssider.ViewModels;
@@ -35,6 +40,7 @@ namespace RalnoVan.Tests.Programs
 	/// Winssider module loader keeps its edition's modules, the programs' module initializer has MEF make the real
 	/// WinssiderModuleDefinition (the licence service among its imports), and Initialize verifies the licence
 	/// before ComposeUI hands the views to WinssiderUIComposer. The licence host stand-in finds no activation.
+	/// The Office edition (WinssiderOfficeBootstrapper's guids) is joined the same way with WinssiderOfficeModuleDefinition.
 	/// </summary>
 	[Collection("Program start")]
 	public class WinssiderLicenceGateTests
@@ -45,6 +51,28 @@ namespace RalnoVan.Tests.Programs
 			"5E61CFE0-A618-94E4-6A94-15DDDBF9A9E6",
 			"7550093C-F499-42EA-91F4-0F0BB407B2A4",
 			"9CCAC9DD-758A-4207-BD8D-710629BE2A43"
+		};
+
+		/// <summary>Scanner, analyzer and Office module guids, as WinssiderOfficeBootstrapper hands them to its ModuleLoader.</summary>
+		private static readonly string[] OfficeGuids =
+		{
+			"5E61CFE0-A618-94E4-6A94-15DDDBF9A9E6",
+			"7550093C-F499-42EA-91F4-0F0BB407B2A4",
+			"D1C761B6-96F0-4829-9FAC-B89B79E1267A"
+		};
+
+		private static readonly Type OfficeModule = typeof(ModuleDefinition).Assembly.GetType("RalnoVan.Winssider.WinssiderOfficeModuleDefinition", true);
+
+		/// <summary>
+		/// What the Office module imports besides ModuleDefinition's: the spectrum device store and manager over the hidapi
+		/// monitor (no analyzer attached), the alias and threshold services and the analytics services.
+		/// </summary>
+		private static readonly Type[] OfficeParts =
+		{
+			OfficeModule, typeof(WiSpyDeviceStore), typeof(HidApiDeviceMonitor), typeof(WiSpyDeviceStoreTests.OnlyThe24X),
+			typeof(WiSpySweepDeviceManager), typeof(NetworkAliasService), typeof(RalnoVan.Inssider.Office.Services.SignalThresholdService),
+			typeof(AlertAnalyticsService), typeof(SignalThresholdAnalyticsService), typeof(DataStateControlAnalyticsService),
+			typeof(WiSpyAnalyticsService), typeof(AliasAnalyticsService), typeof(LinkSpeedAnalyticsService), typeof(ReportAnalyticsService)
 		};
 
 		/// <summary>The pack path 041 Bootstrapper.CreateModuleCatalog builds.</summary>
@@ -72,23 +100,51 @@ namespace RalnoVan.Tests.Programs
 			}
 		}
 
+		[Fact]
+		public void WithTheLicenceRefusedTheOfficeModuleAsksTheShellToShutDownAndComposesNoUI()
+		{
+			GateRegistrationHandler.Cached = null;
+
+			var bootstrapper = RunTheGate(OfficeGuids, "RalnoVan.Winssider.Services.WinssiderOfficeUIComposer", OfficeParts);
+
+			Assert.IsType(OfficeModule, GateModuleInitializer.Created["WinssiderOfficeModuleDefinition"]);
+			Assert.All(new[] { "WinssiderModuleDefinition", "UserOnboardingModuleDefinition", "ProModuleDefinition" },
+				name => Assert.IsType<NullModule>(GateModuleInitializer.Created[name]));
+			Assert.Equal(1, bootstrapper.ShutdownRequests);
+			Assert.False(bootstrapper.LicenseService.IsLicenseVerified);
+			// The module's device manager was made with it and reports no device: none was attached.
+			Assert.False(bootstrapper.Exported<WiSpySweepDeviceManager>().HasActiveDevice());
+		}
+
 		private static void AssertTheGateRefuses()
 		{
+			var bootstrapper = RunTheGate(WinssiderGuids, "RalnoVan.Winssider.Services.WinssiderUIComposer");
+
+			Assert.IsType<WinssiderModuleDefinition>(GateModuleInitializer.Created["WinssiderModuleDefinition"]);
+			// Not of this edition.
+			Assert.All(new[] { "UserOnboardingModuleDefinition", "ProModuleDefinition", "WinssiderOfficeModuleDefinition" },
+				name => Assert.IsType<NullModule>(GateModuleInitializer.Created[name]));
+			Assert.Equal(1, bootstrapper.ShutdownRequests);
+			Assert.False(bootstrapper.LicenseService.IsLicenseVerified);
+		}
+
+		/// <summary>Runs the start of the edition whose module guids are given, with its UI composer exported as nothing.</summary>
+		private static GateBootstrapper RunTheGate(string[] guids, string composer, params Type[] editionParts)
+		{
+			// Mono marks a composer type failed (its WPF view fields cannot load here) once MEF reads a module's import
+			// of it, and a module class laid out after that fails to load; so the module classes are laid out first.
+			RuntimeHelpers.RunClassConstructor(typeof(WinssiderModuleDefinition).TypeHandle);
+			RuntimeHelpers.RunClassConstructor(OfficeModule.TypeHandle);
 			var catalog = ModuleCatalog.CreateFromXaml(CatalogUri);
-			var bootstrapper = new GateBootstrapper(catalog);
+			var bootstrapper = new GateBootstrapper(catalog, guids, composer, editionParts);
 
 			// Run completes: composing the UI would reach the composer, which is not there (its views are WPF).
 			bootstrapper.Run();
 
 			Assert.All(catalog.Modules, m => Assert.Equal(ModuleState.Initialized, m.State));
-			Assert.IsType<WinssiderModuleDefinition>(GateModuleInitializer.Created["WinssiderModuleDefinition"]);
 			Assert.IsType<WlanModuleDefinition>(GateModuleInitializer.Created["WlanModuleDefinition"]);
 			Assert.IsType<NetworksPresenterModuleDefinition>(GateModuleInitializer.Created["NetworksPresenterModuleDefinition"]);
-			// Not of this edition, or (the Office module) not built yet.
-			Assert.All(new[] { "UserOnboardingModuleDefinition", "ProModuleDefinition", "WinssiderOfficeModuleDefinition" },
-				name => Assert.IsType<NullModule>(GateModuleInitializer.Created[name]));
-			Assert.Equal(1, bootstrapper.ShutdownRequests);
-			Assert.False(bootstrapper.LicenseService.IsLicenseVerified);
+			return bootstrapper;
 		}
 
 		/// <summary>The programs' module initializer, noting the module it hands out for each catalog entry.</summary>
@@ -113,8 +169,8 @@ namespace RalnoVan.Tests.Programs
 		}
 
 		/// <summary>
-		/// Where WinssiderFourLicenseService is exported in the program (held back: its help menu loader does
-		/// not build yet); it adds only that import.
+		/// Where WinssiderFourLicenseService (Winssider) or WinssiderOfficeLicenseService (Office) is exported in the
+		/// program (held back: their help and licence menu loaders do not build yet); it adds only that import.
 		/// </summary>
 		[Export(typeof(WinssiderLicenseService))]
 		public sealed class GateLicenseService : WinssiderLicenseService
@@ -142,11 +198,19 @@ namespace RalnoVan.Tests.Programs
 		private sealed class GateBootstrapper : MefBootstrapper
 		{
 			private readonly IModuleCatalog _catalog;
+			private readonly string[] _guids;
+			private readonly string _composer;
+			private readonly Type[] _editionParts;
 
-			public GateBootstrapper(IModuleCatalog catalog)
+			public GateBootstrapper(IModuleCatalog catalog, string[] guids, string composer, Type[] editionParts)
 			{
 				_catalog = catalog;
+				_guids = guids;
+				_composer = composer;
+				_editionParts = editionParts;
 			}
+
+			public T Exported<T>() => Container.GetExportedValue<T>();
 
 			public int ShutdownRequests { get; private set; }
 
@@ -163,6 +227,7 @@ namespace RalnoVan.Tests.Programs
 					typeof(NetworkAdaptersAnalyticsService), typeof(PassThroughWiFiDataDirector), typeof(WiFiDataEmitter),
 					typeof(WiFiDataProviderFactory), typeof(TraceTextFileLoggerHandler), typeof(WindowsLeanalyticsLogger),
 					typeof(AboutWindowViewModel), library.GetType("RalnoVan.Winssider.Services.WinssiderAnalyticsService", true)));
+				AggregateCatalog.Catalogs.Add(new TypeCatalog(_editionParts));
 			}
 
 			protected override void ConfigureContainer()
@@ -172,7 +237,7 @@ namespace RalnoVan.Tests.Programs
 				events.GetEvent<ApplicationShutdownRequestEvent>().Subscribe(e => ShutdownRequests++, true);
 				Container.ComposeExportedValue<IEventAggregator>(events);
 				Container.ComposeExportedValue<IAppSettingsAccessor>(new MemorySettings());
-				Container.ComposeExportedValue<IModuleLoader>(new RalnoVan.Winssider.Services.ModuleLoader(WinssiderGuids));
+				Container.ComposeExportedValue<IModuleLoader>(new RalnoVan.Winssider.Services.ModuleLoader(_guids));
 				Container.ComposeExportedValue<ApplicationInformationBase>(new GateAppInfo());
 				Container.ComposeExportedValue(TraceTextFileLoggerHandler.TRACE_LOG_FILENAME_KEY, Path.Combine(Path.GetTempPath(), "gate-trace-" + Guid.NewGuid().ToString("N") + ".log"));
 				// ExceptionLogger hooks the WPF dispatcher in its constructor, and Winssider has no registration info
@@ -182,8 +247,7 @@ namespace RalnoVan.Tests.Programs
 				// The composer imports WPF views, which cannot be made (nor its type loaded) here: it is exported by its
 				// contract name alone, as nothing; the gate must not reach it.
 				var batch = new CompositionBatch();
-				const string composer = "RalnoVan.Winssider.Services.WinssiderUIComposer";
-				batch.AddExport(new Export(composer, new Dictionary<string, object> { { CompositionConstants.ExportTypeIdentityMetadataName, composer } }, () => null));
+				batch.AddExport(new Export(_composer, new Dictionary<string, object> { { CompositionConstants.ExportTypeIdentityMetadataName, _composer } }, () => null));
 				Container.Compose(batch);
 			}
 
