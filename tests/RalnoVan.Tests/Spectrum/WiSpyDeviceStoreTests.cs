@@ -4,11 +4,14 @@ using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using System.Threading;
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.Inssider.Office.Services;
 using RalnoVan.WiSpy.Configs;
+using RalnoVan.WiSpy.Events;
 using RalnoVan.WiSpy.HidApi.Enumeration;
 using RalnoVan.WiSpy.HidApi.Models;
 using RalnoVan.WiSpy.HidApi.Services;
 using RalnoVan.WiSpy.Interfaces;
+using RalnoVan.WiSpy.Models;
 using RalnoVan.WiSpy.Services;
 using Xunit;
 
@@ -17,6 +20,7 @@ namespace RalnoVan.Tests.Spectrum
 	/// <summary>
 	/// The WiSpy device store as the programs compose it through MEF: opening it starts the hidapi
 	/// monitor, an analyzer on the stand-in HID bus becomes a connected device, closing lets it go.
+	/// The Office edition's WiSpySweepDeviceManager listens to the same monitor.
 	/// </summary>
 	// Both classes swap the one hidapi library every HidDevice calls, so they do not run at once.
 	[Collection("hidapi bus")]
@@ -25,6 +29,8 @@ namespace RalnoVan.Tests.Spectrum
 		private readonly IHidApi _previousHidApi = HidDevice.ItsHidApi;
 		private readonly StandInHidApi _bus = new StandInHidApi();
 		private readonly IWiSpyDeviceStore _store;
+		private readonly EventAggregator _events = new EventAggregator();
+		private readonly WiSpySweepDeviceManager _manager;
 
 		[Export(typeof(IDeviceFilter))]
 		public sealed class OnlyThe24X : IDeviceFilter
@@ -35,14 +41,16 @@ namespace RalnoVan.Tests.Spectrum
 		public WiSpyDeviceStoreTests()
 		{
 			HidDevice.ItsHidApi = _bus;
-			var container = new CompositionContainer(new TypeCatalog(typeof(WiSpyDeviceStore), typeof(HidApiDeviceMonitor), typeof(OnlyThe24X)));
-			container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
+			var container = new CompositionContainer(new TypeCatalog(typeof(WiSpyDeviceStore), typeof(HidApiDeviceMonitor), typeof(OnlyThe24X), typeof(WiSpySweepDeviceManager)));
+			container.ComposeExportedValue<IEventAggregator>(_events);
 			_store = container.GetExportedValue<IWiSpyDeviceStore>();
+			_manager = container.GetExportedValue<WiSpySweepDeviceManager>();
 		}
 
 		public void Dispose()
 		{
 			_store.Close();
+			_manager.Dispose();
 			HidDevice.ItsHidApi = _previousHidApi;
 		}
 
@@ -69,6 +77,38 @@ namespace RalnoVan.Tests.Spectrum
 
 			Assert.False(_store.ItsOpenFlag);
 			Assert.Empty(_store.GetConnectedWispyDevices());
+		}
+
+		private void PublishSweepOf(DeviceIdentifier device)
+		{
+			var config = DeviceConfigFactory.GenerateDefaultConfig(device);
+			var sweep = new SweepData(Enumerable.Repeat((byte)40, config.ItsPointsPerSweep), device);
+			_events.GetEvent<SweepDataAvailableEvent>().Publish(new SweepDataEventArgs(sweep, config));
+		}
+
+		[Fact]
+		public void AnAttachedAnalyzerIsTheActiveDeviceOnceItsSweepsComeInUntilItIsRemoved()
+		{
+			var bus = _bus.Attach("usb-2-1", 0x1DD5, 0x2400, (ushort)Usage.VendorGeneric, "Analyzer");
+			_store.Open(null);
+			Assert.True(WaitFor(() => _manager.CollectAppCloseData()["Number of Connected Devices"] == "1"));
+			var analyzer = _store.GetConnectedWispyDevices().Single().ItsDeviceIdentifier;
+
+			// Attached is not active; a sweep of a device the monitor did not report makes nothing active.
+			Assert.False(_manager.HasActiveDevice());
+			PublishSweepOf(new DeviceIdentifier(0x1DD5, 0x2400, 0, "usb-9-9"));
+			Assert.False(_manager.HasActiveDevice());
+
+			PublishSweepOf(analyzer);
+			Assert.True(_manager.HasActiveDevice());
+			Assert.Equal(analyzer, _manager.ActiveDevice());
+
+			_bus.Detach(bus);
+			Assert.True(WaitFor(() => !_manager.HasActiveDevice()));
+			Assert.Equal("0", _manager.CollectAppCloseData()["Number of Connected Devices"]);
+
+			// The monitor polls in an async void Start, which the test waits for: it ends when the store closes.
+			_store.Close();
 		}
 	}
 }
