@@ -9,6 +9,10 @@ namespace RalnoVan.Inssider.Enums
         ForceOptIn = 0,
         ChoseOptIn = 1,
         ChoseOptOut = 2,
-        NeverAsked = 3
+        NeverAsked = 3,
+        OptedInData = ChoseOptIn,
+        OptedInAggregateData = 4,
+        OptedOut = ChoseOptOut,
+        NotSetOptInState = NeverAsked
     }
 }
