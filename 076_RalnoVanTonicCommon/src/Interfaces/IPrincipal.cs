@@ -1,4 +1,5 @@
 using System;
+using RalnoVan.Tonic.Common.Models;
 
 namespace RalnoVan.Tonic.Common.Interfaces
 {
@@ -13,5 +14,10 @@ namespace RalnoVan.Tonic.Common.Interfaces
         /// When the account's subscription or trial ends.
         /// </summary>
         DateTime EndDateTime { get; }
+
+        /// <summary>
+        /// The plan the account is on; null when it has none.
+        /// </summary>
+        SubscriptionPlan ActivePlan { get; }
     }
 }
