@@ -4,6 +4,7 @@ using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using System.ComponentModel.Composition;
 using Unilytics = RalnoVan.UnilyticsLogger;
+using RalnoVan.UnilyticsLogger.Interfaces;
 using System.Collections.Generic;
 using System;
 using RalnoVan.Tonic.Common.Interfaces;
@@ -22,7 +23,7 @@ namespace RalnoVan.Inssider.Windows.Services
         private IAuthService _authService;
         private readonly IAppSettingsAccessor _appSettingsAccessor;
         private readonly IEventAggregator _eventAggregator;
-        private readonly Unilytics.Services.OptInStateSynchronizer _optInStateSynchronizer;
+        private readonly Chanalyzer.Infrastructure.OptInStateSynchronizer _optInStateSynchronizer;
 
         [Import] private Lazy<Unilytics.Interfaces.IUnilyticsLogger> _unilyticsLoggerExport;
 
@@ -30,7 +31,7 @@ namespace RalnoVan.Inssider.Windows.Services
 
         [ImportingConstructor]
         public OptInStatusConfirmer(IAppSettingsAccessor appSettingsAccessor, IEventAggregator eventAggregator,
-            IAuthService authService, Unilytics.Services.OptInStateSynchronizer optInStateSynchronizer)
+            IAuthService authService, Chanalyzer.Infrastructure.OptInStateSynchronizer optInStateSynchronizer)
         {
             _appSettingsAccessor = appSettingsAccessor;
             _optInStateSynchronizer = optInStateSynchronizer;
