@@ -28,6 +28,12 @@ namespace RalnoVan.Provisioning.Models
         public string ItsEmail { get; internal set; }
 
         /// <summary>
+        /// The name the start-up manager reads <see cref="ItsEmail"/> under.
+        /// </summary>
+        [CanBeNull]
+        public string Email => ItsEmail;
+
+        /// <summary>
         /// The teams the user belongs to; empty for a guest.
         /// </summary>
         [NotNull]
