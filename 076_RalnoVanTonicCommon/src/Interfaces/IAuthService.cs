@@ -1,3 +1,5 @@
+using RalnoVan.Provisioning.Models;
+
 namespace RalnoVan.Tonic.Common.Interfaces
 {
     /// <summary>
@@ -11,6 +13,11 @@ namespace RalnoVan.Tonic.Common.Interfaces
         bool IsSubscribed { get; }
 
         bool ShowPaidFeatures { get; }
+
+        /// <summary>
+        /// The signed-in user, or a guest.
+        /// </summary>
+        User ActiveUser { get; }
 
         IPrincipal GetCurrentPrincipal();
 
