@@ -13,4 +13,14 @@ public static class UnilyticsLoggerExtensions
     {
         return logger.LogAsync(eventType, eventProperties, userProperties);
     }
+
+    /// <summary>
+    /// Sends attributes of the user as an event under the given label: the user properties go
+    /// with the event's own user properties, over the session's.
+    /// </summary>
+    public static Task SetCustomAttributes(this IUnilyticsLogger logger, string label,
+        Dictionary<string, string> eventProperties, Dictionary<string, string> userAttributes)
+    {
+        return logger.LogAsync(label, eventProperties, userAttributes);
+    }
 }
