@@ -2,6 +2,7 @@ using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Inssider.Services;
+using Chanalyzer.Infrastructure;
 
 namespace RalnoVan.Winssider.Services.Menu
 {
