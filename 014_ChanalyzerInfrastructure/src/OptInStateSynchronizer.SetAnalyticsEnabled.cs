@@ -14,5 +14,21 @@ namespace Chanalyzer.Infrastructure
             appSettingsAccessor.WriteDefaultSetting(METRICS_COLLECTION_ENABLED_SETTINGS_KEY, enabled);
             eventAggregator.GetEvent<UnilyticsLoggerCollectionStatusChangeEvent>().Publish(enabled);
         }
+
+        /// <summary>
+        /// The customer-feedback dialog's name for <see cref="SetAnalyticsEnabled"/>.
+        /// </summary>
+        public void Sync(bool optInFlag)
+        {
+            SetAnalyticsEnabled(optInFlag);
+        }
+
+        /// <summary>
+        /// The customer-feedback view model's name for <see cref="SetAnalyticsEnabled"/>.
+        /// </summary>
+        public void UpdateOptInFlag(bool optInFlag)
+        {
+            SetAnalyticsEnabled(optInFlag);
+        }
     }
 }

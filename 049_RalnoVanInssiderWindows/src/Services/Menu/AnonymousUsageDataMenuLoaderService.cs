@@ -34,7 +34,7 @@ namespace RalnoVan.Inssider.Windows.Services.Menu
 
         protected void AddMenuItem()
         {
-            var helpMenu = ItsMenuService.HelpMenuItem;
+            var helpMenu = ItsMenuService.ItsMenuFactory.HelpMenuItem;
 
             MGMenuItem confirmOptInMenu = new MGMenuItem("Anonymous Usage Statistics", 20);
             // Choosing the item runs the confirmer's ConfirmOptIn; this class holds no opt-in
