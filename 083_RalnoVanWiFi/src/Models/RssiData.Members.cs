@@ -39,6 +39,14 @@ namespace RalnoVan.WiFi.Models
       }
     }
 
+    /// <summary>
+    /// The readings since the threshold; the name the summaries and time lines read them under.
+    /// </summary>
+    public List<KeyValuePair<DateTime, int>> GetRssiHistorySinceTimeThreshold(DateTime timeThreshold)
+    {
+      return GetHistorySince(timeThreshold);
+    }
+
     public void EnableWalkingAverage(DateTime startTime, DateTime endTime)
     {
       lock (_rssiDictionaryLock)
