@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Windows.Events;
 using U = RalnoVan.UnilyticsLogger;
+using RalnoVan.UnilyticsLogger.Interfaces;
 
 namespace RalnoVan.Inssider.Windows.Services
 {
