@@ -7,8 +7,8 @@ using System.Threading.Tasks;
 using Chanalyzer.Infrastructure;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
-using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.Inssider.Windows.Services;
+using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.Tonic.Common.Interfaces;
 using RalnoVan.Tonic.Common.Models;
@@ -21,8 +21,8 @@ namespace RalnoVan.Tests.Inssider
 {
 	/// <summary>
 	/// The usage-data opt-in as the program joins it: MEF composes the confirmer with 014's opt-in
-	/// synchronizer and the analytics logger; the usage-data window's answer goes through the event
-	/// aggregator to the stored flag and the collection-status event.
+	/// synchronizer, the analytics logger and the usage-data window's view model; the window's
+	/// answer goes through the event aggregator to the stored flag and the collection-status event.
 	/// </summary>
 	public class OptInTests
 	{
@@ -85,7 +85,8 @@ namespace RalnoVan.Tests.Inssider
 		public OptInTests()
 		{
 			container = new CompositionContainer(new TypeCatalog(
-				typeof(OptInStatusConfirmer), typeof(OptInStateSynchronizer), typeof(UnilyticsLoggerService)));
+				typeof(OptInStatusConfirmer), typeof(OptInStateSynchronizer), typeof(UnilyticsLoggerService),
+				typeof(AnonymousUsageDataViewModel)));
 			container.ComposeExportedValue(aggregator);
 			container.ComposeExportedValue<IAppSettingsAccessor>(settings);
 			container.GetExportedValue<IUnilyticsLogger>().Use(client);
@@ -109,13 +110,13 @@ namespace RalnoVan.Tests.Inssider
 			var signIn = new SignIn { Paid = true, Principal = new Account { IsSubscribed = true, ActivePlan = new SubscriptionPlan { Term = "annual" } } };
 			var confirmer = Confirmer(signIn);
 			var synchronizer = container.GetExportedValue<OptInStateSynchronizer>();
-			var shown = new List<bool>();
-			aggregator.GetEvent<ShowAnonymousUsageDataWindowEvent>().Subscribe(shown.Add, true);
+			var window = container.GetExportedValue<AnonymousUsageDataViewModel>();
 
 			confirmer.ConfirmOptIn();
-			Assert.Equal(new[] { true }, shown);
+			Assert.True(window.ItsShowAnonymousUsageDataWindowFlag);
 
-			aggregator.GetEvent<AnonymousUsageDataWindowResponseEvent>().Publish(true);
+			window.ItsAnonymousUsageDataWindowResponseCommand.Execute(true);
+			Assert.False(window.ItsShowAnonymousUsageDataWindowFlag);
 			Assert.True(synchronizer.ItsOptInFlag);
 			Assert.Equal(true, settings[OptInStateSynchronizer.METRICS_COLLECTION_ENABLED_SETTINGS_KEY]);
 			var info = Assert.Single(client.Posts);
@@ -123,7 +124,7 @@ namespace RalnoVan.Tests.Inssider
 			Assert.Equal("paid", Part(info, UnilyticsLoggerService.USER_PROPERTIES_KEY)["account_type"]);
 			Assert.Equal("annual", Part(info, UnilyticsLoggerService.USER_PROPERTIES_KEY)["subscription_term"]);
 
-			aggregator.GetEvent<AnonymousUsageDataWindowResponseEvent>().Publish(false);
+			window.ItsAnonymousUsageDataWindowResponseCommand.Execute(false);
 			Assert.False(synchronizer.ItsOptInFlag);
 			Assert.Equal(false, settings[OptInStateSynchronizer.METRICS_COLLECTION_ENABLED_SETTINGS_KEY]);
 			Assert.Equal(new[] { true, false }, statusChanges);
