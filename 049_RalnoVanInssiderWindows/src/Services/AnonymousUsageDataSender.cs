@@ -1,3 +1,4 @@
+// Plain stand-in for the anonymous usage-data upload (an analytics service no registry serves): it sends nothing.
 using System.Diagnostics;
 using System.Reflection;
 
