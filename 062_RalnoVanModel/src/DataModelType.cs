@@ -28,6 +28,11 @@ namespace RalnoVan.Model
         /// </summary>
         Wifi = 4,
 
-        WiFi = Wifi
+        WiFi = Wifi,
+
+        /// <summary>
+        /// A real-time spectrum analyser's model (the active density controller clears its Wi-Fi table for it).
+        /// </summary>
+        RTSA = 5
     }
 }

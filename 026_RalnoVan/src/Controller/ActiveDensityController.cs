@@ -130,7 +130,7 @@ namespace RalnoVan.Controller
 
 		protected override SweepDeviceSessionInfo GetSessionInfoFromDataModel()
 		{
-			return ItsDataModel.ItsActiveSession;
+			return (SweepDeviceSessionInfo)ItsDataModel.ItsActiveSession;
 		}
 
 		private void UnlinkDensityViewEvents()
@@ -215,7 +215,7 @@ namespace RalnoVan.Controller
 			{
 				stringCollection = new StringCollection();
 			}
-			string channelTableDisplayName = Resources.ChannelTableDisplayName;
+			string channelTableDisplayName = RalnoVan.Resources.Properties.Resources.ChannelTableDisplayName;
 			// The setting lists hidden tab names, so the table counts as shown unless its display
 			// name is in the list; a missing setting means shown.
 			return !stringCollection.Contains(channelTableDisplayName);
