@@ -5,15 +5,14 @@ namespace RalnoVan.Controller
   using global::RalnoVan.Event;
   using global::RalnoVan.Infrastructure.Events;
   using global::RalnoVan.Interface;
-  using global::RalnoVan.Logging;
   using global::RalnoVan.Model;
   using global::RalnoVan.Model.Events;
   using global::RalnoVan.Model.Interface;
-  using global::RalnoVan.Model.LexicalAnalyzer;
   using global::RalnoVan.Resources;
   using global::RalnoVan.SweepDeviceBase.Models;
   using global::RalnoVan.UnilyticsLogger.Interfaces;
   using global::RalnoVan.View;
+  using PlayerState = global::RalnoVan.View.PlayerState;
   using Ninject;
   using System;
   using System.Collections.Generic;
@@ -472,11 +471,11 @@ namespace RalnoVan.Controller
         // On a live session, a time at or past the head snaps to the head and resumes live
         // playback. Any other time pauses.
         atMousePos = ItsDataModel.GetUnifiedHeadTime();
-        ((CompositePresentationEvent<CommandChangedEventArgs>)_eventAggregator.GetEvent<PlayerStateChangedEvent>()).Publish(new CommandChangedEventArgs(PlayerState.PlayToCurrent, "Waterfall Double Click"));
+        _eventAggregator.GetEvent<PlayerStateChangedEvent>().Publish(new CommandChangedEventArgs(PlayerState.PlayToCurrent, "Waterfall Double Click"));
       }
       else
       {
-        ((CompositePresentationEvent<CommandChangedEventArgs>)_eventAggregator.GetEvent<PlayerStateChangedEvent>()).Publish(new CommandChangedEventArgs(PlayerState.Paused, "Waterfall Double Click"));
+        _eventAggregator.GetEvent<PlayerStateChangedEvent>().Publish(new CommandChangedEventArgs(PlayerState.Paused, "Waterfall Double Click"));
       }
       // The window keeps its current span and is re-centred so that its head is at the clicked
       // time.
@@ -645,11 +644,11 @@ namespace RalnoVan.Controller
       if (IsBeyondHeadDateTime(proposedHeadPosition))
       {
         proposedHeadPosition = ItsDataModel.GetUnifiedHeadTime();
-        ((CompositePresentationEvent<CommandChangedEventArgs>)_eventAggregator.GetEvent<PlayerStateChangedEvent>()).Publish(new CommandChangedEventArgs(PlayerState.PlayToCurrent, "Waterfall Time Frame"));
+        _eventAggregator.GetEvent<PlayerStateChangedEvent>().Publish(new CommandChangedEventArgs(PlayerState.PlayToCurrent, "Waterfall Time Frame"));
       }
       else
       {
-        ((CompositePresentationEvent<CommandChangedEventArgs>)_eventAggregator.GetEvent<PlayerStateChangedEvent>()).Publish(new CommandChangedEventArgs(PlayerState.Paused, "Waterfall Time Frame"));
+        _eventAggregator.GetEvent<PlayerStateChangedEvent>().Publish(new CommandChangedEventArgs(PlayerState.Paused, "Waterfall Time Frame"));
       }
 
       UpdateDataWindowTimes(proposedTailPosition, proposedHeadPosition, zoom);

@@ -19,6 +19,9 @@ namespace RalnoVan.Interface
     DensityView ItsInactiveDensityView { get; }
     DensityView ItsDeviceFinderDensityView { get; }
 
+    /// <summary>The active slot's density controller (the main form's VisualizationComponentsFactory.CreateDensityController).</summary>
+    ActiveDensityController ItsActiveDensityController { get; }
+
     /// <summary>The waterfalls of the primary (active) and secondary (inactive) slots; the main form swaps their Lines.</summary>
     AbstractWaterfallPlaybackController PrimaryWaterfall { get; }
     AbstractWaterfallPlaybackController SecondaryWaterfall { get; }

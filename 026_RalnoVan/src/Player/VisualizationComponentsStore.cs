@@ -15,7 +15,7 @@ namespace RalnoVan.Player
     /// If a data visualization is not added to this class it will not be available in the 
     /// RalnoVan.View.ViewResourceDictionary.
     /// </summary>
-    public class VisualizationComponentsStore : IInitializable, IVisualizationComponentsStore
+    public partial class VisualizationComponentsStore : IInitializable, IVisualizationComponentsStore
     {
         public ActiveDensityController ItsActiveDensityController { get; private set; }
         public DensityView ItsActiveDensityView { get; private set; }
