@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using RalnoVan.WiSpy.Interfaces;
+using RalnoVan.Local.SweepDevice.Models;
+
+namespace RalnoVan.Local.SweepDevice.Services
+{
+    /// <summary>
+    /// The older names the main form drives the manager by, each working on the loggers and devices the
+    /// manager holds.
+    /// </summary>
+    public partial class SweepDeviceManager
+    {
+        public int NumberOfDevicesConnected => DeviceCount;
+
+        public ISweepDevice ActiveDevice => ItsActiveSweepDevice;
+
+        /// <summary>The devices the manager lists now (a copy).</summary>
+        public List<ISweepDevice> Devices
+        {
+            get
+            {
+                lock (_loggerDictionary)
+                {
+                    return _devices.ToList();
+                }
+            }
+        }
+
+        /// <summary>Whether any logger is sweeping.</summary>
+        public bool IsAcquiring => ItsSweepLoggers.Any(logger => logger.ItsRunningFlag == true);
+
+        /// <summary>
+        /// Makes the device the config fits the active one and applies the configs to it; a config that
+        /// fits no listed device changes nothing.
+        /// </summary>
+        public void SetActiveDevice(IDeviceConfig primary, IDeviceConfig secondary)
+        {
+            if (primary == null)
+            {
+                return;
+            }
+
+            IList<SweepLogger> loggers = ItsSweepLoggers;
+            int index = loggers.ToList().FindIndex(logger => logger.ItsSweepDevice != null
+                                                             && primary.CanBeAppliedToDevice(logger.ItsSweepDevice.ItsDeviceIdentifier));
+            if (index < 0)
+            {
+                return;
+            }
+
+            _activeSweepLoggerIndex = index;
+            ApplyDeviceConfigs(primary, secondary);
+        }
+
+        /// <summary>Sets the active device's config and the one it alternates with (null for none).</summary>
+        public void ApplyDeviceConfigs(IDeviceConfig primary, IDeviceConfig secondary)
+        {
+            ISweepDevice device = ItsActiveSweepDevice;
+            if (device == null || primary == null)
+            {
+                return;
+            }
+
+            device.ItsDeviceConfig = primary;
+            device.ItsPingPongConfig = secondary;
+        }
+
+        /// <summary>Stops every logger (the system goes to sleep); the devices stay listed.</summary>
+        public void Suspend()
+        {
+            foreach (SweepLogger logger in ItsSweepLoggers.Where(logger => logger.ItsRunningFlag == true))
+            {
+                logger.Stop();
+            }
+        }
+
+        /// <summary>Starts again every listed logger that is not running, on its device and session.</summary>
+        public void Resume()
+        {
+            foreach (SweepLogger logger in ItsSweepLoggers.Where(logger => logger.ItsRunningFlag != true && logger.ItsSweepDevice != null))
+            {
+                logger.Start(logger.ItsSweepDevice, logger.ItsSweepDeviceSessionInfo);
+            }
+        }
+
+        /// <summary>Marks the end time of every running logger's session (the capture was closed).</summary>
+        public void CaptureSessionClosed()
+        {
+            foreach (SweepLogger logger in ItsSweepLoggers.Where(logger => logger.ItsSweepDeviceSessionInfo != null))
+            {
+                logger.ItsSweepDeviceSessionInfo.ItsEndTime = DateTime.Now;
+            }
+        }
+    }
+}
