@@ -8,5 +8,11 @@ namespace RalnoVan.Enum
     /// Unknown is 2, not 0, so an unset FileType reads as Wsx.
     /// </summary>
     Unknown = 2,
+    /// <summary>
+    /// The main form's names: a recording (.wsx), a report project (.wsxr), a file it cannot open.
+    /// </summary>
+    Recording = Wsx,
+    Report = Wsxr,
+    Invalid = Unknown,
   }
 }
