@@ -7,6 +7,11 @@ namespace RalnoVan.Model
     {
         Unknown = 0,
 
+        /// <summary>
+        /// The older name for a type not read yet (a file whose manifest marks no capture type).
+        /// </summary>
+        Unset = Unknown,
+
         Recording = 1,
 
         /// <summary>
@@ -21,6 +26,16 @@ namespace RalnoVan.Model
         /// </summary>
         SweepDevice = Sweep,
 
+        /// <summary>
+        /// The main form's name for the sweep-device (spectrum) model.
+        /// </summary>
+        Spectrum = Sweep,
+
+        /// <summary>
+        /// The main form's name for the model a live capture logs into: the sweep-device model.
+        /// </summary>
+        Live = Sweep,
+
         Json = 3,
 
         /// <summary>
@@ -28,6 +43,16 @@ namespace RalnoVan.Model
         /// </summary>
         Wifi = 4,
 
-        WiFi = Wifi
+        WiFi = Wifi,
+
+        /// <summary>
+        /// A capture whose feature manifest marks it "x2".
+        /// </summary>
+        X2 = 5,
+
+        /// <summary>
+        /// No data model: a file that cannot be opened.
+        /// </summary>
+        None = 6
     }
 }
