@@ -1,6 +1,6 @@
 namespace RalnoVan.Resources
 {
-    public static class Constants
+    public static partial class Constants
     {
         /// <summary>
         /// Each preset key is read and written as a settings name, so changing a value orphans
