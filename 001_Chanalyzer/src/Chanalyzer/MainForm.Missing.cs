@@ -1,0 +1,95 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using RalnoVan.Infrastructure.Events;
+
+namespace Chanalyzer
+{
+    /// <summary>
+    /// Main form methods its other files call but no file of the first commit holds, each written from its
+    /// callers on the form's own members.
+    /// </summary>
+    public partial class MainForm
+    {
+        /// <summary>The tab menu's one-shot subscription to the tab selection (taken off once a tab is chosen).</summary>
+        private SubscriptionToken any;
+
+        /// <summary>
+        /// Finds the menu item named (or titled) <paramref name="name"/> anywhere under the menu strip and
+        /// checks or unchecks it; a name no item carries changes nothing.
+        /// </summary>
+        private void FindAndApplyMenuItem(string name, bool apply)
+        {
+            ToolStripMenuItem item = FindMenuItem(menuStrip.Items, name);
+            if (item != null)
+            {
+                item.Checked = apply;
+            }
+        }
+
+        private static ToolStripMenuItem FindMenuItem(ToolStripItemCollection items, string name)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                ToolStripMenuItem menuItem = item as ToolStripMenuItem;
+                if (menuItem == null)
+                {
+                    continue;
+                }
+
+                if (menuItem.Name == name || menuItem.Text == name)
+                {
+                    return menuItem;
+                }
+
+                ToolStripMenuItem found = FindMenuItem(menuItem.DropDownItems, name);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>The tab control's selection changed: the view state follows it.</summary>
+        private void RefreshViewState(object sender, EventArgs e)
+        {
+            UpdateViewState();
+        }
+
+        /// <summary>Rebuilds the device menu for the devices listed now (the empty entry when none).</summary>
+        private void RefreshDeviceMenus()
+        {
+            deviceMenu.DropDownItems.Clear();
+            BuildDeviceMenu(GetSweepDeviceManager().DeviceCount == 0);
+        }
+
+        /// <summary>Enables or disables the sweep devices' hardware toolbar.</summary>
+        private void SetSweepDevicesEnabled(bool enabled)
+        {
+            SetControllerEnabled(enabled);
+        }
+
+        /// <summary>Enables or disables the playback controls.</summary>
+        private void SetPlaybackActive(bool active)
+        {
+            playbackUserControl.Enabled = active;
+        }
+
+        /// <summary>
+        /// The load worker: opens the file handed as the worker's argument in the data model; the result
+        /// says whether it opened.
+        /// </summary>
+        private void OnDataLoadWork(object sender, DoWorkEventArgs e)
+        {
+            e.Result = GetDataModel().OpenDataModel((string)e.Argument);
+        }
+
+        /// <summary>Shows the panels the settings ask for.</summary>
+        private void InitializePanels()
+        {
+            UpdatePanelVisibility();
+        }
+    }
+}
