@@ -1,4 +1,5 @@
 using RalnoVan.Chrome;
+using RalnoVan.Diagnostics;
 using RalnoVan.Controller;
 using RalnoVan.Infrastructure.Models;
 using RalnoVan.Enum;

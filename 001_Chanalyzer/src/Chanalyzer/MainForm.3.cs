@@ -8,6 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Windows.Interop;
 using RalnoVan.Controller;
+using RalnoVan.Diagnostics;
 using RalnoVan.Helper;
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Interfaces;
@@ -107,8 +108,8 @@ namespace Chanalyzer
             primaryDensityProcessor?.Dispose();
             secondaryDensityProcessor?.Dispose();
 
-            primaryDensityProcessor = Bootstrapper.Instance.Kernel.Get<SweepDeviceDensityDataProcessor>();
-            secondaryDensityProcessor = Bootstrapper.Instance.Kernel.Get<SweepDeviceDensityDataProcessor>();
+            primaryDensityProcessor = RalnoVan.Diagnostics.IoC.DependencyInjection.Instance.ItsKernel.Get<SweepDeviceDensityDataProcessor>();
+            secondaryDensityProcessor = RalnoVan.Diagnostics.IoC.DependencyInjection.Instance.ItsKernel.Get<SweepDeviceDensityDataProcessor>();
 
             // Exactly one processor is flagged primary.
             primaryDensityProcessor.IsPrimary = true;

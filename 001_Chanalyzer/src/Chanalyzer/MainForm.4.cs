@@ -10,6 +10,7 @@ using RalnoVan;
 using RalnoVan.Controller;
 using RalnoVan.Enum;
 using RalnoVan.Event;
+using RalnoVan.Infrastructure.Services;
 using RalnoVan.Model.Interface;
 using RalnoVan.View;
 using RalnoVan.WiSpy.Configs;

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Ninject;
 using Ninject.Syntax;
 using RalnoVan.Chrome;
+using RalnoVan.Diagnostics;
 using RalnoVan.Controller;
 using RalnoVan.Event;
 using RalnoVan.Helper;

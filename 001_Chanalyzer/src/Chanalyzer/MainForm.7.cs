@@ -1,6 +1,7 @@
 namespace Chanalyzer
 {
     using RalnoVan.Controller;
+    using RalnoVan.Diagnostics;
     using RalnoVan.Enum;
     using RalnoVan.Event;
     using RalnoVan.Infrastructure.Events;
