@@ -9,6 +9,12 @@ namespace RalnoVan.Enum
     Cancel,
     Zoom,
     DeviceFinder,
-    Interferer
+    Interferer,
+    /// <summary>
+    /// The three-, four- and five-channel analysis range selectors (the Wi-Fi analysis tips' menu).
+    /// </summary>
+    Selector3,
+    Selector4,
+    Selector5
   }
 }
