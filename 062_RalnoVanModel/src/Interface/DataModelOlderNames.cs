@@ -35,6 +35,12 @@ namespace RalnoVan.Model.Interface
                 dataModel.GetFeatureManifest(fileName);
         }
 
+        extension(IDataElement element)
+        {
+            /// <summary>The element's capture time.</summary>
+            public DateTime Timestamp => element.MyTimestamp;
+        }
+
         extension(ISessionInfo session)
         {
             public TimeSpan Duration => session.ItsDuration;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace RalnoVan.SweepDeviceBase.Models
 {
@@ -25,6 +26,14 @@ namespace RalnoVan.SweepDeviceBase.Models
         public int Count
         {
             get { return ItsPayloadCount; }
+        }
+
+        /// <summary>
+        /// The sweep's readings: indexes into the session's amplitude table.
+        /// </summary>
+        public List<byte> Amplitudes
+        {
+            get { return ItsPayload; }
         }
     }
 }
