@@ -16,6 +16,7 @@ using RalnoVan.View;
 using RalnoVan.WiSpy.Configs;
 using RalnoVan.WiSpy.Interfaces;
 using TabIconType = RalnoVan.Enum.TabIconType;
+using PlayerState = RalnoVan.Enum.PlayerState;
 
 namespace Chanalyzer
 {

@@ -8,6 +8,7 @@ using Ninject;
 using Ninject.Syntax;
 using RalnoVan.Chrome;
 using RalnoVan.Diagnostics;
+using File = System.IO.File;
 using RalnoVan.Controller;
 using RalnoVan.Event;
 using RalnoVan.Helper;

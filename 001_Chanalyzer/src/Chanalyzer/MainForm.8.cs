@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Collections.Specialized;
 using System.Collections.Generic;
 using RalnoVan.Helper;
+using RalnoVan.Model.Interface;
 using RalnoVan.WiSpy.Interfaces;
 using RalnoVan.SweepDeviceBase.Events;
 

@@ -17,3 +17,20 @@ namespace Chanalyzer
         }
     }
 }
+
+namespace Chanalyzer
+{
+    /// <summary>
+    /// The devices' display names for the device menus, looked up in <see cref="DeviceLanguage"/> (opaque
+    /// keys of their own, as that holder gives).
+    /// </summary>
+    internal sealed class DeviceName
+    {
+        internal static DeviceName Instance { get; } = new DeviceName();
+
+        internal string GetDeviceName(string deviceKey)
+        {
+            return string.IsNullOrEmpty(deviceKey) ? null : DeviceLanguage.ResourceManager.GetString(deviceKey);
+        }
+    }
+}
