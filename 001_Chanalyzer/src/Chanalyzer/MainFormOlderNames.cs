@@ -1,6 +1,9 @@
+using System.Windows.Forms;
+using RalnoVan.Helper;
 using RalnoVan.Infrastructure.Models;
 using RalnoVan.Interface;
 using RalnoVan.Provisioning.Models;
+using RalnoVan.SweepDeviceBase.Services;
 
 namespace Chanalyzer
 {
@@ -31,6 +34,29 @@ namespace Chanalyzer
         extension<T>(SingleEventArgs<T> args)
         {
             public T Value => args.ItsValue;
+        }
+
+        extension(ToggledTab tab)
+        {
+            public int Index => tab.ItsTabIndex;
+
+            public TabPage TabPage => tab.ItsTabPage;
+        }
+
+        extension(KeyboardShortcutProcessor processor)
+        {
+            /// <summary>Whether the processor handled the key.</summary>
+            public bool ProcessKeyboardShortcut(Keys keyData) => processor.ProcessKeyData(keyData);
+        }
+
+        extension(SweepDeviceSessionSplitService service)
+        {
+            /// <summary>
+            /// Sets the automatic split trigger (off unless <paramref name="enable"/>) from times in seconds,
+            /// as the main form reckons them; the service's timer counts milliseconds.
+            /// </summary>
+            public void Handle(bool enable, int secondsToFirstSplit, int secondsInterval) =>
+                service.RegisterAutoSplitTrigger(enable, secondsToFirstSplit * 1000, secondsInterval * 1000);
         }
     }
 }

@@ -125,3 +125,54 @@ internal static class SharedHolder224 { public static string cou(AlterMessageTex
 internal static class SharedHolder589 { public static void dqx(ToolStripItem item, Padding margin) { item.Margin = margin; } }
 
 #endregion
+
+#region Round 10b: the form's designer resources, the file type, the start-up work
+
+/// <summary>
+/// The form's designer resources (no .resx of the form is in the first commit): a lookup handing back
+/// an opaque key of its own for each name; and the program's settings to save.
+/// </summary>
+internal static class Holder100
+{
+	public static FormResourceLookup bsc() { return FormResourceLookup.Instance; }
+
+	public static Chanalyzer.Properties.Settings GetInstance() { return Chanalyzer.Properties.Settings.Default; }
+}
+
+internal sealed class FormResourceLookup
+{
+	public static FormResourceLookup Instance { get; } = new FormResourceLookup();
+
+	public string GetString(string name) { return nameof(FormResourceLookup) + "." + name; }
+}
+
+/// <summary>The form's title from its resources (an opaque key).</summary>
+internal static class SharedHolder017 { public static string byw(FormResourceLookup resources) { return resources.GetString("$this.Text"); } }
+
+internal static class SharedHolder028 { public static void Save(Chanalyzer.Properties.Settings settings) { settings.Save(); } }
+
+/// <summary>What a file holds, told by its extension: a recording (.wsx), a report project (.wsxr), else unknown.</summary>
+internal static class SharedHolder109
+{
+	public static RalnoVan.Enum.FileType cfy(string path)
+	{
+		string extension = System.IO.Path.GetExtension(path ?? string.Empty).ToLowerInvariant();
+		if (extension == "." + nameof(RalnoVan.Enum.FileType.Wsx).ToLowerInvariant())
+		{
+			return RalnoVan.Enum.FileType.Wsx;
+		}
+		if (extension == "." + nameof(RalnoVan.Enum.FileType.Wsxr).ToLowerInvariant())
+		{
+			return RalnoVan.Enum.FileType.Wsxr;
+		}
+		return RalnoVan.Enum.FileType.Unknown;
+	}
+}
+
+/// <summary>The start-up work starts the sweep device manager (its monitors and store).</summary>
+internal static class SharedHolder353 { public static void Invoke(RalnoVan.Local.SweepDevice.Services.SweepDeviceManager manager) { manager.Start(); } }
+
+/// <summary>The form's title from the program-name setting.</summary>
+internal static class SharedHolder018 { public static void Invoke(Form form, string title) { form.Text = title; } }
+
+#endregion
