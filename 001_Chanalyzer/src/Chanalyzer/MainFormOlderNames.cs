@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using RalnoVan.Helper;
 using RalnoVan.Infrastructure.Models;
@@ -5,58 +6,71 @@ using RalnoVan.Interface;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.SweepDeviceBase.Services;
 
-namespace Chanalyzer
+// In the global namespace, beside LicenseMenuItemController, so that every file of the program sees them.
+/// <summary>
+/// The older names the main form reads the sign-in service and event payloads by. Each only reads
+/// what the service or payload holds; no decision is made here.
+/// </summary>
+internal static class MainFormOlderNames
 {
-    /// <summary>
-    /// The older names the main form reads the sign-in service and event payloads by. Each only reads
-    /// what the service or payload holds; no decision is made here.
-    /// </summary>
-    internal static class MainFormOlderNames
+    extension(IChanalyzerAuthenticationService service)
     {
-        extension(IChanalyzerAuthenticationService service)
-        {
-            public RalnoVan.LicenseModule.Models.License License => service.ItsLicense;
+        public RalnoVan.LicenseModule.Models.License License => service.ItsLicense;
 
-            public User User => service.ItsUser;
+        public User User => service.ItsUser;
 
-            public User CurrentUser => service.ItsUser;
+        public User CurrentUser => service.ItsUser;
 
-            /// <summary>The signed-in user's token, null when nobody is signed in.</summary>
-            public string AccessToken => string.IsNullOrEmpty(service.ItsUser?.ItsToken) ? null : service.ItsUser.ItsToken;
-        }
+        /// <summary>The signed-in user's token, null when nobody is signed in.</summary>
+        public string AccessToken => string.IsNullOrEmpty(service.ItsUser?.ItsToken) ? null : service.ItsUser.ItsToken;
+    }
 
-        extension(User user)
-        {
-            /// <summary>Whether the user holds a sign-in token (the user's own authenticated flag).</summary>
-            public bool IsValid => user.ItsAuthenticatedFlag;
-        }
+    extension(User user)
+    {
+        /// <summary>Whether the user holds a sign-in token (the user's own authenticated flag).</summary>
+        public bool IsValid => user.ItsAuthenticatedFlag;
 
-        extension<T>(SingleEventArgs<T> args)
-        {
-            public T Value => args.ItsValue;
-        }
+        /// <summary>The licence menu's label for a signed-in user: the selected team and the e-mail.</summary>
+        public string FormatCompanyAndNameForLabel() => JoinLabel(user.ItsSelectedTeam?.ItsName, user.ItsEmail);
+    }
 
-        extension(ToggledTab tab)
-        {
-            public int Index => tab.ItsTabIndex;
+    extension(RalnoVan.LicenseModule.Models.License license)
+    {
+        /// <summary>The licence menu's label for a licence: the registered company and user name.</summary>
+        public string FormatCompanyAndNameForLabel() =>
+            JoinLabel(license.ItsProductDetails?.ItsUserCompanyName, license.ItsProductDetails?.ItsUserName);
+    }
 
-            public TabPage TabPage => tab.ItsTabPage;
-        }
+    private static string JoinLabel(string company, string name)
+    {
+        return string.Join(" - ", new[] { company, name }.Where(part => !string.IsNullOrWhiteSpace(part)));
+    }
 
-        extension(KeyboardShortcutProcessor processor)
-        {
-            /// <summary>Whether the processor handled the key.</summary>
-            public bool ProcessKeyboardShortcut(Keys keyData) => processor.ProcessKeyData(keyData);
-        }
+    extension<T>(SingleEventArgs<T> args)
+    {
+        public T Value => args.ItsValue;
+    }
 
-        extension(SweepDeviceSessionSplitService service)
-        {
-            /// <summary>
-            /// Sets the automatic split trigger (off unless <paramref name="enable"/>) from times in seconds,
-            /// as the main form reckons them; the service's timer counts milliseconds.
-            /// </summary>
-            public void Handle(bool enable, int secondsToFirstSplit, int secondsInterval) =>
-                service.RegisterAutoSplitTrigger(enable, secondsToFirstSplit * 1000, secondsInterval * 1000);
-        }
+    extension(ToggledTab tab)
+    {
+        public int Index => tab.ItsTabIndex;
+
+        public TabPage TabPage => tab.ItsTabPage;
+    }
+
+    extension(KeyboardShortcutProcessor processor)
+    {
+        /// <summary>Whether the processor handled the key.</summary>
+        public bool ProcessKeyboardShortcut(Keys keyData) => processor.ProcessKeyData(keyData);
+    }
+
+    extension(SweepDeviceSessionSplitService service)
+    {
+        /// <summary>
+        /// Sets the automatic split trigger (off unless <paramref name="enable"/>) from times in seconds,
+        /// as the main form reckons them; the service's timer counts milliseconds.
+        /// </summary>
+        public void Handle(bool enable, int secondsToFirstSplit, int secondsInterval) =>
+            service.RegisterAutoSplitTrigger(enable, secondsToFirstSplit * 1000, secondsInterval * 1000);
     }
 }

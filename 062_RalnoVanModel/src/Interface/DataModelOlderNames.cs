@@ -28,6 +28,15 @@ namespace RalnoVan.Model.Interface
             /// <summary>Reads the model from its opened stores.</summary>
             public void Load() => dataModel.Initialize();
 
+            /// <summary>Drops what the model holds (its store is closed, its sessions cleared).</summary>
+            public void Clear() => dataModel.CloseDataModel();
+
+            /// <summary>
+            /// Whether what the model shows is kept in a file: a recording played back is, a live capture
+            /// is not.
+            /// </summary>
+            public bool IsSaved => dataModel.IsPlayingRecording();
+
             public void UpdateSessionInfo(ISessionInfo session) => dataModel.UpdateSessionValues(session);
 
             /// <summary>The capture attributes of a file's feature manifest (null when none could be read).</summary>
