@@ -28,6 +28,16 @@ namespace RalnoVan.Local.SweepDevice.Services
             }
         }
 
+        /// <summary>
+        /// How many devices of each product the manager lists now (the product string the device reports,
+        /// else its hardware version's name).
+        /// </summary>
+        public IDictionary<string, int> DeviceCounts =>
+            Devices.GroupBy(device => string.IsNullOrEmpty(device.ItsDeviceIdentifier.ItsProductString)
+                                          ? device.ItsHardwareVersion.ToString()
+                                          : device.ItsDeviceIdentifier.ItsProductString)
+                   .ToDictionary(group => group.Key, group => group.Count());
+
         /// <summary>Whether any logger is sweeping.</summary>
         public bool IsAcquiring => ItsSweepLoggers.Any(logger => logger.ItsRunningFlag == true);
 
