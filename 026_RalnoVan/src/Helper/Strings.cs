@@ -9,6 +9,12 @@ namespace RalnoVan.Helper
         public static string SPACE_STRING => nameof(SPACE_STRING);
         public static string COMMA_SEPARATOR_STRING => nameof(COMMA_SEPARATOR_STRING);
 
+        /// <summary>The main form's settings menu entry.</summary>
+        public static string SaveSettingsOnClose => nameof(SaveSettingsOnClose);
+
+        /// <summary>The text under a key: the opaque key itself, named after this lookup.</summary>
+        public static string GetString(string key) => nameof(GetString) + "." + key;
+
         public static class ErrorText
         {
             public static string ItsSessionInfoNull => nameof(ItsSessionInfoNull);
