@@ -7,6 +7,7 @@ using RalnoVan.Diagnostics;
 using RalnoVan.Enum;
 using RalnoVan.Event;
 using RalnoVan.Infrastructure.Events;
+using Strings = RalnoVan.Helper.Strings;
 
 namespace Chanalyzer
 {

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using RalnoVan.Infrastructure.Properties;
 using RalnoVan.Local.SweepDevice.Services;
 using RalnoVan.Resources;
+using Resources = Chanalyzer.Properties.Resources;
 
 #nullable enable
 
@@ -220,7 +221,7 @@ namespace Chanalyzer.Helpers
         public bool StatusStripSweepDeviceUpdate([NotNull] SweepDeviceManager wsdm)
         {
             bool hasSweepDevices = false;
-            string sweepDevicesText = GetDeviceNameString(wsdm.DeviceCount);
+            string sweepDevicesText = GetDeviceNameString(wsdm.DeviceCounts);
             // An empty name string means no sweep devices, so the label falls back to the
             // no-devices text with the warning icon.
             if (sweepDevicesText.Any())
