@@ -176,3 +176,25 @@ internal static class SharedHolder353 { public static void Invoke(RalnoVan.Local
 internal static class SharedHolder018 { public static void Invoke(Form form, string title) { form.Text = title; } }
 
 #endregion
+
+#region Round 10b: licence, colours, sessions, folders, tab events
+
+/// <summary>The licence the sign-in service holds (read only).</summary>
+internal static class SharedHolder067 { public static RalnoVan.LicenseModule.Models.License ccs(IChanalyzerAuthenticationService service) { return service.ItsLicense; } }
+
+/// <summary>The scheme's accent: the colour of a selected item's back.</summary>
+internal static class SharedHolder075 { public static Color cdi(AbstractColorScheme scheme) { return scheme.ItsSelectedItemBackColor; } }
+
+/// <summary>The session the comparison (secondary) model shows after a swap: the container's inactive one.</summary>
+internal static class SharedHolder132 { public static RalnoVan.Model.Interface.ISessionInfo chs(RalnoVan.Model.Interface.SessionStateContainer container) { return container.ItsInactiveSession; } }
+
+/// <summary>The data folder the form makes at start (the flag asks for nothing more).</summary>
+internal static class SharedHolder218 { public static void coi(string path, bool unused) { System.IO.Directory.CreateDirectory(path); } }
+
+/// <summary>The name of the tab menu's entry that was opened.</summary>
+internal static class SharedHolder210 { public static string cns(ToolStripMenuItem item) { return item.Name; } }
+
+/// <summary>A click on the tab strip (the selected tab is saved).</summary>
+internal static class InstanceHolder026 { public static void dtv(TabControl tabControl, MouseEventHandler handler) { tabControl.MouseClick += handler; } }
+
+#endregion
