@@ -86,6 +86,12 @@ namespace Chanalyzer
             e.Result = GetDataModel().OpenDataModel((string)e.Argument);
         }
 
+        /// <summary>Gives the tabs their icons again from the current image scheme (after the tabs were rebuilt).</summary>
+        private void ApplyTabIcons()
+        {
+            LoadIcons();
+        }
+
         /// <summary>Shows the panels the settings ask for.</summary>
         private void InitializePanels()
         {
