@@ -148,6 +148,39 @@ namespace RalnoVan.Tests.Spectrum
 		}
 
 		[Fact]
+		public void TheMainFormsOlderNamesReadAndDriveTheManagersAnalyzer()
+		{
+			_bus.Attach("usb-3-1", Vid, 0x2400, (ushort)Usage.VendorGeneric, "Analyzer");
+			_manager.Start();
+			Assert.True(WaitFor(() => _manager.ItsSweepLoggers.Count == 1));
+
+			Assert.Equal(1, _manager.NumberOfDevicesConnected);
+			Assert.Same(_manager.ItsActiveSweepDevice, _manager.ActiveDevice);
+			Assert.True(_manager.IsAcquiring);
+			Assert.Equal(1, _manager.DeviceCounts.Values.Single());
+
+			// A config built for the active hardware fits it; the manager applies it to that device.
+			IDeviceConfig config = _manager.ActiveDevice.Identifier.CreateConfig(2400f, 2480f);
+			Assert.True(config.Supports(_manager.ActiveDevice.DeviceIdentifier));
+			config.Name = "user range";
+			_manager.SetActiveDevice(config, null);
+			Assert.Same(config, _manager.ActiveDevice.PrimaryConfig);
+			Assert.Equal("user range", _manager.ActiveDevice.DeviceConfig.DeviceKey);
+
+			// Going to sleep stops the logger, waking starts it again on the same device and session.
+			SweepLogger logger = _manager.ItsSweepLoggers.Single();
+			_manager.Suspend();
+			Assert.False(_manager.IsAcquiring);
+			_manager.Resume();
+			Assert.True(_manager.IsAcquiring);
+			Assert.Same(logger, _manager.ItsSweepLoggers.Single());
+
+			_manager.CaptureSessionClosed();
+			Assert.NotNull(logger.ItsSweepDeviceSessionInfo.ItsEndTime);
+			_manager.Dispose();
+		}
+
+		[Fact]
 		public void SweepsOfAFoundAnalyzerAreStoredInItsSessionOfTheSweepDataModel()
 		{
 			var attached = _bus.Attach("usb-3-1", Vid, 0x2400, (ushort)Usage.VendorGeneric, "Analyzer");
