@@ -1,10 +1,14 @@
 using System.Linq;
 using System.Windows.Forms;
+using System.Drawing;
+using RalnoVan.Controller;
 using RalnoVan.Helper;
 using RalnoVan.Infrastructure.Models;
 using RalnoVan.Interface;
 using RalnoVan.Provisioning.Models;
+using RalnoVan.SweepDeviceBase.Models;
 using RalnoVan.SweepDeviceBase.Services;
+using RalnoVan.View;
 
 // In the global namespace, beside LicenseMenuItemController, so that every file of the program sees them.
 /// <summary>
@@ -20,6 +24,9 @@ internal static class MainFormOlderNames
         public User User => service.ItsUser;
 
         public User CurrentUser => service.ItsUser;
+
+        /// <summary>The account the licence menu is labelled from (the licence menu takes a user here).</summary>
+        public User LicenseModel => service.ItsUser;
 
         /// <summary>The signed-in user's token, null when nobody is signed in.</summary>
         public string AccessToken => string.IsNullOrEmpty(service.ItsUser?.ItsToken) ? null : service.ItsUser.ItsToken;
@@ -72,5 +79,41 @@ internal static class MainFormOlderNames
         /// </summary>
         public void Handle(bool enable, int secondsToFirstSplit, int secondsInterval) =>
             service.RegisterAutoSplitTrigger(enable, secondsToFirstSplit * 1000, secondsInterval * 1000);
+    }
+
+    extension(SessionManagerController controller)
+    {
+        public int SessionCount => controller.ItsSessionCount;
+
+        public SweepDeviceSessionInfo SelectedSessionInfo => controller.ItsSessionInfo;
+    }
+
+    extension(SessionNameBar bar)
+    {
+        /// <summary>Shows the session's name on the bar now.</summary>
+        public void TextNow(string sessionName) => bar.ItsSessionName = sessionName;
+    }
+
+    extension(SaveFileCloseDialog dialog)
+    {
+        /// <summary>The button the user left the dialog by: 0 cancel, 1 save, other close without saving.</summary>
+        public int SaveClicked => dialog.ButtonClicked;
+
+        /// <summary>Whether the user wants the dialog again on the next close.</summary>
+        public bool AskOnClose => dialog.PromptSetting;
+    }
+
+    extension(DataStoreActionForm form)
+    {
+        public void ShowMessage(string message, Form parent, Image icon) => form.Show(message, parent, icon);
+    }
+
+    extension(OutlineController controller)
+    {
+        /// <summary>Whether enough sweeps are held to draw the outline.</summary>
+        public bool IsAvailable => controller.ItsHasEnoughDataFlag;
+
+        /// <summary>Works the outline out again from the sweeps held now.</summary>
+        public void Refresh() => controller.CalculateOutlines();
     }
 }
