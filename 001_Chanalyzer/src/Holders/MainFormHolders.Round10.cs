@@ -198,3 +198,11 @@ internal static class SharedHolder210 { public static string cns(ToolStripMenuIt
 internal static class InstanceHolder026 { public static void dtv(TabControl tabControl, MouseEventHandler handler) { tabControl.MouseClick += handler; } }
 
 #endregion
+
+#region Round 10b: designer properties of the graph views (set between BackColor and Dock, as the designer orders them)
+
+internal static class SharedHolder576 { public static BorderStyle dpx() { return BorderStyle.None; } }
+internal static class SharedHolder577 { public static void dpz(UserControl view, BorderStyle style) { view.BorderStyle = style; } }
+internal static class SharedHolder578 { public static void dqb(Control view, bool causesValidation) { view.CausesValidation = causesValidation; } }
+
+#endregion
