@@ -10,11 +10,13 @@ using RalnoVan;
 using RalnoVan.Controller;
 using RalnoVan.Enum;
 using RalnoVan.Event;
+using RalnoVan.Infrastructure.Services;
 using RalnoVan.Model.Interface;
 using RalnoVan.View;
 using RalnoVan.WiSpy.Configs;
 using RalnoVan.WiSpy.Interfaces;
 using TabIconType = RalnoVan.Enum.TabIconType;
+using PlayerState = RalnoVan.Enum.PlayerState;
 
 namespace Chanalyzer
 {

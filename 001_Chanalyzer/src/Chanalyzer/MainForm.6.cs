@@ -7,6 +7,8 @@ using System.Windows.Forms;
 using Ninject;
 using Ninject.Syntax;
 using RalnoVan.Chrome;
+using RalnoVan.Diagnostics;
+using File = System.IO.File;
 using RalnoVan.Controller;
 using RalnoVan.Event;
 using RalnoVan.Helper;
