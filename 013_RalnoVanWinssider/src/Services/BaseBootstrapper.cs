@@ -12,7 +12,7 @@ namespace RalnoVan.Winssider.Services
     /// <summary>
     /// Encapsulates initialization code for this application.
     /// </summary>
-    public abstract class BaseBootstrapper : Bootstrapper
+    public abstract partial class BaseBootstrapper : Bootstrapper
     {
         /// <summary>
 		/// Compose Leanalytics encryption keys

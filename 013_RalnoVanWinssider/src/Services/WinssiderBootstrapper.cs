@@ -18,6 +18,15 @@ namespace RalnoVan.Winssider.Services
             "9CCAC9DD-758A-4207-BD8D-710629BE2A43"
         };
 
+        /// <summary>
+        /// The library's parts less the other edition's licence service.
+        /// </summary>
+        protected override void ConfigureAggregateCatalog()
+        {
+            base.ConfigureAggregateCatalog();
+            LeaveOutOfCatalog(AggregateCatalog, typeof(WinssiderOfficeLicenseService));
+        }
+
         protected override void ConfigureContainer()
         {
             base.ConfigureContainer();

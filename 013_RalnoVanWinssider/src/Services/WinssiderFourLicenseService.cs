@@ -4,7 +4,6 @@ using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Services;
 using RalnoVan.Winssider.Services.Menu;
 using RalnoVan.LicenseModule.Models;
-using RalnoVan.LicenseModule.Authentication;
 using RalnoVan.License.Windows.Services;
 using RalnoVan.License.Windows.Views;
 using RalnoVan.Winssider.ViewModels;

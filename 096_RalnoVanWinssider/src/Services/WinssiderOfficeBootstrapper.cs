@@ -18,6 +18,15 @@ namespace RalnoVan.Winssider.Services
             "D1C761B6-96F0-4829-9FAC-B89B79E1267A"
         };
 
+        /// <summary>
+        /// The library's parts less the other edition's licence service.
+        /// </summary>
+        protected override void ConfigureAggregateCatalog()
+        {
+            base.ConfigureAggregateCatalog();
+            LeaveOutOfCatalog(AggregateCatalog, typeof(WinssiderFourLicenseService));
+        }
+
         protected override void ConfigureContainer()
         {
             base.ConfigureContainer();

@@ -8,8 +8,6 @@ using RalnoVan.Inssider.Services;
 using RalnoVan.Leanalytics;
 using RalnoVan.LicenseModule.Enums;
 using RalnoVan.LicenseModule.Models;
-using RalnoVan.LicenseModule.ViewModels;
-using RalnoVan.LicenseModule.Views;
 using RalnoVan.Leanalytics.Interfaces;
 using RalnoVan.Winssider.Services.Menu;
 

@@ -11,7 +11,7 @@ namespace RalnoVan.Winssider.Services.Menu
     /// opt-in state.
     /// </summary>
     [Export]
-    public class CustomerFeedbackViewModel : NotificationObject
+    public partial class CustomerFeedbackViewModel : NotificationObject
     {
         private readonly IEventAggregator EventAggregator;
         private readonly OptInStateSynchronizer _optInStateSynchronizer;

@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using System.Windows.Automation;
-using RalnoVan.Winssider.Windows.Views;
 using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Winssider.ViewModels;
@@ -15,7 +14,7 @@ namespace RalnoVan.Winssider.Services.Menu
     /// </summary>
     [Export(typeof(HelpMenuLoaderService))]
     [Export(typeof(IMenuLoaderService))]
-    public class HelpMenuLoaderService : IMenuLoaderService
+    public partial class HelpMenuLoaderService : IMenuLoaderService
     {
         [Import]
         private ApplicationInformationBase _itsApplicationInformationBase;

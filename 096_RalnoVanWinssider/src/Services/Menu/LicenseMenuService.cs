@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Resources;
 using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Inssider.Services;
 using RalnoVan.LicenseModule.Enums;
@@ -13,7 +12,7 @@ namespace RalnoVan.Winssider.Services.Menu
     /// Builds the licence menu entries, such as the trial days-left item.
     /// </summary>
     [Export(typeof(LicenseMenuService))]
-    public class LicenseMenuService : IPartImportsSatisfiedNotification
+    public partial class LicenseMenuService : IPartImportsSatisfiedNotification
     {
         /// <summary>
         /// Shows how many trial days are left.
