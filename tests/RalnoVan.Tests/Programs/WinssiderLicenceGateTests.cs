@@ -14,6 +14,7 @@ using Microsoft.Practices.ServiceLocation;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Windows.Bootup;
+using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Infrastructure.Windows.Services;
 using RalnoVan.Inssider.Office.Services;
 using RalnoVan.Inssider.Services;
@@ -30,6 +31,7 @@ using RalnoVan.WiSpy.HidApi.Services;
 using RalnoVan.WiSpy.Services;
 using RalnoVan.Winssider;
 using RalnoVan.Winssider.Services;
+using RalnoVan.Winssider.Services.Menu;
 using RalnoVan.Winssider.ViewModels;
 using Xunit;
 
@@ -41,6 +43,8 @@ namespace RalnoVan.Tests.Programs
 	/// WinssiderModuleDefinition (the licence service among its imports), and Initialize verifies the licence
 	/// before ComposeUI hands the views to WinssiderUIComposer. The licence host stand-in finds no activation.
 	/// The Office edition (WinssiderOfficeBootstrapper's guids) is joined the same way with WinssiderOfficeModuleDefinition.
+	/// Both editions' licence services are in the catalog, as in the library; each edition leaves the other's out as its
+	/// bootstrapper does, and the module gets the edition's own.
 	/// </summary>
 	[Collection("Program start")]
 	public class WinssiderLicenceGateTests
@@ -105,12 +109,13 @@ namespace RalnoVan.Tests.Programs
 		{
 			GateRegistrationHandler.Cached = null;
 
-			var bootstrapper = RunTheGate(OfficeGuids, "RalnoVan.Winssider.Services.WinssiderOfficeUIComposer", OfficeParts);
+			var bootstrapper = RunTheGate(OfficeGuids, "RalnoVan.Winssider.Services.WinssiderOfficeUIComposer", typeof(WinssiderFourLicenseService), OfficeParts);
 
 			Assert.IsType(OfficeModule, GateModuleInitializer.Created["WinssiderOfficeModuleDefinition"]);
 			Assert.All(new[] { "WinssiderModuleDefinition", "UserOnboardingModuleDefinition", "ProModuleDefinition" },
 				name => Assert.IsType<NullModule>(GateModuleInitializer.Created[name]));
 			Assert.Equal(1, bootstrapper.ShutdownRequests);
+			Assert.IsType<WinssiderOfficeLicenseService>(bootstrapper.LicenseService);
 			Assert.False(bootstrapper.LicenseService.IsLicenseVerified);
 			// The module's device manager was made with it and reports no device: none was attached.
 			Assert.False(bootstrapper.Exported<WiSpySweepDeviceManager>().HasActiveDevice());
@@ -118,25 +123,29 @@ namespace RalnoVan.Tests.Programs
 
 		private static void AssertTheGateRefuses()
 		{
-			var bootstrapper = RunTheGate(WinssiderGuids, "RalnoVan.Winssider.Services.WinssiderUIComposer");
+			var bootstrapper = RunTheGate(WinssiderGuids, "RalnoVan.Winssider.Services.WinssiderUIComposer", typeof(WinssiderOfficeLicenseService));
 
 			Assert.IsType<WinssiderModuleDefinition>(GateModuleInitializer.Created["WinssiderModuleDefinition"]);
 			// Not of this edition.
 			Assert.All(new[] { "UserOnboardingModuleDefinition", "ProModuleDefinition", "WinssiderOfficeModuleDefinition" },
 				name => Assert.IsType<NullModule>(GateModuleInitializer.Created[name]));
 			Assert.Equal(1, bootstrapper.ShutdownRequests);
+			Assert.IsType<WinssiderFourLicenseService>(bootstrapper.LicenseService);
 			Assert.False(bootstrapper.LicenseService.IsLicenseVerified);
 		}
 
-		/// <summary>Runs the start of the edition whose module guids are given, with its UI composer exported as nothing.</summary>
-		private static GateBootstrapper RunTheGate(string[] guids, string composer, params Type[] editionParts)
+		/// <summary>
+		/// Runs the start of the edition whose module guids are given, less the other edition's licence service, with its
+		/// UI composer exported as nothing.
+		/// </summary>
+		private static GateBootstrapper RunTheGate(string[] guids, string composer, Type otherLicenseService, params Type[] editionParts)
 		{
 			// Mono marks a composer type failed (its WPF view fields cannot load here) once MEF reads a module's import
 			// of it, and a module class laid out after that fails to load; so the module classes are laid out first.
 			RuntimeHelpers.RunClassConstructor(typeof(WinssiderModuleDefinition).TypeHandle);
 			RuntimeHelpers.RunClassConstructor(OfficeModule.TypeHandle);
 			var catalog = ModuleCatalog.CreateFromXaml(CatalogUri);
-			var bootstrapper = new GateBootstrapper(catalog, guids, composer, editionParts);
+			var bootstrapper = new GateBootstrapper(catalog, guids, composer, otherLicenseService, editionParts);
 
 			// Run completes: composing the UI would reach the composer, which is not there (its views are WPF).
 			bootstrapper.Run();
@@ -169,15 +178,6 @@ namespace RalnoVan.Tests.Programs
 		}
 
 		/// <summary>
-		/// Where WinssiderFourLicenseService (Winssider) or WinssiderOfficeLicenseService (Office) is exported in the
-		/// program (held back: their help and licence menu loaders do not build yet); it adds only that import.
-		/// </summary>
-		[Export(typeof(WinssiderLicenseService))]
-		public sealed class GateLicenseService : WinssiderLicenseService
-		{
-		}
-
-		/// <summary>
 		/// The registration handler with its registration window left out (WPF does not run here); a test may
 		/// hand it the licence it has cached, else it asks the licence service.
 		/// </summary>
@@ -200,10 +200,12 @@ namespace RalnoVan.Tests.Programs
 			private readonly IModuleCatalog _catalog;
 			private readonly string[] _guids;
 			private readonly string _composer;
+			private readonly Type _otherLicenseService;
 			private readonly Type[] _editionParts;
 
-			public GateBootstrapper(IModuleCatalog catalog, string[] guids, string composer, Type[] editionParts)
+			public GateBootstrapper(IModuleCatalog catalog, string[] guids, string composer, Type otherLicenseService, Type[] editionParts)
 			{
+				_otherLicenseService = otherLicenseService;
 				_catalog = catalog;
 				_guids = guids;
 				_composer = composer;
@@ -222,12 +224,15 @@ namespace RalnoVan.Tests.Programs
 			{
 				var library = typeof(ModuleDefinition).Assembly;
 				AggregateCatalog.Catalogs.Add(new TypeCatalog(typeof(WinssiderModuleDefinition), typeof(WlanModuleDefinition), typeof(NetworksPresenterModuleDefinition),
-					typeof(InssiderMenuService), typeof(GateLicenseService), typeof(GateRegistrationHandler), typeof(GateModuleInitializer), typeof(LicenseService), typeof(LicenseInteractionService),
+					typeof(InssiderMenuService), typeof(WinssiderFourLicenseService), typeof(WinssiderOfficeLicenseService), typeof(GateRegistrationHandler), typeof(GateModuleInitializer), typeof(LicenseService), typeof(LicenseInteractionService),
 					typeof(RalnoVanLicenseActivator), typeof(RalnoVanLicenseWebApi), typeof(NetworksAnalyticsService),
 					typeof(NetworkAdaptersAnalyticsService), typeof(PassThroughWiFiDataDirector), typeof(WiFiDataEmitter),
 					typeof(WiFiDataProviderFactory), typeof(TraceTextFileLoggerHandler), typeof(WindowsLeanalyticsLogger),
-					typeof(AboutWindowViewModel), library.GetType("RalnoVan.Winssider.Services.WinssiderAnalyticsService", true)));
+					typeof(AboutWindowViewModel), library.GetType("RalnoVan.Winssider.Services.WinssiderAnalyticsService", true),
+					typeof(HelpMenuLoaderService), typeof(LicenseMenuService), typeof(MenuService), typeof(MGMenuFactory), typeof(HelpOverlayViewModel),
+					typeof(CustomerFeedbackViewModel), typeof(global::Chanalyzer.Infrastructure.OptInStateSynchronizer)));
 				AggregateCatalog.Catalogs.Add(new TypeCatalog(_editionParts));
+				RalnoVan.Winssider.Services.BaseBootstrapper.LeaveOutOfCatalog(AggregateCatalog, _otherLicenseService);
 			}
 
 			protected override void ConfigureContainer()
