@@ -5,7 +5,7 @@ using Ninject;
 
 namespace RalnoVan.Chrome
 {
-    public static class ColorCalculator
+    public static partial class ColorCalculator
     {
         /// <summary>
         /// Read once when the class is first used, so a theme switched later does not change this
