@@ -33,7 +33,7 @@ namespace RalnoVan.View
     /// Borderless pop-up that lists the given tab pages as labels in recent order and publishes the
     /// chosen tab when Ctrl is released or a label is clicked.
     /// </summary>
-    public class CtrlTabWidget : Form
+    public partial class CtrlTabWidget : Form
     {
         /// <summary>
         /// Carries the last 1, 2 or 3 key pressed while the widget is open; starts at 3 and is sent

@@ -17,7 +17,7 @@ namespace RalnoVan.View
     /// right-clicks on tab headers.
     /// </summary>
     [ToolboxBitmap(typeof(TabControl))]
-    public class CustomTabControl : TabControl, IHideable
+    public partial class CustomTabControl : TabControl, IHideable
     {
         public override Color BackColor
         {
