@@ -47,6 +47,12 @@ namespace PopupControl
 
         public PopupAnimations HidingAnimation { get; set; }
 
+        /// <summary>The name 038 ChannelBandFilterControl uses for ShowingAnimation.</summary>
+        public PopupAnimations AnimationForShowing { get => ShowingAnimation; set => ShowingAnimation = value; }
+
+        /// <summary>The name 038 ChannelBandFilterControl uses for HidingAnimation.</summary>
+        public PopupAnimations AnimationForClosing { get => HidingAnimation; set => HidingAnimation = value; }
+
         /// <summary>Opens the popup under the given control, left edges aligned.</summary>
         public void Show(Control control)
         {
