@@ -2,7 +2,7 @@ using System.Drawing;
 
 namespace RalnoVan.Filters.Views
 {
-	public class FilterOptions
+	public partial class FilterOptions
 	{
 		public FilterOptions(string displayName)
 		{
