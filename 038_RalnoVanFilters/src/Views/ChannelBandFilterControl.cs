@@ -301,7 +301,7 @@ namespace RalnoVan.Filters.Views
     /// <summary>
     /// Event arguments for the filter query event.
     /// </summary>
-    public class FilterQueryEventArgs : EventArgs
+    public partial class FilterQueryEventArgs : EventArgs
     {
         public bool ItsFilterEnableFlag { get; private set; }
         public string ItsQueryString { get; private set; }
