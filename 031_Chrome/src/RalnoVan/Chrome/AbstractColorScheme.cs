@@ -9,7 +9,7 @@ namespace RalnoVan.Chrome
     /// Base for the color themes: holds every color a theme supplies, with protected setters so
     /// only a theme sets them, plus lazily built WPF brushes for the newer UI layer.
     /// </summary>
-    public class AbstractColorScheme
+    public partial class AbstractColorScheme
     {
         /// <summary>
         /// Backing values for the default line colors; the matching virtual properties below are

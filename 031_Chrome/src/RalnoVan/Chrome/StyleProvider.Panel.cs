@@ -17,6 +17,30 @@ namespace RalnoVan.Chrome
             }
         }
 
+        /// <summary>The name the 038 text filter controls use for PanelScheme.</summary>
+        public PanelColors ColorScheme
+        {
+            get { return PanelScheme; }
+        }
+
+        /// <summary>The name 038 ToggleTextFilterControl uses for PanelScheme.</summary>
+        public PanelColors CurrentColorScheme
+        {
+            get { return PanelScheme; }
+        }
+
+        /// <summary>The display scheme (038 FilterTab and CheckBoxListPopup).</summary>
+        public AbstractColorScheme DefaultColorScheme
+        {
+            get { return ItsDisplayColorScheme; }
+        }
+
+        /// <summary>The display scheme's text colour (038 CheckBoxFilterControl).</summary>
+        public Color PrimaryTextColor
+        {
+            get { return ItsDisplayColorScheme.ItsForeColor; }
+        }
+
         public sealed class PanelColors
         {
             public PanelColors(Color foregroundColor, Color backgroundColor)
@@ -28,6 +52,16 @@ namespace RalnoVan.Chrome
             public Color ForegroundColor { get; private set; }
 
             public Color BackgroundColor { get; private set; }
+
+            public Color Foreground
+            {
+                get { return ForegroundColor; }
+            }
+
+            public Color Background
+            {
+                get { return BackgroundColor; }
+            }
         }
     }
 }
