@@ -34,7 +34,7 @@ namespace RalnoVan.Filters.Views
 		{
 			// The style provider comes from the shared kernel, so construction needs that kernel
 			// to resolve a StyleProvider.
-			this.itsStyleProvider = ((IResolutionRoot)MGKernel.Instance.Kernel).Get<StyleProvider>(Array.Empty<IParameter>());
+			this.itsStyleProvider = ((IResolutionRoot)KernelContainer.Instance.Kernel).Get<StyleProvider>(Array.Empty<IParameter>());
 			this.ResetColorScheme();
 		}
 
@@ -60,7 +60,7 @@ namespace RalnoVan.Filters.Views
 			RegisteredEventHandler<FilterQueryEventArgs> filterRequestEventHandler = FilterRequestEventHandler;
 			// The query carries this control's name, which SetOption sets from the placeholder
 			// text, plus the check box's own name.
-			FilterQueryEventArgs filterQueryEventArgs = new FilterQueryEventArgs(base.Name, val.Name);
+			FilterQueryEventArgs filterQueryEventArgs = new FilterQueryEventArgs(base.Name, val.Checked);
 			filterRequestEventHandler.Raise(this, filterQueryEventArgs);
 		}
 

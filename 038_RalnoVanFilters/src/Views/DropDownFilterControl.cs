@@ -86,7 +86,7 @@ namespace RalnoVan.Filters.Views
 
 		private void InitializeStyleProvider()
 		{
-			_styleProvider = CoreInit.Instance.Kernel.Get<StyleProvider>();
+			_styleProvider = KernelContainer.Instance.Kernel.Get<StyleProvider>();
 			ApplyColorScheme();
 		}
 

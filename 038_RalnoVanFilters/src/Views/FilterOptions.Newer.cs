@@ -29,6 +29,32 @@ namespace RalnoVan.Filters.Views
 			get { return this.ItsDisplayName; }
 		}
 
+		public string DisplayText
+		{
+			get { return this.ItsDisplayName; }
+		}
+
+		public string[] Options
+		{
+			get { return this.ItsOptionList; }
+		}
+
+		/// <summary>
+		/// What a text filter suggests while typing: the option list.
+		/// </summary>
+		public string[] AutoCompleteOptions
+		{
+			get { return this.ItsOptionList; }
+		}
+
+		/// <summary>
+		/// What a text filter searches for, shown in its placeholder: the display name.
+		/// </summary>
+		public string GetDescription()
+		{
+			return this.ItsDisplayName;
+		}
+
 		/// <summary>
 		/// Appends options to the option list, in the order given.
 		/// </summary>

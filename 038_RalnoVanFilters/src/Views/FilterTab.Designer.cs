@@ -8,7 +8,7 @@ using Ninject;
 
 namespace RalnoVan.Filters.Views
 {
-    public sealed class FilterTab : UserControl
+    public sealed partial class FilterTab : UserControl
     {
         /// <summary>
         /// Fired when this tab's close button is clicked.

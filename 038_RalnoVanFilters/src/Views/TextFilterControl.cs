@@ -83,7 +83,7 @@ namespace RalnoVan.Filters.Views
         {
             // The style provider comes from the shared Ninject kernel, so the kernel must be set
             // up before this control is constructed.
-            _styleProvider = DefaultKernel.Instance.Kernel.Get<StyleProvider>();
+            _styleProvider = KernelContainer.Instance.Kernel.Get<StyleProvider>();
             _isPlaceholderCleared = false;
             ResetColorScheme();
         }
@@ -146,7 +146,7 @@ namespace RalnoVan.Filters.Views
 
             // The raw box text is sent, so if Enter is pressed while the placeholder is showing,
             // the placeholder wording itself becomes the query.
-            FilterRequestEventHandler.Raise(this, new FilterQueryEventArgs(_filterTextBox.Text, includeDate: true));
+            FilterRequestEventHandler.Raise(this, new FilterQueryEventArgs(_filterTextBox.Text, isEnable: true));
         }
 
         private void ShowPlaceholder()

@@ -188,7 +188,7 @@ namespace RalnoVan.Filters.Views
             }
             // The second argument is true when the on state is chosen, false when the off state is
             // chosen.
-            FilterRequestEventHandler(this, new FilterEventArgs(_filterTextBox.Text, radioOn.Checked));
+            FilterRequestEventHandler.Raise(this, new FilterQueryEventArgs(_filterTextBox.Text, radioOn.Checked));
         }
         #endregion
     }

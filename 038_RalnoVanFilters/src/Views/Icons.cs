@@ -1,0 +1,12 @@
+using System.Drawing;
+
+namespace RalnoVan.Filters.Views
+{
+    /// <summary>
+    /// Images of the filter controls, not in the first commit: blank placeholders.
+    /// </summary>
+    internal static class Icons
+    {
+        public static Image DropDownArrow => new Bitmap(16, 16);
+    }
+}
