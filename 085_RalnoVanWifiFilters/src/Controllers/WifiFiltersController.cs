@@ -4,6 +4,7 @@ namespace RalnoVan.Wifi.Filters.Controllers {
     using RalnoVan.Filters.Views;
     using RalnoVan.Infrastructure.Events;
     using RalnoVan.WiFi.Enums;
+    using RalnoVan.WiFi.Helpers;
     using RalnoVan.WiFi.Interfaces;
     using RalnoVan.Wifi.Filters.View;
     using System;
@@ -57,13 +58,13 @@ namespace RalnoVan.Wifi.Filters.Controllers {
 
         protected virtual void HookViewEvents()
         {
-            this.view.SecurityControl.FilterRequestEventHandler += this.OnSecurityFilterQuery;
-            this.view.SsidVendorFilterControl.FilterRequestEventHandler += this.OnSsidVendorFilterQuery;
-            ((TextFilterControl)this.view.SignalStrengthControl).FilterRequestEventHandler += this.OnSignalFilterQuery;
-            this.view.MacAddressFilterControl.FilterRequestEventHandler += this.OnMacAddressFilterQuery;
-            this.view.HiddenSsidControl.FilterRequestEventHandler += this.OnHiddenSsidFilterQuery;
-            this.view.ChannelBandFilterControl.FilterRequestEventHandler += this.OnChannelBandFilterQuery;
-            this.view.PhyTypeFilterControl.FilterRequestEventHandler += this.OnPhyTypeFilterQuery;
+            this.view.SecurityControl.FilterRequestEventHandler.ItsEvent += this.OnSecurityFilterQuery;
+            this.view.SsidVendorFilterControl.FilterRequestEventHandler.ItsEvent += this.OnSsidVendorFilterQuery;
+            ((TextFilterControl)this.view.SignalStrengthControl).FilterRequestEventHandler.ItsEvent += this.OnSignalFilterQuery;
+            this.view.MacAddressFilterControl.FilterRequestEventHandler.ItsEvent += this.OnMacAddressFilterQuery;
+            this.view.HiddenSsidControl.FilterRequestEventHandler.ItsEvent += this.OnHiddenSsidFilterQuery;
+            this.view.ChannelBandFilterControl.FilterRequestEventHandler.ItsEvent += this.OnChannelBandFilterQuery;
+            this.view.PhyTypeFilterControl.FilterRequestEventHandler.ItsEvent += this.OnPhyTypeFilterQuery;
         }
 
         private void OnColorSchemeChanged(EventArgs e)
@@ -81,14 +82,14 @@ namespace RalnoVan.Wifi.Filters.Controllers {
                 switch (filterType)
                 {
                     case NetworkFilterType.ChannelBand:
-                        tab.FilterRemovedEventHandler -= this.OnChannelBandTabRemoved;
+                        tab.FilterRemovedEventHandler.ItsEvent -= this.OnChannelBandTabRemoved;
                         break;
                     case NetworkFilterType.Security:
-                        tab.FilterRemovedEventHandler -= this.OnSecurityTabRemoved;
+                        tab.FilterRemovedEventHandler.ItsEvent -= this.OnSecurityTabRemoved;
                         break;
                     case NetworkFilterType.SsidInclude:
                     case NetworkFilterType.SsidExclude:
-                        tab.FilterRemovedEventHandler -= this.OnSsidVendorTabRemoved;
+                        tab.FilterRemovedEventHandler.ItsEvent -= this.OnSsidVendorTabRemoved;
                         break;
                 }
                 FilterTab.Destroy(tab);
@@ -257,7 +258,7 @@ namespace RalnoVan.Wifi.Filters.Controllers {
         private void AddHiddenSsidFilter(string key)
         {
             this.FiltersByType[NetworkFilterType.HiddenSsid].Add(key,
-                group => !string.IsNullOrWhiteSpace(group.Ssid) && !group.Ssid.Equals(StringResources.LookupString(16894)));
+                group => !string.IsNullOrWhiteSpace(group.ItsMembersSsids) && !group.ItsMembersSsids.Equals(StringResources.LookupString(16894)));
         }
 
         private void SetChannelBandFilterControlOptions()
@@ -341,7 +342,7 @@ namespace RalnoVan.Wifi.Filters.Controllers {
             // ToUpper. The predicate is a case-insensitive prefix match, so a partial address such
             // as "00:1A" keeps every group with an access point whose address starts that way.
             source.Add(macAddress.ToUpper(CultureInfo.CurrentCulture),
-                group => group.AccessPoints.Any(accessPoint => accessPoint.MacAddress.ToString().StartsWith(macAddress, StringComparison.CurrentCultureIgnoreCase)));
+                group => group.ItsMembers.Any(accessPoint => accessPoint.ItsBssid.ToString().StartsWith(macAddress, StringComparison.CurrentCultureIgnoreCase)));
             return true;
         }
 
@@ -375,14 +376,14 @@ namespace RalnoVan.Wifi.Filters.Controllers {
             {
                 this.AddPhyTypeFilter(e.FilterInformation);
                 FilterTab tab = FilterTab.Create(e.FilterInformation, true, (int)NetworkFilterType.NetworkType);
-                tab.FilterRemovedEventHandler += this.OnPhyTypeTabRemoved;
+                tab.FilterRemovedEventHandler.ItsEvent += this.OnPhyTypeTabRemoved;
                 this.view.AddTab(tab);
             }
             else
             {
                 this.RemoveFilter(e.FilterInformation, NetworkFilterType.NetworkType);
                 FilterTab tab = this.GetOldFilterTab(e.FilterInformation, this.view.WifiFilterTabs);
-                tab.FilterRemovedEventHandler -= this.OnPhyTypeTabRemoved;
+                tab.FilterRemovedEventHandler.ItsEvent -= this.OnPhyTypeTabRemoved;
                 this.view.RemoveTab(tab);
                 FilterTab.Destroy(tab);
             }
@@ -399,7 +400,7 @@ namespace RalnoVan.Wifi.Filters.Controllers {
             // Add throws ArgumentException if this radio standard is already present. The lookup
             // into phyTypeLookup happens each time the predicate runs, not when it is created.
             this.FiltersByType[NetworkFilterType.NetworkType].Add(phyType,
-                group => group.PhyTypes.Contains(this.phyTypeLookup[phyType]));
+                group => group.ItsPhyTypes.Contains(this.phyTypeLookup[phyType]));
         }
 
         private void OnPhyTypeTabRemoved(object sender, EventArgs e)
@@ -425,14 +426,14 @@ namespace RalnoVan.Wifi.Filters.Controllers {
             {
                 this.AddSecurityFilter(e.FilterInformation);
                 FilterTab tab = FilterTab.Create(e.FilterInformation, true, (int)NetworkFilterType.Security);
-                tab.FilterRemovedEventHandler += this.OnSecurityTabRemoved;
+                tab.FilterRemovedEventHandler.ItsEvent += this.OnSecurityTabRemoved;
                 this.view.AddTab(tab);
             }
             else
             {
                 this.RemoveFilter(e.FilterInformation, NetworkFilterType.Security);
                 FilterTab tab = this.GetOldFilterTab(e.FilterInformation, this.view.WifiFilterTabs);
-                tab.FilterRemovedEventHandler -= this.OnSecurityTabRemoved;
+                tab.FilterRemovedEventHandler.ItsEvent -= this.OnSecurityTabRemoved;
                 this.view.RemoveTab(tab);
                 FilterTab.Destroy(tab);
             }
@@ -444,7 +445,7 @@ namespace RalnoVan.Wifi.Filters.Controllers {
             // The indexer replaces any existing entry under the same key, so re-adding a security
             // type does not throw, unlike the Add used for radio standards.
             this.FiltersByType[NetworkFilterType.Security][security] =
-                group => group.AccessPoints.Any(accessPoint => accessPoint.Security.Contains(security));
+                group => group.ItsMembers.Any(accessPoint => accessPoint.ItsSecurityString.Contains(security));
         }
 
         private void OnSignalFilterQuery(object sender, FilterQueryEventArgs e)
@@ -481,8 +482,8 @@ namespace RalnoVan.Wifi.Filters.Controllers {
             // threshold fails either way. The key is always string.Empty, because only one signal
             // filter exists at a time.
             this.FiltersByType[NetworkFilterType.Rssi].Add(string.Empty, e.IsInclusive
-                ? new Func<INetworkDataGroup, bool>(group => group.MaxRssi.GetValueOrDefault() > threshold)
-                : new Func<INetworkDataGroup, bool>(group => group.MaxRssi.GetValueOrDefault() < threshold));
+                ? new Func<INetworkDataGroup, bool>(group => group.ItsSignal > threshold)
+                : new Func<INetworkDataGroup, bool>(group => group.ItsSignal < threshold));
 
             string filterText = string.Format(StringResources.LookupString(16995),
                 Resources.Strings.TextSignal,
@@ -491,7 +492,7 @@ namespace RalnoVan.Wifi.Filters.Controllers {
                 Resources.Strings.TextDbm);
 
             this.signalTab = FilterTab.Create(filterText, e.IsInclusive, (int)NetworkFilterType.Rssi);
-            this.signalTab.FilterRemovedEventHandler += this.OnSignalTabRemoved;
+            this.signalTab.FilterRemovedEventHandler.ItsEvent += this.OnSignalTabRemoved;
             this.view.AddTab(this.signalTab);
             this.NotifyFiltersUpdated();
         }
@@ -514,7 +515,7 @@ namespace RalnoVan.Wifi.Filters.Controllers {
             {
                 // Unhooked first so this controller no longer gets removal notice from a tab it is
                 // discarding.
-                this.signalTab.FilterRemovedEventHandler -= this.OnSignalTabRemoved;
+                this.signalTab.FilterRemovedEventHandler.ItsEvent -= this.OnSignalTabRemoved;
                 this.view.RemoveTab(this.signalTab);
                 FilterTab.Destroy(this.signalTab);
             }
@@ -546,13 +547,13 @@ namespace RalnoVan.Wifi.Filters.Controllers {
             {
                 // With no access points, Any is false, so the group is dropped by an include
                 // filter. All is true, so the same group passes an exclude filter.
-                source.Add(key, group => group.AccessPoints.Any(accessPoint => ContainsText(accessPoint, text)));
+                source.Add(key, group => group.ItsMembers.Any(accessPoint => ContainsText(accessPoint, text)));
             }
             else
             {
                 // Excluded only when neither the SSID nor the vendor of any access point contains
                 // the text, ignoring case.
-                source.Add(key, group => group.AccessPoints.All(accessPoint => ExcludesText(accessPoint, text)));
+                source.Add(key, group => group.ItsMembers.All(accessPoint => ExcludesText(accessPoint, text)));
             }
 
             this.AddFilterTab(e.FilterInformation, e.IsInclusive, (int)filterType, this.OnSsidVendorTabRemoved);
@@ -562,29 +563,29 @@ namespace RalnoVan.Wifi.Filters.Controllers {
         private static bool ContainsText(IAccessPoint accessPoint, string text)
         {
             CompareInfo compareInfo = CultureInfo.CurrentCulture.CompareInfo;
-            if (!string.IsNullOrEmpty(accessPoint.Ssid) && compareInfo.IndexOf(accessPoint.Ssid, text, CompareOptions.IgnoreCase) >= 0)
+            if (!string.IsNullOrEmpty(accessPoint.ItsSsid) && compareInfo.IndexOf(accessPoint.ItsSsid, text, CompareOptions.IgnoreCase) >= 0)
             {
                 return true;
             }
-            if (string.IsNullOrEmpty(accessPoint.Vendor))
+            if (string.IsNullOrEmpty(accessPoint.ItsVendorName))
             {
                 return false;
             }
-            return compareInfo.IndexOf(accessPoint.Vendor, text, CompareOptions.IgnoreCase) >= 0;
+            return compareInfo.IndexOf(accessPoint.ItsVendorName, text, CompareOptions.IgnoreCase) >= 0;
         }
 
         private static bool ExcludesText(IAccessPoint accessPoint, string text)
         {
             CompareInfo compareInfo = CultureInfo.CurrentCulture.CompareInfo;
-            if (accessPoint.Ssid != null && compareInfo.IndexOf(accessPoint.Ssid, text, CompareOptions.IgnoreCase) >= 0)
+            if (accessPoint.ItsSsid != null && compareInfo.IndexOf(accessPoint.ItsSsid, text, CompareOptions.IgnoreCase) >= 0)
             {
                 return false;
             }
-            if (accessPoint.Vendor == null)
+            if (accessPoint.ItsVendorName == null)
             {
                 return true;
             }
-            return compareInfo.IndexOf(accessPoint.Vendor, text, CompareOptions.IgnoreCase) < 0;
+            return compareInfo.IndexOf(accessPoint.ItsVendorName, text, CompareOptions.IgnoreCase) < 0;
         }
 
         protected virtual void ClearSSIDVendorFilterControlText()
@@ -608,7 +609,7 @@ namespace RalnoVan.Wifi.Filters.Controllers {
         {
             if (this.channelBandTab != null)
             {
-                this.channelBandTab.FilterRemovedEventHandler -= this.OnChannelBandTabRemoved;
+                this.channelBandTab.FilterRemovedEventHandler.ItsEvent -= this.OnChannelBandTabRemoved;
                 this.view.RemoveTab(this.channelBandTab);
                 FilterTab.Destroy(this.channelBandTab);
             }
@@ -629,7 +630,7 @@ namespace RalnoVan.Wifi.Filters.Controllers {
             // The tab is kept in channelBandTab so the next selection or its removal can find it.
             this.channelBandTab = this.AddFilterTab(filterText, true, (int)NetworkFilterType.ChannelBand, this.OnChannelBandTabRemoved);
             // HasFlag means a group spanning several bands matches each of them.
-            this.FiltersByType[NetworkFilterType.ChannelBand].Add(filterText, group => group.ChannelBand.HasFlag(band));
+            this.FiltersByType[NetworkFilterType.ChannelBand].Add(filterText, group => group.IsInChannelBand(band));
             this.SetChannelBandFilterControlText(filterText);
             this.NotifyFiltersUpdated();
         }
@@ -638,14 +639,14 @@ namespace RalnoVan.Wifi.Filters.Controllers {
         {
             FilterTab tab = FilterTab.Create(filterText, isInclusive, filterType);
             // The tab is returned so callers that track a single tab can keep it.
-            tab.FilterRemovedEventHandler += tabRemovedEventHandler;
+            tab.FilterRemovedEventHandler.ItsEvent += tabRemovedEventHandler;
             this.view.AddTab(tab);
             return tab;
         }
 
         protected virtual void RemoveFilterTab(FilterTab tab, EventHandler<EventArgs> tabRemovedEventHandler)
         {
-            tab.FilterRemovedEventHandler -= tabRemovedEventHandler;
+            tab.FilterRemovedEventHandler.ItsEvent -= tabRemovedEventHandler;
             // Only unhooks and detaches. The caller decides whether to destroy the tab.
             this.view.RemoveTab(tab);
         }
@@ -707,14 +708,14 @@ namespace RalnoVan.Wifi.Filters.Controllers {
 
         private void UnsubscribeEvents()
         {
-            this.view.SecurityControl.FilterRequestEventHandler -= this.OnSecurityFilterQuery;
-            this.view.ChannelBandFilterControl.FilterRequestEventHandler -= this.OnChannelBandFilterQuery;
+            this.view.SecurityControl.FilterRequestEventHandler.ItsEvent -= this.OnSecurityFilterQuery;
+            this.view.ChannelBandFilterControl.FilterRequestEventHandler.ItsEvent -= this.OnChannelBandFilterQuery;
             this.eventAggregator.GetEvent<CurrentSsidVendorListUpdatedEvent>().Unsubscribe(this.OnSsidVendorListUpdated);
             this.RemoveFilterTabHandlers(this.view.WifiFilterTabs);
             this.eventAggregator.GetEvent<ColorSchemeChangedEvent>().Unsubscribe(this.OnColorSchemeChanged);
-            this.view.SsidVendorFilterControl.FilterRequestEventHandler -= this.OnSsidVendorFilterQuery;
-            ((TextFilterControl)this.view.SignalStrengthControl).FilterRequestEventHandler -= this.OnSignalFilterQuery;
-            this.view.HiddenSsidControl.FilterRequestEventHandler -= this.OnHiddenSsidFilterQuery;
+            this.view.SsidVendorFilterControl.FilterRequestEventHandler.ItsEvent -= this.OnSsidVendorFilterQuery;
+            ((TextFilterControl)this.view.SignalStrengthControl).FilterRequestEventHandler.ItsEvent -= this.OnSignalFilterQuery;
+            this.view.HiddenSsidControl.FilterRequestEventHandler.ItsEvent -= this.OnHiddenSsidFilterQuery;
         }
 
         /// <summary>
