@@ -3,13 +3,29 @@ using System.Drawing;
 namespace RalnoVan.Chrome
 {
     /// <summary>
-    /// The names the 038 filter views (FilterTab, CheckBoxListPopup) read a scheme's colours by.
+    /// The names the 038 filter views (FilterTab, CheckBoxListPopup) read a scheme's colours by
+    /// (also through StyleProvider.ColorScheme: TextFilterControl, DropDownFilterControl).
     /// </summary>
     public partial class AbstractColorScheme
     {
         public Color BackgroundColor
         {
             get { return ItsBackColor; }
+        }
+
+        public Color ForegroundColor
+        {
+            get { return ItsForeColor; }
+        }
+
+        public Color Background
+        {
+            get { return ItsBackColor; }
+        }
+
+        public Color Foreground
+        {
+            get { return ItsForeColor; }
         }
 
         public Color TextColor

@@ -17,12 +17,6 @@ namespace RalnoVan.Chrome
             }
         }
 
-        /// <summary>The name the 038 text filter controls use for PanelScheme.</summary>
-        public PanelColors ColorScheme
-        {
-            get { return PanelScheme; }
-        }
-
         /// <summary>The name 038 ToggleTextFilterControl uses for PanelScheme.</summary>
         public PanelColors CurrentColorScheme
         {
@@ -52,16 +46,6 @@ namespace RalnoVan.Chrome
             public Color ForegroundColor { get; private set; }
 
             public Color BackgroundColor { get; private set; }
-
-            public Color Foreground
-            {
-                get { return ForegroundColor; }
-            }
-
-            public Color Background
-            {
-                get { return BackgroundColor; }
-            }
         }
     }
 }
