@@ -6,6 +6,7 @@ using System.Device.Location;
 using System.Linq;
 using System.Threading;
 using Ninject;
+using RalnoVan.Diagnostics;
 using RalnoVan.Diagnostics.IoC;
 using RalnoVan.Diagnostics.Thread;
 using RalnoVan.Infrastructure.Events;
@@ -29,6 +30,8 @@ using RalnoVan.Event;
 
 namespace RalnoVan.Controller
 {
+    using Settings = RalnoVan.Properties.Settings;
+
     public class WifiController : IDisposable
     {
         #region Fields
@@ -332,7 +335,7 @@ namespace RalnoVan.Controller
 
         #endregion Public Methods
 
-        private void OnActiveSessionChanged(DataWindowDataEventArgs<IDataElement> args)
+        private void OnActiveSessionChanged(RalnoVan.Model.DataWindowDataEventArgs<IDataElement> args)
         {
             if (args == null)
             {
