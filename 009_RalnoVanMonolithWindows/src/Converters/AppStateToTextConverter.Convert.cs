@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using RalnoVan.Monolith.Windows.Enums;
 
 namespace RalnoVan.Monolith.Windows.Converters
 {
@@ -21,18 +20,7 @@ namespace RalnoVan.Monolith.Windows.Converters
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            if (!(value is TonicAppState))
-                return null;
-
-            switch ((TonicAppState)value)
-            {
-                case TonicAppState.HasData:
-                    return _hasData;
-                case TonicAppState.NoAdapters:
-                    return _noAdaptors;
-                default:
-                    return _scanning;
-            }
+            return AppStateChoice.Of(value, _hasData, _noAdaptors, _scanning, null);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

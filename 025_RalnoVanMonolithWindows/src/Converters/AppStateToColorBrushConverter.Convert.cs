@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using RalnoVan.Monolith.Windows.Enums;
 
 namespace RalnoVan.Monolith.Windows.Converters
 {
@@ -11,18 +10,7 @@ namespace RalnoVan.Monolith.Windows.Converters
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            if (!(value is TonicAppState))
-                return ItsProcessingBrush;
-
-            switch ((TonicAppState)value)
-            {
-                case TonicAppState.HasData:
-                    return ItsSuccessBrush;
-                case TonicAppState.NoAdapters:
-                    return ItsFailureBrush;
-                default:
-                    return ItsProcessingBrush;
-            }
+            return AppStateChoice.Of(value, ItsSuccessBrush, ItsFailureBrush, ItsProcessingBrush, ItsProcessingBrush);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
