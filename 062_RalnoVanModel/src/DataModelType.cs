@@ -58,6 +58,17 @@ namespace RalnoVan.Model
         /// <summary>
         /// No data model: a file that cannot be opened.
         /// </summary>
-        None = 7
+        None = 7,
+
+        /// <summary>
+        /// A data window that only shows (views) the data of a model; the Wi-Fi controller refreshes its table
+        /// from the active session only while the provider's window is of this type.
+        /// </summary>
+        View = 8,
+
+        /// <summary>
+        /// A playback source read from an older file of the suite; the Wi-Fi table allows no alias editing for it.
+        /// </summary>
+        OldRalnoVanFile = 9
     }
 }

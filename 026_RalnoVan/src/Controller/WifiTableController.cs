@@ -20,6 +20,7 @@ using System.Windows.Data;
 using System;
 
 namespace RalnoVan.Controller {
+   using Settings = RalnoVan.Properties.Settings;
    /// <summary>
    /// Keeps one table of rows that shows either the network-name rows or the radio rows, depending
    /// on the selected group type.

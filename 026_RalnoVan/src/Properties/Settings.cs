@@ -1,6 +1,7 @@
 // The settings of the spectrum program's core (026) that its classes read, with the defaults the
 // suite's other settings file (004 Settings.Designer.cs) gives the same names; SweepsInClassifySweepCollection
-// and CheckedWifi have no default there (100 sweeps; no checked networks); the overview's
+// and CheckedWifi have no default there (100 sweeps; no checked networks), nor the Wi-Fi table's saved sort
+// (_wifiTableSortProperty/_wifiTableSortDirection: none, ascending); the overview's
 // DensityDisplayUtilization and DisplayNetworksData take 004's DensityDisplayDensity and DensityDisplayNetworks defaults.
 namespace RalnoVan.Properties
 {
@@ -324,6 +325,30 @@ namespace RalnoVan.Properties
 			set
 			{
 				this["ShowMaxTraceOverlay"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("")]
+		public string _wifiTableSortProperty
+		{
+			get
+			{
+				return (string)this["_wifiTableSortProperty"];
+			}
+			set
+			{
+				this["_wifiTableSortProperty"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("Ascending")]
+		public global::System.ComponentModel.ListSortDirection _wifiTableSortDirection
+		{
+			get
+			{
+				return (global::System.ComponentModel.ListSortDirection)this["_wifiTableSortDirection"];
+			}
+			set
+			{
+				this["_wifiTableSortDirection"] = value;
 			}
 		}
 	}
