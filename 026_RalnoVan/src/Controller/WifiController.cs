@@ -32,7 +32,7 @@ namespace RalnoVan.Controller
 {
     using Settings = RalnoVan.Properties.Settings;
 
-    public class WifiController : IDisposable
+    public partial class WifiController : IDisposable
     {
         #region Fields
 
