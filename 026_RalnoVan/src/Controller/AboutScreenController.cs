@@ -19,7 +19,7 @@ namespace RalnoVan.Controller
     /// Builds the About dialog data once, in the constructor. Licence details are applied before
     /// user details, so a signed-in user's email overwrites the licensee line.
     /// </summary>
-    public class AboutScreenController
+    public partial class AboutScreenController
     {
         #region Fields and Properties
 

@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using RalnoVan.Model.Interface;
+using RalnoVan.SweepDeviceBase.Models;
 using RalnoVan.View;
 
 namespace RalnoVan.Controller
@@ -71,6 +72,16 @@ namespace RalnoVan.Controller
             {
                 _primarySessionNameBar.ItsSessionName = session.ItsName;
             }
+        }
+
+        /// <summary>
+        /// The sweep-device session the chart shows: the data model's active session (null while there is
+        /// none). The model holds one active session whatever the number of devices, so isSingleDevice does
+        /// not change which session it is.
+        /// </summary>
+        public SweepDeviceSessionInfo GetActiveSessionInfo(bool isSingleDevice)
+        {
+            return ItsDataModel?.ItsActiveSession as SweepDeviceSessionInfo;
         }
 
         /// <summary>
