@@ -29,5 +29,15 @@ namespace RalnoVan.Event
         public bool ItsInBoundsFlag { get; set; }
 
         public bool ItsSelectedFlag { get; set; }
+
+        /// <summary>
+        /// The category index the identifier was edited to.
+        /// </summary>
+        public int ItsCategoryId { get; set; }
+
+        /// <summary>
+        /// Whether the modifier key was held when the block was clicked.
+        /// </summary>
+        public bool ItsControlKeyFlag { get; set; }
     }
 }
