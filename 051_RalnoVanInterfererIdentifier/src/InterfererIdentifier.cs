@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using RalnoVan.Logging;
+using RalnoVan.Diagnostics;
 using RalnoVan.InterfererIdentifier.Model;
 
 namespace RalnoVan.InterfererIdentifier
