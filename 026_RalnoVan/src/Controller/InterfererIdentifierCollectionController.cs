@@ -19,6 +19,7 @@ namespace RalnoVan.Controller
     using System.Linq;
     using System.Text;
     using System.Windows.Forms;
+    using Device = RalnoVan.InterfererIdentifier.Device;
 
     /// <summary>
     /// A controller object that handles the creation and storage of custom interferer identifiers.
