@@ -87,7 +87,7 @@ internal static class InstanceHolder092 { public static OuiUpdaterWindow dyx() {
 
 internal static class Holder001 { public static DependencyInjection GetInstance() { return DependencyInjection.Instance; } }
 
-internal static class Holder002 { public static IKernel GetKernel(DependencyInjection dependencyInjection) { return dependencyInjection.ItsKernel; } }
+internal static partial class Holder002 { public static IKernel GetKernel(DependencyInjection dependencyInjection) { return dependencyInjection.ItsKernel; } }
 
 internal static class Holder096 { public static bool ToBoolean(string value) { return Convert.ToBoolean(value); } }
 
