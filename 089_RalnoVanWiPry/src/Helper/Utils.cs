@@ -6,7 +6,7 @@ namespace RalnoVan.WiPry.Helper
     /// <summary>
     /// Helper utility functions.
     /// </summary>
-    public static class Utils
+    public static partial class Utils
     {
         /// <summary>
         /// One million.

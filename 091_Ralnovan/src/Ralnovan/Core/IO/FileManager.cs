@@ -34,5 +34,18 @@ namespace RalnoVan.Core.IO
         {
             RemoveFile(file);
         }
+
+        /// <summary>
+        /// Moves a file to a new path, replacing a file already there.
+        /// </summary>
+        public static void MoveFile(string sourcePath, string destinationPath)
+        {
+            if (File.Exists(destinationPath))
+            {
+                File.Delete(destinationPath);
+            }
+
+            File.Move(sourcePath, destinationPath);
+        }
     }
 }

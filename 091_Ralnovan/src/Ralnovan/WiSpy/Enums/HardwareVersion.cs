@@ -73,6 +73,21 @@ namespace RalnoVan.WiSpy.Enums
         // Names the 066 graphs use: the same model spelled differently, and (declared nowhere) the
         // hardware whose stored sweeps start with unused bytes, a value of its own
         WiSpyDbx3 = WiSpyDBx3,
-        MetaBypass = 42
+        MetaBypass = 42,
+
+        // Names the hardware configuration (026 HardwareConfig) uses. VHW13/VHW14 are hardware
+        // versions 13 and 14, the WiPry-family models (the controller gives them the WiPry minimum
+        // span; 089 lists Lucid beside Clarity); WiSpyNone is the "no hardware" value; the two
+        // models whose dwell time cannot be set are named nowhere else, so they get values of their own
+        VHW13 = WiPryClarity,
+        VHW14 = WiSpyLucid,
+        WiSpyNone = None,
+        WiSpydBm = 43,
+        WiSpydBJ = 44,
+
+        // The two WiPry models the hardware info window reads a silicon id from; which of the models
+        // above (if any) each names cannot be read, so they get values of their own
+        Wipry5x = 45,
+        WipryReloaded = 46
     }
 }
