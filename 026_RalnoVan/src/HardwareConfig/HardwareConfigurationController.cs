@@ -17,7 +17,7 @@ using HardwareVersion = RalnoVan.WiSpy.Enums.HardwareVersion;
 
 namespace RalnoVan.HardwareConfig
 {
-    public class HardwareConfigurationController : IReportable
+    public partial class HardwareConfigurationController : IReportable
     {
         private HardwareConfigurationView myView;
 
@@ -290,7 +290,7 @@ namespace RalnoVan.HardwareConfig
                         // On VHW13/VHW14 a stored dwell of zero is replaced by a value derived
                         // from the filter bandwidth: the delay for that bandwidth, divided by 10
                         // and rounded. Other hardware keeps a zero dwell as it is.
-                        itsDwellTime = (decimal)Math.Round((double)(Utils.GetDelayMicroSecondForFilterBandwidth((float)this.myWorkingConfiguration.ItsFilterBwHz) / 10f));
+                        itsDwellTime = (decimal)Math.Round((double)(WiPry.Helper.Utils.GetDelayMicroSecondForFilterBandwidth((float)this.myWorkingConfiguration.ItsFilterBwHz) / 10f));
                     }
                 }
                 this.ItsDwellTime = itsDwellTime;
@@ -853,7 +853,7 @@ namespace RalnoVan.HardwareConfig
         private void InitializeReportData()
         {
             string userDescription = RalnoVan.Resources.Properties.Resources.HardwareTableDefaultDescription;
-            string itsUserDescription = Settings.Default.HardwareConfigurationUserDescription;
+            string itsUserDescription = Properties.Settings.Default.HardwareConfigurationUserDescription;
             DateTime minValue = DateTime.MinValue;
             string str = minValue.ToLongTimeString();
             if (DataWindowProvider.ItsDataWindow != null)
@@ -973,7 +973,7 @@ namespace RalnoVan.HardwareConfig
         {
             // The description is written to the user settings as well, so it becomes the default
             // the next time report data is initialized.
-            Settings.Default.HardwareConfigurationUserDescription = userDescription;
+            Properties.Settings.Default.HardwareConfigurationUserDescription = userDescription;
             this.ItsReportData.ItsUserDescription = userDescription;
         }
     }

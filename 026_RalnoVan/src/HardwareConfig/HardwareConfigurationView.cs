@@ -27,6 +27,9 @@ using DeviceManagerEventArgs = RalnoVan.SweepDeviceBase.Events.DeviceManagerEven
 using RalnoVan.WiSpy.Configs;
 using RalnoVan.WiSpy.Interfaces;
 using Ninject;
+using File = System.IO.File;
+using FileManager = RalnoVan.Core.IO.FileManager;
+using ISweepSettings = RalnoVan.Local.SweepDevice.Interface.ISweepSettings;
 
 namespace RalnoVan.HardwareConfig
 {

@@ -4,7 +4,13 @@ namespace RalnoVan.Properties
 {
 	internal static class Resources
 	{
+		/// <summary>A calibration line: its key, then the gain (dB) and the offset (dBm) it is given.</summary>
+		internal static string CalibrationDataFormat => nameof(CalibrationDataFormat) + " {0} {1}";
+
 		internal static string FAST_FORWARD_BUTTON => nameof(FAST_FORWARD_BUTTON);
+
+		/// <summary>A row of the hardware info window: the value alone (no text of its own to hide).</summary>
+		internal static string HardwareInfoWindowValueFormat => "{0}";
 
 		internal static string PAUSE_BUTTON => nameof(PAUSE_BUTTON);
 

@@ -87,6 +87,18 @@ namespace RalnoVan.Properties
 				this["DensityDisplayTransmitters"] = value;
 			}
 		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("")]
+		public string HardwareConfigurationUserDescription
+		{
+			get
+			{
+				return (string)this["HardwareConfigurationUserDescription"];
+			}
+			set
+			{
+				this["HardwareConfigurationUserDescription"] = value;
+			}
+		}
 		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("0")]
 		public int HeaderCheckboxCheckState
 		{
