@@ -56,5 +56,15 @@ namespace RalnoVan.WiFi.Models
     /// Share (0 to 1) of the channel's airtime in use, as the access point reports it; null when it does not say.
     /// </summary>
     public double? ItsChannelUtilization { get; set; }
+    /// <summary>
+    /// The highest HT MCS index the access point supports, written as the per-stream index 0-7
+    /// (index mod 8); 0 when it lists none. E.g. 23 gives 7.
+    /// </summary>
+    public uint ItsAcStyleMcsIndex { get { return ItsMcsIndices == null || ItsMcsIndices.Count == 0 ? 0u : (uint)(ItsMcsIndices.Max() % 8); } }
+    /// <summary>
+    /// The spatial streams the highest HT MCS index implies (index / 8 + 1); 0 when it lists none.
+    /// E.g. 23 gives 3.
+    /// </summary>
+    public uint ItsStreamCount { get { return ItsMcsIndices == null || ItsMcsIndices.Count == 0 ? 0u : (uint)(ItsMcsIndices.Max() / 8 + 1); } }
   }
 }

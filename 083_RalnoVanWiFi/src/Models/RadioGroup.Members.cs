@@ -19,6 +19,11 @@ namespace RalnoVan.WiFi.Models
     /// </summary>
     public IEnumerable<IAccessPoint> AccessPoints { get { return ItsMembers; } }
 
+    /// <summary>
+    /// The channel the radio's members are heard on (the lowest of them; 0 with no members).
+    /// </summary>
+    public uint ItsPrimaryChannel { get { return ItsChannelList.Count > 0 ? ItsChannelList.Min : 0; } }
+
     public override void SetHarmonyInfo(IList<INetworkDataGroup> data)
     {
       SetHarmonyInfoFromChannels(data);
