@@ -9,5 +9,11 @@ namespace RalnoVan.Provisioning.Models
     {
         [CanBeNull]
         public string ItsAccessGroupName { get; set; }
+
+        /// <summary>
+        /// What the subscription entitles the team to; null grants nothing.
+        /// </summary>
+        [CanBeNull]
+        public Entitlements ItsEntitlements { get; set; }
     }
 }

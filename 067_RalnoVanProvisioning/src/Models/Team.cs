@@ -25,5 +25,10 @@ namespace RalnoVan.Provisioning.Models
         {
             return ItsOrganizationId;
         }
+
+        /// <summary>
+        /// The name the snapshot session reads <see cref="GetId"/> by.
+        /// </summary>
+        public uint ItsId => GetId();
     }
 }

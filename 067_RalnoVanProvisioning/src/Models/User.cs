@@ -75,5 +75,18 @@ namespace RalnoVan.Provisioning.Models
         {
             return ItsToken;
         }
+
+        /// <summary>
+        /// The credential the site-snapshot calls send for this user (its token); null for a guest.
+        /// </summary>
+        [CanBeNull]
+        public string ItsLambdaPayload => ItsToken;
+
+        /// <summary>
+        /// True only for a signed-in, paid user whose selected team's subscription holds a
+        /// snapshot entitlement; a guest or a team without one never has the location service.
+        /// </summary>
+        public bool IsLocationServiceEnabled =>
+            ItsAuthenticatedFlag && ItsPaidUserFlag && ItsSelectedTeam?.ItsSubscription?.ItsEntitlements?.ItsSnapShotEntitlement != null;
     }
 }
