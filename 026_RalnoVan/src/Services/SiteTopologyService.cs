@@ -7,8 +7,6 @@ using RalnoVan.Controller;
 using RalnoVan.Event;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Interface;
-using RalnoVan.UiProviders;
-using RalnoVan.UiProviders.Events;
 using RalnoVan.View;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;

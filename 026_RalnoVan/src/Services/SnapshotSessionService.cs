@@ -5,6 +5,7 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Local.Cloud.Models;
 using RalnoVan.Local.Cloud.Interfaces;
 using RalnoVan.Provisioning.Models;
+using RalnoVan.View;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;
 using Newtonsoft.Json;

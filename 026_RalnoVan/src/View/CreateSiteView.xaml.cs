@@ -3,7 +3,6 @@ namespace RalnoVan.View
 	using RalnoVan.Chrome;
 	using RalnoVan.WiFi.Interfaces;
 	using RalnoVan.ViewModel;
-	using RalnoVan.ViewModel.AccessPointCards;
 	using Ninject;
 	using Ninject.Parameters;
 	using Ninject.Syntax;

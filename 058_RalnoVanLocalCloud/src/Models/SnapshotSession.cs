@@ -2,7 +2,6 @@ using RalnoVan.Infrastructure.Helpers;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-using NetworkTopologyAccessPoint = RalnoVan.Inssider.Cloud.Models.NetworkTopologyAccessPoint;
 
 namespace RalnoVan.Local.Cloud.Models
 {
