@@ -86,7 +86,7 @@ namespace Chanalyzer
             reportMenuItem = new ToolStripMenuItem();
             devicePanel = new Panel();
             headerPanel = new Panel();
-            splitContainer = new SplitContainer();
+            splitContainer = new RalnoVan.View.GripSplitContainer();
             tabControl = SharedHolder561.dot(eventAggregator);
             contentPanel = new Panel();
             sessionNameBar = SharedHolder562.dov();
@@ -131,7 +131,7 @@ namespace Chanalyzer
             chartElementHost.Name = SharedHolder233.cpm();
 
             summaryHost.Dock = DockStyle.Fill;
-            summaryHost.Child = GetChannelTableView();
+            summaryHost.Child = new WindowsFormsHost { Child = GetChannelTableView() };
             summaryHost.Name = SharedHolder235.cpq();
 
             graphHost.Dock = DockStyle.Fill;

@@ -97,5 +97,20 @@ namespace Chanalyzer
         {
             UpdatePanelVisibility();
         }
+
+        /// <summary>
+        /// Sets the device views up for the sweep devices listed now: the hardware toolbar, the compare
+        /// menu and the device menu follow the list, as they do when the list changes.
+        /// </summary>
+        private void InitializeDeviceViews()
+        {
+            OnSweepDevicesChanged(GetSweepDeviceManager().Devices);
+        }
+
+        /// <summary>Lays the menus out for the state restored from the settings, as a layout change does.</summary>
+        private void HandleLayoutCommand()
+        {
+            OnLayoutChanged(EventArgs.Empty);
+        }
     }
 }

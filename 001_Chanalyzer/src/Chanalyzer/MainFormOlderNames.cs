@@ -116,4 +116,10 @@ internal static class MainFormOlderNames
         /// <summary>Works the outline out again from the sweeps held now.</summary>
         public void Refresh() => controller.CalculateOutlines();
     }
+
+    extension(InterfererIdentifierCollectionController controller)
+    {
+        /// <summary>Builds the interferer identifier blocks again from the identifiers held now.</summary>
+        public void Refresh() => controller.RebuildInterfererIdentifiers();
+    }
 }

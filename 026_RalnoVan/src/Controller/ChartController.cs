@@ -25,6 +25,7 @@ namespace RalnoVan.Controller
         private Control _primaryView;
         private Control _secondaryView;
         private Control _sessionManagerView;
+        private bool _receiverSelected;
 
         /// <summary>The data model whose sessions the chart shows.</summary>
         public IDataModel ItsDataModel { get; private set; }
@@ -127,6 +128,22 @@ namespace RalnoVan.Controller
 
             _primaryView?.Invalidate();
             _secondaryView?.Invalidate();
+        }
+
+        /// <summary>
+        /// Whether the chart shows the air-monitor receiver rather than a device's config (the device
+        /// menu then checks the receiver entry). Nothing in the program selects the receiver yet, so it
+        /// stays false until <see cref="SelectReceiver"/> is called.
+        /// </summary>
+        public bool IsReceiverSelected()
+        {
+            return _receiverSelected;
+        }
+
+        /// <summary>Selects (or deselects) the air-monitor receiver as what the chart shows.</summary>
+        public void SelectReceiver(bool selected)
+        {
+            _receiverSelected = selected;
         }
 
         private static void SetVisible(Control control, bool visible)

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using RalnoVan.WiSpy.Interfaces;
+using RalnoVan.WiSpy.Models;
 using RalnoVan.Local.SweepDevice.Models;
+using RalnoVan.SweepDeviceBase.Models;
 
 namespace RalnoVan.Local.SweepDevice.Services
 {
@@ -101,6 +103,78 @@ namespace RalnoVan.Local.SweepDevice.Services
             foreach (SweepLogger logger in ItsSweepLoggers.Where(logger => logger.ItsSweepDeviceSessionInfo != null))
             {
                 logger.ItsSweepDeviceSessionInfo.ItsEndTime = DateTime.Now;
+            }
+        }
+        /// <summary>
+        /// The preset configs the listed devices offer, keyed by config name (the first device's config
+        /// where two devices offer one name).
+        /// </summary>
+        public SweepDeviceLibrary DeviceLibrary => new SweepDeviceLibrary(Devices);
+
+        /// <summary>
+        /// Stops every logger and drops the listed devices and their loggers (the analyzer is reset);
+        /// a rescan lists the connected devices again.
+        /// </summary>
+        public void Clear()
+        {
+            // Stopped before they leave the dictionary, as a removed device's logger is.
+            ItsSweepLoggers.ToList().ForEach(logger => logger.Stop());
+            lock (_loggerDictionary)
+            {
+                _loggerDictionary.Clear();
+                _devices.Clear();
+                _activeSweepLoggerIndex = -1;
+            }
+
+            PublishDeviceList();
+        }
+
+        /// <summary>
+        /// Brings the list in step with what the device monitors enumerate now: a listed device no
+        /// monitor enumerates is removed, an enumerated device not listed is added (with its logger).
+        /// </summary>
+        public void RescanDevices()
+        {
+            List<ISweepDevice> enumerated = (_deviceMonitors ?? Enumerable.Empty<IDeviceMonitor<ISweepDevice>>())
+                .SelectMany(monitor => monitor.ItsEnumeratedDevices ?? new List<ISweepDevice>())
+                .Distinct()
+                .ToList();
+            List<ISweepDevice> listed = Devices;
+            foreach (ISweepDevice device in listed.Except(enumerated))
+            {
+                OnDeviceRemoved(this, new EventPayload<ISweepDevice>(device));
+            }
+
+            foreach (ISweepDevice device in enumerated.Except(listed))
+            {
+                OnDeviceAdded(this, new EventPayload<ISweepDevice>(device));
+            }
+        }
+
+        /// <summary>
+        /// Makes active the logger that recorded the first of the sessions (the same session, else the
+        /// device with the session's serial number); sessions no listed logger recorded change nothing.
+        /// </summary>
+        public void SetDevices(IEnumerable<SweepDeviceSessionInfo> sessions)
+        {
+            SweepDeviceSessionInfo session = sessions?.FirstOrDefault();
+            if (session == null)
+            {
+                return;
+            }
+
+            List<SweepLogger> loggers = ItsSweepLoggers.ToList();
+            int index = loggers.FindIndex(logger => logger.ItsSweepDeviceSessionInfo != null
+                                                    && logger.ItsSweepDeviceSessionInfo.ItsKey == session.ItsKey);
+            if (index < 0 && !string.IsNullOrEmpty(session.ItsSerialNumber))
+            {
+                index = loggers.FindIndex(logger => logger.ItsSweepDevice != null
+                                                    && logger.ItsSweepDevice.ItsDeviceIdentifier.ItsSerialNumber == session.ItsSerialNumber);
+            }
+
+            if (index >= 0)
+            {
+                _activeSweepLoggerIndex = index;
             }
         }
     }

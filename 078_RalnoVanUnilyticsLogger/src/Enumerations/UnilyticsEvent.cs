@@ -7,6 +7,9 @@ namespace RalnoVan.UnilyticsLogger.Enumerations
     public enum UnilyticsEvent
     {
         /// <summary>The Wi-Fi adapter is first seen connected to an access point (060 ChanalyzerWiFiDataDirector).</summary>
-        CONNECTED
+        CONNECTED,
+
+        /// <summary>The product started (001 MainForm's start-up work, through <see cref="RalnoVan.UnilyticsLogger.UnilyticsLogger"/>).</summary>
+        PRODUCT_STARTED
     }
 }
