@@ -250,5 +250,37 @@ namespace RalnoVan.Tests.Spectrum
 			Assert.False(fed.ItsRunningFlag);
 			Assert.False(idle.ItsRunningFlag);
 		}
+		[Fact]
+		public void PlayingASessionActivatesItsAnalyzerAndAClearedListComesBackOnARescan()
+		{
+			_bus.Attach("usb-3-2", Vid, 0x2400, (ushort)Usage.VendorGeneric, "First");
+			_bus.Attach("usb-3-3", Vid, 0x2400, (ushort)Usage.VendorGeneric, "Second");
+			_manager.Start();
+			Assert.True(WaitFor(() => _manager.ItsSweepLoggers.Count == 2));
+			Assert.NotEmpty(_manager.DeviceLibrary.DeviceConfigs);
+
+			// The main form plays a session: the analyzer that recorded it becomes the active one.
+			foreach (SweepLogger logger in _manager.ItsSweepLoggers)
+			{
+				ISessionInfo session = logger.ItsSweepDeviceSessionInfo;
+				Assert.True(session.HasSweepDevices);
+				_manager.SetDevices(session.Devices);
+				Assert.Same(logger.ItsSweepDevice, _manager.ActiveDevice);
+			}
+
+			// Resetting the analyzer drops the list and stops the loggers; a rescan lists what the
+			// monitor still finds, each under a new session.
+			var before = _manager.ItsSweepLoggers;
+			_manager.Clear();
+			Assert.Equal(0, _manager.DeviceCount);
+			Assert.Null(_manager.ActiveDevice);
+			Assert.All(before, logger => Assert.False(logger.ItsRunningFlag));
+
+			_manager.RescanDevices();
+			Assert.Equal(2, _manager.DeviceCount);
+			Assert.Equal(2, _manager.ItsSweepLoggers.Count);
+			Assert.Empty(_manager.ItsSweepLoggers.Select(l => l.ItsSessionId).Intersect(before.Select(l => l.ItsSessionId)));
+			_manager.Dispose();
+		}
 	}
 }
