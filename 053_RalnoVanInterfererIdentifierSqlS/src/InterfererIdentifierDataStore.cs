@@ -214,7 +214,7 @@ FROM '__DATABASE__'.InterfererIdentifiers";
 
 					while (reader.Read())
 					{
-						Model.InterfererIdentifier newIdentifier = new Model.InterfererIdentifier(Convert.ToInt32(reader["Id"], CultureInfo.InvariantCulture))
+						InterfererIdentifier newIdentifier = new InterfererIdentifier(Convert.ToInt32(reader["Id"], CultureInfo.InvariantCulture))
 						{
 							Description = (byte[])reader["Description"],
 							InterfererConfidenceScore = Convert.ToSingle(reader["InterfererConfidenceScore"], CultureInfo.InvariantCulture),
@@ -258,7 +258,7 @@ FROM '__DATABASE__'.InterfererIdentifiers";
 			// If no row matches, this placeholder is returned: it has the requested id and no
 			// name, samples or widths. The cast to int drops the high bits of ids above
 			// Int32.MaxValue.
-			Model.InterfererIdentifier identifier = new Model.InterfererIdentifier((int)id);
+			InterfererIdentifier identifier = new InterfererIdentifier((int)id);
 
 			lock (sqlConnectionLock)
 			{
@@ -278,7 +278,7 @@ WHERE Id=@id";
 					// one read would win.
 					while (reader.Read())
 					{
-						Model.InterfererIdentifier newIdentifier = new Model.InterfererIdentifier(Convert.ToInt32(reader["Id"], CultureInfo.InvariantCulture))
+						InterfererIdentifier newIdentifier = new InterfererIdentifier(Convert.ToInt32(reader["Id"], CultureInfo.InvariantCulture))
 						{
 							Description = (byte[])reader["Description"],
 							InterfererConfidenceScore = Convert.ToSingle(reader["InterfererConfidenceScore"], CultureInfo.InvariantCulture),
