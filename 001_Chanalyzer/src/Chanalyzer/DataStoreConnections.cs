@@ -1,8 +1,8 @@
-using System;
 using Chanalyzer.Properties;
 using Ninject;
 using RalnoVan.Diagnostics.IoC;
 using RalnoVan.InterfererIdentifier.Model;
+using RalnoVan.InterfererIdentifier.SqlStore;
 using RalnoVan.Model.Interface;
 
 namespace Chanalyzer
@@ -30,20 +30,15 @@ namespace Chanalyzer
         extension(IInterfererIdentifierDataStore store)
         {
             /// <summary>
-            /// Drops the sample sweeps' device rows of an opened store; the identifiers stay. The SQLite
-            /// store (053 InterfererIdentifierDataStore) does it with its RemoveAllSweeps, which the
-            /// interface lacks; it is called by name so that this file does not wait for that class to
-            /// build. A store without it, or with no file open, keeps nothing to drop.
+            /// Drops the sample sweeps' device rows of an opened SQLite store (053), the identifiers stay;
+            /// a store with no file open keeps nothing to drop.
             /// </summary>
             public void Clear()
             {
-                Type type = store?.GetType();
-                if (type == null || string.IsNullOrEmpty(type.GetProperty("ItsDataPath")?.GetValue(store) as string))
+                if (store is InterfererIdentifierDataStore sqlStore && !string.IsNullOrEmpty(sqlStore.ItsDataPath))
                 {
-                    return;
+                    sqlStore.RemoveAllSweeps();
                 }
-
-                type.GetMethod("RemoveAllSweeps", Type.EmptyTypes)?.Invoke(store, null);
             }
         }
     }
