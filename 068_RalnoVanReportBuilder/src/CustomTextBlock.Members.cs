@@ -6,6 +6,8 @@ namespace RalnoVan.ReportBuilder
     {
         public string ItsHeaderText => ItsTitle;
 
+        public string Title => ItsTitle;
+
         /// <summary>
         /// A block the user saved is custom text.
         /// </summary>

@@ -61,3 +61,25 @@ internal static class Holder165
 		settings.ReportTitle = title;
 	}
 }
+
+/// <summary>
+/// Stands for a hidden colour (the title page dialog's text colour): Color.Empty, the control's default.
+/// </summary>
+internal static class rk
+{
+	public static System.Drawing.Color cpd()
+	{
+		return System.Drawing.Color.Empty;
+	}
+}
+
+/// <summary>
+/// Stands for a hidden colour (the title page dialog's text box background): Color.Empty, the control's default.
+/// </summary>
+internal static class rm
+{
+	public static System.Drawing.Color cph()
+	{
+		return System.Drawing.Color.Empty;
+	}
+}

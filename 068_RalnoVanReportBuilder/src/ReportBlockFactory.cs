@@ -13,7 +13,7 @@ namespace RalnoVan.ReportBuilder
     /// <summary>
     /// ReportBlockFactory decodes a report preview or report template XML containing Report Blocks and instantiates the Report Blocks into a TableContainer.
     /// </summary>
-    public static class ReportBlockFactory
+    public static partial class ReportBlockFactory
     {
         private static void ExtractArchive(string fileName, string targetDirectory)
         {

@@ -11,6 +11,11 @@ namespace RalnoVan.ReportBuilder.Enum
         Text = 3,
         Image = 4,
         PageBreak = 5,
-        Density = 6
+        Density = 6,
+
+        // The kinds of view a reportable is, as the side bar sorts its add-to-report menu: a table view gives a
+        // table block, an image view (any other) a picture of the view.
+        TableView = 7,
+        ImageView = 8
     }
 }

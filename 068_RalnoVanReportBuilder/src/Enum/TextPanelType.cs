@@ -55,6 +55,9 @@ namespace RalnoVan.ReportBuilder.Enum
         LeftIndent,
         Bold,
         Italics,
-        BoldItalics
+        BoldItalics,
+
+        // The name the text dialog gives the spectrum analyzer's overview.
+        Analyzer = SpectrumAnalyzerOverview
     }
 }

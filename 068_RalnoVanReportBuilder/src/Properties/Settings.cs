@@ -30,6 +30,23 @@ namespace RalnoVan.ReportBuilder.Properties
             set { this["ThumbnailHeight"] = value; }
         }
 
+        // A graph block's size in the report; the defaults are the side bar's DEFAULT_IMAGE_SIZE.
+        [UserScopedSetting]
+        [DefaultSettingValue("120")]
+        public int GraphWidth
+        {
+            get { return (int)this["GraphWidth"]; }
+            set { this["GraphWidth"] = value; }
+        }
+
+        [UserScopedSetting]
+        [DefaultSettingValue("90")]
+        public int GraphHeight
+        {
+            get { return (int)this["GraphHeight"]; }
+            set { this["GraphHeight"] = value; }
+        }
+
         [UserScopedSetting]
         [DefaultSettingValue("")]
         public string CompanyLogoPath

@@ -7,9 +7,11 @@ using RalnoVan.ReportBuilder.Properties;
 using RalnoVan.ReportBuilder.ViewModel;
 using RalnoVan.Infrastructure.Events;
 using Ninject;
+using RalnoVan.ReportBuilder.Implementation;
 
 namespace RalnoVan.ReportBuilder.View
 {
+    using Settings = RalnoVan.ReportBuilder.Properties.Settings;
     public class GraphProperties : Form
     {
         readonly GraphReportBlockViewModel block;

@@ -9,6 +9,7 @@ using RalnoVan.ReportBuilder.Model;
 using RalnoVan.ReportBuilder.ViewModel;
 using RalnoVan.Resources;
 using Ninject;
+using RalnoVanContext = RalnoVan.Diagnostics.NinjectKernelFactory;
 
 namespace RalnoVan.ReportBuilder.View
 {

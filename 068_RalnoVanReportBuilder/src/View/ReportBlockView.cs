@@ -6,6 +6,7 @@ using RalnoVan.Chrome;
 using RalnoVan.Infrastructure;
 using RalnoVan.ReportBuilder.ViewModel;
 using Ninject;
+using KernelManager = RalnoVan.Diagnostics.NinjectKernelFactory;
 
 namespace RalnoVan.ReportBuilder.View;
 public partial class ReportBlockView : UserControl

@@ -15,10 +15,13 @@ using RalnoVan.ReportBuilder.ViewModel;
 using RalnoVan.ReportBuilder.Enum;
 using Ninject;
 using TuesPechkin;
+using File = System.IO.File;
+using NinjectContainer = RalnoVan.Diagnostics.NinjectKernelFactory;
+using CustomTextReportBlockViewModel = RalnoVan.ReportBuilder.ViewModel.TextReportBlockViewModel;
 
 namespace RalnoVan.ReportBuilder.View
 {
-    public class ReportBuilderSideBarView : UserControl
+    public partial class ReportBuilderSideBarView : UserControl
     {
         public static readonly Size DEFAULT_IMAGE_SIZE = new Size(ResourceTables.GetInt(120), ResourceTables.GetInt(90));
 
@@ -875,7 +878,7 @@ namespace RalnoVan.ReportBuilder.View
             }
         }
 
-        void CreateNewReport()
+        internal void CreateNewReport()
         {
             // Clearing both templates makes the next Save on the new report ask for a file name.
             SetHeaderTemplate(null);

@@ -14,6 +14,8 @@ using Ninject;
 
 namespace RalnoVan.ReportBuilder.View
 {
+    using Resources = RalnoVan.ReportBuilder.Properties.Resources;
+    using Browser = RalnoVan.ReportBuilder.Implementation.ReportBlockRegistry;
     public class TableProperties : Form
     {
         private readonly TableReportBlockViewModel _block;

@@ -14,6 +14,7 @@ using Ninject;
 
 namespace RalnoVan.ReportBuilder.View
 {
+    using Resources = RalnoVan.ReportBuilder.Properties.Resources;
     public class TextProperties : Form
     {
         private readonly IEventAggregator _eventAggregator;

@@ -51,7 +51,7 @@ namespace RalnoVan.ReportBuilder.View
         {
             companyNameTextBox.Text = itsBlock.ItsCompanyName;
             timestampTextBox.Text = itsBlock.ItsTimestamp;
-            dateTextBox.Text = itsBlock.ItsDate;
+            dateTextBox.Text = itsBlock.ItsDateText;
             titleTextBox.Text = itsBlock.ItsTitle;
             logoPathTextBox.Text = string.Empty;
             creationDatePicker.Value = itsBlock.ItsCreationDate;
@@ -82,7 +82,7 @@ namespace RalnoVan.ReportBuilder.View
 
         private void OnOkClick(object sender, EventArgs e)
         {
-            itsBlock.ItsDate = dateTextBox.Text;
+            itsBlock.ItsDateText = dateTextBox.Text;
             itsBlock.ItsCompanyName = companyNameTextBox.Text;
 
             string logoPath = logoPathTextBox.Text.Trim();

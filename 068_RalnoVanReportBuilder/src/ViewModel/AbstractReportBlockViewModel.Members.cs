@@ -119,6 +119,32 @@ namespace RalnoVan.ReportBuilder.ViewModel
         {
         }
 
+        /// <summary>
+        ///     The key of the view the block was made from in the reportables (its base name); null for a block
+        ///     the user wrote.
+        /// </summary>
+        public string ReportableKey => ItsBaseName;
+
+        public string Id => ItsBaseName;
+
+        /// <summary>
+        ///     The kind of block as the property dialogs look up its view's defaults: the view it came from.
+        /// </summary>
+        public string ReportBlockType => ItsBaseName;
+
+        /// <summary>
+        ///     Renders the block's picture again from its view.
+        /// </summary>
+        public void TakeSnapshot()
+        {
+            UpdateReportImage();
+        }
+
+        public void Copy()
+        {
+            CopyToClipboard();
+        }
+
         internal virtual void DisposeImages()
         {
         }

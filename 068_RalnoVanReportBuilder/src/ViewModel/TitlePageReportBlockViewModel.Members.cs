@@ -30,5 +30,24 @@ namespace RalnoVan.ReportBuilder.ViewModel
         public string NetworkId { get; set; }
 
         public DateTime CreatedAt { get => ItsDate; set => ItsDate = value; }
+
+        // The names the title page dialog reads and writes.
+
+        /// <summary>
+        /// The company the report is prepared for.
+        /// </summary>
+        public string ItsCompanyName { get => ItsPreparedForText; set => ItsPreparedForText = value; }
+
+        public DateTime ItsCreationDate { get => ItsDate; set => ItsDate = value; }
+
+        /// <summary>
+        /// The date line as the user typed it.
+        /// </summary>
+        public string ItsDateText { get; set; }
+
+        /// <summary>
+        /// Setting the logo also makes its thumbnail.
+        /// </summary>
+        public Image ItsLogo { get => ItsOriginalImage; set => SetImage(value); }
     }
 }
