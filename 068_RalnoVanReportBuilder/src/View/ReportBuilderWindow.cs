@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace RalnoVan.ReportBuilder.View
 {
-   public class ReportBuilderWindow : Form
+   public partial class ReportBuilderWindow : Form
    {
       private System.ComponentModel.IContainer components;
       private WebBrowser mainWebBrowser;
