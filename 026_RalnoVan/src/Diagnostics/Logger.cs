@@ -30,6 +30,14 @@ namespace RalnoVan.Diagnostics
             SharedLog.InfoFormat(format, args);
         }
 
+        /// <summary>
+        /// Writes format filled with args at Error level to the shared logger.
+        /// </summary>
+        public static void Error(string format, params object[] args)
+        {
+            SharedLog.ErrorFormat(format, args);
+        }
+
         public void Debug(object message)
         {
             _log.Debug(message);
