@@ -16,6 +16,26 @@ namespace RalnoVan.ReportBuilder.ViewModel
         }
 
         /// <summary>
+        /// The block's title and text as the custom block store reads them.
+        /// </summary>
+        public TextField ItsTitleLabel => new TextField(Title);
+
+        public TextField ItsDescriptionTextBox => new TextField(Description);
+
+        /// <summary>
+        /// A piece of the block's text.
+        /// </summary>
+        public sealed class TextField
+        {
+            public TextField(string text)
+            {
+                ItsText = text;
+            }
+
+            public string ItsText { get; }
+        }
+
+        /// <summary>
         /// The view the block's text was taken from (looked up by its base name), or null for a block the user wrote.
         /// </summary>
         public IReportable GetParent()
