@@ -38,7 +38,7 @@ namespace RalnoVan.InterfererIdentifier
             }
         }
 
-        public InterfererIdentifierDataModel(IInterfererIdentifierDataStore dataStore)
+        public InterfererIdentifierDataModel([Ninject.Named("Interferer")] IInterfererIdentifierDataStore dataStore)
         {
             if (dataStore == null)
             {
