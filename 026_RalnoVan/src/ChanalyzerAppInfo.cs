@@ -17,7 +17,7 @@ namespace RalnoVan
 {
     [Export(typeof(ApplicationInformationBase))]
     [Export(typeof(ChanalyzerAppInfo))]
-    public class ChanalyzerAppInfo : ApplicationInformationBase
+    public partial class ChanalyzerAppInfo : ApplicationInformationBase
     {
         #region Public Properties
 

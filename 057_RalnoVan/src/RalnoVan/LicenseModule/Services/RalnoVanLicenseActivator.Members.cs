@@ -112,5 +112,14 @@ namespace RalnoVan.LicenseModule.Services
         {
             return DoGenuineCheck();
         }
+
+        /// <summary>
+        /// Takes a licence and a download token given on the command line. The program's command
+        /// line declares no licence option (ChanalyzerCommandLineOptions.HasLicenseOptions is always
+        /// false), so there is nothing to take: it activates nothing and stores nothing.
+        /// </summary>
+        public void SetLicenseAndDownloadToken()
+        {
+        }
     }
 }
