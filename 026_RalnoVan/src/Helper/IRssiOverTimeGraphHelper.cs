@@ -1,4 +1,4 @@
-using RalnoVan.Collection;
+using RalnoVan.Helper;
 using System.Windows.Media.Imaging;
 
 namespace RalnoVan.Helper

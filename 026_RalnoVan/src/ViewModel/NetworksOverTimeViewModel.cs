@@ -25,6 +25,7 @@ using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using RalnoVan.Infrastructure.Windows.UI;
 using RalnoVan.NetworksPresenter.Windows.Drawing;
+using RalnoVan.View;
 
 namespace RalnoVan.ViewModel
 {
