@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using RalnoVan.Helper;
+using RalnoVan.Html;
 using RalnoVan.UnilyticsLogger.Services;
 using Chanalyzer.Infrastructure;
 
