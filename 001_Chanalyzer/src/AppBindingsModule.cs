@@ -17,6 +17,7 @@ using RalnoVan.Local.Wifi;
 using RalnoVan.Local.Wifi.Interface;
 using RalnoVan.Markers;
 using RalnoVan.Wifi.Filters.Controllers;
+using RalnoVan.Wifi.Filters.View;
 using RalnoVan.Model;
 using RalnoVan.Model.Interface;
 using RalnoVan.Player;

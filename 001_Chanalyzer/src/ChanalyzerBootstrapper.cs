@@ -190,7 +190,7 @@ internal sealed partial class ChanalyzerBootstrapper: IChanalyzerBootstrapper, I
 			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(LibDevice).Assembly));
 			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(IChanalyzerAuthenticationService).Assembly));
 			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(IChanalyzerBootstrapper).Assembly));
-			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(ChanalyzerWiFiDataDirector).Assembly));
+			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(WifiDataContainer).Assembly));
 			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(SweepDeviceFilter).Assembly));
 			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(ILicenseService).Assembly));
 			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(IWindowsLicenseRegistrationHandler).Assembly));

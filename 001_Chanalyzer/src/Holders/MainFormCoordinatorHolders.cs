@@ -9,9 +9,8 @@ using RalnoVan.ViewModel;
 using RalnoVan.WiFi.Windows.ViewModel;
 
 // Holders of MainFormCoordinator (PLAN.md "Hidden strings and holders"): each does the one call its
-// caller's argument types and comments show. The coordinator's other holders (Holder005, Holder061,
-// Holder100, InstanceHolder085/086/096/097) pass opaque keys to members no caller names, and are not
-// written.
+// caller's argument types and comments show. Holder005, Holder061 and Holder100 are in
+// MainFormHolders.Round10.cs; InstanceHolder085/086/096/097 in MainFormCoordinatorHolders.Round11.cs.
 
 /// <summary>The main form is made with the program's command-line arguments (those after its path).</summary>
 internal static class InstanceHolder064 { public static string[] dwt() { return Environment.GetCommandLineArgs().Skip(1).ToArray(); } }
