@@ -39,6 +39,7 @@ using RalnoVan.WiSpy.HidApi.Services;
 using RalnoVan.WiSpy.Services;
 using RalnoVan.Resources;
 using RalnoVan.WiFiAnalytics.Interfaces;
+using ISiteTopologyService = RalnoVan.Interface.ISiteTopologyService;
 using IAppDataCollector = Chanalyzer.Infrastructure.IAppDataCollector;
 
 /// <summary>
