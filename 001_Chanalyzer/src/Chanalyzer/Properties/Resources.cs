@@ -7,9 +7,10 @@ namespace Chanalyzer.Properties
     internal static class Resources
     {
         /// <summary>
-        /// The crash-report client's key (see <see cref="RalnoVan.ExceptionHandling.RemoteExceptionLogger"/>).
+        /// The crash-report service's address (see <see cref="RalnoVan.ExceptionHandling.RemoteExceptionLogger"/>):
+        /// this machine, so that no report leaves it.
         /// </summary>
-        internal static string ExceptionReportingServiceBaseAddressUrl => nameof(ExceptionReportingServiceBaseAddressUrl);
+        internal static string ExceptionReportingServiceBaseAddressUrl => "http://localhost/";
         internal static string SetupFixed_Body => nameof(SetupFixed_Body);
         internal static string FailedToFixSetup_Body => nameof(FailedToFixSetup_Body);
         internal static string FirstRunWindowFormTitleBarText => nameof(FirstRunWindowFormTitleBarText);
