@@ -1,6 +1,7 @@
 using System.ComponentModel.Composition;
 using System.Windows.Media.Imaging;
 using RalnoVan.Drawing;
+using RalnoVan.NetworksPresenter.Windows.Drawing;
 
 namespace RalnoVan.Helper
 {

@@ -26,6 +26,7 @@ using System.Windows.Media.Imaging;
 using RalnoVan.Infrastructure.Windows.UI;
 using RalnoVan.NetworksPresenter.Windows.Drawing;
 using RalnoVan.View;
+using AxesDrawer = RalnoVan.NetworksPresenter.Windows.Helpers.AxesDrawer;
 
 namespace RalnoVan.ViewModel
 {

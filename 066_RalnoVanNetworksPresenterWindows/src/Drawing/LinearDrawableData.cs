@@ -9,7 +9,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
     /// Converts one time series into pixel points. Time runs left to right across the width, and
     /// larger values sit higher up.
     /// </summary>
-    public class LinearDrawableData
+    public partial class LinearDrawableData
     {
         readonly private Point[] _points;
 

@@ -5,7 +5,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
     /// <summary>
     /// Holds the pixel size after scaling, with the DPI fixed at 96.
     /// </summary>
-    public class SizeParameters
+    public partial class SizeParameters
     {
         public int ItsDpiX { get; private set; }
         public int ItsDpiY { get; private set; }

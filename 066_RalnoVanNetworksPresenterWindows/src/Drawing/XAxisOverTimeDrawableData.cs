@@ -8,7 +8,7 @@ using System.Windows.Media.Imaging;
 
 namespace RalnoVan.NetworksPresenter.Windows.Drawing
 {
-    public class XAxisOverTimeDrawableData : IDrawableData
+    public partial class XAxisOverTimeDrawableData : IDrawableData
     {
         private readonly TimeSpan xTimeSpan;
 
@@ -33,7 +33,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
 
         private void SetBrushProperties()
         {
-            fontColor = new SolidColorBrush(Colors.Black);
+            fontColor = new SolidColorBrush(labelColor ?? Colors.Black);
             if (Application.Current != null)
             {
                 SolidColorBrush brush = Application.Current.TryFindResource("_graphAxisBorderBrush") as SolidColorBrush;

@@ -5,6 +5,7 @@ using System.Windows.Media.Imaging;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.NetworksPresenter.Windows.Helpers;
 using RalnoVan.NetworksPresenter.Windows.Interfaces;
+using DrawingColorExtension = RalnoVan.Chrome.ColorExtensions;
 
 namespace RalnoVan.NetworksPresenter.Windows.Drawing
 {
@@ -12,7 +13,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
    /// Draws the vertical axis of the signal graph: an optional rotated label, the axis line and the
    /// coloured signal-strength values.
    /// </summary>
-   public class YAxisDrawableData : IDrawableData
+   public partial class YAxisDrawableData : IDrawableData
    {
       private readonly List<int> ItsYAxisDescriptorList;
       private readonly float ItsMinValue;
@@ -53,7 +54,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
 
       private void SetColors()
       {
-         ItsDefaultAxisBrush = DrawingColorExtension.ToBrush(GraphColorService.ItsDefaultAxisColor);
+         ItsDefaultAxisBrush = DrawingColorExtension.ToBrush(ItsAxisColor ?? GraphColorService.ItsDefaultAxisColor);
          ItsGoodSignalBrush = DrawingColorExtension.ToBrush(GraphColorService.ItsGoodSignalColor);
          ItsGreatSignalBrush = DrawingColorExtension.ToBrush(GraphColorService.ItsGreatSignalColor);
          ItsMediumSignalBrush = DrawingColorExtension.ToBrush(GraphColorService.ItsMediumSignalColor);
@@ -91,7 +92,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
       {
          if (ItsLabel != null)
          {
-            var formattedText = FormattedTextExtension.Create(ItsLabel, ItsLabelTypeface, ItsDefaultValueFontSize, ItsDefaultAxisBrush);
+            var formattedText = TextFormatting.FormatText(ItsLabel, ItsLabelTypeface, ItsDefaultValueFontSize, ItsDefaultAxisBrush);
             // After a 270 degree rotation, point X runs along the negated height. This centres the
             // label's width in the band above the x-axis. Example: height 300, x-axis 40, text
             // width 100 gives 40 + 80 - 300 = -180.
@@ -99,7 +100,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
             RotateTransform rotateTransform = new RotateTransform(270, 0, 0);
             drawingContext.PushTransform(rotateTransform);
             // Y of 6 becomes the horizontal offset from the left edge once rotated.
-            drawingContext.DrawTextNoEffects(formattedText, new Point(y,6));
+            drawingContext.DrawText(formattedText, new Point(y,6));
             drawingContext.Pop();
          }
          
@@ -134,7 +135,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
             // This reduces to (max - value) * scale, so max sits at the top and min at the bottom
             // of the travel. Example: range -100..-30, travel 280, value -60 gives 30 * 4 = 120.
             double yPosition = ((ItsMaxValue - ItsMinValue) * axisScale) - ((value - ItsMinValue) * axisScale);
-            var formattedText = FormattedTextExtension.Create(value, ItsValueTypeface, ItsDefaultValueFontSize, color);
+            var formattedText = TextFormatting.FormatText(value, ItsValueTypeface, ItsDefaultValueFontSize, color);
             DrawYDescriptor(sizeParameters, drawingContext, formattedText, ItsValueTypeface, yPosition);
          }
 
@@ -157,7 +158,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
          }
 
          var point = new Point(x, y);
-         drawingContext.DrawTextNoEffects(formattedText, point);
+         drawingContext.DrawText(formattedText, point);
       }
 
       internal void DrawLine(SizeParameters sizeParameters, DrawingContext drawingContext, Pen pen)
@@ -170,7 +171,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
          // The line runs from the top of the x-axis band up to the top margin.
          height = ItsTopMargin;
          var endPoint = new Point(axisAlignmentPosition, height);
-         drawingContext.DrawLineFast(pen, startPoint, endPoint);
+         drawingContext.DrawLine(pen, startPoint, endPoint);
       }
       
    }

@@ -13,7 +13,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Helpers
 	/// <summary>
 	/// Renders the graph axes.
 	/// </summary>
-	public class AxesDrawer : WifiDrawingVisualRenderer
+	public partial class AxesDrawer : WifiDrawingVisualRenderer
 	{
 		internal bool _bDrawDateTimes = false;
 		internal bool _bDrawRSSIAndTime = false;
