@@ -28,7 +28,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
         /// <summary>
         /// Pixel points of one line of the collection, in time order, over the collection's window.
         /// </summary>
-        internal Point[] GetLinePoints(int lineIndex, SizeParameters sizeParameters)
+        public Point[] GetLinePoints(int lineIndex, SizeParameters sizeParameters)
         {
             var data = new SortedList<DateTime, float>();
             foreach (var reading in _dataSource.ItsTimeLines[lineIndex])
