@@ -6,7 +6,7 @@ using RalnoVan.Model;
 using RalnoVan.Model.Events;
 using RalnoVan.Model.Interface;
 using RalnoVan.SweepDeviceBase.Events;
-using RalnoVan.SweepDeviceBase.Interface;
+using RalnoVan.SweepDeviceBase.Interfaces;
 using Ninject;
 
 namespace RalnoVan.SweepDeviceBase.Models
