@@ -20,8 +20,8 @@ namespace RalnoVan.Model
         {
             EventAggregator = eventAggregator;
             _dataModel = dataModel;
-            ItsActiveElementCollection = new DataWindowElementCollection(dataModel, () => dataModel.ItsActiveSession, WindowSpan);
-            ItsInactiveElementCollection = new DataWindowElementCollection(dataModel, () => dataModel.ItsInactiveSession, WindowSpan);
+            ItsActiveElementCollection = new DataWindowElementCollection(dataModel, () => dataModel.ItsActiveSession, WindowSpan, () => CurrentlyDisplayedHeadTime);
+            ItsInactiveElementCollection = new DataWindowElementCollection(dataModel, () => dataModel.ItsInactiveSession, WindowSpan, () => CurrentlyDisplayedHeadTime);
         }
 
         protected IEventAggregator EventAggregator { get; }
@@ -29,7 +29,8 @@ namespace RalnoVan.Model
         public TimeSpan WindowSpan { get; set; }
 
         /// <summary>
-        /// The head the views show; the collections keep their own heads as they play.
+        /// The head the views show; the collections keep their own heads as they play and are rebuilt
+        /// at this one when they are reconfigured.
         /// </summary>
         protected DateTime CurrentlyDisplayedHeadTime { get; private set; }
 

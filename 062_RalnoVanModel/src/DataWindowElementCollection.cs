@@ -17,12 +17,23 @@ namespace RalnoVan.Model
         private readonly IDataModel _dataModel;
         private readonly Func<ISessionInfo> _session;
         private readonly List<IDataElement> _elements = new List<IDataElement>();
+        private readonly Func<DateTime> _windowHead;
 
         public DataWindowElementCollection(IDataModel dataModel, Func<ISessionInfo> session, TimeSpan span)
+            : this(dataModel, session, span, null)
+        {
+        }
+
+        /// <summary>
+        /// With a window head, Reconfigure rebuilds the collection at the head its window shows (once
+        /// the window has one), so a window that moves its head and reconfigures shows that time.
+        /// </summary>
+        public DataWindowElementCollection(IDataModel dataModel, Func<ISessionInfo> session, TimeSpan span, Func<DateTime> windowHead)
         {
             _dataModel = dataModel;
             _session = session;
             ItsTimeSpan = span;
+            _windowHead = windowHead;
         }
 
         public object ListLock { get; } = new object();
@@ -68,11 +79,16 @@ namespace RalnoVan.Model
         }
 
         /// <summary>
-        /// Sets the span and reloads the window ending at the head.
+        /// Sets the span and reloads the window ending at the head (the window's head, when it has one).
         /// </summary>
         public void Reconfigure(TimeSpan span)
         {
             ItsTimeSpan = span;
+            DateTime windowHead = _windowHead?.Invoke() ?? default(DateTime);
+            if (windowHead != default(DateTime))
+            {
+                ItsHeadTime = windowHead;
+            }
             Reload();
         }
 
@@ -98,7 +114,7 @@ namespace RalnoVan.Model
         /// </summary>
         public void ResetTail()
         {
-            DateTime tail = ItsHeadTime - ItsTimeSpan;
+            DateTime tail = TailTime;
             lock (ListLock)
             {
                 _elements.RemoveAll(e => e.MyTimestamp < tail);
@@ -136,6 +152,9 @@ namespace RalnoVan.Model
             return GetEnumerator();
         }
 
+        // The head less the span; the earliest time while the head has not moved that far yet.
+        private DateTime TailTime => ItsHeadTime.Ticks > ItsTimeSpan.Ticks ? ItsHeadTime - ItsTimeSpan : DateTime.MinValue;
+
         private void MoveHeadTo(DateTime head)
         {
             DateTime from = ItsHeadTime == default(DateTime) ? head - ItsTimeSpan : ItsHeadTime;
@@ -156,7 +175,7 @@ namespace RalnoVan.Model
         private void Reload()
         {
             ISessionInfo session = _session();
-            DateTime tail = ItsHeadTime - ItsTimeSpan;
+            DateTime tail = TailTime;
             var inWindow = session == null
                 ? new List<IDataElement>()
                 : _dataModel.GetDataElements(session, tail, ItsHeadTime).Where(e => e.MyTimestamp >= tail && e.MyTimestamp <= ItsHeadTime).ToList();

@@ -21,12 +21,21 @@ namespace RalnoVan.Model.Interface
 
             /// <summary>
             /// When the full sweeps' interval starts (its first sweep); DateTime.MinValue while there
-            /// is none, so nothing is held back by it.
+            /// is none or its start is not known, so nothing is held back by it.
             /// </summary>
-            public DateTime StartTime =>
-                SweepDeviceSessionInfo.IsNullOrDefault(dataModel.ItsActiveSession)
-                    ? DateTime.MinValue
-                    : dataModel.GetSessionTailTime(dataModel.ItsActiveSession);
+            public DateTime StartTime
+            {
+                get
+                {
+                    if (SweepDeviceSessionInfo.IsNullOrDefault(dataModel.ItsActiveSession))
+                    {
+                        return DateTime.MinValue;
+                    }
+
+                    DateTime start = dataModel.GetSessionTailTime(dataModel.ItsActiveSession);
+                    return start == DateTime.MaxValue ? DateTime.MinValue : start;
+                }
+            }
         }
     }
 }
