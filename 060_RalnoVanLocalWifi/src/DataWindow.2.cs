@@ -7,6 +7,6 @@ namespace RalnoVan.Local.Wifi {
   /// <summary>
   /// Adds no members; all behaviour comes from AbstractDataWindow.
   /// </summary>
-  public class DataWindow : AbstractDataWindow {
+  public partial class DataWindow : AbstractDataWindow {
   }
 }

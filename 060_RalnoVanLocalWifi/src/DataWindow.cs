@@ -13,7 +13,7 @@ using RalnoVan.Model;
 
 namespace RalnoVan.Local.Wifi
 {
-    public class DataWindow : AbstractDataWindow
+    public partial class DataWindow : AbstractDataWindow
     {
         public DataWindow(IEventAggregator eventAggregator, [Named("Wifi")]IDataModel dataModel) : base(eventAggregator, dataModel) { }
 
@@ -39,7 +39,7 @@ namespace RalnoVan.Local.Wifi
                     var dwae = new DataWindowDataEventArgs<IDataElement>(result, pointList, session);
                     dwae.EventSource = SourceType;
                     dwae.DataSourceName = DataSourceName;
-                    ((CompositePresentationEvent<DataWindowDataEventArgs<IDataElement>>)_eventAggregator.GetEvent<WifiDataAlteredEvent>()).Publish(dwae);
+                    ((BaseEvent<DataWindowDataEventArgs<IDataElement>>)_eventAggregator.GetEvent<WifiDataAlteredEvent>()).Publish(dwae);
                 }
             }
         }
@@ -179,7 +179,7 @@ namespace RalnoVan.Local.Wifi
                 DataWindowDataEventArgs<IDataElement> dwae = new DataWindowDataEventArgs<IDataElement>(cleanedUpData, _recentSession);
                 dwae.EventSource = SourceType;
                 dwae.DataSourceName = DataSourceName;
-                ((CompositePresentationEvent<DataWindowDataEventArgs<IDataElement>>)_eventAggregator.GetEvent<WifiDataAlteredEvent>()).Publish(dwae);
+                ((BaseEvent<DataWindowDataEventArgs<IDataElement>>)_eventAggregator.GetEvent<WifiDataAlteredEvent>()).Publish(dwae);
             }            
         }
 
@@ -201,7 +201,7 @@ namespace RalnoVan.Local.Wifi
             DataWindowDataEventArgs<IDataElement> dwae = new DataWindowDataEventArgs<IDataElement>(cleanedUpData, _recentSession);
             dwae.EventSource = SourceType;
             dwae.DataSourceName = DataSourceName;
-            ((CompositePresentationEvent<DataWindowDataEventArgs<IDataElement>>)_eventAggregator.GetEvent<WifiDataAlteredEvent>()).Publish(dwae);
+            ((BaseEvent<DataWindowDataEventArgs<IDataElement>>)_eventAggregator.GetEvent<WifiDataAlteredEvent>()).Publish(dwae);
         }
 
         /// <summary>

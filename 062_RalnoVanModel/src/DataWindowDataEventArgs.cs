@@ -5,7 +5,7 @@ namespace RalnoVan.Model {
     /// <summary>
     ///     A MyTypedEventArgs class that provides access to data in a DataWindow while handling an event
     /// </summary>
-    public sealed class DataWindowDataEventArgs<T> : EventArgs {
+    public sealed partial class DataWindowDataEventArgs<T> : EventArgs {
         /// <summary>
         /// A single item is wrapped in a one-element list. Without a removed list, RemovedData
         /// stays null, so handlers must check it.

@@ -2,7 +2,6 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Model.Events;
 using RalnoVan.Model.Interface;
 using RalnoVan.Model;
-using DataWindowAlteredEventArgs = RalnoVan.Model.TimeWindow.DataWindowAlteredEventArgs;
 
 
 namespace RalnoVan.Local.Wifi.Event

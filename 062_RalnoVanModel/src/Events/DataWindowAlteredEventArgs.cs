@@ -18,5 +18,8 @@ namespace RalnoVan.Model.Events
 		public string ItsDataSourceName { get; private set; }
 
 		public ISessionInfo ItsSessionInfo { get; private set; }
+
+		/// <summary>The start (head) the window now has.</summary>
+		public DateTime SessionStart { get; set; }
 	}
 }
