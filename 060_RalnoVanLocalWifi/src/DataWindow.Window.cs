@@ -92,7 +92,9 @@ namespace RalnoVan.Local.Wifi
 
         /// <summary>
         /// The older data model's window members, computed from the window's element collection over
-        /// the built data model.
+        /// the built data model. The Wi-Fi store hands each reading on once (088 WifiSqlStore keeps
+        /// what it has read), so the window never reloads what it holds: it plays on, appending what
+        /// the store has not handed on yet, and drops what falls outside its span.
         /// </summary>
         private sealed class WindowedData
         {
@@ -105,8 +107,10 @@ namespace RalnoVan.Local.Wifi
 
             public DataWindowElementCollection DataWindowElementCollection => _window.ItsActiveElementCollection;
 
+            private bool IsLive => _window.ItsHeadTime == DateTime.MinValue;
+
             /// <summary>The window's head: now for a live window (no fixed head), else the head it was given.</summary>
-            public DateTime Head => _window.ItsHeadTime == DateTime.MinValue ? DateTime.Now : _window.ItsHeadTime;
+            public DateTime Head => IsLive ? DateTime.Now : _window.ItsHeadTime;
 
             /// <summary>Every element the window holds, or null when it holds none.</summary>
             public List<IDataElement> PointList
@@ -124,7 +128,7 @@ namespace RalnoVan.Local.Wifi
             /// </summary>
             public List<IDataElement> Tally(int oldCount)
             {
-                if (_window.ItsHeadTime == DateTime.MinValue)
+                if (IsLive)
                 {
                     DataWindowElementCollection.Play();
                 }
@@ -148,48 +152,41 @@ namespace RalnoVan.Local.Wifi
             /// </summary>
             public bool ShedOlder(TimeSpan span)
             {
-                SyncSpan();
                 bool ended = DataWindowElementCollection.Play(span);
-                DataWindowElementCollection.ResetTail();
+                DataWindowElementCollection.Trim(_window.WindowSpan);
                 return !ended;
             }
 
-            /// <summary>A live window plays on to now; every element older than the span is dropped.</summary>
+            /// <summary>A live window plays on to now; every element outside the span is dropped.</summary>
             public void ShedAll(string dataSourceName, IEventAggregator eventAggregator)
             {
-                SyncSpan();
-                if (_window.ItsHeadTime == DateTime.MinValue)
+                if (IsLive)
                 {
                     DataWindowElementCollection.Play();
                 }
-                DataWindowElementCollection.ResetTail();
+                DataWindowElementCollection.Trim(_window.WindowSpan);
             }
 
-            /// <summary>The window is loaded anew: what the session holds within the span up to the head.</summary>
+            /// <summary>
+            /// The window is set to its span up to its head: what the store has not handed on yet in
+            /// that span is added, what lies outside it is dropped.
+            /// </summary>
             public void TrimToDevices(string dataSourceName)
             {
-                DataWindowElementCollection.ResetHead(Head);
-                DataWindowElementCollection.Reconfigure(_window.WindowSpan);
+                DataWindowElementCollection.ResetHead(Head - _window.WindowSpan);
+                DataWindowElementCollection.Play(_window.WindowSpan);
+                DataWindowElementCollection.Trim(_window.WindowSpan);
             }
 
             public void ResetTail()
             {
-                SyncSpan();
-                DataWindowElementCollection.ResetTail();
+                DataWindowElementCollection.Trim(_window.WindowSpan);
             }
 
-            /// <summary>The window is loaded anew, ending at its (rewound) head.</summary>
+            /// <summary>The window is set anew to its span up to its (rewound) head.</summary>
             public void Rewind(TimeSpan rewindBy)
             {
                 TrimToDevices(_window.DataSourceName);
-            }
-
-            private void SyncSpan()
-            {
-                if (DataWindowElementCollection.ItsTimeSpan != _window.WindowSpan)
-                {
-                    DataWindowElementCollection.Reconfigure(_window.WindowSpan);
-                }
             }
         }
     }

@@ -105,6 +105,21 @@ namespace RalnoVan.Model
             }
         }
 
+        /// <summary>
+        /// Sets the span without loading and drops the elements outside the window: older than its
+        /// tail or past its head (for a model that hands each element on once, where a reload
+        /// would lose what the window holds).
+        /// </summary>
+        public void Trim(TimeSpan span)
+        {
+            ItsTimeSpan = span;
+            DateTime tail = ItsHeadTime - span;
+            lock (ListLock)
+            {
+                _elements.RemoveAll(e => e.MyTimestamp < tail || e.MyTimestamp > ItsHeadTime);
+            }
+        }
+
         public List<IDataElement> Snapshot()
         {
             lock (ListLock)
