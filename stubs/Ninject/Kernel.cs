@@ -56,7 +56,8 @@ namespace Ninject
     /// bindings of that name; exactly one must match. A concrete class with no binding is bound to itself
     /// (transient) on its first request without a name. A class is built with its [Inject] constructor, or
     /// else the public constructor with the most parameters that can all be resolved; then its [Inject]
-    /// properties are set. [Named] on a parameter or property asks for the binding of that name.
+    /// properties are set. [Named] on a parameter or property asks for the binding of that name. The
+    /// kernel itself is bound as IKernel.
     /// </summary>
     public class StandardKernel : IKernel
     {
@@ -64,6 +65,12 @@ namespace Ninject
         private readonly object _sync = new object();
         private readonly List<Binding> _bindings = new List<Binding>();
         private readonly List<Binding> _activating = new List<Binding>();
+
+        /// <summary>A kernel hands itself out to classes that take IKernel (026 DataModelProvider, SweepDeviceComponentsStore).</summary>
+        public StandardKernel()
+        {
+            Bind<IKernel>().ToConstant<IKernel>(this);
+        }
 
         public void Load(IEnumerable<INinjectModule> modules)
         {
