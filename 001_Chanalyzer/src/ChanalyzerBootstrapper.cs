@@ -290,7 +290,7 @@ internal sealed partial class ChanalyzerBootstrapper: IChanalyzerBootstrapper, I
 		AppBindingsModule appBindingsModule = new AppBindingsModule();
 		// The modules are loaded before the extra bindings are added. The lambdas capture the
 		// instances resolved above, so every request returns the same containers.
-		NinjectKernel.Load(new INinjectModule[] { appBindingsModule, new LocalServicesModule() });
+		NinjectKernel.Load(new INinjectModule[] { appBindingsModule, new LocalServicesModule(), new RalnoVan.Player.VisualizationModule() });
 		appBindingsModule.Bind<WifiServicesContainer>().ToMethod(context => wifiServices);
 		appBindingsModule.Bind<ISweepDeviceServicesContainer>().ToMethod(context => sweepDeviceServices);
 	}

@@ -49,11 +49,14 @@ namespace Chanalyzer
 		internal static string Wifi => nameof(Wifi);
 	}
 
-	/// <summary>The two data-window bindings: the window of a saved file and the live one.</summary>
+	/// <summary>
+	/// The two data-window bindings: the Wi-Fi window (the main form, WifiController and the player resolve
+	/// it by "Wifi") and the sweep-device window (resolved by its model's name "Sweep", DataModelType's).
+	/// </summary>
 	internal static class PersistenceType
 	{
-		internal static string SavedFile => nameof(SavedFile);
-		internal static string LiveSession => nameof(LiveSession);
+		internal static string SavedFile => nameof(RalnoVan.Model.DataModelType.Wifi);
+		internal static string LiveSession => nameof(RalnoVan.Model.DataModelType.Sweep);
 	}
 
 	/// <summary>The device menu's receiver entry.</summary>

@@ -7,7 +7,8 @@ namespace RalnoVan.Model
 {
     /// <summary>
     /// Hands out the data model of a <see cref="DataModelType"/>: the kernel's IDataModel bound
-    /// under the type's name, created once per type. Each hand-out becomes the current type and is
+    /// under the type's name (<see cref="DataModelTypeExtensions.GetDescription"/>), created once per
+    /// type. Each hand-out becomes the current type, sets the windows DataWindowProvider holds, and is
     /// published as a <see cref="DataModelProviderEvent"/> (and kept sticky for late subscribers).
     /// </summary>
     public class DataModelProvider
@@ -32,12 +33,16 @@ namespace RalnoVan.Model
             {
                 if (!_models.TryGetValue(dataModelType, out model))
                 {
-                    model = _kernel.Get<IDataModel>(dataModelType.ToString());
+                    model = _kernel.Get<IDataModel>(dataModelType.GetDescription());
                     _models[dataModelType] = model;
                 }
             }
 
             DataModelType = dataModelType;
+            // Playback and the exports move the window of the model handed out (bound by the same
+            // name), with the Wi-Fi window beside it; set before subscribers hear of the switch.
+            DataWindowProvider.SetDataWindow(_kernel.Get<IDataWindow>(dataModelType.GetDescription()), dataModelType);
+            DataWindowProvider.ItsWifiDataWindow = _kernel.Get<IDataWindow>(DataModelType.Wifi.GetDescription());
             var args = new DataModelProviderEventArgs(model, dataModelType);
             (_eventAggregator as IStickyEventAggregator)?.PublishSticky(args);
             _eventAggregator.GetEvent<DataModelProviderEvent>().Publish(args);
