@@ -9,7 +9,7 @@ using RalnoVan.Interface;
 using RalnoVan.Model.Interface;
 using RalnoVan.View;
 using RalnoVan.WiFi.Interfaces;
-using static RalnoVan.Controller.TimeGraphLines;
+using static RalnoVan.View.TimeGraphLines;
 
 namespace RalnoVan.Services
 {
