@@ -8,7 +8,7 @@ namespace RalnoVan.Diagnostics
     /// </summary>
     public class SizeCappedList<T> : LockingList<T>
     {
-        private readonly int _sizeCap;
+        private int _sizeCap;
 
         public SizeCappedList(int sizeCap)
             : base(sizeCap)
@@ -16,7 +16,28 @@ namespace RalnoVan.Diagnostics
             _sizeCap = sizeCap;
         }
 
-        public int ItsSizeCap { get { return _sizeCap; } }
+        /// <summary>
+        /// The cap. Lowering it drops the oldest entries beyond the new cap at once (and reports them).
+        /// </summary>
+        public int ItsSizeCap
+        {
+            get { return _sizeCap; }
+            set
+            {
+                List<T> removed = new List<T>();
+                lock (ItsDataLock)
+                {
+                    _sizeCap = value;
+                    while (Count > _sizeCap)
+                    {
+                        removed.Add(this[0]);
+                        RemoveAt(0);
+                    }
+                }
+                if (removed.Count > 0)
+                    ProcessModifiedData(new List<T>(), removed);
+            }
+        }
 
         public override void Add(T item)
         {

@@ -10,7 +10,7 @@ using Ninject;
 
 namespace RalnoVan.View
 {
-  public class GraphView : UserControl
+  public partial class GraphView : UserControl
   {
     #region Constants
 
