@@ -17,7 +17,6 @@ namespace RalnoVan.Filters.Views
     #region
 
     using RalnoVan.Chrome;
-    using RalnoVan.Chrome.Ssid;
 
     #endregion
 

@@ -16,6 +16,9 @@ namespace RalnoVan.ReportBuilder.Enum
         // The kinds of view a reportable is, as the side bar sorts its add-to-report menu: a table view gives a
         // table block, an image view (any other) a picture of the view.
         TableView = 7,
-        ImageView = 8
+        ImageView = 8,
+
+        // The block type a report-capable table controller (026 TableController) gives its report data.
+        SummaryDescription = 9
     }
 }
