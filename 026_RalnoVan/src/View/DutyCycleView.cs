@@ -4,8 +4,6 @@ namespace RalnoVan.View
 
     using RalnoVan.Controller;
     using RalnoVan.Diagnostics;
-    using RalnoVan.Model.RalnoVanInternet;
-    using RalnoVan.Wifi.Analyzer;
     using System.Windows.Forms;
 
     #endregion
