@@ -2,7 +2,7 @@
 // not in the first commit: each lookup returns an opaque key of its own (its name), never a guessed text.
 namespace RalnoVan.Properties
 {
-	internal static class Resources
+	internal static partial class Resources
 	{
 		/// <summary>A calibration line: its key, then the gain (dB) and the offset (dBm) it is given.</summary>
 		internal static string CalibrationDataFormat => nameof(CalibrationDataFormat) + " {0} {1}";

@@ -13,7 +13,7 @@ namespace RalnoVan.Controller.DeviceClassification
         /// The classifier signature.
         /// </summary>
         [Serializable]
-        public class ClassifierSignature
+        public partial class ClassifierSignature
         {
                 /// <summary>
                 /// This is the default confidence threshold until a caller sets another.
