@@ -1,8 +1,6 @@
 using System;
 using RalnoVan.Diagnostics;
 using RalnoVan.Model;
-using RalnoVan.Model.Classification.Domain.BluetoothSignatures;
-using RalnoVan.Model.Classification.Loader;
 using RalnoVan.WiSpy;
 using RalnoVan.Model.Classification.Domain;
 

@@ -1,7 +1,6 @@
 using System;
 
 using RalnoVan.Model.Classification.Domain;
-using RalnoVan.Model.Classification.Loader;
 using RalnoVan.WiSpy;
 using RalnoVan.Diagnostics;
 
