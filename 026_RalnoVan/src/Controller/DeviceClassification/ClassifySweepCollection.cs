@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using RalnoVan.WiSpy;
+using RalnoVan.Model; // SweepData and IncomingSweepCollection (built in RalnoVan.Model, as for the 026 DeviceClassification engine)
 using log4net;
 
 namespace RalnoVan.Controller.DeviceClassification
