@@ -13,15 +13,17 @@ using C = RalnoVan.Model.SessionInfoColumnNames;
 namespace RalnoVan.SweepDeviceDataStore;
 
 /// <summary>
-/// Sessions and their sweeps in one SQLite file: a row per session (the columns the sweep data
-/// model reads back) and a row per sweep (session, timestamp in ticks, raw payload).
+/// Sessions and their sweeps in one SQLite file: a row per session in SETTINGS (the columns the sweep
+/// data model reads back, with the sweep configuration) and a row per sweep in SWEEP (session,
+/// timestamp in ticks, raw payload).
 /// </summary>
 public sealed partial class SweepDeviceSqlStore
 {
     private const string SessionColumns = C.ID + ", " + C.NAME + ", " + C.TYPE + ", " + C.ADAPTER_TYPE + ", " + C.COUNTRY_CODE + ", " +
                                           C.DISPLAY_VISIBILITY + ", " + C.SUBMERGED + ", " + C.REFERENCE_LEVEL + ", " + C.TOP_AMPLITUDE + ", " +
                                           C.UUID + ", " + C.UUID_FROM_DEVICE_FM + ", " + C.WSV_REVISION + ", " + C.X8X + ", " + C.BASELINE_NOISE + ", " +
-                                          C.START_TIME + ", " + C.END_TIME;
+                                          C.START_TIME + ", " + C.END_TIME + ", " + C.START_FREQUENCY + ", " + C.STEP_SIZE + ", " + C.READINGS_PER_SWEEP + ", " +
+                                          C.AMPLITUDE_OFFSET + ", " + C.AMPLITUDE_RESOLUTION + ", " + C.MAX_RSSI + ", " + C.DATA_CEILING;
 
     public SweepDeviceSqlStore(IEventAggregator eventAggregator, IDataStoreConnection connection)
     {
@@ -32,12 +34,14 @@ public sealed partial class SweepDeviceSqlStore
     public override bool OpenDataModel(string dataModelPath)
     {
         ItsLiveDataPath = dataModelPath;
-        DbConnection.ExecuteNonQuery(dataModelPath, "create table if not exists sweep_sessions(" + C.ID + " integer primary key, " + C.NAME + " text, " +
+        DbConnection.ExecuteNonQuery(dataModelPath, "create table if not exists SETTINGS(" + C.ID + " integer primary key, " + C.NAME + " text, " +
             C.TYPE + " integer, " + C.ADAPTER_TYPE + " text, " + C.COUNTRY_CODE + " integer, " + C.DISPLAY_VISIBILITY + " integer, " +
             C.SUBMERGED + " integer, " + C.REFERENCE_LEVEL + " real, " + C.TOP_AMPLITUDE + " real, " + C.UUID + " integer, " +
             C.UUID_FROM_DEVICE_FM + " text, " + C.WSV_REVISION + " text, " + C.X8X + " text, " + C.BASELINE_NOISE + " integer, " +
-            C.START_TIME + " integer, " + C.END_TIME + " integer)");
-        DbConnection.ExecuteNonQuery(dataModelPath, "create table if not exists sweeps(id integer primary key autoincrement, session_id integer not null, timestamp integer not null, data blob not null)");
+            C.START_TIME + " integer, " + C.END_TIME + " integer, " + C.START_FREQUENCY + " real, " + C.STEP_SIZE + " real, " +
+            C.READINGS_PER_SWEEP + " integer, " + C.AMPLITUDE_OFFSET + " real, " + C.AMPLITUDE_RESOLUTION + " real, " + C.MAX_RSSI + " integer, " +
+            C.DATA_CEILING + " integer)");
+        DbConnection.ExecuteNonQuery(dataModelPath, "create table if not exists SWEEP(SWEEP_ID integer primary key autoincrement, " + C.ID + " integer not null, timestamp integer not null, data blob not null)");
         ItsDataStoreInitializedFlag = true;
         return true;
     }
@@ -50,23 +54,24 @@ public sealed partial class SweepDeviceSqlStore
             info.ItsKey, info.ItsSessionName ?? string.Empty, (int)info.ItsDataModelType, info.ItsHardwareVersion.ToString(), info.ItsCountryCode,
             info.ItsSessionVisibility, info.ItsSubmergedState, info.ItsReferenceLevel, info.ItsTopAmplitude, info.ItsUuid,
             info.ItsUuidFromDeviceFm ?? string.Empty, info.ItsWsvRevision ?? string.Empty, info.ItsX8X ?? string.Empty, info.ItsSweepDeviceBaseline,
-            info.ItsStartTime.Ticks, info.ItsEndTime?.Ticks
+            info.ItsStartTime.Ticks, info.ItsEndTime?.Ticks, info.ItsStartingFrequencyKhz, info.ItsStepSizeHz, info.ItsReadingsPerSweep,
+            info.ItsAmplitudeOffsetDbm, info.ItsAmplitudeResolutionDbm, info.ItsMaxRssi, info.ItsDataCeiling
         };
         List<DbParameter> parameters = values.Select((value, i) => SqliteConnection.CreateParameter("@p" + i, value ?? DBNull.Value)).ToList();
-        ExecuteNonQuery(DbConnection, ItsCurrentDataPath, "insert or replace into sweep_sessions(" + SessionColumns + ") values(" +
+        ExecuteNonQuery(DbConnection, ItsCurrentDataPath, "insert or replace into SETTINGS(" + SessionColumns + ") values(" +
             string.Join(", ", values.Select((value, i) => "@p" + i)) + ")", parameters);
     }
 
     public override void RenameSession(ISessionInfo session)
     {
-        ExecuteNonQuery(DbConnection, ItsCurrentDataPath, "update sweep_sessions set " + C.NAME + " = @name where " + C.ID + " = @id",
+        ExecuteNonQuery(DbConnection, ItsCurrentDataPath, "update SETTINGS set " + C.NAME + " = @name where " + C.ID + " = @id",
             new[] { SqliteConnection.CreateParameter("@name", ((SweepDeviceSessionInfo)session).ItsSessionName ?? string.Empty), IdParameter(session) });
     }
 
     public override void DeleteSession(ISessionInfo session)
     {
-        ExecuteNonQuery(DbConnection, ItsCurrentDataPath, "delete from sweeps where session_id = @id", new[] { IdParameter(session) });
-        ExecuteNonQuery(DbConnection, ItsCurrentDataPath, "delete from sweep_sessions where " + C.ID + " = @id", new[] { IdParameter(session) });
+        ExecuteNonQuery(DbConnection, ItsCurrentDataPath, "delete from SWEEP where " + C.ID + " = @id", new[] { IdParameter(session) });
+        ExecuteNonQuery(DbConnection, ItsCurrentDataPath, "delete from SETTINGS where " + C.ID + " = @id", new[] { IdParameter(session) });
     }
 
     /// <summary>
@@ -78,7 +83,7 @@ public sealed partial class SweepDeviceSqlStore
         var sessions = new List<IDictionary<string, object>>();
         lock (DbConnection.ItsQueryLock)
         {
-            using (DbDataReader reader = ExecuteReader(DbConnection, ItsCurrentDataPath, "select " + SessionColumns + " from sweep_sessions", null))
+            using (DbDataReader reader = ExecuteReader(DbConnection, ItsCurrentDataPath, "select " + SessionColumns + " from SETTINGS", null))
             {
                 while (reader.Read())
                 {
@@ -98,7 +103,14 @@ public sealed partial class SweepDeviceSqlStore
                         [C.WSV_REVISION] = reader[C.WSV_REVISION].ToString(),
                         [C.X8X] = reader[C.X8X].ToString(),
                         [C.BASELINE_NOISE] = Convert.ToInt32(reader[C.BASELINE_NOISE]),
-                        [C.START_TIME] = new DateTime(Convert.ToInt64(reader[C.START_TIME]))
+                        [C.START_TIME] = new DateTime(Convert.ToInt64(reader[C.START_TIME])),
+                        [C.START_FREQUENCY] = Convert.ToSingle(reader[C.START_FREQUENCY]),
+                        [C.STEP_SIZE] = Convert.ToSingle(reader[C.STEP_SIZE]),
+                        [C.READINGS_PER_SWEEP] = Convert.ToInt32(reader[C.READINGS_PER_SWEEP]),
+                        [C.AMPLITUDE_OFFSET] = Convert.ToSingle(reader[C.AMPLITUDE_OFFSET]),
+                        [C.AMPLITUDE_RESOLUTION] = Convert.ToSingle(reader[C.AMPLITUDE_RESOLUTION]),
+                        [C.MAX_RSSI] = Convert.ToInt32(reader[C.MAX_RSSI]),
+                        [C.DATA_CEILING] = Convert.ToInt32(reader[C.DATA_CEILING])
                     };
                     if (!(reader[C.END_TIME] is DBNull))
                     {
@@ -118,7 +130,7 @@ public sealed partial class SweepDeviceSqlStore
         DbConnection.BeginTransaction(ItsCurrentDataPath);
         foreach (SweepDataElement sweep in data.OfType<SweepDataElement>())
         {
-            ExecuteNonQuery(DbConnection, ItsCurrentDataPath, "insert into sweeps(session_id, timestamp, data) values(@id, @timestamp, @data)",
+            ExecuteNonQuery(DbConnection, ItsCurrentDataPath, "insert into SWEEP(" + C.ID + ", timestamp, data) values(@id, @timestamp, @data)",
                 new[] { IdParameter(session), SqliteConnection.CreateParameter("@timestamp", sweep.ItsTimestamp.Ticks), SqliteConnection.CreateParameter("@data", sweep.ItsPayload.ToArray()) });
         }
 
@@ -127,13 +139,13 @@ public sealed partial class SweepDeviceSqlStore
 
     public override LockingList<IDataElement> GetAllDataForSession(ISessionInfo session)
     {
-        return ReadSweeps("select id, timestamp, data from sweeps where session_id = @id order by timestamp", IdParameter(session));
+        return ReadSweeps("select SWEEP_ID, timestamp, data from SWEEP where " + C.ID + " = @id order by timestamp", IdParameter(session));
     }
 
     /// <summary>The session's sweeps from the tail time to the head time, both included, oldest first.</summary>
     public override IEnumerable<IDataElement> GetDataBetweenTimes(ISessionInfo session, DateTime tailTime, DateTime headTime)
     {
-        return ReadSweeps("select id, timestamp, data from sweeps where session_id = @id and timestamp >= @tail and timestamp <= @head order by timestamp",
+        return ReadSweeps("select SWEEP_ID, timestamp, data from SWEEP where " + C.ID + " = @id and timestamp >= @tail and timestamp <= @head order by timestamp",
             IdParameter(session), SqliteConnection.CreateParameter("@tail", tailTime.Ticks), SqliteConnection.CreateParameter("@head", headTime.Ticks));
     }
 
@@ -146,7 +158,7 @@ public sealed partial class SweepDeviceSqlStore
             {
                 while (reader.Read())
                 {
-                    sweeps.Add(new SweepDataElement((byte[])reader["data"], new DateTime(Convert.ToInt64(reader["timestamp"])), key: Convert.ToInt32(reader["id"])));
+                    sweeps.Add(new SweepDataElement((byte[])reader["data"], new DateTime(Convert.ToInt64(reader["timestamp"])), key: Convert.ToInt32(reader["SWEEP_ID"])));
                 }
             }
         }
@@ -156,7 +168,7 @@ public sealed partial class SweepDeviceSqlStore
 
     public override int GetDataElementCountForSession(ISessionInfo session)
     {
-        return Convert.ToInt32(ExecuteScalar(DbConnection, ItsCurrentDataPath, "select count(*) from sweeps where session_id = @id", new[] { IdParameter(session) }));
+        return Convert.ToInt32(ExecuteScalar(DbConnection, ItsCurrentDataPath, "select count(*) from SWEEP where " + C.ID + " = @id", new[] { IdParameter(session) }));
     }
 
     public override bool SessionHasDataElements(ISessionInfo session)
@@ -189,7 +201,7 @@ public sealed partial class SweepDeviceSqlStore
 
     private DateTime SweepTime(string aggregate, ISessionInfo session)
     {
-        object ticks = ExecuteScalar(DbConnection, ItsCurrentDataPath, "select " + aggregate + "(timestamp) from sweeps where session_id = @id", new[] { IdParameter(session) });
+        object ticks = ExecuteScalar(DbConnection, ItsCurrentDataPath, "select " + aggregate + "(timestamp) from SWEEP where " + C.ID + " = @id", new[] { IdParameter(session) });
         return ticks == null || ticks is DBNull ? DateTime.MinValue : new DateTime(Convert.ToInt64(ticks));
     }
 

@@ -72,13 +72,25 @@ namespace RalnoVan.Local.SweepDevice.Services
         private void OnDeviceAdded(object sender, EventPayload<ISweepDevice> e)
         {
             ISweepDevice device = e.ItsPayload;
+            // The session keeps what its sweeps mean: the device's sweep configuration and the scale
+            // of its readings (a device with no configuration yet leaves them at zero).
+            IDeviceConfig config = device.ItsDeviceConfig;
+            int maxRssi = device.ItsDeviceIdentifier.ItsParameters?.ItsMaxRssi ?? 0;
             var session = new SweepDeviceSessionInfo(GetNextSessionId())
             {
                 ItsLiveFlag = true,
                 ItsHardwareVersion = device.ItsHardwareVersion,
                 ItsSerialNumber = device.ItsDeviceIdentifier.ItsSerialNumber,
-                ItsStartTime = DateTime.Now
+                ItsStartTime = DateTime.Now,
+                ItsStartingFrequencyKhz = config?.ItsStartFreqKhz ?? 0,
+                ItsStepSizeHz = config?.ItsStepSizeHz ?? 0,
+                ItsReadingsPerSweep = config?.ItsPointsPerSweep ?? 0,
+                ItsAmplitudeOffsetDbm = device.ItsAmplitudeOffsetDbm,
+                ItsAmplitudeResolutionDbm = device.ItsAmplitudeResolutionDbm,
+                ItsMaxRssi = maxRssi,
+                ItsDataCeiling = maxRssi
             };
+            session.Initialize();
             // The program's kernel builds the logger, injecting the sweep data model it logs into.
             // It is started first, so that a logger the manager lists is always a running one.
             var logger = DependencyInjection.Instance.ItsKernel.Get<SweepLogger>();

@@ -414,6 +414,13 @@ namespace RalnoVan.SweepDeviceBase.Models
                 session.ItsX8X = sessionDictionary[SessionInfoColumnNames.X8X].ToString();
                 session.ItsDataModelType = (DataModelType)sessionDictionary[SessionInfoColumnNames.TYPE];
                 session.ItsSweepDeviceBaseline = (int)sessionDictionary[SessionInfoColumnNames.BASELINE_NOISE];
+                session.ItsStartingFrequencyKhz = (float)sessionDictionary[SessionInfoColumnNames.START_FREQUENCY];
+                session.ItsStepSizeHz = (float)sessionDictionary[SessionInfoColumnNames.STEP_SIZE];
+                session.ItsReadingsPerSweep = (int)sessionDictionary[SessionInfoColumnNames.READINGS_PER_SWEEP];
+                session.ItsAmplitudeOffsetDbm = (float)sessionDictionary[SessionInfoColumnNames.AMPLITUDE_OFFSET];
+                session.ItsAmplitudeResolutionDbm = (float)sessionDictionary[SessionInfoColumnNames.AMPLITUDE_RESOLUTION];
+                session.ItsMaxRssi = (int)sessionDictionary[SessionInfoColumnNames.MAX_RSSI];
+                session.ItsDataCeiling = (int)sessionDictionary[SessionInfoColumnNames.DATA_CEILING];
 
                 // End and start times may be missing from a row. In that case the session keeps
                 // whatever its constructor set.
