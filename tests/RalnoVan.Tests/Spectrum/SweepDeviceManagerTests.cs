@@ -213,6 +213,36 @@ namespace RalnoVan.Tests.Spectrum
 		}
 
 		[Fact]
+		public void ARecordingOfALiveSessionReopensWithItsSweepConfigurationAndExportsItsSweeps()
+		{
+			var attached = _bus.Attach("usb-3-1", Vid, 0x2400, (ushort)Usage.VendorGeneric, "Analyzer");
+			_manager.Start();
+			Assert.True(WaitFor(() => _manager.ItsSweepLoggers.Count == 1));
+			SweepLogger logger = _manager.ItsSweepLoggers.Single();
+			SweepDeviceSessionInfo live = logger.ItsSweepDeviceSessionInfo;
+			byte[] sweep = Sweep(logger.ItsSweepDevice, 150);
+			HandSweep(attached, sweep);
+			Assert.True(WaitFor(() => _dataModel.GetDataElementCountForSession(live) == 1));
+			_manager.Dispose();
+			_dataModel.CloseDataModel();
+
+			var events = new StickyEventAggregator();
+			var reopened = new SweepDeviceDataModel(events, new RalnoVan.SweepDeviceDataStore.SweepDeviceSqlStore(events, new SqliteConnection()), new TimeSpanSynchronizer());
+			Assert.True(reopened.OpenDataModel(_dataFile));
+			var recorded = (SweepDeviceSessionInfo)Assert.Single(reopened.GetAllISessionInfo());
+			IDeviceConfig config = logger.ItsSweepDevice.ItsDeviceConfig;
+			Assert.Equal(config.ItsStartFreqKhz, recorded.ItsStartingFrequencyKhz);
+			Assert.Equal(config.ItsStepSizeHz, recorded.ItsStepSizeHz);
+			Assert.Equal(config.ItsPointsPerSweep, recorded.ItsReadingsPerSweep);
+			Assert.Equal(live.ItsFrequencyRange, recorded.ItsFrequencyRange);
+			Assert.Equal(live.AmplitudeTable, recorded.AmplitudeTable);
+			// The sweep-table export looks every reading up in the session's amplitude table.
+			var stored = (SweepDataElement)Assert.Single(reopened.GetDataElements(recorded));
+			Assert.Equal(sweep.Select(b => live.AmplitudeTable[b]), stored.Amplitudes.Select(b => recorded.AmplitudeTable[b]));
+			reopened.CloseDataModel();
+		}
+
+		[Fact]
 		public void AnAnalyzerTheSelectorDropsIsNotSetScanningAndLogsNoSweeps()
 		{
 			var dropped = _bus.Attach("usb-3-4", Vid, 0x2400, (ushort)Usage.VendorGeneric, "Dropped");
