@@ -5,7 +5,7 @@ namespace RalnoVan.Local.Wifi
     using System.ComponentModel.Composition;
     using System.Linq;
     using RalnoVan.Model;
-    using DataWindowAlteredEventArgs = RalnoVan.Model.TimeWindow.DataWindowAlteredEventArgs;
+    using DataWindowAlteredEventArgs = RalnoVan.Model.Events.DataWindowAlteredEventArgs;
     using RalnoVan.Infrastructure.Events;
     using RalnoVan.Local.Wifi.Event;
     using RalnoVan.Model.Events;
@@ -83,27 +83,28 @@ namespace RalnoVan.Local.Wifi
         {
             // Elements that are not ChanalyzerAccessPoint are dropped without notice, so an
             // altered window with no such items sends an empty list to the store.
-            IEnumerable<IRawNetworkData> networks = e.Elements.OfType<ChanalyzerAccessPoint>().Select(ap => ap.ItsRawNetworkData);
+            IEnumerable<IRawNetworkData> networks = (e.AddedData ?? new List<IDataElement>()).OfType<ChanalyzerAccessPoint>().Select(ap => ap.ItsRawNetworkData);
 
             // ToList takes a snapshot now, so the store gets a fixed list and the query is not run
-            // again later.
-            var eventArgs = new ApStoreEventArgs(networks.ToList(), e.Settings, e.Updater);
+            // again later. The window's args carry no span or head here: the store keeps its own
+            // cutoff span from the time of arrival, as the pass-through director stamps its batches.
+            var eventArgs = new ApStoreEventArgs(networks.ToList(), TimeSpan.Zero, false, DateTime.Now);
             SendDataToApStore(eventArgs);
         }
 
         private void OnWifiDataWindowClearEvent(DataWindowAlteredEventArgs e)
         {
-            // A clear sends an empty network list with the window's settings and updater, so the
-            // store empties its data for that window.
-            var eventArgs = new ApStoreEventArgs(new List<IRawNetworkData>(), e.Settings, e.Updater);
+            // A clear sends an empty network list with the clear flag, so the store empties its
+            // data for that window.
+            var eventArgs = new ApStoreEventArgs(new List<IRawNetworkData>(), TimeSpan.Zero, true, DateTime.Now);
             SendDataToApStore(eventArgs);
         }
 
         private void OnWifiDataWindowAlteredEvent(DataWindowAlteredEventArgs e)
         {
-            // A window change carries no network data, so an empty list is sent along with the new
-            // settings.
-            var eventArgs = new ApStoreEventArgs(new List<IRawNetworkData>(), e.Settings, e.Updater);
+            // A window change carries no network data, so an empty list is sent, which only drops
+            // the access points past the store's cutoff.
+            var eventArgs = new ApStoreEventArgs(new List<IRawNetworkData>(), TimeSpan.Zero, false, DateTime.Now);
             SendDataToApStore(eventArgs);
         }
 
@@ -135,9 +136,9 @@ namespace RalnoVan.Local.Wifi
             {
                 // Only the first Connected entry in the list counts, and a list with none leaves
                 // the MAC null so the next scan tries again.
-                if (net.ConnectionStatus == ConnectionStatus.Connected)
+                if (net.ItsConnectedFlag)
                 {
-                    _connectedMac = net.Mac;
+                    _connectedMac = net.ItsBssid;
 
                     // The usage event is logged before the MAC is announced, and both happen only
                     // on the first detection.

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using RalnoVan.WiPry.Configs;
 using RalnoVan.WiSpy.Configs;
 
 namespace RalnoVan.Local.SweepDevice.Models
@@ -6,12 +7,23 @@ namespace RalnoVan.Local.SweepDevice.Models
     public partial class SweepDeviceFilter
     {
         /// <summary>
-        /// No identifiers are predefined in the code, so the cache starts empty and the filter accepts
-        /// no device until identifiers are known.
+        /// The predefined identifiers are the first commit's default filter list (the one 061
+        /// TonicWiSpyDeviceFilterProfile holds): the WiPry Lucid and Clarity and six Wi-Spy models, whose
+        /// numbers are hidden lookups (opaque numbers here).
         /// </summary>
         public SweepDeviceFilter()
         {
-            _DeviceIdentifierCache = new List<DeviceIdentifier>();
+            _DeviceIdentifierCache = new List<DeviceIdentifier>
+            {
+                WiPryDeviceIdentifierStore.Lucid(),
+                WiPryDeviceIdentifierStore.Clarity(),
+                DeviceIdentifierStore.DBx(),
+                DeviceIdentifierStore.DBx2(),
+                DeviceIdentifierStore.DBx3(),
+                DeviceIdentifierStore.TwoFourX(),
+                DeviceIdentifierStore.TwoFourX2(),
+                DeviceIdentifierStore.Mini()
+            };
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace RalnoVan.Local.SweepDevice.Models
     /// </summary>
     [Export(typeof(IConfigurableDevicesSelector<ISweepDevice>))]
     [Export(typeof(SweepDeviceSelector))]
-    public class SweepDeviceSelector : IConfigurableDevicesSelector<ISweepDevice>
+    public partial class SweepDeviceSelector : IConfigurableDevicesSelector<ISweepDevice>
     {
         /// <summary>
         /// Maps device ids to configuration tags; both 1000 and 1001 map to the same starter config
