@@ -1,10 +1,8 @@
 using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Events.Messages;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.LicenseModule.Interfaces;
 using RalnoVan.LicenseModule.Models;
-using RalnoVan.LicenseModule.Models.Enums;
 
 namespace RalnoVan.License.Windows.Services
 {
@@ -13,7 +11,7 @@ namespace RalnoVan.License.Windows.Services
     /// </summary>
     [Export(typeof(IEnterpriseRegistrationHandler))]
     [Export(typeof(EnterpriseRegistrationHandler))]
-    public class EnterpriseRegistrationHandler : IEnterpriseRegistrationHandler
+    public partial class EnterpriseRegistrationHandler : IEnterpriseRegistrationHandler
     {
         /// <summary>
         /// The class is exported under both the interface and the concrete type, so MEF imports of

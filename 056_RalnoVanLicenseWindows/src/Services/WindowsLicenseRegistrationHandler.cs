@@ -4,6 +4,7 @@ using System.Windows;
 using RalnoVan.Infrastructure.Enums;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
+using RalnoVan.Infrastructure.Services;
 using RalnoVan.Infrastructure.Windows.CommandLine;
 using RalnoVan.License.Windows.Interfaces;
 using RalnoVan.License.Windows.ViewModels;
@@ -13,6 +14,7 @@ using RalnoVan.LicenseModule.Interfaces;
 using RalnoVan.LicenseModule.Models;
 using RalnoVan.LicenseModule.Services;
 using BaseRegistrationHandler = RalnoVan.LicenseModule.Models.BaseRegistrationHandler;
+using IRegistryIO = RalnoVan.Infrastructure.Interfaces.IRegistryIO;
 
 namespace RalnoVan.License.Windows.Services;
 
@@ -20,7 +22,7 @@ namespace RalnoVan.License.Windows.Services;
 [Export(typeof(IRegistrationInputHandler))]
 [Export(typeof(WindowsLicenseRegistrationHandler))]
 [Export(typeof(IWindowsLicenseRegistrationHandler))]
-public class WindowsLicenseRegistrationHandler : BaseRegistrationHandler, IWindowsLicenseRegistrationHandler
+public partial class WindowsLicenseRegistrationHandler : BaseRegistrationHandler, IWindowsLicenseRegistrationHandler
 {
     /// <summary>
     /// This may be null when no extractor is exported, and it is passed to CheckCachedLicense as it
@@ -41,7 +43,7 @@ public class WindowsLicenseRegistrationHandler : BaseRegistrationHandler, IWindo
         RalnoVanLicenseActivator ma)
         : base(ea, sa, ls, ma) =>
         (_deactivationWindowViewModel, _registryIO, _networkConnectionService, _proxySettingsWindowViewModel) = 
-        (dwvm, registryIO, new WindowsNetworkConnectionService(), pswvm);
+        (dwvm, registryIO, new NetworkConnectionService(), pswvm);
 
     public override void StartRegistrationProcess() =>
         StartRegistrationProcess(validator: null);
@@ -71,7 +73,7 @@ public class WindowsLicenseRegistrationHandler : BaseRegistrationHandler, IWindo
         if (a_ProductCodeError == string.Empty)
             UpdateLicenseResponseFromCache(currentLicense, viewmodel);
         else
-            viewmodel.ErrorMessage = string.Concat(a_ProductCodeError, "", Environment.NewLine);
+            viewmodel.ItsNotificationText = string.Concat(a_ProductCodeError, "", Environment.NewLine);
 
         // A visible window only gets the new view model, so a second registration window never
         // opens and RegistrationAwaitingEvent is not published again.
@@ -82,7 +84,7 @@ public class WindowsLicenseRegistrationHandler : BaseRegistrationHandler, IWindo
         }
 
         _eventAggregator.GetEvent<RegistrationAwaitingEvent>().Publish(EventArgs.Empty);
-        _deactivationWindowViewModel.ApplicationRegistrationInfo = _applicationRegistrationInfo;
+        _deactivationWindowViewModel.ItsApplicationRegistrationInfo = _applicationRegistrationInfo;
         ShowRegistrationWindow(viewmodel);
     }
 
@@ -107,7 +109,7 @@ public class WindowsLicenseRegistrationHandler : BaseRegistrationHandler, IWindo
         // The interop service is optional, so the window is brought to front only when one was
         // imported.
         if (_windowInteropService != null)
-            _windowInteropService.BringToFront(_registrationWindow);
+            _windowInteropService.RegisterWindow(_registrationWindow);
 
         _registrationWindow.Show();
     }
@@ -141,7 +143,7 @@ public class WindowsLicenseRegistrationHandler : BaseRegistrationHandler, IWindo
         // A refreshed view model always starts with the entitlement-expired flag false and no
         // validator.
         var viewmodel = new RegistrationWindowViewModel(_eventAggregator, _applicationRegistrationInfo, _licenseService,
-            new WindowsNetworkConnectionService(), false, null);
+            new NetworkConnectionService(), false, null);
         var currentLicense = ItsCurrentLicenseResponse.License;
         UpdateLicenseResponseFromCache(currentLicense, viewmodel);
 
@@ -175,7 +177,7 @@ public class WindowsLicenseRegistrationHandler : BaseRegistrationHandler, IWindo
     public void TryVerifyEnterpriseKeyFromRegistry(string regPath)
     {
         // letting tests specify where to look, but default to the real one
-        var ek = _registryIO.GetRegKeyValue(regPath, "EnterpriseKeyCookie", RegistryType.HKCU) as string;
+        var ek = _registryIO.ReadFromRegistry(regPath, "EnterpriseKeyCookie", RegistryType.CurrentUser);
 
         // A missing or empty cookie means there is no enterprise key, so nothing is published or
         // verified.
@@ -238,9 +240,9 @@ public class WindowsLicenseRegistrationHandler : BaseRegistrationHandler, IWindo
         uint commandlineGraceDaysLeft = 0;
         CommandLineOptions commandLine = GetCommandLineArgs();
 
-        commandlineGraceDaysLeft = (uint)commandLine.GraceDaysLeft;
+        commandlineGraceDaysLeft = (uint)commandLine.ItsGenuineGraceDays;
 
-        _checkDaysArg = (uint)commandLine.CheckDays;
+        _checkDaysArg = (uint)commandLine.ItsGenuineCheckDays;
 
         return ParseGraceDaysFromSettings(_settingsAccessor, _checkDaysArg, commandlineGraceDaysLeft);
     }

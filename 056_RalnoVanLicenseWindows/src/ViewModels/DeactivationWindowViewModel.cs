@@ -10,10 +10,10 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Infrastructure.ViewModels.Commands;
-using RalnoVan.License.Windows.Properties;
 using RalnoVan.LicenseModule.Helpers;
 using RalnoVan.LicenseModule.Interfaces;
 using RalnoVan.LicenseModule.Models;
+using IRegistryIO = RalnoVan.Infrastructure.Interfaces.IRegistryIO;
 
 namespace RalnoVan.License.Windows.ViewModels;
 
@@ -190,8 +190,8 @@ public partial class DeactivationWindowViewModel : NotificationObject
 			return;
 		}
 		Console.WriteLine(StringResolver.LookupString(36614), ItsUserDeactivateConfirmation);
-		_registryIO.DeleteKey(_enterpriseKeyRegistryPath, RegistryType.LOCAL_MACHINE);
-		_registryIO.DeleteKey(_storedLicenseRegistryPath, RegistryType.CURRENT_USER);
+		_registryIO.DeleteRegistryEntry(_enterpriseKeyRegistryPath, RegistryType.LocalMachine);
+		_registryIO.DeleteRegistryEntry(_storedLicenseRegistryPath, RegistryType.CurrentUser);
 		_licenseService.Clear();
 		ItsDeactivationCompletedFlag = true;
 		_eventAggregator.GetEvent<UserDeactivatedLicenseEvent>().Publish(EventArgs.Empty);

@@ -12,8 +12,9 @@ using RalnoVan.LicenseModule.Models;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.LicenseModule.Services;
 using RalnoVan.Constants;
-using RalnoVan.LicenseModule.Models.Enums;
-using RalnoVan.Constants.Windows;
+using DelegateCommand = Microsoft.Practices.Prism.Commands.DelegateCommand;
+using INetworkConnectionService = RalnoVan.Infrastructure.Interfaces.INetworkConnectionService;
+using LicenseType = RalnoVan.LicenseModule.Models.License.LicenseTypeEnum;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Logging;
 
@@ -22,7 +23,7 @@ namespace RalnoVan.License.Windows.ViewModels
     /// <summary>
     /// ViewModel for RegistrationWindow
     /// </summary>
-    public class RegistrationWindowViewModel : NotificationObject
+    public partial class RegistrationWindowViewModel : NotificationObject
     {
         #region Variables
 

@@ -7,7 +7,6 @@ using RalnoVan.Infrastructure.Logging;
 using RalnoVan.Infrastructure.Windows.Helpers;
 using RalnoVan.Infrastructure.Windows.Interfaces;
 using RalnoVan.License.Windows.ViewModels;
-using RalnoVan.Infrastructure.Logging.LogItems;
 
 namespace RalnoVan.License.Windows.Views
 {

@@ -19,5 +19,10 @@ namespace RalnoVan.LicenseModule
         {
             Log4.InfoFormat(format, args);
         }
+
+        internal static void Warn(string format, params object[] args)
+        {
+            Log4.WarnFormat(format, args);
+        }
     }
 }

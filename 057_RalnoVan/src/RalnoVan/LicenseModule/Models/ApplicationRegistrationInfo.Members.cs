@@ -9,6 +9,13 @@ namespace RalnoVan.LicenseModule.Models
     {
         public string ApplicationName { get { return ItsApplicationName; } }
 
+        public string ProductName { get { return ItsApplicationName; } }
+
+        /// <summary>
+        /// The licence response the registration window shows beside the application; null until set.
+        /// </summary>
+        public LicenseResponse LicenseResponse { get; set; }
+
         public string ApplicationVersion { get { return ItsApplicationGuid; } }
 
         public string DataFilePath { get { return ItsDatFileName; } }

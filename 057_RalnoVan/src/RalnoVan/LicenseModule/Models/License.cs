@@ -15,6 +15,9 @@ namespace RalnoVan.LicenseModule.Models
             // or refused licence has (None); Active is a licence the host activated, which no
             // licence host here hands out.
             Active,
+            // Names the licence reactivation and storage use: a Pro licence and its trial, which no
+            // licence host here hands out; an evaluation licence is a trial.
+            Pro, ProTrial, LicenseType_Pro = Pro, LicenseType_ProTrial = ProTrial, Evaluation = Trial,
             Unlicensed = None };
         /// <summary>
         /// Left null by every constructor and factory shown, so callers must check before use.

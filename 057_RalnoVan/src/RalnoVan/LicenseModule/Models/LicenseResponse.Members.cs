@@ -19,6 +19,15 @@ namespace RalnoVan.LicenseModule.Models
 
         public LicenseResponseEnum Status { get { return Item1; } }
 
+        public LicenseResponseEnum LicenseResponseType { get { return Item1; } }
+
+        public LicenseResponseEnum ResponseEnum { get { return Item1; } }
+
+        /// <summary>
+        /// The type of the licence the response carries; None when it carries none.
+        /// </summary>
+        public License.LicenseTypeEnum LicenseType { get { return Item2 == null ? License.LicenseTypeEnum.None : Item2.LicenseType; } }
+
         /// <summary>
         /// A registration counts as done only when its outcome is Success.
         /// </summary>

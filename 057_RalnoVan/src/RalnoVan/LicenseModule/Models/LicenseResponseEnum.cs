@@ -91,6 +91,16 @@ namespace RalnoVan.LicenseModule.Models
         KeyDisabled,
         KeyNotActivated,
         FingerprintNotInUse,
-        CantConnectToServer
+        CantConnectToServer,
+
+        // Names the Windows registration handler and the reactivation use: OK is Success, NotFound the
+        // product key not found, NotActivated no activation; Grace (a licence in its grace period) and
+        // the two hardware answers of a reactivation are values of their own.
+        OK = Success,
+        NotFound = ProductKeyNotFound,
+        NotActivated = NoActivation,
+        Grace = CantConnectToServer + 1,
+        LicenseResponse_HardwareChanged,
+        LicenseResponse_HardwareId
     }
 }

@@ -1,6 +1,7 @@
 using RalnoVan.Infrastructure.Enums;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
+using RalnoVan.Infrastructure.Services;
 using RalnoVan.LicenseModule.Helpers;
 using RalnoVan.LicenseModule.Interfaces;
 using RalnoVan.LicenseModule.Models;
@@ -11,7 +12,7 @@ using System.ComponentModel.Composition;
 namespace RalnoVan.LicenseModule.Services
 {
   using INetworkConnectionService = RalnoVan.LicenseModule.Interfaces.INetworkConnectionService;
-  using IRegistryIO = RalnoVan.LicenseModule.Interfaces.IRegistryIO;
+  using IRegistryIO = RalnoVan.Infrastructure.Interfaces.IRegistryIO;
   using License = RalnoVan.LicenseModule.Models.License;
   [Export(typeof(ILicenseReactivator)), Export(typeof(LicenseReactivator))]
   public class LicenseReactivator : ILicenseReactivator
@@ -69,15 +70,15 @@ namespace RalnoVan.LicenseModule.Services
     {
       Logger.Info("Reactivating license locally only.");
       // Only the presence of these values matters here; both are written as empty strings.
-      _registryIO.WriteValue(_licenseRegistryPath, "ReactivateLocallyOnly", string.Empty, RegistryType.RegistryType_String);
-      _registryIO.WriteValue(_licenseRegistryPath, "ClearExistingInformationOnNextAttempt", string.Empty, RegistryType.RegistryType_String);
+      _registryIO.WriteToRegistry(_licenseRegistryPath, "ReactivateLocallyOnly", string.Empty);
+      _registryIO.WriteToRegistry(_licenseRegistryPath, "ClearExistingInformationOnNextAttempt", string.Empty);
     }
 
     #endregion
 
     public async Task<License> TryToReactivateAsync(License cachedLicense)
     {
-      var licenseKey = _registryIO.ReadValue(_licenseRegistryPath, "LicenseKey", RegistryType.RegistryType_String);
+      var licenseKey = _registryIO.ReadFromRegistry(_licenseRegistryPath, "LicenseKey");
 
       // A null cached license, a non-Pro type, no network or an empty licence key all return the
       // cached license unchanged, with no events published.
@@ -104,7 +105,7 @@ namespace RalnoVan.LicenseModule.Services
         return license;
       }
 
-      _localLicenseStorageService.Store(license);
+      _localLicenseStorageService.RefreshLicenseState(license);
       _eventAggregator.GetEvent<ReactivationSucceededEvent>().Publish(EventArgs.Empty);
 
       return license;
@@ -116,12 +117,12 @@ namespace RalnoVan.LicenseModule.Services
       {
         // An existing seat is checked in before the new checkout so the same machine does not hold
         // two seats.
-        var seatCode = _registryIO.ReadValue(_licenseRegistryPath, "SeatCode", RegistryType.RegistryType_String);
+        var seatCode = _registryIO.ReadFromRegistry(_licenseRegistryPath, "SeatCode");
 
         if (!string.IsNullOrEmpty(seatCode))
         {
           Logger.Info("Checking in existing seat.");
-          _licenseWebApi.CheckInSeat(seatCode);
+          _licenseWebApi.RemoveActivation(seatCode);
         }
 
         Logger.Info("Reactivating license.");

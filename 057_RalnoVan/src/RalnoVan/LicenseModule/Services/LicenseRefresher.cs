@@ -58,7 +58,7 @@ namespace RalnoVan.LicenseModule.Services
             }
 
             // Check if refresh is allowed by the stored registry setting
-            var storedValue = _registryIO.GetValueFromRegistry(_licenseRegistryPath, StringTableLoader.GetString(13268), RegistryType.LocalMachine);
+            var storedValue = _registryIO.ReadFromRegistry(_licenseRegistryPath, StringTableLoader.GetString(13268), RegistryType.LocalMachine);
             // Refresh goes ahead only on an exact, case-sensitive match. A missing value gives no
             // match unless the expected string is also missing, so the original license is
             // returned.
@@ -132,7 +132,7 @@ namespace RalnoVan.LicenseModule.Services
             var refreshedLicense = _registrationHandler.CheckLicense();
 
             // Record the refresh in the registry
-            _registryIO.PersistValueInRegistry(_licenseRegistryPath, StringTableLoader.GetString(13271), 
+            _registryIO.WriteToRegistry(_licenseRegistryPath, StringTableLoader.GetString(13271), 
                 StringTableLoader.GetString(13273), RegistryType.LocalMachine);
             
             return refreshedLicense;

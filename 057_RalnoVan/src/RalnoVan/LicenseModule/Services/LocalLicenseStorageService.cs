@@ -10,11 +10,13 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using RalnoVan.LicenseModule.Properties;
+using Serilog;
 
 
 namespace RalnoVan.LicenseModule.Services
 {
-    using IRegistryIO = RalnoVan.LicenseModule.Interfaces.IRegistryIO;
+    using IRegistryIO = RalnoVan.Infrastructure.Interfaces.IRegistryIO;
+    using Resources = RalnoVan.LicenseModule.Properties.Resources;
     using License = RalnoVan.LicenseModule.Models.License;
     [Export]
     public class LocalLicenseStorageService
@@ -91,33 +93,33 @@ namespace RalnoVan.LicenseModule.Services
         {
             // Trial clears only the upgrade-key and its registered flag by writing empty strings;
             // the stored license and survey values are left as they are.
-            _registryIO.WriteLocalMachineValue(_licenseRegistryPath, Resources.UpgradeKeyRegisteredName, string.Empty, RegistryType.String);
-            _registryIO.WriteLocalMachineValue(_licenseRegistryPath, Resources.UpgradeKeyName, string.Empty, RegistryType.String);
+            _registryIO.WriteToRegistry(_licenseRegistryPath, Resources.UpgradeKeyRegisteredName, string.Empty, RegistryType.LocalMachine);
+            _registryIO.WriteToRegistry(_licenseRegistryPath, Resources.UpgradeKeyName, string.Empty, RegistryType.LocalMachine);
         }
 
         private bool LicenseExists()
         {
             // A missing value, or one that is not a string, reads as null and counts as no
             // license.
-            return !string.IsNullOrEmpty(_registryIO.ReadLocalMachineValue(_licenseRegistryPath, Resources.StoredLicenseName, RegistryType.String) as string);
+            return !string.IsNullOrEmpty(_registryIO.ReadFromRegistry(_licenseRegistryPath, Resources.StoredLicenseName, RegistryType.LocalMachine));
         }
 
         private void AddLicenseInformationToRegistry(string license)
         {
             var encoded = GetKeySurveyUsage(license);
-            _registryIO.WriteLocalMachineValue(_licenseRegistryPath, Resources.SurveyLicenseName, encoded, RegistryType.String);
+            _registryIO.WriteToRegistry(_licenseRegistryPath, Resources.SurveyLicenseName, encoded, RegistryType.LocalMachine);
         }
 
         private void AddUpgradeKeys(string licenseAsJson)
         {
-            _registryIO.WriteLocalMachineValue(_licenseRegistryPath, Resources.LicenseKeyName, licenseAsJson, RegistryType.String);
+            _registryIO.WriteToRegistry(_licenseRegistryPath, Resources.LicenseKeyName, licenseAsJson, RegistryType.LocalMachine);
         }
 
         private string GetKeySurveyUsage(string key)
         {
             try
             {
-                var remoteDetails = _licenseWebApi.HandleRequest<RemoteDetails>(String.Empty, key);
+                var remoteDetails = _licenseWebApi.GetRemoteLicenseDetails(String.Empty, key);
 
                 // Each empty result below writes an empty survey value rather than leaving the
                 // earlier one in place.
