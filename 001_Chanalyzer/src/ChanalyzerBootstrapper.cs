@@ -32,8 +32,10 @@ using RalnoVan.Infrastructure;
 using RalnoVan.Diagnostics;
 using RalnoVan.ExceptionHandling;
 using RalnoVan.Infrastructure.Windows.Services;
+using RalnoVan.LicenseModule;
 using RalnoVan.LicenseModule.Interfaces;
 using RalnoVan.Local.Cloud.Interfaces;
+using RalnoVan.Model.Interface;
 using RalnoVan.WiPry.LibUsb;
 using RalnoVan.WiSpy.HidApi.Services;
 using RalnoVan.WiSpy.Services;
@@ -180,24 +182,38 @@ internal sealed partial class ChanalyzerBootstrapper: IChanalyzerBootstrapper, I
 		try
 		{
 			_aggreagteCatalog = new AggregateCatalog();
-			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(Assembly.GetExecutingAssembly()));
-			_aggreagteCatalog.Catalogs.Add(new TypeCatalog(typeof(SettingsAccessor)));
-			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(IProxyConfigurationService).Assembly));
-			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(WindowsDispatcherTimer).Assembly));
-			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(IWiFiDataEmitter).Assembly));
-			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(WlanScanner).Assembly));
-			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(WiSpyDeviceStore).Assembly));
-			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(HidApiDeviceMonitor).Assembly));
-			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(LibDevice).Assembly));
-			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(IChanalyzerAuthenticationService).Assembly));
-			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(IChanalyzerBootstrapper).Assembly));
-			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(WifiDataContainer).Assembly));
-			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(SweepDeviceFilter).Assembly));
-			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(ILicenseService).Assembly));
-			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(IWindowsLicenseRegistrationHandler).Assembly));
-			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(IUnilyticsLogger).Assembly));
-			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(SystemInfoCollector).Assembly));
-			_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(typeof(IWebRequester).Assembly));
+			// In this build the assemblies named here are Chanalyzer.exe and RalnoVan.dll, and MEF keeps every copy of a
+			// part (a second copy of an export breaks the first query for it): each assembly is added once, and the
+			// settings accessor's own catalog only when its assembly is not among them.
+			Assembly[] assemblies =
+			{
+				Assembly.GetExecutingAssembly(),
+				typeof(IProxyConfigurationService).Assembly,
+				typeof(WindowsDispatcherTimer).Assembly,
+				typeof(IWiFiDataEmitter).Assembly,
+				typeof(WlanScanner).Assembly,
+				typeof(WiSpyDeviceStore).Assembly,
+				typeof(HidApiDeviceMonitor).Assembly,
+				typeof(LibDevice).Assembly,
+				typeof(IChanalyzerAuthenticationService).Assembly,
+				typeof(IChanalyzerBootstrapper).Assembly,
+				typeof(ChanalyzerWiFiDataDirector).Assembly,
+				typeof(SweepDeviceFilter).Assembly,
+				typeof(ILicenseService).Assembly,
+				typeof(IWindowsLicenseRegistrationHandler).Assembly,
+				typeof(IUnilyticsLogger).Assembly,
+				typeof(SystemInfoCollector).Assembly,
+				typeof(IWebRequester).Assembly
+			};
+			foreach (Assembly assembly in assemblies.Distinct())
+			{
+				_aggreagteCatalog.Catalogs.Add(new AssemblyCatalog(assembly));
+			}
+
+			if (!assemblies.Contains(typeof(SettingsAccessor).Assembly))
+			{
+				_aggreagteCatalog.Catalogs.Add(new TypeCatalog(typeof(SettingsAccessor)));
+			}
 		}
 		catch (FileNotFoundException e)
 		{
@@ -274,6 +290,10 @@ internal sealed partial class ChanalyzerBootstrapper: IChanalyzerBootstrapper, I
 		NinjectKernel.Bind<ISnapshotSessionService>().ToConstant<ISnapshotSessionService>(this.GetExportedValue<ISnapshotSessionService>());
 		NinjectKernel.Bind<string>().ToConstant<string>("UserManual.pdf").Named("UserManualFilePath");
 
+		// The sweep device classes read the program's event aggregator and settings here as they are made
+		// (SweepDeviceManager below, a SweepLogger for each device), so both are set before.
+		ApplicationController.ItsInstance.ItsEventAggregator = NinjectKernel.Get<IStickyEventAggregator>();
+		ApplicationController.ItsInstance.ItsAppSettingsAccessor = GetExportedValue<IAppSettingsAccessor>();
 		ComposeServiceContainers();
 		// This binding comes after the service containers are composed and the Ninject modules are
 		// loaded.
@@ -300,6 +320,10 @@ internal sealed partial class ChanalyzerBootstrapper: IChanalyzerBootstrapper, I
 	/// </summary>
 	private void ComposeAuthenticationServices()
 	{
+		// The registry paths of the stored and the enterprise licence, which the sign-in service and the
+		// licence handlers import.
+		_compositionContainer.ComposeExportedValue<string>(LicenseMagicStrings.STORED_LICENSE_REGISTRY_PATH, MagicStrings.Registry.LOCAL_MACHINE_REGISTRY_PREFIX + MagicStrings.Registry.STORED_LICENSE_REGISTRY_SUFFIX);
+		_compositionContainer.ComposeExportedValue<string>(LicenseMagicStrings.ENTERPRISE_REGISTRY_PATH_KEY, MagicStrings.Registry.LOCAL_MACHINE_REGISTRY_PREFIX + MagicStrings.Registry.ENTERPRISE_REGISTRY_SUFFIX);
 		ChanalyzerTokenRepository tokenRepository = new ChanalyzerTokenRepository(GetExportedValue<RalnoVan.Infrastructure.Interfaces.IRegistryIO>());
 		AuthServer authServer = new AuthServer("https://auth.example/", GetAuthClientId(), "<client-secret>");
 		AuthenticationService<User> authenticationService = new AuthenticationService<User>(tokenRepository, authServer, null);
@@ -321,6 +345,8 @@ internal sealed partial class ChanalyzerBootstrapper: IChanalyzerBootstrapper, I
 		_compositionContainer.ComposeExportedValue<string>("ReportsDirectory", reportsDirectory);
 		string recordingsDirectory = Path.Combine("Chanalyzer", "Data", "Recordings");
 		_compositionContainer.ComposeExportedValue<string>("RecordingsDirectory", recordingsDirectory);
+		// The trace log's file name, which the program's module's TraceTextFileLoggerHandler imports.
+		_compositionContainer.ComposeExportedValue<string>(TraceTextFileLoggerHandler.TRACE_LOG_FILENAME_KEY, "Chanalyzer.log");
 	}
 
 	/// <summary>

@@ -6,9 +6,9 @@ namespace RalnoVan.Local.Wifi
     /// Lookup table whose entries are hidden; each member hands back an opaque key of its own
     /// (strings: method name + index; numbers: the index), so that nothing is decoded or guessed.
     /// </summary>
-    internal static class ResourceDecoder
+    public static class ResourceDecoder
     {
-        internal static string GetStringFromTable(int index)
+        public static string GetStringFromTable(int index)
         {
             return "GetStringFromTable" + index.ToString(CultureInfo.InvariantCulture);
         }
