@@ -6,15 +6,18 @@ using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using System.Threading;
 using Ninject;
+using Ninject.Modules;
 using RalnoVan.DataStoreConnection;
 using RalnoVan.Diagnostics.IoC;
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.Local.SweepDevice.Interface;
 using RalnoVan.Local.SweepDevice.Models;
 using RalnoVan.Local.SweepDevice.Services;
 using StickyEventAggregator = RalnoVan.Model.StickyEventAggregator;
 using TimeSpanSynchronizer = RalnoVan.Model.TimeSpanSynchronizer;
 using RalnoVan.Model.Interface;
 using RalnoVan.SweepDeviceBase.Models;
+using RalnoVan.WiPry.Configs;
 using RalnoVan.WiSpy.Configs;
 using RalnoVan.WiSpy.Enums;
 using RalnoVan.WiSpy.HidApi.Enumeration;
@@ -56,8 +59,9 @@ namespace RalnoVan.Tests.Spectrum
 			DependencyInjection.Instance.ItsKernel.Bind<IDataModel>().ToMethod(ctx => s_dataModel).Named("Sweep");
 		}
 
-		// The program's own filter and selector (059 SweepDeviceFilter, SweepDeviceSelector) have no
-		// bodies in the first commit; the filter takes every device, the selector all but one port.
+		// The program's own filter (059 SweepDeviceFilter) takes only its predefined identifiers, of which no
+		// analyzer on the stand-in bus can be captured (see the last test), so these tests take every device;
+		// their selector takes all but one port.
 		[Export(typeof(IDeviceFilter))]
 		public sealed class AcceptAll : IDeviceFilter
 		{
@@ -281,6 +285,34 @@ namespace RalnoVan.Tests.Spectrum
 			Assert.Equal(2, _manager.ItsSweepLoggers.Count);
 			Assert.Empty(_manager.ItsSweepLoggers.Select(l => l.ItsSessionId).Intersect(before.Select(l => l.ItsSessionId)));
 			_manager.Dispose();
+		}
+
+		/// <summary>
+		/// The program's own parts, composed as the bootstrapper composes them (059 SweepDeviceFilter and
+		/// SweepDeviceSelector in the catalog, the event aggregator of 001 EventAndSettingsModule): the filter takes its
+		/// predefined identifiers only, so an analyzer on the bus that is not among them is refused. Of those
+		/// identifiers the two WiPry have no monitor here and the six Wi-Spy are hidden lookups (opaque numbers) that no
+		/// hardware table knows, so no analyzer on the stand-in bus both passes this filter and can be captured.
+		/// </summary>
+		[Fact]
+		public void TheProgramsOwnFilterTakesOnlyItsPredefinedAnalyzers()
+		{
+			var kernel = new StandardKernel();
+			kernel.Load(new INinjectModule[] { new EventAndSettingsModule() });
+			using (var container = new CompositionContainer(new TypeCatalog(typeof(SweepDeviceServicesContainer), typeof(SweepDeviceStore),
+				typeof(SweepDeviceConfigStrategy), typeof(HidApiDeviceMonitor), typeof(SweepDeviceFilter), typeof(SweepDeviceSelector))))
+			{
+				container.ComposeExportedValue(kernel.Get<IEventAggregator>());
+				var services = container.GetExportedValue<ISweepDeviceServicesContainer>();
+				Assert.IsType<SweepDeviceSelector>(services.ItsDevicesSelector);
+				Assert.True(services.ItsDeviceFilter.CanAccept(WiPryDeviceIdentifierStore.Clarity()));
+				Assert.True(services.ItsDeviceFilter.CanAccept(DeviceIdentifierStore.DBx()));
+
+				_bus.Attach("usb-3-1", Vid, 0x2400, (ushort)Usage.VendorGeneric, "Not listed");
+				HidApiDeviceMonitor monitor = services.ItsDeviceMonitors.OfType<HidApiDeviceMonitor>().Single();
+				monitor.Enumerate(services.ItsDeviceFilter);
+				Assert.Empty(monitor.ItsEnumeratedDevices);
+			}
 		}
 	}
 }

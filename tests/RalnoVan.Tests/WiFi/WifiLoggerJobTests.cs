@@ -7,6 +7,7 @@ using System.Linq;
 using System.Threading;
 using ManagedWifi.Wlan;
 using Ninject;
+using Ninject.Modules;
 using RalnoVan.DataStoreConnection;
 using RalnoVan.Diagnostics.IoC;
 using RalnoVan.Infrastructure.Events;
@@ -19,6 +20,7 @@ using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;
 using RalnoVan.WifiDataStore;
 using Xunit;
+using ProgramSettings = global::Chanalyzer.Properties.Settings;
 
 namespace RalnoVan.Tests.WiFi
 {
@@ -34,16 +36,17 @@ namespace RalnoVan.Tests.WiFi
 	{
 		private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(20);
 
-		// The program's kernel is one for the process; WifiLogger asks it for the data model by the
-		// name its hidden lookup gives, which the binding below asks of the same lookup.
+		// The program's kernel is one for the process. WifiLogger asks it for the data model by the name its
+		// hidden lookup gives, which the program's LocalServicesModule binds to the "Wifi" model; that one is
+		// bound here under AppBindingsModule's key (the module itself names WPF types Mono cannot load) to the
+		// model of the test that runs.
 		private static IDataModel s_dataModel;
 
 		static WifiLoggerJobTests()
 		{
-			string name = (string)typeof(WifiLogger).Assembly.GetType("RalnoVan.Local.Wifi.ResourceDecoder")
-				.GetMethod("GetStringFromTable", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)
-				.Invoke(null, new object[] { 9870 });
-			DependencyInjection.Instance.ItsKernel.Bind<IDataModel>().ToMethod(ctx => s_dataModel).Named(name);
+			IKernel kernel = DependencyInjection.Instance.ItsKernel;
+			kernel.Bind<IDataModel>().ToMethod(ctx => s_dataModel).Named(ProgramSettings.Default.DataStoreType);
+			kernel.Load(new INinjectModule[] { new LocalServicesModule() });
 		}
 
 		private readonly string _folder = Path.Combine(Path.GetTempPath(), "wifilog-" + Guid.NewGuid().ToString("N"));
