@@ -44,9 +44,9 @@ namespace RalnoVan.InssiderPro
         protected override void ConfigureAggregateCatalog()
         {
             // Parts are discovered only in this assembly and in those holding User and QaService.
-            base.AggregateCatalog.Catalogs.Add(new AssemblyCatalog(Assembly.GetExecutingAssembly()));
-            base.AggregateCatalog.Catalogs.Add(new AssemblyCatalog(typeof(User).Assembly));
-            base.AggregateCatalog.Catalogs.Add(new AssemblyCatalog(typeof(QaService).Assembly));
+            base.AggregateCatalog.AddAssemblyOnce(Assembly.GetExecutingAssembly());
+            base.AggregateCatalog.AddAssemblyOnce(typeof(User).Assembly);
+            base.AggregateCatalog.AddAssemblyOnce(typeof(QaService).Assembly);
 
             base.ConfigureAggregateCatalog();
         }
@@ -56,6 +56,8 @@ namespace RalnoVan.InssiderPro
         /// </summary>
         protected override void ConfigureContainer()
         {
+            // Only the aggregator goes in before the base call: its BootDependencies takes it from the container.
+            AttributedModelServices.ComposeExportedValue<IEventAggregator>(base.Container, new EventAggregator());
             // The base call comes first so the container exists before values are exported into
             // it.
             base.ConfigureContainer();
@@ -63,7 +65,6 @@ namespace RalnoVan.InssiderPro
             this.ComposeKeys();
             this.ComposeAuthWindow();
             AttributedModelServices.ComposeExportedValue(Container, user);
-            AttributedModelServices.ComposeExportedValue<IEventAggregator>(base.Container, new EventAggregator());
             AttributedModelServices.ComposeExportedValue(Container, this.authenticationService);
         }
 
@@ -90,6 +91,13 @@ namespace RalnoVan.InssiderPro
         protected override void RestoreShell()
         {
             // Nothing to do here, since there's no shell!
+        }
+
+        /// <summary>
+        /// The sign-in window loads no module: the product's bootstrapper brings its modules once the user is let in.
+        /// </summary>
+        protected override void InitializeModules()
+        {
         }
 
         private void HandleLogging()

@@ -1,3 +1,4 @@
+using System.ComponentModel.Composition;
 using System.Drawing;
 using RalnoVan.Infrastructure.Windows.Bootup;
 
@@ -6,6 +7,7 @@ namespace RalnoVan.InssiderPro
     /// <summary>
     /// The program's information (name, version, title from its assembly, as the base reads them).
     /// </summary>
+    [Export(typeof(ApplicationInformationBase))]
     public class ProAppInfo : ApplicationInformationBase
     {
         /// <summary>

@@ -1,4 +1,5 @@
 using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
 using System.Windows;
 using System.Windows.Interop;
 using Microsoft.Practices.Prism.MefExtensions;
@@ -45,6 +46,18 @@ namespace RalnoVan.Inssider.Windows.Services
         #region Methods
 
         #region Setup
+
+        /// <summary>
+        /// The container holds the program's one event aggregator from the start: the base bootstrapper's
+        /// BootDependencies and every part take it from there.
+        /// </summary>
+        protected override CompositionContainer CreateContainer()
+        {
+            CompositionContainer container = base.CreateContainer();
+            _eventAggregator = new EventAggregator();
+            container.ComposeExportedValue<IEventAggregator>(_eventAggregator);
+            return container;
+        }
 
         /// <summary>
         /// Called during setup so that each variant decides which loggers are attached.

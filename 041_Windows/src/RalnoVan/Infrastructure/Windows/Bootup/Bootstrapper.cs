@@ -43,7 +43,7 @@ namespace RalnoVan.Infrastructure.Windows.Bootup
 			if (_passInCatalog != null) this.AggregateCatalog.Catalogs.Add(_passInCatalog);
 			// The passed-in catalog, when not null, goes in before this assembly's own parts,
 			// which include the default Shell.
-			this.AggregateCatalog.Catalogs.Add(new AssemblyCatalog(typeof(Bootstrapper).Assembly));
+			this.AggregateCatalog.AddAssemblyOnce(typeof(Bootstrapper).Assembly);
 		}
 
 		protected override void ConfigureContainer()
