@@ -9,7 +9,7 @@ using Microsoft.Practices.Prism.Modularity;
 
 namespace RalnoVan.Monolith.Windows
 {
-	public class AuthenticationBootstrapper : Bootstrapper
+	public partial class AuthenticationBootstrapper : Bootstrapper
 	{
 		private readonly AuthenticationService<User> _authenticationService;
 		private readonly User _licensedUser;

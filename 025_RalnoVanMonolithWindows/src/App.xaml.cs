@@ -1,6 +1,12 @@
 using System.Windows;
+using RalnoVan.Infrastructure.Windows.Services;
+using RalnoVan.Monolith.Windows.Services;
+using RalnoVan.Provisioning.Models;
+using RalnoVan.Provisioning.Services;
 
 namespace RalnoVan.Monolith.Windows {
+    using Settings = RalnoVan.Monolith.Windows.Properties.Settings;
+
     public partial class App : Application {
         private static Skin _skin;
         private bool _isShuttingDown;
@@ -16,8 +22,14 @@ namespace RalnoVan.Monolith.Windows {
 
         protected override void OnStartup(StartupEventArgs e) {
             base.OnStartup(e);
-            // Sign-in comes first: the authentication bootstrapper composes and shows its gate.
-            new AuthenticationBootstrapper().Run();
+            // Sign-in comes first: the stored token gives the user (a guest when there is none). Only a signed-in, paid
+            // user gets the product; everyone else gets the sign-in gate.
+            var authService = new AuthenticationService<User>(new TonicTokenRepository(new RegistryIO()), new AuthServer(Settings.Default.ClientId, (string)null, Settings.Default.ApiBaseUrl));
+            var user = authService.CurrentUser();
+            if (user.IsAuthorizedForProduct(false))
+                new ProBootstrapper(authService, user).Run();
+            else
+                new AuthenticationBootstrapper(authService, user).Run();
         }
     }
 }

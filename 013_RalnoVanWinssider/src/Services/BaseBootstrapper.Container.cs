@@ -1,25 +1,20 @@
-using System;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
-using System.Linq;
+using RalnoVan.Infrastructure.Events;
 
 namespace RalnoVan.Winssider.Services
 {
     public abstract partial class BaseBootstrapper
     {
         /// <summary>
-        /// Leaves the given part out of each catalog of the aggregate. The one library holds both editions' licence
-        /// services, each exported as WinssiderLicenseService; each edition leaves the other's out, so the single
-        /// import of that service finds its own.
+        /// The container holds the program's one event aggregator from the start: the base bootstrapper's
+        /// BootDependencies and every part take it from there.
         /// </summary>
-        public static void LeaveOutOfCatalog(AggregateCatalog aggregateCatalog, Type partType)
+        protected override CompositionContainer CreateContainer()
         {
-            string contractName = AttributedModelServices.GetContractName(partType);
-            foreach (var catalog in aggregateCatalog.Catalogs.ToList())
-            {
-                aggregateCatalog.Catalogs.Remove(catalog);
-                aggregateCatalog.Catalogs.Add(catalog.Filter(part => part.ExportDefinitions.All(export => export.ContractName != contractName)));
-            }
+            CompositionContainer container = base.CreateContainer();
+            container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
+            return container;
         }
     }
 }

@@ -1,5 +1,8 @@
 using System.ComponentModel.Composition;
+using System.Reflection;
 using RalnoVan.Infrastructure.Windows.Bootup;
+using RalnoVan.Infrastructure.Windows.Services;
+using RalnoVan.Inssider.Resources;
 
 namespace RalnoVan.Winssider.Services
 {
@@ -19,12 +22,12 @@ namespace RalnoVan.Winssider.Services
         };
 
         /// <summary>
-        /// The library's parts less the other edition's licence service.
+        /// This program's own parts (its app information and licence service), then the library's.
         /// </summary>
         protected override void ConfigureAggregateCatalog()
         {
+            AggregateCatalog.AddAssemblyOnce(Assembly.GetExecutingAssembly());
             base.ConfigureAggregateCatalog();
-            LeaveOutOfCatalog(AggregateCatalog, typeof(WinssiderOfficeLicenseService));
         }
 
         protected override void ConfigureContainer()
@@ -43,10 +46,13 @@ namespace RalnoVan.Winssider.Services
         }
 
         /// <summary>
-        /// The loggers are MEF parts of the library (ExceptionLogger, TraceTextFileLoggerHandler); the modules import them.
+        /// The loggers are MEF parts of the library (ExceptionLogger, TraceTextFileLoggerHandler) that the modules import;
+        /// their log file names are the program's.
         /// </summary>
         protected override void ComposeLoggers()
         {
+            Container.ComposeExportedValue(ExceptionLogger.LOG_FILENAME_KEY, InssiderMagicStrings.EXCEPTION_LOG_FILE_NAME_PREFIX);
+            Container.ComposeExportedValue(TraceTextFileLoggerHandler.TRACE_LOG_FILENAME_KEY, InssiderMagicStrings.TRACE_LOG_FILE_NAME_PREFIX);
         }
     }
 }

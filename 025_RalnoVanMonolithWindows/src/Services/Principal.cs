@@ -1,6 +1,8 @@
+using System;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.Tonic.Common.Enums;
 using RalnoVan.Tonic.Common.Interfaces;
+using RalnoVan.Tonic.Common.Models;
 
 namespace RalnoVan.Monolith.Windows.Services {
     /// <summary>
@@ -36,5 +38,20 @@ namespace RalnoVan.Monolith.Windows.Services {
         public string ItsRenewUrl { get { return _renewUrl; } private set { _renewUrl = value; } }
         public RalnoVan.LicenseModule.Models.License ItsLicense { get { return _license; } private set { _license = value; } }
         public User ItsUser { get { return _user; } private set { _user = value; } }
+
+        /// <summary>
+        /// An account in its trial is not subscribed.
+        /// </summary>
+        public bool IsSubscribed => !ItsInTrialFlag;
+
+        /// <summary>
+        /// The end of the trial while in it, else the end of the entitlement.
+        /// </summary>
+        public DateTime EndDateTime => ItsInTrialFlag ? DateTime.Now.AddDays(ItsTrialDaysRemaining) : DateTime.Now.AddDays(ItsEntitlementEndsDays);
+
+        /// <summary>
+        /// The plan the account's duration names; none while it has no duration.
+        /// </summary>
+        public SubscriptionPlan ActivePlan => ItsDuration == null ? null : new SubscriptionPlan { Term = ItsDuration };
     }
 }

@@ -10,6 +10,7 @@ using RalnoVan.Provisioning.Models;
 using RalnoVan.Provisioning.Services;
 using RalnoVan.Tonic.Common.Interfaces;
 using RalnoVan.UnilyticsLogger.Interfaces;
+using IRegistryIO = RalnoVan.Infrastructure.Interfaces.IRegistryIO;
 
 namespace RalnoVan.Monolith.Windows.Services {
     [Export(typeof(RalnoVanAppAuthenticationService))]

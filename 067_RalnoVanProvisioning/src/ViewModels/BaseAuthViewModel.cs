@@ -265,7 +265,7 @@ namespace RalnoVan.Provisioning.ViewModels
             // it reads the property again.
             ItsVerifyingFlag = true;
 
-            T user = await RetryOnBadProxyAsync(ItsEmail, password);
+            T user = await AuthenticateAsync(password);
 
             ItsVerifyingFlag = false;
 

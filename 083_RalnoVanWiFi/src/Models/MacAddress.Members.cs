@@ -14,6 +14,21 @@ namespace RalnoVan.WiFi.Models
     private const byte RADIO_MASK = 0xF0;
 
     /// <summary>
+    /// Reserved addresses the vendor table names, as 48-bit values (a prefix with its low bits clear): the all-zero
+    /// OUI no vendor holds, the wildcard BSSID a frame carries while its BSSID is not resolved, and the standard
+    /// group addresses (802.1D bridges, broadcast, IPv4 and IPv6 multicast, PTP, IEC 61850, Cisco protocols).
+    /// </summary>
+    public const ulong InvalidPrefix = 0x000000000000;
+    public const ulong UnresolvedBssid = 0xFFFFFFFFFFFF;
+    public const ulong SpanningTreePrefix = 0x0180C2000000;
+    public const ulong BroadcastPrefix = 0xFFFFFFFFFFFF;
+    public const ulong Ipv4MulticastPrefix = 0x01005E000000;
+    public const ulong PtpPrefix = 0x011B19000000;
+    public const ulong IecMulticastPrefix = 0x010CCD000000;
+    public const ulong CiscoPrefix = 0x01000C000000;
+    public const ulong Ipv6MulticastPrefix = 0x333300000000;
+
+    /// <summary>
     /// Reads "aa:bb:cc:dd:ee:ff" (':' or '-' separated, or 12 hex digits).
     /// </summary>
     /// <exception cref="FormatException">The text is not six hex octets.</exception>

@@ -7,7 +7,9 @@ namespace RalnoVan.WiFiAnalytics.Services
   using System.ComponentModel.Composition;
   using System.Diagnostics.CodeAnalysis;
   using System.IO;
+  using RalnoVan.Infrastructure.Helpers;
   using RalnoVan.WiFi.Core.Interfaces;
+  using RalnoVan.WiFi.Models;
 
   [SuppressMessage(
       "Microsoft.Maintainability",
@@ -75,10 +77,10 @@ namespace RalnoVan.WiFiAnalytics.Services
       // Initialize runs on every lookup, so GetVendor works without an explicit setup call.
       this.Initialize();
 
-      ulong target = Convert.ToUInt64(mac);
+      ulong target = mac.ItsUlongValue;
       var vendor = string.Empty;
 
-      if (mac.IsConcealedMac())
+      if (mac.IsMacRandomized)
       {
         // Clearing bit 0x02 of the first octet (the locally administered bit) turns a concealed
         // address back into a maker prefix. For example 02:11:22:33:44:55 becomes
@@ -137,7 +139,7 @@ namespace RalnoVan.WiFiAnalytics.Services
 
     private StreamReader GetLatestLocalOuiFile()
     {
-      this.localOuiFile = AppData.GetLocation(AppName);
+      this.localOuiFile = PathHelpers.CombineWithLocalAppDataPath(AppName);
       Stream embeddedOui = null;
       try
       {
@@ -208,7 +210,7 @@ namespace RalnoVan.WiFiAnalytics.Services
       ouiTable[Convert.ToUInt64(MacAddress.Ipv4MulticastPrefix)] = "IPv4mcast";
       ouiTable[Convert.ToUInt64(MacAddress.PtpPrefix)] = "Precision Time Protocol";
       ouiTable[Convert.ToUInt64(MacAddress.IecMulticastPrefix)] = "IEC Multicast";
-      ouiTable[Convert.ToUInt64(CiscoMacAddress.CiscoPrefix)] = "Cisco Protocols";
+      ouiTable[Convert.ToUInt64(MacAddress.CiscoPrefix)] = "Cisco Protocols";
       ouiTable[Convert.ToUInt64(MacAddress.Ipv6MulticastPrefix)] = "IPv6mcast";
     }
 
@@ -393,7 +395,7 @@ namespace RalnoVan.WiFiAnalytics.Services
         return string.Empty;
       }
 
-      var target = Convert.ToUInt64(address);
+      var target = address.ItsUlongValue;
       // The unresolved address is shown as it is, with no vendor tag.
       if (target == Convert.ToUInt64(MacAddress.UnresolvedBssid))
       {
@@ -416,7 +418,7 @@ namespace RalnoVan.WiFiAnalytics.Services
     private string GetConcealedMacAddress(IMacAddress x)
     {
       // Take the last three bytes of the MAC and format them like a MAC.
-      byte[] macArray = MacAddressFormatter.MacArrayForSerialisation(x);
+      byte[] macArray = x.GetBytes();
       // macArray is expected to hold six bytes. Indexes 3 to 5 are the last three, formatted as
       // two-digit uppercase hex.
       return string.Format(

@@ -1,3 +1,4 @@
+using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Inssider.Services;
@@ -8,6 +9,7 @@ namespace RalnoVan.Winssider.ViewModels
     /// <summary>
     /// Base view model for the dashboard; DashboardView imports it and uses it as its DataContext.
     /// </summary>
+    [Export]
     public class BaseDashboardViewModel : NotificationObject
     {
         protected readonly IEventAggregator _eventAggregator;
@@ -19,6 +21,13 @@ namespace RalnoVan.Winssider.ViewModels
         private bool _itsNetworkDataGroupSelectedFlag;
         private GroupType _itsGroupType;
         private bool _itsSummaryViewVisibiltyFlag;
+
+        [ImportingConstructor]
+        public BaseDashboardViewModel(IEventAggregator eventAggregator, SelectedGroupTypeSynchronizer selectedGroupTypeSynchronizer)
+        {
+            _eventAggregator = eventAggregator;
+            _selectedGroupTypeSynchronizer = selectedGroupTypeSynchronizer;
+        }
 
         /// <summary>
         /// True when the dashboard is grouping by network data group.

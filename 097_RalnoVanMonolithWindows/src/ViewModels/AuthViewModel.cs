@@ -1,4 +1,5 @@
 using RalnoVan.Provisioning.Models;
+using RalnoVan.Provisioning.Services;
 using RalnoVan.Provisioning.ViewModels;
 using System.ComponentModel.Composition;
 
@@ -10,5 +11,15 @@ namespace RalnoVan.Monolith.Windows.ViewModels
     [Export]
     public class AuthViewModel : BaseAuthViewModel<User>
     {
+        [ImportingConstructor]
+        public AuthViewModel(AuthenticationService<User> authenticationService, User user)
+            : base(authenticationService, user)
+        {
+        }
+
+        /// <summary>
+        /// Only a paid account runs the program.
+        /// </summary>
+        protected override bool EntitledToRun(User user) => user.IsAuthorizedForProduct(false);
     }
 }

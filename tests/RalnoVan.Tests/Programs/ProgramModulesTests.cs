@@ -25,8 +25,8 @@ namespace RalnoVan.Tests.Programs
 
 	/// <summary>
 	/// The module leg of the WPF programs' start: the catalog the Prism bootstrapper reads from the Modules assembly,
-	/// and the Winssider module loader that keeps only its edition's modules (the start's module run, with the real
-	/// Winssider module, is in WinssiderLicenceGateTests).
+	/// and the Winssider module loader that keeps only its edition's modules (the start up to the licence check that
+	/// Winssider's module runs is in WinssiderLicenceGateTests).
 	/// </summary>
 	[Collection("Program start")]
 	public class ProgramModulesTests

@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using System.Linq;
+using System.Reflection;
+
+namespace RalnoVan.Tests.Programs
+{
+	/// <summary>
+	/// A WPF program's catalog as Mono can read it: Mono has no WPF, and an assembly catalog over an assembly that holds
+	/// WPF types cannot list its parts here. Each assembly catalog the program's bootstrapper added is replaced by the parts
+	/// of that assembly whose types and imports load; a contract's parts may be swapped for a window-less half.
+	/// </summary>
+	internal static class ProgramStart
+	{
+		public static void AvoidWpf(AggregateCatalog aggregateCatalog)
+		{
+			foreach (var catalog in aggregateCatalog.Catalogs.OfType<AssemblyCatalog>().ToList())
+			{
+				aggregateCatalog.Catalogs.Remove(catalog);
+				aggregateCatalog.Catalogs.Add(new TypeCatalog(LoadableParts(catalog.Assembly)));
+			}
+		}
+
+		/// <summary>
+		/// Leaves out the parts that export the contract of <paramref name="contract"/> and puts <paramref name="standIn"/>
+		/// in their place.
+		/// </summary>
+		public static void Swap(AggregateCatalog aggregateCatalog, Type contract, Type standIn)
+		{
+			string contractName = AttributedModelServices.GetContractName(contract);
+			foreach (var catalog in aggregateCatalog.Catalogs.ToList())
+			{
+				aggregateCatalog.Catalogs.Remove(catalog);
+				aggregateCatalog.Catalogs.Add(catalog.Filter(part => part.ExportDefinitions.All(export => export.ContractName != contractName)));
+			}
+			aggregateCatalog.Catalogs.Add(new TypeCatalog(standIn));
+		}
+
+		private static IEnumerable<Type> LoadableParts(Assembly assembly)
+		{
+			Type[] types;
+			try
+			{
+				types = assembly.GetTypes();
+			}
+			catch (ReflectionTypeLoadException e)
+			{
+				types = e.Types;
+			}
+			return types.Where(type => type != null && Loads(type));
+		}
+
+		private static bool Loads(Type type)
+		{
+			try
+			{
+				var part = AttributedModelServices.CreatePartDefinition(type, null);
+				return part.ExportDefinitions.Any() && part.ImportDefinitions.All(import => import.ContractName != null)
+					&& type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).All(field => field.FieldType != null);
+			}
+			catch (Exception)
+			{
+				return false;
+			}
+		}
+	}
+}
