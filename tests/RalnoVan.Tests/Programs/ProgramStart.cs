@@ -52,13 +52,18 @@ namespace RalnoVan.Tests.Programs
 			return types.Where(type => type != null && Loads(type));
 		}
 
+		/// <summary>
+		/// A type exported as a whole whose exports and imports Mono can read. Nothing else of the assembly is looked at,
+		/// so no other type is loaded (Mono keeps a type that failed to load failed for the rest of the run).
+		/// </summary>
 		private static bool Loads(Type type)
 		{
 			try
 			{
+				if (!type.IsDefined(typeof(ExportAttribute), false) && !type.IsDefined(typeof(InheritedExportAttribute), true))
+					return false;
 				var part = AttributedModelServices.CreatePartDefinition(type, null);
-				return part.ExportDefinitions.Any() && part.ImportDefinitions.All(import => import.ContractName != null)
-					&& type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).All(field => field.FieldType != null);
+				return part.ExportDefinitions.Any() && part.ImportDefinitions.All(import => import.ContractName != null);
 			}
 			catch (Exception)
 			{
