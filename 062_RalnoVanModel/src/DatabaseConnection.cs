@@ -8,7 +8,7 @@ namespace RalnoVan.Model {
     /// <summary>
     /// This class handles connection with a SQLite database
     /// </summary>
-    public sealed class DatabaseConnection : System.IDisposable {
+    public sealed partial class DatabaseConnection : System.IDisposable {
         // log4net logger
         private static ILog _log;
 

@@ -29,7 +29,7 @@ namespace RalnoVan.HTML
                 if (ourLog == null)
                 {
                     log4net.Config.XmlConfigurator.Configure();
-                    ourLog = log4net.LogManager.GetLogger(Resources.GetString("RubidiumTxtFile"));
+                    ourLog = log4net.LogManager.GetLogger(Properties.Resources.GetString("RubidiumTxtFile"));
                 }
 
                 return ourLog;
@@ -119,7 +119,7 @@ namespace RalnoVan.HTML
                     // becomes news.htm.
                     if (Path.GetExtension(oDownloadResult.LocalFile) == ".txt")
                     {
-                        RssToHtmlConverter oConverter = new RssToHtmlConverter();
+                        RalnoVan.Html.Transforms.RssTransformer oConverter = new RalnoVan.Html.Transforms.RssTransformer();
                         string outFile = Path.ChangeExtension(oDownloadResult.LocalFile, ".htm");
                         oConverter.RssToHtml(oDownloadResult.LocalFile, outFile);
                     }

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using RalnoVan.Model.Windows;
+using RalnoVan.WiSpy.Windows;
 
 namespace RalnoVan.Model
 {

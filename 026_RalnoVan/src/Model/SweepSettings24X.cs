@@ -1,5 +1,5 @@
 using System;
-using RalnoVan.Model.Capabilities;
+using RalnoVan.WiSpy.Capabilities;
 
 
 namespace RalnoVan.Model

@@ -1,5 +1,4 @@
 using System;
-using RalnoVan.Utility;
 
 namespace RalnoVan.Model
 {

@@ -1,5 +1,4 @@
 using System;
-using RalnoVan.Utility;
 using System.Runtime.InteropServices;
 
 namespace RalnoVan.Model

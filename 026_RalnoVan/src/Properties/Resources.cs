@@ -9,6 +9,9 @@ namespace RalnoVan.Properties
 
 		internal static string FAST_FORWARD_BUTTON => nameof(FAST_FORWARD_BUTTON);
 
+		/// <summary>A lookup by name (026 Html Download's logger): the name itself, as the key.</summary>
+		internal static string GetString(string name) => name;
+
 		/// <summary>A row of the hardware info window: the value alone (no text of its own to hide).</summary>
 		internal static string HardwareInfoWindowValueFormat => "{0}";
 

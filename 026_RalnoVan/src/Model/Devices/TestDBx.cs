@@ -1,4 +1,4 @@
-using RalnoVan.Model.Capabilities;
+using RalnoVan.WiSpy.Capabilities;
 
 namespace RalnoVan.Model.Devices
 {

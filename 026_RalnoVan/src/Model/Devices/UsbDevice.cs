@@ -1,7 +1,7 @@
 using System;
 using Microsoft.Win32.SafeHandles;
 using System.Runtime.InteropServices;
-using RalnoVan.Model.Windows;
+using RalnoVan.WiSpy.Windows;
 using Ralnovan.Language;
 
 namespace RalnoVan.Model.Devices

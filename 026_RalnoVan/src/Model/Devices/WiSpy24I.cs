@@ -1,4 +1,4 @@
-using RalnoVan.Model.Capabilities;
+using RalnoVan.WiSpy.Capabilities;
 using Ralnovan.Language;
 
 namespace RalnoVan.Model.Devices

@@ -1,8 +1,8 @@
 using System;
 using System.IO;
-using RalnoVan.Model.Capabilities;
+using RalnoVan.WiSpy.Capabilities;
 using System.Threading;
-using RalnoVan.Model.Windows;
+using RalnoVan.WiSpy.Windows;
 using Ralnovan.Language;
 
 namespace RalnoVan.Model.Devices

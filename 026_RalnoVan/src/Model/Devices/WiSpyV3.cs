@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
-using RalnoVan.Model.Windows;
+using RalnoVan.WiSpy.Windows;
 
 namespace RalnoVan.Model.Devices
 {

@@ -5,7 +5,7 @@ namespace RalnoVan.WiSpy.Capabilities
     /// DeviceCompatibilities for the 2400-2600 Mhz DSSS Classic (and probably 802.11x DSSS only) and Classic II series
     /// </summary>
     [Serializable]
-    public sealed class Capabilities24X : IDeviceCapabilities
+    public sealed partial class Capabilities24X : IDeviceCapabilities
     {
         #region Properties
 

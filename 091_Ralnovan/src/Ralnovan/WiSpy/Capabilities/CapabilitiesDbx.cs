@@ -6,7 +6,7 @@ namespace RalnoVan.WiSpy.Capabilities
     /// DeviceCompatibilities for the 2400-2600 Mhz and 4900-6000 Mhz dual-band DSSS Classic (and probably 802.11x DSSS only)
     /// </summary>
     [Serializable]
-    public sealed class CapabilitiesDbx : IDeviceCapabilities
+    public sealed partial class CapabilitiesDbx : IDeviceCapabilities
     {
         #region Member data
 

@@ -7,7 +7,7 @@ namespace RalnoVan.WiSpy.Windows
     /// <summary>
     /// Win32 file calls used to open a HID device by its path and read or write its reports.
     /// </summary>
-    internal sealed class FileIO
+    internal sealed partial class FileIO
     {
         internal const uint GENERIC_READ = 0x80000000;
         internal const uint GENERIC_WRITE = 0x40000000;
