@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Xml;
 using Ionic.Zip;
 using RalnoVan.View;
+using ReportBuilderView = RalnoVan.ReportBuilder.View.ReportBuilderSideBarView;
 
 namespace RalnoVan.ReportBuilder
 {

@@ -83,3 +83,29 @@ internal static class rm
 		return System.Drawing.Color.Empty;
 	}
 }
+
+/// <summary>
+/// Hidden strings of the older text block (the element and attribute names it writes, its id lookup): each member
+/// answers an opaque key of its own (its name), not a text.
+/// </summary>
+internal static class g
+{
+	public static string ns3729 => nameof(ns3729);
+
+	public static string ns3740 => nameof(ns3740);
+
+	public static string ns3752 => nameof(ns3752);
+
+	public static string ns3761 => nameof(ns3761);
+
+	public static string ns3772 => nameof(ns3772);
+
+	public static string ns7888 => nameof(ns7888);
+
+	/// <summary>A lookup by a block's id: the key with the id's place.</summary>
+	public static string ns11056 => nameof(ns11056) + "[{0}]";
+
+	public static string ns11855 => nameof(ns11855);
+
+	public static string ns11860 => nameof(ns11860);
+}

@@ -5,9 +5,12 @@ using System.Drawing;
 using System.Windows.Forms;
 using RalnoVan.Settings;
 using RalnoVan.Diagnostics;
+using RalnoVan.ReportBuilder.View;
+using RalnoVan.ReportBuilder.Model;
 
 namespace RalnoVan.ReportBuilder
 {
+    using Resources = RalnoVan.Settings.Resources;
     /// <summary>
     /// PropertiesRichTextBox is a RichTextBox customized to hold the Title and Description of
     /// Report Blocks.

@@ -7,6 +7,7 @@ using System.Xml.Linq;
 using RalnoVan.Settings;
 using RalnoVan.View;
 using Settings=RalnoVan.Settings.Settings;
+using ReportBuilderView = RalnoVan.ReportBuilder.View.ReportBuilderSideBarView;
 
 namespace RalnoVan.ReportBuilder
 {

@@ -10,6 +10,8 @@ namespace RalnoVan.ReportBuilder
     using System.Windows.Forms;
     using System.Xml;
     using System.Xml.Linq;
+    using ReportBuilderView = RalnoVan.ReportBuilder.View.ReportBuilderSideBarView;
+    using Utilities = RalnoVan.ReportBuilder.ImageUtilities;
 
     public sealed class TableBlock : AbstractReportBlock
     {

@@ -8,26 +8,13 @@ using System.Xml.Linq;
 using Ionic.Zip;
 using RalnoVan.Diagnostics;
 using RalnoVan.Settings;
+using ReportBuilderView = RalnoVan.ReportBuilder.View.ReportBuilderSideBarView;
+using RalnoVan.ReportBuilder.View;
+using RalnoVan.ReportBuilder.Enum;
 
 namespace RalnoVan.ReportBuilder
 {
-    #region Enums
-
-    /// <summary>
-    /// Members are written to XML by name through ToString() in both write methods, so renaming one
-    /// changes what saved reports and templates contain.
-    /// </summary>
-    public enum TextPanelType
-    {
-        Empty,
-        SpectrumAnalyzerOverview,
-        TwoFourGhz,
-        FiveGhz,
-        Custom
-    }
-
-    #endregion
-
+    using Resources = RalnoVan.Settings.Resources;
     /// <summary>
     /// TextBlock class. Used to display text-only sections in the report builder view.
     /// </summary>

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
+using ReportBuilderView = RalnoVan.ReportBuilder.View.ReportBuilderSideBarView;
 
 namespace RalnoVan.Report {
     public abstract partial class AbstractReportBlock : UserControl {

@@ -50,7 +50,7 @@ namespace RalnoVan.Report
             this.colorBrowserBtn = new System.Windows.Forms.ToolStripButton();
             this.fontDialog = new System.Windows.Forms.FontDialog();
             this.colorDialog = new System.Windows.Forms.ColorDialog();
-            this.richTextBox = new RalnoVan.Report.HtmlRichTextBox();
+            this.richTextBox = new RalnoVan.ReportBuilder.View.HtmlRichTextBox();
             this.formatToolstrip.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -320,7 +320,7 @@ namespace RalnoVan.Report
         private System.Windows.Forms.ToolStripButton copyBtn;
         private System.Windows.Forms.ToolStripButton pasteBtn;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
-        private RalnoVan.Report.HtmlRichTextBox richTextBox;
+        private RalnoVan.ReportBuilder.View.HtmlRichTextBox richTextBox;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
         private System.Windows.Forms.ToolStripButton leftAlignBtn;
         private System.Windows.Forms.ToolStripButton centerAlignBtn;

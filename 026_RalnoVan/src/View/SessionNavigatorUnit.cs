@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using RalnoVan.Model.WiSpy;
 using RalnoVan.Diagnostics;
+using SessionInfo = RalnoVan.SweepDeviceBase.Models.SweepDeviceSessionInfo;
 
 namespace RalnoVan.View
 {

@@ -9,5 +9,10 @@ namespace RalnoVan.ReportBuilder.Model
         internal static string ImageFileFilter => "Images|*.bmp;*.emf;*.exif;*.gif;*.ico;*.jpeg;*.jpg;*.png;*.tiff;*.wmf";
 
         internal static string BrowseImageToInsert => nameof(BrowseImageToInsert);
+
+        // The older text editor's (RalnoVan.ReportBuilder.PropertiesRichTextBox) font-change failure message.
+        internal static string FailedToChangeFont => nameof(FailedToChangeFont);
+
+        internal static string Error => nameof(Error);
     }
 }

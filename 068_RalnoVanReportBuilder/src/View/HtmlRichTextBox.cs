@@ -10,7 +10,7 @@ namespace RalnoVan.ReportBuilder.View
     ///     A rich text box that takes and gives its text as the small HTML subset the report blocks
     ///     store: b/strong, i/em, u, sup, sub, br and p; other tags are dropped, entities decoded.
     /// </summary>
-    public class HtmlRichTextBox : RichTextBox
+    public partial class HtmlRichTextBox : RichTextBox
     {
         static readonly Regex Tokens = new Regex(@"<(/?)(\w+)[^>]*>|[^<]+", RegexOptions.Compiled);
 
