@@ -15,6 +15,13 @@ namespace RalnoVan.View
 
     protected bool ItsDrawBottomTicks { set => ItsDrawBottomTicksFlag = value; }
 
+    /// <summary>The inspector flag under 082's name (WaterfallPlaybackUserControl sets it).</summary>
+    public bool DisplayInspectorFlag
+    {
+      get => ItsDisplayInspectorFlag;
+      set => ItsDisplayInspectorFlag = value;
+    }
+
     protected bool ItsDrawLeftTicks { set => ItsDrawLeftTicksFlag = value; }
 
     protected bool ItsDrawRightTicks { set => ItsDrawRightTicksFlag = value; }

@@ -19,6 +19,11 @@ namespace RalnoVan.View {
 
         internal static Bitmap Overflow_Button => Blank();
 
+        /// <summary>The time-span buttons' images (082 WaterfallPlaybackUserControl), as 004 holds them.</summary>
+        internal static Image Plus16On => RalnoVan.Settings.Resources.Plus16On;
+
+        internal static Image Minus16On => RalnoVan.Settings.Resources.Minus16On;
+
         internal static Bitmap SortAscending => Blank();
 
         internal static Bitmap SortDescending => Blank();

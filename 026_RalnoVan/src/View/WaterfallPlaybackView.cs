@@ -1,5 +1,5 @@
 namespace RalnoVan.View {
-    public class WaterfallPlaybackView : WaterfallView {
+    public partial class WaterfallPlaybackView : WaterfallView {
         private int headPosition;
         private System.Drawing.SolidBrush overlayBrush;
         private System.Drawing.Pen statePen;
