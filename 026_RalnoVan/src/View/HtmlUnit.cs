@@ -5,9 +5,7 @@ namespace RalnoVan.View
     using RalnoVan.Diagnostics;
     using RalnoVan.HTML;
     using RalnoVan.Model;
-    using RalnoVan.Model.RalnoVanInternet;
-    using RalnoVan.Model.Wifi;
-    using RalnoVan.Wifi.Analyzer;
+    using RecordingLinkEventArgs = RalnoVan.Html.RecordingLinkEventArgs;
     using System.ComponentModel;
     using System.Windows.Forms;
 
