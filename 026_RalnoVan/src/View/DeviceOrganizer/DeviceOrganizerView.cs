@@ -22,6 +22,7 @@ namespace RalnoVan.View.DeviceOrganizer
 			// Only the designer layout is built here. The hover menus, the DrawNode handler and
 			// the button subscriptions are set up in InitializeHoverMenu.
 			InitializeComponent();
+			deviceOrganizerTreeView.Nodes.Add("RootNode", HoverMenuType.Devices.ToString());
 			InitializeHoverMenu();
 		}
 
