@@ -13,6 +13,8 @@ using RalnoVan.WiSpy.Interfaces;
 using RalnoVan.WiSpy.Services;
 using RalnoVan.Inssider.Drawing;
 using RalnoVan.Inssider.Mac.Services;
+using RalnoVan.DataStoreConnection;
+using RalnoVan.Model.Interface;
 
 /// <summary>
 /// Adds this app's parts to the catalog and registers values that must exist before base container
@@ -41,6 +43,8 @@ sealed class AppBootstrapper : BaseBootstrapper
         // resolve to the same instance.
         AttributedModelServices.ComposeExportedValue<IAppInfoBase>(_container, appInfo);
         AttributedModelServices.ComposeExportedValue(_container, appInfo);
+        // The recording File > Export... writes goes to its SQLite file through one connection.
+        AttributedModelServices.ComposeExportedValue<IDataStoreConnection>(_container, new SqliteConnection());
 
         // App info is composed before base setup, so parts created during it can import the app
         // info.

@@ -42,7 +42,7 @@ namespace AppKit
 
 		public NSApplicationDelegate Delegate { get; set; }
 
-		/// <summary>The menu bar; MainMenu.xib is not here, so it starts empty.</summary>
+		/// <summary>The menu bar: Main reads it from the bundle's main nib; empty until then (and in tests).</summary>
 		public NSMenu MainMenu { get; set; } = new NSMenu();
 
 		/// <summary>True once Terminate has been accepted.</summary>
@@ -73,6 +73,7 @@ namespace AppKit
 				Init();
 			}
 			NSApplication app = SharedApplication;
+			app.MainMenu = NibLoader.LoadMainMenu(NSBundle.MainBundle);
 			Type delegateType = FindAppDelegate(Assembly.GetEntryAssembly());
 			if (delegateType != null && app.Delegate == null)
 			{

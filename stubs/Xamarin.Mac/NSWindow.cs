@@ -148,7 +148,7 @@ namespace AppKit
 				{
 					_window = NibLoader.CreateRegistered<NSWindow>(_windowNibName, typeof(NSWindow));
 					_window.WindowController = this;
-					NibLoader.Load(this, _window);
+					NibLoader.Load(this, _window, _windowNibName);
 					WindowDidLoad();
 				}
 				return _window;
@@ -192,7 +192,7 @@ namespace AppKit
 		public virtual void LoadView()
 		{
 			_view = NibLoader.CreateRegistered<NSView>(_nibName, typeof(NSView));
-			NibLoader.Load(this, _view);
+			NibLoader.Load(this, _view, _nibName);
 			ViewDidLoad();
 		}
 

@@ -51,7 +51,8 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
         {
             if (disposing)
             {
-                binder.Dispose();
+                // Nothing makes a binder for the segmented control, so there may be none to release.
+                binder?.Dispose();
             }
             base.Dispose(disposing);
         }

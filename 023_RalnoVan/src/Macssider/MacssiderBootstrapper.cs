@@ -25,7 +25,8 @@ namespace Macssider
             catalog.Catalogs.Add(new AssemblyCatalog(typeof(MacssiderModuleDefinition).Assembly));
             // Each assembly is added once; adding the same assembly twice would duplicate its
             // exports and could break single-instance imports.
-            catalog.Catalogs.Add(new AssemblyCatalog(typeof(NetworkDataProvider).Assembly));            catalog.Catalogs.Add(new AssemblyCatalog(typeof(ServiceLocator).Assembly));                     return catalog;
+            // NetworkDataProvider is built into the shared Mac assembly here, which the base catalog holds already.
+            if (typeof(NetworkDataProvider).Assembly != typeof(MacBootstrapper).Assembly) catalog.Catalogs.Add(new AssemblyCatalog(typeof(NetworkDataProvider).Assembly));            catalog.Catalogs.Add(new AssemblyCatalog(typeof(ServiceLocator).Assembly));                     return catalog;
         }
     }
 }

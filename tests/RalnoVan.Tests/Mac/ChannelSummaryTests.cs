@@ -1,3 +1,4 @@
+extern alias Mac;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -5,12 +6,12 @@ using System.ComponentModel.Composition.Hosting;
 using System.Reflection;
 using System.Threading;
 using AppKit;
-using RalnoVan.Infrastructure.Events;
-using RalnoVan.Inssider.Models;
-using RalnoVan.Inssider.Office.Events;
-using RalnoVan.Inssider.Office.Services;
-using RalnoVan.NetworksPresenter.Mac.Controllers;
-using RalnoVan.WiFi.Interfaces;
+using Mac::RalnoVan.Infrastructure.Events;
+using Mac::RalnoVan.Inssider.Models;
+using Mac::RalnoVan.Inssider.Office.Events;
+using Mac::RalnoVan.Inssider.Office.Services;
+using Mac::RalnoVan.NetworksPresenter.Mac.Controllers;
+using Mac::RalnoVan.WiFi.Interfaces;
 using Xunit;
 
 namespace RalnoVan.Tests.Mac

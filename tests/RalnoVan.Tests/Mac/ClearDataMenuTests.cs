@@ -1,43 +1,59 @@
+extern alias Mac;
 using System;
+using System.ComponentModel.Composition;
 using AppKit;
-using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Mac.Prismac;
-using RalnoVan.Inssider.ViewModels;
-using RalnoVan.Tests.WiFi;
-using RalnoVan.WiFi.Core.Events;
+using Foundation;
+using Mac::RalnoVan.Infrastructure.Events;
+using Mac::RalnoVan.Inssider.Mac.Services;
+using Mac::RalnoVan.InssiderPlus.Mac.Menu;
+using Mac::RalnoVan.Provisioning.Models;
+using Mac::RalnoVan.WiFi.Core.Events;
+using Mac::RalnoVan.WiFi.Interfaces;
 using Xunit;
 
 namespace RalnoVan.Tests.Mac
 {
 	/// <summary>
-	/// The Plus program's Clear Data menu item (023 ClearDataMenuLoader binds 042's
-	/// ClearDataMenuViewModel to it through 021's MenuItemBinder) over a store fed with scanned networks.
+	/// The Plus program's Clear Data menu item (023 ClearDataMenuLoader binds 042's ClearDataMenuViewModel to it
+	/// through 021's MenuItemBinder) in the container of the program's signed-in start (its MacAppBootstrapper,
+	/// made for the user as AuthenticatedUser; behind the sign-in), over a store fed with scanned networks.
 	/// </summary>
-	[Collection(WiFiScanFixture.AdapterCollection)]
+	[Collection(MacPrograms.Collection)]
 	public class ClearDataMenuTests
 	{
 		[Fact]
 		public void PickingClearDataEmptiesTheAccessPointStoreAndAsksTheRestToClear()
 		{
-			using (var fixture = new WiFiScanFixture(new HidingFilter()))
+			// The container does not depend on who signed in.
+			using (var plus = MacPrograms.Start("RalnoVan.InssiderPlus.Mac", "RalnoVan.InssiderPlus.Mac.AuthenticatedUser",
+				MacPrograms.Folder("RalnoVan.InssiderPlus.Mac"), new User()))
 			{
-				WiFiScanRulesTests.Publish(fixture.EventAggregator, DateTime.Now,
-					WiFiScanRulesTests.Raw("00:11:22:33:44:50", "Office", 6), WiFiScanRulesTests.Raw("00:11:22:33:44:60", "Guest", 1));
-				Assert.Equal(2, fixture.AccessPointStore.GetNetworkDataCollection().Count);
+				var parts = new Parts();
+				plus.Satisfy(parts);
+				MacPrograms.Publish(parts.Events, DateTime.Now,
+					MacPrograms.Raw("00:11:22:33:44:50", "Office", 6), MacPrograms.Raw("00:11:22:33:44:60", "Guest", 1));
+				Assert.Equal(2, parts.AccessPoints.GetNetworkDataCollection().Count);
 				int requests = 0;
-				fixture.EventAggregator.GetEvent<ClearAllDataRequestEvent>().Subscribe(e => requests++, ThreadOption.PublisherThread, true);
-				var model = new ClearDataMenuViewModel(fixture.EventAggregator, fixture.AccessPointStore);
-				var item = new NSMenuItem("Clear Data");
-				var binder = new MenuItemBinder(item, model);
-				binder.BindCommand(model.GetPropertyName(() => model.ItsClearDataCommand));
+				parts.Events.GetEvent<ClearAllDataRequestEvent>().Subscribe(e => requests++, ThreadOption.PublisherThread, true);
+				var menu = new NSMenu("Edit");
+				parts.Loader.Load(menu);
 
+				NSMenuItem item = menu.ItemWithTitle("Clear Data");
 				Assert.True(item.Enabled);
 				item.PerformActivate();
 
-				Assert.Empty(fixture.AccessPointStore.GetNetworkDataCollection());
+				Assert.Empty(parts.AccessPoints.GetNetworkDataCollection());
 				Assert.Equal(1, requests);
-				binder.Dispose();
+				parts.Loader.Dispose();
+				NSBundle.SetMainBundlePath(null);
 			}
+		}
+
+		private sealed class Parts
+		{
+			[Import] public ClearDataMenuLoader Loader;
+			[Import] public IAccessPointStore AccessPoints;
+			[Import] public IEventAggregator Events;
 		}
 	}
 }

@@ -1,8 +1,9 @@
+extern alias Mac;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
-using Inssider.Filters.Mac;
-using RalnoVan.Inssider.Models;
-using RalnoVan.Inssider.Services;
+using Mac::Inssider.Filters.Mac;
+using Mac::RalnoVan.Inssider.Models;
+using Mac::RalnoVan.Inssider.Services;
 using Xunit;
 
 namespace RalnoVan.Tests.Mac
@@ -37,7 +38,7 @@ namespace RalnoVan.Tests.Mac
 
 				tabs[1].Remove();
 				Assert.Equal(new[] { "Office", "Office" }, tabs.Select(t => t.ItsTitle));
-				Assert.Equal(RalnoVan.Inssider.Enums.FilterElementType.Signal, ((FilterQuery)tabs[1].ItsTag).ItsFilterElementType);
+				Assert.Equal(Mac::RalnoVan.Inssider.Enums.FilterElementType.Signal, ((FilterQuery)tabs[1].ItsTag).ItsFilterElementType);
 			}
 		}
 	}

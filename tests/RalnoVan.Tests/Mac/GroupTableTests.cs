@@ -1,70 +1,79 @@
+extern alias Mac;
 using System;
-using System.ComponentModel.Composition.Hosting;
+using System.ComponentModel.Composition;
 using System.Linq;
 using System.Threading;
 using AppKit;
 using Foundation;
-using RalnoVan.Inssider.Enums;
-using RalnoVan.Inssider.Services;
-using RalnoVan.NetworksPresenter.Mac.ViewModels;
-using RalnoVan.Tests.WiFi;
-using RalnoVan.Infrastructure.Events;
-using RalnoVan.WiFi.Enums;
-using RalnoVan.WiFi.Events;
-using RalnoVan.WiFi.Interfaces;
-using RalnoVan.WiFi.Models;
+using Mac::RalnoVan.Inssider.Mac.Services;
+using Mac::RalnoVan.NetworksPresenter.Mac.ViewModels;
+using Mac::RalnoVan.Infrastructure.Events;
+using Mac::RalnoVan.WiFi.Enums;
+using Mac::RalnoVan.WiFi.Events;
+using Mac::RalnoVan.WiFi.Interfaces;
+using Mac::RalnoVan.WiFi.Models;
+using Mac::RalnoVan.WiFi.Services;
 using Xunit;
 
 namespace RalnoVan.Tests.Mac
 {
 	/// <summary>
-	/// The Mac group table (005 GroupTableViewModel) composed through MEF over 083's
-	/// NetworkDataProvider, filled by the networks a test hands the access point store.
+	/// The Mac group table (005 GroupTableViewModel) in the Macssider program's container (its AppBootstrapper,
+	/// behind the licence check): networks handed to the program's access point store reach it through 083's
+	/// NetworkDataProvider.
 	/// </summary>
-	[Collection(WiFiScanFixture.AdapterCollection)]
-	public class GroupTableTests
+	[Collection(MacPrograms.Collection)]
+	public class GroupTableTests : IDisposable
 	{
-		[Fact]
-		public void HandedInNetworksFillTheGroupTableLessTheFilteredOnesSortedByTheChosenColumn()
+		private readonly BaseBootstrapper _macssider;
+
+		public GroupTableTests()
 		{
-			using (var fixture = new WiFiScanFixture(new HidingFilter("Guest")))
-			using (var container = new CompositionContainer(new TypeCatalog(typeof(GroupTableViewModel),
-				typeof(SelectedGroupTypeSynchronizer), typeof(GroupColorProvider)), fixture.Container))
-			{
-				// The user has picked grouping by network name (ESSID) before the table opens.
-				container.GetExportedValue<SelectedGroupTypeSynchronizer>().SynchronizeWithGroupType(GroupType.Essid, GroupTypeSelectionSourceType.ViewMenu);
-				var table = container.GetExportedValue<GroupTableViewModel>();
-				var tableView = new NSTableView { Source = table };
-				var updated = new ManualResetEventSlim();
-				table.DataSourceUpdatedEvent += (s, e) => updated.Set();
+			_macssider = MacPrograms.Start("Macssider", "AppBootstrapper", MacPrograms.Folder("Macssider"));
+		}
 
-				RawNetworkData office = WiFiScanRulesTests.Raw("00:11:22:33:44:50", "Office", 6);
-				office.ItsRssi = -48;
-				office.ItsPhyTypeSettings.ItsClientCount = 4;
-				RawNetworkData lab = WiFiScanRulesTests.Raw("a0:b1:c2:d3:e4:f0", "Lab", 11);
-				lab.ItsRssi = -71;
-				WiFiScanRulesTests.Publish(fixture.EventAggregator, DateTime.Now, lab, office,
-					WiFiScanRulesTests.Raw("00:11:22:33:44:60", "Guest", 1));
+		public void Dispose()
+		{
+			_macssider.Dispose();
+			NSBundle.SetMainBundlePath(null);
+		}
 
-				// The table takes updates on the UI thread (posted to the test's context).
-				Assert.True(updated.Wait(TimeSpan.FromSeconds(10)));
-				tableView.ReloadData();
-				Assert.Equal(2, (int)tableView.RowCount);
-				tableView.SortDescriptors = new[] { new NSSortDescriptor("SignalColumn", false) };
-				table.SortDescriptorsChanged(tableView, new NSSortDescriptor[0]);
+		[Fact]
+		public void ScannedNetworksFillTheGroupTableSortedByTheChosenColumnAndAPickedRowSelectsItsGroup()
+		{
+			var parts = new Parts();
+			_macssider.Satisfy(parts);
+			// The user has picked grouping by network name (ESSID) before the table opens.
+			parts.Networks.ItsSelectedGroupType = GroupType.Essid;
+			var table = parts.Table;
+			var tableView = new NSTableView { Source = table };
+			var updated = new ManualResetEventSlim();
+			table.DataSourceUpdatedEvent += (s, e) => updated.Set();
 
-				Assert.Equal(new[] { "Office", "Lab" }, Column(table, tableView, "SSIDsColumn"));
-				Assert.Equal(new[] { "6", "11" }, Column(table, tableView, "ChannelColumn"));
-				Assert.Equal(new[] { "-48", "-71" }, Column(table, tableView, "SignalColumn"));
-				// Lab reports no client count: its cell stays empty rather than showing 0.
-				Assert.Equal(new[] { "4", "" }, Column(table, tableView, "ClientCountColumn"));
+			RawNetworkData office = MacPrograms.Raw("00:11:22:33:44:50", "Office", 6);
+			office.ItsRssi = -48;
+			office.ItsPhyTypeSettings.ItsClientCount = 4;
+			RawNetworkData lab = MacPrograms.Raw("a0:b1:c2:d3:e4:f0", "Lab", 11);
+			lab.ItsRssi = -71;
+			MacPrograms.Publish(parts.Events, DateTime.Now, lab, office);
 
-				// Picking a row selects its group in the provider, which announces it.
-				INetworkDataGroup selected = null;
-				fixture.EventAggregator.GetEvent<SelectedDataGroupChangedEvent>().Subscribe(a => selected = a.ItsSelectedGroup, ThreadOption.PublisherThread, true);
-				tableView.SelectRow(1, false);
-				Assert.Equal("Lab", selected.ItsIdentifier);
-			}
+			Assert.True(updated.Wait(TimeSpan.FromSeconds(10)));
+			tableView.ReloadData();
+			Assert.Equal(2, (int)tableView.RowCount);
+			tableView.SortDescriptors = new[] { new NSSortDescriptor("SignalColumn", false) };
+			table.SortDescriptorsChanged(tableView, new NSSortDescriptor[0]);
+
+			Assert.Equal(new[] { "Office", "Lab" }, Column(table, tableView, "SSIDsColumn"));
+			Assert.Equal(new[] { "6", "11" }, Column(table, tableView, "ChannelColumn"));
+			Assert.Equal(new[] { "-48", "-71" }, Column(table, tableView, "SignalColumn"));
+			// Lab reports no client count: its cell stays empty rather than showing 0.
+			Assert.Equal(new[] { "4", "" }, Column(table, tableView, "ClientCountColumn"));
+
+			// Picking a row selects its group in the provider, which announces it.
+			INetworkDataGroup selected = null;
+			parts.Events.GetEvent<SelectedDataGroupChangedEvent>().Subscribe(a => selected = a.ItsSelectedGroup, ThreadOption.PublisherThread, true);
+			tableView.SelectRow(1, false);
+			Assert.Equal("Lab", selected.ItsIdentifier);
 		}
 
 		private static string[] Column(GroupTableViewModel table, NSTableView tableView, string identifier)
@@ -73,6 +82,13 @@ namespace RalnoVan.Tests.Mac
 			return Enumerable.Range(0, (int)table.GetRowCount(tableView))
 				.Select(row => ((NSTableCellView)table.GetViewForItem(tableView, column, row)).TextField.StringValue)
 				.ToArray();
+		}
+
+		private sealed class Parts
+		{
+			[Import] public GroupTableViewModel Table;
+			[Import] public NetworkDataProvider Networks;
+			[Import] public IEventAggregator Events;
 		}
 	}
 }

@@ -1,13 +1,14 @@
+extern alias Mac;
 using System;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
-using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Interfaces;
-using RalnoVan.Inssider.Interfaces;
-using RalnoVan.Inssider.Mac.Services;
-using RalnoVan.Inssider.Services;
-using RalnoVan.WiFi.Interfaces;
-using RalnoVan.WiFi.Services;
+using Mac::RalnoVan.Infrastructure.Events;
+using Mac::RalnoVan.Infrastructure.Interfaces;
+using Mac::RalnoVan.Inssider.Interfaces;
+using Mac::RalnoVan.Inssider.Mac.Services;
+using Mac::RalnoVan.Inssider.Services;
+using Mac::RalnoVan.WiFi.Interfaces;
+using Mac::RalnoVan.WiFi.Services;
 using Xunit;
 
 namespace RalnoVan.Tests.Mac
@@ -67,16 +68,10 @@ namespace RalnoVan.Tests.Mac
 		}
 
 		/// <summary>
-		/// A program adds its own catalogs; the library's Wi-Fi vendor lookup comes as a type, since
-		/// the library's whole assembly does not enumerate under Mono.
+		/// A program adds its own catalogs to the shared Mac assembly's; this one adds none.
 		/// </summary>
 		private sealed class TestBootstrapper : MacBootstrapper
 		{
-			protected override void ConfigureAggregateCatalog()
-			{
-				base.ConfigureAggregateCatalog();
-				_aggregateCatalog.Catalogs.Add(new TypeCatalog(typeof(VendorFactory)));
-			}
 		}
 
 		private sealed class Services

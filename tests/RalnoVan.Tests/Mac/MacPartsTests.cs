@@ -1,9 +1,10 @@
+extern alias Mac;
 using System;
 using System.Windows.Input;
 using AppKit;
-using RalnoVan.Infrastructure.Mac.Prismac;
-using RalnoVan.Inssider.Services;
-using RalnoVan.NetworksPresenter.Mac.Services;
+using Mac::RalnoVan.Infrastructure.Mac.Prismac;
+using Mac::RalnoVan.Inssider.Services;
+using Mac::RalnoVan.NetworksPresenter.Mac.Services;
 using Xunit;
 
 namespace RalnoVan.Tests.Mac

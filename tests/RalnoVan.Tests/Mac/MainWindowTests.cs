@@ -1,9 +1,10 @@
+extern alias Mac;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using CoreGraphics;
-using RalnoVan.Inssider.Mac.Controllers;
-using RalnoVan.Inssider.Services;
+using Mac::RalnoVan.Inssider.Mac.Controllers;
+using Mac::RalnoVan.Inssider.Services;
 using Xunit;
 
 namespace RalnoVan.Tests.Mac
@@ -11,6 +12,7 @@ namespace RalnoVan.Tests.Mac
 	/// <summary>
 	/// 003's main window controller, composed through MEF as the Mac programs compose it, on the AppKit stand-in.
 	/// </summary>
+	[Collection(MacPrograms.Collection)]
 	public class MainWindowTests : System.IDisposable
 	{
 		public void Dispose()

@@ -1,6 +1,7 @@
-using RalnoVan.Provisioning.Mac.Services;
-using RalnoVan.Provisioning.Models;
-using RalnoVan.Provisioning.Services;
+extern alias Mac;
+using Mac::RalnoVan.Provisioning.Mac.Services;
+using Mac::RalnoVan.Provisioning.Models;
+using Mac::RalnoVan.Provisioning.Services;
 using Xunit;
 
 namespace RalnoVan.Tests.Mac

@@ -1,3 +1,4 @@
+extern alias Mac;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -8,14 +9,14 @@ using System.Threading.Tasks;
 using AppKit;
 using Foundation;
 using Microsoft.Practices.ServiceLocation;
-using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Interfaces;
-using RalnoVan.Infrastructure.Services;
-using RalnoVan.License.Mac.ViewModels;
-using RalnoVan.License.Mac.Views;
-using RalnoVan.LicenseModule.Helpers;
-using RalnoVan.LicenseModule.Models;
-using RalnoVan.LicenseModule.Services;
+using Mac::RalnoVan.Infrastructure.Events;
+using Mac::RalnoVan.Infrastructure.Interfaces;
+using Mac::RalnoVan.Infrastructure.Services;
+using Mac::RalnoVan.License.Mac.ViewModels;
+using Mac::RalnoVan.License.Mac.Views;
+using Mac::RalnoVan.LicenseModule.Helpers;
+using Mac::RalnoVan.LicenseModule.Models;
+using Mac::RalnoVan.LicenseModule.Services;
 using Xunit;
 
 namespace RalnoVan.Tests.Mac
@@ -52,7 +53,7 @@ namespace RalnoVan.Tests.Mac
 			var refusals = new List<string>();
 			_events.GetEvent<InvalidRegistrationEvent>().Subscribe(refusals.Add, true);
 			// The licence service is set up for the program, as the registration handler's start does.
-			_container.GetExportedValue<RalnoVan.LicenseModule.Interfaces.ILicenseService>().Initialize(new ApplicationRegistrationInfo
+			_container.GetExportedValue<Mac::RalnoVan.LicenseModule.Interfaces.ILicenseService>().Initialize(new ApplicationRegistrationInfo
 			{
 				ItsApplicationName = "Macssider",
 				ItsApplicationGuid = "version-guid",

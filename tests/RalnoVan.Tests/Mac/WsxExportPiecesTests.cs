@@ -1,9 +1,10 @@
+extern alias Mac;
 using System;
 using System.IO;
 using AppKit;
-using Macssider.Services;
-using RalnoVan.Infrastructure.Mac.Services;
-using RalnoVan.WiFi.Services;
+using Mac::Macssider.Services;
+using Mac::RalnoVan.Infrastructure.Mac.Services;
+using Mac::RalnoVan.WiFi.Services;
 using Xunit;
 
 namespace RalnoVan.Tests.Mac

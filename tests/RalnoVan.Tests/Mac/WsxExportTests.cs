@@ -1,89 +1,92 @@
+extern alias Mac;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
-using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
 using AppKit;
-using Macssider.Menu;
-using Macssider.Services;
-using RalnoVan.DataStoreConnection;
-using RalnoVan.Model.Interface;
-using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Mac.Services;
-using RalnoVan.Inssider.Office.ABTesting.Recording;
-using RalnoVan.Inssider.Office.ViewModels;
-using RalnoVan.SweepDeviceSqlStore.Services;
-using RalnoVan.Tonic.Common.Enums;
-using RalnoVan.Tonic.Common.Interfaces;
-using RalnoVan.Tonic.Common.Models;
-using RalnoVan.WiFi.Services;
-using RalnoVan.WiSpy.Enums;
-using RalnoVan.WSXStorage;
-using RalnoVan.Tests.Spectrum;
+using Foundation;
+using Mac::Macssider.Menu;
+using Mac::RalnoVan.DataStoreConnection;
+using Mac::RalnoVan.Inssider.Mac.Services;
+using Mac::RalnoVan.Inssider.Office.ViewModels;
+using Mac::RalnoVan.SweepDeviceSqlStore.Services;
+using Mac::RalnoVan.Tonic.Common.Enums;
+using Mac::RalnoVan.Tonic.Common.Interfaces;
+using Mac::RalnoVan.Tonic.Common.Models;
+using Mac::RalnoVan.WiSpy.Enums;
 using Xunit;
-using ChannelBand = RalnoVan.WiFi.Core.Enums.ChannelBand;
-using ISessionInfo = RalnoVan.Tonic.Common.Interfaces.ISessionInfo;
+using ChannelBand = Mac::RalnoVan.WiFi.Core.Enums.ChannelBand;
+using ISessionInfo = Mac::RalnoVan.Tonic.Common.Interfaces.ISessionInfo;
 
 namespace RalnoVan.Tests.Mac
 {
 	/// <summary>
-	/// The Macssider File > Export... job: the menu item of 007's WSXExportMenuLoader runs 018's
-	/// WSXExportMenuViewModel, composed through MEF with the WSXConfigurator, the recording
-	/// (WsxDataModel over the SQLite store), Macssider's MacTemplateDbPreparer and
-	/// ExportPathProvider, and saves the handed-in capture as a .wsx file.
+	/// The Macssider File > Export... job in the program's container (its AppBootstrapper, behind the licence
+	/// check): the menu item of 007's WSXExportMenuLoader runs 018's WSXExportMenuViewModel over the
+	/// WSXConfigurator, the recording (WsxDataModel over the SQLite store), Macssider's MacTemplateDbPreparer
+	/// (the bundled template, copied into the user's .inssider folder) and ExportPathProvider.
 	/// </summary>
+	[Collection(MacPrograms.Collection)]
 	public class WsxExportTests : IDisposable
 	{
 		private readonly string _dir = Path.Combine(Path.GetTempPath(), "wsx-export-" + Guid.NewGuid().ToString("N"));
-		private readonly CompositionContainer _container;
+		private readonly string _home = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), ".inssider");
+		private readonly bool _homeExisted;
+		private readonly bool _templateCopyExisted;
+		private readonly BaseBootstrapper _macssider;
 
 		public WsxExportTests()
 		{
-			Directory.CreateDirectory(Path.Combine(_dir, "Resources"));
-			Directory.CreateDirectory(Path.Combine(_dir, "Home", "Logs"));
-			// The bundled template: an empty recording.
+			// The program's bundle: its Info.plist and the bundled template, an empty recording.
+			Directory.CreateDirectory(_dir);
+			File.Copy(Path.Combine(MacPrograms.Folder("Macssider"), "Info.plist"), Path.Combine(_dir, "Info.plist"));
 			var template = new SweepDeviceSQLiteStore(new SqliteConnection());
-			template.ReInitializeDatabase(Path.Combine(_dir, "Resources", "Template.wsx"));
+			template.ReInitializeDatabase(Path.Combine(_dir, "Template.wsx"));
 			template.CloseDataStoreConnection();
+			_homeExisted = Directory.Exists(_home);
+			_templateCopyExisted = File.Exists(Path.Combine(_home, "Template.wsx"));
 
-			_container = new CompositionContainer(new TypeCatalog(typeof(WSXExportMenuViewModel), typeof(WSXConfigurator),
-				typeof(WsxDataModel), typeof(SweepDeviceSQLiteStore), typeof(MacTemplateDbPreparer), typeof(ExportPathProvider),
-				typeof(RecordingFeatureEnabler), typeof(WSXExportMenuLoader)));
-			_container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
-			_container.ComposeExportedValue<IDataStoreConnection>(new SqliteConnection());
-			_container.ComposeExportedValue<OuiPathsProvider>(new LogPaths(Path.Combine(_dir, "Home", "Logs")));
-			_container.ComposeExportedValue(new AppInfoProvider("Macssider", Guid.NewGuid(), "1.0", Path.Combine(_dir, "Resources")));
+			_macssider = MacPrograms.Start("Macssider", "AppBootstrapper", _dir);
 		}
 
 		public void Dispose()
 		{
 			NSSavePanel.ChosenPath = null;
-			_container.Dispose();
+			_macssider.Dispose();
+			NSBundle.SetMainBundlePath(null);
 			Directory.Delete(_dir, true);
+			if (!_homeExisted)
+			{
+				Directory.Delete(_home, true);
+			}
+			else if (!_templateCopyExisted)
+			{
+				File.Delete(Path.Combine(_home, "Template.wsx"));
+			}
 		}
 
 		[Fact]
 		public void TheCaptureIsExportedToTheChosenWsxFileAndReadsBack()
 		{
+			var parts = new Parts();
+			_macssider.Satisfy(parts);
 			var start = new DateTime(2024, 5, 1, 12, 0, 0);
-			var sweeps = new List<SweepDataElement> { WsxRecordingTests.Sweep(start, 10, 20, 30, 40), WsxRecordingTests.Sweep(start.AddMilliseconds(250), 11, 21, 31, 41) };
-			var recording = _container.GetExportedValue<IWsxDataModel>();
-			recording.Clear();
-			recording.CreateNewSession(WsxRecordingTests.Session(1));
-			recording.LogNewSweepData(WsxRecordingTests.Session(1), sweeps);
+			var sweeps = new List<SweepDataElement> { Sweep(start, 10, 20, 30, 40), Sweep(start.AddMilliseconds(250), 11, 21, 31, 41) };
+			parts.Recording.Clear();
+			parts.Recording.CreateNewSession(Session(1));
+			parts.Recording.LogNewSweepData(Session(1), sweeps);
 
 			string chosen = Path.Combine(_dir, "office.wsx");
 			NSSavePanel.ChosenPath = chosen;
 			// File > Export... as the program's menu loader puts it in the File menu.
 			var fileMenu = new NSMenu("File");
-			_container.GetExportedValue<WSXExportMenuLoader>().Load(fileMenu);
-			var menu = _container.GetExportedValue<WSXExportMenuViewModel>();
-			Assert.True(menu.ItsExportCommand.CanExecute(null));
+			parts.Loader.Load(fileMenu);
+			Assert.True(parts.Menu.ItsExportCommand.CanExecute(null));
 			fileMenu.ItemWithTitle("Export...").PerformActivate();
 
 			Assert.True(File.Exists(chosen));
-			Assert.True(menu.ItsCanExportFlag);
+			Assert.True(parts.Menu.ItsCanExportFlag);
 			var saved = new WsxDataModel(new SweepDeviceSQLiteStore(new SqliteConnection()));
 			saved.UpdateDatabaseWithLoadedFilePath(chosen);
 			ISessionInfo session = saved.GetAllSessions().Single();
@@ -93,26 +96,53 @@ namespace RalnoVan.Tests.Mac
 			Assert.Equal(sweeps.Select(s => s.ItsTimestamp), loaded.Select(s => s.ItsTimestamp));
 			saved.CloseDatabase();
 			// The live recording is still the one being written.
-			Assert.Equal(2, recording.GetAllDataForSession(WsxRecordingTests.Session(1)).Count());
+			Assert.Equal(2, parts.Recording.GetAllDataForSession(Session(1)).Count());
 		}
 
 		[Fact]
 		public void ACancelledSaveWritesNothing()
 		{
-			_container.GetExportedValue<IWsxDataModel>().Clear();
+			var parts = new Parts();
+			_macssider.Satisfy(parts);
+			parts.Recording.Clear();
 			NSSavePanel.ChosenPath = null;
+			var fileMenu = new NSMenu("File");
+			parts.Loader.Load(fileMenu);
 
-			var menu = _container.GetExportedValue<WSXExportMenuViewModel>();
-			menu.ItsExportCommand.Execute(null);
+			fileMenu.ItemWithTitle("Export...").PerformActivate();
 
-			Assert.True(menu.ItsCanExportFlag);
-			Assert.Empty(Directory.GetFiles(_dir, "*.wsx"));
-			Assert.False(File.Exists(Path.Combine(_dir, "Home", "Template.wsx")));
+			Assert.True(parts.Menu.ItsCanExportFlag);
+			// Only the bundled template is there.
+			Assert.Single(Directory.GetFiles(_dir, "*.wsx"));
+			Assert.Equal(_templateCopyExisted, File.Exists(Path.Combine(_home, "Template.wsx")));
 		}
 
-		private sealed class LogPaths : OuiPathsProvider
+		private static TonicSweepDeviceSessionInfo Session(int id)
 		{
-			public LogPaths(string logPath) { ItsLogPath = logPath; }
+			return new TonicSweepDeviceSessionInfo(id, (uint)ChannelBand.Band2_4GHZ)
+			{
+				ItsLiveFlag = true,
+				ItsHardwareVersion = HardwareVersion.WiSpyDBx,
+				ItsSerialNumber = "serial-" + id,
+				ItsDeviceName = "analyzer",
+				ItsStartingFrequencyKhz = 2400000,
+				ItsStepSizeHz = 250000,
+				ItsReadingsPerSweep = 4,
+				ItsAmplitudeOffsetDbm = -134f,
+				ItsAmplitudeResolutionDbm = 0.5f
+			};
+		}
+
+		private static SweepDataElement Sweep(DateTime time, params byte[] readings)
+		{
+			return new SweepDataElement(readings, time, WsxDataElementType.SweepDataCompressedV1);
+		}
+
+		private sealed class Parts
+		{
+			[Import] public IWsxDataModel Recording;
+			[Import] public WSXExportMenuLoader Loader;
+			[Import] public WSXExportMenuViewModel Menu;
 		}
 	}
 }

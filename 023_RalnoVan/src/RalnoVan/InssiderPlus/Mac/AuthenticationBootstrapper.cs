@@ -90,6 +90,8 @@ namespace RalnoVan.InssiderPlus.Mac
                 Add(
                     new AssemblyCatalog(typeof(QaService).Assembly));
 
+            // The shared Mac assembly holds both QaService and User here: each assembly is added once.
+            if (typeof(User).Assembly != typeof(QaService).Assembly)
             _catalog.Catalogs.
                 Add(
                     new AssemblyCatalog(typeof(User).Assembly));

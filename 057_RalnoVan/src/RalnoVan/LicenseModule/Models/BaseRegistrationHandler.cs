@@ -330,9 +330,12 @@ namespace RalnoVan.LicenseModule.Models
 
         public void Dispose()
         {
-            // If Initialize was never called, the network connection service is still null and
-            // this call fails.
-            _networkConnectionService_Stop();
+            // Nothing is monitored before Initialize has set the network connection service (the
+            // Mac programs' start never calls it).
+            if (_networkConnectionService != null)
+            {
+                _networkConnectionService_Stop();
+            }
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
 using System.Threading.Tasks;
-using System.Windows.Threading;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.LicenseModule.Helpers;
 using RalnoVan.LicenseModule.Interfaces;
@@ -9,7 +8,6 @@ using RalnoVan.LicenseModule.Models;
 using static RalnoVan.LicenseModule.Models.License;
 using Lic = RalnoVan.LicenseModule.Models.LicenseResponse;
 using Newtonsoft.Json;
-using Application = System.Windows.Application;
 
 namespace RalnoVan.LicenseModule.Services
 {
@@ -200,8 +198,7 @@ namespace RalnoVan.LicenseModule.Services
                 // Publishing off the UI thread can throw InvalidOperationException; the event is
                 // then raised again through the WPF dispatcher, which blocks until it has been
                 // delivered.
-                Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal,
-                    new Action(() => licenseUpdateEvent.Publish(ItsCurrentLicenseResponse.License)));
+                PublishOnUIThread(licenseUpdateEvent);
             }
         }
 
