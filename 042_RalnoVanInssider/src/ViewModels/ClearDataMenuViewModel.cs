@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
 using System.Windows.Input;
-using Microsoft.Practices.Prism.Commands;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.WiFi.Core.Events;
