@@ -169,7 +169,7 @@ class NetworkSummaryCollector : ITechInfoCollector
   {
     // The cast requires the selected group to actually be a RadioGroup at runtime, and otherwise
     // it throws.
-    var recommendedChannel = mItsChannelRecommender.RecommendedChannelForRadio((RadioGroup)selectedGroup);
+    var recommendedChannel = mItsChannelRecommender.RecommendedChannelForRadio((RadioGroup)mItsNetworkDataProvider.ItsSelectedGroupViewModel.ItsCurrentGroup);
     if (recommendedChannel.HasValue)
     {
       return recommendedChannel.ToString();

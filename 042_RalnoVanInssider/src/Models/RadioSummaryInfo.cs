@@ -10,8 +10,7 @@ namespace RalnoVan.Inssider.Models
     public class RadioSummaryInfo
     {
         /// <summary>
-        /// The recommended channel stays null (shown as N/A): 083's ChannelRecommender holds only
-        /// its channel tables and no member that recommends a channel.
+        /// The recommended channel is the recommender's for this radio (null, shown as N/A, when it has none).
         /// </summary>
         public RadioSummaryInfo(RadioGroup radio, ChannelRecommender channelRecommender)
         {
@@ -19,6 +18,7 @@ namespace RalnoVan.Inssider.Models
             ItsPhyTypes = radio.ItsPhyTypesString;
             ItsChannelString = radio.ItsChannelString;
             ItsChannel = radio.ItsChannelList.Count > 0 ? radio.ItsChannelList.Min : (uint?)null;
+            ItsRecommendedChannel = channelRecommender.RecommendedChannelForRadio(radio);
             ItsMaxDataRate = radio.ItsMaxDataRate;
             ItsMinDataRate = radio.ItsMinDataRate;
             ItsVendor = radio.ItsVendorString;

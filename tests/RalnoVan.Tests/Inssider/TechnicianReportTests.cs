@@ -14,6 +14,10 @@ using RalnoVan.Technician.Interfaces;
 using RalnoVan.Technician.Services;
 using RalnoVan.Technician.Windows.Interfaces;
 using RalnoVan.Technician.Windows.Services;
+using RalnoVan.Tests.WiFi;
+using RalnoVan.WiFi.Enums;
+using RalnoVan.WiFi.Interfaces;
+using RalnoVan.WiFi.Models;
 using Xunit;
 
 namespace RalnoVan.Tests.Inssider
@@ -217,6 +221,47 @@ namespace RalnoVan.Tests.Inssider
 			public bool CanCollect()
 			{
 				return canCollect;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The technician report's network summary (073 NetworkSummaryCollector, with 083's
+	/// ChannelRecommender) composed over the Wi-Fi parts: the selected radio's figures, and the
+	/// channel of its band that the fewest other radios use.
+	/// </summary>
+	[Collection(WiFiScanFixture.AdapterCollection)]
+	public class TechnicianNetworkSummaryTests
+	{
+		[Fact]
+		public void TheSelectedRadioIsSummedUpWithTheLeastUsedChannelRecommended()
+		{
+			using (var fixture = new WiFiScanFixture(new HidingFilter("nothing")))
+			using (var container = new CompositionContainer(new TypeCatalog(typeof(TechStatsBuilder).Assembly.GetType("NetworkSummaryCollector", true),
+				typeof(TechStatsBuilder).Assembly.GetType("TechStatsTimeTracker", true), typeof(TechStatsBuilder)), fixture.Container))
+			{
+				container.ComposeExportedValue<IRfScoreCalculator>(new Utilization());
+				var provider = fixture.Container.GetExportedValue<INetworkDataProvider>();
+				WiFiScanRulesTests.Publish(fixture.EventAggregator, DateTime.Now, WiFiScanRulesTests.Raw("00:11:22:33:44:50", "Office", 1),
+					WiFiScanRulesTests.Raw("00:11:22:33:55:60", "Cafe", 1), WiFiScanRulesTests.Raw("00:11:22:33:66:70", "Shop", 11));
+				provider.ItsSelectedGroupType = GroupType.Radio;
+				provider.SetSelectedGroup(provider.GetAllRadioGroups().Single(g => g.ItsMembersSsids == "Office"));
+
+				var record = container.GetExportedValue<ITechStatsBuilder>().Build();
+
+				Assert.Equal("Office", record[TechMagicStrings.SSID_KEY]);
+				Assert.Equal("1", record[TechMagicStrings.COCHANNEL_COUNT_KEY]);
+				// Channel 1 has Cafe and 11 has Shop; 6 overlaps neither within four channels.
+				Assert.Equal("6", record[TechMagicStrings.RECOMMENDED_CHANNEL_KEY]);
+				Assert.Equal("12.5", record[TechMagicStrings.RF_UTILIZATION_KEY]);
+			}
+		}
+
+		private sealed class Utilization : IRfScoreCalculator
+		{
+			public double? GetRfScoreForChannel(uint channelNumber)
+			{
+				return channelNumber * 12.5;
 			}
 		}
 	}
