@@ -6,7 +6,6 @@ using System.Security;
 using System.Security.Principal;
 using System.Windows;
 using RalnoVan.Inssider.Windows.Interfaces;
-using RalnoVan.Inssider.Windows.Properties;
 using RalnoVan.RaygunLogging;
 
 namespace RalnoVan.Inssider.Windows.Services

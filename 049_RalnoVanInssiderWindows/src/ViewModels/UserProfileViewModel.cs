@@ -270,7 +270,7 @@ namespace RalnoVan.Inssider.Windows.ViewModels
             this.itsEventAggregator.GetEvent<NewUserProfileImageEvent>()
                                    .Subscribe(this.updateImage);
             this.itsEventAggregator.GetEvent<ViewTypeSelectedEvent>()
-                                   .Subscribe(this.updateVisibility);
+                                   .Subscribe(args => this.updateVisibility(args.ItsViewType));
             this.itsEventAggregator.GetEvent<SessionTeamChangedEvent>()
                                    .Subscribe(this.updateTeamName);
         }

@@ -15,6 +15,12 @@ namespace RalnoVan.Provisioning.Models
         [CanBeNull]
         public string ItsName { get; set; }
 
+        /// <summary>
+        /// The name the profile menu reads <see cref="ItsName"/> under.
+        /// </summary>
+        [CanBeNull]
+        public string Name => ItsName;
+
         [CanBeNull]
         public Subscription ItsSubscription { get; set; }
 

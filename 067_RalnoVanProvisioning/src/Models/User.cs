@@ -34,6 +34,24 @@ namespace RalnoVan.Provisioning.Models
         public string Email => ItsEmail;
 
         /// <summary>
+        /// The user's name, from the token's "name" claim; null for a guest or a token without one.
+        /// </summary>
+        [CanBeNull]
+        public string ItsFullName { get; internal set; }
+
+        /// <summary>
+        /// The name the profile menu reads <see cref="ItsFullName"/> under.
+        /// </summary>
+        [CanBeNull]
+        public string FullName => ItsFullName;
+
+        /// <summary>
+        /// Whether the user may restart the program as administrator from the profile menu; false
+        /// until the sign-in says so (nothing does here).
+        /// </summary>
+        public bool IsSuperUser { get; internal set; }
+
+        /// <summary>
         /// The teams the user belongs to; empty for a guest.
         /// </summary>
         [NotNull]
@@ -41,6 +59,12 @@ namespace RalnoVan.Provisioning.Models
 
         [CanBeNull]
         public Team ItsSelectedTeam { get; set; }
+
+        /// <summary>
+        /// The name the profile menu reads <see cref="ItsSelectedTeam"/> under.
+        /// </summary>
+        [CanBeNull]
+        public Team Team => ItsSelectedTeam;
 
         /// <summary>
         /// True for a user with a paid subscription; false for a guest and until the sign-in says so.

@@ -28,6 +28,8 @@ namespace RalnoVan.Provisioning.Services
             var user = new T { ItsToken = token.EncodedToken };
             if (token.TryGetPayloadValue("email", out string email))
                 user.ItsEmail = email;
+            if (token.TryGetPayloadValue("name", out string name))
+                user.ItsFullName = name;
             return user;
         }
     }
