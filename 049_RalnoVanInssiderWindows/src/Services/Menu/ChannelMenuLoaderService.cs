@@ -1,7 +1,7 @@
 using System.ComponentModel.Composition;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Infrastructure.Windows.MenuManager;
-using RalnoVan.Provisioning.Windows.Models;
+using RalnoVan.Provisioning.Models;
 
 namespace RalnoVan.Inssider.Windows.Services.Menu
 {
@@ -10,7 +10,7 @@ namespace RalnoVan.Inssider.Windows.Services.Menu
     /// preferred position orders the top-level menus.
     /// </summary>
     [Export(typeof(IMenuLoaderService))]
-    public class ChannelMenuLoaderService : IMenuLoaderService
+    public partial class ChannelMenuLoaderService : IMenuLoaderService
     {
         private readonly ISelectedGroupTypeSynchronizer _selectedGroupTypeSynchronizer;
         internal MGMenuItem ItsDefaultMenuItem;

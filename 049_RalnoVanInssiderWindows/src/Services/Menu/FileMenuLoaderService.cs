@@ -6,7 +6,7 @@ namespace RalnoVan.Inssider.Windows.Services.Menu
 {
     [Export(typeof(RalnoVan.Inssider.Interfaces.IMenuLoaderService))]
     [Export(typeof(RalnoVan.Inssider.Windows.Services.Menu.FileMenuLoaderService))]
-    public class FileMenuLoaderService : IMenuLoaderService
+    public partial class FileMenuLoaderService : IMenuLoaderService
     {
         /// <summary>
         /// AllowDefault lets composition succeed without a ClearDataMenu export, so this field may

@@ -8,9 +8,7 @@ using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Inssider.Windows.Views;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Windows.Bootup;
-using RalnoVan.Infrastructure.Windows.Menu;
 using RalnoVan.Infrastructure.Windows.MenuManager;
-using RalnoVan.Infrastructure.Windows.Utilities;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.Provisioning.Services;
 using RalnoVan.Networking;
@@ -30,7 +28,7 @@ namespace RalnoVan.Inssider.Windows.Services.Menu
   /// </summary>
   [Export(typeof(IMenuLoaderService))]
   [Export(typeof(HelpMenuLoaderService))]
-  public class HelpMenuLoaderService : IMenuLoaderService
+  public partial class HelpMenuLoaderService : IMenuLoaderService
   {
     /// <summary>
     /// MEF fills these imported fields after construction, so they are still null inside the

@@ -1,12 +1,12 @@
 using System.ComponentModel.Composition;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Infrastructure.Windows.MenuManager;
-using RalnoVan.Provisioning.Windows.Models;
+using RalnoVan.Provisioning.Models;
 
 namespace RalnoVan.Inssider.Windows.Services.Menu
 {
     [Export(typeof (IMenuLoaderService))]
-    public class SettingsMenuLoaderService : IMenuLoaderService
+    public partial class SettingsMenuLoaderService : IMenuLoaderService
     {
         [Import]
         internal User ItsUser;

@@ -5,6 +5,7 @@ using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.UnilyticsLogger.Interfaces;
+using RalnoVan.WiFiAnalytics.Core.Diag;
 using IAppDataCollector = RalnoVan.UnilyticsLogger.Interfaces.IAppDataCollector;
 using Microsoft.Practices.Prism.Commands;
 using System;

@@ -11,5 +11,13 @@ namespace RalnoVan.WiFiAnalytics.Core.Diag
         {
             Log.Error(message, null);
         }
+
+        /// <summary>
+        /// The name the timeframe menu (049 TimeframeMenu) logs a formatted failure by.
+        /// </summary>
+        public static void LogError(string format, params object[] args)
+        {
+            Log.Error(string.Format(format, args), null);
+        }
     }
 }

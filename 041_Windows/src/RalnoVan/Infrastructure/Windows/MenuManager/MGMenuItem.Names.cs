@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows.Input;
 
 namespace RalnoVan.Infrastructure.Windows.MenuManager;
@@ -34,5 +35,75 @@ public partial class MGMenuItem
 	{
 		get { return ItsSeparatorFlag; }
 		set { ItsSeparatorFlag = value; }
+	}
+
+	// The names the inSSIDer Windows menus (049 TimeframeMenu, ClearDataMenu, ViewMenuLoaderService) use.
+
+	public string Text
+	{
+		get { return ItsDisplayText; }
+		set { ItsDisplayText = value; }
+	}
+
+	public bool IsVisible
+	{
+		get { return ItsVisibilityFlag; }
+		set { ItsVisibilityFlag = value; }
+	}
+
+	public bool IsEnabled
+	{
+		get { return ItsEnabledFlag; }
+		set { ItsEnabledFlag = value; }
+	}
+
+	public bool IsChecked
+	{
+		get { return ItsCheckedFlag; }
+		set { ItsCheckedFlag = value; }
+	}
+
+	/// <summary>
+	/// Whether the item shows a check mark now: its checked flag.
+	/// </summary>
+	public bool ItsHasCheckmark
+	{
+		get { return ItsCheckedFlag; }
+		set { ItsCheckedFlag = value; }
+	}
+
+	/// <summary>
+	/// Whether the item can be checked: its checkable flag.
+	/// </summary>
+	public bool ItsIsChecked
+	{
+		get { return ItsCheckableFlag; }
+		set { ItsCheckableFlag = value; }
+	}
+
+	public object CommandParameter
+	{
+		get { return ItsCommandParameter; }
+		set { ItsCommandParameter = value; }
+	}
+
+	public string KeyBoardShortcut
+	{
+		get { return ItsInputGestureText; }
+		set { ItsInputGestureText = value; }
+	}
+
+	/// <summary>
+	/// The item's id in the Windows Forms menu of the same command; only stored.
+	/// </summary>
+	public int FormsItemId { get; set; }
+
+	public List<MGMenuItem> Children => ItsChildren;
+
+	public List<MGMenuItem> ItsMenuItems => ItsChildren;
+
+	public void SetMenuEnabled(bool enabledFlag)
+	{
+		ItsEnabledFlag = enabledFlag;
 	}
 }

@@ -12,5 +12,21 @@ namespace RalnoVan.Infrastructure.Windows.MenuManager
 		{
 			menuService.Register(item, parentItem);
 		}
+
+		/// <summary>
+		/// A separator of the given weight, from the service's menu factory.
+		/// </summary>
+		public static MGMenuItem AddMenuSeperator(this IMenuService menuService, int weight)
+		{
+			return menuService.ItsMenuFactory.CreateSeparator(weight);
+		}
+
+		extension(IMenuService menuService)
+		{
+			/// <summary>
+			/// The top-level View menu of the service's menu factory.
+			/// </summary>
+			public MGMenuItem ViewMenuItem => menuService.ItsMenuFactory.ViewMenuItem;
+		}
 	}
 }

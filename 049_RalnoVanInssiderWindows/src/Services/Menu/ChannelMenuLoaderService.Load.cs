@@ -1,0 +1,31 @@
+using System.ComponentModel.Composition;
+using RalnoVan.Infrastructure.Windows.MenuManager;
+using RalnoVan.Inssider.Enums;
+using RalnoVan.Inssider.Interfaces;
+using RalnoVan.Provisioning.Models;
+using RalnoVan.WiFi.Enums;
+
+namespace RalnoVan.Inssider.Windows.Services.Menu
+{
+    public partial class ChannelMenuLoaderService
+    {
+        [ImportingConstructor]
+        public ChannelMenuLoaderService(ISelectedGroupTypeSynchronizer selectedGroupTypeSynchronizer, ViewMenuLoaderService viewMenuLoaderService, User user)
+        {
+            _selectedGroupTypeSynchronizer = selectedGroupTypeSynchronizer;
+            _viewMenuLoaderService = viewMenuLoaderService;
+            _user = user;
+        }
+
+        /// <summary>
+        /// Adds Channels to the View menu: choosing it groups the networks by channel, as the
+        /// grouping buttons do, with the View menu as the source.
+        /// </summary>
+        public void Load()
+        {
+            ItsDefaultMenuItem = new MGMenuItem("Channels", 10);
+            ItsDefaultMenuItem.ItsCommand = new MGCommand(() => _selectedGroupTypeSynchronizer.SynchronizeWithGroupType(GroupType.Channels, GroupTypeSelectionSourceType.ViewMenu));
+            _viewMenuLoaderService.MenuService.AddMenuItem(ItsDefaultMenuItem, _viewMenuLoaderService.MenuService.ViewMenuItem);
+        }
+    }
+}

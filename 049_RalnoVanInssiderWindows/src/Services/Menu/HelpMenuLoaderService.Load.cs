@@ -1,0 +1,30 @@
+using RalnoVan.Infrastructure.Windows.MenuManager;
+using RalnoVan.Inssider.Windows.Views;
+
+namespace RalnoVan.Inssider.Windows.Services.Menu
+{
+    public partial class HelpMenuLoaderService
+    {
+        /// <summary>
+        /// The onboarding trigger the Help menu's item is reported under.
+        /// </summary>
+        internal const string HelpMenuOnboardingInvoker = "HelpMenu";
+
+        /// <summary>
+        /// Hangs the getting-started tour and About under Help. About builds its view model only
+        /// when it is first chosen.
+        /// </summary>
+        public void Load()
+        {
+            MGMenuItem helpMenu = _menuService.ItsMenuFactory.HelpMenuItem;
+
+            var onboardingMenuItem = new MGMenuItem("Getting Started", 25);
+            onboardingMenuItem.ItsCommand = new MGCommand(() => ItsOnboardingViewer.ShowOnboardingDialog(HelpMenuOnboardingInvoker));
+            _menuService.AddMenuItem(onboardingMenuItem, helpMenu);
+
+            var aboutMenuItem = new MGMenuItem("About", 30);
+            aboutMenuItem.ItsCommand = new MGCommand(() => new AboutWindow { DataContext = ItsAboutWindowViewModel.Value }.ShowDialog());
+            _menuService.AddMenuItem(aboutMenuItem, helpMenu);
+        }
+    }
+}
