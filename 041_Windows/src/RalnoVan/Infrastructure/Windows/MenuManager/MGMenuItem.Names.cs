@@ -98,9 +98,12 @@ public partial class MGMenuItem
 	/// </summary>
 	public int FormsItemId { get; set; }
 
-	public List<MGMenuItem> Children => ItsChildren;
+	/// <summary>
+	/// The item's children, made empty on first use, so callers can add to them.
+	/// </summary>
+	public List<MGMenuItem> Children => ItsChildren ?? (ItsChildren = new List<MGMenuItem>());
 
-	public List<MGMenuItem> ItsMenuItems => ItsChildren;
+	public List<MGMenuItem> ItsMenuItems => Children;
 
 	public void SetMenuEnabled(bool enabledFlag)
 	{

@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using System.Linq;
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.Infrastructure.Interfaces;
+using RalnoVan.Infrastructure.Windows.MenuManager;
+using RalnoVan.Inssider.Enums;
+using RalnoVan.Inssider.Interfaces;
+using RalnoVan.Inssider.Services;
+using RalnoVan.Inssider.Windows.Events;
+using RalnoVan.Inssider.Windows.Services.Menu;
+using RalnoVan.Provisioning.Models;
+using RalnoVan.WiFi.Core.Events;
+using RalnoVan.WiFi.Core.Interfaces;
+using RalnoVan.WiFi.Core.Models;
+using RalnoVan.WiFi.Enums;
+using RalnoVan.WiFiAnalytics.Events;
+using Xunit;
+
+namespace RalnoVan.Tests.Inssider
+{
+	/// <summary>
+	/// InssiderPro's menus (049's loaders, built by build/InssiderPro) as MEF composes them over the
+	/// library's menu service: each Load hangs its items, and choosing an item does its job.
+	/// </summary>
+	public class ProMenuTests : IDisposable
+	{
+		private readonly IEventAggregator events = new EventAggregator();
+		private readonly MemorySettings settings = new MemorySettings();
+		private readonly Timeframe timeframe = new Timeframe();
+		private readonly CompositionContainer container;
+
+		public ProMenuTests()
+		{
+			container = new CompositionContainer(new TypeCatalog(typeof(FileMenuLoaderService), typeof(ClearDataMenu), typeof(ViewMenuLoaderService),
+				typeof(SettingsMenuLoaderService), typeof(ChannelMenuLoaderService), typeof(TimeframeMenu), typeof(SelectedGroupTypeSynchronizer),
+				typeof(MenuService), typeof(MGMenuFactory)));
+			container.ComposeExportedValue(events);
+			container.ComposeExportedValue<IAppSettingsAccessor>(settings);
+			container.ComposeExportedValue<ITimeframeSynchronizer>(timeframe);
+			container.ComposeExportedValue<IPcapReaderService>(new NinetySecondCapture());
+			container.ComposeExportedValue(new User());
+		}
+
+		public void Dispose()
+		{
+			container.Dispose();
+		}
+
+		private MGMenuItem Item(MGMenuItem parent, string text)
+		{
+			return parent.ItsChildren.Single(item => item.ItsDisplayText == text);
+		}
+
+		private IMenuService Menus => container.GetExportedValue<IMenuService>();
+
+		/// <summary>
+		/// The loader as the program's menu service finds it: among the IMenuLoaderService exports.
+		/// </summary>
+		private T Loader<T>()
+		{
+			return container.GetExportedValues<IMenuLoaderService>().OfType<T>().Single();
+		}
+
+		[Fact]
+		public void FilesClearDataAsksEveryoneToClearTheirData()
+		{
+			Loader<FileMenuLoaderService>().Load();
+			int requests = 0;
+			events.GetEvent<ClearAllDataRequestEvent>().Subscribe(e => requests++, ThreadOption.PublisherThread, true);
+
+			Item(Menus.ItsMenuFactory.FileMenuItem, "Clear Data").ItsCommand.Execute(null);
+
+			Assert.Equal(1, requests);
+		}
+
+		[Fact]
+		public void ViewsDarkItemStoresAndAnnouncesTheSkinAndAnOpenedCaptureLimitsTheTimeframes()
+		{
+			Loader<ViewMenuLoaderService>().Load();
+			bool? dark = null;
+			events.GetEvent<DarkModeEvent>().Subscribe(d => dark = d, ThreadOption.PublisherThread, true);
+			MGMenuItem darkItem = Item(Menus.ViewMenuItem, "Dark");
+
+			darkItem.ItsCheckedFlag = true;
+			darkItem.ItsCommand.Execute(null);
+			Assert.True((bool)settings["darkModeFlag"]);
+			Assert.True(dark);
+
+			// The opened capture holds 90 seconds: the choices longer than that are turned off.
+			events.GetEvent<PcapOpenProgressEvent>().Publish(1.0);
+			MGMenuItem timeframes = Item(Menus.ViewMenuItem, "_Timeframe");
+			Assert.Equal(new[] { "30 seconds", "1 minute" }, timeframes.ItsChildren.Where(i => i.ItsEnabledFlag).Select(i => i.ItsDisplayText));
+			events.GetEvent<LiveStatusChangedEvent>().Publish(true);
+			Assert.All(timeframes.ItsChildren, item => Assert.True(item.ItsEnabledFlag));
+		}
+
+		[Fact]
+		public void SettingsTimeframeChoiceSetsTheSharedTimeframe()
+		{
+			Loader<SettingsMenuLoaderService>().Load();
+			MGMenuItem settingsMenu = Menus.ItsMenuItems.Single(item => item.ItsDisplayText == "_Settings");
+			MGMenuItem fiveMinutes = Item(Item(settingsMenu, "_Timeframe"), "5 minutes");
+
+			fiveMinutes.ItsCommand.Execute(fiveMinutes.ItsCommandParameter);
+
+			Assert.Equal(TimeframeOption.FiveMinutes, timeframe.ItsTimeframeOption);
+		}
+
+		[Fact]
+		public void ViewsChannelsItemGroupsTheNetworksByChannel()
+		{
+			Loader<ViewMenuLoaderService>().Load();
+			Loader<ChannelMenuLoaderService>().Load();
+
+			Item(Menus.ViewMenuItem, "Channels").ItsCommand.Execute(null);
+
+			Assert.Equal(GroupType.Channels, container.GetExportedValue<ISelectedGroupTypeSynchronizer>().ItsSelectedGroupType);
+		}
+
+		private sealed class Timeframe : ITimeframeSynchronizer
+		{
+			public TimeframeOption ItsTimeframeOption { get; private set; } = TimeframeOption.OneMinute;
+
+			public void Sync(TimeframeOption timeframe)
+			{
+				ItsTimeframeOption = timeframe;
+			}
+		}
+
+		private sealed class NinetySecondCapture : IPcapReaderService
+		{
+			public bool ItsInitializedFlag => true;
+
+			public DateTime ItsPacketStartTime => new DateTime(2024, 1, 1, 12, 0, 0);
+
+			public DateTime ItsPacketEndTime => ItsPacketStartTime.AddSeconds(90);
+
+			public void SetDataSourceInfo(DataSourceInfo dataSourceInfo)
+			{
+			}
+
+			public void ReadFile(string fileName)
+			{
+			}
+
+			public void StopParsingFile()
+			{
+			}
+		}
+
+		private sealed class MemorySettings : Dictionary<string, object>, IAppSettingsAccessor
+		{
+			public T ReadDefaultSetting<T>(string key)
+			{
+				return TryGetValue(key, out var value) ? (T)value : default(T);
+			}
+
+			public void WriteDefaultSetting<T>(string key, T value)
+			{
+				this[key] = value;
+			}
+		}
+	}
+}
