@@ -1,9 +1,10 @@
 using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Windows.MenuManager;
-using RalnoVan.UnilyticsLogger.NPS.Windows.Views;
-using RalnoVan.UnilyticsLogger.NPS.Windows.ViewModels;
+using RalnoVan.View;
+using RalnoVan.ViewModel;
 using RalnoVan.UnilyticsLogger.Services;
+using Chanalyzer.Infrastructure;
 
 namespace RalnoVan.UnilyticsLogger.NPS.Windows
 {
@@ -12,7 +13,7 @@ namespace RalnoVan.UnilyticsLogger.NPS.Windows
     /// rather than callers constructing it.
     /// </summary>
     [Export]
-    public class NetPromoterScoreMenu
+    public partial class NetPromoterScoreMenu
     {
         readonly IMenuService menuService;
         readonly IEventAggregator eventBroker;

@@ -3,9 +3,10 @@ using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Windows.Views;
 using RalnoVan.Inssider.Enums;
-using RalnoVan.Inssider.Windows.Properties;
 using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Inssider.Interfaces;
+using NetPromoterScoreView = RalnoVan.View.NetPromoterScoreView;
+using NetPromoterScoreViewModel = RalnoVan.ViewModel.NetPromoterScoreViewModel;
 
 namespace RalnoVan.Inssider.Windows.Services
 {

@@ -1,30 +1,21 @@
 using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Services.Persistence;
 using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Infrastructure.Windows.Services;
 using RalnoVan.Infrastructure.Windows.UI;
 using RalnoVan.Inssider.Events;
-using RalnoVan.Inssider.Features.MenuManager;
 using RalnoVan.Inssider.Services;
-using RalnoVan.Inssider.Windows.Model.Export;
-using RalnoVan.Inssider.Windows.Properties;
 using RalnoVan.Inssider.Windows.Services.Menu;
 using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Inssider.Windows.Views;
 using RalnoVan.UnilyticsLogger.NPS.Windows;
-using RalnoVan.UnilyticsLogger.NPS.Windows.ViewModels;
-using RalnoVan.UnilyticsLogger.NPS.Windows.Views;
+using NetPromoterScoreView = RalnoVan.View.NetPromoterScoreView;
 using RalnoVan.WiFiFrontend;
 using RalnoVan.WiFiFrontend.Windows.Views;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Prism.MefExtensions.Regions;
-using RalnoVan.WiFiFrontend.Windows.Export;
 using RalnoVan.WiFiFrontend.ViewModels;
-using RalnoVan.Inssider.Drawables;
-using RalnoVan.Inssider.Windows.Services.Export;
-using RalnoVan.Inssider.Windows.Views.Dialogs;
 
 namespace RalnoVan.Inssider.Windows.Services
 {

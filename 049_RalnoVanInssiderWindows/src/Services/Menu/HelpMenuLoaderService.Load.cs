@@ -1,15 +1,11 @@
 using RalnoVan.Infrastructure.Windows.MenuManager;
+using RalnoVan.Inssider.Windows.Resources;
 using RalnoVan.Inssider.Windows.Views;
 
 namespace RalnoVan.Inssider.Windows.Services.Menu
 {
     public partial class HelpMenuLoaderService
     {
-        /// <summary>
-        /// The onboarding trigger the Help menu's item is reported under.
-        /// </summary>
-        internal const string HelpMenuOnboardingInvoker = "HelpMenu";
-
         /// <summary>
         /// Hangs the getting-started tour and About under Help. About builds its view model only
         /// when it is first chosen.
@@ -19,7 +15,7 @@ namespace RalnoVan.Inssider.Windows.Services.Menu
             MGMenuItem helpMenu = _menuService.ItsMenuFactory.HelpMenuItem;
 
             var onboardingMenuItem = new MGMenuItem("Getting Started", 25);
-            onboardingMenuItem.ItsCommand = new MGCommand(() => ItsOnboardingViewer.ShowOnboardingDialog(HelpMenuOnboardingInvoker));
+            onboardingMenuItem.ItsCommand = new MGCommand(() => ItsOnboardingViewer.ShowOnboardingDialog(MagicStrings.OnboardingInvokerType.HELP_MENU));
             _menuService.AddMenuItem(onboardingMenuItem, helpMenu);
 
             var aboutMenuItem = new MGMenuItem("About", 30);
