@@ -7,7 +7,7 @@ namespace RalnoVan.Inssider.Models
     /// State for one banner: what to show, its priority, and a pause flag that can clear itself
     /// after a number of minutes.
     /// </summary>
-    public class BannerDetails
+    public partial class BannerDetails
     {
         private bool _bannerPaused;
         private int _bannerPauseIntervalMinutes = 3;

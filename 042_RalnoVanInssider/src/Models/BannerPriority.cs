@@ -5,7 +5,7 @@ namespace RalnoVan.Inssider.Models
     /// <summary>
     /// Wraps an integer so banners can be ordered by priority.
     /// </summary>
-    public class BannerPriority : IComparable<BannerPriority>
+    public partial class BannerPriority : IComparable<BannerPriority>
     {
         private int _priority;
 

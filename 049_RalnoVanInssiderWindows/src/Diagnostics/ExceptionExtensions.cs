@@ -29,5 +29,18 @@ namespace RalnoVan.Inssider.Windows
         {
             return exception?.ToString() ?? string.Empty;
         }
+
+        /// <summary>
+        /// The names the capture-program launchers give <see cref="NiceMessage"/>.
+        /// </summary>
+        internal static string Describe(this Exception exception)
+        {
+            return exception.NiceMessage();
+        }
+
+        internal static string Format(this Exception exception)
+        {
+            return exception.NiceMessage();
+        }
     }
 }

@@ -9,6 +9,7 @@ using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Inssider.Models;
 using RalnoVan.Inssider.Utility;
 using UnilyticsLogger = RalnoVan.UnilyticsLogger;
+using RalnoVan.UnilyticsLogger.Interfaces;
 
 namespace RalnoVan.Inssider.Windows.Services
 {

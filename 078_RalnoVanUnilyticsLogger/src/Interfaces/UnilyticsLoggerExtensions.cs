@@ -23,4 +23,12 @@ public static class UnilyticsLoggerExtensions
     {
         return logger.LogAsync(label, eventProperties, userAttributes);
     }
+
+    /// <summary>
+    /// The name the capture-program launchers (049 LaunchEyePaService) log their events under.
+    /// </summary>
+    public static Task SendTelemetry(this IUnilyticsLogger logger, string eventType, Dictionary<string, string> eventProperties)
+    {
+        return logger.LogAsync(eventType, eventProperties, null);
+    }
 }
