@@ -15,7 +15,7 @@ namespace RalnoVan.Inssider.Windows
     /// Base for Prism modules; each subclass supplies its own UI through ComposeUI while sharing
     /// the imported services below.
     /// </summary>
-    public abstract class ModuleDefinition : IModule
+    public abstract partial class ModuleDefinition : IModule
     {
         #region Member Constants
         /// <summary>

@@ -15,6 +15,17 @@ namespace RalnoVan.Inssider.Enums
         ClientView,
         ESSID = EssidView,
         BSSID = BssidView,
-        Client = ClientView
+        Client = ClientView,
+        // Names the time graph defaults (049 TimeGraphHelper) use.
+        Assessment = AssessmentView,
+        AllClients = AllClientsView,
+        AllNetworks = AllNetworkView,
+        Essid = EssidView,
+        Bssid = BssidView,
+        /// <summary>
+        /// The details of one client, a view of its own beside the client view (049 TimeGraphHelper
+        /// gives it its own time graphs).
+        /// </summary>
+        ClientDetails = ClientView + 1
     }
 }
