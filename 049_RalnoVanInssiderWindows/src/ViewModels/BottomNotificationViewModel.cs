@@ -1,8 +1,10 @@
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.Infrastructure.Helpers;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Inssider.Events;
+using RalnoVan.Inssider.Windows.Helpers;
 using RalnoVan.Inssider.Windows.Interfaces;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.Provisioning.Services;
@@ -319,12 +321,12 @@ namespace RalnoVan.Inssider.Windows.ViewModels
     {
       _licensingService.ResetLicensingToken();
 
-      App.Restart();
+      RestartHandler.Restart();
     }
 
     public virtual void ExecuteCtaNavigation()
     {
-      AnalyticsWrapper.JumpToLink(this.ItsHyperlink, "ToastCTA");
+      ProcessUtility.OpenInDefaultBrowser(this.ItsHyperlink, "ToastCTA");
     }
 
     public void NavigateCtaCommandHandler()

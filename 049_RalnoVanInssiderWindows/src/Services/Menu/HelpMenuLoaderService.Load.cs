@@ -1,5 +1,4 @@
 using RalnoVan.Infrastructure.Windows.MenuManager;
-using RalnoVan.Inssider.Windows.Resources;
 using RalnoVan.Inssider.Windows.Views;
 
 namespace RalnoVan.Inssider.Windows.Services.Menu
@@ -15,7 +14,7 @@ namespace RalnoVan.Inssider.Windows.Services.Menu
             MGMenuItem helpMenu = _menuService.ItsMenuFactory.HelpMenuItem;
 
             var onboardingMenuItem = new MGMenuItem("Getting Started", 25);
-            onboardingMenuItem.ItsCommand = new MGCommand(() => ItsOnboardingViewer.ShowOnboardingDialog(MagicStrings.OnboardingInvokerType.HELP_MENU));
+            onboardingMenuItem.ItsCommand = new MGCommand(() => ItsOnboardingViewer.ShowOnboardingDialog(Resources.MagicStrings.OnboardingInvokerType.HELP_MENU));
             _menuService.AddMenuItem(onboardingMenuItem, helpMenu);
 
             var aboutMenuItem = new MGMenuItem("About", 30);

@@ -1,7 +1,7 @@
 namespace RalnoVan.Provisioning.Windows.Services
 {
     /// <summary>
-    /// The older names the profile menu (049 UserProfileViewModel) uses for a token repository.
+    /// The older names the profile menu and the bottom notification (049 UserProfileViewModel, BottomNotificationViewModel) use for a token repository.
     /// </summary>
     public static class TokenRepositoryNames
     {
@@ -10,6 +10,14 @@ namespace RalnoVan.Provisioning.Windows.Services
             public string ItsToken => tokenRepository.ReadToken();
 
             public void ClearToken()
+            {
+                tokenRepository.DeleteToken();
+            }
+
+            /// <summary>
+            /// The bottom notification's name: its restart prompt drops the stored sign-in token.
+            /// </summary>
+            public void ResetLicensingToken()
             {
                 tokenRepository.DeleteToken();
             }
