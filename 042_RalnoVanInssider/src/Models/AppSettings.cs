@@ -11,5 +11,11 @@ namespace RalnoVan.Inssider.Models
         public const string LayerTwoChannelAirtimeThreshold = "channelAirtimeThreshold";
         public const string LayerTwoNonEssidAirtimeThreshold = "nonEssidAirtimeThreshold";
         public const string ThresholdRetry = "retryThreshold";
+
+        /// <summary>
+        /// The selected timeframe in seconds, under the name the timeframe menu follows (049
+        /// TimeframeMenu, 083 PassThroughWiFiDataDirector.APPLICATION_TIMESPAN_SECONDS).
+        /// </summary>
+        public const string TimeframeSelectedTimeframe = "applicationTimeSpanSeconds";
     }
 }

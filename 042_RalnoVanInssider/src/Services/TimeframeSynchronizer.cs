@@ -7,6 +7,7 @@ namespace RalnoVan.Inssider.Services
     using RalnoVan.Infrastructure.Interfaces;
     using RalnoVan.Inssider.Enums;
     using RalnoVan.Inssider.Interfaces;
+    using RalnoVan.Inssider.Models;
     using RalnoVan.Tonic.Common.Events;
     using RalnoVan.Tonic.Common.Interfaces;
     using RalnoVan.WiFi.Core.Events;

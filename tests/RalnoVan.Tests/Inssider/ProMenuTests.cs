@@ -12,6 +12,8 @@ using RalnoVan.Inssider.Services;
 using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.Inssider.Windows.Services.Menu;
 using RalnoVan.Provisioning.Models;
+using RalnoVan.Tonic.Common.Events;
+using RalnoVan.Tonic.Common.Interfaces;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
@@ -29,17 +31,18 @@ namespace RalnoVan.Tests.Inssider
 	{
 		private readonly IEventAggregator events = new EventAggregator();
 		private readonly MemorySettings settings = new MemorySettings();
-		private readonly Timeframe timeframe = new Timeframe();
+		private readonly Window window = new Window();
 		private readonly CompositionContainer container;
 
 		public ProMenuTests()
 		{
 			container = new CompositionContainer(new TypeCatalog(typeof(FileMenuLoaderService), typeof(ClearDataMenu), typeof(ViewMenuLoaderService),
-				typeof(SettingsMenuLoaderService), typeof(ChannelMenuLoaderService), typeof(TimeframeMenu), typeof(SelectedGroupTypeSynchronizer),
+				typeof(SettingsMenuLoaderService), typeof(ChannelMenuLoaderService), typeof(TimeframeMenu), typeof(TimeframeSynchronizer), typeof(SelectedGroupTypeSynchronizer),
 				typeof(MenuService), typeof(MGMenuFactory)));
 			container.ComposeExportedValue(events);
 			container.ComposeExportedValue<IAppSettingsAccessor>(settings);
-			container.ComposeExportedValue<ITimeframeSynchronizer>(timeframe);
+			container.ComposeExportedValue<ISweepDataWindowService>(window);
+			container.ComposeExportedValue<IWiFiCollectionsService>(null);
 			container.ComposeExportedValue<IPcapReaderService>(new NinetySecondCapture());
 			container.ComposeExportedValue(new User());
 		}
@@ -100,13 +103,19 @@ namespace RalnoVan.Tests.Inssider
 		[Fact]
 		public void SettingsTimeframeChoiceSetsTheSharedTimeframe()
 		{
+			settings["applicationTimeSpanSeconds"] = 60;
+			TimeSpan? announced = null;
+			events.GetEvent<TimeFrameUpdatedEvent>().Subscribe(span => announced = span, ThreadOption.PublisherThread, true);
 			Loader<SettingsMenuLoaderService>().Load();
 			MGMenuItem settingsMenu = Menus.ItsMenuItems.Single(item => item.ItsDisplayText == "_Settings");
 			MGMenuItem fiveMinutes = Item(Item(settingsMenu, "_Timeframe"), "5 minutes");
 
 			fiveMinutes.ItsCommand.Execute(fiveMinutes.ItsCommandParameter);
 
-			Assert.Equal(TimeframeOption.FiveMinutes, timeframe.ItsTimeframeOption);
+			Assert.Equal(TimeframeOption.FiveMinutes, container.GetExportedValue<ITimeframeSynchronizer>().ItsTimeframeOption);
+			Assert.Equal(300, settings["applicationTimeSpanSeconds"]);
+			Assert.Equal(TimeSpan.FromMinutes(5), announced);
+			Assert.Equal(TimeSpan.FromMinutes(5), window.TimeFrame);
 		}
 
 		[Fact]
@@ -120,13 +129,16 @@ namespace RalnoVan.Tests.Inssider
 			Assert.Equal(GroupType.Channels, container.GetExportedValue<ISelectedGroupTypeSynchronizer>().ItsSelectedGroupType);
 		}
 
-		private sealed class Timeframe : ITimeframeSynchronizer
+		private sealed class Window : ISweepDataWindowService
 		{
-			public TimeframeOption ItsTimeframeOption { get; private set; } = TimeframeOption.OneMinute;
+			public TimeSpan TimeFrame { get; set; }
 
-			public void Sync(TimeframeOption timeframe)
+			public void ClearProcessedSweepData()
 			{
-				ItsTimeframeOption = timeframe;
+			}
+
+			public void Reset()
+			{
 			}
 		}
 
