@@ -1,8 +1,6 @@
 using RalnoVan.Inssider;
 using RalnoVan.Inssider.Interfaces;
-using RalnoVan.Infrastructure.Constants;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Util;
 using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.UserOnboarding.Events;
 using System;
@@ -17,7 +15,7 @@ namespace RalnoVan.UserOnboarding.Services
     /// </summary>
     [Export(typeof(IMenuLoaderService))]
     [Export(typeof(UserOnboardingMenuLoaderService))]
-    public class UserOnboardingMenuLoaderService : IMenuLoaderService
+    public partial class UserOnboardingMenuLoaderService : IMenuLoaderService
     {
         #region External Imports
 

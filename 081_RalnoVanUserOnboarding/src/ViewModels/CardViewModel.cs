@@ -1,13 +1,9 @@
-using RalnoVan.Infrastructure.Commands;
-using RalnoVan.Infrastructure.Constants;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Models;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Inssider.Office.ABTesting;
-using RalnoVan.Inssider.Office.ABTesting.Interfaces;
 using RalnoVan.UnilyticsLogger.Interfaces;
-using RalnoVan.UnilyticsLogger.Models;
 using RalnoVan.UserOnboarding.Events;
 using RalnoVan.UserOnboarding.Interfaces;
 using System;
@@ -23,7 +19,7 @@ namespace RalnoVan.UserOnboarding.ViewModels
     /// CardView.
     /// </summary>
     [Export]
-    internal class CardViewModel : NotificationObject, IDisposable
+    internal partial class CardViewModel : NotificationObject, IDisposable
     {
         #region imported members
 

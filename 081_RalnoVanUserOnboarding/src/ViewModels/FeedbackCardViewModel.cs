@@ -1,13 +1,7 @@
 using RalnoVan.Inssider;
-using RalnoVan.Infrastructure.Commands;
-using RalnoVan.Infrastructure.Constants;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Models;
 using RalnoVan.Inssider.Office.ABTesting;
-using RalnoVan.Inssider.Office.ABTesting.Interfaces;
-using RalnoVan.Inssider.Office.Notification;
-using RalnoVan.Inssider.Office.Notification.Interfaces;
-using RalnoVan.UnilyticsLogger.Constants;
 using RalnoVan.UnilyticsLogger.Interfaces;
 using System.ComponentModel.Composition;
 using System.Windows;

@@ -1,10 +1,6 @@
 using RalnoVan.Inssider.Office.ABTesting;
-using RalnoVan.Inssider.Office.ABTesting.Interfaces;
-using RalnoVan.Inssider.Office.Wifi;
-using RalnoVan.UnilyticsLogger.Constants;
 using System.ComponentModel.Composition;
 using System.Windows.Input;
-using Res = RalnoVan.UserOnboarding.Properties.Resources;
 
 namespace RalnoVan.UserOnboarding.ViewModels
 {

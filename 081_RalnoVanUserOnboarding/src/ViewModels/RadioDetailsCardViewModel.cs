@@ -1,11 +1,7 @@
 using RalnoVan.Inssider.Office.ABTesting;
-using RalnoVan.Inssider.Office.ABTesting.Interfaces;
 using RalnoVan.Inssider.Interfaces;
-using RalnoVan.Inssider.Model.Common;
-using RalnoVan.UnilyticsLogger.Constants;
 using System.ComponentModel.Composition;
 using System.Windows.Input;
-using Res = RalnoVan.UserOnboarding.Properties.Resources;
 
 namespace RalnoVan.UserOnboarding.ViewModels
 {

@@ -1,0 +1,40 @@
+using System.Windows;
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.Inssider.Windows.Events;
+using RalnoVan.UserOnboarding.Views;
+
+namespace RalnoVan.UserOnboarding
+{
+    public partial class UserOnboardingModuleDefinition
+    {
+        private SubscriptionToken _onboardingRequestedToken;
+
+        /// <summary>
+        /// The tour opens when it is asked for (the Help menu's Getting Started, the first run):
+        /// a dialog window showing the card view.
+        /// </summary>
+        public void Initialize()
+        {
+            _onboardingRequestedToken = _eventAggregator.GetEvent<OnboardingRequestedEvent>().Subscribe(phase => ShowUserOnboarding(), ThreadOption.UIThread, true);
+        }
+
+        private void ShowUserOnboarding()
+        {
+            if (ItsUserOnboardingWindow == null)
+            {
+                ItsCardView.Value.DataContext = ItsCardViewModel.Value;
+                ItsUserOnboardingWindow = new UserOnboardingDialogWindow { ViewModel = ItsUserOnboardingWindowViewModel.Value, Content = ItsCardView.Value };
+                ItsUserOnboardingWindow.Closed += (sender, args) => ItsUserOnboardingWindow = null;
+            }
+
+            ItsUserOnboardingWindow.Show();
+            ItsUserOnboardingWindow.Activate();
+        }
+
+        public void Dispose()
+        {
+            _eventAggregator.GetEvent<OnboardingRequestedEvent>().Unsubscribe(_onboardingRequestedToken);
+            ItsUserOnboardingWindow?.Close();
+        }
+    }
+}
