@@ -2,7 +2,7 @@ namespace RalnoVan.Infrastructure.Interfaces
 {
     /// <summary>
     /// The older names the capture-program launchers (049 LaunchEyePaService, LaunchWiresharkService,
-    /// LaunchOmnipeekService) localize a text of the default dictionary by.
+    /// LaunchOmnipeekService) and the alert service localize a text by.
     /// </summary>
     public static class LocalizerNames
     {
@@ -16,6 +16,14 @@ namespace RalnoVan.Infrastructure.Interfaces
             public string GetMessage(string key)
             {
                 return localizer.Localize(key);
+            }
+
+            /// <summary>
+            /// The alert service's name (042 AlertService).
+            /// </summary>
+            public string Get(string key, string resourceDictionary)
+            {
+                return localizer.Localize(key, resourceDictionary);
             }
         }
     }

@@ -11,6 +11,10 @@ namespace RalnoVan.Inssider.Enums
         /// </summary>
         Security,
         Configuration,
-        Signal
+        Signal,
+        /// <summary>
+        /// The alert service's group of Wi-Fi notifications (042 Services\Alerts\AlertService).
+        /// </summary>
+        WiFiNotification
     }
 }

@@ -15,6 +15,15 @@ namespace RalnoVan.Inssider.Enums
         MismatchedSecurity,
         NonStandardChannel,
         LowSignal,
-        CrowdedVirtualAps
+        CrowdedVirtualAps,
+        // Names the alert service (042 Services\Alerts\AlertService) uses.
+        HmdAccessPointUsesOpenSecurity = Open,
+        HmdAccessPointUsesWepSecurity = Wep,
+        HmdSupportsLegacyRates = LegacyDataRates,
+        HmdUsesDisparateMinDataRates = MismatchedMinDataRates,
+        HmdUsesMismatchedSecurity = MismatchedSecurity,
+        HmdUsingNonStandardChannel = NonStandardChannel,
+        HmdHasLowSignal = LowSignal,
+        HmdsUsingTooManyVirtualEssids = CrowdedVirtualAps
     }
 }

@@ -6,7 +6,7 @@ using System;
 
 namespace RalnoVan.Inssider.Services.Alerts
 {
-	public abstract class BaseAlertService : IAlertService
+	public abstract partial class BaseAlertService : IAlertService
 	{
 		private bool alertChanged;
 		private readonly IEventAggregator eventAggregator;
