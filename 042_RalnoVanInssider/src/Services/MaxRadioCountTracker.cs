@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using RalnoVan.WiFi.Models;
-using RalnoVan.UnilyticsLogger.Models.Data;
 using RalnoVan.UnilyticsLogger.Interfaces;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Properties;
@@ -12,7 +11,7 @@ namespace RalnoVan.Inssider.Services
     /// </summary>
     [Export(typeof(IAppDataCollector)),
         Export]
-    public class MaxRadioCountTracker : IAppDataCollector
+    public partial class MaxRadioCountTracker : IAppDataCollector
     {
         #region ivars
 
