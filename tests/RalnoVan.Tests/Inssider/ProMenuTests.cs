@@ -9,7 +9,13 @@ using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Services;
+using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Inssider.Windows.Events;
+using RalnoVan.Inssider.Windows.Services;
+using RalnoVan.Inssider.Windows.ViewModels;
+using RalnoVan.InssiderPro;
+using RalnoVan.Provisioning.Windows.Services;
+using RalnoVan.UnilyticsLogger.Services;
 using RalnoVan.Inssider.Windows.Services.Menu;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.Tonic.Common.Events;
@@ -38,6 +44,7 @@ namespace RalnoVan.Tests.Inssider
 		{
 			container = new CompositionContainer(new TypeCatalog(typeof(FileMenuLoaderService), typeof(ClearDataMenu), typeof(ViewMenuLoaderService),
 				typeof(SettingsMenuLoaderService), typeof(ChannelMenuLoaderService), typeof(TimeframeMenu), typeof(TimeframeSynchronizer), typeof(SelectedGroupTypeSynchronizer),
+				typeof(HelpMenuLoaderService), typeof(OnboardingViewer), typeof(UnilyticsLoggerService), typeof(AboutWindowViewModel),
 				typeof(MenuService), typeof(MGMenuFactory)));
 			container.ComposeExportedValue(events);
 			container.ComposeExportedValue<IAppSettingsAccessor>(settings);
@@ -45,6 +52,10 @@ namespace RalnoVan.Tests.Inssider
 			container.ComposeExportedValue<IWiFiCollectionsService>(null);
 			container.ComposeExportedValue<IPcapReaderService>(new NinetySecondCapture());
 			container.ComposeExportedValue(new User());
+			container.ComposeExportedValue<ApplicationInformationBase>(new ProAppInfo());
+			// Help holds the sign-in token and proxy services for nothing it loads.
+			container.ComposeExportedValue<ITokenRepository>(null);
+			container.ComposeExportedValue<IProxyConfigurationService>(null);
 		}
 
 		public void Dispose()
@@ -127,6 +138,19 @@ namespace RalnoVan.Tests.Inssider
 			Item(Menus.ViewMenuItem, "Channels").ItsCommand.Execute(null);
 
 			Assert.Equal(GroupType.Channels, container.GetExportedValue<ISelectedGroupTypeSynchronizer>().ItsSelectedGroupType);
+		}
+
+		[Fact]
+		public void HelpsGettingStartedAsksForTheTour()
+		{
+			Loader<HelpMenuLoaderService>().Load();
+			int requests = 0;
+			events.GetEvent<OnboardingRequestedEvent>().Subscribe(phase => requests++, ThreadOption.PublisherThread, true);
+
+			Item(Menus.ItsMenuFactory.HelpMenuItem, "Getting Started").ItsCommand.Execute(null);
+
+			Assert.Equal(1, requests);
+			Assert.Contains(Menus.ItsMenuFactory.HelpMenuItem.ItsChildren, item => item.ItsDisplayText == "About");
 		}
 
 		private sealed class Window : ISweepDataWindowService
