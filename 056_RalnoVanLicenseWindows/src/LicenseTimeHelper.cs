@@ -3,13 +3,13 @@ using System;
 
 internal static class LicenseTimeHelper
 {
-    internal static bool HasCommandLineDuration() => CommandLineOptions.Instance.DaysToAdd != 0;
+    internal static bool HasCommandLineDuration() => CommandLineParser<CommandLineOptions>.Parse().ItsEnterpriseExpirationTimeAdjustInHours != 0;
 
     internal static bool IsExpiredWithOffset(RalnoVan.LicenseModule.Models.License license)
     {
-        var options = CommandLineOptions.Instance;
+        var options = CommandLineParser<CommandLineOptions>.Parse();
         var utcNow = DateTime.UtcNow;
-        var customDate = utcNow.Add(new TimeSpan(options.DaysToAdd, 0, 0));
+        var customDate = utcNow.Add(new TimeSpan(options.ItsEnterpriseExpirationTimeAdjustInHours, 0, 0));
         return customDate > license.Expiration;
     }
 }

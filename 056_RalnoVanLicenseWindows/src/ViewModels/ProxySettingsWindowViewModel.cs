@@ -123,7 +123,7 @@ public class ProxySettingsWindowViewModel : NotificationObject
 
 	private void PopulateProxyFields()
 	{
-		IWebProxy systemProxy = WebRequest.GetSystemProxy();
+		IWebProxy systemProxy = WebRequest.GetSystemWebProxy();
 		Uri uri = new Uri(StringResolver.LookupString(36859));
 		Uri proxy = systemProxy.GetProxy(uri);
 		// GetProxy returns the destination itself when no proxy applies. In that case the fields
@@ -133,7 +133,7 @@ public class ProxySettingsWindowViewModel : NotificationObject
 			ItsHttp = proxy.Host;
 			int port = proxy.Port;
 			// The port is formatted with the resource culture rather than the thread's culture.
-			ItsPort = port.ToString(Resources.Culture);
+			ItsPort = port.ToString(Properties.Resources.Culture);
 		}
 	}
 

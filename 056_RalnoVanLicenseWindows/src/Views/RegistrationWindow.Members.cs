@@ -3,26 +3,21 @@ using RalnoVan.License.Windows.ViewModels;
 namespace RalnoVan.License.Windows.Views
 {
     /// <summary>
-    /// The window's constructor and the view models the registration handler hands it for its
-    /// deactivation and proxy settings.
+    /// The view models the registration handler hands the window for its deactivation and proxy settings windows,
+    /// under the handler's names.
     /// </summary>
     public partial class RegistrationWindow
     {
-        public RegistrationWindow()
-        {
-            InitializeComponent();
-        }
-
         public DeactivationWindowViewModel DeactivationWindowViewModel
         {
-            get { return _deactivationWindowVM; }
-            set { _deactivationWindowVM = value; }
+            get { return DeactivationViewModel; }
+            set { DeactivationViewModel = value; }
         }
 
         public ProxySettingsWindowViewModel ProxySettingsWindowViewModel
         {
-            get { return _proxySettingsWindowVM; }
-            set { _proxySettingsWindowVM = value; }
+            get { return ProxySettingsViewModel; }
+            set { ProxySettingsViewModel = value; }
         }
     }
 }

@@ -18,6 +18,11 @@ namespace RalnoVan.LicenseModule.Models
         public LicenseTypeEnum LicenseType { get { return ItsLicenseType; } set { ItsLicenseType = value; } }
 
         /// <summary>
+        /// The end of the entitlement under the name the enterprise licence's time check reads.
+        /// </summary>
+        public DateTime Expiration { get { return ItsEntitlementExpiration; } }
+
+        /// <summary>
         /// Tier of a server license; 0 for a license that is not a server license.
         /// </summary>
         public int ServerTier { get; set; }
