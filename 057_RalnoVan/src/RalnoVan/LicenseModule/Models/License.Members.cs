@@ -64,6 +64,15 @@ namespace RalnoVan.LicenseModule.Models
 
         [XmlIgnore]
         public string Value { get { return ItsValue; } set { ItsValue = value; } }
+
+        /// <summary>
+        /// The feature name and value under the names the subscription feature injector uses.
+        /// </summary>
+        [XmlIgnore]
+        public string ItsFeatureName { get { return ItsName; } set { ItsName = value; } }
+
+        [XmlIgnore]
+        public string ItsDescription { get { return ItsValue; } set { ItsValue = value; } }
     }
 
     public partial class RemoteDetails
