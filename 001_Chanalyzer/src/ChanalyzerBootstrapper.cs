@@ -43,6 +43,10 @@ using RalnoVan.Resources;
 using RalnoVan.WiFiAnalytics.Interfaces;
 using ISiteTopologyService = RalnoVan.Interface.ISiteTopologyService;
 using IAppDataCollector = Chanalyzer.Infrastructure.IAppDataCollector;
+using INetworkConnectionService = RalnoVan.Infrastructure.Interfaces.INetworkConnectionService;
+using Microsoft.Practices.Prism.MefExtensions;
+using Microsoft.Practices.ServiceLocation;
+using RalnoVan.Infrastructure.Services;
 
 /// <summary>
 /// Composes the application's services and starts it.
@@ -333,6 +337,18 @@ internal sealed partial class ChanalyzerBootstrapper: IChanalyzerBootstrapper, I
 		_compositionContainer.ComposeExportedValue<ChanalyzerTokenRepository>(tokenRepository);
 		_compositionContainer.ComposeExportedValue<AuthenticationService<User>>(authenticationService);
 		_compositionContainer.ComposeExportedValue<User>(user);
+		ComposeServiceLocator(_compositionContainer);
+	}
+
+	/// <summary>
+	/// The licence handler takes the network connection service from the service locator when the sign-in gate
+	/// initializes it (AppFactory), so the service is composed and the locator is set over the container.
+	/// </summary>
+	internal static void ComposeServiceLocator(CompositionContainer container)
+	{
+		container.ComposeExportedValue<INetworkConnectionService>(new NetworkConnectionService());
+		MefServiceLocatorAdapter serviceLocator = new MefServiceLocatorAdapter(container);
+		ServiceLocator.SetLocatorProvider(() => serviceLocator);
 	}
 
 	/// <summary>

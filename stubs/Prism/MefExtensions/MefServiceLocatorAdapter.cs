@@ -8,7 +8,7 @@ using Microsoft.Practices.ServiceLocation;
 namespace Microsoft.Practices.Prism.MefExtensions
 {
     /// <summary>Answers GetInstance from the container: by the type's contract, or by a contract name (key).</summary>
-    internal sealed class MefServiceLocatorAdapter : IServiceLocator
+    public sealed class MefServiceLocatorAdapter : IServiceLocator
     {
         private readonly CompositionContainer container;
 

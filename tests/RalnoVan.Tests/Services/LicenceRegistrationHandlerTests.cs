@@ -5,18 +5,19 @@ using System.ComponentModel.Composition.Hosting;
 using Microsoft.Practices.ServiceLocation;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
-using RalnoVan.Infrastructure.Services;
 using RalnoVan.LicenseModule.Helpers;
 using RalnoVan.LicenseModule.Interfaces;
 using RalnoVan.LicenseModule.Models;
 using RalnoVan.LicenseModule.Services;
 using Xunit;
+using INetworkConnectionService = RalnoVan.Infrastructure.Interfaces.INetworkConnectionService;
 
 namespace RalnoVan.Tests.Services
 {
 	/// <summary>
 	/// The registration handler's start-up licence check, against the MEF-composed licence service
-	/// and the licence host stand-in, which finds no activation.
+	/// and the licence host stand-in, which finds no activation; the handler takes its network
+	/// connection service from the service locator as Chanalyzer's bootstrapper sets it over its container.
 	/// </summary>
 	public class LicenceRegistrationHandlerTests : IDisposable
 	{
@@ -28,8 +29,7 @@ namespace RalnoVan.Tests.Services
 			_container = new CompositionContainer(new TypeCatalog(typeof(LicenseService), typeof(LicenseInteractionService),
 				typeof(RalnoVanLicenseActivator), typeof(RalnoVanLicenseWebApi)));
 			_container.ComposeExportedValue<IEventAggregator>(_events);
-			var network = new NetworkConnectionService(new Offline());
-			ServiceLocator.SetLocatorProvider(() => new Locator(network));
+			ChanalyzerBootstrapper.ComposeServiceLocator(_container);
 		}
 
 		public void Dispose()
@@ -55,6 +55,7 @@ namespace RalnoVan.Tests.Services
 
 			handler.Initialize(info);
 
+			Assert.Same(_container.GetExportedValue<INetworkConnectionService>(), handler.ItsNetworkConnectionService);
 			Assert.Equal(1, handler.RegistrationsStarted);
 			Assert.Empty(graceStarts);
 			Assert.Equal(LicenseActivationResponseEnum.FAILED_BADKEY, service.GetLicenseActivationResponseEnum());
@@ -73,30 +74,12 @@ namespace RalnoVan.Tests.Services
 
 			public int RegistrationsStarted { get; private set; }
 
+			public INetworkConnectionService ItsNetworkConnectionService => _networkConnectionService;
+
 			public override void StartRegistrationProcess()
 			{
 				RegistrationsStarted++;
 			}
-		}
-
-		private sealed class Offline : IInternetConnectionChecker
-		{
-			public bool IsConnected(string url = null) => false;
-		}
-
-		private sealed class Locator : IServiceLocator
-		{
-			private readonly object _network;
-
-			public Locator(RalnoVan.Infrastructure.Interfaces.INetworkConnectionService network)
-			{
-				_network = network;
-			}
-
-			public object GetInstance(Type serviceType) => GetInstance(serviceType, null);
-			public object GetInstance(Type serviceType, string key) => serviceType.IsInstanceOfType(_network) ? _network : null;
-			public TService GetInstance<TService>() => (TService)GetInstance(typeof(TService));
-			public TService GetInstance<TService>(string key) => (TService)GetInstance(typeof(TService), key);
 		}
 
 		private sealed class Settings : IAppSettingsAccessor
