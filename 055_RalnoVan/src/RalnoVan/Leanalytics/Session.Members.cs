@@ -1,25 +1,46 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using RalnoVan.Leanalytics.DataPoints;
 
 namespace RalnoVan.Leanalytics
 {
+    /// <summary>
+    /// The session's constructor and its ISession members, written from its fields and its caller (the macOS
+    /// analytics logger makes it with its product id and false, then calls OptIn): data points are held only while
+    /// the user has opted in, and go to the shared batch sink when one is set (no file sets one, so they stay held
+    /// until the session ends).
+    /// </summary>
     public sealed partial class Session
     {
-        /// <summary>
-        /// A session for the given product, opted in or not until OptIn says otherwise.
-        /// </summary>
-        public Session(string productId, bool optedIn)
+        public Session(string productId, bool optIn)
         {
-            ItsProductId = productId;
-            this.optedIn = optedIn;
+            Guid.TryParse(productId, out applicationId);
             pendingDataPoints = new Queue<LeanalyticsDataPoint>();
+            optedIn = optIn;
         }
 
-        public string ItsProductId { get; private set; }
+        public void QueueDataPoint(LeanalyticsDataPoint leanalyticsDataPoint)
+        {
+            if (!optedIn)
+            {
+                return;
+            }
 
+            pendingDataPoints.Enqueue(leanalyticsDataPoint);
+            SubmitPendingDataPoints();
+        }
+
+        /// <summary>
+        /// Opting out drops the data points held so far.
+        /// </summary>
         public void OptIn(bool optInValue)
         {
             optedIn = optInValue;
+            if (!optedIn)
+            {
+                pendingDataPoints.Clear();
+            }
         }
 
         public bool IsOptedIn()
@@ -27,26 +48,20 @@ namespace RalnoVan.Leanalytics
             return optedIn;
         }
 
-        /// <summary>
-        /// Keeps the data point for the sink only while the user is opted in.
-        /// </summary>
-        public void QueueDataPoint(LeanalyticsDataPoint leanalyticsDataPoint)
-        {
-            if (optedIn)
-            {
-                pendingDataPoints.Enqueue(leanalyticsDataPoint);
-            }
-        }
-
-        /// <summary>
-        /// Hands what is pending to the sink, when one is set, and drops it.
-        /// </summary>
         public void Dispose()
         {
-            if (batchSink != null && pendingDataPoints.Count > 0)
+            SubmitPendingDataPoints();
+            pendingDataPoints.Clear();
+        }
+
+        private void SubmitPendingDataPoints()
+        {
+            if (batchSink == null || pendingDataPoints.Count == 0)
             {
-                batchSink.Submit(pendingDataPoints.ToArray());
+                return;
             }
+
+            batchSink.Submit(pendingDataPoints.ToList());
             pendingDataPoints.Clear();
         }
     }

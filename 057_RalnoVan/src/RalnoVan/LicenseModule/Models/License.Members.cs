@@ -18,6 +18,11 @@ namespace RalnoVan.LicenseModule.Models
         public LicenseTypeEnum LicenseType { get { return ItsLicenseType; } set { ItsLicenseType = value; } }
 
         /// <summary>
+        /// The end of the entitlement under the name the enterprise licence's time check reads.
+        /// </summary>
+        public DateTime Expiration { get { return ItsEntitlementExpiration; } }
+
+        /// <summary>
         /// Tier of a server license; 0 for a license that is not a server license.
         /// </summary>
         public int ServerTier { get; set; }
@@ -59,6 +64,15 @@ namespace RalnoVan.LicenseModule.Models
 
         [XmlIgnore]
         public string Value { get { return ItsValue; } set { ItsValue = value; } }
+
+        /// <summary>
+        /// The feature name and value under the names the subscription feature injector uses.
+        /// </summary>
+        [XmlIgnore]
+        public string ItsFeatureName { get { return ItsName; } set { ItsName = value; } }
+
+        [XmlIgnore]
+        public string ItsDescription { get { return ItsValue; } set { ItsValue = value; } }
     }
 
     public partial class RemoteDetails
