@@ -14,7 +14,6 @@ using RalnoVan.Infrastructure . ViewModels ;
 using RalnoVan.Inssider . Events ;
 using RalnoVan.Inssider . Models ;
 using RalnoVan.Inssider . Windows . Interfaces ;
-using RalnoVan.Local . AppLogic ;
 using RalnoVan.Tonic . Common ;
 using RalnoVan.Tonic . Common . Enums ;
 using RalnoVan.Tonic . Common . Events ;

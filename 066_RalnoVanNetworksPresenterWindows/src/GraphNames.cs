@@ -51,20 +51,6 @@ namespace RalnoVan.NetworksPresenter.Windows
             public static NetworkGraphYAxisAlignmentEnum TwoPointFourGhz => (NetworkGraphYAxisAlignmentEnum)4;
         }
 
-        /// <summary>
-        /// View kinds the graphs compare the selected view with; declared nowhere and sent by no
-        /// built publisher, so each is a value of its own after the four declared views.
-        /// </summary>
-        extension(ViewType)
-        {
-            public static ViewType Wifi => (ViewType)5;
-            public static ViewType Spectrum => (ViewType)6;
-            public static ViewType NetworkGraph => (ViewType)7;
-            public static ViewType Desktop => (ViewType)8;
-            public static ViewType AllTimeView => (ViewType)9;
-            public static ViewType NetworkGraphView => (ViewType)10;
-        }
-
         extension(ViewTypeSelectedEventArgs args)
         {
             public ViewType ToViewType() => args.ItsViewType;

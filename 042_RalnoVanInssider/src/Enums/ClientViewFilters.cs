@@ -11,6 +11,16 @@ namespace RalnoVan.Inssider.Enums
         /// </summary>
         LAN,
         Connected,
-        NearbyUnassociated
+        NearbyUnassociated,
+
+        // Names the network lists (066) use for the filters above: the devices found on the
+        // local network, the associated clients, the nearby unassociated ones
+        NearbyDevices = LAN,
+        Associated = Connected,
+        Unassociated = NearbyUnassociated,
+
+        // Filters the network lists (066) name that match none of the above
+        All = 3,
+        MyClients = 4
     }
 }

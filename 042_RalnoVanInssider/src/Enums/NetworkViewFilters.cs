@@ -9,6 +9,9 @@ namespace RalnoVan.Inssider.Enums
         /// All is zero, so a missing or default saved value means no filtering.
         /// </summary>
         All,
-        HideHiddenNetworks
+        HideHiddenNetworks,
+
+        // The network list's (066) filter of the networks that are not open
+        Secure
     }
 }

@@ -7,7 +7,7 @@ using RalnoVan.Inssider.Enums;
 
 namespace RalnoVan.NetworksPresenter.Windows.Helpers
 {
-    public static class ClientFilterHelper
+    public static partial class ClientFilterHelper
     {
         /// <summary>
         /// Returns true only if the client survives the view-type, band and search filters in that

@@ -22,7 +22,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Helpers
         {
             if (clientDetailsViewModel != null)
             {
-                _myClientFrameStats = clientDetailsViewModel.ItsFrameTypeStats;
+                _myClientFrameStats = clientDetailsViewModel.ItsFrameTypeStatsCollection;
             }
         }
 

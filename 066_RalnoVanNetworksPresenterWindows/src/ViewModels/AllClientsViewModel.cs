@@ -602,14 +602,14 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             {
                 foreach (var discoveryService in networkDiscoveryServices)
                 {
-                    discoveryService.StartDiscovery();
+                    discoveryService.StartDiscoveringLocalNetworkDevices();
                 }
             }
             else
             {
                 foreach (var discoveryService in networkDiscoveryServices)
                 {
-                    discoveryService.StopDiscovery();
+                    discoveryService.StopDiscoveringLocalNetworkDevices();
                 }
             }
 

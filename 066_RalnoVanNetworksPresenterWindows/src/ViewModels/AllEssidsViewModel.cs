@@ -29,7 +29,6 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
     using System.Windows;
     using System.Windows.Media;
     using System.Collections;
-    using Infrastructure;
 
     [Export]
     public class AllEssidsViewModel : NotificationObject, IDisposable
@@ -320,9 +319,9 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 
             foreach (var v_bssid in v_Ssid.ItsBssidsList)
             {
-                if (v_bssid.ItsAccessPoint is not null)
+                if (v_bssid.ItsAlias is not null)
                 {
-                    if (v_bssid.ItsAccessPoint.ToLower().Contains(ItsSearchTermBackVar))
+                    if (v_bssid.ItsAlias.ToLower().Contains(ItsSearchTermBackVar))
                     {
                         return true;
                     }

@@ -1,16 +1,13 @@
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Inssider.Events;
-using RalnoVan.Inssider.Extensions;
 using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.Inssider.Windows.Interfaces;
 using RalnoVan.NetworksPresenter.Windows.Models;
 using RalnoVan.NetworksPresenter.Windows.Services;
 using RalnoVan.Tonic.Common.Events;
-using RalnoVan.Tonic.Common.Extensions;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
-using RalnoVan.WiFi.Core.Extensions;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
 using RalnoVan.WiFiAnalytics.Events;
@@ -442,7 +439,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
                 return;
             }
 
-            if (!itsScanningStateModel.IsScanning())
+            if (!itsScanningStateModel.IsScanning)
             {
                 return;
             }
@@ -483,7 +480,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             // ItsClientDetails() is called twice, so the flag and the list may be taken from two
             // different calls.
             ItsShowClientsTableFlag = itsBssidDetails.ItsClientDetails().Count > 0;
-            ItsConnectedFlag = itsBssidDetails.IsConnected();
+            ItsConnectedFlag = itsBssidDetails.IsConnected;
 
             var clients = itsBssidDetails.ItsClientDetails().Values.ToList();
 
@@ -507,7 +504,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             // removals are gathered first and applied afterwards.
             foreach (var client in itsClientsCollection)
             {
-                if (client.ItsPacketCount() > 0)
+                if (client.ItsPacketCount > 0)
                 {
                     if (clients.Contains(client) &&
                         itsWiFiCollectionsService.ItsAllClients.ContainsKey(client.ItsMacAddress.ItsValue))
@@ -731,7 +728,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             // stands.
             var otherPacketCount = (ItsChannelDetails?.ItsTotalFramesOnChannel() - packetCount - usedPacketCount).GetValueOrDefault();
             var otherAirTime = ItsChannelDetails != null
-                ? ItsChannelDetails.ItsChannelUtilization() - totalAirTime - usedAirTime
+                ? ItsChannelDetails.ItsChannelUtilization.GetValueOrDefault() - totalAirTime - usedAirTime
                 : 0;
             // Counts BSSIDs on the same channel number, minus this radio's other BSSIDs and minus
             // this one. Example: 8 on the channel, 2 on this radio gives 8 - 2 - 1 = 5.
@@ -814,9 +811,9 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             {
                 foreach (var client in itsClientsCollection)
                 {
-                    builder.AppendLine($"{client.Name()}\t{client.ItsPacketCount()}\t{client.ItsAirTimeUtilization():p2}" +
+                    builder.AppendLine($"{client.Name()}\t{client.ItsPacketCount}\t{client.ItsAirTimeUtilization():p2}" +
                         $"\t{client.ItsActualDataRate()}\t{client.ItsMcs()}\t{client.ItsSpatialStreams()}" +
-                        $"\t{client.ItsChannelWidth()}\t{client.ItsRetryRate():f2}\t{client.ItsSignal()}");
+                        $"\t{client.ItsChannelWidth()}\t{client.ItsRetryRate:f2}\t{client.ItsSignal}");
                 }
             }
             return builder.ToString();

@@ -7,7 +7,7 @@ using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Events;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Tonic.Common.Events;
-using RalnoVan.Tonic.SweepDevice.Interfaces;
+using RalnoVan.Inssider.Interfaces;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFiAnalytics.Models;
 using RalnoVan.WiFi.Core.Enums;

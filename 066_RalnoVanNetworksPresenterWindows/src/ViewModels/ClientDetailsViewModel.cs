@@ -8,7 +8,6 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.NetworksPresenter.Windows.Helpers;
 using RalnoVan.NetworksPresenter.Windows.Helpers.Converters;
-using RalnoVan.Networking.Extensions;
 using RalnoVan.Tonic.Common.Enums;
 using RalnoVan.Tonic.Common.Events;
 using RalnoVan.Tonic.Common.Interfaces;

@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.IO;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Events;

@@ -7,11 +7,9 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Events;
-using RalnoVan.NetworksPresenter.Windows.Data;
 using RalnoVan.NetworksPresenter.Windows.Models;
 
 using RalnoVan.Tonic.Common.Events;
-using RalnoVan.Tonic.Common.Extensions;
 using RalnoVan.Tonic.Common.Enums;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
@@ -20,9 +18,6 @@ using RalnoVan.WiFiAnalytics.Events;
 using RalnoVan.WiFiAnalytics.Models;
 
 using Microsoft.Practices.Prism.Commands;
-using RalnoVan.Inssider.Utilities;
-using RalnoVan.Networking.Extensions;
-using RalnoVan.WiFi.Core.WlanNotifications;
 
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 {

@@ -167,7 +167,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         private void ShowOnboardingCommandHandler()
         {
             // The "toolbar" argument is passed to the viewer as the source of the request.
-            _itsOnboardingViewer.ShowOnboardingOnEvent("toolbar");
+            _itsOnboardingViewer.ShowOnboardingDialog("toolbar");
         }
 
         private void ShowHelpCommandHandler()

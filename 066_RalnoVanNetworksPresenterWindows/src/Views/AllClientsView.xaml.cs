@@ -46,14 +46,14 @@ namespace RalnoVan.NetworksPresenter.Windows.Views
             // nothing.
             var allClientsViewModel = DataContext as AllClientsViewModel;
             if (allClientsViewModel != null)
-                CopyDataGridToClipboard(allClientsViewModel.ItsContentsForClientsClipboard, ClientsTable);
+                CopyDataGridToClipboard(() => Clipboard.SetText(allClientsViewModel.ItsContentsForClientsClipboard), ClientsTable);
         }
 
         private void CopyLanDevicesTableToClipboard()
         {
             var allClientsViewModel = DataContext as AllClientsViewModel;
             if (allClientsViewModel != null)
-                CopyDataGridToClipboard(allClientsViewModel.ItsContentsForLanDevicesClipboard, LanDevicesTable);
+                CopyDataGridToClipboard(() => Clipboard.SetText(allClientsViewModel.ItsContentsForLanDevicesClipboard), LanDevicesTable);
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.ComponentModel.Composition;
-using RalnoVan.NetworksPresenter.Windows.Converters;
 using RalnoVan.NetworksPresenter.Windows.ViewModels;
 using RalnoVan.WiFi.Core.Interfaces;
 
@@ -41,7 +40,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Views
 
                 if (viewModel != null)
                 {
-                    Clipboard.SetText(viewModel.ItsContentsForClipboard(EssidTable));
+                    Clipboard.SetText(viewModel.ItsContentsForClipboard);
                 }
             };
         }

@@ -1,3 +1,4 @@
+using RalnoVan.Inssider.Windows.Services;
 using RalnoVan.NetworksPresenter.Windows.Services;
 using RalnoVan.NetworksPresenter.Windows.ViewModels;
 using RalnoVan.NetworksPresenter.Windows.Views;
@@ -40,7 +41,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Views
             }
             if (_essidDetailsViewModel != null)
             {
-                ClipboardService.CopyRadioMembersTableToClipboard(_essidDetailsViewModel.ItsContentsForClipboard, EssidDetailsTableView.RadioMembersTable);
+                ClipboardService.CopyTableToClipboard(_essidDetailsViewModel.ItsContentsForClipboard, EssidDetailsTableView.RadioMembersTable);
             }
         }
     }

@@ -6,7 +6,7 @@ namespace RalnoVan.WiFiAnalytics.Models
     /// Makes a client's metadata from the values a row of the client files holds: the address in its
     /// shifted form, then the alias, the make and the three numbers in the file's column order.
     /// </summary>
-    public static class ClientDetailsHelper
+    public static partial class ClientDetailsHelper
     {
         public static ClientMetaData CreateClientMetaData(ulong macAddress)
         {

@@ -1,0 +1,222 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using RalnoVan.Inssider.Windows.Interfaces;
+using RalnoVan.WiFi.Core.Enums;
+using RalnoVan.WiFi.Core.Interfaces;
+using RalnoVan.WiFi.Core.Models;
+using RalnoVan.WiFiAnalytics.Events;
+using RalnoVan.WiFiAnalytics.Models;
+using RalnoVan.Local.WiSpy.Services;
+
+namespace RalnoVan.NetworksPresenter.Windows
+{
+    /// <summary>
+    /// The names the details views (network, radio and client details) read the Wi-Fi model and
+    /// services by, over what they hold. The model keeps no frame-type statistics, airtime or
+    /// rates per client and no neighbour reports per BSSID, so those read as none.
+    /// </summary>
+    internal static class DetailsNames
+    {
+        extension(ScanningStateModel model)
+        {
+            public IEssidDetails EssidDetails => model.ItsSelectedEssid;
+            public bool AnalysisDetailsAvailable => model.ItsHasAirtimeFlag;
+            public bool ItsHasAirTimeFlag => model.ItsHasAirtimeFlag;
+            public ScanningState ScanningState => model.ItsScanningState;
+            public IEssidDetails GetItsMarkedEssidDetails() => model.ItsSelectedEssid;
+            public IBssidDetails GetItsMarkedBssidDetails() => model.ItsSelectedBssid;
+            public ScanningState GetItsScanningState() => model.ItsScanningState;
+        }
+
+        extension(IThresholdDataService thresholds)
+        {
+            public int PrimarySignalThreshold => thresholds.ItsPrimarySignalThreshold;
+            public int GetCurrentPrimaryThreshold() => thresholds.ItsPrimarySignalThreshold;
+            public int Threshold() => thresholds.ItsPrimarySignalThreshold;
+        }
+
+        extension(IAdministratorService administrator)
+        {
+            public bool IsAdministrator() => administrator.IsRunningAsAdministrator();
+        }
+
+        extension(ILaunchEyePaService launcher)
+        {
+            public bool IsInstalled => launcher.EyePaIsInstalled;
+        }
+
+        extension(ActiveSweepDeviceStateSynchronizer synchronizer)
+        {
+            public bool HasActiveSweepDevice => synchronizer.ItsSweepDeviceActiveFlag;
+        }
+
+        extension(ScanCycleCompletedEventArgs args)
+        {
+            /// <summary>The channels the cycle updated, by channel number.</summary>
+            public IDictionary<int, ChannelDetails> ItsChannelLut => args.UpdatedChannels ?? new Dictionary<int, ChannelDetails>();
+
+            /// <summary>The channel the cycle scanned (the first it updated), 0 when none.</summary>
+            public int CurrentSpectrum => args.UpdatedChannels == null ? 0 : args.UpdatedChannels.Keys.FirstOrDefault();
+        }
+
+        extension(IDictionary<int, ChannelDetails> channels)
+        {
+            public bool ItsTryGetChannel(int key, out ChannelDetails channel) => channels.TryGetValue(key, out channel);
+        }
+
+        extension(IDictionary<uint, FrameTypeStats> frameTypes)
+        {
+            public IDictionary<uint, FrameTypeStats> ItsFrameTypes => frameTypes;
+        }
+
+        extension(Channel channel)
+        {
+            /// <summary>The channel's number (0 for none), as the packet analyzer is tuned.</summary>
+            public uint GetChannelSpectrum() => channel?.ChannelNumber ?? 0;
+        }
+
+        extension(ChannelInfo info)
+        {
+            public int ItsCenterFrequencyKHz => (int)(info.Frequency * 1000);
+            public ChannelWidth ItsCenterWidthChannelWidth => info.ItsChannelWidth;
+        }
+
+        extension(ChannelDetails details)
+        {
+            public int? ItsTotalFramesOnChannel() => details.ItsPacketCountOnChannel;
+        }
+
+        extension(string link)
+        {
+            public void NavigateToUri(string medium) => NavigationHandler.Navigate(link, medium);
+        }
+
+        extension(WlanEncryptionTypes security)
+        {
+            public string ToItsDisplayString() => security.ToString();
+        }
+
+        extension(PhyTypeInfo phyTypes)
+        {
+            public string ItsModeDescription() => phyTypes.ToString();
+        }
+
+        extension(IWiFiCollectionsService collections)
+        {
+            public IDictionary<string, IEssidDetails> ItsAllEssids => collections.ItsEssidCollection;
+            public IDictionary<ulong, IBssidDetails> ItsAllBssids => collections.ItsBssidCollection;
+            public IDictionary<ulong, IClientDetails> ItsAllClients => collections.ItsClientCollection;
+            public IDictionary<ulong, IBssidDetails> ItsBssidDictionary => collections.ItsBssidCollection;
+            public ICollection<string> ItsEssidList => collections.ItsEssidCollection.Keys;
+            public ICollection<string> Essids => collections.ItsEssidCollection.Keys;
+            public ICollection<ulong> Bssids => collections.ItsBssidCollection.Keys;
+            public ICollection<ulong> Clients => collections.ItsClientCollection.Keys;
+
+            /// <summary>The channels seen, by centre frequency in kHz.</summary>
+            public IDictionary<int, ChannelDetails> ItsFrequencyToChannelLut =>
+                collections.ItsChannelDetailsCollection.Values
+                    .GroupBy(details => (int)(details.ItsCenterFreqMhz * 1000))
+                    .ToDictionary(group => group.Key, group => group.First());
+        }
+
+        extension(IEssidDetails essid)
+        {
+            public string ItsEssid => essid.ItsSsid;
+            public string MakeKey() => essid.ItsSsid;
+
+            /// <summary>The network's BSSIDs by address.</summary>
+            public IList<IBssidDetails> ItsSortedBssidList => essid.ItsBssidCollection.Values.OrderBy(bssid => bssid.ItsUint64BssidValue).ToList();
+        }
+
+        extension(IBssidDetails bssid)
+        {
+            public ulong ItsUint64BssidValue => bssid.ItsMacAddress.ItsUlongValue;
+            public ulong MakeKey() => bssid.ItsMacAddress.ItsUlongValue;
+            public string ItsBssidString => bssid.ItsMacAddress?.ToString();
+            public IEnumerable<ReducedNeighborInfo> ItsNeighborInfoList => Enumerable.Empty<ReducedNeighborInfo>();
+            public int? ItsPrimarySignalStrength => bssid.ItsRssi;
+            public ChannelWidth ItsChannelWidth => bssid.ItsChannelInfo?.ItsChannelWidth ?? ChannelWidth.Invalid;
+            public string ItsPrettySecurityString => bssid.ItsSecurityType.ToString();
+            public PhyTypeInfo ItsCurrentMode => bssid.ItsPhyType;
+            public string ItsBasicRatesDescription => string.Join(", ", bssid.ItsBasicRateSet ?? new List<double>());
+            public IEnumerable<double> ItsSupportedRates => (bssid.ItsBasicRateSet ?? new List<double>()).Concat(new[] { bssid.ItsMaxDataRate });
+            public double ItsUtilization => bssid.ItsChannelUtilization ?? 0d;
+            public double ItsAirTimeUtilization() => bssid.ItsChannelUtilization ?? 0d;
+            public ChannelInfo AsItsIChannelInfo() => bssid.ItsChannelInfo ?? new ChannelInfo();
+            public IApRadioDetails ItsParentRadioGroup => bssid.ParentRadio;
+            public IDictionary<ulong, IClientDetails> ItsClientDetails() => bssid.ItsClientCollection;
+
+            /// <summary>The access point's own traffic, charted beside its clients.</summary>
+            public IClientDetails ItsApClientDetails() => new ClientDetails(bssid.ItsMacAddress, bssid.ItsVendor);
+            public string Model() => bssid.ApMakeModel;
+            public void Model(string model) => bssid.ApMakeModel = model;
+            public string Nickname() => bssid.ItsAlias;
+            public void SetItsUserDefinedName(string name) => bssid.ItsAlias = name;
+            public string Ssid() => bssid.ItsSsid;
+            public WlanEncryptionTypes Security() => bssid.ItsSecurityType;
+            public int ClientsCount() => bssid.ItsClientCount;
+        }
+
+        extension(IApRadioDetails radio)
+        {
+            public IDictionary<ulong, IBssidDetails> ItsBssids => radio.ItsBssidCollection;
+            public void SetItsUserDefinedName(string name) => radio.UpdateAlias(name);
+        }
+
+        extension(IClientDetails client)
+        {
+            public ulong MakeKey() => client.ItsMacAddress.ItsUlongValue;
+            public string Name() => client.ItsName;
+            public Channel LastSeenChannel() => client.ItsConnectedChannel;
+            public string GetClientAliasOrDefault() => string.IsNullOrEmpty(client.Alias) ? client.ItsName : client.Alias;
+            public string GetClientModelOrDefault() => string.IsNullOrEmpty(client.DeviceMakeModel) ? client.ItsVendor : client.DeviceMakeModel;
+            public void UpdateAlias(string alias) => client.Alias = alias;
+            public void UpdateModel(string model) => client.DeviceMakeModel = model;
+
+            /// <summary>What the client files keep of the client: its names and make.</summary>
+            public ClientMetaData GetMetaData() => new ClientMetaData(client.ItsMacAddress)
+            {
+                Alias = client.Alias,
+                BroadcastName = client.Ssid,
+                DeviceMake = client.DeviceMakeModel
+            };
+
+            public IDictionary<uint, FrameTypeStats> FrameTypeStatsUnsafe => new Dictionary<uint, FrameTypeStats>();
+            public Dictionary<uint, FrameTypeStats> AllFrameStats => new Dictionary<uint, FrameTypeStats>();
+            public IDictionary<uint, FrameTypeStats> ItsFrameTypeData() => new Dictionary<uint, FrameTypeStats>();
+            public double ItsAirTimeUtilization() => 0d;
+            public double ItsActualDataRate() => 0d;
+            public uint? ItsMcs() => null;
+            public uint? ItsSpatialStreams() => null;
+            public ChannelWidth ItsChannelWidth() => client.ItsBssidDetails?.ItsChannelInfo?.ItsChannelWidth ?? ChannelWidth.Invalid;
+        }
+
+        extension(ClientMetaData metaData)
+        {
+            public ClientMetaData WithClientAlias(string alias)
+            {
+                ClientMetaData copy = metaData.Copy();
+                copy.Alias = alias;
+                return copy;
+            }
+
+            public ClientMetaData WithClientModel(string model)
+            {
+                ClientMetaData copy = metaData.Copy();
+                copy.DeviceMake = model;
+                return copy;
+            }
+
+            private ClientMetaData Copy() => new ClientMetaData(metaData.MacAddress)
+            {
+                Alias = metaData.Alias,
+                BroadcastName = metaData.BroadcastName,
+                DeviceMake = metaData.DeviceMake,
+                DeviceType = metaData.DeviceType,
+                DeviceOsType = metaData.DeviceOsType,
+                DeviceOsVersion = metaData.DeviceOsVersion
+            };
+        }
+    }
+}
