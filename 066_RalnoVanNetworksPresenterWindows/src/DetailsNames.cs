@@ -1,11 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RalnoVan.Inssider.Enums;
+using RalnoVan.Inssider.Events;
+using RalnoVan.Tonic.Common.Enums;
+using RalnoVan.Tonic.Common.Interfaces;
+using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Windows.Interfaces;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
 using RalnoVan.WiFiAnalytics.Events;
+using RalnoVan.WiFiAnalytics.Interfaces;
 using RalnoVan.WiFiAnalytics.Models;
 using RalnoVan.Local.WiSpy.Services;
 
@@ -21,12 +27,44 @@ namespace RalnoVan.NetworksPresenter.Windows
         extension(ScanningStateModel model)
         {
             public IEssidDetails EssidDetails => model.ItsSelectedEssid;
+            public bool ItsIsPlayingWsx => model.ItsPlayingWsxFileFlag;
+            public int ScalingFactor => model.ItsTimeGraphScalingFactor;
+            public TonicCaptureType ScanMode => model.ItsCaptureType;
+            public DateTime ItsLastPacketTimestamp => model.ItsScanDateTime;
+            public IClientDetails ItsSelectedNetwork => model.ItsSelectedClient;
             public bool AnalysisDetailsAvailable => model.ItsHasAirtimeFlag;
             public bool ItsHasAirTimeFlag => model.ItsHasAirtimeFlag;
             public ScanningState ScanningState => model.ItsScanningState;
             public IEssidDetails GetItsMarkedEssidDetails() => model.ItsSelectedEssid;
             public IBssidDetails GetItsMarkedBssidDetails() => model.ItsSelectedBssid;
             public ScanningState GetItsScanningState() => model.ItsScanningState;
+        }
+
+        extension(ITimeframeSynchronizer synchronizer)
+        {
+            /// <summary>The timeframe in seconds.</summary>
+            public TimeframeOption ItsTimeFrame => synchronizer.ItsTimeframeOption;
+            public int ItsTimeSpanSeconds => (int)synchronizer.ItsTimeframeOption;
+            public int ApplicationTimeSpanSeconds => (int)synchronizer.ItsTimeframeOption;
+            public int ItsCurrentTimeFrame => (int)synchronizer.ItsTimeframeOption;
+        }
+
+        extension(IWsxDataModel wsxDataModel)
+        {
+            public DateTime ItsFirstReceivedTimestamp => wsxDataModel.GetSweepStartTime();
+            public DateTime ItsLastReceivedTimestamp => wsxDataModel.GetSweepEndTime();
+        }
+
+        extension(IPcapReaderService reader)
+        {
+            public DateTime FirstPacketTimestamp => reader.ItsPacketStartTime;
+            public DateTime LastPacketTimestamp => reader.ItsPacketEndTime;
+        }
+
+        extension(ViewTypeSelectedEventArgs args)
+        {
+            public ViewType ItsChosenView => args.ItsViewType;
+            public bool ItsIsTongueInstruction => args.ItsViewChangeSkippedFlag;
         }
 
         extension(IThresholdDataService thresholds)
@@ -44,6 +82,22 @@ namespace RalnoVan.NetworksPresenter.Windows
         extension(ILaunchEyePaService launcher)
         {
             public bool IsInstalled => launcher.EyePaIsInstalled;
+            public bool IsEyePaFoundOnPath => launcher.EyePaIsInstalled;
+        }
+
+        extension(ILaunchWiresharkService launcher)
+        {
+            public bool IsWiresharkFoundOnPath => launcher.WiresharkIsInstalled;
+        }
+
+        extension(ILaunchOmnipeekService launcher)
+        {
+            public bool IsOmnipeekFoundOnPath => launcher.OmnipeekIsInstalled;
+        }
+
+        extension(ITonicViewStateWiFiEventsProvider provider)
+        {
+            public bool IsWiFiEventVisibleInTonicViewState(BaseWiFiEventMetaData wiFiEvent, TonicViewState view) => provider.IsWiFiEventValidOnView(wiFiEvent, view);
         }
 
         extension(ActiveSweepDeviceStateSynchronizer synchronizer)
@@ -109,6 +163,7 @@ namespace RalnoVan.NetworksPresenter.Windows
             public IDictionary<ulong, IClientDetails> ItsAllClients => collections.ItsClientCollection;
             public IDictionary<ulong, IBssidDetails> ItsBssidDictionary => collections.ItsBssidCollection;
             public ICollection<string> ItsEssidList => collections.ItsEssidCollection.Keys;
+            public void InitFirstPacketLastPacketReceiveTimeStamps(DateTime startTime, DateTime endTime) => collections.UpdateWiFiCollectionOnTimeRangeChanged(startTime, endTime);
             public ICollection<string> Essids => collections.ItsEssidCollection.Keys;
             public ICollection<ulong> Bssids => collections.ItsBssidCollection.Keys;
             public ICollection<ulong> Clients => collections.ItsClientCollection.Keys;
@@ -167,6 +222,8 @@ namespace RalnoVan.NetworksPresenter.Windows
         extension(IClientDetails client)
         {
             public ulong MakeKey() => client.ItsMacAddress.ItsUlongValue;
+            public IBssidDetails ItsBssid => client.ItsBssidDetails;
+            public ulong Database => client.ItsMacAddress.ItsUlongValue;
             public string Name() => client.ItsName;
             public Channel LastSeenChannel() => client.ItsConnectedChannel;
             public string GetClientAliasOrDefault() => string.IsNullOrEmpty(client.Alias) ? client.ItsName : client.Alias;
@@ -190,6 +247,19 @@ namespace RalnoVan.NetworksPresenter.Windows
             public uint? ItsMcs() => null;
             public uint? ItsSpatialStreams() => null;
             public ChannelWidth ItsChannelWidth() => client.ItsBssidDetails?.ItsChannelInfo?.ItsChannelWidth ?? ChannelWidth.Invalid;
+        }
+
+        extension(IPcapWriterService writer)
+        {
+            public string DirectoryPath => writer.ItsPacketCaptureFolder;
+
+            /// <summary>Writes the packets to a capture file of their own at the path.</summary>
+            public void AddPacketsToPcap(PacketMetaData[] packets, string path, bool append, bool announce) => writer.WritePacketCaptureFile(packets, path);
+        }
+
+        extension(string text)
+        {
+            public bool HasValue() => !string.IsNullOrEmpty(text);
         }
 
         extension(ClientMetaData metaData)

@@ -37,8 +37,6 @@ namespace RalnoVan.NetworksPresenter.Windows
 
         extension(IClientDetails client)
         {
-            /// <summary>The user's alias, else the address.</summary>
-            public string ItsName => string.IsNullOrEmpty(client.Alias) ? client.ItsMacAddress?.ToString() : client.Alias;
             public string ItsSsid { get => client.Ssid; set => client.Ssid = value; }
             public int ItsPackets => client.ItsPacketCount;
             public int? ItsSignal => client.ItsRssi;

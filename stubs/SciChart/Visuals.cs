@@ -47,6 +47,26 @@ namespace SciChart.Charting.Visuals.Axes
     public abstract class AxisBase : Control, IAxisParams
     {
         public IRange DataRange { get; set; }
+
+        /// <summary>
+        /// The data value at a pixel along the axis, linear over its data range and width; the
+        /// pixel itself while the axis has no range.
+        /// </summary>
+        public IComparable GetDataValue(double pixelCoordinate)
+        {
+            double fraction = ActualWidth > 0 ? pixelCoordinate / ActualWidth : 0;
+            if (DataRange is DateRange dates)
+            {
+                return dates.Min.AddTicks((long)((dates.Max - dates.Min).Ticks * fraction));
+            }
+
+            if (DataRange is DoubleRange values)
+            {
+                return values.Min + (values.Max - values.Min) * fraction;
+            }
+
+            return pixelCoordinate;
+        }
     }
 
     public class NumericAxis : AxisBase

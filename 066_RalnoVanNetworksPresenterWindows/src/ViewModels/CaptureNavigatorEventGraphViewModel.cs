@@ -26,6 +26,9 @@ using SciChart.Charting.Model.ChartSeries;
 using SciChart.Charting.Visuals.Annotations;
 using SciChart.Charting.Visuals.Events;
 using SciChart.Data.Model;
+using RalnoVan.Inssider.Windows.Services;
+using ScanMode = RalnoVan.Tonic.Common.Enums.TonicCaptureType;
+using TimeFrameUpdatedEvent = RalnoVan.Inssider.Events.TimeFrameUpdatedEvent;
 
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 {
@@ -821,7 +824,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
                     }
                     catch (Exception ex)
                     {
-                        LogService.Error("Exception while removing annotations. Main Exception {0}", ExceptionExtensions.FullMessage(ex));
+                        LogService.Error("Exception while removing annotations. Main Exception {0}", ExceptionExtensions.Cleanse(ex));
                     }
                 }
             }

@@ -18,6 +18,8 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
     using RalnoVan.WiFiAnalytics.Models;
     using System.Collections.ObjectModel;
     using System.Collections.Generic;
+    using TimeFrameUpdatedEvent = RalnoVan.Inssider.Events.TimeFrameUpdatedEvent;
+    using WiFiEventType = RalnoVan.WiFi.Core.Enums.WiFiEvents;
 
     /// <summary>
     /// ItsClientEventsViewModel holds all of the cients that are detected for the selected network.

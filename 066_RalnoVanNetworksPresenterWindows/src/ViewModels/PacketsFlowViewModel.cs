@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Data;
-using Infrastructure.Extensions;
 using RalnoVan.Capture.Pcap.Interfaces;
 using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Models;
@@ -21,6 +20,7 @@ using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
+using RalnoVan.WiFiAnalytics.Interfaces;
 
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 {
@@ -219,7 +219,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
                 // other arguments are the same.
                 ItsPcapWriter.AddPacketsToPcap(packetArray, filePath, false, true);
 
-                ItsEventAggregator.GetEvent<RalnoVan.Inssider.Events.ShowBannerRequestEvent>().Publish(new BannerDetails("\uE927", string.Format("Event saved as {0}", filePath), 3, true, false));
+                ItsEventAggregator.GetEvent<RalnoVan.Inssider.Events.ShowBannerRequestEvent>().Publish(new BannerDetails("\uE927", string.Format("Event saved as {0}", filePath), new BannerPriority(3), true, false));
             }
             else
             {

@@ -1,4 +1,5 @@
 using RalnoVan.WiFi.Core.Enums;
+using ClientWiFiEvents = RalnoVan.WiFi.Core.Enums.WiFiEvents;
 using SciChart.Charting.Model.ChartSeries;
 
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels

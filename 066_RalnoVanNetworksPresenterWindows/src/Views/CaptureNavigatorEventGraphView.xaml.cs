@@ -1,4 +1,5 @@
 using System.Windows;
+using RalnoVan.NetworksPresenter.Windows.Services;
 using RalnoVan.NetworksPresenter.Windows.ViewModels;
 using SciChart.Charting.Visuals;
 using System.Windows.Input;
@@ -44,7 +45,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Views
             catch (Exception e)
             {
                 // On failure _handClick stays null and the view still loads.
-                Logger.GetLogger().Error("Exception while trying to set the hand grab icon for capture navigation selector: {0}", e.Message);
+                LogService.Error("Exception while trying to set the hand grab icon for capture navigation selector: {0}", e.Message);
             }
         }
 

@@ -6,6 +6,8 @@ using System.ComponentModel.Composition;
 using System.Windows;
 using RalnoVan.NetworksPresenter.Windows.Services;
 using System.Windows.Media;
+using RalnoVan.Chrome;
+using StaticColorService = RalnoVan.NetworksPresenter.Windows.Services.StaticColorService;
 
 namespace RalnoVan.NetworksPresenter.Windows.Views {
 	/// <summary>

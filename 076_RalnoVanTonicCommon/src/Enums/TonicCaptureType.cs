@@ -18,6 +18,9 @@ namespace RalnoVan.Tonic.Common.Enums
         LiveCapture = 32,
         Open = 64,
         PcapCrafter = 128,
-        Default = 256
+        Default = 256,
+
+        // The event graph's (066) name for a spectrum analyzer (sweep device) capture
+        SweepDevice = SpectrumAnalyzer
     }
 }

@@ -10,5 +10,8 @@ namespace RalnoVan.WiFi.Core.Enums
         Informational,
         Warning,
         Critical,
+
+        // The network events' (a BSSID's channel grown wider) severity, after the others
+        NetworkSevere,
     }
 }

@@ -6,7 +6,7 @@ namespace RalnoVan.WiFi.Core.Enums
     /// Each event owns one bit, so events combine in one int.
     /// </summary>
     [Flags]
-    public enum WiFiEvents
+    public enum WiFiEvents : long
     {
         /// <summary>
         /// HasFlag(None) is always true, since None is 0.
@@ -51,6 +51,24 @@ namespace RalnoVan.WiFi.Core.Enums
         HighOtaRetransmission = ChannelAirtimeExceeds,
         ExcessiveRetries = ExcessiveApRetries,
         HighRoamToTwoPointFour = ClientsRoamToTwoGHz,
+        Client5G2GRoamEvent = ClientsRoamToTwoGHz,
+        ClientRoam = Roamed,
+        Disconnection = Disassociated,
+
+        // Network and capture events the event graph and the event lists (066) name, on bits of
+        // their own past the client actions (the enum is a long for them).
+        BssidAdded = 1L << 24,
+        BssidRemoved = 1L << 25,
+        BssidMissingEvent = 1L << 26,
+        BssidChannelWidthHigherEvent = 1L << 27,
+        BssidAuthWeakenedEvent = 1L << 28,
+        EssidAdded = 1L << 29,
+        EssidRemoved = 1L << 30,
+        EssidMissingEvent = 1L << 31,
+        DeauthenticationFlood = 1L << 32,
+        DisassociationFlood = 1L << 33,
+        CaptureBoundaryRangeEvents = 1L << 34,
+        SweepDevicePacketProcess = 1L << 35,
     }
 
     /// <summary>
@@ -64,5 +82,11 @@ namespace RalnoVan.WiFi.Core.Enums
         Bssid,
         Client,
         ClientDetails,
+
+        // The event graph's (066) names for the kinds above, and the sweep device's events
+        EssidEvent = Network,
+        BSSIDEvent = Bssid,
+        ClientEvent = Client,
+        SweepDeviceEvent = 6,
     }
 }
