@@ -71,6 +71,7 @@ namespace RalnoVan.NetworksPresenter.Windows
         {
             public int PrimarySignalThreshold => thresholds.ItsPrimarySignalThreshold;
             public int GetCurrentPrimaryThreshold() => thresholds.ItsPrimarySignalThreshold;
+            public int GetCoverageRetryThresholdForColorFade() => thresholds.ItsRetryThreshold;
             public int Threshold() => thresholds.ItsPrimarySignalThreshold;
         }
 
@@ -134,6 +135,7 @@ namespace RalnoVan.NetworksPresenter.Windows
         {
             public int ItsCenterFrequencyKHz => (int)(info.Frequency * 1000);
             public ChannelWidth ItsCenterWidthChannelWidth => info.ItsChannelWidth;
+            public ChannelBand PrimaryBand => info.ItsBand;
         }
 
         extension(ChannelDetails details)
@@ -163,6 +165,9 @@ namespace RalnoVan.NetworksPresenter.Windows
             public IDictionary<ulong, IClientDetails> ItsAllClients => collections.ItsClientCollection;
             public IDictionary<ulong, IBssidDetails> ItsBssidDictionary => collections.ItsBssidCollection;
             public ICollection<string> ItsEssidList => collections.ItsEssidCollection.Keys;
+            public IDictionary<ulong, IClientDetails> ClientDetailsDictionary => collections.ItsClientCollection;
+            public IDictionary<ulong, IBssidDetails> BssidDetailsDictionary => collections.ItsBssidCollection;
+            public IEnumerable<string> ClientNames => collections.ItsClientCollection.Values.Select(client => client.ItsName);
             public void InitFirstPacketLastPacketReceiveTimeStamps(DateTime startTime, DateTime endTime) => collections.UpdateWiFiCollectionOnTimeRangeChanged(startTime, endTime);
             public ICollection<string> Essids => collections.ItsEssidCollection.Keys;
             public ICollection<ulong> Bssids => collections.ItsBssidCollection.Keys;
@@ -178,6 +183,7 @@ namespace RalnoVan.NetworksPresenter.Windows
         extension(IEssidDetails essid)
         {
             public string ItsEssid => essid.ItsSsid;
+            public IDictionary<ulong, IClientDetails> ClientDetailsDictionary => essid.ItsClientCollection;
             public string MakeKey() => essid.ItsSsid;
 
             /// <summary>The network's BSSIDs by address.</summary>
@@ -224,6 +230,14 @@ namespace RalnoVan.NetworksPresenter.Windows
             public ulong MakeKey() => client.ItsMacAddress.ItsUlongValue;
             public IBssidDetails ItsBssid => client.ItsBssidDetails;
             public ulong Database => client.ItsMacAddress.ItsUlongValue;
+            public int PacketCount => client.ItsPacketCount;
+            public string ClientName => client.ItsName;
+
+            /// <summary>The channel of the BSSID the client is associated with, null when none.</summary>
+            public ChannelInfo ConnectionDetails => client.ItsBssidDetails?.ItsChannelInfo;
+
+            /// <summary>The model counts no retries per client.</summary>
+            public double? RetryRate => null;
             public string Name() => client.ItsName;
             public Channel LastSeenChannel() => client.ItsConnectedChannel;
             public string GetClientAliasOrDefault() => string.IsNullOrEmpty(client.Alias) ? client.ItsName : client.Alias;

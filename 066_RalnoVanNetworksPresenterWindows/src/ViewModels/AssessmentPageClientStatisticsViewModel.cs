@@ -10,7 +10,6 @@ using RalnoVan.Inssider;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Windows.Events;
-using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Services;
 using RalnoVan.Infrastructure.ViewModels;
@@ -25,6 +24,7 @@ using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFiAnalytics.Events;
+using StaticColorService = RalnoVan.NetworksPresenter.Windows.Services.StaticColorService;
 
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 {

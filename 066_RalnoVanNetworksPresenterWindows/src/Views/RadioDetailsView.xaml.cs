@@ -7,6 +7,7 @@ using System.Windows.Navigation;
 using Syncfusion.UI.Xaml.SunburstChart;
 using System.Windows.Controls.Primitives;
 using RalnoVan.NetworksPresenter.Windows.ViewModels;
+using RalnoVan.Inssider.Windows.Services;
 using RalnoVan.NetworksPresenter.Windows.Services;
 
 namespace RalnoVan.NetworksPresenter.Windows.Views
@@ -79,7 +80,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Views
                         break;
                     case 2:
                         // Frame Subtype
-                        segment.Fill = new SolidColorBrush(StaticColorService.GetColorForFrameSubtype(int.Parse(tag)));
+                        segment.Fill = new SolidColorBrush(StaticColorService.GetColorForFrameSubtype(uint.Parse(tag)));
                         break;
                 }
             }
@@ -107,7 +108,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Views
             {
                 // Only the clients table is copied here, even though this view also holds a radio
                 // members table.
-                ClipboardService.CopyRadioMembersTableToClipboard(_bssidDetailsViewModel.ItsContentsForClientClipboard, ClientsTableView.ClientsTable);
+                ClipboardService.CopyTableToClipboard(_bssidDetailsViewModel.ItsContentsForClientClipboard, ClientsTableView.ClientsTable);
             }
         }
 

@@ -35,7 +35,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Views {
             // With no view model from either source, the click does nothing.
             if (detailsVM != null) {
                 // The table is passed along with the text as the source of the parsable contents.
-                Clipboard.SetParsableContents(detailsVM.ItsContentsForOtherBssidsClipboard, OtherBssidsTable);
+                ClipboardCopier.Copy(detailsVM.ItsContentsForOtherBssidsClipboard, OtherBssidsTable);
             }
         }
     }

@@ -19,6 +19,7 @@ using RalnoVan.WiFiFrontend.ViewModels;
 using RalnoVan.WiFiFrontend.Events;
 using RalnoVan.Inssider.Windows.ViewModels;
 using Inssider.Filters.Windows.Views;
+using ChannelsTableView = RalnoVan.NetworksPresenter.Office.Windows.Views.ChannelsTableView;
 
 
 namespace RalnoVan.Winssider.Services
