@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
+using RalnoVan.Capture.Backend.Interfaces;
+using RalnoVan.NetworksPresenter.Windows.Models;
+using RalnoVan.Tonic.Common.Events;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Events;
 using RalnoVan.Tonic.Common.Enums;
@@ -27,6 +31,10 @@ namespace RalnoVan.NetworksPresenter.Windows
         extension(ScanningStateModel model)
         {
             public IEssidDetails EssidDetails => model.ItsSelectedEssid;
+            public bool ItsIsScanning => model.ItsIsLiveDataFlag;
+
+            /// <summary>A capture file being viewed is read by the pcap scanner; live data by the scanner.</summary>
+            public ScannerTypes CurrentScannerType => model.IsViewingCapture ? ScannerTypes.Pcap : model.ItsIsLiveDataFlag ? ScannerTypes.Scanner : ScannerTypes.Unknown;
             public bool ItsIsPlayingWsx => model.ItsPlayingWsxFileFlag;
             public int ScalingFactor => model.ItsTimeGraphScalingFactor;
             public TonicCaptureType ScanMode => model.ItsCaptureType;
@@ -115,6 +123,50 @@ namespace RalnoVan.NetworksPresenter.Windows
             public int CurrentSpectrum => args.UpdatedChannels == null ? 0 : args.UpdatedChannels.Keys.FirstOrDefault();
         }
 
+        extension(Channel)
+        {
+            public static List<Channel> GetChannelsForBand(ChannelBand band, bool allChannels) => Channel.GetChannels(band, allChannels);
+            public static Channel GetCorrespondingChannel(uint channelNumber, ChannelBand band) => Channel.GetChannel(channelNumber, band);
+        }
+
+        extension(Dictionary<Channel, ChannelAirtimeBoxPlotDataInfo> map)
+        {
+            public void AddOrUpdate(Channel channel, ChannelAirtimeBoxPlotDataInfo info) => map[channel] = info;
+        }
+
+        extension(CaptureSelectorTimeRangeChangedEventArgs args)
+        {
+            public DateTime StartDateTime => args.ItsStartTime;
+            public DateTime EndDateTime => args.ItsEndTime;
+        }
+
+        extension(ICaptureHandler handler)
+        {
+            public List<ICaptureDevice> CaptureDevices => handler.ItsCaptureDevices?.Values.ToList();
+        }
+
+        extension(ICaptureDevice device)
+        {
+            public AdapterInfo AdapterInfo => device.ItsAdapterInfo;
+        }
+
+        extension(AdapterInfoList list)
+        {
+            public ScannerTypes Scanner => list.ItsAdapterType;
+            public List<AdapterInfo> AdapterInfos => list.ItsAdapters;
+        }
+
+        extension(ObservableCollection<AdapterInfo> adapters)
+        {
+            public void AddRange(IEnumerable<AdapterInfo> items)
+            {
+                foreach (AdapterInfo item in items)
+                {
+                    adapters.Add(item);
+                }
+            }
+        }
+
         extension(IDictionary<int, ChannelDetails> channels)
         {
             public bool ItsTryGetChannel(int key, out ChannelDetails channel) => channels.TryGetValue(key, out channel);
@@ -141,6 +193,9 @@ namespace RalnoVan.NetworksPresenter.Windows
         extension(ChannelDetails details)
         {
             public int? ItsTotalFramesOnChannel() => details.ItsPacketCountOnChannel;
+            public uint Channel => details.ItsChannelNumber;
+            public ChannelBand Band => details.ItsBand;
+            public List<ChannelTimeSegment> GetSpectralTimeSegmentsBetween(DateTime startTime, DateTime endTime) => details.GetChannelTimeSegmentsBetweenTime(startTime, endTime);
         }
 
         extension(string link)

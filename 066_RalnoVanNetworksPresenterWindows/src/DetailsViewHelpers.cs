@@ -43,6 +43,12 @@ namespace RalnoVan.NetworksPresenter.Windows
         public static void Invoke(FrameworkElement container) => ClipboardService.CopyImageToClipboard(container);
     }
 
+    /// <summary>A table's text with a picture of its grid on the clipboard.</summary>
+    internal static class DataGridCutter
+    {
+        public static void CutAndCopyToClipboard(string text, FrameworkElement grid) => ClipboardService.CopyTableToClipboard(text, grid);
+    }
+
     internal static class ActionWrapper
     {
         public static Action Wrap(Action action) => action;

@@ -35,6 +35,12 @@ namespace RalnoVan.NetworksPresenter.Windows
             public bool? ApDensity { get => args.ItsApDensityFlag; set => args.ItsApDensityFlag = value; }
             public bool? CurrentTrace { get => args.ItsCurrentTraceFlag; set => args.ItsCurrentTraceFlag = value; }
             public bool? SpectrumDensity { get => args.ItsSpectrumDensityFlag; set => args.ItsSpectrumDensityFlag = value; }
+
+            // The channels page's four overlay buttons publish the same four flags.
+            public bool? ItsNetworkAPsButtonEnabled { get => args.ItsNetworkApsFlag; set => args.ItsNetworkApsFlag = value; }
+            public bool? ItsApDensityButtonEnabled { get => args.ItsApDensityFlag; set => args.ItsApDensityFlag = value; }
+            public bool? ItsCurrentChanTraceButtonEnabled { get => args.ItsCurrentTraceFlag; set => args.ItsCurrentTraceFlag = value; }
+            public bool? ItsSpectrumDensityButtonEnabled { get => args.ItsSpectrumDensityFlag; set => args.ItsSpectrumDensityFlag = value; }
         }
 
         extension(NetworkViewFilters)

@@ -76,6 +76,12 @@ namespace RalnoVan.NetworksPresenter.Windows
         extension(IEssidDetails essid)
         {
             public IEnumerable<IBssidDetails> ItsBssidsList => essid.ItsBssidCollection.Values;
+
+            /// <summary>
+            /// A starred network's address (its first BSSID's); null once it is unstarred, which
+            /// the starred network selector takes as the removal notice.
+            /// </summary>
+            public IMacAddress ItsMacAddress => essid.ItsStarredFlag ? essid.ItsBssidCollection.Values.FirstOrDefault()?.ItsMacAddress : null;
             public int ItsNumberOfBssids => essid.ItsBssCount;
             public DateTime ItsFirstSeen => essid.ItsFirstSeenDateTime;
             public DateTime ItsLastSeen => essid.ItsLastSeenDateTime;

@@ -1,3 +1,5 @@
+using System.Text;
+
 namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels
 {
     public partial class ChannelsTableViewModel
@@ -8,6 +10,28 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels
         /// </summary>
         public void Dispose()
         {
+        }
+
+        /// <summary>
+        /// The channels table as tab-separated lines with a header, for the channels view's clipboard
+        /// button (066 ChannelsTableView).
+        /// </summary>
+        public string ItsContentsForChannelsTableClipboard
+        {
+            get
+            {
+                var builder = new StringBuilder();
+                builder.AppendLine("CHANNEL\tNETWORKS\tOVERLAPPING\tMAX SIGNAL\tUTILIZATION");
+                if (m_Channels != null)
+                {
+                    foreach (var channel in m_Channels)
+                    {
+                        builder.AppendLine($"{channel.ItsChannelNumber}\t{channel.ItsOnChannelNetworks?.Count}\t{channel.ItsOverlappingNetworks?.Count}\t{channel.ItsMaxDbm}\t{channel.ItsUtilization:p2}");
+                    }
+                }
+
+                return builder.ToString();
+            }
         }
     }
 }

@@ -12,6 +12,7 @@ using RalnoVan.Tonic.Common.Interfaces;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
+using ChannelFactory = RalnoVan.WiFi.Core.Models.Channel;
 
 namespace RalnoVan.NetworksPresenter.Windows.Services
 {

@@ -158,7 +158,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             _eventAggregator.GetEvent<CaptureToFileInProgress>().Subscribe(this.OnCaptureToFileInProgress);
             _eventAggregator.GetEvent<PcapOpenProgressEvent>().Subscribe(OnPcapOpenProgress);
             _eventAggregator.GetEvent<PcapSaveProgressEvent>().Subscribe(this.OnPcapSaveProgress);
-            _eventAggregator.GetEvent<ViewTypeSelectedEvent>().Subscribe(this.OnViewTypeSelected);
+            _eventAggregator.GetEvent<ViewTypeSelectedEvent>().Subscribe(args => this.OnViewTypeSelected(args.ItsViewType));
             _eventAggregator.GetEvent<LiveStatusChangedEvent>().Subscribe(OnLiveStatusChanged);
         }
 

@@ -158,12 +158,12 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             _viewType = ViewType.Visualizer;
 
             ItsViewTypeSelectedCommand =
-                new DelegateCommand<object>(ExecuteShowViewCommand, CanExecuteShowViewCommand);
+                new Microsoft.Practices.Prism.Commands.DelegateCommand<object>(ExecuteShowViewCommand, CanExecuteShowViewCommand);
         }
 
         private void SubscribeToEvents()
         {
-            _eventAggregator.GetEvent<ViewTypeSelectedEvent>().Subscribe(ViewTypeSelectedOnEvent);
+            _eventAggregator.GetEvent<ViewTypeSelectedEvent>().Subscribe(args => ViewTypeSelectedOnEvent(args.ItsViewType));
             _eventAggregator.GetEvent<StarredNetworkChangedEvent>().Subscribe(StarredNetworkChangedOnEvent);
             _eventAggregator.GetEvent<NetworkObservationCountChangedEvent>().Subscribe(NetworkObservationCountChangedOnEvent);
             _eventAggregator.GetEvent<LiveStatusChangedEvent>().Subscribe(LiveModeChangedHandler);
@@ -205,7 +205,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 
             // param must not be null, since ToString is called on it. Enum.TryParse also accepts
             // numeric strings, so "2" parses to whatever value 2 is.
-            if (Enum.TryParse(param.ToString(), out selectedViewType))
+            if (System.Enum.TryParse(param.ToString(), out selectedViewType))
             {
                 switch (selectedViewType)
                 {
@@ -228,7 +228,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         private void ExecuteShowViewCommand(object param)
         {
             ViewType selectedViewType;
-            var parsable = Enum.TryParse(param.ToString(), out selectedViewType);
+            var parsable = System.Enum.TryParse(param.ToString(), out selectedViewType);
 
             if (parsable)
             {

@@ -160,11 +160,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
                 // unplugged, so the banner asks the user to reconnect.
                 if (adapterInfo.AdapterInfos.Count == 0)
                 {
-                    var args = new BannerDetails()
-                    {
-                        Text = "Oops, the last adapter was disconnected. Please reconnect to resume capturing packets.",
-                        Icon = "\uE95C",
-                    };
+                    var args = new BannerDetails("\uE95C", "Oops, the last adapter was disconnected. Please reconnect to resume capturing packets.", new BannerPriority());
 
                     _eventAggregator.GetEvent<ShowBannerRequestEvent>().Publish(args);
                 }

@@ -88,7 +88,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         private void SubscribeToEvents()
         {
             _eventAggregator.GetEvent<StarredNetworkChangedEvent>().Subscribe(StarredNetworkOnChanged);
-            _eventAggregator.GetEvent<ViewTypeSelectedEvent>().Subscribe(ViewTypeOnSelected);
+            _eventAggregator.GetEvent<ViewTypeSelectedEvent>().Subscribe(args => ViewTypeOnSelected(args.ItsViewType));
         }
 
         private void StarredNetworkOnChanged(IEssidDetails starredNetwork)
@@ -122,7 +122,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             // only through StarredNetworkChangedEvent.
             _starredNetworks = StarredNetworkManager.GetStarredNetworks();
             
-            ItsJumpToStarredNetworkCommand = new DelegateCommand(TryJumpToStarredNetworkMac, CanJumpToStarredNetworkMac);
+            ItsJumpToStarredNetworkCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand(TryJumpToStarredNetworkMac, CanJumpToStarredNetworkMac);
 
             ItsShowStarredNetworkFlag = true;
         }

@@ -1,7 +1,7 @@
 using System.Windows.Controls;
 using System.ComponentModel.Composition;
 using RalnoVan.NetworksPresenter.Windows.Services;
-using RalnoVan.NetworksPresenter.Windows.ViewModels;
+using RalnoVan.NetworksPresenter.Office.Windows.ViewModels;
 
 namespace RalnoVan.NetworksPresenter.Windows.Views
 {

@@ -13,5 +13,10 @@ namespace RalnoVan.WiFi.Core.Enums
         WlanPi = 1 << 1,
         Scanner = 1 << 2,
         MonitorMode = 1 << 3,
+
+        // The adapter status view's (066) names: a packet capture, and one by adapters in
+        // monitor mode (live)
+        Open = Pcap,
+        OpenLive = MonitorMode,
     }
 }
