@@ -9,8 +9,11 @@ using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Events;
 using RalnoVan.Tonic.Common.Enums;
 using RalnoVan.Tonic.Common.Interfaces;
+using RalnoVan.WiFi.Core.Services;
 using RalnoVan.Inssider.Interfaces;
+using RalnoVan.Inssider.Windows.Enums;
 using RalnoVan.Inssider.Windows.Interfaces;
+using RalnoVan.Inssider.Windows.Models;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
@@ -36,6 +39,15 @@ namespace RalnoVan.NetworksPresenter.Windows
             /// <summary>A capture file being viewed is read by the pcap scanner; live data by the scanner.</summary>
             public ScannerTypes CurrentScannerType => model.IsViewingCapture ? ScannerTypes.Pcap : model.ItsIsLiveDataFlag ? ScannerTypes.Scanner : ScannerTypes.Unknown;
             public bool ItsIsPlayingWsx => model.ItsPlayingWsxFileFlag;
+            public bool ItsLiveMode => model.ItsIsLiveDataFlag;
+            public ScanningState GetScanningState() => model.ItsScanningState;
+            public bool GetIsRunning() => model.ItsIsLiveDataFlag;
+            public IEssidDetails CoverageEssidDetails => model.ItsThresholdEssidDetails;
+            public IEssidDetails SelectedEssidDetails => model.ItsSelectedEssid;
+            public IBssidDetails SelectedBssidDetails => model.ItsSelectedBssid;
+            public IClientDetails SelectedClientDetails => model.ItsSelectedClient;
+            public TonicCaptureType ItsCaptureMode => model.ItsCaptureType;
+            public int TimeGraphScalingFactor { get => model.ItsTimeGraphScalingFactor; set => model.ItsTimeGraphScalingFactor = value; }
             public int ScalingFactor => model.ItsTimeGraphScalingFactor;
             public TonicCaptureType ScanMode => model.ItsCaptureType;
             public DateTime ItsLastPacketTimestamp => model.ItsScanDateTime;
@@ -69,8 +81,96 @@ namespace RalnoVan.NetworksPresenter.Windows
             public DateTime LastPacketTimestamp => reader.ItsPacketEndTime;
         }
 
+        extension(TimeGraphStateModel state)
+        {
+            public TimeGraphsType ItsTimeGraphsType { get => state.ItsTimeGraphType; set => state.ItsTimeGraphType = value; }
+            public bool ItsIsSelected { get => state.ItsSelectedFlag; set => state.ItsSelectedFlag = value; }
+        }
+
+        extension(TonicViewState viewState)
+        {
+            /// <summary>
+            /// The time graphs a view shows until the user picks others (weak guess from the
+            /// graph names: counts, airtime and retries on the lists; signal, rates and retries
+            /// of the one network, access point or client on the details views).
+            /// </summary>
+            public List<TimeGraphsType> GetDefaultTimeGraphs()
+            {
+                switch (viewState)
+                {
+                    case TonicViewState.EssidView:
+                        return new List<TimeGraphsType> { TimeGraphsType.NetworkSignalStrength, TimeGraphsType.AirtimeUsage, TimeGraphsType.Retries };
+                    case TonicViewState.BssidView:
+                        return new List<TimeGraphsType> { TimeGraphsType.APSignalStrength, TimeGraphsType.APTxDataRate, TimeGraphsType.APTxMCS, TimeGraphsType.Retries };
+                    case TonicViewState.ClientDeviceView:
+                        return new List<TimeGraphsType> { TimeGraphsType.ClientSignalStrength, TimeGraphsType.ClientTxDataRate, TimeGraphsType.ClientTxMCS, TimeGraphsType.ClientTxRetries };
+                    default:
+                        return new List<TimeGraphsType> { TimeGraphsType.ClientCountTimeGraph, TimeGraphsType.AirtimeUsage, TimeGraphsType.Retries };
+                }
+            }
+        }
+
+        // The time graphs' values per time step; the model measures signal and airtime, not the
+        // spectrum's amplitude, capacity, duty cycle or dwell time, so those read as none.
+        extension(DeviceTimeSegment segment)
+        {
+            public DateTime TimeStamp => segment.ItsTimestamp;
+            public DateTime ItsLastUpdated => segment.ItsTimestamp;
+            public double? ItsAmplitude => segment.ItsMaxRssi;
+            public double? ItsSignalUtilizationAverage => segment.ItsAirTimePercentage;
+            public double? ItsNetworkSignalUtilizationAverage => segment.ItsAirTimePercentage;
+            public double? ItsChannelCapacity => null;
+            public double? ItsBandwith80Plus => null;
+            public double? ItsUtilization24Average => null;
+            public double ItsTrafficLoadAverage => 0d;
+            public double? ItsBandwithLegacy => null;
+            public double? ItsDutyCycle => null;
+            public double ItsVisibleDwellTime => 0d;
+        }
+
+        extension(WiFiStatsTimeSegment segment)
+        {
+            public DateTime ItsLastUpdated => segment.UpdateDateTime;
+            public double? ItsCurrentNetworkTime => null;
+            public double? ItsSignalUtilization => segment.ItsAirTimePercentage;
+            public double ItsVisibleDwellTime => 0d;
+        }
+
+        extension(ScanCycleCompletedEventArgs args)
+        {
+            public IDictionary<int, ChannelDetails> ChannelDetails => args.UpdatedChannels;
+        }
+
+        extension(IGlobalWiFiStatsService service)
+        {
+            /// <summary>The service keeps no history of its statistics.</summary>
+            public List<WiFiStatsTimeSegment> GetTimeSegments() => new List<WiFiStatsTimeSegment>();
+        }
+
+        extension(ITrimService trimService)
+        {
+            public void SetDelegate(TrimService.TrimDataDelegate trimDataDelegate) => trimService.HookDelegate(trimDataDelegate);
+        }
+
+        extension(AdapterInfo adapter)
+        {
+            /// <summary>The adapter's number, as its identifier carries it (0 when it does not).</summary>
+            public int Index => int.TryParse(adapter.ItsId, out int index) ? index : 0;
+        }
+
+        extension(object value)
+        {
+            public string ToSafeString() => value?.ToString();
+        }
+
         extension(ViewTypeSelectedEventArgs args)
         {
+            /// <summary>No publisher marks a selection as the start-up one.</summary>
+            public bool ItsIsInitialSelectionFlag => false;
+
+            /// <summary>A drill-down to a client's details.</summary>
+            public bool IsClientView => args.ItsViewChangeSkippedFlag;
+
             public ViewType ItsChosenView => args.ItsViewType;
             public bool ItsIsTongueInstruction => args.ItsViewChangeSkippedFlag;
         }
@@ -143,6 +243,7 @@ namespace RalnoVan.NetworksPresenter.Windows
         extension(ICaptureHandler handler)
         {
             public List<ICaptureDevice> CaptureDevices => handler.ItsCaptureDevices?.Values.ToList();
+            public IReadOnlyDictionary<int, ICaptureDevice> CaptureChannelList => handler.ItsCaptureDevices;
         }
 
         extension(ICaptureDevice device)
@@ -154,6 +255,7 @@ namespace RalnoVan.NetworksPresenter.Windows
         {
             public ScannerTypes Scanner => list.ItsAdapterType;
             public List<AdapterInfo> AdapterInfos => list.ItsAdapters;
+            public List<AdapterInfo> Adapters => list.ItsAdapters;
         }
 
         extension(ObservableCollection<AdapterInfo> adapters)
@@ -179,6 +281,7 @@ namespace RalnoVan.NetworksPresenter.Windows
 
         extension(Channel channel)
         {
+            public double ItsChannelValue => channel.ChannelNumber;
             /// <summary>The channel's number (0 for none), as the packet analyzer is tuned.</summary>
             public uint GetChannelSpectrum() => channel?.ChannelNumber ?? 0;
         }
@@ -193,6 +296,11 @@ namespace RalnoVan.NetworksPresenter.Windows
         extension(ChannelDetails details)
         {
             public int? ItsTotalFramesOnChannel() => details.ItsPacketCountOnChannel;
+
+            /// <summary>The channel's centre frequency (MHz) and width (MHz): the channel a time graph keys it by.</summary>
+            public float CenterChannel => details.ItsCenterFreqMhz;
+            public float ChannelWidth => details.ItsMaxFreqMhz - details.ItsMinFreqMhz;
+            public double Average_RSSI => details.ItsMaxRssi ?? 0;
             public uint Channel => details.ItsChannelNumber;
             public ChannelBand Band => details.ItsBand;
             public List<ChannelTimeSegment> GetSpectralTimeSegmentsBetween(DateTime startTime, DateTime endTime) => details.GetChannelTimeSegmentsBetweenTime(startTime, endTime);
@@ -220,6 +328,7 @@ namespace RalnoVan.NetworksPresenter.Windows
             public IDictionary<ulong, IClientDetails> ItsAllClients => collections.ItsClientCollection;
             public IDictionary<ulong, IBssidDetails> ItsBssidDictionary => collections.ItsBssidCollection;
             public ICollection<string> ItsEssidList => collections.ItsEssidCollection.Keys;
+            public IDictionary<Channel, ChannelDetails> GetChannelList() => collections.ItsChannelDetailsCollection;
             public IDictionary<ulong, IClientDetails> ClientDetailsDictionary => collections.ItsClientCollection;
             public IDictionary<ulong, IBssidDetails> BssidDetailsDictionary => collections.ItsBssidCollection;
             public IEnumerable<string> ClientNames => collections.ItsClientCollection.Values.Select(client => client.ItsName);
@@ -238,6 +347,8 @@ namespace RalnoVan.NetworksPresenter.Windows
         extension(IEssidDetails essid)
         {
             public string ItsEssid => essid.ItsSsid;
+            public string ItsCondensedEssidName => essid.ItsSsid;
+            public List<DeviceTimeSegment> GetTimeSegments() => (essid as EssidDetails)?.GetAllTimeSegments() ?? new List<DeviceTimeSegment>();
             public IDictionary<ulong, IClientDetails> ClientDetailsDictionary => essid.ItsClientCollection;
             public string MakeKey() => essid.ItsSsid;
 
@@ -248,6 +359,12 @@ namespace RalnoVan.NetworksPresenter.Windows
         extension(IBssidDetails bssid)
         {
             public ulong ItsUint64BssidValue => bssid.ItsMacAddress.ItsUlongValue;
+            public string ItsDisplayMac => bssid.ItsMacAddress?.ToString();
+
+            /// <summary>The model keeps its time steps per network, not per BSSID.</summary>
+            public List<DeviceTimeSegment> GetTimeSegments() => new List<DeviceTimeSegment>();
+            public ChannelInfo OverrideChannel => bssid.ItsChannelInfo;
+            public IEssidDetails EssidDetails => bssid.ItsEssidDetails;
             public ulong MakeKey() => bssid.ItsMacAddress.ItsUlongValue;
             public string ItsBssidString => bssid.ItsMacAddress?.ToString();
             public IEnumerable<ReducedNeighborInfo> ItsNeighborInfoList => Enumerable.Empty<ReducedNeighborInfo>();
@@ -284,6 +401,10 @@ namespace RalnoVan.NetworksPresenter.Windows
         {
             public ulong MakeKey() => client.ItsMacAddress.ItsUlongValue;
             public IBssidDetails ItsBssid => client.ItsBssidDetails;
+            public IBssidDetails ParentBssid => client.ItsBssidDetails;
+            public IBssidDetails AssociatedBssidDetails => client.ItsBssidDetails;
+            public List<DeviceTimeSegment> GetTimeSegments() => new List<DeviceTimeSegment>();
+            public string ItsDisplayMac => client.ItsMacAddress?.ToString();
             public ulong Database => client.ItsMacAddress.ItsUlongValue;
             public int PacketCount => client.ItsPacketCount;
             public string ClientName => client.ItsName;

@@ -9,7 +9,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Models
     /// <summary>
     /// An observable list of time segments whose change events can be muted.
     /// </summary>
-    public class ObservableTimeSegmentCollection<T> : ObservableCollection<T>
+    public partial class ObservableTimeSegmentCollection<T> : ObservableCollection<T>
         where T : TimeSegment
     {
         private DateTime latestTimeSegment;

@@ -19,6 +19,7 @@ using RalnoVan.WiFiAnalytics.Events;
 using RalnoVan.WiFiAnalytics.Models;
 using RalnoVan.Capture.Backend.Interfaces;
 using RalnoVan.WiFiAnalytics.Interfaces;
+using CaptureMode = RalnoVan.Tonic.Common.Enums.TonicCaptureType;
 
 namespace RalnoVan.NetworksPresenter.Windows.Services
 {
@@ -26,7 +27,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Services
     /// Exported through MEF as the shared source of time graph data.
     /// </summary>
     [Export(typeof(ITimeGraphDataService))]
-    public class TimeGraphDataService : ITimeGraphDataService, IDisposable
+    public partial class TimeGraphDataService : ITimeGraphDataService, IDisposable
     {
         #region private fields
 
@@ -488,7 +489,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Services
 
             // The channel is built from the primary frequency and width, and must match the keys
             // used for the spectrum queues.
-            var channel = new Channel(channelInfo.PrimaryFrequency, channelInfo.Width);
+            var channel = new Channel(channelInfo.PrimaryFrequency, channelInfo.ChannelWidthMhz);
             _channelSpectrumTimeSeriesCollection.TryGetValue(channel, out var timestampQueue);
             // An empty queue that is not stored in the dictionary, so the chart shows no spectrum
             // line for this channel.

@@ -603,7 +603,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         private bool CanExecuteViewSwitch(object arg)
         {
             ViewType parsedViewType;
-            if (Enum.TryParse(arg.ToSafeString(), out parsedViewType))
+            if (System.Enum.TryParse(arg.ToSafeString(), out parsedViewType))
             {
                 switch (parsedViewType)
                 {
@@ -652,7 +652,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         private void HandleMenuButtonSelected(object selectedObject)
         {
             ViewType parsedViewType;
-            var enumParseSucceeded = Enum.TryParse(selectedObject.ToSafeString(), out parsedViewType);
+            var enumParseSucceeded = System.Enum.TryParse(selectedObject.ToSafeString(), out parsedViewType);
             if (enumParseSucceeded)
             {
                 NavigateToView(parsedViewType);
@@ -668,7 +668,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         private void HandleBreadcrumbItemSelected(object selectedObject)
         {
             ScanningState parsedViewType;
-            var enumParseSucceeded = Enum.TryParse(selectedObject.ToSafeString(), out parsedViewType);
+            var enumParseSucceeded = System.Enum.TryParse(selectedObject.ToSafeString(), out parsedViewType);
 
             if (!enumParseSucceeded)
             {
@@ -886,7 +886,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         /// </summary>
         private bool IsOnBreadCrumbRoute(ViewType viewType)
         {
-            return Enum.GetValues(typeof(ViewType)).Cast<ViewType>().Contains(viewType);
+            return System.Enum.GetValues(typeof(ViewType)).Cast<ViewType>().Contains(viewType);
         }
         #endregion
     }

@@ -24,6 +24,7 @@ using RalnoVan.WiFiAnalytics.Models;
 using SciChart.Charting.Model.ChartSeries;
 using SciChart.Charting.Model.DataSeries;
 using SciChart.Data.Model;
+using StaticColorService = RalnoVan.NetworksPresenter.Windows.Services.StaticColorService;
 
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 {

@@ -21,6 +21,9 @@ namespace RalnoVan.Tonic.Common.Enums
         Default = 256,
 
         // The event graph's (066) name for a spectrum analyzer (sweep device) capture
-        SweepDevice = SpectrumAnalyzer
+        SweepDevice = SpectrumAnalyzer,
+
+        // The time graphs' (066) name for a live capture
+        Live = LiveCapture
     }
 }
