@@ -172,6 +172,8 @@ namespace RalnoVan.NetworksPresenter.Windows
             public bool IsClientView => args.ItsViewChangeSkippedFlag;
 
             public ViewType ItsChosenView => args.ItsViewType;
+            public ViewType View => args.ItsViewType;
+            public bool IsSelected => !args.ItsViewChangeSkippedFlag;
             public bool ItsIsTongueInstruction => args.ItsViewChangeSkippedFlag;
         }
 
@@ -303,6 +305,7 @@ namespace RalnoVan.NetworksPresenter.Windows
             public double Average_RSSI => details.ItsMaxRssi ?? 0;
             public uint Channel => details.ItsChannelNumber;
             public ChannelBand Band => details.ItsBand;
+            public ChannelBand ChannelBand => details.ItsBand;
             public List<ChannelTimeSegment> GetSpectralTimeSegmentsBetween(DateTime startTime, DateTime endTime) => details.GetChannelTimeSegmentsBetweenTime(startTime, endTime);
         }
 
@@ -328,6 +331,8 @@ namespace RalnoVan.NetworksPresenter.Windows
             public IDictionary<ulong, IClientDetails> ItsAllClients => collections.ItsClientCollection;
             public IDictionary<ulong, IBssidDetails> ItsBssidDictionary => collections.ItsBssidCollection;
             public ICollection<string> ItsEssidList => collections.ItsEssidCollection.Keys;
+            public ICollection<ChannelDetails> ChannelDetailsCollection => collections.ItsChannelDetailsCollection.Values;
+            public ICollection<IClientDetails> AllClients => collections.ItsClientCollection.Values;
             public IDictionary<Channel, ChannelDetails> GetChannelList() => collections.ItsChannelDetailsCollection;
             public IDictionary<ulong, IClientDetails> ClientDetailsDictionary => collections.ItsClientCollection;
             public IDictionary<ulong, IBssidDetails> BssidDetailsDictionary => collections.ItsBssidCollection;
@@ -347,6 +352,7 @@ namespace RalnoVan.NetworksPresenter.Windows
         extension(IEssidDetails essid)
         {
             public string ItsEssid => essid.ItsSsid;
+            public string Essid => essid.ItsSsid;
             public string ItsCondensedEssidName => essid.ItsSsid;
             public List<DeviceTimeSegment> GetTimeSegments() => (essid as EssidDetails)?.GetAllTimeSegments() ?? new List<DeviceTimeSegment>();
             public IDictionary<ulong, IClientDetails> ClientDetailsDictionary => essid.ItsClientCollection;
@@ -386,7 +392,7 @@ namespace RalnoVan.NetworksPresenter.Windows
             public void Model(string model) => bssid.ApMakeModel = model;
             public string Nickname() => bssid.ItsAlias;
             public void SetItsUserDefinedName(string name) => bssid.ItsAlias = name;
-            public string Ssid() => bssid.ItsSsid;
+            public string Ssid => bssid.ItsSsid;
             public WlanEncryptionTypes Security() => bssid.ItsSecurityType;
             public int ClientsCount() => bssid.ItsClientCount;
         }
@@ -400,6 +406,9 @@ namespace RalnoVan.NetworksPresenter.Windows
         extension(IClientDetails client)
         {
             public ulong MakeKey() => client.ItsMacAddress.ItsUlongValue;
+            public IBssidDetails AssociatedAccessPoint => client.ItsBssidDetails;
+            public DateTime DateLastSeen => client.ItsLastSeenDateTime;
+            public DateTime DateFirstSeen => client.ItsFirstSeenDateTime;
             public IBssidDetails ItsBssid => client.ItsBssidDetails;
             public IBssidDetails ParentBssid => client.ItsBssidDetails;
             public IBssidDetails AssociatedBssidDetails => client.ItsBssidDetails;

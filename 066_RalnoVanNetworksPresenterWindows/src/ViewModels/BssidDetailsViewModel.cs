@@ -829,7 +829,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             {
                 foreach (var bssid in itsRadioCollection)
                 {
-                    builder.AppendLine($"{bssid.Ssid()}\t{bssid.ItsMacAddress}\t{bssid.Security().ToItsDisplayString()}\t{bssid.ItsAirTimeUtilization():p2}\t{bssid.ClientsCount()}");
+                    builder.AppendLine($"{bssid.Ssid}\t{bssid.ItsMacAddress}\t{bssid.Security().ToItsDisplayString()}\t{bssid.ItsAirTimeUtilization():p2}\t{bssid.ClientsCount()}");
                 }
             }
             return builder.ToString();
