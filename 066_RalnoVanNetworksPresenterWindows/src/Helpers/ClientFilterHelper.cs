@@ -29,7 +29,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Helpers
 
             // Both the All flag and the 2.4 plus 5 GHz combination skip band filtering, so clients
             // with no channel still pass in those cases.
-            var visibilityOverride = visibleBands == ChannelBand.All || visibleBands == (ChannelBand.Band2G4Hz | ChannelBand.Band5Ghz);
+            var visibilityOverride = visibleBands == ChannelBand.All || visibleBands == ChannelBand.TwoFourAndFive;
 
             //filter out based on client type
             switch (selectedViewFilter)
