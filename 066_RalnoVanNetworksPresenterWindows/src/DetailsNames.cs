@@ -10,6 +10,7 @@ using RalnoVan.Inssider.Events;
 using RalnoVan.Tonic.Common.Enums;
 using RalnoVan.Tonic.Common.Interfaces;
 using RalnoVan.WiFi.Core.Services;
+using RalnoVan.WiFi.Interfaces;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Windows.Enums;
 using RalnoVan.Inssider.Windows.Interfaces;
@@ -40,6 +41,7 @@ namespace RalnoVan.NetworksPresenter.Windows
             public ScannerTypes CurrentScannerType => model.IsViewingCapture ? ScannerTypes.Pcap : model.ItsIsLiveDataFlag ? ScannerTypes.Scanner : ScannerTypes.Unknown;
             public bool ItsIsPlayingWsx => model.ItsPlayingWsxFileFlag;
             public bool ItsLiveMode => model.ItsIsLiveDataFlag;
+            public bool IsPresent() => model.ItsHasAirtimeFlag;
             public ScanningState GetScanningState() => model.ItsScanningState;
             public bool GetIsRunning() => model.ItsIsLiveDataFlag;
             public IEssidDetails CoverageEssidDetails => model.ItsThresholdEssidDetails;
@@ -156,6 +158,15 @@ namespace RalnoVan.NetworksPresenter.Windows
         {
             /// <summary>The adapter's number, as its identifier carries it (0 when it does not).</summary>
             public int Index => int.TryParse(adapter.ItsId, out int index) ? index : 0;
+        }
+
+        extension(PacketMetaData packet)
+        {
+            /// <summary>The frame goes to the distribution system (ToDS set): sent by a client.</summary>
+            public bool IsTransmit() => packet.Payload != null && packet.Payload.Length > 1 && (packet.Payload[1] & 0x01) != 0;
+
+            /// <summary>The frame as heard, from its frame control field on.</summary>
+            public byte[] GetPhysicalLayerSize() => packet.Payload ?? new byte[0];
         }
 
         extension(object value)
@@ -366,6 +377,7 @@ namespace RalnoVan.NetworksPresenter.Windows
         {
             public ulong ItsUint64BssidValue => bssid.ItsMacAddress.ItsUlongValue;
             public string ItsDisplayMac => bssid.ItsMacAddress?.ToString();
+            public int? GetCurrentRssi() => bssid.ItsRssi;
 
             /// <summary>The model keeps its time steps per network, not per BSSID.</summary>
             public List<DeviceTimeSegment> GetTimeSegments() => new List<DeviceTimeSegment>();
@@ -406,6 +418,18 @@ namespace RalnoVan.NetworksPresenter.Windows
         extension(IClientDetails client)
         {
             public ulong MakeKey() => client.ItsMacAddress.ItsUlongValue;
+            public ulong GetKey() => client.ItsMacAddress.GetShifted();
+            public IMacAddress ConnectedBssUuid => client.ItsBssidDetails?.ItsMacAddress;
+            public IClientDetails AllStats => client;
+            public string GetDisplayName() => client.GetClientAliasOrDefault();
+            public string GetDisplayModel() => client.GetClientModelOrDefault();
+            public void ItsSetAlias(string alias) => client.Alias = alias;
+            public void ItsSetModel(string model) => client.DeviceMakeModel = model;
+
+            /// <summary>The model keeps no version element of the client: unknown.</summary>
+            public uint? GetVersionElementId() => null;
+            public bool IsBssTransitionSupportedFlag => client.SupportsBssTransition();
+            public DeviceCategories DeviceCategory => client.ItsDeviceCategory;
             public IBssidDetails AssociatedAccessPoint => client.ItsBssidDetails;
             public DateTime DateLastSeen => client.ItsLastSeenDateTime;
             public DateTime DateFirstSeen => client.ItsFirstSeenDateTime;
@@ -461,8 +485,16 @@ namespace RalnoVan.NetworksPresenter.Windows
             public bool HasValue() => !string.IsNullOrEmpty(text);
         }
 
+        extension(ClientMetaData)
+        {
+            public static ClientMetaData ItsGetMetaDataForClient(ulong key) => ClientDetailsHelper.CreateClientMetaData(key);
+        }
+
         extension(ClientMetaData metaData)
         {
+            public void ItsSetAlias(string alias) => metaData.Alias = alias;
+            public void ItsSetModel(string model) => metaData.DeviceMake = model;
+
             public ClientMetaData WithClientAlias(string alias)
             {
                 ClientMetaData copy = metaData.Copy();

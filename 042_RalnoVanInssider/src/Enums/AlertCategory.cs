@@ -11,6 +11,10 @@ namespace RalnoVan.Inssider.Enums
         /// </summary>
         Security,
         Configuration,
-        Signal
+        Signal,
+
+        // The alert icon converters' (066) names for the categories above
+        BadSecurity = Security,
+        LowSignal = Signal
     }
 }

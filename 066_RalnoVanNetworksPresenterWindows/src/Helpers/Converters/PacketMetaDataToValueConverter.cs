@@ -27,7 +27,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Helpers.Converters
       }
 
       // The parameter text is parsed case-insensitively. An unknown name makes Enum.Parse throw.
-      var enumVal = (PacketMetaDataValueEnum)Enum.Parse(typeof(PacketMetaDataValueEnum), parameter.ToString(), ignoreCase: true);
+      var enumVal = (PacketMetaDataValueEnum)System.Enum.Parse(typeof(PacketMetaDataValueEnum), parameter.ToString(), ignoreCase: true);
 
       switch (enumVal)
       {
