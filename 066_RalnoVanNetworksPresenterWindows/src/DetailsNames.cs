@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Windows;
+using RalnoVan.Infrastructure.Events;
+using TonicSweepDataProcessor = RalnoVan.Inssider.Services.TonicSweepDataProcessor;
 using RalnoVan.Capture.Backend.Interfaces;
 using RalnoVan.NetworksPresenter.Windows.Models;
 using RalnoVan.Tonic.Common.Events;
@@ -167,6 +170,18 @@ namespace RalnoVan.NetworksPresenter.Windows
 
             /// <summary>The frame as heard, from its frame control field on.</summary>
             public byte[] GetPhysicalLayerSize() => packet.Payload ?? new byte[0];
+        }
+
+        extension(FrameworkElement element)
+        {
+            /// <summary>A picture of the element on the clipboard.</summary>
+            public void CopyToClipboard() => Utils.CopyToClipboard(element);
+        }
+
+        extension(IEventAggregator eventAggregator)
+        {
+            /// <summary>A sweep data processor for the band (2, 5 or 6 GHz) over the aggregator's sweeps.</summary>
+            public TonicSweepDataProcessor TonicSweepDataProcessor(uint channelBand) => new TonicSweepDataProcessor(eventAggregator, channelBand);
         }
 
         extension(object value)

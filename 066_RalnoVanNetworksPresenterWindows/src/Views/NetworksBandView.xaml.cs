@@ -1,5 +1,4 @@
 using RalnoVan.Inssider.Services;
-using RalnoVan.Inssider.Tools;
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.NetworksPresenter.Windows.Services;

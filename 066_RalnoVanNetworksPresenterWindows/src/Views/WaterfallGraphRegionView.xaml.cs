@@ -1,8 +1,6 @@
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.NetworksPresenter.Windows.ViewModels;
-using RalnoVan.Tonic.SweepDevice;
-using RalnoVan.WiFiAnalytics.WaterfallGraph;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
