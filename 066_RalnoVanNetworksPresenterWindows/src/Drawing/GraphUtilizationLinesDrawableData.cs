@@ -1,5 +1,6 @@
 using RalnoVan.Inssider.Enums;
 using RalnoVan.NetworksPresenter.Windows.Interfaces;
+using RalnoVan.Infrastructure.Windows.UI;
 using RalnoVan.NetworksPresenter.Windows.Services;
 using SkiaSharp;
 using SkiaSharp.Views.WPF;
