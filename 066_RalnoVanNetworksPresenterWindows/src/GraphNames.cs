@@ -35,6 +35,12 @@ namespace RalnoVan.NetworksPresenter.Windows
             public bool? ApDensity { get => args.ItsApDensityFlag; set => args.ItsApDensityFlag = value; }
             public bool? CurrentTrace { get => args.ItsCurrentTraceFlag; set => args.ItsCurrentTraceFlag = value; }
             public bool? SpectrumDensity { get => args.ItsSpectrumDensityFlag; set => args.ItsSpectrumDensityFlag = value; }
+
+            // The channels page's four overlay buttons publish the same four flags.
+            public bool? ItsNetworkAPsButtonEnabled { get => args.ItsNetworkApsFlag; set => args.ItsNetworkApsFlag = value; }
+            public bool? ItsApDensityButtonEnabled { get => args.ItsApDensityFlag; set => args.ItsApDensityFlag = value; }
+            public bool? ItsCurrentChanTraceButtonEnabled { get => args.ItsCurrentTraceFlag; set => args.ItsCurrentTraceFlag = value; }
+            public bool? ItsSpectrumDensityButtonEnabled { get => args.ItsSpectrumDensityFlag; set => args.ItsSpectrumDensityFlag = value; }
         }
 
         extension(NetworkViewFilters)
@@ -49,20 +55,6 @@ namespace RalnoVan.NetworksPresenter.Windows
 
             /// <summary>Declared nowhere: a value of its own after the declared ones.</summary>
             public static NetworkGraphYAxisAlignmentEnum TwoPointFourGhz => (NetworkGraphYAxisAlignmentEnum)4;
-        }
-
-        /// <summary>
-        /// View kinds the graphs compare the selected view with; declared nowhere and sent by no
-        /// built publisher, so each is a value of its own after the four declared views.
-        /// </summary>
-        extension(ViewType)
-        {
-            public static ViewType Wifi => (ViewType)5;
-            public static ViewType Spectrum => (ViewType)6;
-            public static ViewType NetworkGraph => (ViewType)7;
-            public static ViewType Desktop => (ViewType)8;
-            public static ViewType AllTimeView => (ViewType)9;
-            public static ViewType NetworkGraphView => (ViewType)10;
         }
 
         extension(ViewTypeSelectedEventArgs args)

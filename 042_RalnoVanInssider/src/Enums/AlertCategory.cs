@@ -15,6 +15,10 @@ namespace RalnoVan.Inssider.Enums
         /// <summary>
         /// The alert service's group of Wi-Fi notifications (042 Services\Alerts\AlertService).
         /// </summary>
-        WiFiNotification
+        WiFiNotification,
+
+        // The alert icon converters' (066) names for the categories above
+        BadSecurity = Security,
+        LowSignal = Signal
     }
 }

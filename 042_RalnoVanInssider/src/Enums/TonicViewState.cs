@@ -26,6 +26,20 @@ namespace RalnoVan.Inssider.Enums
         /// The details of one client, a view of its own beside the client view (049 TimeGraphHelper
         /// gives it its own time graphs).
         /// </summary>
-        ClientDetails = ClientView + 1
+        ClientDetails = ClientView + 1,
+
+        // The graphs' (066) names for the views above: the channel, network and client lists, a
+        // network's details, an access point's details
+        ChannelView = AllChannelsView,
+        NetworkView = AllNetworkView,
+        ClientDeviceView = AllClientsView,
+        Network = EssidView,
+        Access = BssidView,
+
+        // The event graph's (066) views that match none of the above
+        Global = ClientDetails + 1,
+        Inssider = ClientDetails + 2,
+        Composite = ClientDetails + 3,
+        Sensor = ClientDetails + 4
     }
 }

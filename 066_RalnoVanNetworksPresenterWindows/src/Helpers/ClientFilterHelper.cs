@@ -7,7 +7,7 @@ using RalnoVan.Inssider.Enums;
 
 namespace RalnoVan.NetworksPresenter.Windows.Helpers
 {
-    public static class ClientFilterHelper
+    public static partial class ClientFilterHelper
     {
         /// <summary>
         /// Returns true only if the client survives the view-type, band and search filters in that
@@ -29,7 +29,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Helpers
 
             // Both the All flag and the 2.4 plus 5 GHz combination skip band filtering, so clients
             // with no channel still pass in those cases.
-            var visibilityOverride = visibleBands == ChannelBand.All || visibleBands == (ChannelBand.Band2G4Hz | ChannelBand.Band5Ghz);
+            var visibilityOverride = visibleBands == ChannelBand.All || visibleBands == ChannelBand.TwoFourAndFive;
 
             //filter out based on client type
             switch (selectedViewFilter)

@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.IO;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Events;
@@ -159,7 +158,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             _eventAggregator.GetEvent<CaptureToFileInProgress>().Subscribe(this.OnCaptureToFileInProgress);
             _eventAggregator.GetEvent<PcapOpenProgressEvent>().Subscribe(OnPcapOpenProgress);
             _eventAggregator.GetEvent<PcapSaveProgressEvent>().Subscribe(this.OnPcapSaveProgress);
-            _eventAggregator.GetEvent<ViewTypeSelectedEvent>().Subscribe(this.OnViewTypeSelected);
+            _eventAggregator.GetEvent<ViewTypeSelectedEvent>().Subscribe(args => this.OnViewTypeSelected(args.ItsViewType));
             _eventAggregator.GetEvent<LiveStatusChangedEvent>().Subscribe(OnLiveStatusChanged);
         }
 

@@ -7,11 +7,9 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Events;
-using RalnoVan.NetworksPresenter.Windows.Data;
 using RalnoVan.NetworksPresenter.Windows.Models;
 
 using RalnoVan.Tonic.Common.Events;
-using RalnoVan.Tonic.Common.Extensions;
 using RalnoVan.Tonic.Common.Enums;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
@@ -20,9 +18,6 @@ using RalnoVan.WiFiAnalytics.Events;
 using RalnoVan.WiFiAnalytics.Models;
 
 using Microsoft.Practices.Prism.Commands;
-using RalnoVan.Inssider.Utilities;
-using RalnoVan.Networking.Extensions;
-using RalnoVan.WiFi.Core.WlanNotifications;
 
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 {
@@ -608,7 +603,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         private bool CanExecuteViewSwitch(object arg)
         {
             ViewType parsedViewType;
-            if (Enum.TryParse(arg.ToSafeString(), out parsedViewType))
+            if (System.Enum.TryParse(arg.ToSafeString(), out parsedViewType))
             {
                 switch (parsedViewType)
                 {
@@ -657,7 +652,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         private void HandleMenuButtonSelected(object selectedObject)
         {
             ViewType parsedViewType;
-            var enumParseSucceeded = Enum.TryParse(selectedObject.ToSafeString(), out parsedViewType);
+            var enumParseSucceeded = System.Enum.TryParse(selectedObject.ToSafeString(), out parsedViewType);
             if (enumParseSucceeded)
             {
                 NavigateToView(parsedViewType);
@@ -673,7 +668,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         private void HandleBreadcrumbItemSelected(object selectedObject)
         {
             ScanningState parsedViewType;
-            var enumParseSucceeded = Enum.TryParse(selectedObject.ToSafeString(), out parsedViewType);
+            var enumParseSucceeded = System.Enum.TryParse(selectedObject.ToSafeString(), out parsedViewType);
 
             if (!enumParseSucceeded)
             {
@@ -891,7 +886,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         /// </summary>
         private bool IsOnBreadCrumbRoute(ViewType viewType)
         {
-            return Enum.GetValues(typeof(ViewType)).Cast<ViewType>().Contains(viewType);
+            return System.Enum.GetValues(typeof(ViewType)).Cast<ViewType>().Contains(viewType);
         }
         #endregion
     }
