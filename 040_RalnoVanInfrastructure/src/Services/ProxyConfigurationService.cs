@@ -31,10 +31,8 @@ namespace RalnoVan.Infrastructure.Services
         public ProxyConfigurationService(IAppSettingsAccessor sa, ICredentials creds)
         {
             _settings = sa;
-            // LoadSettings runs before _credentials is assigned, so its ItsCredentials line sees
-            // the field as it stands at that point and not the injected creds.
-            LoadSettings();
             _credentials = creds;
+            LoadSettings();
         }
 
         private void LoadSettings()
@@ -101,10 +99,10 @@ namespace RalnoVan.Infrastructure.Services
             if (!int.TryParse(ItsProxyPort, out int port))
                 return null;
 
-            // A host with no scheme gets "http" put in front of it.
+            // A host with no scheme gets "http://" put in front of it.
             if (!ItsProxyHttp.Contains(@"://"))
             {
-                ItsProxyHttp = @"http" + ItsProxyHttp;
+                ItsProxyHttp = @"http://" + ItsProxyHttp;
             }
 
             Uri httpUri;

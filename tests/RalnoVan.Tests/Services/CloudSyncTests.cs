@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
@@ -12,6 +13,8 @@ using RalnoVan.Cloud.Properties;
 using CloudSettings = RalnoVan.Cloud.Properties.Settings;
 using RalnoVan.Cloud.Services;
 using RalnoVan.Infrastructure.Interfaces;
+using RalnoVan.Infrastructure.Services;
+using RalnoVan.Infrastructure.Windows.Services;
 using RalnoVan.Inssider.Cloud.Models;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -164,6 +167,20 @@ namespace RalnoVan.Tests.Services
 
 			Assert.False(info.IsSuccess(renamed.StatusCode));
 			Assert.Equal("Lobby", (string)Assert.Single(_server.Aliases)["ap_alias"]);
+		}
+
+		[Fact]
+		public void TheComposedProxyServiceGivesTheCloudRequesterTheSavedProxyWithAnHttpScheme()
+		{
+			_settings.Values["Proxy"] = new StringCollection { "proxy.example", "3128" };
+			using (var container = new CompositionContainer(new TypeCatalog(typeof(WebRequester), typeof(CloudUrlExports), typeof(ProxyConfigurationService), typeof(ProxyCredentials))))
+			{
+				container.ComposeExportedValue<IAppSettingsAccessor>(_settings);
+
+				Assert.NotNull(container.GetExportedValue<IWebRequester>());
+				var proxy = (WebProxy)container.GetExportedValue<IProxyConfigurationService>().ConfigureProxy();
+				Assert.Equal(new Uri("http://proxy.example:3128/"), proxy.Address);
+			}
 		}
 
 		private sealed class NoProxy : IProxyConfigurationService
