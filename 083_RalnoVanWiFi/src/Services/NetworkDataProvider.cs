@@ -84,7 +84,7 @@ namespace RalnoVan.WiFi.Services
 			get { return this.ItsSelectedGroupViewModel; }
 		}
 
-		public SelectedNetworkDataGroupViewModel ItsSelectedGroupViewModel { get; private set; }
+		public SelectedNetworkDataGroupViewModel ItsSelectedGroupViewModel { get { return this.ItsSelectedGroupViewModelMember; } }
 
 		/// <summary>
 		/// Assigning Channels is ignored and the previous value stays. Only Radio or Essid can be

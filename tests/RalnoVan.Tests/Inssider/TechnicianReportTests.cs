@@ -14,6 +14,8 @@ using RalnoVan.Technician.Interfaces;
 using RalnoVan.Technician.Services;
 using RalnoVan.Technician.Windows.Interfaces;
 using RalnoVan.Technician.Windows.Services;
+using RalnoVan.Tests.WiFi;
+using RalnoVan.WiFi.Interfaces;
 using Xunit;
 
 namespace RalnoVan.Tests.Inssider
@@ -23,6 +25,7 @@ namespace RalnoVan.Tests.Inssider
 	/// the stats builder and its time tracker, the view model makes the JSON report and the
 	/// exported report saver writes it.
 	/// </summary>
+	[Collection(WiFiScanFixture.AdapterCollection)]
 	public class TechnicianReportTests : IDisposable
 	{
 		private static readonly Assembly Library = typeof(TechStatsBuilder).Assembly;
@@ -107,6 +110,32 @@ namespace RalnoVan.Tests.Inssider
 			var builder = container.GetExportedValue<ITechStatsBuilder>();
 
 			Assert.Throws<ArgumentException>(() => builder.Build());
+		}
+
+		[Fact]
+		public void TheCustomerIdIsDroppedOnceAnotherNetworkIsSelected()
+		{
+			using (var wifi = new WiFiScanFixture(new HidingFilter()))
+			using (var container = new CompositionContainer(new TypeCatalog(typeof(CustomerIDProvider)), wifi.Container))
+			{
+				var networks = wifi.Container.GetExportedValue<INetworkDataProvider>();
+				WiFiScanRulesTests.Publish(wifi.EventAggregator, DateTime.Now, WiFiScanRulesTests.Raw("00:11:22:33:44:50", "Office", 6), WiFiScanRulesTests.Raw("00:11:22:33:44:60", "Lab", 11));
+				var customerIds = container.GetExportedValue<ICustomerIDProvider>();
+				networks.SetSelectedGroup(networks.GetAllEssidGroups().Single(g => g.ItsIdentifier == "Office"));
+				customerIds.UpdateID("cust-42");
+				Assert.Equal("cust-42", customerIds.GetID());
+
+				networks.SetSelectedGroup(networks.GetAllEssidGroups().Single(g => g.ItsIdentifier == "Lab"));
+
+				Assert.Equal(string.Empty, customerIds.GetID());
+			}
+		}
+
+		[Fact]
+		public void AReportsFileNameTellsAfternoonFromMorning()
+		{
+			Assert.Equal("20240501-152018", DesktopTechReportSaver.GetTimestamp(new DateTime(2024, 5, 1, 15, 20, 18)));
+			Assert.Equal("20240501-032018", DesktopTechReportSaver.GetTimestamp(new DateTime(2024, 5, 1, 3, 20, 18)));
 		}
 
 		private static CompositionContainer Compose(MemorySettings settings, ICustomerIDProvider customerIds, params ITechInfoCollector[] collectors)
