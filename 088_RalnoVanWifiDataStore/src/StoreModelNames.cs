@@ -208,9 +208,9 @@ namespace RalnoVan.WifiDataStore
 
             /// <summary>
             /// No decoder of information elements builds these settings, so every value comes from the
-            /// stored columns (ReadPhyTypeSettings fills an empty result from them).
+            /// stored columns (ReadPhyTypeSettings fills an empty result, its band Unknown, from them).
             /// </summary>
-            internal static PhyTypeSettings FromInformationElements(byte[] informationElements) => new PhyTypeSettings();
+            internal static PhyTypeSettings FromInformationElements(byte[] informationElements) => new PhyTypeSettings { Band = RalnoVan.WiFi.Enums.ChannelBand.Unknown };
         }
     }
 }

@@ -41,9 +41,9 @@ namespace RalnoVan.Tests.WiFi
 			Directory.Delete(_folder, true);
 		}
 
-		private static ChanalyzerAccessPoint Scanned(string bssid, string ssid, string security, int rssi, DateTime time)
+		private static ChanalyzerAccessPoint Scanned(string bssid, string ssid, string security, int rssi, DateTime time, ChannelBand band = ChannelBand.TwoGhz)
 		{
-			var settings = new PhyTypeSettings { Band = ChannelBand.TwoGhz };
+			var settings = new PhyTypeSettings { Band = band };
 			settings.ItsPhyType = WlanPhyType.Ht;
 			settings.SetSupportedPhyTypes(new[] { WlanPhyType.Erp, WlanPhyType.Ht });
 			return new ChanalyzerAccessPoint(new RawNetworkData(2437, 6, false)
@@ -53,7 +53,9 @@ namespace RalnoVan.Tests.WiFi
 				ItsSecurityString = security,
 				ItsRssi = rssi,
 				ItsTimestamp = time,
-				ItsPhyTypeSettings = settings
+				ItsPhyTypeSettings = settings,
+				// as the scanner hands a reading on: with the BSS entry's information elements
+				ItsInformationElements = new byte[0]
 			});
 		}
 
@@ -65,7 +67,7 @@ namespace RalnoVan.Tests.WiFi
 			_store.LogDataForSession(null, new IDataElement[]
 			{
 				Scanned("00:11:22:33:44:55", "Lab", "WPA2_PSK:CCMP", -48, now),
-				Scanned("02:aa:bb:cc:dd:ee", "Guest", "Open", -71, now.AddMilliseconds(200))
+				Scanned("02:aa:bb:cc:dd:ee", "Guest", "Open", -71, now.AddMilliseconds(200), ChannelBand.FiveGhz)
 			});
 
 			List<IRawNetworkData> back = _store.GetDataBetweenTimes(null, DataElementType.Wifi, now.AddSeconds(-1), now.AddSeconds(1))
@@ -74,6 +76,7 @@ namespace RalnoVan.Tests.WiFi
 			Assert.Equal(WlanPhyType.Ht, back[0].ItsPhyTypeSettings.PhyType);
 			Assert.True(back[0].ItsPhyTypeSettings.PhyTypes.SequenceEqual(new[] { WlanPhyType.Erp, WlanPhyType.Ht }));
 			Assert.Equal(ChannelBand.TwoGhz, back[0].ItsPhyTypeSettings.Band);
+			Assert.Equal(ChannelBand.FiveGhz, back[1].ItsPhyTypeSettings.Band);
 			Assert.True(Math.Abs((back[1].ItsTimestamp - now.AddMilliseconds(200)).TotalMilliseconds) < 1);
 			Assert.Equal(now, _store.GetSessionStartTime(null));
 		}
