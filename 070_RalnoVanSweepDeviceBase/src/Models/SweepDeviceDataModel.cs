@@ -144,10 +144,9 @@ namespace RalnoVan.SweepDeviceBase.Models
                 // taken from the caller's object.
                 ISessionInfo storedSession = GetAllISessionInfo().FirstOrDefault(e => e.ItsKey == info.ItsKey);
                 storedSession.ItsLiveFlag = info.ItsLiveFlag;
-                ItsSessionMap.Add(storedSession);
                 lock(_the_locker)
                 {
-                    ItsSessionMap.Add(info);
+                    ItsSessionMap.Add(storedSession);
                 }
 
                 PublishNewSessionMap();

@@ -213,6 +213,23 @@ namespace RalnoVan.Tests.Spectrum
 		}
 
 		[Fact]
+		public void ASessionDeletedAsTheSessionManagerDeletesItLeavesTheSessionListAndTheStore()
+		{
+			var attached = _bus.Attach("usb-3-1", Vid, 0x2400, (ushort)Usage.VendorGeneric, "Analyzer");
+			_manager.Start();
+			Assert.True(WaitFor(() => _manager.ItsSweepLoggers.Count == 1));
+			int key = _manager.ItsSweepLoggers.Single().ItsSessionId;
+			_bus.Detach(attached);
+			Assert.True(WaitFor(() => _manager.ItsSweepLoggers.Count == 0));
+
+			_dataModel.DeleteSession(_dataModel.GetAllSessionsDictionary()[key]);
+
+			Assert.DoesNotContain(key, _dataModel.GetAllSessionsDictionary().Keys);
+			Assert.DoesNotContain(_dataModel.ItsSessionMap, s => s.ItsKey == key);
+			_manager.Dispose();
+		}
+
+		[Fact]
 		public void AnAnalyzerTheSelectorDropsIsNotSetScanningAndLogsNoSweeps()
 		{
 			var dropped = _bus.Attach("usb-3-4", Vid, 0x2400, (ushort)Usage.VendorGeneric, "Dropped");
