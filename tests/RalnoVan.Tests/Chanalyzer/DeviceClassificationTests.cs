@@ -89,8 +89,7 @@ namespace RalnoVan.Tests.Chanalyzer
 		[Fact]
 		public void A_sweep_carrying_the_signature_is_classified_as_that_transmitter()
 		{
-			// The transmitter is already shown (a first find would notify Growl, see the report),
-			// with no score yet: the engine's match refreshes it.
+			// The transmitter is already shown with no score yet: the engine's match refreshes it.
 			var shown = new ClassifiedDevice(_signature, 0f, 0, 0f);
 			_devices.Add(shown);
 			_engine = new DeviceClassificationEngine(_devices, new List<ClassifierSignature> { _signature });
@@ -109,6 +108,26 @@ namespace RalnoVan.Tests.Chanalyzer
 				// The peak, RSSI 88, read through the model's table: 88 * 0.5 - 134 dBm.
 				Assert.Equal(-90f, shown.MyAmplitude);
 			}
+		}
+
+		[Fact]
+		public void A_first_find_is_announced_and_the_engine_classifies_on()
+		{
+			_engine = new DeviceClassificationEngine(_devices, new List<ClassifierSignature> { _signature });
+			float[] densities;
+			_engine.ClassifyTransmitters(Sweep(58, out densities), densities);
+			Assert.True(WaitFor(() => _devices.Count == 1));
+			ClassifiedDevice found;
+			lock (_devices)
+			{
+				found = _devices[0];
+				found.MyScore = 0f;
+			}
+
+			// The find notified Growl on the engine's thread; the next sweep is still classified.
+			_engine.ClassifyTransmitters(Sweep(58, out densities), densities);
+
+			Assert.True(WaitFor(() => found.MyScore > 0));
 		}
 
 		[Fact]
