@@ -24,7 +24,7 @@ namespace RalnoVan.Technician.Windows.Services
 
         public static string GetTimestamp(DateTime value)
         {
-            return value.ToString("yyyyMMdd-hhmmss");
+            return value.ToString("yyyyMMdd-HHmmss");
         }
     }
 }
