@@ -103,10 +103,9 @@ namespace RalnoVan.WiFi.Services
 		}
 
 		/// <summary>
-		/// SetSelectedGroupMember writes ItsSelectedGroupMemberMember, not this property. Code that
-		/// reads this property only sees a value set through the private setter.
+		/// The member SetSelectedGroupMember selects.
 		/// </summary>
-		public IAccessPoint ItsSelectedGroupMember { get; private set; }
+		public IAccessPoint ItsSelectedGroupMember { get { return this.ItsSelectedGroupMemberMember; } }
 		#endregion
 
 		#region Compose/Init
