@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace RalnoVan.Cloud.Models
 {
-    public class BssidMetaData
+    public partial class BssidMetaData
     {
         private long? _id;
         private string _alias;

@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 
 namespace RalnoVan.Cloud.Models
 {
-  public class ClientCloudMetaData
+  public partial class ClientCloudMetaData
   {
     public ClientCloudMetaData()
     {

@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 
 namespace RalnoVan.Cloud.Models
 {
-  public class Room : NotificationObject
+  public partial class Room : NotificationObject
   {
     private int? itsLastRSSI;
     private bool itsHasBeenScannedFlag;

@@ -37,11 +37,13 @@ public class ApMetaDataFileCacheService
             else
             {
                 using var reader = new StreamReader(mCSVFilePath);
-                using var csv = new CsvReader(reader, new CsvConfiguration(System.Globalization.CultureInfo.InvariantCulture));
-                // The saved file has no header, so the first row is data.
-                csv.Context.ReaderConfiguration.HasHeaderRecord = false;
-                // Null stops short rows, such as ones without a vendor, from raising an error.
-                csv.Context.ReaderConfiguration.MissingFieldFound = null;
+                using var csv = new CsvReader(reader, new CsvConfiguration(System.Globalization.CultureInfo.InvariantCulture)
+                {
+                    // The saved file has no header, so the first row is data.
+                    HasHeaderRecord = false,
+                    // Null stops short rows, such as ones without a vendor, from raising an error.
+                    MissingFieldFound = null
+                });
                 while (csv.Read())
                 {
 

@@ -4,17 +4,21 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using RalnoVan.Cloud.Interfaces;
 using RalnoVan.Cloud.Models;
+using NetworkTopologyAccessPoint = RalnoVan.Inssider.Cloud.Models.NetworkTopologyAccessPoint;
+using NetworkTopologyBssid = RalnoVan.Inssider.Cloud.Models.NetworkTopologyBssid;
+using NetworkTopologyRadio = RalnoVan.Inssider.Cloud.Models.NetworkTopologyRadio;
 using RalnoVan.Infrastructure.Properties;
 using RalnoVan.UnilyticsLogger.Interfaces;
 using RalnoVan.WiFiAnalytics.Interfaces;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
+using RalnoVan.WiFi.Interfaces;
 
 namespace RalnoVan.Cloud.Services
 {
     [Export(typeof(INetworkTopologyTranslationService))]
-    public class NetworkTopologyTranslationService : INetworkTopologyTranslationService
+    public partial class NetworkTopologyTranslationService : INetworkTopologyTranslationService
     {
         [Import] internal Lazy<IUnilyticsLogger> Logger;
         private readonly ISiteTopologyService _siteTopologyService;
@@ -175,7 +179,7 @@ namespace RalnoVan.Cloud.Services
                         // keeps the default, and a negative value would wrap when cast to uint.
                         if (bssid.Channel != null)
                         {
-                            bd.Channel = (uint) bssid.Channel;
+                            bd.ChannelNumber = (uint) bssid.Channel;
                         }
                         if (bssid.BaseChannel != null)
                         {
@@ -196,7 +200,7 @@ namespace RalnoVan.Cloud.Services
                             }
                             else
                             {
-                                channelInfo.CenterChannel = (uint) bssid.PrimaryChannel;
+                                channelInfo.PrimaryChannel = (uint) bssid.PrimaryChannel;
                             }
                         }
                         bd.ChannelInfo = channelInfo;

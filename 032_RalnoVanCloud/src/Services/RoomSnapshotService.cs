@@ -1,6 +1,12 @@
 using RalnoVan.Cloud.Events;
 using RalnoVan.Cloud.Interfaces;
 using RalnoVan.Cloud.Models;
+using BssidSnapshot = RalnoVan.Inssider.Cloud.Models.BssidSnapshot;
+using ChannelUtilizationSnapshot = RalnoVan.Inssider.Cloud.Models.ChannelUtilizationSnapshot;
+using NeighborSnapshot = RalnoVan.Inssider.Cloud.Models.NeighborSnapshot;
+using RadioSnapshot = RalnoVan.Inssider.Cloud.Models.RadioSnapshot;
+using RoomSnapshot = RalnoVan.Inssider.Cloud.Models.RoomSnapshot;
+using FrequencyBand = RalnoVan.WiFi.Core.Enums.ChannelBand;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Properties;
 using RalnoVan.UnilyticsLogger.Interfaces;
@@ -24,7 +30,7 @@ namespace RalnoVan.Cloud.Services
       [Import]
       internal Lazy<IUnilyticsLogger> _unilytics;
       private readonly ISiteTopologyService _deviceListProvider;
-      private List<RoomSnapshot> _roomSnapshots;
+      private List<RoomSnapshot> _roomSnapshots = new List<RoomSnapshot>();
       private List<IEssidDetails> _networkTopologyEssids = new List<IEssidDetails>();
       private readonly object _lockObject = new object();
 

@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 
 namespace RalnoVan.Inssider.Cloud.Models
 {
-    public class BssidSnapshot
+    public partial class BssidSnapshot
     {
         [JsonProperty("mac_address")] public ulong ItsMacAddressUlongValue { get; set; }
         [JsonProperty("rssi")] public int? ItsRssi { get; set; }

@@ -7,7 +7,7 @@ namespace RalnoVan.Inssider.Cloud.Models
   /// <summary>
   /// Network Topology Access Point data
   /// </summary>
-  public class NetworkTopologyAccessPoint
+  public partial class NetworkTopologyAccessPoint
   {
     /// <summary>
     /// Access point grouping one or more radios.

@@ -9,7 +9,7 @@ namespace RalnoVan.Inssider.Cloud.Models
     /// <summary>
     /// Describes one BSSID; the MAC address is sent as an unsigned 64-bit number.
     /// </summary>
-    public class NetworkTopologyBssid
+    public partial class NetworkTopologyBssid
     {
         [JsonProperty("ssid")] public string ItsSsid { get; set; }
         [JsonProperty("mac_address")] public ulong ItsMacAddressUlongValue { get; set; }

@@ -7,7 +7,7 @@ namespace RalnoVan.Inssider.Cloud.Models
     /// One radio in the topology; only name, channel and BSSIDs are serialized, while RSSI, access
     /// point id and vendor stay local.
     /// </summary>
-    public class NetworkTopologyRadio
+    public partial class NetworkTopologyRadio
     {
         [JsonProperty("name")] public string ItsName { get; set; }
         [JsonProperty("channel")] public uint ItsChannel { get; set; }

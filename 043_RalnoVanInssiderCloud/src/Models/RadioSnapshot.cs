@@ -6,7 +6,7 @@ namespace RalnoVan.Inssider.Cloud.Models
     /// <summary>
     /// Per-radio reading on one channel, with the BSSIDs heard on that radio.
     /// </summary>
-    public class RadioSnapshot
+    public partial class RadioSnapshot
     {
         [JsonProperty("channel")] public uint ItsChannel { get; set; }
         [JsonProperty("rssi")] public int ItsRssi { get; set; }

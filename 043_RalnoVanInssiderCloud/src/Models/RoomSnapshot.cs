@@ -6,7 +6,7 @@ namespace RalnoVan.Inssider.Cloud.Models
     /// <summary>
     /// Snapshot of one room; optional fields marked Ignore are left out of the JSON when null.
     /// </summary>
-    public class RoomSnapshot
+    public partial class RoomSnapshot
     {
         [JsonProperty("room_id")] public long ItsRoomId { get; set; }
         /// <summary>
