@@ -1,6 +1,7 @@
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Reflection;
+using RalnoVan.Cloud;
 using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Inssider.Windows.Services;
 using RalnoVan.Provisioning.Models;
@@ -51,6 +52,8 @@ namespace RalnoVan.InssiderPro
             base.ConfigureContainer();
             Container.ComposeExportedValue<IModuleLoader>(new ModuleLoader(SupportedModulesGuids));
             Container.ComposeExportedValue(this.user);
+            // Room snapshots are taken only for this user's snapshot entitlement.
+            SnapshotHelper.ItsUser = this.user;
             ComposeLoggers();
         }
 

@@ -7,7 +7,7 @@ namespace RalnoVan.Cloud.Models
   /// <summary>
   /// A site as the cloud lists it, or one made locally that the cloud does not know yet.
   /// </summary>
-  public class SiteInfo
+  public partial class SiteInfo
   {
     [JsonProperty("id")]
     public long id { get; set; }

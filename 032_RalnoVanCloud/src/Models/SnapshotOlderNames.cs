@@ -4,9 +4,10 @@ using RalnoVan.Inssider.Cloud.Models;
 namespace RalnoVan.Cloud.Models
 {
     /// <summary>
-    /// The older names the room snapshot service (RoomSnapshotService) uses for a room and for the
-    /// parts of a room snapshot: a room's title is its name, its connected BSSID and link speed the
-    /// ones heard in it, and a room with a snapshot is one that has been scanned.
+    /// The older names the room snapshot service (RoomSnapshotService), the topology translation
+    /// and the snapshot screen use for a site, a room, the parts of a room snapshot and of a site
+    /// topology: a room's title is its name, its connected BSSID and link speed the ones heard in
+    /// it, and a room with a snapshot is one that has been scanned.
     /// </summary>
     public static class SnapshotOlderNames
     {
@@ -54,6 +55,21 @@ namespace RalnoVan.Cloud.Models
             public int Rssi { get => neighbor.ItsRssi; set => neighbor.ItsRssi = value; }
             public string Width { get => neighbor.ItsChannelWidth; set => neighbor.ItsChannelWidth = value; }
             public uint? SecondaryChannelId { get => neighbor.ItsSecondaryChannel; set => neighbor.ItsSecondaryChannel = value; }
+        }
+
+        extension(NetworkTopologyAccessPoint accessPoint)
+        {
+            public List<NetworkTopologyRadio> Radios => accessPoint.ItsRadios;
+        }
+
+        extension(NetworkTopologyRadio radio)
+        {
+            public List<NetworkTopologyBssid> Bssids => radio.ItsBssids;
+        }
+
+        extension(NetworkTopologyBssid bssid)
+        {
+            public string Ssid => bssid.ItsSsid;
         }
 
         extension(ChannelUtilizationSnapshot utilization)

@@ -159,8 +159,6 @@ namespace RalnoVan.Cloud.Services
 
         extension(NetworkTopologyRadio radio)
         {
-            public List<NetworkTopologyBssid> Bssids => radio.ItsBssids;
-
             /// <summary>The band the radio was heard on, else that of its channel number (2.4 GHz up to 14).</summary>
             public ChannelBand Band => radio.ItsBand ?? (radio.ItsChannel <= 14 ? ChannelBand.TwoPointFourGHz : ChannelBand.FiveGHz);
         }

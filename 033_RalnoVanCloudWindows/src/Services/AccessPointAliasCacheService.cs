@@ -123,9 +123,9 @@ namespace RalnoVan.Cloud.Windows.Services
 				configuration.HasHeaderRecord = true;
 
 				using (var stream = new StreamReader(itsAccessPointMetaDataCsv))
-				using (var csv = new CsvReader(stream, configuration, false))
+				using (var csv = new CsvReader(stream, configuration))
 				{
-					csv.Configuration.RegisterClassMap<BssidMetaDataMap>();
+					csv.Context.RegisterClassMap<BssidMetaDataMap>();
 					
 					var   apData = csv.GetRecords<BssidMetaData>();
 
@@ -171,7 +171,7 @@ namespace RalnoVan.Cloud.Windows.Services
 				tryConfiguration.HasHeaderRecord = false;
 
 				using (var stream = new StreamReader(itsAccessPointMetaDataCsv))
-				using (var csv = new CsvReader(stream, configuration, false))
+				using (var csv = new CsvReader(stream, configuration))
 				{
 					while (csv.Read())
 					{
@@ -199,7 +199,7 @@ namespace RalnoVan.Cloud.Windows.Services
 											ItsAlias = aliasString,
 											ItsBroadcastName = bName,
 											ItsVendor = vendor,
-											ItsTeamId = itsUser.ItsTeam?.ItsTeamId ?? 0
+											ItsTeamId = itsUser.ItsSelectedTeam?.GetId() ?? 0
 										});
 								}
 							}
@@ -232,7 +232,7 @@ namespace RalnoVan.Cloud.Windows.Services
 		private void save_cache()
 		{
 			var accessPointMetaData = itsAccessPointMetaData.Values.ToList();
-			var teamId              = itsUser.ItsTeam?.ItsTeamId ?? 0;
+			var teamId              = itsUser.ItsSelectedTeam?.GetId() ?? 0;
 
 			// Existing non-zero team ids are kept. With no current team the value stays 0, so such
 			// rows are filled in on a later save.
@@ -247,9 +247,9 @@ namespace RalnoVan.Cloud.Windows.Services
 				// StreamWriter truncates the file, so the whole dictionary is written each time
 				// and any earlier content is replaced.
 				using (var stream = new StreamWriter(itsAccessPointMetaDataCsv))
-				using (var csv = new CsvWriter(stream, configuration, false))
+				using (var csv = new CsvWriter(stream, configuration))
 				{
-					csv.Configuration.RegisterClassMap<BssidMetaDataMap>();
+					csv.Context.RegisterClassMap<BssidMetaDataMap>();
 					csv.WriteRecords(accessPointMetaData);
 				}
 			}
@@ -268,7 +268,7 @@ namespace RalnoVan.Cloud.Windows.Services
 				tryConfiguration.HasHeaderRecord = false;
 					
 				using (var stream = new StreamReader(itsLegacyApAliasCsv))
-				using (var csv = new CsvReader(stream, configuration, false))
+				using (var csv = new CsvReader(stream, configuration))
 				{
 					while (csv.Read())
 					{

@@ -59,7 +59,7 @@ namespace RalnoVan.Cloud.Windows.Services
 				tryConfiguration.HasHeaderRecord = false;
 					
 				using (var stream = new StreamReader(itsApAliasCsv))
-				using (var csv = new CsvReader(stream, configuration, false))
+				using (var csv = new CsvReader(stream, configuration))
 				{
 					while (csv.Read())
 					{

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using RalnoVan.Cloud.Models;
-using RalnoVan.Cloud.Windows.Models;
+using BssidSnapshot = RalnoVan.Inssider.Cloud.Models.BssidSnapshot;
+using ChannelUtilizationSnapshot = RalnoVan.Inssider.Cloud.Models.ChannelUtilizationSnapshot;
+using RadioSnapshot = RalnoVan.Inssider.Cloud.Models.RadioSnapshot;
 using RalnoVan.Cloud.Windows.Services;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.WiFi;
@@ -326,7 +328,7 @@ namespace RalnoVan.Cloud.Windows.ViewModels
         /// </summary>
         private bool IsInStarredSsids(Tuple<BssidSnapshot, RadioSnapshot> a)
         {
-            return starredSsids.Contains(a.Item1.Bssid);
+            return starredSsids.Contains(a.Item1.Ssid);
         }
 
         /// <summary>

@@ -11,6 +11,7 @@ using RalnoVan.Cloud;
 using RalnoVan.Cloud.Events;
 using RalnoVan.Cloud.Interfaces;
 using RalnoVan.Cloud.Models;
+using NetworkTopologyAccessPoint = RalnoVan.Inssider.Cloud.Models.NetworkTopologyAccessPoint;
 using RalnoVan.Cloud.Windows.Services;
 using RalnoVan.Cloud.Windows.Views;
 using RalnoVan.Infrastructure.Events;
