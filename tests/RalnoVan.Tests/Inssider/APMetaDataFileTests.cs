@@ -2,10 +2,16 @@ using System;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
+using System.Threading;
+using RalnoVan.Cloud.Interfaces;
+using RalnoVan.Cloud.Services;
+using RalnoVan.Cloud.Windows.Services;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Windows.Services;
+using RalnoVan.Provisioning.Models;
 using RalnoVan.UnilyticsLogger.Interfaces;
 using RalnoVan.WiFi.Core.Events;
+using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
 using RalnoVan.WiFi.Models;
 using RalnoVan.WiFiAnalytics.Events;
@@ -16,21 +22,31 @@ namespace RalnoVan.Tests.Inssider
 	/// <summary>
 	/// The access point metadata file (AccessPointMetaData.csv) as MEF joins its service: a renamed
 	/// access point is written to the file, and a later run restores the names onto the same BSSID
-	/// when it is heard again.
+	/// when it is heard again. InssiderPro's alias cache (033 AccessPointAliasCacheService) keeps the
+	/// same file with a header and the team, and takes the legacy alias files over.
 	/// </summary>
 	public class APMetaDataFileTests : IDisposable
 	{
 		private const ulong Mac = 0x001122334455UL;
 		private readonly string file = FileSystemService.GetFullDataFilePath("AccessPointMetaData.csv");
+		private readonly string legacyFile = FileSystemService.GetFullDataFilePath("AccessPointAlias.csv");
+		private readonly string legacyApAliasFile = FileSystemService.GetFullDataFilePath("ApAlias");
+		private readonly string aliasCacheFolder = Path.Combine(Path.GetTempPath(), "alias-cache-" + Guid.NewGuid().ToString("N"));
 
 		public APMetaDataFileTests()
 		{
 			File.Delete(file);
+			File.Delete(legacyFile);
+			File.Delete(legacyApAliasFile);
 		}
 
 		public void Dispose()
 		{
 			File.Delete(file);
+			File.Delete(legacyFile);
+			File.Delete(legacyApAliasFile);
+			if (Directory.Exists(aliasCacheFolder))
+				Directory.Delete(aliasCacheFolder, true);
 		}
 
 		private static CompositionContainer Compose(IEventAggregator events)
@@ -87,6 +103,41 @@ namespace RalnoVan.Tests.Inssider
 				Assert.Equal("lobby-ap", saved.BroadcastName);
 			}
 			Assert.Equal("73588229205,Lobby,Acme,X-100,lobby-ap", File.ReadAllText(file).Trim());
+		}
+
+		[Fact]
+		public void TheLegacyAliasFileIsTakenIntoTheMetaDataFileWithTheTeamAndHandedToTheAliasService()
+		{
+			File.WriteAllLines(legacyFile, new[] { "00:11:22:33:44:55,Lobby", "not-a-mac,Bad" });
+			var guest = new User { ItsSelectedTeam = new Team { ItsOrganizationId = 7 } };
+			using (var container = new CompositionContainer(new TypeCatalog(typeof(AccessPointAliasCacheService), typeof(AccessPointMetaDataCloudService))))
+			{
+				container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
+				container.ComposeExportedValue(guest);
+				container.ComposeExportedValue(aliasCacheFolder);
+				container.ComposeExportedValue<IWiFiCollectionsService>(null);
+				container.ComposeExportedValue<IRalnoVanWiFiInfoService>(null);
+				container.GetExportedValue<AccessPointAliasCacheService>();
+				var aliases = container.GetExportedValue<IAccessPointMetaDataService>();
+
+				Assert.True(SpinWait.SpinUntil(() => aliases.GetBssidMetaData().Count == 1, 10000));
+				Assert.Equal("Lobby", aliases.GetBssidMetaData()[0].ItsAlias);
+			}
+			Assert.Equal(new[] { "team_id,mac_address,alias,broadcast_name,vendor,model,signature_sent", "7,00:11:22:33:44:55,Lobby,,,,False" },
+				File.ReadAllLines(file));
+		}
+
+		[Fact]
+		public void TheLegacyApAliasFileNamesAnAccessPointWithItsWildcardNibbleAsZero()
+		{
+			File.WriteAllLines(legacyApAliasFile, new[] { "00:11:22:33:44:5X,Lobby" });
+			using (var container = new CompositionContainer(new TypeCatalog(typeof(LegacyApAliasService))))
+			{
+				var legacy = container.GetExportedValue<ILegacyApAliasService>();
+
+				Assert.True(legacy.ItsHasLegacyAliasFileFlag);
+				Assert.Equal("Lobby", legacy.GetLegacyApAliases()[0x001122334450UL]);
+			}
 		}
 
 		[Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
@@ -11,7 +12,18 @@ using RalnoVan.Cloud.Models;
 using RalnoVan.Cloud.Properties;
 using CloudSettings = RalnoVan.Cloud.Properties.Settings;
 using RalnoVan.Cloud.Services;
+using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
+using RalnoVan.Provisioning.Models;
+using RalnoVan.Tests.Capture;
+using RalnoVan.UnilyticsLogger.Services;
+using RalnoVan.WiFi.Core.Interfaces;
+using RalnoVan.WiFi.Core.Models;
+using RalnoVan.WiFi.Core.Services;
+using RalnoVan.WiFi.Models;
+using RalnoVan.WiFiAnalytics.Interfaces;
+using RalnoVan.WiFiAnalytics.Models;
+using RalnoVan.WiFiAnalytics.Services;
 using RalnoVan.Inssider.Cloud.Models;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -131,6 +143,62 @@ namespace RalnoVan.Tests.Services
 		}
 
 		[Fact]
+		public void ARoomSnapshotOfTheStarredNetworkIsRefusedUploadForAGuestAndCachedForALaterRun()
+		{
+			// The session service as MEF composes it, with the room snapshot, topology and client services.
+			var office = Heard(0x001122334401UL, "Office", 6, -50);
+			var cafe = Heard(0x001122334402UL, "Cafe", 11, -70);
+			var heard = new BssidOnlyCollections();
+			heard.AddBssid(office);
+			heard.AddBssid(cafe);
+			var starred = new EssidDetails("Office");
+			starred.AddBssid(office);
+			var catalog = new TypeCatalog(typeof(WebRequester), typeof(RalnoVanWiFiInfoService), typeof(SessionCacheService), typeof(CloudUrlExports),
+				typeof(SessionService), typeof(RoomSnapshotService), typeof(NetworkTopologyTranslationService), typeof(NetworkChangesService),
+				typeof(ClientMetaDataCloudService), typeof(ScanningStateModel), typeof(UnilyticsLoggerService),
+				typeof(WiFiCollectionsService), typeof(TrimService), typeof(OuiFileVendorGenerator));
+			using (var container = new CompositionContainer(catalog))
+			{
+				container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
+				container.ComposeExportedValue<IProxyConfigurationService>(new NoProxy());
+				container.ComposeExportedValue<IAppSettingsAccessor>(_settings);
+				container.ComposeExportedValue<IWiFiCollections>(heard);
+				container.ComposeExportedValue<ISiteTopologyService>(new StarredTopology(starred));
+				container.ComposeExportedValue(new User { ItsSelectedTeam = new Team { ItsOrganizationId = Team } });
+				var session = container.GetExportedValue<ISessionService>();
+				session.Initialize(_cacheFolder, false, 1, 5);
+				var site = session.CreateSite("HQ");
+				var lab = session.CreateRoom("Lab");
+				site.ItsRoomsList.Add(lab);
+				session.InitializeWithSelectedSite(site);
+
+				var snapshot = session.TakeSnapshot(lab);
+
+				var radio = Assert.Single(snapshot.ItsRadioSnapshots);
+				Assert.Equal(6u, radio.ItsChannel);
+				Assert.Equal(office.ItsBssid.ItsUlongValue, Assert.Single(radio.ItsBssidSnapshots).ItsMacAddressUlongValue);
+				Assert.Equal(cafe.ItsBssid.ItsUlongValue, Assert.Single(snapshot.ItsNeighborSnapshots).ItsMacAddressUlongValue);
+				Assert.True(lab.ItsHasBeenScannedFlag);
+
+				// A guest has no credential: the cloud refuses the upload and the snapshot stays unsent.
+				Assert.False(session.SendSnapshots().Result);
+				Assert.False(snapshot.ItsHasBeenSentFlag);
+				Assert.Empty(_server.Sites);
+
+				// Done with the site: the session is cached for a later run.
+				session.FinalizeSession();
+				var cached = JObject.Parse(File.ReadAllText(Assert.Single(CachedSessions())));
+				Assert.Equal("HQ", (string)cached["site_name"]);
+				Assert.Equal("Lab", (string)cached["new_rooms"][0]["room_name"]);
+			}
+		}
+
+		private static BssidDetails Heard(ulong mac, string ssid, uint channel, int rssi)
+		{
+			return new BssidDetails(new MacAddress(mac), "Acme") { ItsSsid = ssid, ItsRssi = rssi, ItsChannelInfo = new ChannelInfo { PrimaryChannel = channel } };
+		}
+
+		[Fact]
 		public void ACachedSessionRefusedForWantOfSignInIsDropped()
 		{
 			var cache = CacheWithOneVisit("Office", "Lab", 1000);
@@ -164,6 +232,24 @@ namespace RalnoVan.Tests.Services
 
 			Assert.False(info.IsSuccess(renamed.StatusCode));
 			Assert.Equal("Lobby", (string)Assert.Single(_server.Aliases)["ap_alias"]);
+		}
+
+		/// <summary>
+		/// The site topology: the networks starred for the site (087's SiteTopologyService is not built yet).
+		/// </summary>
+		private sealed class StarredTopology : ISiteTopologyService
+		{
+			public StarredTopology(params IEssidDetails[] starred) { ItsStarredNetworks = starred.ToList(); }
+			public List<IEssidDetails> ItsStarredNetworks { get; }
+			public bool ItsSiteLockedFlag => false;
+			public ConcurrentDictionary<int, IAccessPointDetails> ItsAccessPointCollection { get; } = new ConcurrentDictionary<int, IAccessPointDetails>();
+			public IEnumerable<IApRadioDetails> GetStarredRadios() => Enumerable.Empty<IApRadioDetails>();
+			public void InitializeFromRampart(ConcurrentDictionary<int, IAccessPointDetails> accessPointCollection) { }
+			public void InitializeWithSsidList(List<string> ssidList) { }
+			public void LockSiteSelection() { }
+			public void UnlockSiteSelection() { }
+			public void SetAllowedBssidsFilter(HashSet<string> allowedBssids) { }
+			public bool TryAddBssidInSiteTopology(IBssidDetails bssidDetails) => false;
 		}
 
 		private sealed class NoProxy : IProxyConfigurationService
