@@ -5,12 +5,14 @@ using RalnoVan.Infrastructure.Properties;
 
 namespace RalnoVan.Winssider.Services
 {
+    using Settings = RalnoVan.Infrastructure.Properties.Settings;
+
     /// <summary>
     /// Exported only under the interface, so importers must ask for IAppSettingsAccessor rather
     /// than this class.
     /// </summary>
     [Export(typeof(IAppSettingsAccessor))]
-    public class SettingsAccessor : IAppSettingsAccessor, IDisposable
+    public partial class SettingsAccessor : IAppSettingsAccessor, IDisposable
     {
         /// <summary>
         /// Holds no resources of its own; the application settings object is static and outlives

@@ -3,6 +3,7 @@ using System.Reflection;
 using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Infrastructure.Windows.Services;
 using RalnoVan.Inssider.Resources;
+using RalnoVan.LicenseModule;
 
 namespace RalnoVan.Winssider.Services
 {
@@ -36,6 +37,17 @@ namespace RalnoVan.Winssider.Services
             Container.ComposeExportedValue<IModuleLoader>(new ModuleLoader(SupportedModulesGuids));
             ComposeAnalyticsKeys();
             ComposeLoggers();
+            ComposeLicenseRegistryPaths();
+        }
+
+        /// <summary>
+        /// The registry paths the licence deactivation clears (056 DeactivationWindowViewModel). The program's code holds
+        /// no path of its own for them, so each is an opaque key: its own name.
+        /// </summary>
+        private void ComposeLicenseRegistryPaths()
+        {
+            Container.ComposeExportedValue(LicenseMagicStrings.STORED_LICENSE_REGISTRY_PATH, LicenseMagicStrings.STORED_LICENSE_REGISTRY_PATH);
+            Container.ComposeExportedValue(LicenseMagicStrings.ENTERPRISE_REGISTRY_PATH_KEY, LicenseMagicStrings.ENTERPRISE_REGISTRY_PATH_KEY);
         }
 
         /// <summary>
