@@ -5,6 +5,7 @@ namespace RalnoVan.Inssider.Services
     using System;
     using System.Collections.Generic;
     using System.ComponentModel.Composition;
+    using System.Linq;
 
     using RalnoVan.Inssider.Interfaces;
     using RalnoVan.Inssider.Events;
@@ -22,18 +23,18 @@ namespace RalnoVan.Inssider.Services
         internal IEnumerable<IMenuLoaderService> menuLoaders = default;
         public virtual void OnImportsSatisfied()
         {
-            // The descending comparer makes Values yield the highest priority first, e.g.
+            // The descending comparer makes the ordering yield the highest priority first, e.g.
             // priorities 1, 10, 5 run as 10, 5, 1.
-            SortedDictionary<int, IMenuLoaderService> orderedLoaders = new SortedDictionary<int, IMenuLoaderService>(new DescendingComparer());
+            List<IMenuLoaderService> orderedLoaders = new List<IMenuLoaderService>();
             List<IMenuLoaderService> unorderedLoaders = new List<IMenuLoaderService>();
 
             foreach (var loader in menuLoaders)
             {
                 if (loader.ItsTopLevelPreferredPosition > 0)
                 {
-                    // Two loaders with the same positive priority throw an ArgumentException here,
-                    // because SortedDictionary keys must be unique.
-                    orderedLoaders.Add(loader.ItsTopLevelPreferredPosition, loader);
+                    // A preferred position may be shared (049's View and File are both at 2): loaders
+                    // of one position keep the order in which menuLoaders enumerates them.
+                    orderedLoaders.Add(loader);
                 }
                 else
                 {
@@ -43,7 +44,7 @@ namespace RalnoVan.Inssider.Services
                 }
             }
 
-            foreach (var orderedLoader in orderedLoaders.Values)
+            foreach (var orderedLoader in orderedLoaders.OrderBy(loader => loader.ItsTopLevelPreferredPosition, new DescendingComparer()))
             {
                 orderedLoader.Load();
             }

@@ -14,6 +14,7 @@ using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.Inssider.Windows.Services;
 using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.InssiderPro;
+using RalnoVan.Tests.Programs;
 using RalnoVan.Provisioning.Windows.Services;
 using RalnoVan.UnilyticsLogger.Services;
 using RalnoVan.Inssider.Windows.Services.Menu;
@@ -151,6 +152,33 @@ namespace RalnoVan.Tests.Inssider
 
 			Assert.Equal(1, requests);
 			Assert.Contains(Menus.ItsMenuFactory.HelpMenuItem.ItsChildren, item => item.ItsDisplayText == "About");
+		}
+
+		/// <summary>
+		/// The program's menus loaded together, as 049 ModuleDefinition's InssiderMenuService loads them over
+		/// ProBootstrapper's catalogs (the exe, then the library, as far as Mono reads them) with the aggregator and the
+		/// user it composes: View and File share position 2, and both load. The program's pcap reader (028) is not built
+		/// yet, so the capture the View menu imports is handed in.
+		/// </summary>
+		[Fact]
+		public void TheProgramsMenuServiceLoadsViewAndFileTogether()
+		{
+			var catalog = new AggregateCatalog();
+			catalog.AddAssemblyOnce(typeof(ProAppInfo).Assembly);
+			catalog.AddAssemblyOnce(typeof(Bootstrapper).Assembly);
+			ProgramStart.AvoidWpf(catalog);
+			using (var program = new CompositionContainer(catalog))
+			{
+				program.ComposeExportedValue(events);
+				program.ComposeExportedValue(new User());
+				program.ComposeExportedValue<IPcapReaderService>(new NinetySecondCapture());
+
+				program.GetExportedValue<InssiderMenuService>();
+
+				IMenuService menus = program.GetExportedValue<IMenuService>();
+				Assert.Contains(menus.ItsMenuFactory.FileMenuItem.ItsChildren, item => item.ItsDisplayText == "Clear Data");
+				Assert.Contains(menus.ViewMenuItem.ItsChildren, item => item.ItsDisplayText == "Dark");
+			}
 		}
 
 		private sealed class Window : ISweepDataWindowService
