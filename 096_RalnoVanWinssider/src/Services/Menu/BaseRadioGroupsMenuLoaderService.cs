@@ -16,7 +16,7 @@ namespace RalnoVan.Winssider.Services.Menu
     /// Office subclass is.
     /// </summary>
     [Export(typeof(BaseRadioGroupsMenuLoaderService))]
-    public class BaseRadioGroupsMenuLoaderService : IMenuLoaderService
+    public partial class BaseRadioGroupsMenuLoaderService : IMenuLoaderService
     {
         [Import]
         private NetworkDataGroupFilterService _itsNetworkDataGroupFilterService;

@@ -14,7 +14,7 @@ namespace RalnoVan.Winssider.Services.Menu
 	/// </summary>
 	[Export(typeof(IMenuLoaderService))]
 	[Export(typeof(FeedbackMenuLoaderService))]
-	public class FeedbackMenuLoaderService : IMenuLoaderService
+	public partial class FeedbackMenuLoaderService : IMenuLoaderService
 	{
 		#region Fields
 

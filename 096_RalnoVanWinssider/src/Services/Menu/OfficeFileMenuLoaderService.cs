@@ -16,7 +16,7 @@ namespace RalnoVan.Winssider.Services.Menu
     /// </summary>
     [Export(typeof(OfficeFileMenuLoaderService))]
     [Export(typeof(IMenuLoaderService))]
-    public class OfficeFileMenuLoaderService : IMenuLoaderService
+    public partial class OfficeFileMenuLoaderService : IMenuLoaderService
     {
         [Import]
         private IMenuService _itsMenuService;

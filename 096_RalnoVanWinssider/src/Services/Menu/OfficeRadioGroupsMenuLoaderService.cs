@@ -19,7 +19,7 @@ namespace RalnoVan.Winssider.Services.Menu
     /// </summary>
     [Export(typeof(IMenuLoaderService))]
     [Export(typeof(OfficeRadioGroupsMenuLoaderService))]
-    public class OfficeRadioGroupsMenuLoaderService : BaseRadioGroupsMenuLoaderService
+    public partial class OfficeRadioGroupsMenuLoaderService : BaseRadioGroupsMenuLoaderService
     {
         private MGMenuItem _itsGroupByVendorMenuItem;
         private MGMenuItem _itsGroupByAdHocMenuItem;

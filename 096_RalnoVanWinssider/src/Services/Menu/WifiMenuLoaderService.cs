@@ -1,8 +1,6 @@
 using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure;
-using RalnoVan.Infrastructure.Attributes;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Serializers;
 using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Services;
@@ -16,7 +14,7 @@ namespace RalnoVan.Winssider.Services.Menu
 {
     [Export(typeof(WifiMenuLoaderService))]
     [Export(typeof(IMenuLoaderService))]
-    internal sealed class WifiMenuLoaderService: IMenuLoaderService
+    internal sealed partial class WifiMenuLoaderService: IMenuLoaderService
     {
         private readonly IEventAggregator _eventAggregator;
 
