@@ -10,6 +10,8 @@ using Microsoft.Practices.Prism.Modularity;
 using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Infrastructure.Windows.Services;
 using RalnoVan.Inssider.Resources;
+using RalnoVan.License.Windows.ViewModels;
+using RalnoVan.LicenseModule;
 using RalnoVan.LicenseModule.Interfaces;
 using RalnoVan.LicenseModule.Models;
 using RalnoVan.LicenseModule.Services;
@@ -24,10 +26,12 @@ namespace RalnoVan.Tests.Programs
 	/// ModuleDefinition.Initialize runs on the licence service that container gives. The licence host stand-in finds no
 	/// activation. The bootstrappers themselves cannot be made under Mono (041 Bootstrapper's exit handler names a WPF
 	/// type), so EditionStart takes their steps: the program's own assemblies as WinssiderBootstrapper and 041 add them,
-	/// the aggregator of BaseBootstrapper.CreateContainer, the module loader and ComposeLoggers' file names of the
-	/// edition's ConfigureContainer, and 041's BootDependencies; it composes nothing else. WPF does not run here, so it
-	/// leaves out what Mono cannot load (ProgramStart): the shell, the modules (their loggers and composers are WPF) and
-	/// the registration window's handler, whose window-less half stands in for it.
+	/// the aggregator of BaseBootstrapper.CreateContainer, the module loader, ComposeLoggers' file names and
+	/// ComposeLicenseRegistryPaths' keys of the edition's ConfigureContainer, and 041's BootDependencies; it composes
+	/// nothing else. WPF does not run here, so it leaves out what Mono cannot load (ProgramStart): the shell, the modules
+	/// (their loggers and composers are WPF) and the program's registration handler, 056 WindowsLicenseRegistrationHandler,
+	/// whose field of its registration window (056 RegistrationWindow, a WPF Window) Mono cannot load; a window-less
+	/// handler on the same base and with the same constructor imports stands in for it.
 	/// </summary>
 	[Collection("Program start")]
 	public class WinssiderLicenceGateTests
@@ -144,6 +148,8 @@ namespace RalnoVan.Tests.Programs
 				Container.ComposeExportedValue<IModuleLoader>(new ModuleLoader(_guids));
 				Container.ComposeExportedValue(ExceptionLogger.LOG_FILENAME_KEY, InssiderMagicStrings.EXCEPTION_LOG_FILE_NAME_PREFIX);
 				Container.ComposeExportedValue(TraceTextFileLoggerHandler.TRACE_LOG_FILENAME_KEY, InssiderMagicStrings.TRACE_LOG_FILE_NAME_PREFIX);
+				Container.ComposeExportedValue(LicenseMagicStrings.STORED_LICENSE_REGISTRY_PATH, LicenseMagicStrings.STORED_LICENSE_REGISTRY_PATH);
+				Container.ComposeExportedValue(LicenseMagicStrings.ENTERPRISE_REGISTRY_PATH_KEY, LicenseMagicStrings.ENTERPRISE_REGISTRY_PATH_KEY);
 			}
 
 			protected override DependencyObject CreateShell() => null;
@@ -154,14 +160,17 @@ namespace RalnoVan.Tests.Programs
 		}
 
 		/// <summary>
-		/// The registration handler with its registration window left out (WPF does not run here); a test may
-		/// hand it the licence it has cached, else it asks the licence service.
+		/// The registration handler with its registration window left out (WPF does not run here), made from what
+		/// WindowsLicenseRegistrationHandler's constructor imports; a test may hand it the licence it has cached, else it
+		/// asks the licence service.
 		/// </summary>
 		[Export(typeof(BaseRegistrationHandler))]
 		public sealed class GateRegistrationHandler : BaseRegistrationHandler
 		{
 			[ImportingConstructor]
-			public GateRegistrationHandler(IEventAggregator ea, IAppSettingsAccessor sa, ILicenseService ls, RalnoVanLicenseActivator activator)
+			public GateRegistrationHandler(IEventAggregator ea, IAppSettingsAccessor sa, ILicenseService ls,
+				DeactivationWindowViewModel dwvm, ProxySettingsWindowViewModel pswvm, RalnoVan.Infrastructure.Interfaces.IRegistryIO registryIO,
+				RalnoVanLicenseActivator activator)
 				: base(ea, sa, ls, activator)
 			{
 			}
