@@ -43,6 +43,18 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
         }
 
         private SegmentedControlBinder binder;
+
+        /// <summary>
+        /// The nib's segmented control follows the view model's group type index, and a segment
+        /// the user picks sets it.
+        /// </summary>
+        public override void AwakeFromNib()
+        {
+            base.AwakeFromNib();
+            binder = new SegmentedControlBinder(GroupTypeSegmentedControl, ItsViewModel);
+            binder.BindSelectedSegment(ItsViewModel.GetPropertyName(() => ItsViewModel.ItsSelectedGroupTypeIndex));
+        }
+
         /// <summary>
         /// Releases the segmented control binder together with the controller when disposing is
         /// true.
@@ -51,8 +63,7 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
         {
             if (disposing)
             {
-                // Nothing makes a binder for the segmented control, so there may be none to release.
-                binder?.Dispose();
+                binder.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -16,6 +16,12 @@ namespace RalnoVan.Inssider.Models
 
         #endregion
 
+        public GroupTypeSelectionInfo(GroupType groupType, GroupTypeSelectionSourceType selectionSourceType)
+        {
+            ItsGroupType = groupType;
+            ItsSelectionSourceType = selectionSourceType;
+        }
+
         /// <summary>
         /// Both properties have private setters, so a selection and its source cannot be changed
         /// after construction from outside the class.

@@ -2,10 +2,13 @@ extern alias Mac;
 using System;
 using System.ComponentModel.Composition;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using AppKit;
 using Foundation;
+using Mac::Macssider.Controllers;
 using Mac::RalnoVan.Inssider.Mac.Services;
+using Mac::RalnoVan.NetworksPresenter.Mac.UI;
 using Mac::RalnoVan.NetworksPresenter.Mac.ViewModels;
 using Mac::RalnoVan.Infrastructure.Events;
 using Mac::RalnoVan.WiFi.Enums;
@@ -20,7 +23,9 @@ namespace RalnoVan.Tests.Mac
 	/// <summary>
 	/// The Mac group table (005 GroupTableViewModel) in the Macssider program's container (its AppBootstrapper,
 	/// behind the licence check): networks handed to the program's access point store reach it through 083's
-	/// NetworkDataProvider.
+	/// NetworkDataProvider, grouped as the user picks on the group type selector (005 GroupTypeSelectorViewController,
+	/// its segmented control bound to GroupTypeSelectorViewModel, whose choice 042's SelectedGroupTypeSynchronizer
+	/// announces).
 	/// </summary>
 	[Collection(MacPrograms.Collection)]
 	public class GroupTableTests : IDisposable
@@ -43,9 +48,22 @@ namespace RalnoVan.Tests.Mac
 		{
 			var parts = new Parts();
 			_macssider.Satisfy(parts);
-			// The user has picked grouping by network name (ESSID) before the table opens.
-			parts.Networks.ItsSelectedGroupType = GroupType.Essid;
 			var table = parts.Table;
+			// The selectors' views are placed as the UI composer places each region view (loading a nib binds its
+			// segmented control); the user picks grouping by network name (ESSID), the second segment of the
+			// program's own selector.
+			foreach (var each in parts.Selectors)
+			{
+				Assert.NotNull(each.View);
+			}
+			var selector = parts.Selectors.OfType<OfficeGroupTypeSelectorViewController>().Single();
+			var segments = (NSSegmentedControl)typeof(GroupTypeSelectorViewController)
+				.GetProperty("GroupTypeSegmentedControl", BindingFlags.Instance | BindingFlags.NonPublic)
+				.GetValue(selector);
+			Assert.Equal((int)GroupType.Radio, (int)segments.SelectedSegment);
+			segments.SelectedSegment = 1;
+			segments.PerformClick(segments);
+			Assert.Equal(GroupType.Essid, parts.Networks.ItsSelectedGroupType);
 			var tableView = new NSTableView { Source = table };
 			var updated = new ManualResetEventSlim();
 			table.DataSourceUpdatedEvent += (s, e) => updated.Set();
@@ -87,6 +105,7 @@ namespace RalnoVan.Tests.Mac
 		private sealed class Parts
 		{
 			[Import] public GroupTableViewModel Table;
+			[ImportMany] public GroupTypeSelectorViewController[] Selectors;
 			[Import] public NetworkDataProvider Networks;
 			[Import] public IEventAggregator Events;
 		}
