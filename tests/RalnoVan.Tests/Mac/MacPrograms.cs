@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using AppKit;
 using Foundation;
 using Mac::RalnoVan.Infrastructure.Events;
 using Mac::RalnoVan.Inssider.Mac.Services;
@@ -59,6 +60,16 @@ namespace RalnoVan.Tests.Mac
 				BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, arguments, null);
 			started.Run();
 			return started;
+		}
+
+		/// <summary>
+		/// The menu bar of the main bundle's main nib, which NSApplication.Main gives the running program (the
+		/// stand-in's nib loader is internal to it).
+		/// </summary>
+		public static NSMenu MainMenu()
+		{
+			return (NSMenu)typeof(NSApplication).Assembly.GetType("AppKit.NibLoader")
+				.GetMethod("LoadMainMenu").Invoke(null, new object[] { NSBundle.MainBundle });
 		}
 
 		/// <summary>A network as a scan reports it, on a 2.4 GHz channel.</summary>

@@ -1,4 +1,9 @@
 extern alias Mac;
+using System.ComponentModel.Composition;
+using AppKit;
+using Foundation;
+using Mac::RalnoVan.Inssider.Mac.Controllers;
+using Mac::RalnoVan.InssiderPlus.Mac;
 using Mac::RalnoVan.Provisioning.Mac.Services;
 using Mac::RalnoVan.Provisioning.Models;
 using Mac::RalnoVan.Provisioning.Services;
@@ -9,8 +14,10 @@ namespace RalnoVan.Tests.Mac
 	/// <summary>
 	/// The Plus program's start (023 AppDelegate.WillFinishLaunching): the user comes from the token
 	/// its MacPlusTokenRepository holds; with none stored the user is a guest, so the start takes the
-	/// sign-in path (AuthenticationBootstrapper and AuthWindow) instead of the main window.
+	/// sign-in path (AuthenticationBootstrapper and AuthWindow) instead of the main window. Signed in, its
+	/// container (MacAppBootstrapper, made as AuthenticatedUser) gives the AppDelegate the program's module.
 	/// </summary>
+	[Collection(MacPrograms.Collection)]
 	public class PlusStartTests
 	{
 		static AuthenticationService<User> StartsAuthenticationService()
@@ -44,6 +51,42 @@ namespace RalnoVan.Tests.Mac
 			{
 				repository.DeleteToken();
 			}
+		}
+
+		[Fact]
+		public void SignedInTheOfficeModuleLaysOutTheWindowAndTheRefusedLicenceEndsTheProgram()
+		{
+			NSApplication application = NSApplication.SharedApplication;
+			NSMenu menuBar = application.MainMenu;
+			try
+			{
+				using (var plus = MacPrograms.Start("RalnoVan.InssiderPlus.Mac", "RalnoVan.InssiderPlus.Mac.AuthenticatedUser",
+					MacPrograms.Folder("RalnoVan.InssiderPlus.Mac"), new User()))
+				{
+					application.MainMenu = MacPrograms.MainMenu();
+					var start = new SignedInStart();
+
+					// As the AppDelegate's SuccessfulLogin satisfies itself: its module definition composes the UI
+					// (OfficeUIComposer, which starts the group table synchronizer), then verifies the licence.
+					plus.Satisfy(start);
+
+					Assert.Equal(212, (double)start.MainWindow.ItsGroupSelectorRegionWidthConstraint.Constant);
+					// The licence service offers registration, and the licence host refuses, so it ends the program.
+					Assert.NotNull(application.MainMenu.ItemAt(0).Submenu.ItemWithTitle("Register..."));
+					Assert.True(application.Terminated);
+				}
+			}
+			finally
+			{
+				application.MainMenu = menuBar;
+				NSBundle.SetMainBundlePath(null);
+			}
+		}
+
+		private sealed class SignedInStart
+		{
+			[Import] public OfficeModuleDefinition Module;
+			[Import] public MainWindowController MainWindow;
 		}
 	}
 }
