@@ -12,6 +12,7 @@ using RalnoVan.SweepDeviceSqlStore.Services;
 using RalnoVan.Tonic.Common.Events;
 using RalnoVan.Tonic.Common.Models;
 using RalnoVan.Tonic.Common.Resources;
+using RalnoVan.Tests.Spectrum;
 using Xunit;
 
 namespace RalnoVan.Tests.Inssider
@@ -20,8 +21,10 @@ namespace RalnoVan.Tests.Inssider
 	/// .tonic open: the MEF-composed ZipFileHandlerService unpacks the archive's .wsx and .gps and asks for
 	/// them to be parsed through CaptureFileParseRequestEvent.
 	/// </summary>
+	[Collection(RecordingFolder.Collection)]
 	public sealed class TonicFileTests : IDisposable
 	{
+		private readonly RecordingFolder _recordingFolder = new RecordingFolder();
 		private readonly string _folder = Path.Combine(Path.GetTempPath(), "tonic-" + Guid.NewGuid().ToString("N"));
 
 		public TonicFileTests()
@@ -32,6 +35,7 @@ namespace RalnoVan.Tests.Inssider
 		public void Dispose()
 		{
 			Directory.Delete(_folder, true);
+			_recordingFolder.Dispose();
 		}
 
 		[Fact]

@@ -15,6 +15,7 @@ using Mac::RalnoVan.Tonic.Common.Enums;
 using Mac::RalnoVan.Tonic.Common.Interfaces;
 using Mac::RalnoVan.Tonic.Common.Models;
 using Mac::RalnoVan.WiSpy.Enums;
+using RalnoVan.Tests.Spectrum;
 using Xunit;
 using ChannelBand = Mac::RalnoVan.WiFi.Core.Enums.ChannelBand;
 using ISessionInfo = Mac::RalnoVan.Tonic.Common.Interfaces.ISessionInfo;
@@ -35,6 +36,7 @@ namespace RalnoVan.Tests.Mac
 		private readonly bool _homeExisted;
 		private readonly bool _templateCopyExisted;
 		private readonly BaseBootstrapper _macssider;
+		private readonly RecordingFolder _recordingFolder = new RecordingFolder();
 
 		public WsxExportTests()
 		{
@@ -54,6 +56,7 @@ namespace RalnoVan.Tests.Mac
 		{
 			NSSavePanel.ChosenPath = null;
 			_macssider.Dispose();
+			_recordingFolder.Dispose();
 			NSBundle.SetMainBundlePath(null);
 			Directory.Delete(_dir, true);
 			if (!_homeExisted)

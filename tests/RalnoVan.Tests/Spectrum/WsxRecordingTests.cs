@@ -21,8 +21,10 @@ namespace RalnoVan.Tests.Spectrum
 	/// Record and reload: the MEF-composed WsxDataModel over the SweepDeviceSQLiteStore writes a
 	/// session to a SQLite recording and a second composition loads the same sweeps back from it.
 	/// </summary>
+	[Collection(RecordingFolder.Collection)]
 	public sealed class WsxRecordingTests : IDisposable
 	{
+		private readonly RecordingFolder _recordingFolder = new RecordingFolder();
 		private readonly string _folder = Path.Combine(Path.GetTempPath(), "wsx-" + Guid.NewGuid().ToString("N"));
 		private readonly List<CompositionContainer> _containers = new List<CompositionContainer>();
 
@@ -36,6 +38,7 @@ namespace RalnoVan.Tests.Spectrum
 			foreach (var container in _containers)
 				container.Dispose();
 			Directory.Delete(_folder, true);
+			_recordingFolder.Dispose();
 		}
 
 		private IWsxDataModel ComposeModel()
