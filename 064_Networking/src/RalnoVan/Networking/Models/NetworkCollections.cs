@@ -9,6 +9,7 @@ using RalnoVan.Networking.Interfaces;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
+using RalnoVan.WiFi.Interfaces;
 using RalnoVan.UnilyticsLogger.Interfaces;
 
 namespace RalnoVan.Networking.Models
