@@ -15,6 +15,9 @@ class FileMenuLoaderService : IMenuLoaderService
     [Import]
     RalnoVan.InssiderPlus.Mac.Menu.ClearDataMenuLoader clearDataMenuLoader;
 
+    [Import]
+    RalnoVan.InssiderPlus.Mac.Menu.RecordingMenuLoader recordingMenuLoader;
+
 	#region IMenuBar implementation
 
 	public void Load()
@@ -23,6 +26,7 @@ class FileMenuLoaderService : IMenuLoaderService
 		NSMenu file = new NSMenu("File");
 
 	    clearDataMenuLoader.Load(file);
+	    recordingMenuLoader.Load(file);
 
 		fileMenu.Submenu = file;
 		// Inserted at position 1 so the WindowsMenu can use the built-in MainMenu function AddToWindowsMenu:

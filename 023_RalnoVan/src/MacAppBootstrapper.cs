@@ -19,6 +19,8 @@ using Foundation;
 using System.Reflection;
 using System.IO;
 using CoreGraphics;
+using RalnoVan.DataStoreConnection;
+using RalnoVan.Model.Interface;
 
 internal class MacAppBootstrapper : BaseBootstrapper
 {
@@ -46,6 +48,8 @@ internal class MacAppBootstrapper : BaseBootstrapper
         // import it.
         AttributedModelServices.ComposeExportedValue<IAppInfoBase>(_container, appInfo);
         AttributedModelServices.ComposeExportedValue<AppInfoProvider>(_container, appInfo);
+        // The recording File > Recording > Stop and Save... writes goes to its SQLite file through one connection.
+        AttributedModelServices.ComposeExportedValue<IDataStoreConnection>(_container, new SqliteConnection());
         base.ConfigureContainer();
 
         // These services exist only after base.ConfigureContainer has run.

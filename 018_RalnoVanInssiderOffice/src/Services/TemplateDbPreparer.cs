@@ -1,11 +1,8 @@
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.ExtensionMethods;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Inssider.Office.Events;
 using RalnoVan.Inssider.Office.Interfaces;
-using RalnoVan.Inssider.Office.Properties;
-using RalnoVan.WSXStorage.Configs;
-using RalnoVan.WSXStorage.Interfaces;
+using RalnoVan.Inssider.Interfaces;
 using System.ComponentModel.Composition;
 using System.IO;
 
@@ -17,7 +14,7 @@ namespace RalnoVan.Inssider.Office.Services
     /// Exported only through its interface, so importers must ask for ITemplateDbPreparer.
     /// </summary>
     [Export(typeof(ITemplateDbPreparer))]
-    public class TemplateDbPreparer : ITemplateDbPreparer
+    public partial class TemplateDbPreparer : ITemplateDbPreparer
     {
     }
 }

@@ -1,14 +1,12 @@
 using System.ComponentModel.Composition;
-using System.Windows;
 using RalnoVan.Infrastructure.Enums;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.ExtensionMethods;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Inssider.Office.Events;
 using RalnoVan.Inssider.Office.Interfaces;
-using RalnoVan.Inssider.Office.Properties;
 using RalnoVan.UnilyticsLogger.Interfaces;
+using IWSXConfigurator = RalnoVan.Inssider.Interfaces.IWSXConfigurator;
 
 namespace RalnoVan.Inssider.Office.ViewModels
 {
@@ -18,7 +16,7 @@ namespace RalnoVan.Inssider.Office.ViewModels
     /// </summary>
     [Export]
     [Export(typeof(IAppDataCollector))]
-    public class WSXRecordingMenuViewModel : NotificationObject, IAppDataCollector
+    public partial class WSXRecordingMenuViewModel : NotificationObject, IAppDataCollector
     {
         /// <summary>
         /// Counter names for the collected usage data; renaming one changes the key reported for

@@ -1,4 +1,5 @@
 using RalnoVan.Inssider.ViewModels;
+using RalnoVan.Inssider.Office.ViewModels;
 using AppKit;
 using System;
 using RalnoVan.Infrastructure.Mac;
