@@ -2,7 +2,7 @@ using RalnoVan.WiFi.Core.Models;
 
 namespace RalnoVan.Capture.PcapReader.Models
 {
-    public class CyrobexAdapterInfo : BaseAdapterInfo
+    public partial class CyrobexAdapterInfo : BaseAdapterInfo
     {
         #region Constructors
 

@@ -15,6 +15,15 @@ public static class UnilyticsLoggerExtensions
     }
 
     /// <summary>
+    /// The name the capture backend sends an event under (027 AdapterRankProviderService's unknown adapters).
+    /// </summary>
+    public static Task SendMessage(this IUnilyticsLogger logger, string eventType,
+        Dictionary<string, string> eventProperties, Dictionary<string, string> userProperties)
+    {
+        return logger.LogAsync(eventType, eventProperties, userProperties);
+    }
+
+    /// <summary>
     /// Sends attributes of the user as an event under the given label: the user properties go
     /// with the event's own user properties, over the session's.
     /// </summary>

@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using RalnoVan.Capture.Backend.Interfaces;
+using RalnoVan.Capture.Backend.Models;
 using RalnoVan.Capture.Backend.Services;
 using RalnoVan.Capture.PcapReader.Services;
 using RalnoVan.Infrastructure.Events;
@@ -8,6 +12,7 @@ using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
+using RalnoVan.UnilyticsLogger.Interfaces;
 using Xunit;
 
 namespace RalnoVan.Tests.Capture
@@ -134,6 +139,42 @@ namespace RalnoVan.Tests.Capture
         private static PacketMetaData Frame(byte[] frame, DateTime time, int rssi)
         {
             return new PacketMetaData { Payload = frame, PacketLength = frame.Length, Timestamp = time, Rssi = rssi, ChannelNumber = 6 };
+        }
+
+        [Fact]
+        public void KnownAdaptersRankByPrecedenceAndAnUnknownOneIsReportedAndRanksLast()
+        {
+            var logger = new RecordingLogger();
+            var container = new CompositionContainer(new TypeCatalog(typeof(AdapterRankProviderService)));
+            container.ComposeExportedValue<IUnilyticsLogger>(logger);
+            var ranks = container.GetExportedValue<IAdapterRankProviderService>();
+
+            Assert.Equal(0, ranks.GetAdapterRankBasedOnName("ASUS USB-AX56"));
+            Assert.Equal(10, ranks.GetAdapterRankBasedOnName(" "));
+            Assert.Empty(logger.Events);
+            Assert.Equal(10, ranks.GetAdapterRankBasedOnName("Some Adapter"));
+            Assert.Equal("Unknown Adapter", Assert.Single(logger.Events));
+        }
+
+        [Fact]
+        public void AnAdapterSweepsItsHighPriorityChannelsEighteenTimesBeforeEachNormalOne()
+        {
+            Channel a = new Channel(1, ChannelBand.TwoPointFourGHz), b = new Channel(6, ChannelBand.TwoPointFourGHz), c = new Channel(11, ChannelBand.TwoPointFourGHz);
+            var configuration = new AdapterCaptureConfiguration(new List<Channel> { a, b, c }, ChannelSweepState.Channel_Hopping, new List<Channel> { a, b });
+
+            var picks = Enumerable.Range(0, 38).Select(i => configuration.GetNextChannel()).ToList();
+
+            Assert.Equal(Enumerable.Repeat(new[] { a, b }, 18).SelectMany(p => p).Concat(new[] { c, a }), picks);
+            Assert.Equal(1, configuration.ItsScanCycleCount);
+            Assert.Equal(ChannelSweepState.Channel_Locking, new AdapterCaptureConfiguration(new List<Channel> { a }, ChannelSweepState.Channel_Hopping).ItsChannelSweepState);
+        }
+
+        private class RecordingLogger : IUnilyticsLogger
+        {
+            public readonly List<string> Events = new List<string>();
+            public System.Threading.Tasks.Task LogAsync(string eventType, Dictionary<string, string> eventProperties = null, Dictionary<string, string> userProperties = null) { Events.Add(eventType); return System.Threading.Tasks.Task.FromResult(0); }
+            public void Use(IUnilyticsLoggerClient client, Dictionary<string, string> extraSessionData = null) { }
+            public System.Threading.Tasks.Task<bool> LogAppStoppedAsync(bool withError, IEnumerable<IAppDataCollector> collectors = null) { return System.Threading.Tasks.Task.FromResult(false); }
         }
     }
 }
