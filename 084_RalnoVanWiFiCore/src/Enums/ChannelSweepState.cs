@@ -2,7 +2,7 @@ namespace RalnoVan.WiFi.Core.Enums
 {
     /// <summary>
     /// What a capture adapter's row on the channel time graph shows besides a channel number:
-    /// no channel, or a band it sweeps. The band values lie past every channel number, so a row
+    /// no channel, a band it sweeps, or locked on one channel. The band values lie past every channel number, so a row
     /// holding a channel number is told apart from them.
     /// </summary>
     public enum ChannelSweepState
@@ -18,6 +18,10 @@ namespace RalnoVan.WiFi.Core.Enums
         Unii6 = 1007,
         Unii7 = 1008,
         Unii8 = 1009,
-        Sweeping = 1010
+        Sweeping = 1010,
+        Channel_Locking = 1011,
+
+        // The capture configuration's name for an adapter hopping over its channels.
+        Channel_Hopping = Sweeping
     }
 }
