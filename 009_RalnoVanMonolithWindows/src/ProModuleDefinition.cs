@@ -3,7 +3,7 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Infrastructure.Windows.Services;
 using RalnoVan.Monolith.Windows.Services;
-using RalnoVan.Tonic.SweepDevice.Interfaces;
+using RalnoVan.Inssider.Interfaces;
 using RalnoVan.WiFi.Core.Interfaces;
 using Microsoft.Practices.Prism.Modularity;
 
@@ -14,7 +14,7 @@ namespace RalnoVan.Monolith.Windows
     /// Glues everything together for the product.
     /// </summary>
     [RalnoVanModule(typeof(ProModuleDefinition), Guid = "D1C761B6-96F0-4829-9FAC-B89B79E1267A")]
-    internal sealed class ProModuleDefinition : IModule
+    internal sealed partial class ProModuleDefinition : IModule
     {
         /// <summary>
         /// A unique id for the module

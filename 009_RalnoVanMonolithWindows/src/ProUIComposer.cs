@@ -6,7 +6,6 @@ using RalnoVan.Inssider.Windows.Views;
 using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.NetworksPresenter.Windows.Helpers;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Exceptions;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Windows.Interfaces;
 using RalnoVan.Infrastructure.Windows.MenuManager;
@@ -28,30 +27,25 @@ using RalnoVan.WiFiAnalytics.Services;
 using Microsoft.Practices.Prism.Regions;
 using System.ComponentModel.Composition;
 using System.Windows;
-using RalnoVan.Inssider.Windows.SettingsManagement;
 using RalnoVan.Networking;
 using RalnoVan.Provisioning;
 using RalnoVan.Provisioning.Services;
 using RalnoVan.Monolith.Windows.Resources;
-using RalnoVan.Tonic.Common.Extensions;
 using RalnoVan.Tonic.Common;
 using RalnoVan.Cloud;
 using RalnoVan.Infrastructure.Windows;
 using Microsoft.VisualBasic;
 using RalnoVan.Cloud.Models;
-using RalnoVan.Networking.MagpieNet;
 using RalnoVan.Infrastructure.Utils;
 using RalnoVan.Infrastructure;
 using RalnoVan.WiPry;
 using RalnoVan.WiPry.Enums;
-using RalnoVan.Monolith.Services.Web.Responses;
-using RalnoVan.Inssider.Services.Models;
 using RalnoVan.Tonic.Common.Enums;
 
 namespace RalnoVan.Monolith.Windows
 {
     [Export]
-    public class ProUIComposer : IPartImportsSatisfiedNotification
+    public partial class ProUIComposer : IPartImportsSatisfiedNotification
     {
         #region Fields
 
@@ -124,8 +118,10 @@ namespace RalnoVan.Monolith.Windows
         [Import]
         private CaptureNavigatorEventGraphView _captureNavigatorEventGraphView;
 
+#if CHANNEL_SPECTRUM_DATA_PROVIDER
         [Import]
         private ChannelSpectrumDataProvider _channelSpectrumDataProvider;
+#endif
 
         [Import]
         private NetworkAdapterStatusView _networkAdapterStatusView;
@@ -142,8 +138,10 @@ namespace RalnoVan.Monolith.Windows
         [Import]
         private BannerDetailsView _bannerDetailsView;
 
+#if BACKGROUND_WEB_SERVICE
         [Import]
         private BackgroundWebService _backgroundWebService;
+#endif
 
         [Import]
         private UserActionReporter _userActionReporter;

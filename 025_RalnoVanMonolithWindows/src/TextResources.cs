@@ -11,5 +11,7 @@ namespace RalnoVan.Monolith.Windows {
         public const string ITS_LOCALIZE_VS_SUCCESS = "Success";
         public const string ITS_LOCALIZE_WIDE_FILE_SAVED = "The capture file was saved.";
         public const string ITS_LOCALIZE_TM_OPEN_NOW = "Open now";
+        public const string ITS_LOCALIZE_WARNING = "Warning";
+        public const string ITS_LOCALIZE_TEMPORARY_FOLDER_BLOCKED = "Windows' controlled folder access keeps this program from saving its captures; allow it in Windows Security.";
     }
 }

@@ -5,6 +5,9 @@ namespace RalnoVan.Monolith.Windows.Enums
       InitializingScanners,
       NoAdapters,
       StartingScanning,
-      HasData
+      HasData,
+
+      // The state a capture restart resets to (LiveCaptureMenuItemService): the scanners start again.
+      None = InitializingScanners
    }
 }

@@ -3,13 +3,12 @@ using System.ComponentModel.Composition;
 using RalnoVan.Monolith.Windows.Magpie;
 using RalnoVan.Monolith.Windows.Resources;
 using RalnoVan.Provisioning;
-using RalnoVan.Collections.Generic.Extensions;
-using RalnoVan.Inssider.Windows.Menu;
+using RalnoVan.Services;
 
 namespace RalnoVan.Monolith.Windows.Magpie
 {
     [Export]
-    public class SoftwareUpdater
+    public partial class SoftwareUpdater
     {
         #region Fields
 

@@ -5,12 +5,11 @@ using System.Threading;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Monolith.Windows.Events;
 using RalnoVan.WiFiAnalytics.Events;
-using RalnoVan.UnilyticsLogger.LogPublisher;
 
 namespace RalnoVan.Monolith.Windows.Services
 {
     [Export]
-    public class MemoryMonitorService :IDisposable
+    public partial class MemoryMonitorService :IDisposable
     {
         #region Fields
         private double _lastMemorySizeBytes;

@@ -10,12 +10,11 @@ using RalnoVan.Inssider.Windows.Services;
 using RalnoVan.Tonic.Common;
 using RalnoVan.Tonic.Common.Services;
 using RalnoVan.Provisioning;
-using RalnoVan.Infrastructure.Exceptions;
 
 namespace RalnoVan.Monolith.Windows.Services
 {
    [Export(typeof(ITemporaryFolderAccessController))]
-   public class TemporaryFolderAccessController : ITemporaryFolderAccessController
+   public partial class TemporaryFolderAccessController : ITemporaryFolderAccessController
    {
       #region Constants
 

@@ -4,9 +4,7 @@ using System.Windows;
 using Microsoft.Practices.Prism.PubSubEvents;
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Exceptions;
 using RalnoVan.Infrastructure.Interfaces;
-using RalnoVan.Infrastructure.Messages;
 using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Infrastructure.Utils;
@@ -17,7 +15,7 @@ using RalnoVan.Provisioning.Events;
 namespace RalnoVan.Monolith.Windows.Services
 {
     [Export]
-    public class TonicMenuService : IPartImportsSatisfiedNotification
+    public partial class TonicMenuService : IPartImportsSatisfiedNotification
     {
         #region Menu Items
 

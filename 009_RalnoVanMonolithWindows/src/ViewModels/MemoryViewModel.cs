@@ -8,7 +8,7 @@ namespace RalnoVan.Monolith.Windows.ViewModels
 	/// MemoryView imports this through its ViewModel setter, which makes it the DataContext.
 	/// </summary>
 	[Export]
-	public class MemoryViewModel : NotificationObject
+	public partial class MemoryViewModel : NotificationObject
 	{
 		private readonly IEventAggregator _eventAggregator;
 		private double _currentMemory;

@@ -10,7 +10,7 @@ using RalnoVan.Tonic.Common.Enums;
 using RalnoVan.Inssider.Events;
 using RalnoVan.Tonic.Common.Interfaces;
 using RalnoVan.Tonic.Common.Events;
-using RalnoVan.Tonic.SweepDevice.Interfaces;
+using RalnoVan.Inssider.Interfaces;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFi.Core.Models;
 using RalnoVan.WiFiAnalytics.Interfaces;

@@ -5,7 +5,6 @@ using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.LicenseModule.Interfaces;
-using RalnoVan.Tonic.Common.Delegates;
 using RalnoVan.Tonic.Common.Enums;
 using RalnoVan.Tonic.Common.Events;
 using RalnoVan.Tonic.Common.Interfaces;
@@ -17,7 +16,7 @@ using System.Collections.Generic;
 
 namespace RalnoVan.Monolith.Windows.ViewModels {
     [Export]
-    public class AboutWindowViewModel : NotificationObject {
+    public partial class AboutWindowViewModel : NotificationObject {
         #region imports
         /// <summary>
         /// MEF imports into this private field; it is null until composition completes.

@@ -4,16 +4,12 @@ using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.LicenseModule.Interfaces;
-using RalnoVan.Tonic.Common.Delegates;
 using RalnoVan.Tonic.Common.Enums;
 using RalnoVan.Tonic.Common.Events;
 using RalnoVan.Tonic.Common.Interfaces;
 using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Tonic.Common.Interfaces;
 using Microsoft.Practices.Prism.Commands;
-using RalnoVan.Infrastructure.Windows.WindowsDialog;
-using RalnoVan.Infrastructure.Windows.Misc;
-using Ralnovan.Monolith.Windows.Services;
 using Ralnovan.Monolith.Windows.Views;
 
 namespace RalnoVan.Monolith.Windows.ViewModels {
@@ -22,7 +18,7 @@ namespace RalnoVan.Monolith.Windows.ViewModels {
     /// and other imports get one instance unless an importer asks for a non-shared one.
     /// </summary>
     [Export]
-    public class DeactivationWarningViewModel : NotificationObject {
+    public partial class DeactivationWarningViewModel : NotificationObject {
         private readonly IEventAggregator _eventAggregator;
         private readonly ApplicationInformationBase _applicationInformation;
         private readonly IAuthService _authService;

@@ -1,6 +1,7 @@
 using System.Windows.Input;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Monolith.Windows.Magpie;
+using RalnoVan.Services;
 using RalnoVan.Tonic.Common.Interfaces;
 
 namespace RalnoVan.Monolith.Windows.ViewModels {
@@ -8,7 +9,7 @@ namespace RalnoVan.Monolith.Windows.ViewModels {
     /// This class has no Export, so MEF never creates it; whoever shows the window must construct
     /// it.
     /// </summary>
-    public class MetaCareExpiredMessageWindowViewModel : NotificationObject {
+    public partial class MetaCareExpiredMessageWindowViewModel : NotificationObject {
         private readonly IPrincipal _principal;
         private readonly MagpieAnalyticsLogger _analyticsLogger;
         private ICommand _whatIsMetaCareCommand;

@@ -1,5 +1,4 @@
 using RalnoVan.Infrastructure.Windows.Bootup;
-using RalnoVan.Infrastructure.Windows.Misc;
 using RalnoVan.Monolith.Windows.ViewModels;
 using Microsoft.Practices.Prism.ViewModel;
 using System.ComponentModel.Composition;
@@ -10,6 +9,10 @@ namespace Ralnovan.Monolith.Windows.Views {
     /// Interaction logic for DeactivationWarningWindow.xaml
     /// </summary>
     public partial class DeactivationWarningView : Window {
+        public DeactivationWarningView() {
+            InitializeComponent();
+        }
+
 
         #region imports
         /// <summary>

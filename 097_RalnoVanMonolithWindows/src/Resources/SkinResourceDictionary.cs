@@ -40,5 +40,10 @@ namespace RalnoVan.Monolith.Windows.Resources
                 }
             }
         }
+
+        /// <summary>
+        /// The program's skin (App.Skin) is the light one.
+        /// </summary>
+        private static bool IsLightColor => App.Skin == Skin.Light;
     }
 }

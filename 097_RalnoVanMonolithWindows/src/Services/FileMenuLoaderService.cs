@@ -1,30 +1,21 @@
 using RalnoVan.Capture.Pcap.Interfaces;
-using RalnoVan.Capture.Pcap.Models.FileFormats;
-using RalnoVan.Capture.Pcap.Models.FileFormats.PcapNg.OptionDataTypes;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Events.CustomArgs;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Models;
 using RalnoVan.Infrastructure.Windows;
 using RalnoVan.Infrastructure.Windows.MenuManager;
-using RalnoVan.Infrastructure.Windows.Win32;
 using RalnoVan.Inssider;
 using RalnoVan.Inssider.Enums;
-using RalnoVan.Inssider.EnumHelpers;
 using RalnoVan.Inssider.Interfaces;
-using RalnoVan.Inssider.Windows.Controls.Arguments;
-using RalnoVan.Inssider.Windows.Controls.Windows;
 using RalnoVan.Inssider.Windows.Interfaces;
 using RalnoVan.Monolith.Windows.Resources;
 using RalnoVan.Monolith.Windows.ViewModels;
 using RalnoVan.Monolith.Windows.Views;
-using RalnoVan.Networking.Models.Files;
-using RalnoVan.Networking.Models.Packets.Ieee80211;
 using RalnoVan.NetworksPresenter.Windows.Models;
 using RalnoVan.Provisioning.Services;
 using RalnoVan.Tonic.Common.Interfaces;
+using RalnoVan.WiFiAnalytics.Interfaces;
 using RalnoVan.WiFiAnalytics.Models;
-using RalnoVan.Windows.Extensions;
 using Microsoft.Win32;
 using System;
 using System.ComponentModel.Composition;
@@ -32,12 +23,9 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using RalnoVan.Infrastructure.Extensions;
-using RalnoVan.UnilyticsLogger.Constants;
-using RalnoVan.UnilyticsLogger.Helpers;
 using RalnoVan.UnilyticsLogger.Interfaces;
 using RalnoVan.Windows;
 using Exception = System.Exception;
-using RalnoVan.Inssider.Windows.Controls.Menus;
 using WPFLocalizeExtension.Engine;
 
 namespace RalnoVan.Monolith.Windows.Services
@@ -46,7 +34,7 @@ namespace RalnoVan.Monolith.Windows.Services
     /// Another IMenuLoaderService export; this one supplies the File menu.
     /// </summary>
     [Export(typeof(IMenuLoaderService))]
-    public class FileMenuLoaderService : IMenuLoaderService
+    public partial class FileMenuLoaderService : IMenuLoaderService
     {
         /// <summary>
         /// Settings key under which the chosen capture folder is stored; changing it leaves earlier

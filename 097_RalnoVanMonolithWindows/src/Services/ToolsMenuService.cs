@@ -1,12 +1,9 @@
 using System;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Events.CustomArgs;
 using RalnoVan.Infrastructure.Extensions;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Windows.MenuManager;
-using RalnoVan.Infrastructure.Windows.Win32;
 using RalnoVan.Inssider;
-using RalnoVan.Inssider.EnumHelpers;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Windows.Interfaces;
 using RalnoVan.Monolith.Windows.Resources;
@@ -14,24 +11,19 @@ using RalnoVan.Monolith.Windows.ViewModels;
 using RalnoVan.Monolith.Windows.Views;
 using RalnoVan.NetworksPresenter.Windows.Models;
 using RalnoVan.Provisioning.Services;
+using RalnoVan.Provisioning.Windows.Services;
 using RalnoVan.Inssider.Enums;
-using RalnoVan.Inssider.Windows.Controls.Arguments;
-using RalnoVan.Inssider.Windows.Controls.Menus;
 using RalnoVan.Infrastructure.Windows;
-using RalnoVan.WiFiAnalytics.Core.Models.LocationMaps;
 using RalnoVan.WiFiAnalytics.Models;
-using RalnoVan.Windows.Extensions;
 using RalnoVan.UnilyticsLogger.Interfaces;
-using RalnoVan.Capture.Pcap.Models.Wifi.Wep;
 using Exception = System.Exception;
-using RalnoVan.UnilyticsLogger.Helpers;
 using RalnoVan.Windows;
 using System.ComponentModel.Composition;
 
 namespace RalnoVan.Monolith.Windows.Services
 {
     [Export(typeof(IMenuLoaderService))]
-    public class ToolsMenuService : IMenuLoaderService
+    public partial class ToolsMenuService : IMenuLoaderService
     {
         #region // :.. Private Members Declaration ..:
 

@@ -2,7 +2,6 @@ using Microsoft.Win32;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using RalnoVan.Infrastructure.Events.CustomArgs;
 using RalnoVan.Infrastructure.Extensions;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Windows.MenuManager;
@@ -14,21 +13,16 @@ using System.ComponentModel.Composition;
 using WPFLocalizeExtension.Engine;
 using RalnoVan.Infrastructure.Windows;
 using Exception = System.Exception;
-using RalnoVan.Inssider.Windows.Controls.Menus;
 using RalnoVan.Windows;
 using RalnoVan.Inssider.Windows.Interfaces;
 using RalnoVan.WiFiAnalytics.Models;
 using RalnoVan.Capture.Pcap.Interfaces;
 using RalnoVan.UnilyticsLogger.Interfaces;
-using RalnoVan.UnilyticsLogger.Constants;
 using RalnoVan.Monolith.Windows.Resources;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Events.Arguments;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.Provisioning.Services;
-using RalnoVan.Windows.Extensions;
-using RalnoVan.Inssider.Windows.Controls.Arguments;
 
 namespace RalnoVan.Monolith.Windows.Services
 {
@@ -36,7 +30,7 @@ namespace RalnoVan.Monolith.Windows.Services
     /// One of several IMenuLoaderService exports; each supplies its own top-level menu.
     /// </summary>
     [Export(typeof(IMenuLoaderService))]
-    public class TrialMenuService : IMenuLoaderService
+    public partial class TrialMenuService : IMenuLoaderService
     {
         /// <summary>
         /// Internal so other types in the same assembly can reach the menu service.

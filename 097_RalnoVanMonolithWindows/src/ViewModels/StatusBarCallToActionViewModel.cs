@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Magpie.Models;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Events.Arguments;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Models;
 using RalnoVan.Infrastructure.ViewModels;
@@ -11,6 +10,7 @@ using RalnoVan.Monolith.Windows.Enums;
 using RalnoVan.Networking;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.Provisioning.Services;
+using RalnoVan.Provisioning.Windows.Services;
 using WPFLocalizeExtension.Engine;
 
 namespace RalnoVan.Monolith.Windows.ViewModels
@@ -20,7 +20,7 @@ namespace RalnoVan.Monolith.Windows.ViewModels
     /// for this class.
     /// </summary>
     [Export(typeof(ICallToActionViewModel))]
-    public class StatusBarCallToActionViewModel : NotificationObject, ICallToActionViewModel
+    public partial class StatusBarCallToActionViewModel : NotificationObject, ICallToActionViewModel
     {
         /// <summary>
         /// Readonly strings that can be assigned only in a constructor.

@@ -9,12 +9,10 @@ using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Windows.Services;
-using RalnoVan.Inssider.Windows.ViewModels;
-using RalnoVan.MetaView.Properties;
 using RalnoVan.Monolith.Windows.ViewModels;
 using RalnoVan.Provisioning.Services;
+using RalnoVan.Provisioning.Windows.Services;
 using RalnoVan.WiFiAnalytics.Models;
-using RalnoVan.WifiAnalytics.Infrastructure.Windows.CommandWindows;
 #endregion
 
 namespace RalnoVan.Monolith.Windows.Services.Menu
@@ -24,7 +22,7 @@ namespace RalnoVan.Monolith.Windows.Services.Menu
     /// </summary>
     [Export(typeof(IMenuLoaderService))]
     [Export(typeof(HelpMenuLoaderService))]
-    public class HelpMenuLoaderService : IMenuLoaderService
+    public partial class HelpMenuLoaderService : IMenuLoaderService
     {
         #region Injected Properties
 

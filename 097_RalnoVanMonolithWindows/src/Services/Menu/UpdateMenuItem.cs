@@ -11,14 +11,13 @@ using WPFLocalizeExtension.Engine;
 using RalnoVan.Monolith.Windows.Resources;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.UnilyticsLogger.Interfaces;
-using RalnoVan.UnilyticsLogger.Constants;
 using System.Windows.Controls;
 using RalnoVan.Infrastructure.Windows;
 
 namespace RalnoVan.Monolith.Windows.Services.Menu
 {
     [Export]
-    public class UpdateMenuItem : IPartImportsSatisfiedNotification
+    public partial class UpdateMenuItem : IPartImportsSatisfiedNotification
     {
         #region // :.. Local Variables ..: //
 

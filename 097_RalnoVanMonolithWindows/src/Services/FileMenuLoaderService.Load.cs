@@ -1,0 +1,52 @@
+using System;
+using System.ComponentModel.Composition;
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.Infrastructure.Interfaces;
+using RalnoVan.Infrastructure.Windows.MenuManager;
+using RalnoVan.Inssider.Events;
+using RalnoVan.Monolith.Windows.Views;
+using RalnoVan.Tonic.Common.Enums;
+using RalnoVan.Tonic.Common.Events;
+using RalnoVan.WiFi.Core.Events;
+
+namespace RalnoVan.Monolith.Windows.Services
+{
+    public partial class FileMenuLoaderService
+    {
+        [ImportingConstructor]
+        public FileMenuLoaderService(IEventAggregator eventAggregator, IAppSettingsAccessor appSettingsAccessor, IMenuService menuService)
+        {
+            _eventAggregator = eventAggregator;
+            _appSettingsAccessor = appSettingsAccessor;
+            ItsMenuService = menuService;
+        }
+
+        /// <summary>
+        /// Hangs the capture items under File: resume scanning, start and stop the capture, save the recent capture,
+        /// and the preferences window.
+        /// </summary>
+        public void Load()
+        {
+            var fileMenuItem = ItsMenuService.ItsMenuFactory.FileMenuItem;
+
+            ItsResumeScanningMenuItem = new MGMenuItem("Resume Scanning", 1) { ItsCommand = new MGCommand(() => _eventAggregator.GetEvent<ResumeScanningRequestEvent>().Publish(EventArgs.Empty)) };
+            ItsStartCaptureMenuItem = new MGMenuItem("Start Capture", 2) { ItsCommand = new MGCommand(() => RequestCapture(true)) };
+            ItsStopCaptureMenuItem = new MGMenuItem("Stop Capture", 3) { ItsCommand = new MGCommand(() => RequestCapture(false)) };
+            ItsSaveRecentPcapMenuItem = new MGMenuItem("Save Recent Capture", 4) { ItsCommand = new MGCommand(() => _eventAggregator.GetEvent<SaveRecentToPcapRequestEvent>().Publish(EventArgs.Empty)) };
+            var preferencesMenuItem = new MGMenuItem("Preferences", 5) { ItsCommand = new MGCommand(() => new PreferencesWindow { DataContext = _preferencesWindowViewModel.Value }.ShowDialog()) };
+
+            foreach (var item in new[] { ItsResumeScanningMenuItem, ItsStartCaptureMenuItem, ItsStopCaptureMenuItem, ItsSaveRecentPcapMenuItem, preferencesMenuItem })
+                ItsMenuService.AddMenuItem(item, fileMenuItem);
+        }
+
+        /// <summary>
+        /// Asks for the packet capture to restart (start) or to end (stop: no capture type).
+        /// </summary>
+        private void RequestCapture(bool start)
+        {
+            _requestedStart = start;
+            _requestedStop = !start;
+            _eventAggregator.GetEvent<RestartCaptureRequestEvent>().Publish(new RestartCaptureRequestEventArgs { ItsCaptureType = start ? TonicCaptureType.Packet : TonicCaptureType.None });
+        }
+    }
+}
