@@ -1,5 +1,6 @@
 using System.ComponentModel.Composition;
 using System.Drawing;
+using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Windows.Bootup;
 
 namespace RalnoVan.Monolith.Windows {
@@ -8,6 +9,7 @@ namespace RalnoVan.Monolith.Windows {
     /// base reads them).
     /// </summary>
     [Export(typeof(ApplicationInformationBase))]
+    [Export(typeof(IAppInfoBase))]
     public class MonolithAppInfo : ApplicationInformationBase {
         /// <summary>
         /// No update image ships with this build.

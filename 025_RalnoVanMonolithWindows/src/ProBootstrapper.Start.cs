@@ -4,6 +4,8 @@ using System.Reflection;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Provisioning.Models;
+using RalnoVan.LicenseModule;
+using RalnoVan.Monolith.Windows.Resources;
 using RalnoVan.Provisioning.Services;
 
 namespace RalnoVan.Monolith.Windows {
@@ -39,12 +41,15 @@ namespace RalnoVan.Monolith.Windows {
         }
 
         /// <summary>
-        /// The signed-in user and the service that signed them in, for the parts that ask who is signed in.
+        /// The signed-in user and the service that signed them in, for the parts that ask who is signed in, and where
+        /// the licence service keeps the stored licence (the program's machine key, as Chanalyzer's start names it).
         /// </summary>
         protected override void ConfigureContainer() {
             base.ConfigureContainer();
             Container.ComposeExportedValue(_user);
             Container.ComposeExportedValue(_authenticationService);
+            Container.ComposeExportedValue(LicenseMagicStrings.STORED_LICENSE_REGISTRY_PATH,
+                ProMagicStrings.Registry.APP_LOCAL_MACHINE_REGISTRY_PREFIX + MagicStrings.Registry.STORED_LICENSE_REGISTRY_SUFFIX);
         }
     }
 }
