@@ -13,7 +13,7 @@ namespace RalnoVan.Monolith.Windows.Services
         /// <summary>
         /// The setting LAN discovery's check mark is kept under.
         /// </summary>
-        internal const string LAN_DISCOVERY_SETTINGS_KEY = "lanDiscoveryEnabled";
+        public const string LAN_DISCOVERY_SETTINGS_KEY = "lanDiscoveryEnabled";
 
         [ImportingConstructor]
         public ToolsMenuService(IAppSettingsAccessor appSettingsAccessor, IEventAggregator eventAggregator, IMenuService menuService, ScanningStateModel scanningStateModel)

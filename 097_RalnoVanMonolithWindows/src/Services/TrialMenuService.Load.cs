@@ -9,7 +9,7 @@ namespace RalnoVan.Monolith.Windows.Services
 {
     public partial class TrialMenuService
     {
-        internal const string UPGRADE_MENU_TEXT = "Upgrade";
+        public const string UPGRADE_MENU_TEXT = "Upgrade";
 
         /// <summary>
         /// The program's licence answer, read when the menu loads.

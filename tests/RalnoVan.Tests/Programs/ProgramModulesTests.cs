@@ -50,7 +50,9 @@ namespace RalnoVan.Tests.Programs
 			Assert.Equal(6, modules.Count);
 			Assert.Same(typeof(WlanModuleDefinition), Type.GetType(modules["WlanModuleDefinition"].ModuleType));
 			Assert.Same(typeof(NetworksPresenterModuleDefinition), Type.GetType(modules["NetworksPresenterModuleDefinition"].ModuleType));
-			Assert.All(modules.Values, m => Assert.EndsWith(", " + typeof(WlanModuleDefinition).Assembly.FullName, m.ModuleType));
+			// The Monolith's own module is in its exe (build/Monolith); every other module is the library's.
+			Assert.EndsWith(", " + typeof(RalnoVan.Monolith.Windows.MonolithAppInfo).Assembly.FullName, modules["ProModuleDefinition"].ModuleType);
+			Assert.All(modules.Values.Where(m => m.ModuleName != "ProModuleDefinition"), m => Assert.EndsWith(", " + typeof(WlanModuleDefinition).Assembly.FullName, m.ModuleType));
 		}
 
 		[Fact]
