@@ -72,6 +72,11 @@ namespace RalnoVan.Provisioning.Models
         public bool ItsPaidUserFlag { get; internal set; }
 
         /// <summary>
+        /// True for a user on a trial (the main window's title then says so); nothing sets it yet.
+        /// </summary>
+        public bool ItsInTrialFlag { get; internal set; }
+
+        /// <summary>
         /// True when the user's teams include at least one.
         /// </summary>
         public bool ItsSupportsTeams => Teams.Length > 0;

@@ -9,6 +9,18 @@ namespace RalnoVan.Provisioning.Services
         /// </summary>
         private const string LoginPath = "/auth/login";
 
+        /// <summary>
+        /// The token renewal and user message paths under the api base url, which is the issuer.
+        /// </summary>
+        private const string RenewPath = "/auth/renew";
+        private const string MessagesPath = "/messages";
+
+        [NotNull]
+        public string ItsRenewUrl => ItsKeyIssuer.TrimEnd('/') + RenewPath;
+
+        [NotNull]
+        public string ItsMessagesUrl => ItsKeyIssuer.TrimEnd('/') + MessagesPath;
+
         [CanBeNull]
         public string ItsClientId { get; }
 

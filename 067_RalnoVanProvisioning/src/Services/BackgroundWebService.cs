@@ -1,15 +1,10 @@
 using System;
 using System.ComponentModel.Composition;
 using System.Threading.Tasks;
-using RalnoVan.Infrastructure.Controls;
 using System.Threading;
-using RalnoVan.Provisioning.Log;
-using RalnoVan.Provisioning.Dtos;
 using RalnoVan.Provisioning.Validators;
 using RalnoVan.Infrastructure.Properties;
-using RalnoVan.Provisioning.Controls;
 using System.Net.Http;
-using RalnoVan.Provisioning.IdentityModel;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Provisioning.Events;
 
@@ -24,6 +19,23 @@ namespace RalnoVan.Provisioning.Services
 
         private UserTokenUpdater userTokenUpdater;
         private UserMessageReceiver userMessageReceiver;
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// The workers start on the first <see cref="StartBackgroundWebRequestsEvent"/> (the main screen has
+        /// data).
+        /// </summary>
+        [ImportingConstructor]
+        public BackgroundWebService( IEventAggregator eventAggregator, UserTokenUpdater userTokenUpdater, UserMessageReceiver userMessageReceiver )
+        {
+            this.eventAggregator = eventAggregator;
+            this.userTokenUpdater = userTokenUpdater;
+            this.userMessageReceiver = userMessageReceiver;
+            SubscribeToSttartBackgroundWebRequestsEvent();
+        }
 
         #endregion
 
