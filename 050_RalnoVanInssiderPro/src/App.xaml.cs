@@ -67,7 +67,7 @@ namespace RalnoVan.InssiderPro
 
         private void RunBootstrapper(AuthenticationService<User> authService, User user)
         {
-            var bootstrapper = ProProductSelector.AuthorizedProduct(user, false);
+            var bootstrapper = ProProductSelector.AuthorizedProduct(authService, user, false);
             // Null means no edition is authorized for this user, so the sign-in window is shown
             // instead.
             if (bootstrapper == null)

@@ -1,10 +1,13 @@
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
+using System.IO;
 using System.Reflection;
 using RalnoVan.Cloud;
+using RalnoVan.Infrastructure.Helpers;
 using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Inssider.Windows.Services;
 using RalnoVan.Provisioning.Models;
+using RalnoVan.Provisioning.Services;
 
 namespace RalnoVan.InssiderPro
 {
@@ -24,10 +27,12 @@ namespace RalnoVan.InssiderPro
             "5E61CFE0-A618-94E4-6A94-15DDDBF9A9E6"
         };
 
+        private readonly AuthenticationService<User> authService;
         private readonly User user;
 
-        internal ProBootstrapper(User user)
+        internal ProBootstrapper(AuthenticationService<User> authService, User user)
         {
+            this.authService = authService;
             this.user = user;
         }
 
@@ -52,6 +57,13 @@ namespace RalnoVan.InssiderPro
             base.ConfigureContainer();
             Container.ComposeExportedValue<IModuleLoader>(new ModuleLoader(SupportedModulesGuids));
             Container.ComposeExportedValue(this.user);
+            // The sign-in service that gave the user, and its token store: the token updater, the message
+            // receiver and the web requests sign with them.
+            Container.ComposeExportedValue(this.authService);
+            Container.ComposeExportedValue(this.authService.ItsTokenRepository);
+            // The cloud alias service keeps its cache in the program's folder of the user's local application
+            // data (named as its registry key).
+            Container.ComposeExportedValue(PathHelpers.CombineWithLocalAppDataPath(Path.Combine("RalnoVan", "InssiderPro")));
             // Room snapshots are taken only for this user's snapshot entitlement.
             SnapshotHelper.ItsUser = this.user;
             ComposeLoggers();

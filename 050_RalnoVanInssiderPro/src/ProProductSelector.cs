@@ -2,6 +2,7 @@ using System.Linq;
 using RalnoVan.Infrastructure.Properties;
 using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Provisioning.Models;
+using RalnoVan.Provisioning.Services;
 
 namespace RalnoVan.InssiderPro
 {
@@ -25,16 +26,17 @@ namespace RalnoVan.InssiderPro
         }
 
         /// <summary>
-        /// The product's bootstrapper for a signed-in, paid user whose trial has not ended; null for a
-        /// guest, an unpaid user or an ended trial (the sign-in gate then decides).
+        /// The product's bootstrapper for a signed-in, paid user whose trial has not ended, with the sign-in
+        /// service that gave the user; null for a guest, an unpaid user or an ended trial (the sign-in gate
+        /// then decides).
         /// </summary>
         [CanBeNull]
-        public static Bootstrapper AuthorizedProduct([CanBeNull] User user, bool trialEnded)
+        public static Bootstrapper AuthorizedProduct([NotNull] AuthenticationService<User> authService, [CanBeNull] User user, bool trialEnded)
         {
             if (user == null || user.ItsGuestFlag || !user.ItsPaidUserFlag || trialEnded)
                 return null;
 
-            return new ProBootstrapper(user);
+            return new ProBootstrapper(authService, user);
         }
     }
 }

@@ -17,6 +17,7 @@ namespace RalnoVan.InssiderPro
 	using RalnoVan.Infrastructure.Windows.ViewModels;
 	using RalnoVan.InssiderPro.Enums;
 	using RalnoVan.InssiderPro.Events;
+	using RalnoVan.InssiderPro.Services;
 	using RalnoVan.InssiderPro.Views;
 	using RalnoVan.Inssider.Enums;
 	using RalnoVan.Inssider.Events;

@@ -45,6 +45,12 @@ namespace RalnoVan.Inssider.Enums
         Analyzer = 18,
         Inssider = 19,
         Composite = 20,
-        RayPort = 21
+        RayPort = 21,
+
+        // Names InssiderPro's composer (050) uses for the views above, and a view it names that
+        // matches none of them
+        Client = Clients,
+        Starred = StarredNetwork,
+        Energy = 22
     }
 }

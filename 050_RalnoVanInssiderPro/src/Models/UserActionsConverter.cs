@@ -8,6 +8,6 @@ namespace RalnoVan.InssiderPro.Models
 		/// Shared serializer settings for user-action JSON; any caller that uses it must not modify
 		/// it.
 		/// </summary>
-		public static readonly JsonSerializerSettings Settings;
+		public static readonly JsonSerializerSettings Settings = new JsonSerializerSettings();
 	}
 }

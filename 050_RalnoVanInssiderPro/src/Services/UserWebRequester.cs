@@ -1,10 +1,7 @@
-using System.Collections.Concurrent;
 using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Interfaces;
-using RalnoVan.Infrastructure.Web;
-using RalnoVan.Infrastructure.Web.Models;
 using RalnoVan.InssiderPro.Interfaces;
-using RalnoVan.Provisioning.Windows.Models;
+using RalnoVan.Provisioning.Models;
 using RalnoVan.Provisioning.Windows.Services;
 using RestSharp;
 

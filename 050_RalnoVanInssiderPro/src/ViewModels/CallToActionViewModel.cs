@@ -1,18 +1,14 @@
 using System;
 using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Events.Ledge;
+using RalnoVan.Infrastructure.Helpers;
 using RalnoVan.Infrastructure.Interfaces;
-using RalnoVan.Infrastructure.Misc;
 using RalnoVan.Infrastructure.Utilities;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Inssider;
-using RalnoVan.Inssider.Windows.CtaService;
 using RalnoVan.Inssider.Windows.Events;
-using RalnoVan.Inssider.Windows.Events.SpeedTest;
 using RalnoVan.Inssider.Windows.Interfaces;
-using RalnoVan.Inssider.Windows.Views.ViewMenuIcons;
-using RalnoVan.Provisioning.Windows.Models;
+using RalnoVan.Provisioning.Models;
 using RalnoVan.Provisioning.Windows.Services;
 
 namespace RalnoVan.InssiderPro.ViewModels
@@ -50,6 +46,17 @@ namespace RalnoVan.InssiderPro.ViewModels
 
 		public DelegateCommand ItsNavigateCtaCommand { get; private set; }
 
+		[ImportingConstructor]
+		public CallToActionViewModel(IEventAggregator eventAggregator, IAppSettingsAccessor appSettingsAccessor,
+			ITokenRepository tokenRepository, User currentUser)
+		{
+			_itsEventAggregator = eventAggregator;
+			_itsAppSettingsAccessor = appSettingsAccessor;
+			_itsTokenRepository = tokenRepository;
+			_itsCurrentUser = currentUser;
+			ItsNavigateCtaCommand = _itsNavigateCtaCommand = new DelegateCommand(NavigateCta, CanNavigateCta);
+		}
+
 		/// <summary>
 		/// The setter raises change notification on every assignment, including when the same value
 		/// is assigned again.
@@ -61,7 +68,7 @@ namespace RalnoVan.InssiderPro.ViewModels
 
 		public string ItsCtaUri
 		{
-			get { return _itsCtaUri; } set { _itsCtaUri = value; NotifyPropertyChanged(); }
+			get { return _itsCtaUri; } set { _itsCtaUri = value; NotifyPropertyChanged(); _itsNavigateCtaCommand.RaiseCanExecuteChanged(); }
 		}
 
 		/// <summary>
@@ -70,7 +77,23 @@ namespace RalnoVan.InssiderPro.ViewModels
 		/// </summary>
 		public bool ItsShowCtaUri
 		{
-			get { return _itsShowCtaUri; } set { _itsShowCtaUri = value; NotifyPropertyChanged(); }
+			get { return _itsShowCtaUri; } set { _itsShowCtaUri = value; NotifyPropertyChanged(); _itsNavigateCtaCommand.RaiseCanExecuteChanged(); }
+		}
+
+		/// <summary>
+		/// The link can be followed only while it is shown and has an address.
+		/// </summary>
+		private bool CanNavigateCta()
+		{
+			return ItsShowCtaUri && !String.IsNullOrEmpty(ItsCtaUri);
+		}
+
+		/// <summary>
+		/// Opens the call to action's address in the default browser.
+		/// </summary>
+		private void NavigateCta()
+		{
+			ProcessUtility.OpenInDefaultBrowser(ItsCtaUri, "StatusBarCTA");
 		}
     }
 }

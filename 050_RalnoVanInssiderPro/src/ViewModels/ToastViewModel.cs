@@ -1,15 +1,14 @@
 using System;
 using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Events.Ledge;
+using RalnoVan.Infrastructure.Helpers;
 using RalnoVan.Infrastructure.Interfaces;
-using RalnoVan.Infrastructure.MiscFunctions;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Inssider;
 using RalnoVan.Inssider.Windows.Events;
-using RalnoVan.Inssider.Windows.Events.ToasterService;
+using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Windows.Interfaces;
-using RalnoVan.Provisioning.Windows.Models;
+using RalnoVan.Provisioning.Models;
 using RalnoVan.Provisioning.Windows.Services;
 
 namespace RalnoVan.InssiderPro.ViewModels
@@ -76,5 +75,51 @@ namespace RalnoVan.InssiderPro.ViewModels
 		public DelegateCommand ItsDismissToastCommand { get; private set; }
 
 		public DelegateCommand ItsNavigateCtaCommand { get; private set; }
+
+		[ImportingConstructor]
+		public ToastViewModel(IEventAggregator eventAggregator, IAppSettingsAccessor appSettingsAccessor, User currentUser,
+			ITokenRepository tokenRepository)
+		{
+			_itsEventAggregator = eventAggregator;
+			_itsAppSettingsAccessor = appSettingsAccessor;
+			_itsCurrentUser = currentUser;
+			_itsTokenRepository = tokenRepository;
+			ItsDismissToastCommand = _itsDismissToastCommand = new DelegateCommand(DismissToast);
+			ItsNavigateCtaCommand = _itsNavigateCtaCommand = new DelegateCommand(NavigateCta);
+			_itsEventAggregator.GetEvent<ToastEvent>().Subscribe(OnToast);
+		}
+
+		/// <summary>
+		/// Each toast replaces the one shown. Its link becomes the call to action only when it has both a
+		/// text and an address; otherwise no link is shown.
+		/// </summary>
+		private void OnToast(NotificationEventArgs args)
+		{
+			bool hasLink = !String.IsNullOrEmpty(args.ItsHyperlinkMessage) && !String.IsNullOrEmpty(args.ItsHyperlink);
+			ItsToastMessage = args.ItsMessage;
+			ItsToastCta = hasLink ? args.ItsHyperlinkMessage : null;
+			ItsToastUri = hasLink ? args.ItsHyperlink : null;
+			ItsShowToastUri = hasLink;
+		}
+
+		private void DismissToast()
+		{
+			ItsToastMessage = null;
+			ItsToastCta = null;
+			ItsToastUri = null;
+			ItsShowToastUri = false;
+		}
+
+		/// <summary>
+		/// Opens the toast's link in the default browser and dismisses the toast.
+		/// </summary>
+		private void NavigateCta()
+		{
+			if (ItsShowToastUri)
+			{
+				ProcessUtility.OpenInDefaultBrowser(ItsToastUri, "ToastCTA");
+			}
+			DismissToast();
+		}
 	}
 }
