@@ -1,9 +1,14 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using System.Security;
 using System.Security.Cryptography;
 using Microsoft.IdentityModel.JsonWebTokens;
 using Microsoft.IdentityModel.Tokens;
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.Provisioning.Events;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.Provisioning.Services;
 using ITokenRepository = RalnoVan.Provisioning.Windows.Services.ITokenRepository;
@@ -13,7 +18,8 @@ namespace RalnoVan.Tests.Services
 {
 	/// <summary>
 	/// Sign-in through the provisioning authentication service against the refusing sign-in
-	/// stand-in, and the offline check of a stored token.
+	/// stand-in, the offline check of a stored token, and the renewal of the signed-in user's token
+	/// that the main screen's background web requests start.
 	/// </summary>
 	public class SignInTests : IDisposable
 	{
@@ -94,6 +100,33 @@ namespace RalnoVan.Tests.Services
 
 			Assert.Equal(_server.LoginUrl, server.ItsLoginUrl);
 			Assert.False(service.CurrentUser().ItsAuthenticatedFlag);
+		}
+
+		[Fact]
+		public void ARefusedTokenRenewalKeepsTheUserAndTheStoredToken()
+		{
+			var service = new AuthenticationService<User>(_tokens, new AuthServer(_server.LoginUrl, new byte[0], _server.BaseUrl));
+			var user = new UserFactory<User>().FromToken(new JsonWebToken(new JsonWebTokenHandler().CreateToken(
+				new SecurityTokenDescriptor { Claims = new Dictionary<string, object> { { "email", "ann@example.org" } } })));
+			_tokens.SaveToken(user.ItsToken);
+			var events = new EventAggregator();
+			var renewed = new List<User>();
+			events.GetEvent<RefreshUserEvent>().Subscribe(renewed.Add, true);
+
+			using (var container = new CompositionContainer(new TypeCatalog(typeof(UserTokenUpdater))))
+			{
+				container.ComposeExportedValue<IEventAggregator>(events);
+				container.ComposeExportedValue(service);
+				container.ComposeExportedValue(user);
+				Assert.True(container.GetExportedValue<UserTokenUpdater>().StartAsync(false).Wait(TimeSpan.FromMinutes(1)));
+			}
+
+			var renewal = Assert.Single(_server.Received);
+			Assert.Equal("POST", renewal.Method);
+			Assert.Equal("/auth/renew", renewal.Path);
+			Assert.Equal("Bearer " + user.ItsToken, renewal.Headers["Authorization"]);
+			Assert.Empty(renewed);
+			Assert.Equal(user.ItsToken, _tokens.Token);
 		}
 
 		private sealed class MemoryTokenRepository : ITokenRepository

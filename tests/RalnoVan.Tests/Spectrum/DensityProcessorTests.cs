@@ -1,7 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.Inssider.Events;
+using RalnoVan.Inssider.Services;
+using RalnoVan.Tests.Capture;
+using RalnoVan.WiFi.Core.Interfaces;
+using RalnoVan.WiFi.Core.Models;
 using RalnoVan.WiSpy.Configs;
 using RalnoVan.WiSpy.Events;
 using RalnoVan.WiSpy.Interfaces;
@@ -9,12 +16,13 @@ using RalnoVan.WiSpy.Models;
 using RalnoVan.WiSpy.Services;
 using Xunit;
 using ChannelBand = RalnoVan.WiFi.Enums.ChannelBand;
+using WiFiBand = RalnoVan.WiFi.Core.Enums.ChannelBand;
 
 namespace RalnoVan.Tests.Spectrum
 {
 	/// <summary>
 	/// Sweeps published as the sweep processor publishes them reach the density processor, whose
-	/// utilization line feeds the per-channel processor.
+	/// utilization line feeds the per-channel processor and InssiderPro's channel spectrum figures.
 	/// </summary>
 	public class DensityProcessorTests : IDisposable
 	{
@@ -83,6 +91,37 @@ namespace RalnoVan.Tests.Spectrum
 			// 5 GHz channels lie outside a 2.4 GHz sweep.
 			Assert.Empty(channels.GetChannelsAveragePowerHistoryInDbm(36));
 			channels.Dispose();
+			density.Dispose();
+		}
+
+		[Fact]
+		public void EachWiFiChannelOfTheSweptBandGetsTheAveragePowerOfItsPartOfTheSweep()
+		{
+			var density = new DensityDataProcessor(_events, _config.ItsChannelBand);
+			var collections = new BssidOnlyCollections();
+			var low = new ChannelDetails(WiFiBand.TwoPointFourGHz, 1, 2412);
+			var high = new ChannelDetails(WiFiBand.TwoPointFourGHz, 11, 2462);
+			collections.ItsChannelCollection[Channel.GetChannel(1, WiFiBand.TwoPointFourGHz)] = low;
+			collections.ItsChannelCollection[Channel.GetChannel(11, WiFiBand.TwoPointFourGHz)] = high;
+			int announced = 0;
+			_events.GetEvent<ChannelSpectrumUtilizationAvailableEvent>().Subscribe(e => announced++, true);
+
+			using (var container = new CompositionContainer(new TypeCatalog(typeof(ChannelSpectrumDataProvider))))
+			{
+				container.ComposeExportedValue<IEventAggregator>(_events);
+				container.ComposeExportedValue<IWiFiCollections>(collections);
+				container.GetExportedValue<ChannelSpectrumDataProvider>();
+
+				// -48 dBm below 2440 MHz, -88 dBm above.
+				Publish(_t0, p => (byte)(_config.ItsStartFreqHz + (ulong)p * _config.ItsStepSizeHz < 2440000000UL ? 40 : 20));
+				Assert.Equal(-48.0, low.ItsSpectrumUtilization.Value, 3);
+				Assert.Equal(-88.0, high.ItsSpectrumUtilization.Value, 3);
+				Assert.Equal(1, announced);
+
+				// Another band clears the figures.
+				_events.GetEvent<ChannelBandVisibilityEvent>().Publish(WiFiBand.FiveGHz);
+				Assert.Null(low.ItsSpectrumUtilization);
+			}
 			density.Dispose();
 		}
 	}

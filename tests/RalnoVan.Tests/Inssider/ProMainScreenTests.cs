@@ -1,0 +1,69 @@
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.Infrastructure.Interfaces;
+using RalnoVan.Inssider.Events;
+using RalnoVan.Inssider.Windows.Interfaces;
+using RalnoVan.InssiderPro.ViewModels;
+using RalnoVan.Provisioning.Models;
+using RalnoVan.Provisioning.Windows.Services;
+using Xunit;
+
+namespace RalnoVan.Tests.Inssider
+{
+	/// <summary>
+	/// The view models behind InssiderPro's main screen (050), composed as its bootstrapper's container
+	/// gives them to the toast and status bar views: a toast with a link offers it as its call to action,
+	/// and the status bar's call to action can be followed only while its link is shown.
+	/// </summary>
+	public class ProMainScreenTests
+	{
+		private readonly IEventAggregator events = new EventAggregator();
+
+		private T Compose<T>(System.Type part)
+		{
+			var container = new CompositionContainer(new TypeCatalog(part));
+			container.ComposeExportedValue(events);
+			container.ComposeExportedValue<IAppSettingsAccessor>(null);
+			container.ComposeExportedValue<ITokenRepository>(null);
+			container.ComposeExportedValue(new User());
+			return container.GetExportedValue<T>();
+		}
+
+		[Fact]
+		public void AToastOffersItsLinkAsTheCallToActionAndTheDismissClearsIt()
+		{
+			var toast = Compose<IToastViewModel>(typeof(ToastViewModel));
+
+			events.GetEvent<ToastEvent>().Publish(new NotificationEventArgs("Snapshot saved", "Open the site", "sites.example/7"));
+			Assert.Equal("Snapshot saved", toast.ItsToastMessage);
+			Assert.Equal("Open the site", toast.ItsToastCta);
+			Assert.Equal("sites.example/7", toast.ItsToastUri);
+			Assert.True(toast.ItsShowToastUri);
+
+			// A toast without a link shows none, not the one before it.
+			events.GetEvent<ToastEvent>().Publish(new NotificationEventArgs("Adapter reset"));
+			Assert.Equal("Adapter reset", toast.ItsToastMessage);
+			Assert.False(toast.ItsShowToastUri);
+			Assert.Null(toast.ItsToastUri);
+
+			toast.ItsDismissToastCommand.Execute(null);
+			Assert.Null(toast.ItsToastMessage);
+		}
+
+		[Fact]
+		public void TheStatusBarCallToActionIsFollowedOnlyWhileItsLinkIsShown()
+		{
+			var callToAction = Compose<ICallToActionViewModel>(typeof(CallToActionViewModel));
+			int changes = 0;
+			callToAction.ItsNavigateCtaCommand.CanExecuteChanged += (sender, args) => changes++;
+
+			Assert.False(callToAction.ItsNavigateCtaCommand.CanExecute(null));
+			callToAction.ItsCtaUri = "www.example.org/plans";
+			Assert.False(callToAction.ItsNavigateCtaCommand.CanExecute(null));
+			callToAction.ItsShowCtaUri = true;
+			Assert.True(callToAction.ItsNavigateCtaCommand.CanExecute(null));
+			Assert.Equal(2, changes);
+		}
+	}
+}
