@@ -49,8 +49,8 @@ namespace RalnoVan.Inssider.Services
         {
             foreach (var deviceMonitor in _deviceMonitors)
             {
-                deviceMonitor.DeviceAdded += OnDeviceAdded;
-                deviceMonitor.DeviceRemoved += OnDeviceRemoved;
+                deviceMonitor.DeviceAddedEventHandler += OnDeviceAdded;
+                deviceMonitor.DeviceRemovedEventHandler += OnDeviceRemoved;
             }
 
             // The second argument asks the aggregator to keep the subscription alive, and the
@@ -68,8 +68,8 @@ namespace RalnoVan.Inssider.Services
         {
             foreach (var deviceMonitor in _deviceMonitors)
             {
-                deviceMonitor.DeviceAdded -= OnDeviceAdded;
-                deviceMonitor.DeviceRemoved -= OnDeviceRemoved;
+                deviceMonitor.DeviceAddedEventHandler -= OnDeviceAdded;
+                deviceMonitor.DeviceRemovedEventHandler -= OnDeviceRemoved;
             }
 
             _eventAggregator.GetEvent<SweepDataAvailableEvent>().Unsubscribe(_sweepDataAvailableToken);
@@ -91,9 +91,9 @@ namespace RalnoVan.Inssider.Services
 
             // The removal event fires only for a device that had sent sweep data, and it is then
             // dropped from the active set.
-            if (_activeSweepDevices.Contains(e.NewValue.DeviceIdentifier()))
+            if (_activeSweepDevices.Contains(e.NewValue.ItsDeviceIdentifier))
                 _eventAggregator.GetEvent<ActiveSweepDeviceRemovedEvent>().Publish(e.NewValue);
-            _activeSweepDevices.Remove(e.NewValue.DeviceIdentifier());
+            _activeSweepDevices.Remove(e.NewValue.ItsDeviceIdentifier);
         }
 
         public bool HasActiveDevice()
@@ -120,7 +120,7 @@ namespace RalnoVan.Inssider.Services
 
             foreach (var device in _sweepDevices)
             {
-                var deviceIdentifer = device.DeviceIdentifier();
+                var deviceIdentifer = device.ItsDeviceIdentifier;
                 string model = deviceIdentifer.Model.ToString();
 
                 devices[model + " Connected Device"] = "true";
