@@ -1,6 +1,9 @@
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
+using System.Linq;
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.Inssider.Interfaces;
+using RalnoVan.Inssider.Services;
 using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Tonic.Common.Events;
 using RalnoVan.Tonic.SweepDevice.Events;
@@ -8,6 +11,8 @@ using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiSpy.Configs;
 using RalnoVan.WiSpy.Enums;
+using RalnoVan.WiSpy.Events;
+using RalnoVan.WiSpy.Models;
 using ChannelBand = RalnoVan.WiFi.Core.Enums.ChannelBand;
 using Xunit;
 
@@ -15,7 +20,8 @@ namespace RalnoVan.Tests.Inssider
 {
 	/// <summary>
 	/// The status bar's sweep-device indicator as MEF joins its view model: it names the device the
-	/// activation event reports and shows only while a device is attached and the data source is live.
+	/// activation event reports and shows only while a device is attached and the data source is live;
+	/// and the manager InssiderPro's main screen asks for the active device (042 SweepDeviceManager).
 	/// </summary>
 	public class SweepDeviceStatusTests
 	{
@@ -58,6 +64,23 @@ namespace RalnoVan.Tests.Inssider
 			Assert.Equal("6 GHz", status.ItsChannelBand);
 			events.GetEvent<ChannelBandChangedEvent>().Publish(ChannelBand.FiveGHz);
 			Assert.Equal("Dual Band", status.ItsChannelBand);
+		}
+
+		[Fact]
+		public void ADeviceIsActiveOnceItsSweepsArrive()
+		{
+			var events = new EventAggregator();
+			var container = new CompositionContainer(new TypeCatalog(typeof(SweepDeviceManager)));
+			container.ComposeExportedValue<IEventAggregator>(events);
+			var manager = container.GetExportedValue<ISweepDeviceManager>();
+			Assert.False(manager.HasActiveDevice());
+
+			var config = DeviceConfigFactory.GenerateDefaultConfig(new DeviceIdentifier(0x1DD5, 0x2400, 0, "usb-1-2"));
+			var sweep = new SweepData(Enumerable.Repeat((byte)40, config.ItsPointsPerSweep), config.ItsDeviceIdentifier);
+			events.GetEvent<SweepDataAvailableEvent>().Publish(new SweepDataEventArgs(sweep, config));
+
+			Assert.True(manager.HasActiveDevice());
+			Assert.Equal(config.ItsDeviceIdentifier, manager.ActiveDevice());
 		}
 	}
 }
