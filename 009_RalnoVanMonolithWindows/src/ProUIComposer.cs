@@ -118,10 +118,8 @@ namespace RalnoVan.Monolith.Windows
         [Import]
         private CaptureNavigatorEventGraphView _captureNavigatorEventGraphView;
 
-#if CHANNEL_SPECTRUM_DATA_PROVIDER
         [Import]
         private ChannelSpectrumDataProvider _channelSpectrumDataProvider;
-#endif
 
         [Import]
         private NetworkAdapterStatusView _networkAdapterStatusView;
@@ -138,10 +136,8 @@ namespace RalnoVan.Monolith.Windows
         [Import]
         private BannerDetailsView _bannerDetailsView;
 
-#if BACKGROUND_WEB_SERVICE
         [Import]
         private BackgroundWebService _backgroundWebService;
-#endif
 
         [Import]
         private UserActionReporter _userActionReporter;
