@@ -12,6 +12,7 @@ using RalnoVan.Inssider.Windows.Interfaces;
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;
+using RalnoVan.Networking.Topology;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.UnilyticsLogger.Interfaces;
 using RalnoVan.WiFi.Core;
@@ -23,6 +24,7 @@ using RalnoVan.WiFiAnalytics.Events;
 using RalnoVan.WiFiAnalytics.Interfaces;
 using RalnoVan.WiFiAnalytics.Models;
 using Microsoft.Practices.Prism.Commands;
+using NetworkGroup = RalnoVan.WiFi.Core.Interfaces.IEssidDetails; // the built model's starred network group: one starred ESSID
 namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 {
     using Microsoft.Practices.Prism.Commands; // inside the namespace: wins over RalnoVan.Inssider's DelegateCommand
@@ -455,7 +457,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         {
             if (!String.IsNullOrWhiteSpace(url))
             {
-                ExecutableHelper.Execute(url, "Observations");
+                NavigationHandler.OpenLink(url, "Observations");
             }
         }
 
@@ -467,7 +469,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 
         private void ListenForWiFiAdapterEvents()
         {
-            _eventAggregator.GetEvent<ViewTypeSelectedEvent>().Subscribe(ViewTypeSelected);
+            _eventAggregator.GetEvent<ViewTypeSelectedEvent>().Subscribe(args => ViewTypeSelected(args.ItsViewType));
         }
 
         /***************** View type handler ********************/
