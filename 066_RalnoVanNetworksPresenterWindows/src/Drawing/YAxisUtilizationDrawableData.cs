@@ -6,6 +6,7 @@ using System.Windows;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.NetworksPresenter.Windows.Drawing;
 using RalnoVan.NetworksPresenter.Windows.Interfaces;
+using RalnoVan.NetworksPresenter.Windows.Services;
 
 namespace RalnoVan.NetworksPresenter.Windows.Drawing
 {
@@ -58,7 +59,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
         /// </summary>
         private void SetColor()
         {
-            itsHashTickBrush = RalnoVanColors.RTGT6Brush;
+            itsHashTickBrush = StaticColorService.ColorToSolidColorBrush(StaticColorService.ItsDefaultAxisColor);
         }
 
 

@@ -202,7 +202,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
       // Only the time-span setting is handled, on the publisher's thread, and it takes effect on
       // the next draw.
       this._eventAggregator.GetEvent<AppSettingUpdatedEvent<int>>().Subscribe(new Action<AppSetting<int>>(this.OnAppSettingUpdated), ThreadOption.PublisherThread, false, setting => setting.Key == "applicationTimeSpanSeconds");
-      this._eventAggregator.GetEvent<WindowScalingEvent>().Subscribe(new Action<double>(this.OnWindowScalingChanged));
+      this._eventAggregator.GetEvent<WindowScalingEvent>().Subscribe(new Action<float>(scale => this.OnWindowScalingChanged(scale)));
     }
 
     /// <summary>
@@ -273,7 +273,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
       while (yValue < yLimit);
       YAxisUtilizationDrawableData utilizationDrawableData = new YAxisUtilizationDrawableData(NetworkGraphYAxisAlignmentEnum.Left, axisValues, this.ItsYAxisMin, this.ItsYAxisMax, 25, this._scaleFactor, null);
       GraphUtilizationLinesDrawableData drawableData = new GraphUtilizationLinesDrawableData(NetworkGraphYAxisAlignmentEnum.Left, axisValues, this.ItsYAxisMin, this.ItsYAxisMax);
-      XAxisOverTimeDrawableData overTimeDrawableData = new XAxisOverTimeDrawableData(this._graphTimeSpan, this._scanningStateModel.ItsTimeFrameDateTime.ToUniversalTime(), this._scaleFactor);
+      XAxisOverTimeDrawableData overTimeDrawableData = new XAxisOverTimeDrawableData(this._graphTimeSpan, this._scanningStateModel.ItsTimeFrameDateTime.ToUniversalTime(), (float) this._scaleFactor);
       // The layout reserves a 35 px strip on the left for the Y axis and a 25 px band at the
       // bottom for the X axis. The grid lines and content fill the remainder.
       this.ItsYAxisImageSource = utilizationDrawableData.GetBitmap(new SizeParameters(35, (int) this._viewModelControlSize.Height, this._scaleFactor));
@@ -284,7 +284,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 
     protected void DrawXAxis()
     {
-      XAxisOverTimeDrawableData overTimeDrawableData = new XAxisOverTimeDrawableData(this._graphTimeSpan, this._scanningStateModel.ItsTimeFrameDateTime.ToUniversalTime(), this._scaleFactor);
+      XAxisOverTimeDrawableData overTimeDrawableData = new XAxisOverTimeDrawableData(this._graphTimeSpan, this._scanningStateModel.ItsTimeFrameDateTime.ToUniversalTime(), (float) this._scaleFactor);
       this.ItsXAxisImageSource = overTimeDrawableData.GetBitmap(new SizeParameters((int) this._viewModelControlSize.Width - 35, 25, this._scaleFactor));
     }
 

@@ -1,17 +1,14 @@
 using RalnoVan.Cloud.Core;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
-using RalnoVan.Inssider.Base.Graphs;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.NetworksPresenter.Windows.Drawing;
 using RalnoVan.NetworksPresenter.Windows.Helpers;
 using RalnoVan.NetworksPresenter.Windows.Views;
-using RalnoVan.NetworksPresenter.Windows.Views.Dashboard;
 using RalnoVan.UnilyticsLogger;
 
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
-using RalnoVan.WiFi.Core.Helpers;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
 using RalnoVan.WiFiAnalytics.Events;
@@ -183,7 +180,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         {
             // Updates for any other channel are ignored; only the channel that holds this client
             // adds a reading.
-            if (ItsClientDetails == null || e != ItsClientDetails.ItsHeldChannelDetails)
+            if (ItsClientDetails == null || e.ChannelNumber != ItsClientDetails.ItsConnectedChannelNumber)
             {
                 return;
             }
@@ -216,7 +213,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 
             UpdateGraph(false);
         }
-        internal override BitmapSource any(SizeParameters sizeParameters)
+        internal override BitmapSource CreateGraphImage(SizeParameters sizeParameters)
         {
            
             if (ItsClientDetails == null)
@@ -239,8 +236,8 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             // Line brush for the client's signal, drawn three pixels wide.
             var lineBrush = new SolidColorBrush(Color.FromRgb(40, 162, 20));
 
-            DataOverTimeDrawableData drawableData = new DataOverTimeDrawableData(avo, ItsClientDetails, ItsYAxisMin, ItsYAxisMax);
-            drawableData.AddDrawableLine(valuesCopy, lineBrush, ItsDefinitions.defaultClientGraphLineColor, 3);
+            DataOverTimeDrawableData drawableData = new DataOverTimeDrawableData(TimeWindow, _scanningStateModel.ItsLastScanDateTime, ItsYAxisMin, ItsYAxisMax);
+            drawableData.AddDrawableLine(valuesCopy, lineBrush, DashStyles.Solid, 3);
 
             //We will return the bitmap based on the sizeParameters that we're given
             var bitmap = drawableData.GetBitmap(sizeParameters);

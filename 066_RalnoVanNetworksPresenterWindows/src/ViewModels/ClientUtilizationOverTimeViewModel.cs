@@ -140,7 +140,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         {
             // Updates for other channels are ignored; only the channel of the client's access
             // point is graphed.
-            if (ItsClientDetails == null || value.Channel != ItsClientDetails.AccessPoint.ChannelDetails.Channel)
+            if (ItsClientDetails == null || value.ChannelNumber != ItsClientDetails.ItsConnectedChannelNumber)
                 return;
 
             if (_utilizationPerSecond == null || ItsClientDetails == null)
@@ -187,7 +187,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             if (_ClientDetails == null)
                 return;
 
-            TimeSegment[] timeSegments = _ClientDetails.TimeSegments.ToArray();
+            TimeSegment[] timeSegments = _ClientDetails.TimeSegments().ToArray();
             // At least ten segments are required to form one full window; with fewer, history
             // stays empty and the graph fills from live updates only.
             if (timeSegments.Length < 10)
@@ -259,12 +259,12 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             }
         }
 
-        internal override BitmapSource CreateGraph()
+        internal override BitmapSource CreateCompositeImage()
         {
             if (ItsClientDetails == null || _utilizationPerSecond == null)
                 return null;
 
-            var sizeParameters = GetSizeParameters();
+            var sizeParameters = GetContentSizeParameters();
 
             SortedList<DateTime, float> copyOfUtilizationData;
             SortedList<DateTime, float> copyOfRetriesData;
@@ -280,10 +280,10 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             var utilizationColor = new SolidColorBrush(GraphColorService.ItsUtilizationOverTimeColor);
             var retriesColor = new SolidColorBrush(GraphColorService.ItsRetryOverTimeColor);
 
-            var dataOverTimeDrawableData = new DataOverTimeDrawableData(_startTime, _scanningStateModel.ScanningState, (float)ItsYAxisMin, (float)ItsYAxisMax);
+            var dataOverTimeDrawableData = new DataOverTimeDrawableData(_graphTimeSpan, _scanningStateModel.ItsTimeFrameDateTime.ToUniversalTime(), (float)ItsYAxisMin, (float)ItsYAxisMax);
             // Retries are added before utilization, so the utilization line is drawn later.
-            dataOverTimeDrawableData.AddDrawableLine(copyOfRetriesData, retriesColor, Brushes.Transparent, 3);
-            dataOverTimeDrawableData.AddDrawableLine(copyOfUtilizationData, utilizationColor, Brushes.Transparent, 3);
+            dataOverTimeDrawableData.AddDrawableLine(copyOfRetriesData, retriesColor, DashStyles.Solid, 3);
+            dataOverTimeDrawableData.AddDrawableLine(copyOfUtilizationData, utilizationColor, DashStyles.Solid, 3);
             return dataOverTimeDrawableData.GetBitmap(sizeParameters);
         }
 

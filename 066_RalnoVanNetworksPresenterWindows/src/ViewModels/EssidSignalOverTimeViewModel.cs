@@ -8,6 +8,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
     using System.Windows.Media.Imaging;
 
     using RalnoVan.Infrastructure.Events;
+    using RalnoVan.Infrastructure.Windows.UI;
     using RalnoVan.Inssider.Events;
     using RalnoVan.Inssider.Interfaces;
     using RalnoVan.NetworksPresenter.Windows.Drawing;
@@ -263,14 +264,14 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         /// Returns null while no network is selected. Otherwise it draws one line per access point
         /// that is still part of the selected network.
         /// </summary>
-        internal override BitmapSource GetImage(Drawing.SizeParameters size)
+        internal override BitmapSource CreateGraphImage(SizeParameters size)
         {
             if (this._bssidSignalOverTime == null || this._selectedEssid == null)
             {
                 return null;
             }
             BitmapSource returnGraph;
-            var chartData = new DataOverTimeDrawableData(xAxisValue, _scanningStateModel.GetScanningStateText(), ItsYAxisMin, ItsYAxisMax);
+            var chartData = new DataOverTimeDrawableData(TimeWindow, _scanningStateModel.ItsLastScanDateTime, ItsYAxisMin, ItsYAxisMax);
             IBssidDetails bssidFoundMatch = null;
             foreach (KeyValuePair<ulong, SortedList<DateTime, float>> point in _bssidSignalOverTime)
             {
@@ -286,13 +287,13 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
                 // against 3. All others keep the colour assigned to them by GraphColorService.
                 if (bssidFoundMatch == this._bssidHighlighted)
                 {
-                    var branded = this._lineColor.ToMediaBrush();
-                    chartData.AddDrawableLine(point.Value, branded, Graph.SignalValues, 5.0f);
+                    var branded = this._lineColor.ToSolidColorBrush();
+                    chartData.AddDrawableLine(point.Value, branded, DashStyles.Solid, 5.0f);
                 }
                 else // plot the line with the color already assigned by colorService
                 {
-                    var colorForBssid = GraphColorService.GetColorForBssid(bssidFoundMatch).ToMediaBrush();
-                    chartData.AddDrawableLine(point.Value, colorForBssid, Graph.SignalValues, 3.0f);
+                    var colorForBssid = GraphColorService.GetColorForBssid(bssidFoundMatch).ToSolidColorBrush();
+                    chartData.AddDrawableLine(point.Value, colorForBssid, DashStyles.Solid, 3.0f);
                 }
             }
             returnGraph = chartData.GetBitmap(size);

@@ -13,6 +13,7 @@ using RalnoVan.WiSpy.Models;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
+using System.Threading.Tasks;
 using System.Drawing;
 using System.Windows;
 using System.Windows.Media;
@@ -92,7 +93,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 
                 // The history is built off the calling thread; the lock in ShowTimelineData keeps
                 // the live handlers from touching the list while it is rebuilt.
-                await DataThreadFactory.RunAsync(() => ShowTimelineData());
+                await Task.Run(() => ShowTimelineData());
 
                 UpdateGraph(false);
                 // The live handlers are subscribed only after the history has been loaded and
@@ -213,7 +214,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             }
         }
 
-        internal override BitmapSource GetDataOverTimeBitmapSource(SizeParameters parms)
+        internal override BitmapSource CreateGraphImage(SizeParameters parms)
         {
             var itsEssidDataOverTimeListLocal = itsEssidDataOverTimeList;
             if (itsEssidDataOverTimeListLocal == null || ItsBssidDetails == null)
@@ -233,8 +234,8 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 
             var yellow = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(40, 162, 20));
 
-            var drawableData = new DataOverTimeDrawableData(ITsColorTable, _scanningStateModel.HasDataForScanningState(), ItsYAxisMin, ItsYAxisMax);
-            drawableData.AddDrawableLine(timeAndLabelsToDraw, yellow, System.Windows.Media.Brushes.White, 3);
+            var drawableData = new DataOverTimeDrawableData(TimeWindow, _scanningStateModel.ItsLastScanDateTime, ItsYAxisMin, ItsYAxisMax);
+            drawableData.AddDrawableLine(timeAndLabelsToDraw, yellow, System.Windows.Media.DashStyles.Solid, 3);
 
             return drawableData.GetBitmap(parms);
         }

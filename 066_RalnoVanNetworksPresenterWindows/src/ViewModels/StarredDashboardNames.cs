@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using RalnoVan.Inssider.Windows.Interfaces;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.Provisioning.Models;
