@@ -6,6 +6,7 @@ using System.Windows.Media;
 using RalnoVan.NetworksPresenter.Windows.Drawing;
 using RalnoVan.NetworksPresenter.Windows.Models;
 using RalnoVan.NetworksPresenter.Windows.Services;
+using RalnoVan.Infrastructure.Windows.UI;
 
 namespace RalnoVan.NetworksPresenter.Windows.Helpers.Converters
 {

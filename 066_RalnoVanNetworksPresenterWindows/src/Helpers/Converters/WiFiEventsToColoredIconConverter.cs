@@ -55,13 +55,13 @@ namespace RalnoVan.NetworksPresenter.Windows.Helpers.Converters
 
         switch (eventSeverity)
         {
-          case WiFiEventSeverity.NONE:
+          case WiFiEventSeverity.Informational:
             returnValue = ItsInformationalColorBrush;
             break;
-          case WiFiEventSeverity.ALERT:
+          case WiFiEventSeverity.Warning:
             returnValue = ItsWarningColorBrush;
             break;
-          case WiFiEventSeverity.ERROR:
+          case WiFiEventSeverity.Critical:
             returnValue = ItsCriticalColorBrush;
             break;
           default:
