@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using FilterFramework;
-using FilterFramework.AST;
+using RalnoVan.WiFi.Enums;
 using NUnit.Framework;
 
 namespace RalnoVan.Filters.UnitTests

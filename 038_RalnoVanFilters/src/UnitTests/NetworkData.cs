@@ -1,3 +1,5 @@
+using RalnoVan.WiFi.Enums;
+
 namespace RalnoVan.Filters.UnitTests
 {
     /// <summary>

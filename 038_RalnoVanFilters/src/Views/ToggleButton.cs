@@ -149,7 +149,7 @@ namespace RalnoVan.Filters.Views
 		{
 			// Resolved from the Ninject kernel rather than passed in, so the designer can use the
 			// parameterless constructor.
-			_styleProvider = IoC.Kernel.Get<StyleProvider>();
+			_styleProvider = KernelContainer.Instance.Kernel.Get<StyleProvider>();
 		}
 
 		private void SetColorScheme()

@@ -3,7 +3,7 @@ using System.Drawing;
 namespace RalnoVan.Chrome
 {
     /// <summary>
-    /// The names the 038 filter views (FilterTab, CheckBoxListPopup) read a scheme's colours by
+    /// The names the 038 filter views (FilterTab, CheckBoxListPopup, ToggleButton) read a scheme's colours by
     /// (also through StyleProvider.ColorScheme: TextFilterControl, DropDownFilterControl).
     /// </summary>
     public partial class AbstractColorScheme
@@ -43,6 +43,30 @@ namespace RalnoVan.Chrome
         public Color UnknownColor
         {
             get { return ItsInactiveItemForeColor; }
+        }
+
+        /// <summary>038 ToggleButton: the selected option, in the selected-item colour.</summary>
+        public Color ToggleButtonSelected
+        {
+            get { return ItsSelectedItemBackColor; }
+        }
+
+        /// <summary>038 ToggleButton: an option not selected, in the filter controls' background.</summary>
+        public Color ToggleButton
+        {
+            get { return ItsFilterControlsBackColor; }
+        }
+
+        /// <summary>038 ToggleButton: the options' text, in the filter controls' text colour.</summary>
+        public Color ToggleButtonText
+        {
+            get { return ItsFilterControlsForeColor; }
+        }
+
+        /// <summary>038 ToggleButton: the circle on the selected option, in the highlight colour.</summary>
+        public Color BlueToggleButton
+        {
+            get { return ItsHighlightColor; }
         }
     }
 }

@@ -29,6 +29,12 @@ namespace RalnoVan.Chrome
             get { return ItsDisplayColorScheme; }
         }
 
+        /// <summary>The display scheme (038 ToggleButton reads its toggle colours from it).</summary>
+        public AbstractColorScheme ChromeColors
+        {
+            get { return ItsDisplayColorScheme; }
+        }
+
         /// <summary>The display scheme's text colour (038 CheckBoxFilterControl).</summary>
         public Color PrimaryTextColor
         {
