@@ -10,8 +10,8 @@ namespace RalnoVan.Inssider.Models
     public class RadioSummaryInfo
     {
         /// <summary>
-        /// The recommended channel stays null (shown as N/A): 083's ChannelRecommender holds only
-        /// its channel tables and no member that recommends a channel.
+        /// The recommended channel is the recommender's for the radio (null, shown as N/A, when it
+        /// has none).
         /// </summary>
         public RadioSummaryInfo(RadioGroup radio, ChannelRecommender channelRecommender)
         {
@@ -24,6 +24,7 @@ namespace RalnoVan.Inssider.Models
             ItsVendor = radio.ItsVendorString;
             ItsCoChannelRadio = WithStrongestGroup(radio.ItsCoChannelHarmonyDataGroup);
             ItsOverlappingRadio = WithStrongestGroup(radio.ItsOverlappingHarmonyDataGroup);
+            ItsRecommendedChannel = channelRecommender.RecommendedChannelForRadio(radio);
         }
 
         public float ItsSignal { get; private set; }

@@ -8,7 +8,7 @@ namespace RalnoVan.WiFi.Converters
 	/// <summary>
 	/// Channel formatter that plugs in through the IChannelsFormatter interface.
 	/// </summary>
-	public class LongChannelsFormatter : IChannelsFormatter
+	public partial class LongChannelsFormatter : IChannelsFormatter
 	{
 	}
 }

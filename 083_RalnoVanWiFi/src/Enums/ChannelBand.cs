@@ -25,5 +25,7 @@ namespace RalnoVan.WiFi.Enums
 		TwoGhzChannels = TwoGhz, TwoPointFourGhz = TwoGhz, GHz2_4 = TwoGhz, TWO_DOT_FOUR = TwoGhz,
 		FiveGhzChannels = FiveGhz, DualBand = Both, ALL = All,
 		TWO_POINT_4_GHZ = TwoGhz, Band2_4GHz = TwoGhz, ChannelBand_2_4Ghz = TwoGhz, ChannelBand_5Ghz = FiveGhz, FIVE_GHZ = FiveGhz,
+		// HarmonyStateHelper's name (its FrequencyBand).
+		Band6GHz = SixGhz,
 	}
 }

@@ -7,6 +7,11 @@ namespace RalnoVan.WiFi.Enums
 		/// </summary>
 		Infrastructure = 0,
 		Independent = 1,
-		Any = 2
+		Any = 2,
+		// The classes NetworkTypeConverter reads from a network's mode string (its "ad", "AD" with
+		// "11a", "11A", else any other).
+		ThreeSixty = 3,
+		Limited = 4,
+		Full = 5
 	}
 }

@@ -13,6 +13,11 @@ namespace RalnoVan.WiFi.Enums
 		G = 4,
 		N = 8,
 		Ac = 16,
-		Unknown = 32
+		Unknown = 32,
+		// The names the access point extensions and the data rate calculator use: ERP (g), and
+		// the 802.11ax and 802.11be phys.
+		Erp = G,
+		Ax = 64,
+		Be = 128
 	}
 }

@@ -11,6 +11,8 @@ namespace RalnoVan.WiFi.Enums
 		High = 3,
 		Full = 4,
 		// The icon converter's bar names for the same five levels.
-		NoSignal = None, OneBar = Low, TwoBars = Medium, ThreeBars = High, FourBars = Full
+		NoSignal = None, OneBar = Low, TwoBars = Medium, ThreeBars = High, FourBars = Full,
+		// SignalToRelativeStrengthConverter's names for the same levels.
+		Weak = Low, Strong = High, Amazing = Full
 	}
 }

@@ -4,7 +4,7 @@ using RalnoVan.WiFi.Interfaces;
 
 namespace RalnoVan.WiFi.Helpers
 {
-    public static class AccessPointExtensions
+    public static partial class AccessPointExtensions
     {
         /// <summary>
         /// Returns 0 when PhyTypeSettings is null. EHT radios report PrimaryChannel; all other

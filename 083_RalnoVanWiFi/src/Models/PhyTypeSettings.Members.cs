@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using RalnoVan.WiFi.Converters;
 using RalnoVan.WiFi.Enums;
 
 namespace RalnoVan.WiFi.Models
@@ -66,5 +67,65 @@ namespace RalnoVan.WiFi.Models
     /// E.g. 23 gives 3.
     /// </summary>
     public uint ItsStreamCount { get { return ItsMcsIndices == null || ItsMcsIndices.Count == 0 ? 0u : (uint)(ItsMcsIndices.Max() / 8 + 1); } }
+
+    // Names AccessPointExtensions reads these settings by.
+    public uint PrimaryChannel { get { return ItsPrimaryChannel; } }
+    /// <summary>
+    /// The channel a non-EHT phy reports as its primary: the built model's primary channel.
+    /// </summary>
+    public uint ChannelFarCenter { get { return ItsPrimaryChannel; } }
+    /// <summary>
+    /// The name the access point advertises itself, before any alias the user gives it.
+    /// </summary>
+    public string OriginalAlias { get { return ItsDeviceName; } }
+    public float CenterFrequency { get { return ChannelConverter.ChannelToCenterFrequencyMhz(this); } }
+    public float? ChanWidth { get { return ChannelConverter.ChannelToChannelWidthMhz(this); } }
+    /// <summary>
+    /// The phy type as a PhyTypeEnum: DSSS and HR/DSSS are B, ERP is Erp, OFDM A, HT N, VHT Ac.
+    /// </summary>
+    public PhyTypeEnum Value
+    {
+      get
+      {
+        switch (ItsPhyType)
+        {
+          case WlanPhyType.Dsss:
+          case WlanPhyType.Hrdsss: return PhyTypeEnum.B;
+          case WlanPhyType.Erp: return PhyTypeEnum.Erp;
+          case WlanPhyType.Ofdm: return PhyTypeEnum.A;
+          case WlanPhyType.Ht: return PhyTypeEnum.N;
+          case WlanPhyType.Vht: return PhyTypeEnum.Ac;
+          default: return PhyTypeEnum.Unknown;
+        }
+      }
+    }
+
+    /// <summary>
+    /// The built WlanPhyType has no EHT (802.11be) phy, so no settings are EHT.
+    /// </summary>
+    public bool IsEht()
+    {
+      return false;
+    }
+
+    /// <summary>
+    /// The authentication SecurityConverters.ToSecurityString names.
+    /// </summary>
+    public WlanAuthentication ToWlanAuthentication()
+    {
+      return ItsSecurityAuthentication;
+    }
+
+    // Names HarmonyStateHelper reads these settings by. No built settings are of the old kind
+    // whose primary channel has to be worked out from the centre channel.
+    public ChannelBand FreqBand { get { return ChannelBand; } }
+    public uint GetPrimarySettingsChannel() { return ItsPrimaryChannel; }
+    public uint GetSecondarySettingsChannel() { return ItsSecondaryChannelValid ? ItsSecondaryChannel : 0; }
+    /// <summary>
+    /// The width as its ChannelWidthSupport value (Twenty 0, Forty 1, Eighty 2...).
+    /// </summary>
+    public uint GetChannelWidth() { return (uint)ItsChannelWidth; }
+    public bool IsOldSettings() { return false; }
+    public uint GetPrimaryChannelFromCenterChannel() { return ItsPrimaryChannel; }
   }
 }

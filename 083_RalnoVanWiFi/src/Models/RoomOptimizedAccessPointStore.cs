@@ -14,7 +14,7 @@ namespace RalnoVan.WiFi.Models
   /// Store that also keeps a second, shorter-window list of access points with its own downsampling
   /// timer.
   /// </summary>
-  public class RoomOptimizedAccessPointStore : AccessPointStore
+  public partial class RoomOptimizedAccessPointStore : AccessPointStore
   {
     private readonly List<IAccessPoint> _ShortDownsampledApList;
     /// <summary>

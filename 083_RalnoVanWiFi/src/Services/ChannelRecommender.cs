@@ -5,7 +5,7 @@ using RalnoVan.WiFi.Interfaces;
 namespace RalnoVan.WiFi.Services
 {
 	[Export]
-	public class ChannelRecommender
+	public partial class ChannelRecommender
 	{
 		private readonly INetworkDataProvider ItsNetworkDataProvider;
 		private readonly ILinkScoreCalculator ItsLinkScoreCalculator;

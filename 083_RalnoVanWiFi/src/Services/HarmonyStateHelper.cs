@@ -2,6 +2,7 @@ using System;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;
 using RalnoVan.WiFi.Services;
+using FrequencyBand = RalnoVan.WiFi.Enums.ChannelBand;
 
 
 namespace RalnoVan.WiFi.Services
@@ -10,7 +11,7 @@ namespace RalnoVan.WiFi.Services
     /// Channel comparisons between access points. "Overlapping" means the channel numbers are at
     /// most 42 apart; "co-channel" means the numbers are equal.
     /// </summary>
-    public static class HarmonyStateHelper
+    public static partial class HarmonyStateHelper
     {
         /// <summary>
         /// Returns false if either access point is null. Secondary channels count only for wide

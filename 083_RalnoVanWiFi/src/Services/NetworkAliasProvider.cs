@@ -16,7 +16,7 @@ namespace RalnoVan.WiFi.Services
   /// </summary>
   [Export(typeof(INetworkDataModifier))]
   [Export(typeof(NetworkAliasProvider))]
-  public class NetworkAliasProvider : INetworkDataModifier, IDisposable
+  public partial class NetworkAliasProvider : INetworkDataModifier, IDisposable
   {
     private readonly IAppSettingsAccessor _appSettingsAccessor;
     private readonly IEventAggregator _eventAggregator;

@@ -65,6 +65,7 @@ namespace RalnoVan.WiFi.Services
 		private static readonly object ItsRadioGroupLock = new object();
 		private SelectedNetworkDataGroupViewModel ItsSelectedGroupViewModelMember;
 		private IAccessPoint ItsSelectedGroupMemberMember;
+		[Import(AllowDefault = true)]
 		private IHarmonyStateCalculator ItsHarmonyStateCalculator;
 		/// <summary>
 		/// Created lazily by SetSelectedGroup and then reused, so the Tick handler is attached only

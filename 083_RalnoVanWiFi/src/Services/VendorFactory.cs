@@ -3,7 +3,7 @@ using System.ComponentModel.Composition;
 namespace RalnoVan.WiFi.Services
 {
 	[Export]
-	public class VendorFactory
+	public partial class VendorFactory
 	{
 		/// <summary>
 		/// Generates the vendor table that the factory serves.

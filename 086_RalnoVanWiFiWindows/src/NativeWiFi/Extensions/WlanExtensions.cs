@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using RalnoVan.WiFi.Converters;
 using RalnoVan.WiFi.Enums;
 
 namespace RalnoVan.WiFi.Windows.NativeWiFi.Extensions
@@ -8,8 +9,6 @@ namespace RalnoVan.WiFi.Windows.NativeWiFi.Extensions
     /// </summary>
     public static class WlanExtensions
     {
-        private const ushort BasicRateFlag = 0x8000;
-
         /// <summary>
         /// The native phy types share their numbers with WlanPhyType up to Fhss/Dsss; the rest
         /// are mapped by name, and IrBaseband (no Wi-Fi phy) is Unknown.
@@ -40,16 +39,13 @@ namespace RalnoVan.WiFi.Windows.NativeWiFi.Extensions
         }
 
         /// <summary>
-        /// Adds each rate (500 kbps units, top bit the basic-rate flag) to the list in Mbps:
-        /// 0x8002 gives 1, 108 gives 54. The rate set reads the same for 802.11n radios, whose
-        /// MCS rates are not in it.
+        /// Adds each rate (500 kbps units, top bit the basic-rate flag) to the list in Mbps, as
+        /// RawRateConverter does: 0x8002 gives 1, 108 gives 54. Its placeholders (for 802.11n, for
+        /// an empty set) are system-error rates the scanner filters out.
         /// </summary>
         public static void UpdateRatesIn500KbpsUnits(this ushort[] rates, List<double> ratesInMbps, bool is80211N)
         {
-            foreach (ushort rate in rates ?? new ushort[0])
-            {
-                ratesInMbps.Add((rate & ~BasicRateFlag) * 0.5);
-            }
+            RawRateConverter.ConvertToMbs(rates ?? new ushort[0], ratesInMbps, is80211N);
         }
 
         /// <summary>
