@@ -6,7 +6,7 @@ namespace RalnoVan.WifiDataStore
     /// Upgrade step from schema version 15 to 16; the base class drives the step and reads the
     /// stored version through GetDataStoreVersion.
     /// </summary>
-    public class DatabaseUpgrade15To16 : AbstractDatabaseUpgrade
+    public partial class DatabaseUpgrade15To16 : AbstractDatabaseUpgrade
     {
         readonly string _connectionString;
         readonly IDataStoreConnection _dbConnection;

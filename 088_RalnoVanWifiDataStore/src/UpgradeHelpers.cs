@@ -72,6 +72,41 @@ namespace RalnoVan.WifiDataStore
     }
 
     /// <summary>
+    /// Joins the pieces of an upgrade statement.
+    /// </summary>
+    internal static class SqlFormatter
+    {
+        internal static string Concat(params string[] parts)
+        {
+            return string.Concat(parts);
+        }
+    }
+
+    /// <summary>
+    /// The statement and setting calls DatabaseUpgrade15To16 makes on the connection.
+    /// </summary>
+    internal static class DataStoreCommands
+    {
+        internal static int ExecuteNonQuery(IDataStoreConnection connection, string database, string statement, IList<DbParameter> parameters)
+        {
+            return connection.ExecuteNonQuery(database, statement, parameters);
+        }
+    }
+
+    internal static class DataStoreQueries
+    {
+        /// <summary>
+        /// A value of the store's MetaData (Key, Value) table; the default when the key has none.
+        /// </summary>
+        internal static object GetSettingValue(IDataStoreConnection connection, string database, string key, object defaultValue)
+        {
+            object value = connection.ExecuteScalarQuery(database, "SELECT Value FROM MetaData WHERE Key = @KEY;",
+                new DbParameter[] { DataStoreExtensionMethods.AddParameter("KEY", key) });
+            return value == null || value is System.DBNull ? defaultValue : value;
+        }
+    }
+
+    /// <summary>
     /// The transaction calls of the upgrades, on the shared connection.
     /// </summary>
     internal static class UpgradeSqlCalls

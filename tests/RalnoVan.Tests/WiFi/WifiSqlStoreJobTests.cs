@@ -92,6 +92,21 @@ namespace RalnoVan.Tests.WiFi
 		}
 
 		[Fact]
+		public void AnOlderFileIsBackedUpAndUpgradedStepByStepWhenOpened()
+		{
+			_store.LogDataForSession(null, new IDataElement[] { Scanned("00:11:22:33:44:55", "Lab", "Open", -48, DateTime.Now) });
+			string older = Path.Combine(_folder, "older.db");
+			File.Copy(_connection.ItsLiveDataPath, older);
+			// A version 13 file as the older program left it, with the Tests table the 13-to-14 step indexes.
+			_connection.ExecuteNonQuery(older, "UPDATE MetaData SET Value = '13' WHERE Key = 'DataStoreVersion'; CREATE TABLE Tests (Id INTEGER);");
+
+			Assert.True(_store.VerifyDataStoreIntegrity(older));
+			Assert.Equal("14", _store.GetDataStoreVersion(older));
+			Assert.True(File.Exists(older + ".bak"));
+			Assert.True(_store.IsPlayingRecording());
+		}
+
+		[Fact]
 		public void AFileThatIsNotAnSqliteStoreIsRefusedWithAMessageToTheUser()
 		{
 			_store.LogDataForSession(null, new IDataElement[] { Scanned("00:11:22:33:44:55", "Lab", "Open", -48, DateTime.Now) });
