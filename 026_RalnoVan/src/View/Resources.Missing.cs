@@ -24,6 +24,11 @@ namespace RalnoVan.View {
 
         internal static Image Minus16On => RalnoVan.Settings.Resources.Minus16On;
 
+        /// <summary>The Wi-Fi toolstrip's start and stop images, as 004 holds them.</summary>
+        internal static Image WifiPlay => RalnoVan.Settings.Resources.WifiPlay;
+
+        internal static Image WifiStop => RalnoVan.Settings.Resources.WifiStop;
+
         internal static Bitmap SortAscending => Blank();
 
         internal static Bitmap SortDescending => Blank();

@@ -63,6 +63,19 @@ namespace RalnoVan.WiFi.Models
         : bytes.All(b => b == 0xFF) ? MacAddressType.Broadcast : MacAddressType.Unknown;
     }
 
+    /// <summary>
+    /// The six octets, and one of them by its place, under the classic Wi-Fi model's names.
+    /// </summary>
+    public byte[] Bytes
+    {
+      get { return ItsBytes; }
+    }
+
+    public byte this[int index]
+    {
+      get { return ItsBytes[index]; }
+    }
+
     public byte[] GetBytes()
     {
       return (byte[])ItsBytes.Clone();

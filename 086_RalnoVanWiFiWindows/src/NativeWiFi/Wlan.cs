@@ -27,7 +27,11 @@ namespace RalnoVan.WiFi.Windows.NativeWiFi
             Hrdsss = 5,
             Erp = 6,
             Ht = 7,
-            Vht = 8
+            Vht = 8,
+            // The names WlanConverter reads: IsPresence the frequency-hopping phy, IS the infrared
+            // one; OFDM24, 2.4 GHz OFDM, is a value of the converter's own.
+            ERP = Erp, OFDM = Ofdm, DSSS = Dsss, HRDSSS = Hrdsss, VHT = Vht, IsPresence = Fhss, IS = IrBaseband,
+            OFDM24 = 100
         }
 
         public enum Dot11AuthAlgorithm : uint

@@ -1,6 +1,9 @@
 using System;
 using System.Linq;
+using System.Threading;
 using ManagedWifi.Wlan;
+using RalnoVan.Model.Wifi;
+using RalnoVan.Wifi;
 using RalnoVan.WiFi.App;
 using RalnoVan.WiFi.Events;
 using RalnoVan.WiFi.Interfaces;
@@ -58,6 +61,102 @@ namespace RalnoVan.Tests.WiFi
 				Assert.Equal(2, radios.Count);
 				Assert.Contains(radios, r => r.ItsNumberOfMembers == 2 && (r.ItsMembersSsids == "Office, Guest" || r.ItsMembersSsids == "Guest, Office"));
 			}
+		}
+
+		/// <summary>
+		/// The spectrum program's older Wi-Fi chain, driven as its adapter toolstrip drives the
+		/// device manager: the monitor lists the adapters, and the scanner reads the selected one
+		/// through the WLAN collector into the incoming collection. Its adapter targets pair a WLAN
+		/// adapter with the system's network interface of the same GUID, which Linux interfaces do
+		/// not have; so the monitor here hands out a target pairing the adapter with one of them.
+		/// </summary>
+		[Fact]
+		public void TheDeviceManagersScansOfTheSelectedAdapterReachTheIncomingCollection()
+		{
+			var adapter = new ManagedWifi.WlanInterface(Guid.NewGuid(), "older chain adapter");
+			adapter.SetBssList(new[]
+			{
+				WiFiScanFixture.Bss("00:11:22:33:44:50", "Office", -48, 90, 2437000, Dot11PhyType.Erp, 0x8002, 12, 108),
+				WiFiScanFixture.Bss("a0:b1:c2:d3:e4:f0", "", -90, 40, 5180000, Dot11PhyType.Ofdm, 0x808C),
+				WiFiScanFixture.Bss("a0:b1:c2:d3:e4:f1", "Unpaired", -60, 40, 5180000, Dot11PhyType.Ofdm, 0x808C)
+			}, new[]
+			{
+				WiFiScanFixture.Network("Office", Dot11AuthAlgorithm.RSNA_PSK, Dot11CipherAlgorithm.CCMP),
+				WiFiScanFixture.Network("", Dot11AuthAlgorithm.IEEE80211_Open, Dot11CipherAlgorithm.None)
+			});
+			ManagedWifi.WlanClient.Attach(adapter);
+			var collection = IncomingWifiCollection.Instance;
+			collection.FullClear();
+			var arrived = new ManualResetEventSlim();
+			EventHandler<EventArgs> onData = (sender, e) => { if (collection.Count > 0) arrived.Set(); };
+			collection.IncomingDataEvent.ItsEvent += onData;
+			try
+			{
+				using (var manager = new WifiDeviceManager(new AdapterMonitor(adapter), new ManagedWifiDataCollector()) { ItsWifiScanRate = 20 })
+				{
+					Assert.False(manager.SetSelectedInterface("no such adapter"));
+					Assert.True(manager.SetSelectedInterface(manager.GetInterfaceNames().Single(n => n == "older chain adapter")));
+					manager.StartScan();
+					Assert.True(arrived.Wait(Timeout));
+					manager.StopScan();
+					Assert.False(manager.IsScanning);
+				}
+
+				var headers = collection.CollectWifiDataBetweenTimestamps(DateTime.MaxValue, DateTime.MinValue).MyWifiDataHeaderList
+					.Cast<WifiData>().OrderBy(h => h.ItsChannel).ToList();
+				// A BSS without a network of its SSID in the adapter's list is left out.
+				Assert.Equal(new[] { "Office", "" }, headers.Select(h => h.ItsSsid));
+				Assert.Equal(new uint[] { 6, 36 }, headers.Select(h => h.ItsChannel));
+				// -48 dBm beats the link quality's -55; -90 loses to quality 40's -80.
+				Assert.Equal(new[] { -48, -80 }, headers.Select(h => h.ItsRssi));
+				Assert.Equal(new[] { "WPA2:CCMP", "None" }, headers.Select(h => h.ItsPrivacyString));
+				Assert.Equal(new[] { "Infrastructure", "Infrastructure" }, headers.Select(h => h.ItsMode));
+				Assert.Equal(new double[] { 1, 6, 54 }, headers[0].ItsRateList);
+			}
+			finally
+			{
+				collection.IncomingDataEvent.ItsEvent -= onData;
+				collection.FullClear();
+				ManagedWifi.WlanClient.Detach(adapter);
+			}
+		}
+	
+		private sealed class AdapterMonitor : AbstractWifiDeviceMonitor
+		{
+			private readonly WifiInterfaceTarget _target;
+
+			public AdapterMonitor(ManagedWifi.WlanInterface adapter)
+			{
+				_target = new AdapterTarget(adapter);
+			}
+
+			public override WifiInterfaceTarget[] FetchInterfaces()
+			{
+				return new[] { _target };
+			}
+
+			public override void Dispose()
+			{
+			}
+		}
+
+		private sealed class AdapterTarget : WifiInterfaceTarget
+		{
+			private readonly ManagedWifi.WlanInterface _adapter;
+
+			public AdapterTarget(ManagedWifi.WlanInterface adapter)
+			{
+				_adapter = adapter;
+			}
+
+			public override Guid MyGuid => _adapter.InterfaceGuid;
+
+			public override string MyInterfaceDescription => _adapter.InterfaceDescription;
+
+			public override System.Net.NetworkInformation.NetworkInterface MyNetworkInterface =>
+				System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces().First();
+
+			public override ManagedWifi.WlanInterface MyWlanInterface => _adapter;
 		}
 	}
 }

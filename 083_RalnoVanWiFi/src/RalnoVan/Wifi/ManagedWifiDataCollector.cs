@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net.NetworkInformation;
 using System.Text;
 using RalnoVan.Diagnostics;
+using RalnoVan.Model.Wifi;
 using ManagedWifi;
 using ManagedWifi.Wlan;
 

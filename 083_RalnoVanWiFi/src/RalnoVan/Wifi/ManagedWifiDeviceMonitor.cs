@@ -2,6 +2,9 @@ using System;
 using System.ComponentModel;
 using ManagedWifi;
 using RalnoVan.Diagnostics;
+using RalnoVan.Model.Wifi;
+using AbstractWifiInterfaceTarget = RalnoVan.Model.Wifi.WifiInterfaceTarget;
+using ManagedWifiInterfaceTarget = App.Wifi.NativeWifiInterfaceTarget;
 
 namespace RalnoVan.Wifi
 {

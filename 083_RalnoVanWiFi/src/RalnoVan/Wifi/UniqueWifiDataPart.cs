@@ -1,11 +1,12 @@
 using System;
+using RalnoVan.Model.Wifi;
 
 namespace RalnoVan.Wifi
 {
     /// <summary>
     /// This class represents the data from a wifi data object that is uniqueue to it.
     /// </summary>
-    public sealed class UniqueWifiDataPart
+    public sealed partial class UniqueWifiDataPart
     {
         /// <summary>
         /// Only the signal values and the time are kept per reading. Everything else is reached

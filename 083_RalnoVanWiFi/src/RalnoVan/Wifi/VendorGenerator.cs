@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using RalnoVan.WiFi.Models;
 
 namespace RalnoVan.Wifi
 {

@@ -3,14 +3,18 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Text;
+using ManagedWifi;
 using RalnoVan.Diagnostics;
+using RalnoVan.Model;
+using RalnoVan.Model.Wifi;
+using RalnoVan.WiFi.Models;
 
 namespace RalnoVan.Wifi
 {
 	/// <summary>
 	/// WifiData represents the tradition 802.11 response to a SSID scan.
 	/// </summary>
-	public sealed class WifiData : ITimedData, IWifiData, ICloneable
+	public sealed partial class WifiData : ITimedData, IWifiData, ICloneable
 	{
 		private double _itsMaxRate;
 

@@ -4,6 +4,9 @@ using System.ComponentModel;
 using System.Net.NetworkInformation;
 using System.Threading;
 using RalnoVan.Diagnostics;
+using RalnoVan.Model;
+using RalnoVan.Model.Wifi;
+using AbstractWifiInterfaceTarget = RalnoVan.Model.Wifi.WifiInterfaceTarget;
 
 namespace RalnoVan.Wifi
 {

@@ -10,7 +10,7 @@ using log4net.Config;
 
 namespace RalnoVan.Model.Wifi
 {
-    public abstract class AbstractWifiDataCollector : IWifiDataCollector, IDisposable
+    public abstract partial class AbstractWifiDataCollector : IWifiDataCollector, IDisposable
     {
         #region Logging
         private static ILog _logger;

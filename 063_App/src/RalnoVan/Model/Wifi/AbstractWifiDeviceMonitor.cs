@@ -7,7 +7,7 @@ using log4net.Config;
 
 namespace RalnoVan.Model.Wifi
 {
-    public abstract class AbstractWifiDeviceMonitor
+    public abstract partial class AbstractWifiDeviceMonitor
     {
         #region Logging
         private static ILog _logger;

@@ -5,6 +5,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using System.Reflection;
 using App.Wifi;
+using MacAddress = RalnoVan.WiFi.Models.MacAddress;
 using log4net;
 using log4net.Config;
 
@@ -57,7 +58,7 @@ namespace RalnoVan.Model.Wifi
             _dict = new Dictionary<string, string>();
             var rx = new Regex(EmbeddedResources.GetString(2051), RegexOptions.Compiled);
             var asm = Assembly.GetExecutingAssembly();
-            using (var sr = new StreamReader(asm.GetManifestResourceStream(EmbeddedResources.GetString(2227))))
+            using (var sr = new System.IO.StreamReader(asm.GetManifestResourceStream(EmbeddedResources.GetString(2227))))
             {
                 string line;
                 while ((line = sr.ReadLine()) != null)

@@ -5,6 +5,7 @@ using System.Text;
 using System.Data;
 using RalnoVan.Diagnostics;
 using App.Wifi;
+using RalnoVan.Wifi;
 using log4net;
 using log4net.Config;
 
