@@ -91,5 +91,15 @@ namespace RalnoVan.WiFi.Core.Enums
         B24GHZ = TwoPointFourGHz,
         B50GHZ = FiveGHz,
         NoBand = Unknown,
+        // The band names of the older network group model: b/g (2.4 GHz), a (5 GHz) and the UNII
+        // bands; UNII-2 extended and the 3.65 and 4.9 GHz bands are values of their own.
+        BG = TwoPointFourGHz,
+        A = FiveGHz,
+        U_Band1 = UNII1,
+        U_Band2 = UNII2,
+        U_Band3 = UNII3,
+        U_Band2c = 100,
+        Band_3_65 = 101,
+        Band_4 = 102,
     }
 }

@@ -49,5 +49,21 @@ namespace RalnoVan.WiFi.Core.Interfaces
         /// Sets ItsLastSeenTimeSpan from the given reference time.
         /// </summary>
         void UpdateLastSignalSince(DateTime referenceTime);
+
+        /// <summary>
+        /// The network group the ESSID was last added to; null before that.
+        /// </summary>
+        NetworkGroup ParentGroup { get; }
+        void AddToNetworkGroup(NetworkGroup group);
+
+        /// <summary>
+        /// The ESSID's name as heard; null for a hidden network.
+        /// </summary>
+        string ItsBackingValue { get; }
+
+        /// <summary>
+        /// Set when its network group has chosen its primary ESSID.
+        /// </summary>
+        bool ItsHasBeenPlaced { get; set; }
     }
 }

@@ -10,7 +10,7 @@ namespace RalnoVan.WiFi.Core.Models
     /// Groups up to three band radios into one access point. Its first-seen time is the earliest
     /// time among the radios assigned to it.
     /// </summary>
-    public class AccessPointDetails : IAccessPointDetails
+    public partial class AccessPointDetails : IAccessPointDetails
     {
         private int _id;
         private string _alias;

@@ -15,6 +15,14 @@ namespace RalnoVan.WiFi.Core.Models
             ItsBand = band;
         }
 
+        /// <summary>
+        /// The same, in the order WiFiCollections seeds its channels.
+        /// </summary>
+        public ChannelDetails(uint channel, ChannelBand band, float centerFreqMhz)
+            : this(band, channel, centerFreqMhz)
+        {
+        }
+
         public uint ChannelNumber
         {
             get { return ItsChannelNumber; }

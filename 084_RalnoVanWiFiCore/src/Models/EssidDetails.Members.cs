@@ -10,6 +10,17 @@ namespace RalnoVan.WiFi.Core.Models
     /// </summary>
     public partial class EssidDetails
     {
+        public NetworkGroup ParentGroup { get; private set; }
+
+        public void AddToNetworkGroup(NetworkGroup group)
+        {
+            ParentGroup = group;
+        }
+
+        public string ItsBackingValue => IsHiddenEssid ? null : ItsSsid;
+
+        public bool ItsHasBeenPlaced { get; set; }
+
         private bool _itsStarredFlag;
 
         public string ItsName => ItsSsid;

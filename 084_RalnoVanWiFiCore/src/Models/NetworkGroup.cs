@@ -7,7 +7,7 @@ using RalnoVan.WiFi.Core.Interfaces;
 
 namespace RalnoVan.WiFi.Core.Models
 {
-    public class NetworkGroup
+    public partial class NetworkGroup
     {
         private readonly Guid _ItsId;
         public Guid ItsId

@@ -13,7 +13,7 @@ using RalnoVan.WiFi.Interfaces;
 namespace RalnoVan.WiFi.Core.Models
 {
     [Export(typeof(IWiFiCollections))]
-    public class WiFiCollections : IWiFiCollections
+    public partial class WiFiCollections : IWiFiCollections
     {
         public const int QUEUE_FLUSH_DELAY_MSEC = 100;
         public const string HIDDEN_SSID_NAME_PREFIX = "[HIDDEN] on";

@@ -72,6 +72,42 @@ namespace RalnoVan.Tests.WiFi
 			Assert.Null(_service.GetChannel(Channel.GetChannel(11, ChannelBand.TwoPointFourGHz)).ItsStrongestBssid);
 		}
 
+		/// <summary>
+		/// The programs' IWiFiCollections (the capture readers' and the onboarding view's) groups
+		/// the BSSIDs of one access point into one network group, which can be starred.
+		/// </summary>
+		[Fact]
+		public void TheCollectionsGroupAnAccessPointsBssidsIntoOneNetworkGroupThatCanBeStarred()
+		{
+			using (var container = new CompositionContainer(new TypeCatalog(typeof(WiFiCollections))))
+			{
+				container.ComposeExportedValue<IEventAggregator>(_events);
+				container.ComposeExportedValue<IVendorGenerator>(new TableVendors { { 0x001122, "Acme" } });
+				var collections = (WiFiCollections)container.GetExportedValue<IWiFiCollections>();
+				var announced = new List<NetworkGroup>();
+				_events.GetEvent<StarredNetworkGroupsChangedEvent>().Subscribe(announced.Add, ThreadOption.PublisherThread, true);
+				IBssidDetails office = Bssid("00:11:22:33:44:50", "Office", 6, 0.8);
+				IBssidDetails guest = Bssid("00:11:22:33:44:51", "Guest", 6, 0.5);
+				IBssidDetails lab = Bssid("a0:b1:c2:d3:e4:f0", "Lab", 36, 0.4);
+				foreach (var bssid in new[] { office, guest, lab })
+				{
+					collections.AddBssid(bssid);
+				}
+
+				// Adjacent addresses are one access point's: Office and Guest share a group, Lab has its own.
+				NetworkGroup group = collections.GetOrCreateNetworkGroup(office);
+				Assert.Equal(new[] { guest, office }.OrderBy(b => b.ItsMacAddress.Value), group.ItsBssidDetails.OrderBy(b => b.ItsMacAddress.Value));
+				Assert.Equal(2, collections.ItsNetworkGroupCollection.Count);
+				Assert.Equal("Acme", office.ItsVendorname);
+
+				collections.SetNetworkGroupStarred(group, true);
+				Assert.Equal(new[] { group }, announced);
+				Assert.Equal(new[] { group }, collections.ItsStarredNetworkGroups);
+				Assert.True(office.ItsEssidDetails.IsStarred() && guest.ItsEssidDetails.IsStarred());
+				Assert.False(lab.ItsEssidDetails.IsStarred());
+			}
+		}
+
 		[Fact]
 		public void AHiddenBssidGetsAPlaceholderEssidUntilItsRadioNamesIt()
 		{
