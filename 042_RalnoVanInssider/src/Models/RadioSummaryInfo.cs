@@ -10,8 +10,7 @@ namespace RalnoVan.Inssider.Models
     public class RadioSummaryInfo
     {
         /// <summary>
-        /// The recommended channel is the recommender's for the radio (null, shown as N/A, when it
-        /// has none).
+        /// The recommended channel is the recommender's for this radio (null, shown as N/A, when it has none).
         /// </summary>
         public RadioSummaryInfo(RadioGroup radio, ChannelRecommender channelRecommender)
         {
@@ -19,12 +18,12 @@ namespace RalnoVan.Inssider.Models
             ItsPhyTypes = radio.ItsPhyTypesString;
             ItsChannelString = radio.ItsChannelString;
             ItsChannel = radio.ItsChannelList.Count > 0 ? radio.ItsChannelList.Min : (uint?)null;
+            ItsRecommendedChannel = channelRecommender.RecommendedChannelForRadio(radio);
             ItsMaxDataRate = radio.ItsMaxDataRate;
             ItsMinDataRate = radio.ItsMinDataRate;
             ItsVendor = radio.ItsVendorString;
             ItsCoChannelRadio = WithStrongestGroup(radio.ItsCoChannelHarmonyDataGroup);
             ItsOverlappingRadio = WithStrongestGroup(radio.ItsOverlappingHarmonyDataGroup);
-            ItsRecommendedChannel = channelRecommender.RecommendedChannelForRadio(radio);
         }
 
         public float ItsSignal { get; private set; }

@@ -1,6 +1,6 @@
+using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
-using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;
 
@@ -8,65 +8,69 @@ namespace RalnoVan.WiFi.Services
 {
 	public partial class ChannelRecommender
 	{
+		private const uint LastTwoGhzChannel = 14;
+		private const uint TwoGhzOverlapDistance = 4;
+		private const uint FiveGhzChannelStep = 4;
+
 		/// <summary>
-		/// The RF score comes from a spectrum device's calculator, which not every program has.
+		/// The RF score (utilization) only breaks ties, so it is optional: without a Wi-Spy there is none.
 		/// </summary>
 		[ImportingConstructor]
-		public ChannelRecommender(INetworkDataProvider networkDataProvider, ILinkScoreCalculator linkScoreCalculator,
-			[Import(AllowDefault = true)] IRfScoreCalculator rfScoreCalculator)
+		public ChannelRecommender(INetworkDataProvider networkDataProvider, [Import(AllowDefault = true)] IRfScoreCalculator rfScoreCalculator)
 		{
 			ItsNetworkDataProvider = networkDataProvider;
-			ItsLinkScoreCalculator = linkScoreCalculator;
 			ItsRfScoreCalculator = rfScoreCalculator;
-			// 5 GHz bonded radios: the lower channel of each 40 MHz pair.
-			RecommendedChannelsByWidth = new uint[] { 36, 44, 52, 60, 100, 108, 116, 124, 132, 140, 149, 157 };
+			// The 20 MHz channels a radio of each ChannelWidthSupport spans (80+80 as one 80 MHz block).
+			RecommendedChannelsByWidth = new uint[] { 1, 2, 4, 8, 4, 16 };
 			RecommendedChannelsLoToHi2Point4 = new uint[] { 1, 6, 11 };
-			RecommendedChannelsLoToHi5 = new uint[] { 36, 40, 44, 48, 52, 56, 60, 64, 100, 104, 108, 112, 116, 120, 124, 128, 132, 136, 140, 144, 149, 153, 157, 161, 165 };
+			RecommendedChannelsLoToHi5 = new uint[] { 36, 40, 44, 48, 149, 153, 157, 161 };
 		}
 
 		/// <summary>
-		/// The candidate channel of the radio's band (and width, in 5 GHz) with the best combined
-		/// score; the lowest such channel on a tie. Null for a radio with no access point or in a
-		/// band with no candidates (6 GHz, unknown).
+		/// The candidate channel of the radio's band on which the fewest other radios' access points
+		/// are heard (co-channel, or overlapping in 2.4 GHz); a lower RF score, then the lower channel,
+		/// breaks a tie. A wide 5 GHz radio is offered only the first channel of each block of its
+		/// width. Null for a radio with no channel or no member.
 		/// </summary>
 		public uint? RecommendedChannelForRadio(RadioGroup radio)
 		{
-			IAccessPoint accessPoint = radio == null ? null : radio.ItsMembers.FirstOrDefault();
-			if (accessPoint == null)
+			IAccessPoint member = radio == null ? null : radio.ItsMembers.FirstOrDefault();
+			if (member == null || radio.ItsChannelList.Count == 0)
 			{
 				return null;
 			}
-			uint[] candidates;
-			switch (accessPoint.ItsPhyTypeSettings.ChannelBand)
+
+			bool twoGhz = radio.ItsChannelList.Min <= LastTwoGhzChannel;
+			uint span = twoGhz ? 1 : RecommendedChannelsByWidth[(int)member.ItsChannelWidth];
+			IEnumerable<uint> candidates = twoGhz
+				? RecommendedChannelsLoToHi2Point4
+				: RecommendedChannelsLoToHi5.Where((channel, index) => index % span == 0);
+
+			List<uint> othersChannels = ItsNetworkDataProvider.GetAllRadioGroups()
+				.Where(group => !ReferenceEquals(group, radio) && group.ItsIdentifier != radio.ItsIdentifier)
+				.SelectMany(group => group.ItsMembers.Select(accessPoint => accessPoint.ItsChannelNumber))
+				.ToList();
+
+			return candidates
+				.OrderBy(candidate => othersChannels.Count(channel => Conflicts(candidate, span, channel)))
+				.ThenBy(candidate => ItsRfScoreCalculator == null ? null : ItsRfScoreCalculator.GetRfScoreForChannel(candidate))
+				.ThenBy(candidate => candidate)
+				.Cast<uint?>()
+				.FirstOrDefault();
+		}
+
+		/// <summary>
+		/// Whether an access point on the given channel shares or overlaps the block of span channels
+		/// starting at candidate.
+		/// </summary>
+		private static bool Conflicts(uint candidate, uint span, uint channel)
+		{
+			if (candidate <= LastTwoGhzChannel)
 			{
-				case ChannelBand.TwoGhz:
-					candidates = RecommendedChannelsLoToHi2Point4;
-					break;
-				case ChannelBand.FiveGhz:
-					candidates = accessPoint.ItsPhyTypeSettings.ItsChannelWidth == ChannelWidthSupport.Twenty
-						? RecommendedChannelsLoToHi5
-						: RecommendedChannelsByWidth;
-					break;
-				default:
-					return null;
+				uint distance = candidate > channel ? candidate - channel : channel - candidate;
+				return channel <= LastTwoGhzChannel && distance <= TwoGhzOverlapDistance;
 			}
-			uint? best = null;
-			double bestScore = double.MinValue;
-			foreach (uint channel in candidates)
-			{
-				ChannelScoreInfo score = ItsLinkScoreCalculator.CalculateLinkScoreForAccessPoint(accessPoint, channel);
-				score.ItsRfScore = ItsRfScoreCalculator == null ? null : ItsRfScoreCalculator.GetRfScoreForChannel(channel);
-				if (score.ItsRfScore.HasValue)
-				{
-					score.ItsCombinedScore = (score.ItsWifiScore + score.ItsRfScore.Value) / 2;
-				}
-				if (score.ItsCombinedScore > bestScore)
-				{
-					bestScore = score.ItsCombinedScore;
-					best = channel;
-				}
-			}
-			return best;
+			return channel >= candidate && channel < candidate + span * FiveGhzChannelStep;
 		}
 	}
 }

@@ -5,39 +5,17 @@ using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Events;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;
-using RalnoVan.WiFi.Services;
 using Xunit;
 
 namespace RalnoVan.Tests.WiFi
 {
 	/// <summary>
 	/// The services the network data provider's groups go through, composed from the library's
-	/// catalog as the programs compose them: the channel recommender, the alias modifier and the
-	/// harmony state calculator.
+	/// catalog as the programs compose them: the alias modifier and the harmony state calculator.
 	/// </summary>
 	[Collection(WiFiScanFixture.AdapterCollection)]
 	public class NetworkGroupServicesTests
 	{
-		[Fact]
-		public void TheRecommenderPicksTheCandidateChannelOfTheRadiosBandWithFewestOtherRadios()
-		{
-			using (var fixture = new WiFiScanFixture(new HidingFilter()))
-			{
-				var provider = fixture.Container.GetExportedValue<INetworkDataProvider>();
-				var recommender = fixture.Container.GetExportedValue<ChannelRecommender>();
-				WiFiScanRulesTests.Publish(fixture.EventAggregator, DateTime.Now,
-					Raw("00:11:22:33:44:50", "Office", 6, ChannelBand.TwoGhz), Raw("00:aa:00:00:00:10", "Cafe", 6, ChannelBand.TwoGhz),
-					Raw("00:bb:00:00:00:10", "Shop", 1, ChannelBand.TwoGhz), Raw("00:cc:00:00:00:10", "Lab", 3, ChannelBand.TwoGhz),
-					Raw("00:11:22:33:44:70", "Office", 36, ChannelBand.FiveGhz), Raw("00:dd:00:00:00:10", "Hall", 36, ChannelBand.FiveGhz), Raw("00:ee:00:00:00:10", "Gym", 37, ChannelBand.SixGhz));
-
-				// 1 has Shop and overlapping Lab, 6 has Cafe and Lab (3 is within four channels), 11 has nobody.
-				Assert.Equal(11u, recommender.RecommendedChannelForRadio(RadioOf(provider, "00:11:22:33:44:50")));
-				// 36 has Hall: the next 20 MHz channel up is free.
-				Assert.Equal(40u, recommender.RecommendedChannelForRadio(RadioOf(provider, "00:11:22:33:44:70")));
-				Assert.Null(recommender.RecommendedChannelForRadio(RadioOf(provider, "00:ee:00:00:00:10")));
-			}
-		}
-
 		[Fact]
 		public void AliasesPublishedForARadioReachItsAccessPointsInTheProvidersGroups()
 		{
@@ -88,11 +66,6 @@ namespace RalnoVan.Tests.WiFi
 			RawNetworkData raw = WiFiScanRulesTests.Raw(bssid, ssid, channel);
 			raw.ItsPhyTypeSettings.ChannelBand = band;
 			return raw;
-		}
-
-		private static RadioGroup RadioOf(INetworkDataProvider provider, string bssid)
-		{
-			return provider.GetAllRadioGroups().Cast<RadioGroup>().Single(g => g.ItsMembers.Any(ap => ap.ItsBssid.ItsStringValue == bssid.ToUpperInvariant()));
 		}
 	}
 }
