@@ -9,6 +9,10 @@ namespace RalnoVan.WiFi.Enums
 		NotConnectedToAdapter,
 		AdapterNotConnectedToAp,
 		Ok,
-		Error
+		Error,
+		// The link speed provider's names for the same states.
+		AdapterOff = NotConnectedToAdapter,
+		NotConnected = AdapterNotConnectedToAp,
+		Connected = Ok
 	}
 }

@@ -22,6 +22,14 @@ namespace RalnoVan.WiFi.Services
       _eventAggregator.GetEvent<NetworkAdapterSelectedEvent>().Subscribe(adapter => ItsSelectedNetworkAdapterInfo = adapter);
     }
 
+    /// <summary>
+    /// The adapter in use: the one last selected; null before a selection.
+    /// </summary>
+    public NetworkAdapterInfo GetActiveWiFiAdapter()
+    {
+      return ItsSelectedNetworkAdapterInfo;
+    }
+
     private void OnAdapterAdded(NetworkAdapterInfo adapter)
     {
       NetworkAdapterListInfo list;
