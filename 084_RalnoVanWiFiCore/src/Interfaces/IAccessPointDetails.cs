@@ -35,6 +35,11 @@ namespace RalnoVan.WiFi.Core.Interfaces
         IApRadioDetails ItsTwoFourGhzRadio { get; set; }
         IApRadioDetails ItsFiveGhzRadio { get; set; }
         IApRadioDetails ItsSixGhzRadio { get; set; }
+
+        /// <summary>
+        /// The health the site topology gives the access point; 0 while none is given.
+        /// </summary>
+        int Health { get; set; }
     }
 
 

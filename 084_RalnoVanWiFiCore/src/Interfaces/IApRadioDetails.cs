@@ -27,6 +27,11 @@ namespace RalnoVan.WiFi.Core.Interfaces
         ulong ItsAdvertisingBssid { get; }
         Channel Channel { get; }
 
+        /// <summary>
+        /// The health of the radio's access point (from the site topology); 0 while none is known.
+        /// </summary>
+        int Health { get; set; }
+
         bool IsSameRadio(IBssidDetails bssid);
         bool TryAddBssid(IBssidDetails bssid);
         bool TryRemoveBssid(IBssidDetails bssid);

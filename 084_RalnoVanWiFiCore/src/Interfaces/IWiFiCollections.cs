@@ -8,8 +8,7 @@ namespace RalnoVan.WiFi.Core.Interfaces
 {
     /// <summary>
     /// The collections of everything heard, as WiFiCollections keeps them. Channels is the name
-    /// some callers use for ItsChannelCollection. (The network-group members wait for
-    /// NetworkGroup, which does not compile yet.)
+    /// some callers use for ItsChannelCollection.
     /// </summary>
     public interface IWiFiCollections
     {
@@ -26,6 +25,13 @@ namespace RalnoVan.WiFi.Core.Interfaces
         ConcurrentDictionary<ulong, IClientDetails> AllClients { get; }
         List<IApRadioDetails> ItsRadioCollection { get; }
         IMacAddress ItsConnectedMacAddress { get; }
+
+        /// <summary>
+        /// The network groups by id, and those of them that are starred.
+        /// </summary>
+        ConcurrentDictionary<Guid, NetworkGroup> ItsNetworkGroupCollection { get; }
+        IEnumerable<NetworkGroup> ItsStarredNetworkGroups { get; }
+        void SetNetworkGroupStarred(NetworkGroup group, bool starred);
 
         IBssidDetails GetBssid(IMacAddress macAddress);
         IClientDetails GetClient(IMacAddress macAddress, bool addIfNotFound);

@@ -14,6 +14,8 @@ namespace RalnoVan.WiFi.Core.Models
             set { ItsId = value; }
         }
 
+        public int Health { get; set; }
+
         /// <summary>
         /// Puts the radio in the slot of its band (2.4, 5 or 6 GHz); a radio of no such band is
         /// left out.

@@ -22,5 +22,7 @@ namespace RalnoVan.WiFi.Core.Models
         {
             get { return ItsChannelInfo?.ItsChannel; }
         }
+
+        public int Health { get; set; }
     }
 }

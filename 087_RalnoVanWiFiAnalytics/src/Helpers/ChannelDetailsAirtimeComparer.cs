@@ -1,10 +1,10 @@
-using RalnoVan.WiFi.Core.Models;
+using RalnoVan.WiFi.Core.Interfaces;
 using System;
 using System.Collections.Generic;
 
 namespace RalnoVan.WiFiAnalytics.Helpers
 {
-    public class ChannelDetailsAirtimeComparer : IComparer<ChannelDetails>
+    public class ChannelDetailsAirtimeComparer : IComparer<IChannelDetails>
     {
         /// <summary>
         /// Sorts in ascending order of airtime percentage; channels whose airtime
@@ -13,7 +13,7 @@ namespace RalnoVan.WiFiAnalytics.Helpers
         /// <param name="x"></param>
         /// <param name="y"></param>
         /// <returns></returns>
-        public int Compare(ChannelDetails x, ChannelDetails y)
+        public int Compare(IChannelDetails x, IChannelDetails y)
         {
             // Null channels sort before any non-null channel.
             if (x == null)

@@ -13,6 +13,7 @@ namespace RalnoVan.WiFiAnalytics.Interfaces
         bool ItsSiteLockedFlag { get; }
         ConcurrentDictionary<int, IAccessPointDetails> ItsAccessPointCollection { get; }
         List<IEssidDetails> ItsStarredNetworks { get; }
+        IReadOnlyList<NetworkGroup> ItsStarredNetworkGroups { get; }
         IEnumerable<IApRadioDetails> GetStarredRadios();
         void InitializeFromRampart(ConcurrentDictionary<int, IAccessPointDetails> accessPointCollection);
         void InitializeWithSsidList(List<string> ssidList);

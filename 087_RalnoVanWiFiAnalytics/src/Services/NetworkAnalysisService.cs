@@ -217,7 +217,7 @@ namespace RalnoVan.WiFiAnalytics.Services
 
             // A newly starred group is taken only if it is still in the topology. Otherwise, the
             // first group in the topology becomes active.
-            if (group != null && group.IsStarred && networkGroups.Contains(group))
+            if (group != null && group.IsStarred() && networkGroups.Contains(group))
             {
                 SetActiveGroup(group);
                 return;
@@ -991,7 +991,7 @@ namespace RalnoVan.WiFiAnalytics.Services
                         RunConfigurationObservation(ObservationType.InconsistentBssidConfiguration, channelBand, bssid.MacAddress.ToString(), observationText);
                     }
 
-                    if (bssid.Channel.Width != firstBssidInGroup.Channel.Width)
+                    if (bssid.ItsChannelInfo.ItsChannelWidth != firstBssidInGroup.ItsChannelInfo.ItsChannelWidth)
                     {
                         RunConfigurationObservation(ObservationType.InconsistentBssidConfiguration, channelBand, bssid.MacAddress.ToString(), "Channel Width");
                     }
@@ -1059,7 +1059,7 @@ namespace RalnoVan.WiFiAnalytics.Services
         {
             foreach (IBssidDetails bssid in bssids)
             {
-                if (bssid.Channel.Width > ChannelWidth.TwentyMhz)
+                if (bssid.ItsChannelInfo.ItsChannelWidth > ChannelWidth.Twenty)
                 {
                     return true;
                 }

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using RalnoVan.WiFi.Core;
+using LogBuilder = RalnoVan.Diagnostics.Log;
 
 namespace RalnoVan.WiFiAnalytics.Services
 {
@@ -120,10 +121,10 @@ namespace RalnoVan.WiFiAnalytics.Services
             _eventAggregator.GetEvent<WiFi.Core.Events.StarNetworkRequestEvent>().Subscribe(OnStarNetworkRequest);
             _eventAggregator.GetEvent<WiFi.Core.Events.LiveStatusChangedEvent>().Subscribe(OnLiveStatusChanged);
             _eventAggregator.GetEvent<WiFi.Core.Events.StarredNetworkChangedEvent>().Subscribe(OnStarredNetworkChanged);
-            _eventAggregator.GetEvent<WiFi.Core.Events.UnstarNetworkWithRelatedRequestEvent>().Subscribe(OnUnstarNetworkWithRelatedRequest);
-            _eventAggregator.GetEvent<WiFi.Core.Events.StarNetworkWithRelatedRequestEvent>().Subscribe(OnStarNetworkWithRelatedRequest);
+            _eventAggregator.GetEvent<WiFiAnalytics.Events.UnstarNetworkWithRelatedRequestEvent>().Subscribe(OnUnstarNetworkWithRelatedRequest);
+            _eventAggregator.GetEvent<WiFiAnalytics.Events.StarNetworkWithRelatedRequestEvent>().Subscribe(OnStarNetworkWithRelatedRequest);
             _eventAggregator.GetEvent<WiFiAnalytics.Events.EssidCollectionUpdatedEvent>().Subscribe(OnEssidCollectionUpdated);
-            _eventAggregator.GetEvent<WiFiAnalytics.Events.SiteTopologyInitializedEvent>().Subscribe(OnSiteTopologyInitialized);
+            _eventAggregator.GetEvent<SiteTopologyInitializedEvent>().Subscribe(OnSiteTopologyInitialized);
         }
 
         // Slot for the EssidCollectionUpdatedEvent
@@ -140,7 +141,7 @@ namespace RalnoVan.WiFiAnalytics.Services
                 return;
             }
 
-            if (!ssidDetails.IsStarred)
+            if (!ssidDetails.IsStarred())
             {
                 UnstarUnusedNetworkGroup(ssidDetails);
             }
@@ -167,7 +168,7 @@ namespace RalnoVan.WiFiAnalytics.Services
                     // The group is unstarred only when no other child network is still starred;
                     // the network being unstarred is excluded because its flag may already be
                     // false or may still be read as starred.
-                    if (!group.ChildNetworks.Any(n => n != ssidDetails && n.IsStarred))
+                    if (!group.ChildNetworks.Any(n => n != ssidDetails && n.IsStarred()))
                     {
                         _wiFiCollections.SetNetworkGroupStarred(group, false);
                     }
@@ -219,7 +220,7 @@ namespace RalnoVan.WiFiAnalytics.Services
                 _wiFiCollections.SetNetworkGroupStarred(group, true);
                 foreach (var essidDetails in group.ChildNetworks)
                 {
-                    if (!essidDetails.IsStarred)
+                    if (!essidDetails.IsStarred())
                     {
                         StarNetwork(essidDetails);
                     }
@@ -258,16 +259,16 @@ namespace RalnoVan.WiFiAnalytics.Services
             // subscribers still see the change.
             if (linkedGroup == null)
             {
-                ssidDetails.IsStarred = false;
+                ssidDetails.SetStarred(false);
                 _eventAggregator.GetEvent<WiFi.Core.Events.StarredNetworkChangedEvent>().Publish(ssidDetails);
                 return;
             }
 
             foreach (var essidDetails in linkedGroup.ChildNetworks)
             {
-                if (essidDetails.IsStarred)
+                if (essidDetails.IsStarred())
                 {
-                    essidDetails.IsStarred = false;
+                    essidDetails.SetStarred(false);
                     _eventAggregator.GetEvent<WiFi.Core.Events.StarredNetworkChangedEvent>().Publish(essidDetails);
                 }
             }
@@ -430,12 +431,12 @@ namespace RalnoVan.WiFiAnalytics.Services
         {
             // A network that is already starred is not announced again and its groups are not
             // starred again.
-            if (ssidDetails == null || ssidDetails.IsStarred)
+            if (ssidDetails == null || ssidDetails.IsStarred())
             {
                 return;
             }
 
-            ssidDetails.IsStarred = true;
+            ssidDetails.SetStarred(true);
             _eventAggregator.GetEvent<WiFi.Core.Events.StarredNetworkChangedEvent>().Publish(ssidDetails);
             StarLinkedNetworkGroups(ssidDetails);
         }
@@ -494,9 +495,9 @@ namespace RalnoVan.WiFiAnalytics.Services
             {
                 foreach (var essidDetails in group.ChildNetworks)
                 {
-                    if (essidDetails.IsStarred)
+                    if (essidDetails.IsStarred())
                     {
-                        essidDetails.IsStarred = false;
+                        essidDetails.SetStarred(false);
                         _eventAggregator.GetEvent<WiFi.Core.Events.StarredNetworkChangedEvent>().Publish(essidDetails);
                     }
                 }

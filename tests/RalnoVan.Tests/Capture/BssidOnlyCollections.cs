@@ -35,6 +35,9 @@ namespace RalnoVan.Tests.Capture
         public ConcurrentDictionary<Channel, IChannelDetails> Channels => ItsChannelCollection;
         public List<IApRadioDetails> ItsRadioCollection => throw new NotSupportedException();
         public IMacAddress ItsConnectedMacAddress => null;
+        public ConcurrentDictionary<Guid, NetworkGroup> ItsNetworkGroupCollection => throw new NotSupportedException();
+        public IEnumerable<NetworkGroup> ItsStarredNetworkGroups => throw new NotSupportedException();
+        public void SetNetworkGroupStarred(NetworkGroup group, bool starred) { throw new NotSupportedException(); }
         public IClientDetails GetClient(IMacAddress macAddress, bool addIfNotFound) { throw new NotSupportedException(); }
         public IChannelDetails GetChannel(Channel channel) { throw new NotSupportedException(); }
         public void AddRadio(IApRadioDetails radio) { throw new NotSupportedException(); }

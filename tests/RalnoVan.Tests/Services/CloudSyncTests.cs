@@ -252,12 +252,14 @@ namespace RalnoVan.Tests.Services
 		}
 
 		/// <summary>
-		/// The site topology: the networks starred for the site (087's SiteTopologyService is not built yet).
+		/// The site topology: the networks starred for the site (087's SiteTopologyService reads network groups,
+		/// which these collections do not keep).
 		/// </summary>
 		private sealed class StarredTopology : ISiteTopologyService
 		{
 			public StarredTopology(params IEssidDetails[] starred) { ItsStarredNetworks = starred.ToList(); }
 			public List<IEssidDetails> ItsStarredNetworks { get; }
+			public IReadOnlyList<NetworkGroup> ItsStarredNetworkGroups => new NetworkGroup[0];
 			public bool ItsSiteLockedFlag => false;
 			public ConcurrentDictionary<int, IAccessPointDetails> ItsAccessPointCollection { get; } = new ConcurrentDictionary<int, IAccessPointDetails>();
 			public IEnumerable<IApRadioDetails> GetStarredRadios() => Enumerable.Empty<IApRadioDetails>();
