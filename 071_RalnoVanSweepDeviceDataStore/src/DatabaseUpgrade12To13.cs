@@ -12,7 +12,7 @@ namespace RalnoVan.SweepDeviceDataStore {
     /// <summary>
     /// Upgrade from DB v1.2 to 1.3.
     /// </summary>
-    public class DatabaseUpgrade12To13 : AbstractDatabaseUpgrade {
+    public partial class DatabaseUpgrade12To13 : AbstractDatabaseUpgrade {
         private readonly string database;
         private readonly SqliteConnection dbConnection;
         private Dictionary<string, int> mSweepTableToNewDeviceTableId;
@@ -148,7 +148,7 @@ namespace RalnoVan.SweepDeviceDataStore {
                 var deviceName = Convert.ToString(reader["DEVICE"]);
                 // Enum.Parse throws if DEVICE is not a HardwareVersion name, and the enum value
                 // becomes the PID.
-                var hardwareVersion = Enum.Parse(typeof(HardwareVersion), deviceName);
+                var hardwareVersion = System.Enum.Parse(typeof(HardwareVersion), deviceName);
                 var pars = new List<DbParameter>();
                 pars.Add(SqliteConnection.CreateParameter("PID", (ushort)hardwareVersion));
                 pars.Add(SqliteConnection.CreateParameter("UNIQUE_DEV_ID", deviceName));

@@ -6,6 +6,7 @@ using RalnoVan.Model.Interface;
 using RalnoVan.Model.Table;
 using RalnoVan.DataStoreConnection;
 using RalnoVan.WiSpy;
+using RalnoVan.WiSpy.Configs;
 using RalnoVan.WiSpy.Enums;
 using RalnoVan.WiSpy.Interfaces;
 
@@ -109,7 +110,7 @@ namespace RalnoVan.SweepDeviceDataStore
                 // Enum.Parse throws ArgumentException for text that matches no HardwareVersion
                 // name, which is not a SQLiteException, so Upgrade does not roll back in that
                 // case.
-                HardwareVersion hardwareVersion = (HardwareVersion)Enum.Parse(typeof(HardwareVersion), hardwareText);
+                HardwareVersion hardwareVersion = (HardwareVersion)System.Enum.Parse(typeof(HardwareVersion), hardwareText);
                 int rowId = Convert.ToInt32(SQLFactory.GetSQLValu(reader, SweepDeviceTable.COLUMN_ROW_ID), CultureInfo.InvariantCulture);
 
                 IDeviceParameters deviceParameters;
@@ -117,7 +118,7 @@ namespace RalnoVan.SweepDeviceDataStore
                 // passes null parameters, which GetDeviceType must map to a device type.
                 if (hardwareVersion == HardwareVersion.WiPry)
                 {
-                    deviceParameters = DeviceParametersFactory.CreateWiPryParameters();
+                    deviceParameters = DeviceParameterFactory.CreateWiPryParameters();
                 }
                 else if (hardwareVersion == HardwareVersion.Unknown)
                 {
@@ -125,10 +126,10 @@ namespace RalnoVan.SweepDeviceDataStore
                 }
                 else
                 {
-                    deviceParameters = DeviceParametersFactory.Create(hardwareVersion);
+                    deviceParameters = DeviceParameterFactory.Create(hardwareVersion);
                 }
 
-                int deviceType = DeviceParametersFactory.GetDeviceType(deviceParameters);
+                int deviceType = DeviceParameterFactory.GetDeviceType(deviceParameters);
                 // Both values are ints, so formatting them into the statement cannot break the SQL
                 // quoting.
                 string updateStatement = string.Format(SweepDeviceTable.UPDATE_DEVICE_TYPE_COMMAND, deviceType, rowId);

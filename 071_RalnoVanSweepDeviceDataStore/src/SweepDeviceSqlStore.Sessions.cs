@@ -6,6 +6,7 @@ using RalnoVan.DataStoreConnection;
 using RalnoVan.Diagnostics;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Model;
+using RalnoVan.Model.Events;
 using RalnoVan.Model.Interface;
 using RalnoVan.SweepDeviceBase.Models;
 using C = RalnoVan.Model.SessionInfoColumnNames;
@@ -29,11 +30,13 @@ public sealed partial class SweepDeviceSqlStore
     {
         _eventAggregator = eventAggregator;
         DbConnection = connection;
+        DataStoreStateChangeEvent = new RegisteredEventHandler<DataStoreStateEventArgs>();
     }
 
     public override bool OpenDataModel(string dataModelPath)
     {
         ItsLiveDataPath = dataModelPath;
+        UpgradeDataStore(dataModelPath);
         DbConnection.ExecuteNonQuery(dataModelPath, "create table if not exists SETTINGS(" + C.ID + " integer primary key, " + C.NAME + " text, " +
             C.TYPE + " integer, " + C.ADAPTER_TYPE + " text, " + C.COUNTRY_CODE + " integer, " + C.DISPLAY_VISIBILITY + " integer, " +
             C.SUBMERGED + " integer, " + C.REFERENCE_LEVEL + " real, " + C.TOP_AMPLITUDE + " real, " + C.UUID + " integer, " +

@@ -9,6 +9,13 @@ namespace RalnoVan.Model.Interface
         public abstract void UpdateVersion(string newVersion);
         public abstract void Upgrade();
         protected abstract string GetDataStoreVersion();
+        /// <summary>
+        /// Tells the listeners what step the upgrade has reached.
+        /// </summary>
+        protected void ReportStatus(string status)
+        {
+            DataStoreStateChangeEvent.Invoke(this, new DataStoreStateEventArgs(status, DataStoreStateEventArgs.DataStoreActivity.Upgrading, DataStoreStateEventArgs.DataStoreActivityState.InProgress));
+        }
         public virtual void AttemptRecovery()
         {
             throw new NotSupportedException("This database upgrade object does not support recover.");

@@ -1,4 +1,5 @@
 using System.Linq;
+using RalnoVan.WiPry.Configs;
 using RalnoVan.WiSpy.Capabilities;
 using RalnoVan.WiSpy.Enums;
 using RalnoVan.WiSpy.Interfaces;
@@ -23,6 +24,31 @@ namespace RalnoVan.WiSpy.Configs
                 case HardwareVersion.WiSpy950X: return new Capabilities950x();
                 default: return null;
             }
+        }
+
+        /// <summary>
+        /// The store upgrade's name for <see cref="GenerateParametersForHwVersion"/>.
+        /// </summary>
+        public static IDeviceParameters Create(HardwareVersion hardwareVersion)
+        {
+            return GenerateParametersForHwVersion(hardwareVersion);
+        }
+
+        /// <summary>
+        /// The parameters a WiPry's identifier carries (none: the WiPry has no Wi-Spy capabilities class).
+        /// </summary>
+        public static IDeviceParameters CreateWiPryParameters()
+        {
+            return WiPryDeviceIdentifierStore.Clarity().ItsParameters;
+        }
+
+        /// <summary>
+        /// The type of device the parameters describe, told by the number of bands it sweeps; a device
+        /// with no parameters is type 0.
+        /// </summary>
+        public static int GetDeviceType(IDeviceParameters deviceParameters)
+        {
+            return deviceParameters == null ? 0 : deviceParameters.ItsNumberOfBands;
         }
 
         public static IDeviceParameters GenerateParametersForHwVersion(HardwareVersion hardwareVersion)

@@ -88,6 +88,10 @@ namespace RalnoVan.WiSpy.Enums
         // The two WiPry models the hardware info window reads a silicon id from; which of the models
         // above (if any) each names cannot be read, so they get values of their own
         Wipry5x = 45,
-        WipryReloaded = 46
+        WipryReloaded = 46,
+
+        // The WiPry as the store upgrade 14 -> 15 names a stored device; which WiPry model it is cannot
+        // be read, so it gets a value of its own
+        WiPry = 47
     }
 }
