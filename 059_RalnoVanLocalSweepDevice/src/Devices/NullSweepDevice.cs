@@ -18,7 +18,7 @@ namespace RalnoVan.Local.SweepDevice.Devices
         /// instances.
         /// </summary>
         private static readonly DeviceIdentifier _identifier = new DeviceIdentifier();
-        private static readonly DeviceConfig _config = new DeviceConfig();
+        private static readonly DeviceConfig _config = new DeviceConfigAuto();
 
         /// <summary>
         /// Shared instance handed out whenever no real device is present.

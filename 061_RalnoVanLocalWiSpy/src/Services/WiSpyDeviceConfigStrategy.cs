@@ -1,11 +1,9 @@
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.WiSpy.Interfaces;
 using System.ComponentModel.Composition;
-using RalnoVan.WiSpy.Spectrum;
 using RalnoVan.WiSpy.Constants;
 using RalnoVan.WiFi;
 using RalnoVan.WiFi.Core.Interfaces;
-using RalnoVan.WiFi.Spectrum;
 using RalnoVan.Infrastructure.Extensions;
 using RalnoVan.WiSpy;
 
@@ -16,7 +14,7 @@ namespace RalnoVan.Local.WiSpy.Services
     /// importers of that interface.
     /// </summary>
     [Export(typeof(IWiSpyDeviceConfigStrategy))]
-    public class WiSpyDeviceConfigStrategy : IWiSpyDeviceConfigStrategy
+    public partial class WiSpyDeviceConfigStrategy : IWiSpyDeviceConfigStrategy
     {
         readonly IEventAggregator _eventAggregator;
         /// <summary>

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using RalnoVan.Infrastructure.Services;
 using RalnoVan.WiSpy.Configs;
 using RalnoVan.WiSpy.Interfaces;
 
