@@ -1,7 +1,7 @@
 using System;
 
 namespace RalnoVan.WiSpy {
-    public class DeviceEventArgs : EventArgs {
+    public partial class DeviceEventArgs : EventArgs {
         private Device _device;
         private string _path;
 

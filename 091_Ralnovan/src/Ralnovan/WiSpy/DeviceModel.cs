@@ -1,5 +1,6 @@
 using System;
 using Ralnovan.WiSpy;
+using HardwareVersion = RalnoVan.WiSpy.Enums.HardwareVersion;
 
 namespace RalnoVan.WiSpy
 {

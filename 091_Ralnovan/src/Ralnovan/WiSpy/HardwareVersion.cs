@@ -40,6 +40,12 @@ namespace Ralnovan.WiSpy
 		/// Wi-Spy 433x
 		/// </summary>
 		WiSpy433x = 6,
+
+		// The names the network sweep settings give the models whose capabilities they take: the
+		// 2.4 GHz (24x), the dual band (DBx) and the 900 MHz (900x) analyzer
+		E24V2 = WiSpy24x,
+		E50V3 = WiSpyDBx,
+		E09V3 = WiSpy900x,
 	}
 	#endregion
 }

@@ -7,7 +7,7 @@ namespace Ralnovan.WiSpy
     /// Sweep settings reported by a networked device; they cannot be changed locally, so the step
     /// and read count setters do nothing.
     /// </summary>
-    public class SweepSettingsNetwork : ISweepSettings, ICloneable
+    public partial class SweepSettingsNetwork : ISweepSettings, ICloneable
     {
         #region Members
         private const float LowBandFrequencyMax = 2600000000;

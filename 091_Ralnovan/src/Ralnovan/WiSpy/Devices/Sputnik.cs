@@ -13,7 +13,7 @@ namespace RalnoVan.WiSpy.Devices
     /// Base for networked sweep receivers. Sweep parameters go out as text commands on one TCP
     /// port, and binary sweep frames come back on another.
     /// </summary>
-    public abstract class Sputnik : SweepDevice
+    public abstract partial class Sputnik : SweepDevice
     {
         private readonly Logger _itsLogger;
         private bool _itsReadOnlyFlag;

@@ -31,6 +31,7 @@ namespace RalnoVan.WiSpy.Enums
         Spectrum_ADA5_900_MHz_Spectrum_Analyzer = WiSpy900X,
         Spectrum_ADA5_Dual_Band_Spectrum_Analyzer_Rev2 = WiSpyDBx2,
         WISPY_24X = WiSpy24X,
+        WiSpyBootloader = Boot,
 
         // Models the callers name that match none of the above
         Spectrum_ADA5_2_4_GHz_Bluetooth_and_2_4_Analyzer = 16,
