@@ -3,6 +3,7 @@ using System.IO;
 using System.Threading;
 using System.Collections.Generic;
 using RalnoVan.Core;
+using RalnoVan.Utils;
 using RalnoVan.Core.IO;
 using RalnoVan.WiSpy;
 
@@ -13,7 +14,7 @@ namespace Ralnovan.WiSpy
 	/// Logs one device's sweeps to a file; sweeps are queued on the event thread and written on a
 	/// separate handler thread.
 	/// </summary>
-	internal class DataLogger : DataHandlerBase, IDisposable
+	internal partial class DataLogger : DataHandlerBase, IDisposable
 	{
 		#region Events
 		private const int StopEvent = 0;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using RalnoVan.Utils;
+using RalnoVan.WiSpy;
 
 namespace Ralnovan.WiSpy
 {

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Runtime.InteropServices;
 using RalnoVan.WiSpy.Windows;
 using RalnoVan.WiSpy;
+using Windows = RalnoVan.WiSpy.Windows;
 
 namespace Ralnovan.WiSpy
 {

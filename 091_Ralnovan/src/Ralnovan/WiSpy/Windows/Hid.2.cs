@@ -7,7 +7,7 @@ namespace RalnoVan.WiSpy.Windows
     /// P/Invoke declarations for the Windows HID library, used to query the device and exchange
     /// reports with it.
     /// </summary>
-    internal sealed class Hid
+    internal sealed partial class Hid
     {
         // API declarations relating to hid.dll.
 

@@ -4,7 +4,7 @@ using Microsoft.Win32.SafeHandles;
 
 namespace RalnoVan.WiSpy.Windows
 {
-    internal sealed class SetupDi
+    internal sealed partial class SetupDi
     {
         #region 'Constants' ...
 
