@@ -1,6 +1,5 @@
 using RalnoVan.WiFi;
 using RalnoVan.WiFi.Interfaces;
-using RalnoVan.WiFi.RF;
 using RalnoVan.WiSpy.Interfaces;
 using System.Collections.Concurrent;
 using System.ComponentModel.Composition;
@@ -13,7 +12,7 @@ namespace RalnoVan.WiSpy.Services
     /// </summary>
     [Export(typeof(UtilizationScoreCalculator))]
     [Export(typeof(IRfScoreCalculator))]
-    public class UtilizationScoreCalculator : IRfScoreCalculator
+    public partial class UtilizationScoreCalculator : IRfScoreCalculator
     {
         /// <summary>
         /// Infrastructure and ad hoc densities are held by separate processors.
