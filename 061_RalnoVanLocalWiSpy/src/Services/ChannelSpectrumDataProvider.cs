@@ -14,6 +14,7 @@ using RalnoVan.WiFi.Core.Models;
 using RalnoVan.WiSpy.Events;
 using RalnoVan.WiSpy.Extensions;
 using RalnoVan.WiSpy.Services;
+using WifiBand = RalnoVan.WiFi.Core.Enums.ChannelBand;
 
 namespace RalnoVan.Local.WiSpy.Services;
 

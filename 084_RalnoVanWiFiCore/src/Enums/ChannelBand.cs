@@ -85,6 +85,8 @@ namespace RalnoVan.WiFi.Core.Enums
         Band5GHz = FiveGHz,
         TwoDotFourGhz = TwoPointFourGHz,
         _24GHz = TwoPointFourGHz,
+        TwoPointFourGigahertz = TwoPointFourGHz,
+        FiveGigahertz = FiveGHz,
         _5GHz = FiveGHz,
         WiFi2_4 = TwoPointFourGHz,
         ChannelBandUnknown = Unknown,
