@@ -14,7 +14,7 @@ namespace RalnoVan.Tonic.SweepDevice
   /// interface.
   /// </summary>
   [Export(typeof(ISweepDeviceStore))]
-  public class TonicSweepDeviceStore : ISweepDeviceStore, IDisposable
+  public partial class TonicSweepDeviceStore : ISweepDeviceStore, IDisposable
   {
     public bool _isOpenFlag = false;
     private readonly IEventAggregator _EventAggregator;

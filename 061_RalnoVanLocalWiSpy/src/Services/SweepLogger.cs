@@ -8,8 +8,8 @@ using RalnoVan.WiSpy.Interfaces;
 
 namespace RalnoVan.Local.WiSpy.Services
 {
-    [Export(typeof(ISweepLogger))]
-    public class SweepLogger : ISweepLogger
+    [Export(typeof(ISweepLoggerService))]
+    public partial class SweepLogger : ISweepLoggerService
     {
         /// <summary>
         /// These band constants and labels are not the same numbers as the 4, 7 and 8 band codes

@@ -18,7 +18,7 @@ namespace RalnoVan.Tonic.SweepDevice.Services
   /// IDisposable side reach it through a cast.
   /// </summary>
   [Export(typeof(ISweepDeviceManager))]
-  public class TonicSweepDeviceManager : ISweepDeviceManager, IAppDataCollector, IDisposable
+  public partial class TonicSweepDeviceManager : ISweepDeviceManager, IAppDataCollector, IDisposable
   {
     /// <summary>
     /// Fixed count of points used for a sweep.

@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using System.Linq;
+using System.Threading;
+using RalnoVan.DataStoreConnection;
+using RalnoVan.Infrastructure.Events;
+using IDataStoreConnection = RalnoVan.Model.Interface.IDataStoreConnection;
+using SweepDeviceSelector = RalnoVan.Local.SweepDevice.Models.SweepDeviceSelector;
+using RalnoVan.Local.WiSpy.Services;
+using RalnoVan.SweepDeviceSqlStore.Services;
+using RalnoVan.Tonic.Common.Interfaces;
+using RalnoVan.Tonic.Common.Models;
+using RalnoVan.Tonic.SweepDevice;
+using RalnoVan.Tonic.SweepDevice.Events;
+using RalnoVan.Tonic.SweepDevice.Interfaces;
+using RalnoVan.Tonic.SweepDevice.Services;
+using RalnoVan.WiSpy.Configs;
+using RalnoVan.WiSpy.HidApi.Enumeration;
+using RalnoVan.WiSpy.HidApi.Models;
+using RalnoVan.WiSpy.HidApi.Services;
+using RalnoVan.WiSpy.Interfaces;
+using RalnoVan.WiSpy.Models;
+using Xunit;
+
+namespace RalnoVan.Tests.Spectrum
+{
+	/// <summary>
+	/// The Monolith's spectrum capture, composed through the parts' MEF exports: the Tonic store's
+	/// monitor finds an analyzer on the stand-in HID bus, the Tonic manager activates it through the
+	/// Wi-Spy config strategy, and its sweeps are logged by the sweep logger service into the 2.4 GHz
+	/// session of the WSX recording; unplugged, it is deactivated.
+	/// </summary>
+	[Collection("hidapi bus")]
+	public sealed class TonicCaptureTests : IDisposable
+	{
+		private const int PacketPoints = 59; // points per input report of a generation 4 device
+
+		private readonly IHidApi _previousHidApi = HidDevice.ItsHidApi;
+		private readonly StandInHidApi _bus = new StandInHidApi();
+		private readonly CompositionContainer _container;
+
+		// The Monolith's own filter (061 TonicWiSpyDeviceFilterProfile) is not built in the library (see
+		// TheProgramsOwnFilterTakesOnlyItsPredefinedAnalyzers), so this test takes every device.
+		[Export(typeof(IDeviceFilter))]
+		public sealed class AcceptAll : IDeviceFilter
+		{
+			public bool CanAccept(DeviceIdentifier deviceIdentifier) => true;
+		}
+
+		public TonicCaptureTests()
+		{
+			HidDevice.ItsHidApi = _bus;
+			_container = new CompositionContainer(new TypeCatalog(typeof(TonicSweepDeviceStore), typeof(TonicSweepDeviceManager),
+				typeof(SweepLogger), typeof(WsxDataModel), typeof(SweepDeviceSQLiteStore), typeof(HidApiDeviceMonitor),
+				typeof(WiSpyDeviceConfigStrategy), typeof(SweepDeviceSelector), typeof(AcceptAll)));
+			_container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
+			_container.ComposeExportedValue<IDataStoreConnection>(new SqliteConnection());
+		}
+
+		public void Dispose()
+		{
+			_container.GetExportedValue<ISweepDeviceStore>().Close();
+			((IDisposable)_container.GetExportedValue<ISweepDeviceManager>()).Dispose();
+			((IDisposable)_container.GetExportedValue<IWsxDataModel>()).Dispose();
+			_container.Dispose();
+			HidDevice.ItsHidApi = _previousHidApi;
+		}
+
+		private static bool WaitFor(Func<bool> condition)
+		{
+			for (int i = 0; i < 100 && !condition(); i++) Thread.Sleep(50);
+			return condition();
+		}
+
+		[Fact]
+		public void SweepsOfTheActivatedAnalyzerAreLoggedIntoItsBandsSession()
+		{
+			var events = _container.GetExportedValue<IEventAggregator>();
+			var activated = new List<DeviceIdentifier>();
+			var deactivated = new List<DeviceIdentifier>();
+			events.GetEvent<TonicSweepDeviceActivatedEvent>().Subscribe(activated.Add);
+			events.GetEvent<TonicSweepDeviceDeactivatedEvent>().Subscribe(deactivated.Add);
+			var recording = _container.GetExportedValue<IWsxDataModel>();
+			recording.Clear();
+			var manager = _container.GetExportedValue<ISweepDeviceManager>();
+			var attached = _bus.Attach("usb-5-1", 0x1DD5, 0x2400, (ushort)Usage.VendorGeneric, "Analyzer");
+
+			_container.GetExportedValue<ISweepDeviceStore>().Open();
+
+			Assert.True(WaitFor(() => activated.Count == 1));
+			ISweepDevice device = manager.ItsCurrentSweepDevice;
+			Assert.Equal(device.ItsDeviceIdentifier, activated.Single());
+			ISessionInfo session = recording.GetAllSessions().Single();
+			Assert.Equal(device.ItsDeviceConfig.ItsStartFreqKhz, session.ItsStartingFrequencyKhz);
+
+			var sweep = Enumerable.Range(0, device.ItsDeviceConfig.ItsPointsPerSweep).Select(i => (byte)(90 + i % 30)).ToArray();
+			for (int point = 0; point < sweep.Length; point += PacketPoints)
+			{
+				var report = new byte[WiSpySweepReport.ItsByteSize];
+				report[0] = 1;
+				report[1] = (byte)(point & 0xFF);
+				report[2] = (byte)(point >> 8);
+				sweep.Skip(point).Take(PacketPoints).ToArray().CopyTo(report, 5);
+				attached.InputReports.Add(report);
+			}
+
+			Assert.True(WaitFor(() => recording.GetAllDataForSession(session).Any()));
+			Assert.Equal(sweep, recording.GetAllDataForSession(session).Single().ItsPayload);
+
+			_bus.Detach(attached);
+			Assert.True(WaitFor(() => deactivated.Count == 1));
+			Assert.Equal(device.ItsDeviceIdentifier, deactivated.Single());
+			Assert.False(manager.HasActiveDevice());
+
+			// xunit waits for the monitor's polling (an async void) to end, so it is stopped here.
+			_container.GetExportedValue<ISweepDeviceStore>().Close();
+		}
+	}
+}
