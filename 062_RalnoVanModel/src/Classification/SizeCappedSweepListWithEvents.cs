@@ -7,7 +7,7 @@ namespace RalnoVan.Model.Classification
 {
 	public class SizeCappedSweepListWithEvents : SizeCappedList<SweepData>
 	{
-		public RegisteredEventHandler<DataWindowDataEventArgs<SweepData>> ClassifiySweepDataAlteredEvent = new RegisteredEventHandler<DataWindowDataEventArgs<SweepData>>();
+		public RegisteredEventHandler<TimeWindow.DataWindowDataEventArgs<SweepData>> ClassifiySweepDataAlteredEvent = new RegisteredEventHandler<TimeWindow.DataWindowDataEventArgs<SweepData>>();
 
 		public SizeCappedSweepListWithEvents(int itsSizeCap)
 			: base(itsSizeCap)
@@ -25,7 +25,7 @@ namespace RalnoVan.Model.Classification
 		/// </summary>
 		protected override void ProcessModifiedData(List<SweepData> added, List<SweepData> removed)
 		{
-			ClassifiySweepDataAlteredEvent.Raise(this, new DataWindowDataEventArgs<SweepData>(added, removed, 0));
+			ClassifiySweepDataAlteredEvent.Raise(this, new TimeWindow.DataWindowDataEventArgs<SweepData>(added, removed, 0));
 		}
 	}
 }
