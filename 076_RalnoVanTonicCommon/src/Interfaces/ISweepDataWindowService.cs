@@ -4,7 +4,7 @@ namespace RalnoVan.Tonic.Common.Interfaces
 {
     /// <summary>
     /// Keeps the window of sweeps the spectrum views show: the latest sweeps within the selected
-    /// time frame.
+    /// time frame, collected while a device captures, cleared on a reset.
     /// </summary>
     public interface ISweepDataWindowService
     {
@@ -22,5 +22,11 @@ namespace RalnoVan.Tonic.Common.Interfaces
         /// Stops following live sweeps and drops those held, before other data is loaded.
         /// </summary>
         void Reset();
+
+        void StartCollectLiveData();
+
+        void StopCollectLiveData();
+
+        void ClearElementCollections();
     }
 }
