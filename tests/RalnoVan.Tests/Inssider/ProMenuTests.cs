@@ -192,6 +192,18 @@ namespace RalnoVan.Tests.Inssider
 			public void Reset()
 			{
 			}
+
+			public void StartCollectLiveData()
+			{
+			}
+
+			public void StopCollectLiveData()
+			{
+			}
+
+			public void ClearElementCollections()
+			{
+			}
 		}
 
 		private sealed class NinetySecondCapture : IPcapReaderService

@@ -31,6 +31,7 @@ namespace RalnoVan.WiSpy.Enums
         Spectrum_ADA5_900_MHz_Spectrum_Analyzer = WiSpy900X,
         Spectrum_ADA5_Dual_Band_Spectrum_Analyzer_Rev2 = WiSpyDBx2,
         WISPY_24X = WiSpy24X,
+        WiSpyBootloader = Boot,
 
         // Models the callers name that match none of the above
         Spectrum_ADA5_2_4_GHz_Bluetooth_and_2_4_Analyzer = 16,
@@ -88,6 +89,10 @@ namespace RalnoVan.WiSpy.Enums
         // The two WiPry models the hardware info window reads a silicon id from; which of the models
         // above (if any) each names cannot be read, so they get values of their own
         Wipry5x = 45,
-        WipryReloaded = 46
+        WipryReloaded = 46,
+
+        // The WiPry as the store upgrade 14 -> 15 names a stored device; which WiPry model it is cannot
+        // be read, so it gets a value of its own
+        WiPry = 47
     }
 }
