@@ -18,5 +18,10 @@ namespace RalnoVan.WiFi.Core.Enums
         // monitor mode (live)
         Open = Pcap,
         OpenLive = MonitorMode,
+
+        // The scanner controller's (087) names: the packet scanner whose ready events it follows,
+        // and the capture devices' adapter list (published as Pcap)
+        PacketScanner = Scanner,
+        CaptureDevice = Pcap,
     }
 }

@@ -1,5 +1,3 @@
-using RalnoVan.WiFi.Core.Interfaces;
-
 namespace RalnoVan.WiFiAnalytics.Models
 {
     /// <summary>
@@ -21,9 +19,6 @@ namespace RalnoVan.WiFiAnalytics.Models
             public bool HasSweepData => model.ItsPlayingWsxFileFlag;
             public bool IsSpectrumDataAvailable => model.ItsPlayingWsxFileFlag;
             public bool GetSweepInitializationState() => model.ItsPlayingWsxFileFlag;
-            public IEssidDetails SelectedEssid => model.ItsSelectedEssid;
-            public IBssidDetails SelectedBssid => model.ItsSelectedBssid;
-            public IClientDetails SelectedClient => model.ItsSelectedClient;
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using RalnoVan.Tonic.Common.Interfaces;
 using RalnoVan.UnilyticsLogger.Interfaces;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Interfaces;
@@ -14,9 +15,10 @@ using RalnoVan.WiFiAnalytics.Models;
 namespace RalnoVan.WiFiAnalytics.Services
 {
     /// <summary>
-    /// The names the site topology and network analysis services read the Wi-Fi model by, over
-    /// the members it holds. The model keeps airtime and channel utilization as a share from 0 to
-    /// 1; the analysis and its thresholds count them in percent.
+    /// The names the site topology, network analysis and scanner controller services read the
+    /// Wi-Fi model and the scanners by, over the members they hold. The model keeps airtime and
+    /// channel utilization as a share from 0 to 1; the analysis and its thresholds count them in
+    /// percent.
     /// </summary>
     internal static class AnalysisServiceNames
     {
@@ -73,6 +75,7 @@ namespace RalnoVan.WiFiAnalytics.Services
             public IApRadioDetails ApRadioDetails => bssid.ParentRadio;
             public int ClientCount => bssid.ItsClientCount;
             public PhyTypeInfo Phy => bssid.ItsPhyType;
+            public ChannelInfo ChannelInfo => bssid.ItsChannelInfo;
 
             /// <summary>The BSSID's share of airtime, which its radio sums into the radio's.</summary>
             public double AirtimeUtilization => bssid.ItsNetStumblerChannelUtilization * 100;
@@ -108,6 +111,7 @@ namespace RalnoVan.WiFiAnalytics.Services
         extension(IClientDetails client)
         {
             public string Name => client.ItsName;
+            public Channel Channel => client.ItsConnectedChannel;
 
             /// <summary>The model counts no airtime or retries per client.</summary>
             public double AirtimeUtilization => 0d;
@@ -169,6 +173,46 @@ namespace RalnoVan.WiFiAnalytics.Services
         extension(ObservationOperationService observationOperationService)
         {
             public bool IsObservationAllowed(ObservationType type, ChannelBand band, string contextId) => observationOperationService.IsValid(type, band, contextId);
+        }
+
+        extension(IPacketScannerService packetScanner)
+        {
+            public bool Initialized => packetScanner.ItsInitializedFlag;
+            public bool HasCaptureDevices => packetScanner.ItsHasCaptureDevicesFlag;
+            public void Initialize() => packetScanner.InitializePacketScanner();
+            public void StartScanningEssid(IEssidDetails essid) => packetScanner.ScanEssid(essid);
+            public void StartScanningBssids(IBssidDetails bssid) => packetScanner.MonitorBssid(bssid);
+            public void StartScanningClients(IClientDetails client) => packetScanner.MonitorClient(client);
+
+            /// <summary>Scans the given channels: they become the channels a scan of all channels covers.</summary>
+            public void ScanChannels(List<Channel> channels)
+            {
+                packetScanner.UpdateCurrentScanningChannelsList(channels);
+                packetScanner.ScanAllChannels();
+            }
+        }
+
+        extension(IPcapReaderService pcapReader)
+        {
+            public void LoadFile(string path) => pcapReader.ReadFile(path);
+            public void Stop() => pcapReader.StopParsingFile();
+        }
+
+        extension(IWsxDataModel wsxDataModel)
+        {
+            public void LoadFile(string path) => wsxDataModel.UpdateDatabaseWithLoadedFilePath(path);
+            public ChannelBand ChannelBand => wsxDataModel.GetSweepDataChannelBand();
+        }
+
+        extension(AdapterInfoList adapterInfoList)
+        {
+            public ScannerTypes Type => adapterInfoList.ItsAdapterType;
+            public List<AdapterInfo> Adapters => adapterInfoList.ItsAdapters;
+        }
+
+        extension(Channel)
+        {
+            public static Channel GetChannel(ChannelInfo channelInfo) => channelInfo.ItsChannel;
         }
 
         extension(IUnilyticsLogger unilyticsLogger)

@@ -17,6 +17,7 @@ using RalnoVan.WiSpy.Configs;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
+using AdapterType = RalnoVan.WiFi.Core.Enums.ScannerTypes;
 
 namespace RalnoVan.WiFiAnalytics.Services
 {
@@ -579,7 +580,7 @@ namespace RalnoVan.WiFiAnalytics.Services
         /// </summary>
         private void ClearAllDataEventHandler()
         {
-            _packetScannerService.ClearAllData();
+            _eventAggregator.GetEvent<ClearAllDataRequestEvent>().Publish(EventArgs.Empty);
             _sweepDataWindowService.ClearProcessedSweepData();
         }
 
@@ -591,7 +592,7 @@ namespace RalnoVan.WiFiAnalytics.Services
 
             // Switching to live happens before ScanChannels, and capture flags are added without
             // removing existing ones.
-            _packetScannerService.ClearAllData();
+            _eventAggregator.GetEvent<ClearAllDataRequestEvent>().Publish(EventArgs.Empty);
             SetDataSource(true);
 
             if (_sweepDeviceManager.IsCaptureDevicePresent)
