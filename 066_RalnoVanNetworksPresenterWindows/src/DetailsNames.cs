@@ -148,8 +148,7 @@ namespace RalnoVan.NetworksPresenter.Windows
 
         extension(IGlobalWiFiStatsService service)
         {
-            /// <summary>The service keeps no history of its statistics.</summary>
-            public List<WiFiStatsTimeSegment> GetTimeSegments() => new List<WiFiStatsTimeSegment>();
+            public List<WiFiStatsTimeSegment> GetTimeSegments() => service.GetAllWiFiStatsTimeSegments();
         }
 
         extension(ITrimService trimService)

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using RalnoVan.WiFi.Core.Models;
 using RalnoVan.WiFi.Interfaces;
 
 namespace RalnoVan.WiFiAnalytics.Interfaces
@@ -11,5 +13,6 @@ namespace RalnoVan.WiFiAnalytics.Interfaces
         void AddDeviceToSegment(IMacAddress macAddress);
         void RemoveDeviceFromSegment(IMacAddress macAddress);
         void UpdateWiFiStats(DateTime scanDateTime);
+        List<WiFiStatsTimeSegment> GetAllWiFiStatsTimeSegments();
     }
 }

@@ -41,7 +41,7 @@ namespace RalnoVan.WiFiAnalytics.Services
         {
             wiFiStatsTimeSegment = new WiFiStatsTimeSegment();
             wiFiStatsTimeSegmentQueue = new Queue<WiFiStatsTimeSegment>();
-            trimService.TrimData += new TrimService.TrimDataDelegate(TrimToTime);
+            trimService.TrimDataEvent += new TrimService.TrimDataDelegate(TrimToTime);
         }
 
         void SubscribeToClearWiFiStatsData()
@@ -106,7 +106,7 @@ namespace RalnoVan.WiFiAnalytics.Services
         {
             int? maxPower = int.MinValue;
             int? secondPower = int.MinValue;
-            foreach (var power in from ap in wiFiCollectionsService.BssidDetails.ToList() select ap.AdapterStats.RecentAverage.Power)
+            foreach (var power in from ap in wiFiCollectionsService.ItsBssidCollection.Values.ToList() select ap.ItsRssi)
             {
                 if (power == null)
                     continue;
