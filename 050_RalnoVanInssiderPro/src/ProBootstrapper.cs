@@ -5,6 +5,8 @@ using System.Reflection;
 using RalnoVan.Cloud;
 using RalnoVan.Infrastructure.Helpers;
 using RalnoVan.Infrastructure.Windows.Bootup;
+using RalnoVan.Infrastructure.Windows.Services;
+using RalnoVan.Inssider.Resources;
 using RalnoVan.Inssider.Windows.Services;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.Provisioning.Services;
@@ -19,7 +21,8 @@ namespace RalnoVan.InssiderPro
     public sealed class ProBootstrapper : BaseBootstrapper
     {
         /// <summary>
-        /// The modules of this program (WlanModuleDefinition, NetworksPresenterModuleDefinition).
+        /// The modules of this program (WlanModuleDefinition; NetworksPresenterModuleDefinition and the program's
+        /// ProModuleDefinition, which carry 049's inSSIDer module guid).
         /// </summary>
         private static readonly string[] SupportedModulesGuids =
         {
@@ -70,11 +73,13 @@ namespace RalnoVan.InssiderPro
         }
 
         /// <summary>
-        /// The loggers are MEF parts of the library (ExceptionLogger, TraceTextFileLoggerHandler); the modules
-        /// import them.
+        /// The loggers are MEF parts of the library (ExceptionLogger, TraceTextFileLoggerHandler) that the modules
+        /// import; each takes its file name from the container, as the Winssider editions compose them.
         /// </summary>
         protected override void ComposeLoggers()
         {
+            Container.ComposeExportedValue(ExceptionLogger.LOG_FILENAME_KEY, InssiderMagicStrings.EXCEPTION_LOG_FILE_NAME_PREFIX);
+            Container.ComposeExportedValue(TraceTextFileLoggerHandler.TRACE_LOG_FILENAME_KEY, InssiderMagicStrings.TRACE_LOG_FILE_NAME_PREFIX);
         }
     }
 }

@@ -47,12 +47,13 @@ namespace RalnoVan.Tests.Programs
 		{
 			var modules = ModuleCatalog.CreateFromXaml(CatalogUri).Modules.ToDictionary(m => m.ModuleName);
 
-			Assert.Equal(6, modules.Count);
+			Assert.Equal(7, modules.Count);
 			Assert.Same(typeof(WlanModuleDefinition), Type.GetType(modules["WlanModuleDefinition"].ModuleType));
 			Assert.Same(typeof(NetworksPresenterModuleDefinition), Type.GetType(modules["NetworksPresenterModuleDefinition"].ModuleType));
-			// The Monolith's own module is in its exe (build/Monolith); every other module is the library's.
+			// The Monolith's and InssiderPro's own modules are in their exes; every other module is the library's.
 			Assert.EndsWith(", " + typeof(RalnoVan.Monolith.Windows.MonolithAppInfo).Assembly.FullName, modules["ProModuleDefinition"].ModuleType);
-			Assert.All(modules.Values.Where(m => m.ModuleName != "ProModuleDefinition"), m => Assert.EndsWith(", " + typeof(WlanModuleDefinition).Assembly.FullName, m.ModuleType));
+			Assert.EndsWith(", " + typeof(RalnoVan.InssiderPro.ProAppInfo).Assembly.FullName, modules["InssiderProModuleDefinition"].ModuleType);
+			Assert.All(modules.Values.Where(m => !m.ModuleName.EndsWith("ProModuleDefinition")), m => Assert.EndsWith(", " + typeof(WlanModuleDefinition).Assembly.FullName, m.ModuleType));
 		}
 
 		[Fact]

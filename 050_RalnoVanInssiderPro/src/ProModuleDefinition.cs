@@ -1,0 +1,23 @@
+using System.ComponentModel.Composition;
+using RalnoVan.Infrastructure.Windows.Bootup;
+using RalnoVan.Inssider.Windows;
+
+namespace RalnoVan.InssiderPro
+{
+    /// <summary>
+    /// The program's module (049's base, with its loggers, Wi-Fi data services and menu service): once its
+    /// imports are satisfied, Initialize composes the main screen. It carries 049's inSSIDer module guid, which
+    /// the program's module loader (ProBootstrapper) supports.
+    /// </summary>
+    [RalnoVanModule(typeof(ProModuleDefinition), Guid = InssiderGuid)]
+    public class ProModuleDefinition : ModuleDefinition
+    {
+        [Import]
+        private ProUIComposer _uiComposer;
+
+        protected override void ComposeUI()
+        {
+            _uiComposer.Compose();
+        }
+    }
+}
