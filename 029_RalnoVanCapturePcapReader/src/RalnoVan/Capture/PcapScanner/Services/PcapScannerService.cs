@@ -23,7 +23,7 @@ namespace RalnoVan.Capture.PcapScanner.Services
     /// Pcap file "scanner"
     /// </summary>
     [Export(typeof(IScannerService))]
-    public class PcapScannerService : IScannerService
+    public partial class PcapScannerService : IScannerService
     {
         private IEventAggregator _eventAggregator;
         private IWiFiCollections _wifiCollections;
@@ -207,6 +207,7 @@ namespace RalnoVan.Capture.PcapScanner.Services
                 }, null);
             }
             stopProcessing = false;
+            ItsPacketStartTime = ItsPacketEndTime = DateTime.MinValue;
 
             PacketMetaData packetMetaData = null;
             DateTime lastScanTimestamp = DateTime.MinValue;
@@ -304,6 +305,7 @@ namespace RalnoVan.Capture.PcapScanner.Services
                                     packetMetaData.DataRate = ArrayLoader.DoubleAt(3);
 
                                 _packetMetaDataProcessor.ProcessPacket(packetMetaData);
+                                KeepPacketTime(packetMetaData.Timestamp);
                                 uint channel = packetMetaData.ChannelNumber;
                                 if (!channels.Contains(channel))
                                 {
@@ -370,6 +372,7 @@ namespace RalnoVan.Capture.PcapScanner.Services
                         if (packetMetaData != null && packetMetaData.ChannelNumber <= (uint)ArrayLoader.IntAt(48))
                         {
                             _packetMetaDataProcessor.ProcessPacket(packetMetaData);
+                            KeepPacketTime(packetMetaData.Timestamp);
                             if (!channels.Contains(packetMetaData.ChannelNumber))
                             {
                                 channels.Add(packetMetaData.ChannelNumber);
