@@ -40,6 +40,16 @@ namespace RalnoVan.Inssider.Enums
         Global = ClientDetails + 1,
         Inssider = ClientDetails + 2,
         Composite = ClientDetails + 3,
-        Sensor = ClientDetails + 4
+        Sensor = ClientDetails + 4,
+
+        // The spectrum screens' states the view-state event filter (TonicViewStateWiFiEventsProvider) names, of
+        // another version of the screens; no built view passes them
+        SpectrumViewOpenHome = ClientDetails + 5,
+        SpectrumViewOpenNetworks = ClientDetails + 6,
+        SpectrumViewOpenSurvey = ClientDetails + 7,
+        SpectrumViewOpenChannel = ClientDetails + 8,
+        SpectrumViewOpenClientDetails = ClientDetails + 9,
+        SpectrumViewOpenBssidDetails = ClientDetails + 10,
+        SpectrumViewOpenEssidDetails = ClientDetails + 11
     }
 }

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Models;
 using RalnoVan.Tonic.Common;
-using RalnoVan.Tonic.Common.DisplayObjects;
 using RalnoVan.Tonic.Common.Interfaces;
 using RalnoVan.Tonic.Common.Models;
 using RalnoVan.Tonic.Common.Events;

@@ -20,5 +20,21 @@ namespace RalnoVan.Tonic.Common.Events
     public List<T> ItsRemovedData { get; set; }
 
     public ISessionInfo ItsSessionInfo { get; set; }
+
+    public SweepDataAlteredEventArgs()
+    {
+    }
+
+    /// <summary>
+    /// The sweeps added to and removed from a session's window, and the number it holds now (042
+    /// TonicSweepDataWindowService).
+    /// </summary>
+    public SweepDataAlteredEventArgs(List<T> addedData, List<T> removedData, ISessionInfo sessionInfo, int totalSweepCount)
+    {
+      ItsAddedData = addedData;
+      ItsRemovedData = removedData;
+      ItsSessionInfo = sessionInfo;
+      ItsTotalSweepCount = totalSweepCount;
+    }
   }
 }
