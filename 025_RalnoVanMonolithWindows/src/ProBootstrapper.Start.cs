@@ -1,8 +1,14 @@
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
+using System.IO;
 using System.Reflection;
+using RalnoVan.DataStoreConnection;
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.Infrastructure.Helpers;
 using RalnoVan.Infrastructure.Windows.Bootup;
+using RalnoVan.Infrastructure.Windows.Services;
+using RalnoVan.Inssider.Resources;
+using RalnoVan.Model.Interface;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.LicenseModule;
 using RalnoVan.Monolith.Windows.Resources;
@@ -19,6 +25,8 @@ namespace RalnoVan.Monolith.Windows {
         internal ProBootstrapper(AuthenticationService<User> authenticationService, User user) {
             _authenticationService = authenticationService;
             _user = user;
+            _sqliteConnection = new SqliteConnection();
+            _dataDirectory = PathHelpers.CombineWithLocalAppDataPath(Path.Combine("RalnoVan, LLC", "Chanalyzer 6"));
         }
 
         /// <summary>
@@ -41,8 +49,11 @@ namespace RalnoVan.Monolith.Windows {
         }
 
         /// <summary>
-        /// The signed-in user and the service that signed them in, for the parts that ask who is signed in, and where
-        /// the licence service keeps the stored licence (the program's machine key, as Chanalyzer's start names it).
+        /// The signed-in user and the service that signed them in, for the parts that ask who is signed in; where the
+        /// licence services keep the stored and the enterprise licence (the program's machine key, as Chanalyzer's start
+        /// names them); the loggers' file names (as the Winssider editions compose them); the one SQLite connection the
+        /// sweep store opens the recordings with; and the folder of the program's local data, where the cloud alias
+        /// service keeps its cache (named as its registry key).
         /// </summary>
         protected override void ConfigureContainer() {
             base.ConfigureContainer();
@@ -50,6 +61,12 @@ namespace RalnoVan.Monolith.Windows {
             Container.ComposeExportedValue(_authenticationService);
             Container.ComposeExportedValue(LicenseMagicStrings.STORED_LICENSE_REGISTRY_PATH,
                 ProMagicStrings.Registry.APP_LOCAL_MACHINE_REGISTRY_PREFIX + MagicStrings.Registry.STORED_LICENSE_REGISTRY_SUFFIX);
+            Container.ComposeExportedValue(LicenseMagicStrings.ENTERPRISE_REGISTRY_PATH_KEY,
+                ProMagicStrings.Registry.APP_LOCAL_MACHINE_REGISTRY_PREFIX + MagicStrings.Registry.ENTERPRISE_REGISTRY_SUFFIX);
+            Container.ComposeExportedValue(ExceptionLogger.LOG_FILENAME_KEY, InssiderMagicStrings.EXCEPTION_LOG_FILE_NAME_PREFIX);
+            Container.ComposeExportedValue(TraceTextFileLoggerHandler.TRACE_LOG_FILENAME_KEY, InssiderMagicStrings.TRACE_LOG_FILE_NAME_PREFIX);
+            Container.ComposeExportedValue<IDataStoreConnection>(_sqliteConnection);
+            Container.ComposeExportedValue(_dataDirectory);
         }
     }
 }
