@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using RalnoVan.Infrastructure.Events;
@@ -6,8 +8,11 @@ using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.Inssider.Windows.Services;
+using RalnoVan.NetworksPresenter.Windows;
 using RalnoVan.NetworksPresenter.Windows.Helpers;
 using RalnoVan.NetworksPresenter.Windows.ViewModels;
+using RalnoVan.Tonic.Common.Interfaces;
+using RalnoVan.Tonic.Common.Services;
 using RalnoVan.UnilyticsLogger.Services;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Interfaces;
@@ -23,7 +28,9 @@ namespace RalnoVan.Tests.Presenter
 	/// <summary>
 	/// The network lists (066) as the program composes them, where their view models run without
 	/// WPF: the search bar over the lists, and the all-clients list's filter over the clients the
-	/// Wi-Fi collections service files.
+	/// Wi-Fi collections service files. The all-networks, all-clients, network-details and
+	/// channels-table view models hold WPF CollectionViewSources and do not load under Mono; the
+	/// lists' rows are run here from the services and helpers those view models call.
 	/// </summary>
 	public class NetworkListTests
 	{
@@ -107,6 +114,95 @@ namespace RalnoVan.Tests.Presenter
 				Assert.True(Passes(nearby, ClientViewFilters.Unassociated, ChannelBand.All, "bb:02"));
 				Assert.False(Passes(nearby, ClientViewFilters.Unassociated, ChannelBand.All, "office"));
 			}
+		}
+
+		/// <summary>
+		/// The all-networks list (066 AllEssidsViewModel, which Mono cannot load: it builds a CollectionViewSource) shows
+		/// the collections' networks whose first-to-last-heard span meets the capture window (066 TimeRangeHelper over
+		/// the window service), and by default only the secure ones.
+		/// </summary>
+		[Fact]
+		public void TheNetworkListShowsTheSecureNetworksHeardWithinTheCaptureWindow()
+		{
+			using (var container = new CompositionContainer(new TypeCatalog(typeof(WiFiCollectionsService), typeof(TrimService), typeof(CaptureNavigationWindowService))))
+			{
+				container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
+				container.ComposeExportedValue<IVendorGenerator>(new AcmeVendors());
+				var collections = container.GetExportedValue<IWiFiCollectionsService>();
+				var window = (CaptureNavigationWindowService)container.GetExportedValue<ICaptureNavigationWindowService>();
+				var noon = new DateTime(2024, 5, 1, 12, 0, 0);
+				// Two scan cycles, each ending with the networks' update (IEssidDetails.Update: it sets their first and last
+				// heard times; no built part calls it yet, so the test runs it where a cycle ends).
+				Heard(collections, "00:11:22:33:44:50", "Office", WlanEncryptionTypes.CCMP, noon);
+				Heard(collections, "a0:b1:c2:d3:e4:f0", "Lab", WlanEncryptionTypes.CCMP, noon.AddMinutes(-30));
+				Heard(collections, "a0:b1:c2:d3:e4:f8", "Guest", WlanEncryptionTypes.OPEN, noon);
+				ScanCycleEnds(collections, noon);
+				Heard(collections, "00:11:22:33:44:51", "Office", WlanEncryptionTypes.CCMP, noon.AddMinutes(10));
+				ScanCycleEnds(collections, noon.AddMinutes(10));
+
+				Assert.Equal(new[] { "Lab", "Office" }, Listed(collections, window));
+				Assert.Equal(2, collections.ItsEssidCollection["Office"].ItsNumberOfBssids);
+
+				window.AllowableTimeFrameStart = noon.AddMinutes(-5);
+				window.AllowableTimeFrameEnd = noon.AddMinutes(5);
+				Assert.Equal(new[] { "Office" }, Listed(collections, window));
+			}
+		}
+
+		/// <summary>
+		/// A network's details (066 EssidDetailsViewModel, which Mono cannot load) list one row per access point of the
+		/// network, in address order, each a BssidViewModel that shows its address.
+		/// </summary>
+		[Fact]
+		public void ANetworksDetailsListItsAccessPointsInAddressOrder()
+		{
+			using (var container = new CompositionContainer(new TypeCatalog(typeof(WiFiCollectionsService), typeof(TrimService), typeof(CaptureNavigationWindowService))))
+			{
+				container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
+				container.ComposeExportedValue<IVendorGenerator>(new AcmeVendors());
+				var collections = container.GetExportedValue<IWiFiCollectionsService>();
+				var window = container.GetExportedValue<ICaptureNavigationWindowService>();
+				var noon = new DateTime(2024, 5, 1, 12, 0, 0);
+				Heard(collections, "00:11:22:33:44:51", "Office", WlanEncryptionTypes.CCMP, noon);
+				Heard(collections, "00:11:22:33:44:50", "Office", WlanEncryptionTypes.CCMP, noon);
+				Heard(collections, "a0:b1:c2:d3:e4:f0", "Lab", WlanEncryptionTypes.CCMP, noon);
+
+				var rows = collections.ItsEssidCollection["Office"].ItsSortedBssidList
+					.Where(bssid => window.BssidFilter(bssid) && window.EssidFilter(bssid) && window.ScanningTechnologiesFilter(bssid))
+					.Select(bssid => new BssidViewModel(bssid)).ToList();
+
+				Assert.Equal(new[] { "00:11:22:33:44:50", "00:11:22:33:44:51" }, rows.Select(row => row.ItsMacAddress.ToLowerInvariant()));
+				Assert.All(rows, row => Assert.False(row.ItsRnrBssidFlag));
+			}
+		}
+
+		private static void Heard(IWiFiCollectionsService collections, string address, string ssid, WlanEncryptionTypes security, DateTime time)
+		{
+			var bssid = new BssidDetails(new MacAddress(address), null)
+			{
+				ItsSsid = ssid,
+				ItsSecurityType = security,
+				ItsChannelInfo = new ChannelInfo(Channel.GetChannel(6, ChannelBand.TwoPointFourGHz))
+			};
+			bssid.AddPacket(time, -50);
+			collections.AddBssid(bssid);
+		}
+
+		private static void ScanCycleEnds(IWiFiCollectionsService collections, DateTime time)
+		{
+			foreach (IEssidDetails network in collections.ItsEssidCollection.Values)
+			{
+				network.Update(time);
+			}
+		}
+
+		/// <summary>The networks the list shows (AllEssidsViewModel's filter, with its default Secure choice).</summary>
+		private static string[] Listed(IWiFiCollectionsService collections, ICaptureNavigationWindowService window)
+		{
+			return collections.ItsEssidCollection.Values
+				.Where(network => !TimeRangeHelper.IsOutsideTimeRange(network.ItsFirstSeen, network.ItsLastSeen, window.ItsStartTime, window.ItsEndTime))
+				.Where(network => !network.ItsIsOpen)
+				.Select(network => network.ItsSsid).OrderBy(ssid => ssid).ToArray();
 		}
 
 		private static bool Passes(IClientDetails client, ClientViewFilters filter, ChannelBand bands = ChannelBand.All, string search = null)
