@@ -57,6 +57,11 @@ namespace RalnoVan.Tests.Capture
             Assert.Equal(new[] { "Office", "Lab" }, bssids.Select(b => ((BssidDetails)b).ItsSsid));
             Assert.Equal(kind == "pcap-be-ppi" ? new uint[] { 11 } : new uint[] { 6, 36 }, scan.Channels.OrderBy(c => c));
             Assert.Equal(T0.AddSeconds(1), scan.TimeStamp + scan.Duration);
+            // The scanner is the program's capture file reader too: the View menu and the event graph read the
+            // opened capture's first and last packet times from it.
+            var reader = _container.GetExportedValue<IPcapReaderService>();
+            Assert.Equal(T0, reader.ItsPacketStartTime);
+            Assert.Equal(T0.AddSeconds(1), reader.ItsPacketEndTime);
         }
 
         [Fact]

@@ -1,12 +1,18 @@
+using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Windows.Interfaces;
+using Microsoft.IdentityModel.JsonWebTokens;
+using Microsoft.IdentityModel.Tokens;
+using RalnoVan.InssiderPro.Services;
 using RalnoVan.InssiderPro.ViewModels;
 using RalnoVan.Provisioning.Models;
+using RalnoVan.Provisioning.Services;
 using RalnoVan.Provisioning.Windows.Services;
+using RalnoVan.Tonic.Common.Interfaces;
 using Xunit;
 
 namespace RalnoVan.Tests.Inssider
@@ -64,6 +70,33 @@ namespace RalnoVan.Tests.Inssider
 			callToAction.ItsShowCtaUri = true;
 			Assert.True(callToAction.ItsNavigateCtaCommand.CanExecute(null));
 			Assert.Equal(2, changes);
+		}
+
+		/// <summary>
+		/// What the details views, the adapter status and the start-up manager may show, as InssiderPro's IAuthService
+		/// answers from the user its bootstrapper composes: nothing paid for a guest or an unpaid signed-in user.
+		/// </summary>
+		[Fact]
+		public void TheProgramsAuthServiceAnswersYesOnlyForASignedInPaidUser()
+		{
+			var signedIn = new UserFactory<User>().FromToken(new JsonWebToken(new JsonWebTokenHandler().CreateToken(
+				new SecurityTokenDescriptor { Claims = new Dictionary<string, object> { { "email", "ann@example.org" } } })));
+			Assert.False(Answers(new User()));
+			Assert.False(Answers(signedIn));
+			signedIn.ItsPaidUserFlag = true;
+			Assert.True(Answers(signedIn));
+		}
+
+		private static bool Answers(User user)
+		{
+			var container = new CompositionContainer(new TypeCatalog(typeof(InssiderProAuthenticationService)));
+			container.ComposeExportedValue(user);
+			var auth = container.GetExportedValue<IAuthService>();
+			Assert.Same(user, auth.ActiveUser);
+			Assert.Null(auth.GetCurrentPrincipal());
+			bool[] answers = { auth.IsPaid(), auth.IsProUser, auth.IsSubscribed, auth.ShowPaidFeatures, auth.IsUserLicensed(), auth.IsLicensePaymentActive(), auth.IsFeatureEnabled() };
+			Assert.All(answers, answer => Assert.Equal(answers[0], answer));
+			return answers[0];
 		}
 	}
 }

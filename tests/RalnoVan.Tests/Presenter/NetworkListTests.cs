@@ -15,6 +15,7 @@ using RalnoVan.Tonic.Common.Interfaces;
 using RalnoVan.Tonic.Common.Services;
 using RalnoVan.UnilyticsLogger.Services;
 using RalnoVan.WiFi.Core.Enums;
+using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
 using RalnoVan.WiFi.Core.Services;
@@ -173,6 +174,41 @@ namespace RalnoVan.Tests.Presenter
 
 				Assert.Equal(new[] { "00:11:22:33:44:50", "00:11:22:33:44:51" }, rows.Select(row => row.ItsMacAddress.ToLowerInvariant()));
 				Assert.All(rows, row => Assert.False(row.ItsRnrBssidFlag));
+			}
+		}
+
+		/// <summary>
+		/// A client's events list and its packet flow (066 ClientEventsViewModel, PacketsFlowViewModel, which Mono
+		/// cannot load) take the events announced in the capture and the packets captured around one of them from the
+		/// packet list service; a clear-all request empties it.
+		/// </summary>
+		[Fact]
+		public void AClientsEventsAndThePacketsAroundOneComeFromThePacketList()
+		{
+			var events = new EventAggregator();
+			using (var container = new CompositionContainer(new TypeCatalog(typeof(PacketListService), typeof(WiFiCollectionsService), typeof(TrimService))))
+			{
+				container.ComposeExportedValue<IEventAggregator>(events);
+				container.ComposeExportedValue<IVendorGenerator>(new AcmeVendors());
+				var collections = container.GetExportedValue<IWiFiCollectionsService>();
+				var packetList = container.GetExportedValue<IPacketListService>();
+				var noon = new DateTime(2024, 5, 1, 12, 0, 0);
+				Heard(collections, "00:11:22:33:44:50", "Office", WlanEncryptionTypes.CCMP, noon);
+				IClientDetails ann = collections.GetClient(new MacAddress("66:77:88:aa:bb:01"), true);
+				ann.ItsBssidDetails = collections.ItsBssidCollection.Values.Single();
+				IClientDetails bob = collections.GetClient(new MacAddress("66:77:88:aa:bb:02"), true);
+				var joined = new ClientWiFiEventMetaData(WiFiEvents.Associated, noon, new List<IClientDetails> { ann });
+				events.GetEvent<WiFiEventAddedEvent>().Publish(joined);
+				events.GetEvent<WiFiEventAddedEvent>().Publish(new ClientWiFiEventMetaData(WiFiEvents.Disassociated, noon, new List<IClientDetails> { bob }));
+				events.GetEvent<LivePacketCaptureEvent>().Publish(new PacketMetaData { Timestamp = noon.AddSeconds(-30) });
+				events.GetEvent<LivePacketCaptureEvent>().Publish(new PacketMetaData { Timestamp = noon.AddSeconds(90) });
+
+				Assert.Same(joined, Assert.Single(packetList.GetNetworkConnectedEvents(ann)));
+				Assert.Same(joined, Assert.Single(packetList.GetPacketsForEssid(collections.ItsEssidCollection["Office"])));
+				Assert.Equal(noon.AddSeconds(-30), Assert.Single(packetList.GetPacketListAroundGivenEventTimestamp(joined, 60)).Timestamp);
+
+				events.GetEvent<ClearAllDataRequestEvent>().Publish(EventArgs.Empty);
+				Assert.Empty(packetList.ItsPackets);
 			}
 		}
 
