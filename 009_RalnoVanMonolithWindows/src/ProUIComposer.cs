@@ -41,7 +41,6 @@ using RalnoVan.Infrastructure;
 using RalnoVan.WiPry;
 using RalnoVan.WiPry.Enums;
 using RalnoVan.Tonic.Common.Enums;
-using ChannelSpectrumDataProvider = RalnoVan.Inssider.Services.ChannelSpectrumDataProvider;
 
 namespace RalnoVan.Monolith.Windows
 {
