@@ -1,3 +1,4 @@
+using Inssider.Common.Logging;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
@@ -86,7 +87,7 @@ namespace RalnoVan.Capture.Backend.Helpers
             // always get a set back.
             if (essid == null || essid.BSSIDCollection == null)
             {
-                TonicDebug.LogError("[NetworkChannelDiscovery] GetEssidChannels called with null ESSID or BSSIDCollection");
+                Logger.LogError("[NetworkChannelDiscovery] GetEssidChannels called with null ESSID or BSSIDCollection");
                 return networkChannels;
             }
 
@@ -101,7 +102,7 @@ namespace RalnoVan.Capture.Backend.Helpers
                     {
                         // The band is worked out from the neighbor entry's operating class, so the
                         // same channel number can map to a different Channel in another band.
-                        var channel = OperatingClassMap.GetChannel(neighborInfo.ChannelNumber, GetChannelBandFromOperatingClass(neighborInfo.OperatingClass));
+                        var channel = Channel.GetChannel(neighborInfo.ChannelNumber, GetChannelBandFromOperatingClass(neighborInfo.OperatingClass));
                         // A channel number the map cannot resolve for that band is dropped.
                         if (channel != null)
                         {
@@ -126,7 +127,7 @@ namespace RalnoVan.Capture.Backend.Helpers
             // BSSID.
             if (channelInfo == null)
             {
-                TonicDebug.LogError($"[NetworkChannelDiscovery]   BSSID {bssid.ItsBSSID} has null ItsChannelInfo");
+                Logger.LogError($"[NetworkChannelDiscovery]   BSSID {bssid.ItsBSSID} has null ItsChannelInfo");
                 return;
             }
 
@@ -265,7 +266,7 @@ namespace RalnoVan.Capture.Backend.Helpers
             // Safety checks
             if (primaryEssid == null || primaryEssid.BSSIDCollection == null ||
                 primaryEssid.BSSIDCollection.Count == 0 || wifiCollections == null ||
-                wifiCollections.EssidCollection == null)
+                wifiCollections.ItsEssidCollection == null)
             {
                 return relatedEssids;
             }
@@ -295,7 +296,7 @@ namespace RalnoVan.Capture.Backend.Helpers
                 .ToHashSet();
 
             // Find ESSIDs with matching ESS MAC
-            foreach (var essid in wifiCollections.EssidCollection.EssidsByEssidHash.Values)
+            foreach (var essid in wifiCollections.ItsEssidCollection.Values)
             {
                 // Reference comparison keeps the primary ESSID out of its own result. This assumes
                 // the collection hands back the same instance that was passed in.

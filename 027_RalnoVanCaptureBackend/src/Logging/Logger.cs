@@ -10,6 +10,8 @@ namespace Inssider.Common.Logging
     {
         public static void Info(string message) => Log.Info(message);
 
+        public static void LogDebug(string message) => Log.Debug((object)message);
+
         public static void LogError(string message, Exception exception = null) => Log.Error(message, exception);
     }
 }

@@ -154,7 +154,7 @@ namespace RalnoVan.Capture.Backend.Models
                 var channelsToMonitor = supportedChannels.Except(assignedChannels.Values).ToHashSet();
 
                 // Create a new scheduler for the remaining channels
-                networkChannelScheduler = ChannelScheduler.Create(filteredAssignments, channelsToMonitor, EmbeddedData.GetInt(19), EmbeddedData.GetInt(19), dwell, null);
+                networkChannelScheduler = ChannelSchedulerFactory.CreateScheduler(filteredAssignments, channelsToMonitor, EmbeddedData.GetInt(19), EmbeddedData.GetInt(19), dwell, null);
                 // A rebuilt scheduler would otherwise lose the packet stream already given to
                 // WatchPackets.
                 if (packetStream != null)

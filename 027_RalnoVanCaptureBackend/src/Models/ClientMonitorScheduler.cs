@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using RalnoVan.WiFi.Interfaces;
+using Inssider.Common.Logging;
 
 namespace RalnoVan.Capture.Backend.Models
 {

@@ -4,17 +4,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using RalnoVan.Capture.Backend.Interfaces;
-using RalnoVan.Capture.Backend.Models.DeviceAdapters;
 using RalnoVan.Tonic.Common.Models;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
 using RalnoVan.WiFiAnalytics.Core;
-using RalnoVan.WiFiAnalytics.Core.Interfaces;
-using RalnoVan.WiFiAnalytics.Core.Models;
-using RalnoVan.WiFiAnalytics.Core.Models.DeviceAdapters;
-using RalnoVan.WiFiAnalytics.Core.Models.DeviceAdapters.CaptureBackend;
 using RalnoVan.Inssider.Windows;
-using RalnoVan.UnilyticsLogger;
 using System.Reactive;
 
 

@@ -6,12 +6,14 @@ using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;
+using Channel = RalnoVan.WiFi.Core.Models.Channel;
 
 namespace RalnoVan.Capture.Backend.Services
 {
     /// <summary>
     /// Turns captured 802.11 frames into the Wi-Fi collections: a beacon or probe response adds
-    /// its BSSID (with the SSID it carries) or counts one more frame for a known one.
+    /// its BSSID (with the SSID it carries, on the channel it was captured on) or counts one more
+    /// frame for a known one.
     /// </summary>
     [Export]
     public class PacketMetaDataProcessor
@@ -52,6 +54,11 @@ namespace RalnoVan.Capture.Backend.Services
             if (isNew)
             {
                 bssid = new BssidDetails(macAddress, null) { ItsSsid = ReadSsid(frame) };
+                Channel channel = Channel.GetChannel(packet.ChannelNumber, packet.Band);
+                if (channel != null)
+                {
+                    bssid.ItsChannelInfo = new ChannelInfo(channel);
+                }
                 _wiFiCollections.AddBssid(bssid);
             }
             bssid.AddPacket(packet.Timestamp, packet.Rssi);

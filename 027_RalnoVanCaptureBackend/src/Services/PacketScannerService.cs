@@ -215,7 +215,7 @@ namespace RalnoVan.Capture.Backend.Services
         internal List<Channel> GetChannelsOrderedBySignal(IEssidDetails essid)
         {
             var BssidList = essid.BSSIDList.Values;
-            var bssidListSortedBySignal = BssidList.ToList().OrderByDescending((bssidDetails) => bssidDetails?.SignalDetails?.Signal).ToList();
+            var bssidListSortedBySignal = BssidList.ToList().OrderByDescending((bssidDetails) => bssidDetails?.ItsRssi).ToList();
             var channels = bssidListSortedBySignal.Select((bssid) => bssid.ChannelInfo.GetChannel()).Distinct().ToList();
 
             return channels;
@@ -379,17 +379,17 @@ namespace RalnoVan.Capture.Backend.Services
                     // before any channel has been seen.
                     if (previousChunkInfo == null)
                     {
-                        previousChunkInfo = packet.ChannelInfo;
+                        previousChunkInfo = packet.ChannelScanInfo;
                     }
 
                     // A packet on a different channel ends the previous chunk.
                     // ChannelScanCompletedEvent carries the old chunk's info, and only then is the
                     // chunk moved to the new channel. Reversing these two steps would report the
                     // new channel as completed.
-                    if (!previousChunkInfo.GetChannel().Equals(packet.ChannelInfo.GetChannel()))
+                    if (!previousChunkInfo.GetChannel().Equals(packet.ChannelScanInfo.GetChannel()))
                     {
                         eventAggregator.GetEvent<ChannelScanCompletedEvent>().Publish(previousChunkInfo);
-                        previousChunkInfo = packet.ChannelInfo;
+                        previousChunkInfo = packet.ChannelScanInfo;
                     }
 
                     // A failure in one packet is logged and skipped, so the loop keeps running for

@@ -35,6 +35,12 @@ namespace RalnoVan.WiFi.Core.Enums
         /// The 900 MHz band a sweep device can cover (066 spectrum graph); no Wi-Fi channel lies in it.
         /// </summary>
         B900MHZ,
+        /// <summary>
+        /// The 6.6 GHz and 60 GHz bands the network channel discovery (027) files operating classes under;
+        /// no channel of the channel tables lies in them.
+        /// </summary>
+        Band6Point6GHz,
+        Band60GHz,
 
         None = Unknown,
         TwoGhz = TwoPointFourGHz,

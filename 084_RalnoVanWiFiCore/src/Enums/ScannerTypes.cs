@@ -23,5 +23,8 @@ namespace RalnoVan.WiFi.Core.Enums
         // and the capture devices' adapter list (published as Pcap)
         PacketScanner = Scanner,
         CaptureDevice = Pcap,
+
+        // The packet scanner service's (027) name for itself in its ready events
+        ScannerService = Scanner,
     }
 }

@@ -34,6 +34,12 @@ namespace RalnoVan.WiFi.Core.Models
 
         public bool IsUtilization24Ghz { get; set; }
 
+        /// <summary>
+        /// Whether the channel's packet ratio comes from packets counted on it; the packet scanner (027) adds the
+        /// details of a channel no packet has been counted on yet with false.
+        /// </summary>
+        public bool ActualPacketRatio { get; set; }
+
         public void ObservedUtil(double percentUtilization)
         {
             ItsObservedUtilization = percentUtilization;

@@ -1,3 +1,5 @@
+using RalnoVan.WiFi.Core.Enums;
+
 namespace RalnoVan.WiFi.Core.Models
 {
     /// <summary>
@@ -12,5 +14,13 @@ namespace RalnoVan.WiFi.Core.Models
         }
 
         public ulong ItsUint64BssidValue { get; }
+
+        /// <summary>
+        /// The neighbour's operating class and channel number, from which the network channel discovery (027)
+        /// reads its channel.
+        /// </summary>
+        public OperatingClass OperatingClass { get; set; }
+
+        public uint ChannelNumber { get; set; }
     }
 }
