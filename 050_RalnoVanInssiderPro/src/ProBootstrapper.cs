@@ -3,11 +3,13 @@ using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Reflection;
 using RalnoVan.Cloud;
+using RalnoVan.DataStoreConnection;
 using RalnoVan.Infrastructure.Helpers;
 using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Infrastructure.Windows.Services;
 using RalnoVan.Inssider.Resources;
 using RalnoVan.Inssider.Windows.Services;
+using RalnoVan.Model.Interface;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.Provisioning.Services;
 
@@ -67,6 +69,9 @@ namespace RalnoVan.InssiderPro
             // The cloud alias service keeps its cache in the program's folder of the user's local application
             // data (named as its registry key).
             Container.ComposeExportedValue(PathHelpers.CombineWithLocalAppDataPath(Path.Combine("RalnoVan", "InssiderPro")));
+            // The SQLite connection the sweep device's recording opens its files with (the composer's sweep device
+            // manager and scanner controller rest on it), as the Monolith's bootstrapper composes it.
+            Container.ComposeExportedValue<IDataStoreConnection>(new SqliteConnection());
             // Room snapshots are taken only for this user's snapshot entitlement.
             SnapshotHelper.ItsUser = this.user;
             ComposeLoggers();
