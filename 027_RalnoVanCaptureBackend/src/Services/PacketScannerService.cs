@@ -71,12 +71,12 @@ namespace RalnoVan.Capture.Backend.Services
             // 160 is both the starting peak and the threshold checked in ProcessPacketCollection.
             maxPacketsInFlight = 160;
 
-            StartPacketProcessor();
-
             this.wiFiCollections = wiFiCollections;
             this.packetMetaDataProcessor = packetMetaDataProcessor;
             rawPackets = new BlockingCollection<PacketMetaData>();
             currentChannelsScanning = new HashSet<Channel>();
+
+            StartPacketProcessor();
         }
 
         #endregion
