@@ -13,6 +13,8 @@ using Ninject;
 
 namespace RalnoVan.Model.Classification
 {
+    using DatabaseConnection = RalnoVan.Model.Persistence.DatabaseConnection;
+    using Device = RalnoVan.Model.Classification.Domain.Device;
     /// <summary>
     /// Reads and writes classifiers in one of two password-protected SQLite files: the customer's
     /// own or the provided one. Every query goes through the shared DatabaseConnection, and each

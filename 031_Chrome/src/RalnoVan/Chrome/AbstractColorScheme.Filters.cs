@@ -8,9 +8,11 @@ namespace RalnoVan.Chrome
     /// </summary>
     public partial class AbstractColorScheme
     {
+        /// <summary>The background; the light and print schemes set it under this name.</summary>
         public Color BackgroundColor
         {
             get { return ItsBackColor; }
+            protected set { ItsBackColor = value; }
         }
 
         public Color ForegroundColor

@@ -14,13 +14,11 @@ namespace RalnoVan.Chrome
         }
 
         /// <summary>
-        /// As StyleProvider does for the light theme: the classic look keeps the dark colour scheme and
-        /// differs by its image scheme. (LightColorScheme stays out of the build: the ~35 colours it sets
-        /// are declared on no scheme.)
+        /// The classic (light) look: the light colour scheme, its trace colours read from the settings.
         /// </summary>
         public static AbstractColorScheme CreateClassicColorScheme(IAppSettingsAccessor settingsAccessor)
         {
-            return new DarkColorScheme(settingsAccessor);
+            return new LightColorScheme(settingsAccessor);
         }
 
         public static IImageScheme CreateDarkImageScheme()
