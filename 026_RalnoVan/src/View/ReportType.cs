@@ -13,6 +13,7 @@ namespace RalnoVan.View
         Chart, // 2-axis charts
         News, // Headline, text scroll
         Showcase, // Text / Picture Combination
-        Text // Only text
+        Text, // Only text
+        TREND = Chart // the signature manager's older name: a chart over time
     }
 }

@@ -4,7 +4,6 @@ namespace RalnoVan.View.DeviceClassification
 
     using RalnoVan.Controller.DeviceClassification;
     using RalnoVan.Diagnostics;
-    using RalnoVan.Wifi.Analyzer;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
