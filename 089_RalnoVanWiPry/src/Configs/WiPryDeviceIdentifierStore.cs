@@ -7,14 +7,14 @@ namespace RalnoVan.WiPry.Configs
     /// </summary>
     public static class WiPryDeviceIdentifierStore
     {
-        private const ushort ProductId = 0x26AE;
-        private const ushort VendorId = 0x000C;
+        private const ushort ProductId = 0x000C;
+        private const ushort VendorId = 0x26AE;
         /// <summary>
         /// The Lucid pair has the same values as the Clarity pair, so the two identifiers cannot be
         /// told apart by these IDs alone.
         /// </summary>
-        private const ushort LucidProductId = 0x26AE;
-        private const ushort LucidVendorId = 0x000C;
+        private const ushort LucidProductId = 0x000C;
+        private const ushort LucidVendorId = 0x26AE;
 
         public static DeviceIdentifier Lucid()
         {

@@ -3,13 +3,26 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using Chanalyzer.Infrastructure;
+using Ninject;
 using RalnoVan.Event;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
+using RalnoVan.Local.SweepDevice.Models;
+using RalnoVan.Local.SweepDevice.Services;
 using RalnoVan.Model;
 using RalnoVan.Model.Interface;
+using RalnoVan.SweepDeviceBase.Models;
+using RalnoVan.Tests.Programs;
+using RalnoVan.Tests.Spectrum;
 using RalnoVan.View;
+using RalnoVan.WiPry.Configs;
+using RalnoVan.WiPry.LibUsb;
+using RalnoVan.WiPry.Resources;
+using RalnoVan.WiPry.Services;
+using RalnoVan.WiSpy.HidApi.Models;
 using Xunit;
 
 namespace RalnoVan.Tests.Chanalyzer
@@ -105,6 +118,82 @@ namespace RalnoVan.Tests.Chanalyzer
 			Assert.Equal(PlayerState.Paused, Assert.Single(states));
 			aggregator.RemoveSticky<IList<string>>();
 			Assert.Null(aggregator.GetStickyEvent<IList<string>>());
+		}
+
+		private static bool WaitFor(Func<bool> condition)
+		{
+			for (int i = 0; i < 100 && !condition(); i++) Thread.Sleep(50);
+			return condition();
+		}
+
+		/// <summary>
+		/// The sweep device manager as the start composes it (the catalog of the bootstrapper's assemblies, less
+		/// what Mono cannot load; the kernel's aggregator composed in and set on ApplicationController with the
+		/// container's settings) finds a WiPry on the stand-in libusb through the program's own filter, selector
+		/// and monitor (089 WiPryDeviceMonitor), and the readings the test hands the device land in the kernel's
+		/// "Sweep" data model. The device answers to its vendor and product constants (089 WiPryConstants).
+		/// </summary>
+		[Fact]
+		public void AWiPryFoundThroughTheProgramsFilterSweepsIntoTheKernelsSweepModel()
+		{
+			const byte Valid = WiPryConstants.HEADER_DEV2IOS_RESPONSE_VALID;
+			IKernel kernel = ProgramKernel.Kernel;
+			var model = (SweepDeviceDataModel)kernel.Get<IDataModel>("Sweep");
+			string file = Path.Combine(Path.GetTempPath(), "wipry-" + Guid.NewGuid().ToString("N") + ".db");
+			var usb = new StandInLibUsb { Vid = WiPryConstants.USB_VENDOR_ID, Pid = WiPryConstants.USB_PRODUCT_ID };
+			usb.InTransfers.Add(WiPryCaptureTests.Discover(0.5f, -120f));
+			usb.InTransfers.Add(WiPryCaptureTests.Ack(Valid, 4));
+			usb.InTransfers.Add(WiPryCaptureTests.Ack(Valid, 3));
+			ILibUsb previousUsb = LibUsbApi.ItsLibUsb;
+			IHidApi previousHid = HidDevice.ItsHidApi;
+			IStickyEventAggregator previousEvents = ApplicationController.ItsInstance.ItsEventAggregator;
+			IAppSettingsAccessor previousSettings = ApplicationController.ItsInstance.ItsAppSettingsAccessor;
+			LibUsbApi.ItsLibUsb = usb;
+			HidDevice.ItsHidApi = new StandInHidApi(); // the hidapi monitor polls an empty bus
+			model.OpenDataModel(file);
+			var catalog = new AggregateCatalog(new AssemblyCatalog(typeof(global::ChanalyzerBootstrapper).Assembly),
+				new AssemblyCatalog(typeof(SweepDeviceFilter).Assembly));
+			ProgramStart.AvoidWpf(catalog);
+			try
+			{
+				using (var container = new CompositionContainer(catalog))
+				{
+					container.ComposeExportedValue<IEventAggregator>(kernel.Get<IEventAggregator>());
+					ApplicationController.ItsInstance.ItsEventAggregator = kernel.Get<IStickyEventAggregator>();
+					ApplicationController.ItsInstance.ItsAppSettingsAccessor = container.GetExportedValue<IAppSettingsAccessor>();
+					var manager = container.GetExportedValue<SweepDeviceManager>();
+					manager.Start();
+
+					Assert.True(WaitFor(() => manager.ItsSweepLoggers.Count == 1));
+					SweepLogger logger = manager.ItsSweepLoggers.Single();
+					var device = Assert.IsType<WiPrySweepDevice>(logger.ItsSweepDevice);
+					Assert.Equal(WiPryDeviceIdentifierStore.Clarity(), device.ItsDeviceIdentifier);
+					Assert.True(WaitFor(() => device.ItsDeviceConfig != null));
+					int points = device.ItsDeviceConfig.ItsPointsPerSweep;
+					byte[] first = Enumerable.Range(0, points).Select(i => (byte)(60 + i % 30)).ToArray();
+					byte[] second = Enumerable.Range(0, points).Select(i => (byte)(90 - i % 20)).ToArray();
+					foreach (var part in first.Concat(second).Select((rssi, i) => new { rssi, i }).GroupBy(x => x.i / 100, x => x.rssi))
+					{
+						usb.InTransfers.Add(WiPryCaptureTests.Spectrum(part));
+					}
+
+					ISessionInfo session = logger.ItsSweepDeviceSessionInfo;
+					Assert.True(WaitFor(() => model.GetDataElementCountForSession(session) == 2));
+					var stored = model.GetDataElements(session).Cast<SweepDataElement>().ToList();
+					Assert.Equal(first, stored[0].ItsPayload);
+					Assert.Equal(second, stored[1].ItsPayload);
+					manager.Dispose();
+				}
+			}
+			finally
+			{
+				LibUsbApi.ItsLibUsb = previousUsb;
+				HidDevice.ItsHidApi = previousHid;
+				ApplicationController.ItsInstance.ItsEventAggregator = previousEvents;
+				ApplicationController.ItsInstance.ItsAppSettingsAccessor = previousSettings;
+				model.CloseDataModel();
+				File.Delete(file);
+			}
 		}
 	}
 }

@@ -8,7 +8,6 @@ using System.Threading;
 using Ninject;
 using Ninject.Modules;
 using RalnoVan.DataStoreConnection;
-using RalnoVan.Diagnostics.IoC;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Local.SweepDevice.Interface;
 using RalnoVan.Local.SweepDevice.Models;
@@ -50,17 +49,8 @@ namespace RalnoVan.Tests.Spectrum
 		private readonly string _dataFile = Path.Combine(Path.GetTempPath(), "sweeps-" + Guid.NewGuid().ToString("N") + ".db");
 		private readonly SweepDeviceDataModel _dataModel;
 
-		// The program's kernel is one for the process: the "Sweep" data model is bound once and hands out
-		// the model of the test that runs (test classes run one after another).
-		private static SweepDeviceDataModel s_dataModel;
-
-		static SweepDeviceManagerTests()
-		{
-			DependencyInjection.Instance.ItsKernel.Bind<IDataModel>().ToMethod(ctx => s_dataModel).Named("Sweep");
-		}
-
 		// The program's own filter (059 SweepDeviceFilter) takes only its predefined identifiers, of which no
-		// analyzer on the stand-in bus can be captured (see the last test), so these tests take every device;
+		// analyzer on the stand-in hidapi bus can be captured (see the last test), so these tests take every device;
 		// their selector takes all but one port.
 		[Export(typeof(IDeviceFilter))]
 		public sealed class AcceptAll : IDeviceFilter
@@ -80,9 +70,10 @@ namespace RalnoVan.Tests.Spectrum
 			HidDevice.ItsHidApi = _bus;
 			var events = new StickyEventAggregator();
 			ApplicationController.ItsInstance.ItsEventAggregator = events;
-			_dataModel = new SweepDeviceDataModel(events, new RalnoVan.SweepDeviceDataStore.SweepDeviceSqlStore(events, new SqliteConnection()), new TimeSpanSynchronizer());
+			// The program's kernel is one for the process: its "Sweep" data model (VisualizationModule's, one
+			// for the process) records each test into a file of its own.
+			_dataModel = (SweepDeviceDataModel)RalnoVan.Tests.Chanalyzer.ProgramKernel.Kernel.Get<IDataModel>("Sweep");
 			_dataModel.OpenDataModel(_dataFile);
-			s_dataModel = _dataModel;
 			_container = new CompositionContainer(new TypeCatalog(typeof(SweepDeviceManager), typeof(SweepDeviceServicesContainer),
 				typeof(SweepDeviceStore), typeof(SweepDeviceConfigStrategy), typeof(HidApiDeviceMonitor), typeof(AcceptAll), typeof(NotPort34)));
 			_container.ComposeExportedValue<IEventAggregator>(events);
@@ -338,8 +329,9 @@ namespace RalnoVan.Tests.Spectrum
 		/// The program's own parts, composed as the bootstrapper composes them (059 SweepDeviceFilter and
 		/// SweepDeviceSelector in the catalog, the event aggregator of 001 EventAndSettingsModule): the filter takes its
 		/// predefined identifiers only, so an analyzer on the bus that is not among them is refused. Of those
-		/// identifiers the two WiPry have no monitor here and the six Wi-Spy are hidden lookups (opaque numbers) that no
-		/// hardware table knows, so no analyzer on the stand-in bus both passes this filter and can be captured.
+		/// identifiers the six Wi-Spy are hidden lookups (opaque numbers) that no hardware table knows, so no analyzer
+		/// on the stand-in hidapi bus both passes this filter and can be captured; the WiPry is captured through it on
+		/// libusb (Chanalyzer/StartPartsTests).
 		/// </summary>
 		[Fact]
 		public void TheProgramsOwnFilterTakesOnlyItsPredefinedAnalyzers()

@@ -25,7 +25,7 @@ namespace RalnoVan.Tests.Spectrum
 		private const byte Valid = WiPryConstants.HEADER_DEV2IOS_RESPONSE_VALID;
 
 		private readonly ILibUsb _previous = LibUsbApi.ItsLibUsb;
-		private readonly StandInLibUsb _usb = new StandInLibUsb { Vid = 0x000C, Pid = 0x26AE };
+		private readonly StandInLibUsb _usb = new StandInLibUsb { Vid = WiPryConstants.USB_VENDOR_ID, Pid = WiPryConstants.USB_PRODUCT_ID };
 		private readonly WiPrySweepDevice _device;
 
 		public WiPryCaptureTests()
@@ -44,7 +44,7 @@ namespace RalnoVan.Tests.Spectrum
 			LibUsbApi.ItsLibUsb = _previous;
 		}
 
-		private static byte[] Discover(float slope, float offset)
+		internal static byte[] Discover(float slope, float offset)
 		{
 			var reply = new byte[68];
 			reply[0] = Sop;
@@ -56,10 +56,10 @@ namespace RalnoVan.Tests.Spectrum
 			return reply;
 		}
 
-		private static byte[] Ack(byte acknowledgement, int length) =>
+		internal static byte[] Ack(byte acknowledgement, int length) =>
 			new byte[] { Sop, Valid, acknowledgement }.Concat(new byte[length - 3]).ToArray();
 
-		private static byte[] Spectrum(IEnumerable<byte> rssi, byte start = Sop) =>
+		internal static byte[] Spectrum(IEnumerable<byte> rssi, byte start = Sop) =>
 			new byte[] { start, Valid, 0, 0 }.Concat(rssi).ToArray();
 
 		private void HandShake(byte challengeAnswer = Valid)
