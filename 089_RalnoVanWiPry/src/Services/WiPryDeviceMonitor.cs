@@ -56,7 +56,7 @@ namespace RalnoVan.WiPry.Services
         public void Stop()
         {
             _cancellationTokenSource?.Cancel();
-            _polling?.Wait();
+            try { _polling?.Wait(); } catch (AggregateException) { }
             List<ISweepDevice> devices = ItsEnumeratedDevices;
             lock (_enumeratedDevices)
             {
