@@ -1,5 +1,6 @@
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Events;
+using RalnoVan.Diagnostics;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.WiSpy.Interfaces;
 using System.Collections.ObjectModel;
@@ -85,7 +86,7 @@ namespace RalnoVan.Inssider.Services
         {
             var deviceIdentifier = device.DeviceIdentifier();
             // A device that already carries a sweep config keeps it; nothing is requested.
-            if (deviceIdentifier.SweepDeviceConfig != null) return;
+            if (device.ItsPingPongConfig != null) return;
 
             IDeviceConfig config;
             // Swept 2.4 GHz monitors get a null config request.

@@ -79,8 +79,8 @@ namespace RalnoVan.Inssider.Services.SweepDevice
         {
             foreach (var sweepDeviceMonitor in _sweepDeviceMonitors)
             {
-                sweepDeviceMonitor.Connected += OnDeviceConnect;
-                sweepDeviceMonitor.Disconnected += OnDeviceDisconnect;
+                sweepDeviceMonitor.DeviceAddedEventHandler += OnDeviceConnect;
+                sweepDeviceMonitor.DeviceRemovedEventHandler += OnDeviceDisconnect;
             }
             _eventAggregator.GetEvent<ChannelBandVisibilityEvent>().Subscribe(OnChannelBandVisibilityChanged);
         }
@@ -394,8 +394,8 @@ namespace RalnoVan.Inssider.Services.SweepDevice
         {
             foreach (var sweepDeviceMonitor in _sweepDeviceMonitors)
             {
-                sweepDeviceMonitor.Connected -= OnDeviceConnect;
-                sweepDeviceMonitor.Disconnected -= OnDeviceDisconnect;
+                sweepDeviceMonitor.DeviceAddedEventHandler -= OnDeviceConnect;
+                sweepDeviceMonitor.DeviceRemovedEventHandler -= OnDeviceDisconnect;
             }
         }
 
