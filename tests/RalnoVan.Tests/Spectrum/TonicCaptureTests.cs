@@ -6,6 +6,11 @@ using System.Linq;
 using System.Threading;
 using RalnoVan.DataStoreConnection;
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.Inssider.Events;
+using MonolithSweepDeviceStore = RalnoVan.Inssider.Services.SweepDevice.SweepDeviceStore;
+using MonolithConfigStrategy = RalnoVan.Inssider.Services.SweepDeviceConfigStrategy;
+using SweepDataAvailableEvent = RalnoVan.WiSpy.Events.SweepDataAvailableEvent;
+using ChannelBand = RalnoVan.WiFi.Core.Enums.ChannelBand;
 using IDataStoreConnection = RalnoVan.Model.Interface.IDataStoreConnection;
 using SweepDeviceSelector = RalnoVan.Local.SweepDevice.Models.SweepDeviceSelector;
 using RalnoVan.Local.WiSpy.Services;
@@ -116,6 +121,51 @@ namespace RalnoVan.Tests.Spectrum
 
 			// xunit waits for the monitor's polling (an async void) to end, so it is stopped here.
 			_container.GetExportedValue<ISweepDeviceStore>().Close();
+		}
+			/// <summary>
+		/// The store the Monolith's module opens (042 SweepDeviceStore, with its config strategy, composed as in
+		/// build/Monolith): an analyzer found on the bus is activated and sweeps into the store, which publishes its
+		/// sweeps; showing the 2.4 GHz band gives a Wi-Spy 2.4x the 2.4 GHz config, and leaving it its full-band
+		/// config again.
+		/// </summary>
+		[Fact]
+		public void TheMonolithsStoreActivatesAnAnalyzerPublishesItsSweepsAndKeepsItsConfigToTheShownBand()
+		{
+			using (var container = new CompositionContainer(new TypeCatalog(typeof(MonolithSweepDeviceStore), typeof(MonolithConfigStrategy),
+				typeof(HidApiDeviceMonitor), typeof(SweepDeviceSelector), typeof(AcceptAll))))
+			{
+				var events = new EventAggregator();
+				container.ComposeExportedValue<IEventAggregator>(events);
+				var activated = new List<ISweepDevice>();
+				var sweeps = new List<SweepDataEventArgs>();
+				events.GetEvent<SweepDeviceActivatedEvent>().Subscribe(activated.Add);
+				events.GetEvent<SweepDataAvailableEvent>().Subscribe(sweeps.Add);
+				var attached = _bus.Attach("usb-6-1", 0x1DD5, 0x2400, (ushort)Usage.VendorGeneric, "Analyzer");
+				var store = container.GetExportedValue<RalnoVan.Inssider.Interfaces.ISweepDeviceStore>();
+
+				store.Open();
+
+				Assert.True(WaitFor(() => activated.Count == 1));
+				ISweepDevice device = activated.Single();
+				Assert.Equal(attached.Path, device.ItsDeviceIdentifier.ItsPath);
+				for (int point = 0; point < device.ItsDeviceConfig.ItsPointsPerSweep; point += PacketPoints)
+				{
+					var report = new byte[WiSpySweepReport.ItsByteSize];
+					report[0] = 1;
+					report[1] = (byte)(point & 0xFF);
+					report[2] = (byte)(point >> 8);
+					attached.InputReports.Add(report);
+				}
+				Assert.True(WaitFor(() => sweeps.Count == 1));
+
+				events.GetEvent<ChannelBandVisibilityEvent>().Publish(ChannelBand.WiFi2_4);
+				Assert.Equal(DeviceConfigFactory.GenerateDefaultTwoGhzConfig(device.ItsDeviceIdentifier).ItsName, device.ItsDeviceConfig.ItsName);
+				Assert.NotEqual(DeviceConfigFactory.GenerateDefaultConfig(device.ItsDeviceIdentifier).ItsName, device.ItsDeviceConfig.ItsName);
+				events.GetEvent<ChannelBandVisibilityEvent>().Publish(ChannelBand.FiveGHz);
+				Assert.Equal(DeviceConfigFactory.GenerateDefaultConfig(device.ItsDeviceIdentifier).ItsName, device.ItsDeviceConfig.ItsName);
+
+				((IDisposable)store).Dispose();
+			}
 		}
 	}
 }
