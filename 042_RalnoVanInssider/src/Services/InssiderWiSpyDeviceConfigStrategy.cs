@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Logging;
 using RalnoVan.WiSpy.Interfaces;
-using RalnoVan.WiSpy.Model.Sweeping;
 
 namespace RalnoVan.Inssider.Services
 {
@@ -10,7 +9,7 @@ namespace RalnoVan.Inssider.Services
     /// Importers see this only through IWiSpyDeviceConfigStrategy.
     /// </summary>
     [Export(typeof(IWiSpyDeviceConfigStrategy))]
-    public class InssiderWiSpyDeviceConfigStrategy : IWiSpyDeviceConfigStrategy
+    public partial class InssiderWiSpyDeviceConfigStrategy : IWiSpyDeviceConfigStrategy
     {
         private readonly IEventAggregator _eventAggregator;
         /// <summary>

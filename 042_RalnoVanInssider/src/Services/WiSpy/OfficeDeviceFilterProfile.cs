@@ -10,7 +10,7 @@ namespace RalnoVan.Inssider.Services.WiSpy
     /// </summary>
     [Export(typeof(IDeviceFilter))]
     [Export(typeof(OfficeDeviceFilterProfile))]
-    public class OfficeDeviceFilterProfile : IDeviceFilter
+    public partial class OfficeDeviceFilterProfile : IDeviceFilter
     {
         /// <summary>
         /// Each instance builds its own list holding one identifier.
