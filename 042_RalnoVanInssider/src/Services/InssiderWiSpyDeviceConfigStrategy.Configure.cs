@@ -11,7 +11,7 @@ namespace RalnoVan.Inssider.Services
 {
     /// <summary>
     /// inSSIDer's Wi-Spy strategy, as its sibling <see cref="SweepDeviceConfigStrategy"/>: a device the selector keeps is
-    /// swapped in when none is connected or when the selector would pick it over the connected ones; the swap is
+    /// swapped in when no other is connected or when the selector would pick it over the connected ones; the swap is
     /// announced before the connected devices are deactivated and after the device is activated.
     /// </summary>
     public partial class InssiderWiSpyDeviceConfigStrategy
@@ -30,7 +30,9 @@ namespace RalnoVan.Inssider.Services
                 return;
             }
 
-            if (connectedWiSpyDevices.Count > 0 && !IsSwapRequired(device, connectedWiSpyDevices))
+            // The connected devices other than this one (a manager may list it among them already).
+            List<ISweepDevice> others = connectedWiSpyDevices.Where(connected => connected != device).ToList();
+            if (others.Count > 0 && !IsSwapRequired(device, others))
             {
                 return;
             }
@@ -41,10 +43,10 @@ namespace RalnoVan.Inssider.Services
             _eventAggregator.GetEvent<ActiveDeviceDidSwapEvent>().Publish(device);
         }
 
-        private bool IsSwapRequired(ISweepDevice device, ReadOnlyCollection<ISweepDevice> connectedWiSpyDevices)
+        private bool IsSwapRequired(ISweepDevice device, List<ISweepDevice> others)
         {
-            ISweepDevice connectedPick = _devicesSelector.FilterConfigurableDevices(connectedWiSpyDevices.ToList()).FirstOrDefault();
-            ISweepDevice pick = _devicesSelector.FilterConfigurableDevices(new List<ISweepDevice> { device }.Concat(connectedWiSpyDevices).ToList()).FirstOrDefault();
+            ISweepDevice connectedPick = _devicesSelector.FilterConfigurableDevices(others.ToList()).FirstOrDefault();
+            ISweepDevice pick = _devicesSelector.FilterConfigurableDevices(new List<ISweepDevice> { device }.Concat(others).ToList()).FirstOrDefault();
             return connectedPick != null && pick != null && !pick.ItsDeviceIdentifier.Equals(connectedPick.ItsDeviceIdentifier);
         }
     }

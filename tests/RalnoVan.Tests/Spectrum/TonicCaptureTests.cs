@@ -9,6 +9,9 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Events;
 using MonolithSweepDeviceStore = RalnoVan.Inssider.Services.SweepDevice.SweepDeviceStore;
 using MonolithConfigStrategy = RalnoVan.Inssider.Services.SweepDeviceConfigStrategy;
+using InssiderWiSpyDeviceConfigStrategy = RalnoVan.Inssider.Services.InssiderWiSpyDeviceConfigStrategy;
+using ActiveDeviceWillSwapEvent = RalnoVan.Inssider.Events.ActiveDeviceWillSwapEvent;
+using ActiveDeviceDidSwapEvent = RalnoVan.Inssider.Events.ActiveDeviceDidSwapEvent;
 using SweepDataAvailableEvent = RalnoVan.WiSpy.Events.SweepDataAvailableEvent;
 using ChannelBand = RalnoVan.WiFi.Core.Enums.ChannelBand;
 using IDataStoreConnection = RalnoVan.Model.Interface.IDataStoreConnection;
@@ -123,16 +126,55 @@ namespace RalnoVan.Tests.Spectrum
 			_container.GetExportedValue<ISweepDeviceStore>().Close();
 		}
 			/// <summary>
-		/// The store the Monolith's module opens (042 SweepDeviceStore, with its config strategy, composed as in
-		/// build/Monolith): an analyzer found on the bus is activated and sweeps into the store, which publishes its
+		/// InssiderPro's spectrum capture as its build composes it: the Tonic store and manager with its own parts, the
+		/// Tonic selector profile and inSSIDer's Wi-Spy config strategy (042). The analyzer the monitor finds is swapped
+		/// in: the swap is announced before and after the manager activates it.
+		/// </summary>
+		[Fact]
+		public void InssiderProsStrategySwapsInTheFoundAnalyzerAndAnnouncesTheSwap()
+		{
+			// The Tonic profiles are built in both the Monolith's and InssiderPro's exe: InssiderPro's is taken.
+			Type selector = typeof(InssiderWiSpyDeviceConfigStrategy).Assembly.GetType("RalnoVan.Local.WiSpy.Services.TonicWiSpyDeviceSelectorProfile", true);
+			using (var container = new CompositionContainer(new TypeCatalog(typeof(TonicSweepDeviceStore), typeof(TonicSweepDeviceManager),
+				typeof(SweepLogger), typeof(WsxDataModel), typeof(SweepDeviceSQLiteStore), typeof(HidApiDeviceMonitor),
+				typeof(InssiderWiSpyDeviceConfigStrategy), selector, typeof(AcceptAll))))
+			{
+				var events = new EventAggregator();
+				container.ComposeExportedValue<IEventAggregator>(events);
+				container.ComposeExportedValue<IDataStoreConnection>(new SqliteConnection());
+				var swaps = new List<string>();
+				events.GetEvent<ActiveDeviceWillSwapEvent>().Subscribe(d => swaps.Add("will " + d.ItsDeviceIdentifier.ItsPath));
+				events.GetEvent<ActiveDeviceDidSwapEvent>().Subscribe(d => swaps.Add("did " + d.ItsDeviceIdentifier.ItsPath));
+				var manager = container.GetExportedValue<ISweepDeviceManager>();
+				_bus.Attach("usb-7-1", 0x1DD5, 0x2400, (ushort)Usage.VendorGeneric, "Analyzer");
+				var store = container.GetExportedValue<ISweepDeviceStore>();
+
+				store.Open();
+
+				Assert.True(WaitFor(() => swaps.Count == 2));
+				Assert.Equal(new[] { "will usb-7-1", "did usb-7-1" }, swaps);
+				Assert.True(WaitFor(() => manager.ItsCurrentSweepDevice != null));
+				Assert.Equal("usb-7-1", manager.ItsCurrentSweepDevice.ItsDeviceIdentifier.ItsPath);
+
+				store.Close();
+				((IDisposable)manager).Dispose();
+				((IDisposable)container.GetExportedValue<IWsxDataModel>()).Dispose();
+			}
+		}
+
+		/// <summary>
+		/// The store the Monolith's module opens (042 SweepDeviceStore, with its config strategy and the Tonic selector
+		/// profile, composed as in build/Monolith): an analyzer found on the bus is activated and sweeps into the store, which publishes its
 		/// sweeps; showing the 2.4 GHz band gives a Wi-Spy 2.4x the 2.4 GHz config, and leaving it its full-band
 		/// config again.
 		/// </summary>
 		[Fact]
 		public void TheMonolithsStoreActivatesAnAnalyzerPublishesItsSweepsAndKeepsItsConfigToTheShownBand()
 		{
+			// The Tonic profiles are built in both the Monolith's and InssiderPro's exe: the Monolith's is taken.
+			Type selector = typeof(MonolithSweepDeviceStore).Assembly.GetType("RalnoVan.Local.WiSpy.Services.TonicWiSpyDeviceSelectorProfile", true);
 			using (var container = new CompositionContainer(new TypeCatalog(typeof(MonolithSweepDeviceStore), typeof(MonolithConfigStrategy),
-				typeof(HidApiDeviceMonitor), typeof(SweepDeviceSelector), typeof(AcceptAll))))
+				typeof(HidApiDeviceMonitor), selector, typeof(AcceptAll))))
 			{
 				var events = new EventAggregator();
 				container.ComposeExportedValue<IEventAggregator>(events);

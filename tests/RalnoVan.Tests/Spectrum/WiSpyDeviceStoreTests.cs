@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Office.Services;
+using OfficeDeviceFilterProfile = RalnoVan.Inssider.Services.WiSpy.OfficeDeviceFilterProfile;
 using RalnoVan.WiSpy.Configs;
 using RalnoVan.WiSpy.Events;
 using RalnoVan.WiSpy.HidApi.Enumeration;
@@ -77,6 +78,28 @@ namespace RalnoVan.Tests.Spectrum
 
 			Assert.False(_store.ItsOpenFlag);
 			Assert.Empty(_store.GetConnectedWispyDevices());
+		}
+
+		/// <summary>
+		/// Office's store with Office's own filter (042 OfficeDeviceFilterProfile, built in build/WinssiderOffice): every
+		/// analyzer on the bus is connected, the filter refuses only the unit on its ignore list.
+		/// </summary>
+		[Fact]
+		public void OfficesFilterTakesEveryAnalyzerButItsIgnoredUnit()
+		{
+			using (var container = new CompositionContainer(new TypeCatalog(typeof(WiSpyDeviceStore), typeof(HidApiDeviceMonitor), typeof(OfficeDeviceFilterProfile))))
+			{
+				container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
+				var store = container.GetExportedValue<IWiSpyDeviceStore>();
+				_bus.Attach("usb-4-1", 0x1DD5, 0x2400, (ushort)Usage.VendorGeneric, "Analyzer");
+				_bus.Attach("usb-4-2", 0x1DD5, 0x2400, (ushort)Usage.VendorGeneric, "Analyzer");
+
+				store.Open(null);
+
+				Assert.True(WaitFor(() => store.GetConnectedWispyDevices().Count == 2));
+				Assert.False(container.GetExportedValue<IDeviceFilter>().CanAccept(DeviceIdentifier.With24SerialNum("S01686", "4_F03D")));
+				store.Close();
+			}
 		}
 
 		private void PublishSweepOf(DeviceIdentifier device)
