@@ -152,7 +152,7 @@ namespace RalnoVan.Tests.Chanalyzer
 			HidDevice.ItsHidApi = new StandInHidApi(); // the hidapi monitor polls an empty bus
 			model.OpenDataModel(file);
 			var catalog = new AggregateCatalog(new AssemblyCatalog(typeof(global::ChanalyzerBootstrapper).Assembly),
-				new AssemblyCatalog(typeof(SweepDeviceFilter).Assembly));
+				new AssemblyCatalog(typeof(SweepDeviceManager).Assembly));
 			ProgramStart.AvoidWpf(catalog);
 			try
 			{
