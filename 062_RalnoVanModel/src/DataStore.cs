@@ -8,6 +8,7 @@ using RalnoVan.Model.Wifi;
 using RalnoVan.Model.WiSpy;
 using RalnoVan.Wifi;
 using RalnoVan.WiSpy;
+using SessionInfo = RalnoVan.SweepDeviceBase.Models.SweepDeviceSessionInfo;
 
 namespace RalnoVan.Model
 {
@@ -471,7 +472,7 @@ namespace RalnoVan.Model
         private void Initialize()
         {
             ItsLogger = new Logger(this);
-            ItsRecordingDbManager = new RecordingDatabaseManager();
+            ItsRecordingDbManager = ItsSweepDataDbManager.ItsRecordingDatabaseManager;
             // Each subscription here is removed in Dispose. The sweep manager is supplied by the
             // caller, so it can outlive this object.
             ItsRecordingDbManager.DatabaseStateChangeEvent.ItsEvent += RecordingDatabaseManagerOnDatabaseStateChangeEvent;

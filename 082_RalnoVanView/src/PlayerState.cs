@@ -21,6 +21,12 @@ namespace RalnoVan.View
 		Rewind = Rewinding,
 		PlayToCurrent = 8,
 		Resume = 9,
-		Refresh = 10
+		Refresh = 10,
+		// 026's middle-generation player: Stop and FastForwarding are its names of Stopped and FastForward;
+		// Slower (moving the head) and UpdateWindowTimes are the states of its MoveHead and UpdateDataWindowTimes commands.
+		Stop = Stopped,
+		FastForwarding = FastForward,
+		Slower = 11,
+		UpdateWindowTimes = 12
 	}
 }

@@ -10,7 +10,7 @@ namespace RalnoVan.Controller
   /// Runs the current command on a background thread about every 400 ms. Public methods only swap
   /// the command, and the swap takes effect on the next pass.
   /// </summary>
-  public class DataPlayer : IDisposable
+  public partial class DataPlayer : IDisposable
   {
     private readonly WaitHandle[] waitHandles;
     private readonly object commandChangeLock = new object();

@@ -261,7 +261,7 @@ namespace RalnoVan.DataProcessor
 
         #endregion
 
-        private void AddNewData(DataWindowDataEventArgs<SweepData> data)
+        private void AddNewData(Model.TimeWindow.DataWindowDataEventArgs<SweepData> data)
         {
             var collection = data.AddedData;
             if (collection != null)
@@ -333,7 +333,7 @@ namespace RalnoVan.DataProcessor
         /// built on the first data for the session and is kept until a rebuild.
         /// </summary>
         private void OnWispyDataAddedOrRemovedFromDataWindow(object sender,
-            DataWindowDataEventArgs<SweepData> dataWindowDataEventArgs)
+            Model.TimeWindow.DataWindowDataEventArgs<SweepData> dataWindowDataEventArgs)
         {
             if (dataWindowDataEventArgs.ItsSessionTag == ItsDataStore.ItsSessionTag)
             {
@@ -362,7 +362,7 @@ namespace RalnoVan.DataProcessor
         /// Analyze must run after both the subtract and the add, because it reads the final
         /// tallies.
         /// </summary>
-        private void Update(DataWindowDataEventArgs<SweepData> data)
+        private void Update(Model.TimeWindow.DataWindowDataEventArgs<SweepData> data)
         {
             Subtract(data);
             AddNewData(data);
@@ -493,7 +493,7 @@ namespace RalnoVan.DataProcessor
             Analyze();
         }
 
-        private void Subtract(DataWindowDataEventArgs<SweepData> data)
+        private void Subtract(Model.TimeWindow.DataWindowDataEventArgs<SweepData> data)
         {
             var removedData = data.RemovedData;
             if (removedData != null)

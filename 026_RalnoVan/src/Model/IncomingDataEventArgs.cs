@@ -7,7 +7,7 @@ namespace RalnoVan.Model
     /// Wrapper class for providing EventArgs for incoming data.
     /// </summary>
     /// <typeparam name="T">Type of incoming data being passed through EventArgs.</typeparam>
-    public sealed class IncomingDataEventArgs<T> : EventArgs
+    public sealed partial class IncomingDataEventArgs<T> : EventArgs
     {
         /// <summary>
         /// Incoming data in form of an enumerable list.

@@ -20,6 +20,7 @@ using RalnoVan.Wifi;
 using RalnoVan.WiSpy;
 using Ninject;
 using Ninject.Syntax;
+using SessionInfo = RalnoVan.SweepDeviceBase.Models.SweepDeviceSessionInfo;
 
 namespace RalnoVan.Model.Recording
 {
@@ -66,6 +67,11 @@ namespace RalnoVan.Model.Recording
         }
 
         private DatabaseConnection ItsDbConnection { get; set; }
+
+        /// <summary>
+        /// The live session being recorded (the data store makes a live session it activates this index).
+        /// </summary>
+        public int ItsActiveDictionaryIndex { get; set; }
         private string Database
         {
             get { return ItsLoadedDatabase ?? ItsLiveDatabase; }
@@ -786,7 +792,7 @@ namespace RalnoVan.Model.Recording
                         string hardwareVersionString = row["HardwareVersion"].ToString();
                         // Enum.Parse throws on an unknown name. This happens outside the try,
                         // inside finally, so one bad row aborts the whole read.
-                        info.ItsHardwareVersion = (HardwareVersion) Enum.Parse(typeof (HardwareVersion),
+                        info.ItsHardwareVersion = (RalnoVan.WiSpy.Enums.HardwareVersion) System.Enum.Parse(typeof (RalnoVan.WiSpy.Enums.HardwareVersion),
                                                                                hardwareVersionString);
                         info.ItsStartingFrequencyKhz = (long) row["StartFreq"];
                         info.ItsStepSizeHz = (long) row["StepSize"];

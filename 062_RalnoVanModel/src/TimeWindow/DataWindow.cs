@@ -347,7 +347,7 @@ namespace RalnoVan.Model.TimeWindow
         private void InvokeNetworkDataAlteredEvent()
         {
             // Passes the header list, not the info list that ItsPacketCount counts.
-            NetworkDataAlteredEvent.Raise(this, new DataWindowDataEventArgs<IWifiData>(mstDataWindowWifiCollection.ItsWifiDataContainer.ItsWifiDataHeaderList, mstDataStore.ItsSessionTag));
+            NetworkDataAlteredEvent.Raise(this, new DataWindowDataEventArgs<IWifiData>(mstDataWindowWifiCollection.ItsWifiDataContainer.ItsWifiDataHeaderList.ToList(), mstDataStore.ItsSessionTag));
         }
 
         private void InvokeWispyDataAlteredEvent(int sweepCount)

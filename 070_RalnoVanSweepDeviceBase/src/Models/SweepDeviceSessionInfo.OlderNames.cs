@@ -20,5 +20,12 @@ namespace RalnoVan.SweepDeviceBase.Models
 
         /// <summary>Whether the session holds at least one sweep.</summary>
         public bool HasData => ItsSweepCount > 0;
+
+        /// <summary>Whether the session is being recorded now (062's older data store's name).</summary>
+        public bool ItsIsLiveFlag
+        {
+            get => ItsLiveFlag;
+            set => ItsLiveFlag = value;
+        }
     }
 }
