@@ -21,6 +21,7 @@ using RalnoVan.Wifi.Filters.View;
 using RalnoVan.Model;
 using RalnoVan.Model.Interface;
 using RalnoVan.Player;
+using DataPlayer = RalnoVan.Player.DataPlayer;
 using RalnoVan.ReportBuilder;
 using RalnoVan.ReportBuilder.View;
 using RalnoVan.Resources;

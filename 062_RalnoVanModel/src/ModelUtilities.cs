@@ -8,10 +8,11 @@ namespace RalnoVan.Model
     /// </summary>
     public static class ModelUtilities
     {
-        public const string DATABASE_VERSION_WITHOUT_KOAN_NODE = @"1.1.1";
-        public const string DATABASE_VERSION_WITH_WIFI_DATA = @"1.1.2";
+        // In the order the upgrade's steps leave them; its last step (the Wi-Fi data moved) leaves 1.2.
+        public const string DATABASE_VERSION_WITH_CHANNELS_AND_SWEEP_DATA = @"1.1.1";
+        public const string DATABASE_VERSION_WITHOUT_KOAN_NODE = @"1.1.2";
         public const string DATABASE_VERSION_WITH_SSID_AS_STRING = @"1.1.3";
-        public const string DATABASE_VERSION_WITH_CHANNELS_AND_SWEEP_DATA = @"1.2";
+        public const string DATABASE_VERSION_WITH_WIFI_DATA = @"1.2";
 
         public static string DefaultTempDirectory
         {

@@ -21,6 +21,7 @@ using RalnoVan.Local.Wifi.Interface;
 using RalnoVan.Model;
 using RalnoVan.Model.Interface;
 using RalnoVan.Player;
+using DataPlayer = RalnoVan.Player.DataPlayer;
 using RalnoVan.SweepDeviceBase.Services;
 using RalnoVan.SweepDeviceDataStore;
 using RalnoVan.UnilyticsLogger;

@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using Ninject;
 using RalnoVan.DataStoreConnection;
+using RalnoVan.Diagnostics.IoC;
 using RalnoVan.Event;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Model;
@@ -14,6 +17,11 @@ using RalnoVan.SweepDeviceBase.Models;
 using Xunit;
 using CommandChangedEventArgs = RalnoVan.View.CommandChangedEventArgs;
 using PlayerState = RalnoVan.Enum.PlayerState;
+using MiddleDataPlayer = RalnoVan.Controller.DataPlayer;
+using MiddleDataWindow = RalnoVan.Model.TimeWindow.DataWindow;
+using DataWindowAlteredEventArgs = RalnoVan.Model.TimeWindow.DataWindowAlteredEventArgs;
+using DataWindowSweepCollection = RalnoVan.Model.TimeWindow.DataWindowSweepCollection;
+using DataWindowWifiCollection = RalnoVan.Model.TimeWindow.DataWindowWifiCollection;
 using ViewPlayerState = RalnoVan.View.PlayerState;
 
 namespace RalnoVan.Tests.Chanalyzer
@@ -164,6 +172,109 @@ namespace RalnoVan.Tests.Chanalyzer
 			Assert.True(WaitFor(() => _player.Status.State == PlayerState.Stopped));
 			Thread.Sleep(500);
 			Assert.Equal(T0.AddSeconds(12.5), _window.ItsHeadTime);
+		}
+	}
+
+	/// <summary>
+	/// The middle generation's playback (026 Controller.DataPlayer and its commands over 062's DataStore and
+	/// TimeWindow.DataWindow, fronted by the older sweep manager): the commands take the player, store and window
+	/// from the program's kernel, as their constructors ask it; a window update moves the window over the live
+	/// session's recorded sweeps and play moves its head on from there.
+	/// </summary>
+	public sealed class MiddleDataPlayerTests : IDisposable
+	{
+		private static readonly DateTime T0 = new DateTime(2026, 3, 1, 9, 0, 0);
+		private const int SessionId = 5;
+
+		private static DataStore s_store;
+		private static MiddleDataWindow s_window;
+		private static MiddleDataPlayer s_player;
+
+		static MiddleDataPlayerTests()
+		{
+			IKernel kernel = DependencyInjection.Instance.ItsKernel;
+			kernel.Bind<DataStore>().ToMethod(ctx => s_store);
+			kernel.Bind<MiddleDataWindow>().ToMethod(ctx => s_window);
+			kernel.Bind<MiddleDataPlayer>().ToMethod(ctx => s_player);
+		}
+
+		private readonly List<DataWindowAlteredEventArgs> _altered = new List<DataWindowAlteredEventArgs>();
+
+		public MiddleDataPlayerTests()
+		{
+			var manager = new RalnoVan.Model.WiSpy.SweepDeviceManager();
+			s_store = new DataStore(manager);
+			// The live database's two tables (the code makes them nowhere; they are the ones it reads and writes).
+			using (var connection = new SQLiteConnection("Data Source=" + s_store.ItsLiveDatabase + ";Version=3;"))
+			{
+				connection.Open();
+				Execute(connection, "CREATE TABLE WiSpyHeader (id INTEGER PRIMARY KEY, Name TEXT, SessionId INTEGER, HardwareVersion TEXT, Time INTEGER, StartFreq INTEGER, StepSize INTEGER, Readings INTEGER, Offset REAL, Resolution REAL, Rssi INTEGER, Image BLOB, Complete INTEGER)");
+				Execute(connection, "CREATE TABLE WiSpy (id INTEGER PRIMARY KEY, WiSpyHeader_id INTEGER, Time INTEGER, Msec INTEGER, Data BLOB)");
+			}
+
+			s_store.StoreDeviceInfo(SessionId, new SweepDeviceSessionInfo
+			{
+				ItsIsLiveFlag = true, ItsHardwareVersion = RalnoVan.WiSpy.Enums.HardwareVersion.WiSpyDBx,
+				ItsStartingFrequencyKhz = 2400000, ItsStepSizeHz = 1000000, ItsReadingsPerSweep = 3
+			});
+			using (var connection = new SQLiteConnection("Data Source=" + s_store.ItsLiveDatabase + ";Version=3;"))
+			{
+				connection.Open();
+				for (int i = 0; i < 20; i++)
+				{
+					Execute(connection, "INSERT INTO WiSpy (WiSpyHeader_id, Time, Msec, Data) SELECT id, @time, 0, @data FROM WiSpyHeader WHERE SessionId = @session",
+						new SQLiteParameter("@time", DatatypeConversion.GetMillisecondsSinceEpoch(T0.AddSeconds(i))),
+						new SQLiteParameter("@data", new byte[] { (byte)i, 1, 2 }),
+						new SQLiteParameter("@session", SessionId));
+				}
+			}
+
+			Assert.True(s_store.ActivateSessionId(SessionId));
+			s_window = new MiddleDataWindow(s_store, new DataWindowSweepCollection(s_store, manager),
+				new DataWindowWifiCollection(s_store, new RalnoVan.Model.Wifi.WifiDataContainer()));
+			s_window.DataWindowAlteredEvent.ItsEvent += (sender, e) => { lock (_altered) _altered.Add(e); };
+			s_player = new MiddleDataPlayer(s_window);
+			s_player.Start();
+		}
+
+		public void Dispose()
+		{
+			s_player.Dispose();
+			s_store.Dispose();
+			File.Delete(s_store.ItsLiveDatabase);
+		}
+
+		private static void Execute(SQLiteConnection connection, string sql, params SQLiteParameter[] parameters)
+		{
+			using (var command = new SQLiteCommand(sql, connection))
+			{
+				command.Parameters.AddRange(parameters);
+				command.ExecuteNonQuery();
+			}
+		}
+
+		private static bool WaitFor(Func<bool> condition)
+		{
+			DateTime until = DateTime.Now.AddSeconds(10);
+			while (!condition() && DateTime.Now < until) Thread.Sleep(50);
+			return condition();
+		}
+
+		[Fact]
+		public void AWindowUpdateMovesTheWindowOverTheSessionsSweepsAndPlayMovesItsHeadOn()
+		{
+			s_player.UpdateDataWindowTimesImmediate(T0.AddSeconds(10), TimeSpan.FromSeconds(4));
+
+			Assert.True(WaitFor(() => s_window.ItsHeadTime == T0.AddSeconds(10)));
+			Assert.True(WaitFor(() => { lock (_altered) return _altered.Count == 1; }));
+			Assert.Equal(TimeSpan.FromSeconds(4), s_window.ItsTimeSpan);
+			Assert.Equal(new[] { 6, 7, 8, 9, 10 }, s_window.GetSweepCollectionClone().Select(sweep => (int)sweep[0]));
+			// The update goes back to what the player did before it (a pause).
+			Assert.True(WaitFor(() => s_player.ItsCurrentCommand is RalnoVan.Controller.PauseCommand));
+
+			s_player.Play();
+			Assert.True(WaitFor(() => s_window.ItsHeadTime > T0.AddSeconds(10.5)));
+			Assert.IsType<RalnoVan.Controller.PlayFileCommand>(s_player.ItsCurrentCommand);
 		}
 	}
 }

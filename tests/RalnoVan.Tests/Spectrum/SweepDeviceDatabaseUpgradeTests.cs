@@ -150,4 +150,83 @@ namespace RalnoVan.Tests.Spectrum
 			Assert.Throws<ArgumentNullException>(() => new DatabaseUpgrade13To14(_database, null).Upgrade());
 		}
 	}
+
+	/// <summary>
+	/// The middle generation's store (062 DataStore over its RecordingDatabaseManager, fronted by the older sweep
+	/// manager) opens a 1.1 recording: the manager backs it up and runs the 1.1 -> 1.2 upgrade, and the store lists
+	/// the recording's sessions.
+	/// </summary>
+	public sealed class RecordingDatabaseUpgradeTests : IDisposable
+	{
+		private readonly string _database = Path.Combine(Path.GetTempPath(), "recording11-" + Guid.NewGuid().ToString("N") + ".data");
+		private readonly RalnoVan.Model.DataStore _store = new RalnoVan.Model.DataStore(new RalnoVan.Model.WiSpy.SweepDeviceManager());
+
+		public void Dispose()
+		{
+			_store.Dispose();
+			File.Delete(_database);
+			File.Delete(_database + ".bak");
+		}
+
+		private object Scalar(string sql)
+		{
+			using (var connection = new SQLiteConnection("Data Source=" + _database + ";Version=3;"))
+			using (var command = new SQLiteCommand(sql, connection))
+			{
+				connection.Open();
+				return command.ExecuteScalar();
+			}
+		}
+
+		private void CreateVersion11Recording()
+		{
+			using (var connection = new SQLiteConnection("Data Source=" + _database + ";Version=3;"))
+			{
+				connection.Open();
+				foreach (string sql in new[]
+				{
+					"CREATE TABLE db_version (Version TEXT)", "INSERT INTO db_version VALUES ('1.1')",
+					"CREATE TABLE Meta (Attribute TEXT, Value TEXT)", "INSERT INTO Meta VALUES ('Version', '1.1')",
+					"CREATE TABLE Yama (Id INTEGER)", "INSERT INTO Yama VALUES (1)",
+					"CREATE TABLE Titles (Channel INTEGER, Epoch INTEGER)", "INSERT INTO Titles VALUES (6, 1000)",
+					"CREATE TABLE SweepData (Sweep INTEGER, EpochInSeconds INTEGER, Nanoseconds INTEGER, Data TEXT, Channel INTEGER)",
+					"INSERT INTO SweepData VALUES (1000, 1700000000, 0, '0A0B0C', NULL)",
+					"INSERT INTO SweepData VALUES (1000, 1700000001, 0, '0D0E0F', NULL)",
+					"CREATE TABLE RecordedData (Channel INTEGER, CurrentTimeStamp INTEGER, WifiTime INTEGER, YamaTime INTEGER, Ssid TEXT, Rssi INTEGER, AmplitudeOffset REAL, AmplitudeReferenceLevel REAL, FoundWhere INTEGER)",
+					"CREATE TABLE Channel (CHANNEL INTEGER, EPOCH INTEGER, SIGNALSTRENGTHS BLOB)",
+					"CREATE TABLE WiFi (CHANNEL INTEGER, RSSI INTEGER, SIGNALQUALITY INTEGER, TIMESTAMP INTEGER, SSID TEXT, PRIVACY TEXT, MACADDRESS TEXT, SUPPORTEDRATES TEXT, MODE TEXT)",
+					"CREATE TABLE WifiData (MacAddress TEXT, Ssid TEXT, SupportedRates TEXT, Channel INTEGER, SignalStrength INTEGER, Rssi INTEGER, EncryptionString TEXT, Mode TEXT, ReceiveTimeStampInUtcSeconds INTEGER)",
+					"INSERT INTO WifiData VALUES ('00112233AABB', 'lab', '54', 11, -60, 40, 'WPA2', 'Infrastructure', 1700000000)",
+					"CREATE TABLE WiSpyHeader (id INTEGER PRIMARY KEY, Name TEXT, SessionId INTEGER, HardwareVersion TEXT, Time INTEGER, StartFreq INTEGER, StepSize INTEGER, Readings INTEGER, Offset REAL, Resolution REAL, Rssi INTEGER, Image BLOB, Complete INTEGER)",
+					"INSERT INTO WiSpyHeader (id, Name, SessionId, HardwareVersion, Time, StartFreq, StepSize, Readings, Offset, Resolution, Rssi) VALUES (1, 'lab', 3, 'WiSpyDBx', 1700000000000, 2400000, 1000000, 3, -134.5, 0.5, 255)",
+					"CREATE TABLE WiSpy (id INTEGER PRIMARY KEY, WiSpyHeader_id INTEGER, Time INTEGER, Msec INTEGER, Data BLOB)",
+					"INSERT INTO WiSpy (WiSpyHeader_id, Time, Msec, Data) VALUES (1, 1700000000000, 0, X'0A0B0C')",
+					"INSERT INTO WiSpy (WiSpyHeader_id, Time, Msec, Data) VALUES (1, 1700000001000, 0, X'0D0E0F')"
+				})
+				{
+					using (var command = new SQLiteCommand(sql, connection)) command.ExecuteNonQuery();
+				}
+			}
+		}
+
+		[Fact]
+		public void OpeningAVersion11RecordingBacksItUpUpgradesItTo12AndListsItsSessions()
+		{
+			CreateVersion11Recording();
+
+			Assert.True(_store.LoadDatabase(_database));
+
+			Assert.True(File.Exists(_database + ".bak"));
+			Assert.Equal("1.2", Scalar("SELECT Value FROM Meta WHERE Attribute = 'Version'"));
+			Assert.Equal(0L, Scalar("SELECT count(*) FROM Yama"));
+			// The sweeps moved to their channel's table, the Wi-Fi readings to WiFi, and the old table is gone.
+			Assert.Equal(2L, Scalar("SELECT count(*) FROM Channel WHERE CHANNEL = 6"));
+			Assert.Equal(new byte[] { 0x0D, 0x0E, 0x0F }, (byte[])Scalar("SELECT SIGNALSTRENGTHS FROM Channel ORDER BY EPOCH DESC LIMIT 1"));
+			Assert.Equal("lab", Scalar("SELECT SSID FROM WiFi"));
+			Assert.Equal(0L, Scalar("SELECT count(*) FROM sqlite_master WHERE name = 'WifiData'"));
+
+			Assert.Equal(new[] { 3 }, _store.ItsSessionIdToSessionInfoDict.Keys);
+			Assert.Equal(2, _store.ItsSessionIdToSessionInfoDict[3].ItsSweepCount);
+		}
+	}
 }
