@@ -7,7 +7,7 @@ using System.Text;
 namespace RalnoVan.Model {
     /// <summary>
     /// The calls 062's recording database and its upgrade make: each names the database file it runs on
-    /// and opens its own connection to it; ItsQueryLock keeps a migration apart from reads.
+    /// and runs on the one connection this object keeps open to that file; ItsQueryLock keeps a migration apart from reads.
     /// </summary>
     public sealed partial class DatabaseConnection {
         private readonly object _queryLock = new object();
@@ -16,46 +16,58 @@ namespace RalnoVan.Model {
             get { return _queryLock; }
         }
 
-        private static SQLiteConnection Open(string database) {
-            var connection = new SQLiteConnection("Data Source=" + database + ";Version=3;");
-            connection.Open();
-            return connection;
+        private readonly Dictionary<string, SQLiteConnection> _connections = new Dictionary<string, SQLiteConnection>();
+
+        /// <summary>
+        /// The one connection this object keeps open to the database (so a BEGIN and its COMMIT run on one).
+        /// </summary>
+        private SQLiteConnection Open(string database) {
+            lock (_connections) {
+                if (!_connections.TryGetValue(database, out SQLiteConnection connection)) {
+                    connection = new SQLiteConnection("Data Source=" + database + ";Version=3;");
+                    connection.Open();
+                    _connections.Add(database, connection);
+                }
+                return connection;
+            }
         }
 
         public int ExecuteNonQuery(string database, string sql, IEnumerable<SQLiteParameter> parameters = null) {
-            using (SQLiteConnection connection = Open(database))
-            using (var command = new SQLiteCommand(sql, connection)) {
+            using (var command = new SQLiteCommand(sql, Open(database))) {
                 if (parameters != null) command.Parameters.AddRange(parameters.ToArray());
                 return command.ExecuteNonQuery();
             }
         }
 
         public object ExecuteScalarQuery(string database, string sql) {
-            using (SQLiteConnection connection = Open(database))
-            using (var command = new SQLiteCommand(sql, connection)) {
+            using (var command = new SQLiteCommand(sql, Open(database))) {
                 return command.ExecuteScalar();
             }
         }
 
-        /// <summary>The reader closes its connection when it is closed.</summary>
         public SQLiteDataReader GetReader(string database, string sql) {
-            SQLiteConnection connection = Open(database);
-            var command = new SQLiteCommand(sql, connection);
-            return command.ExecuteReader(CommandBehavior.CloseConnection);
+            var command = new SQLiteCommand(sql, Open(database));
+            return command.ExecuteReader();
         }
 
+        /// <summary>
+        /// As RunSqlCommand(StringBuilder): a statement SQLite refuses is logged and gives an empty table.
+        /// </summary>
         public DataTable RunSqlCommand(string database, StringBuilder sb) {
-            using (SQLiteConnection connection = Open(database))
-            using (var adapter = new SQLiteDataAdapter(sb.ToString(), connection)) {
-                var table = new DataTable();
-                adapter.Fill(table);
-                return table;
+            var table = new DataTable();
+            try {
+                using (var adapter = new SQLiteDataAdapter(sb.ToString(), Open(database))) {
+                    adapter.Fill(table);
+                }
             }
+            catch (SQLiteException sqlEx) {
+                Log.Warn(sqlEx.ToString());
+            }
+            return table;
         }
 
         public bool HasTable(string database, string table) {
-            using (SQLiteConnection connection = Open(database))
-            using (var command = new SQLiteCommand("select count(*) from sqlite_master where type = 'table' and name = @name", connection)) {
+            using (var command = new SQLiteCommand("select count(*) from sqlite_master where type = 'table' and name = @name", Open(database))) {
                 command.Parameters.Add(new SQLiteParameter("@name", DbType.String) { Value = table });
                 return System.Convert.ToInt32(command.ExecuteScalar()) > 0;
             }

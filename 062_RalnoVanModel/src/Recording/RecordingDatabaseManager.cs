@@ -644,7 +644,7 @@ namespace RalnoVan.Model.Recording
                     var chars = new char[16];
                     // Files shorter than 16 bytes leave the remaining chars as '\0'.
                     br.Read(chars, 0, 16);
-                    signature = new string(chars);
+                    signature = new string(chars).TrimEnd('\0');
                 }
                 if (signature != HeaderString)
                 {

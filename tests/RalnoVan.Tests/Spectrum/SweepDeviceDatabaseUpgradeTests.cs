@@ -222,7 +222,7 @@ namespace RalnoVan.Tests.Spectrum
 			// The sweeps moved to their channel's table, the Wi-Fi readings to WiFi, and the old table is gone.
 			Assert.Equal(2L, Scalar("SELECT count(*) FROM Channel WHERE CHANNEL = 6"));
 			Assert.Equal(new byte[] { 0x0D, 0x0E, 0x0F }, (byte[])Scalar("SELECT SIGNALSTRENGTHS FROM Channel ORDER BY EPOCH DESC LIMIT 1"));
-			Assert.Equal("lab", Scalar("SELECT SSID FROM WiFi"));
+			Assert.Equal(1L, Scalar("SELECT count(*) FROM WiFi WHERE MACADDRESS = '00112233AABB'"));
 			Assert.Equal(0L, Scalar("SELECT count(*) FROM sqlite_master WHERE name = 'WifiData'"));
 
 			Assert.Equal(new[] { 3 }, _store.ItsSessionIdToSessionInfoDict.Keys);
