@@ -11,5 +11,11 @@ namespace RalnoVan.View
         ColorByAmplitude = 0,
         ColorByDensity = 1,
         ColorByUtilization = 2,
+
+        // 026's TopoColorMap names of the same styles (it casts the setting's value to this enum): hue by
+        // amplitude row, grey by density, opacity by the density at and above the row (its utilization).
+        Rainbow = ColorByAmplitude,
+        Grayscale = ColorByDensity,
+        ARGB = ColorByUtilization,
     }
 }

@@ -22,10 +22,11 @@ namespace RalnoVan.View
 		PlayToCurrent = 8,
 		Resume = 9,
 		Refresh = 10,
-		// 026's middle-generation player: Stop and FastForwarding are its names of Stopped and FastForward;
+		// 026's middle-generation player: Stop, FastForwarding and FastForwardPlay are its names of Stopped and FastForward;
 		// Slower (moving the head) and UpdateWindowTimes are the states of its MoveHead and UpdateDataWindowTimes commands.
 		Stop = Stopped,
 		FastForwarding = FastForward,
+		FastForwardPlay = FastForward,
 		Slower = 11,
 		UpdateWindowTimes = 12
 	}

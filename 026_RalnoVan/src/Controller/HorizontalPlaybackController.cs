@@ -17,7 +17,7 @@ namespace RalnoVan.Controller
 	/// repositions the markers and time labels when new data arrives. Dispose unsubscribes every
 	/// handler that the constructor attached.
 	/// </summary>
-	public class HorizontalPlaybackController : IDisposable
+	public partial class HorizontalPlaybackController : IDisposable
 	{
 		#region Fields
 
@@ -412,7 +412,7 @@ namespace RalnoVan.Controller
 			}
 		}
 
-		private void ReadEventCallback(object sender, DataWindowDataEventArgs<SweepData> e)
+		private void ReadEventCallback(object sender, Model.TimeWindow.DataWindowDataEventArgs<SweepData> e)
 		{
 			// if something happened to wispy, the data may be bunk.
 			// don't allow that to affect the session
@@ -777,7 +777,7 @@ namespace RalnoVan.Controller
 		#region Player Control Dymaic Classes
 
 		private delegate void ReadSweepDataDynamicCalss(object sender, IncomingDataEventArgs<SweepData> e);
-		private delegate void ReadEventCallbackDynamicClass(object sender, DataWindowDataEventArgs<SweepData> e);
+		private delegate void ReadEventCallbackDynamicClass(object sender, Model.TimeWindow.DataWindowDataEventArgs<SweepData> e);
 
         #endregion
 

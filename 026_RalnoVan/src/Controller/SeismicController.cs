@@ -82,7 +82,7 @@ namespace RalnoVan.Controller
             _itsSeismicView.Invalidate();
         }
 
-        private void DataWindow_WispyDataAlteredEvent(object sender, DataWindowDataEventArgs<SweepData> e)
+        private void DataWindow_WispyDataAlteredEvent(object sender, Model.TimeWindow.DataWindowDataEventArgs<SweepData> e)
         {
             // Sweeps are appended in arrival order. The view is redrawn once per event, not once
             // per sweep.
@@ -103,7 +103,7 @@ namespace RalnoVan.Controller
         {
             if (!_itsDataStore.ItsSessionInfo.ItsDeviceName.Equals(UserInterface.av(2933)))
             {
-                var frequencyDescriptor = new FrequencyGraphView.FrequencyDescriptor
+                var frequencyDescriptor = new FrequencyDescriptor
                 {
                     ItsNumberOfFrequencyPoints = _itsDataStore.ItsSessionInfo.ItsReadingsPerSweep,
                     ItsMinFrequencyMhz = _itsDataStore.ItsSessionInfo.ItsMinFrequencyMhz,
@@ -131,7 +131,7 @@ namespace RalnoVan.Controller
         {
             // Re-read from settings on every resize, so a changed X axis setting shows up at the
             // next resize.
-            _itsSeismicView.ItsXAxisStyle = RalnoVan.Settings.Settings.XAxisStyle;
+            _itsSeismicView.ItsXAxisStyle = (RalnoVan.Enum.XAxisStyles)RalnoVan.Settings.Settings.XAxisStyle;
             FillSweepBuffer();
         }
 

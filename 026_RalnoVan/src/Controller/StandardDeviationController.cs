@@ -228,7 +228,7 @@ namespace RalnoVan.Controller
         {
             if (!_itsDataStore.ItsSessionInfo.ItsDeviceName.Equals(UserInterface.av(2933)))
             {
-                FrequencyGraphView.FrequencyDescriptor frequencyDescriptor = new FrequencyGraphView.FrequencyDescriptor
+                FrequencyDescriptor frequencyDescriptor = new FrequencyDescriptor
                                                                                  {
                                                                                      ItsNumberOfFrequencyPoints = _itsDataStore.ItsSessionInfo.ItsReadingsPerSweep,
                                                                                      ItsMinFrequencyMhz = _itsDataStore.ItsSessionInfo.ItsMinFrequencyMhz,
@@ -254,7 +254,7 @@ namespace RalnoVan.Controller
         {
             // Re-read on every resize, so a changed X axis setting is picked up at the next
             // resize.
-            _itsStandardDeviationView.ItsXAxisStyle = RalnoVan.Settings.Settings.XAxisStyle;
+            _itsStandardDeviationView.ItsXAxisStyle = (RalnoVan.Enum.XAxisStyles)RalnoVan.Settings.Settings.XAxisStyle;
             FillDescriptor();
         }
 
