@@ -212,11 +212,14 @@ namespace RalnoVan.Tests.Chanalyzer
 				Execute(connection, "CREATE TABLE WiSpy (id INTEGER PRIMARY KEY, WiSpyHeader_id INTEGER, Time INTEGER, Msec INTEGER, Data BLOB)");
 			}
 
-			s_store.StoreDeviceInfo(SessionId, new SweepDeviceSessionInfo
+			var session = new SweepDeviceSessionInfo
 			{
 				ItsIsLiveFlag = true, ItsHardwareVersion = RalnoVan.WiSpy.Enums.HardwareVersion.WiSpyDBx,
-				ItsStartingFrequencyKhz = 2400000, ItsStepSizeHz = 1000000, ItsReadingsPerSweep = 3
-			});
+				ItsStartingFrequencyKhz = 2400000, ItsStepSizeHz = 1000000, ItsReadingsPerSweep = 3,
+				ItsAmplitudeOffsetDbm = -134.5f, ItsAmplitudeResolutionDbm = 0.5f, ItsMaxRssi = 255, ItsDataCeiling = 255
+			};
+			session.Initialize();
+			s_store.StoreDeviceInfo(SessionId, session);
 			using (var connection = new SQLiteConnection("Data Source=" + s_store.ItsLiveDatabase + ";Version=3;"))
 			{
 				connection.Open();
@@ -224,7 +227,7 @@ namespace RalnoVan.Tests.Chanalyzer
 				{
 					Execute(connection, "INSERT INTO WiSpy (WiSpyHeader_id, Time, Msec, Data) SELECT id, @time, 0, @data FROM WiSpyHeader WHERE SessionId = @session",
 						new SQLiteParameter("@time", DatatypeConversion.GetMillisecondsSinceEpoch(T0.AddSeconds(i))),
-						new SQLiteParameter("@data", new byte[] { (byte)i, 1, 2 }),
+						new SQLiteParameter("@data", new byte[] { (byte)(100 + i), 150, 200 }),
 						new SQLiteParameter("@session", SessionId));
 				}
 			}
@@ -268,13 +271,36 @@ namespace RalnoVan.Tests.Chanalyzer
 			Assert.True(WaitFor(() => s_window.ItsHeadTime == T0.AddSeconds(10)));
 			Assert.True(WaitFor(() => { lock (_altered) return _altered.Count == 1; }));
 			Assert.Equal(TimeSpan.FromSeconds(4), s_window.ItsTimeSpan);
-			Assert.Equal(new[] { 6, 7, 8, 9, 10 }, s_window.GetSweepCollectionClone().Select(sweep => (int)sweep[0]));
+			Assert.Equal(new[] { 6, 7, 8, 9, 10 }, s_window.GetSweepCollectionClone().Select(sweep => sweep[0] - 100));
 			// The update goes back to what the player did before it (a pause).
 			Assert.True(WaitFor(() => s_player.ItsCurrentCommand is RalnoVan.Controller.PauseCommand));
 
 			s_player.Play();
 			Assert.True(WaitFor(() => s_window.ItsHeadTime > T0.AddSeconds(10.5)));
 			Assert.IsType<RalnoVan.Controller.PlayFileCommand>(s_player.ItsCurrentCommand);
+		}
+
+		[Fact]
+		public void TheDensityProcessorCountsTheReadingsOfTheWindowTheCommandsMoved()
+		{
+			// The figures of the density, seismic and standard-deviation views come from this processor over the window
+			// (the views themselves load WPF types, which Mono has not).
+			var processor = new RalnoVan.DataProcessor.DensityDataProcessor(s_store, s_window);
+			var counts = new List<int[]>();
+			processor.NewDensityDataEvent.ItsEvent += (sender, e) =>
+			{
+				int[,] map = e.ItsDensityMapDefinition.ItsRawDensityMap;
+				lock (counts) counts.Add(new[] { map[1, 150], map[2, 200], map[2, 150], s_window.ItsSweepCount });
+			};
+
+			s_player.UpdateDataWindowTimesImmediate(T0.AddSeconds(4), TimeSpan.FromSeconds(4));
+
+			Assert.True(WaitFor(() => { lock (counts) return counts.Count > 0; }));
+			int[] last;
+			lock (counts) last = counts[counts.Count - 1];
+			Assert.Equal(5, last[3]);
+			Assert.Equal(new[] { 5, 5, 0 }, last.Take(3));
+			processor.Dispose();
 		}
 	}
 }
