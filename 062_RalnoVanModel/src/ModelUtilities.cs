@@ -1,4 +1,5 @@
 using System;
+using RalnoVan.Model.Persistence;
 
 namespace RalnoVan.Model
 {

@@ -226,7 +226,7 @@ namespace RalnoVan.Tests.Chanalyzer
 				for (int i = 0; i < 20; i++)
 				{
 					Execute(connection, "INSERT INTO WiSpy (WiSpyHeader_id, Time, Msec, Data) SELECT id, @time, 0, @data FROM WiSpyHeader WHERE SessionId = @session",
-						new SQLiteParameter("@time", DatatypeConversion.GetMillisecondsSinceEpoch(T0.AddSeconds(i))),
+						new SQLiteParameter("@time", RalnoVan.Model.Persistence.DatatypeConversion.GetMillisecondsSinceEpoch(T0.AddSeconds(i))),
 						new SQLiteParameter("@data", new byte[] { (byte)(100 + i), 150, 200 }),
 						new SQLiteParameter("@session", SessionId));
 				}

@@ -1,19 +1,14 @@
 using System;
 using System.Globalization;
 
-namespace RalnoVan.Model
+namespace RalnoVan.Model.Persistence
 {
     /// <summary>
-    /// The conversions the recording database stores its values by: times as milliseconds since 1970 (as
-    /// <see cref="SweepData.Epoch"/>, no zone shift) and addresses as hex text.
+    /// The rest of what 062's recording database and its upgrade store values by: times as milliseconds since
+    /// 1970 (no zone shift, as the sweep's epoch) and bytes as hex text.
     /// </summary>
-    public static class DatatypeConversion
+    public static partial class DatatypeConversion
     {
-        public static long GetMillisecondsSinceEpoch(DateTime time)
-        {
-            return (long)(time - SweepData.Epoch).TotalMilliseconds;
-        }
-
         public static long GetMillisecondsSinceEpoch(int seconds, int milliseconds)
         {
             return seconds * 1000L + milliseconds;
