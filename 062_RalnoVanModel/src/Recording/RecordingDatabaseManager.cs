@@ -24,6 +24,8 @@ using SessionInfo = RalnoVan.SweepDeviceBase.Models.SweepDeviceSessionInfo;
 
 namespace RalnoVan.Model.Recording
 {
+    using DatabaseConnection = RalnoVan.Model.Persistence.DatabaseConnection;
+
     // This is a big class, but it handles all the work of opening and reading the database.
 
     public class RecordingDatabaseManager : IDisposable

@@ -204,12 +204,15 @@ namespace RalnoVan.Tests.Chanalyzer
 		{
 			var manager = new RalnoVan.Model.WiSpy.SweepDeviceManager();
 			s_store = new DataStore(manager);
-			// The live database's two tables (the code makes them nowhere; they are the ones it reads and writes).
+			// The live database's two tables (the code makes them nowhere): the sweep table holds the columns of both
+			// its writers, the Wi-Fi ones with defaults, as the window's Wi-Fi read casts every row of it.
 			using (var connection = new SQLiteConnection("Data Source=" + s_store.ItsLiveDatabase + ";Version=3;"))
 			{
 				connection.Open();
 				Execute(connection, "CREATE TABLE WiSpyHeader (id INTEGER PRIMARY KEY, Name TEXT, SessionId INTEGER, HardwareVersion TEXT, Time INTEGER, StartFreq INTEGER, StepSize INTEGER, Readings INTEGER, Offset REAL, Resolution REAL, Rssi INTEGER, Image BLOB, Complete INTEGER)");
-				Execute(connection, "CREATE TABLE WiSpy (id INTEGER PRIMARY KEY, WiSpyHeader_id INTEGER, Time INTEGER, Msec INTEGER, Data BLOB)");
+				Execute(connection, "CREATE TABLE WiSpy (id INTEGER PRIMARY KEY, WiSpyHeader_id INTEGER, Time INTEGER, Msec INTEGER, Data BLOB, "
+					+ "SrcMac TEXT DEFAULT '000000000000', Ssid TEXT DEFAULT '', Channel INTEGER DEFAULT 0, Rssi INTEGER DEFAULT 0, "
+					+ "SupportedRates INTEGER DEFAULT 0, Mode TEXT DEFAULT '', SignalQuality TEXT DEFAULT '', Privacy TEXT DEFAULT '')");
 			}
 
 			var session = new SweepDeviceSessionInfo

@@ -11,6 +11,8 @@ using System.Text;
 
 namespace RalnoVan.Model.Recording.Transforms
 {
+    using DatabaseConnection = RalnoVan.Model.Persistence.DatabaseConnection;
+
     public class UpgradeDatabase11To12
     {
         /// <summary>
