@@ -20,9 +20,12 @@ using RalnoVan.Wifi;
 using RalnoVan.WiSpy;
 using Ninject;
 using Ninject.Syntax;
+using SessionInfo = RalnoVan.SweepDeviceBase.Models.SweepDeviceSessionInfo;
 
 namespace RalnoVan.Model.Recording
 {
+    using DatabaseConnection = RalnoVan.Model.Persistence.DatabaseConnection;
+
     // This is a big class, but it handles all the work of opening and reading the database.
 
     public class RecordingDatabaseManager : IDisposable
@@ -66,6 +69,11 @@ namespace RalnoVan.Model.Recording
         }
 
         private DatabaseConnection ItsDbConnection { get; set; }
+
+        /// <summary>
+        /// The live session being recorded (the data store makes a live session it activates this index).
+        /// </summary>
+        public int ItsActiveDictionaryIndex { get; set; }
         private string Database
         {
             get { return ItsLoadedDatabase ?? ItsLiveDatabase; }
@@ -638,7 +646,7 @@ namespace RalnoVan.Model.Recording
                     var chars = new char[16];
                     // Files shorter than 16 bytes leave the remaining chars as '\0'.
                     br.Read(chars, 0, 16);
-                    signature = new string(chars);
+                    signature = new string(chars).TrimEnd('\0');
                 }
                 if (signature != HeaderString)
                 {
@@ -786,7 +794,7 @@ namespace RalnoVan.Model.Recording
                         string hardwareVersionString = row["HardwareVersion"].ToString();
                         // Enum.Parse throws on an unknown name. This happens outside the try,
                         // inside finally, so one bad row aborts the whole read.
-                        info.ItsHardwareVersion = (HardwareVersion) Enum.Parse(typeof (HardwareVersion),
+                        info.ItsHardwareVersion = (RalnoVan.WiSpy.Enums.HardwareVersion) System.Enum.Parse(typeof (RalnoVan.WiSpy.Enums.HardwareVersion),
                                                                                hardwareVersionString);
                         info.ItsStartingFrequencyKhz = (long) row["StartFreq"];
                         info.ItsStepSizeHz = (long) row["StepSize"];
