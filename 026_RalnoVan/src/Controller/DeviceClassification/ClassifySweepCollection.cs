@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using RalnoVan.WiSpy;
 using RalnoVan.Model; // SweepData and IncomingSweepCollection (built in RalnoVan.Model, as for the 026 DeviceClassification engine)
+using IncomingSweepCollection = RalnoVan.Model.IncomingSweepCollection; // the 091 one of RalnoVan.WiSpy is the oldest views'
 using log4net;
 
 namespace RalnoVan.Controller.DeviceClassification

@@ -6,6 +6,7 @@ using log4net;
 using log4net.Config;
 using RalnoVan.Diagnostics;
 using RalnoVan.Model;
+using IncomingSweepCollection = RalnoVan.WiSpy.IncomingSweepCollection;
 
 namespace RalnoVan.ValdeLia
 {

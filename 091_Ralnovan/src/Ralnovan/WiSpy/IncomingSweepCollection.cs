@@ -7,6 +7,7 @@ using System.Threading;
 using RalnoVan.Diagnostics;
 using RalnoVan.Model;
 using Ralnovan.WiSpy;
+using HardwareVersion = RalnoVan.WiSpy.Enums.HardwareVersion;
 
 namespace RalnoVan.WiSpy
 {
@@ -34,7 +35,7 @@ namespace RalnoVan.WiSpy
 
         private static IncomingSweepCollection _instance = new IncomingSweepCollection();
         private DeviceModel _myDeviceModel;
-        private LockingList<SweepData> _mySweepData;
+        private TimeCappedList<SweepData> _mySweepData;
         private object _myInitializationLock = new object();
 
         #endregion Private Fields
@@ -89,7 +90,7 @@ namespace RalnoVan.WiSpy
             }
         }
 
-        public LockingList<SweepData> MySweepData
+        public TimeCappedList<SweepData> MySweepData
         {
             get {
                 while (!IsInitialized) {
@@ -221,7 +222,7 @@ namespace RalnoVan.WiSpy
             
             DataRowCollection collection = MyDatabaseConnection.MyDataTable.Rows;
             string device = (string)collection[0]["device"];
-            model.MyHardwareVersion = (HardwareVersion)Enum.Parse(typeof(HardwareVersion), device);
+            model.MyHardwareVersion = (HardwareVersion)System.Enum.Parse(typeof(HardwareVersion), device);
             
             long startTime = (long)collection[0]["start_time"];
             // Stored time is Unix seconds; the int cast limits it to values fitting in 32 bits.
