@@ -195,7 +195,7 @@ namespace RalnoVan.ValdeLia
 
             // The handler is attached only after the device opened and the header was written. On
             // failure the method returns before this point.
-            MyDevice.SweepReadEvent.MyEvent += _sweepHandler;
+            MyDevice.SweepReadEvent += _sweepHandler;
 
             // The stop event is cleared so a logger stopped earlier can start a new worker thread.
             _stopEvent.Reset();
@@ -233,7 +233,7 @@ namespace RalnoVan.ValdeLia
             {
                 // The handler is detached after the worker has ended, so sweeps arriving now are
                 // no longer queued.
-                MyDevice.SweepReadEvent.MyEvent -= _sweepHandler; // detach event handler
+                MyDevice.SweepReadEvent -= _sweepHandler; // detach event handler
                 MyDevice.Close();
             }
         }
@@ -376,9 +376,9 @@ namespace RalnoVan.ValdeLia
 
         private void WriteHeader()
         {
-            DeviceModel dm = new DeviceModel
+            RalnoVan.WiSpy.DeviceModel dm = new RalnoVan.WiSpy.DeviceModel
             {
-                MyHardwareVersion = MyDevice.MyHardwareVersion,
+                MyHardwareVersion = (RalnoVan.WiSpy.Enums.HardwareVersion)System.Enum.Parse(typeof(RalnoVan.WiSpy.Enums.HardwareVersion), MyDevice.MyHardwareVersion.ToString()),
                 MyStartingFrequencyKhz =
                     (float)Math.Round(MyDevice.MySweepSettings.MyStartFrequencyHz / 1000d),
                 MyFrequencyResolutionHz =

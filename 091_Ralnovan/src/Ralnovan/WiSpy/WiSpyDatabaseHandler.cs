@@ -29,7 +29,7 @@ namespace RalnoVan.WiSpy
 		private bool _myLogWiSpyData = true;
 		private int _myConfigId = 0;
 		private DatabaseConnection _myDatabaseConnection = null;
-		private Device _myDevice = null;
+		private RalnoVan.Model.Device _myDevice = null;
 		private Thread _myHandlerThread = null;
 		private static ILog _log = null;
 		private readonly object _mySweepQueueLock = new object();
@@ -40,10 +40,10 @@ namespace RalnoVan.WiSpy
 
 		private bool _shutdownPending;
 
-		private readonly EventHandler<DataEventArgs<SweepData>> _sweepHandler;
+		private readonly EventHandler<RalnoVan.Model.DataEventArgs<SweepData>> _sweepHandler;
 		private readonly ManualResetEvent _stopEvent = new ManualResetEvent(false);
 
-		public WiSpyDatabaseHandler(Device device, int configId, string logDatabase)
+		public WiSpyDatabaseHandler(RalnoVan.Model.Device device, int configId, string logDatabase)
 		{
 			MyConfigId = configId;
 			MyDevice = device;
@@ -96,7 +96,7 @@ namespace RalnoVan.WiSpy
 			set { _myDatabaseConnection = value; }
 		}
 
-		public Device MyDevice
+		public RalnoVan.Model.Device MyDevice
 		{
 			get
 			{
@@ -322,7 +322,7 @@ namespace RalnoVan.WiSpy
 			MyLogger.Info("FileHandler SweepProcessor() thread terminating");
 		}
 
-		private void SweepReadHandler(object sender, DataEventArgs<SweepData> e)
+		private void SweepReadHandler(object sender, RalnoVan.Model.DataEventArgs<SweepData> e)
 		{
 			// While this device is active, additions take the shared sweep lock because the live
 			// display reads the list at the same time.
@@ -382,7 +382,7 @@ namespace RalnoVan.WiSpy
             commandString.Append(")");
 
 			int result = MyDatabaseConnection.RunSqlCommand(commandString);
-			DeviceModel model = new DeviceModel { MyHardwareVersion = MyDevice.MyHardwareVersion,
+			DeviceModel model = new DeviceModel { MyHardwareVersion = (RalnoVan.WiSpy.Enums.HardwareVersion)System.Enum.Parse(typeof(RalnoVan.WiSpy.Enums.HardwareVersion), MyDevice.MyHardwareVersion.ToString()),
 				MyStartingFrequencyKhz = (float) Math.Round(MyDevice.MySweepSettings.MyStartFrequencyHz/1000.0),
 				MyFrequencyResolutionHz = (float) Math.Round((double) MyDevice.MySweepSettings.MyStepSizeHz),
 				MyReadingsPerSweep = (int)MyDevice.MySweepSettings.MyReadingsPerSweep,
