@@ -1,3 +1,4 @@
+using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using RalnoVan.Model;
@@ -49,6 +50,59 @@ namespace RalnoVan.Tests.Chanalyzer
 				sweeps.SettingsToDeviceModelsDict.Remove(configId);
 				foreach (string file in Directory.GetFiles(temp, "*.sqlite3").Except(before))
 					File.Delete(file);
+			}
+		}
+
+		/// <summary>
+		/// The oldest views' logger generation (091) on the older device layer: the Wi-Spy database handler, once
+		/// started on a discovered device, writes the device's settings row into the log database and describes the
+		/// device in 091's incoming sweep collection; that collection, loading the row back from the log, makes the
+		/// same device model (a recording's settings as the oldest views read them).
+		/// </summary>
+		[Fact]
+		public void WiSpyDatabaseHandlerLogsTheDeviceSettingsThatTheOldestSweepCollectionLoadsBack()
+		{
+			Device device = DeviceFactory.CreateHidDevice(@"\\?\hid#test_wispy#0002");
+			string log = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".sqlite3");
+			// The log's settings table as the handler's INSERT names its columns (its schema is in no file).
+			using (var connection = new SQLiteConnection("Data Source=" + log + ";Version=3;"))
+			{
+				connection.Open();
+				using (var command = new SQLiteCommand("CREATE TABLE settings (id INTEGER, device TEXT, start_time INTEGER, starting_frequency INTEGER, " +
+					"frequency_resolution INTEGER, readings_per_sweep INTEGER, amplitude_offset REAL, amplitude_resolution REAL, rssi_max INTEGER)", connection))
+					command.ExecuteNonQuery();
+			}
+
+			const int configId = 9302;
+			RalnoVan.WiSpy.IncomingSweepCollection sweeps = RalnoVan.WiSpy.IncomingSweepCollection.Instance;
+			var handler = new RalnoVan.WiSpy.WiSpyDatabaseHandler(device, configId, log);
+			try
+			{
+				Assert.True(handler.Start());
+				handler.Stop();
+
+				Assert.Equal("WiSpy DBx @ 2400 - 2495MHz", sweeps.SettingsToStringsDict[configId]);
+				Assert.Equal(2400f, sweeps.SettingsToDeviceModelsDict[configId].MyMinFrequencyMhz);
+
+				sweeps.SettingsToStartTimesDict.Remove(configId);
+				sweeps.SettingsToDeviceModelsDict.Remove(configId);
+				sweeps.LoadConfigIntoDictionaryFromDatabase(configId, log);
+
+				RalnoVan.WiSpy.DeviceModel loaded = sweeps.SettingsToDeviceModelsDict[configId];
+				Assert.Equal(RalnoVan.WiSpy.Enums.HardwareVersion.WiSpyDBx, loaded.MyHardwareVersion);
+				Assert.Equal(2400000f, loaded.MyStartingFrequencyKhz);
+				Assert.Equal(333252f, loaded.MyFrequencyResolutionHz);
+				Assert.Equal(286, loaded.MyReadingsPerSweep);
+				Assert.Equal(-134f, loaded.MyAmplitudeOffsetDbm);
+			}
+			finally
+			{
+				handler.Dispose();
+				sweeps.SettingsToStartTimesDict.Remove(configId);
+				sweeps.SettingsToSweepsDict.Remove(configId);
+				sweeps.SettingsToDeviceModelsDict.Remove(configId);
+				sweeps.SettingsToStringsDict.Remove(configId);
+				File.Delete(log);
 			}
 		}
 	}
