@@ -105,5 +105,37 @@ namespace RalnoVan.Tests.Chanalyzer
 				File.Delete(log);
 			}
 		}
+
+		/// <summary>
+		/// The ValdeLia logger (091's other logger of the older device layer), once started on a discovered device,
+		/// describes it in 091's incoming sweep collection with the device model its settings give.
+		/// </summary>
+		[Fact]
+		public void ValdeLiaLoggerDescribesTheDeviceInTheOldestSweepCollection()
+		{
+			Device device = DeviceFactory.CreateHidDevice(@"\\?\hid#test_wispy#0003");
+			string log = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".sqlite3");
+			const int configId = 9303;
+			RalnoVan.WiSpy.IncomingSweepCollection sweeps = RalnoVan.WiSpy.IncomingSweepCollection.Instance;
+			var logger = new RalnoVan.ValdeLia.ValdeLiaLogger(device, configId, log);
+			try
+			{
+				Assert.True(logger.Start());
+
+				Assert.Equal("WiSpy DBx @ 2400 - 2495MHz", sweeps.SettingsToStringsDict[configId]);
+				RalnoVan.WiSpy.DeviceModel model = sweeps.SettingsToDeviceModelsDict[configId];
+				Assert.Equal(RalnoVan.WiSpy.Enums.HardwareVersion.WiSpyDBx, model.MyHardwareVersion);
+				Assert.Equal(2400f, model.MyMinFrequencyMhz);
+				Assert.Equal(286, model.MyReadingsPerSweep);
+			}
+			finally
+			{
+				logger.Dispose();
+				sweeps.SettingsToStartTimesDict.Remove(configId);
+				sweeps.SettingsToSweepsDict.Remove(configId);
+				sweeps.SettingsToDeviceModelsDict.Remove(configId);
+				File.Delete(log);
+			}
+		}
 	}
 }
