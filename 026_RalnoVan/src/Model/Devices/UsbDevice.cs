@@ -6,7 +6,7 @@ using Ralnovan.Language;
 
 namespace RalnoVan.Model.Devices
 {
-    public abstract class UsbDevice : Device
+    public abstract partial class UsbDevice : Device
     {
         #region Fields (1)
 

@@ -10,7 +10,7 @@ namespace RalnoVan.Model.Devices
     /// <summary>
     /// WiSpy 2.4x, reads sweep packets from the HID device and assembles them into sweeps
     /// </summary>
-    public sealed class WiSpy24X : UsbDevice
+    public sealed partial class WiSpy24X : UsbDevice
     {
         #region Fields (12)
 

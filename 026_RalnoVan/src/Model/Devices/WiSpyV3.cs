@@ -9,7 +9,7 @@ namespace RalnoVan.Model.Devices
     /// <summary>
     /// V3 WiSpy specific data and logic.
     /// </summary>
-    public abstract class WiSpyV3 : UsbDevice
+    public abstract partial class WiSpyV3 : UsbDevice
     {
         /// <summary>
         /// Max time (in ms) to wait for the data thread to close.

@@ -18,14 +18,14 @@ namespace RalnoVan.WiSpy
         public RegisteredEventHandler<EventArgs> ActiveDeviceChangedEvent =
             new RegisteredEventHandler<EventArgs>();
 
-        public RegisteredEventHandler<DeviceManagerEventArgs> DeviceInitializedEvent =
-            new RegisteredEventHandler<DeviceManagerEventArgs>();
+        public RegisteredEventHandler<RalnoVan.Model.DeviceManagerEventArgs> DeviceInitializedEvent =
+            new RegisteredEventHandler<RalnoVan.Model.DeviceManagerEventArgs>();
 
         public RegisteredEventHandler<EventArgs> DeviceListUpdatedEvent =
             new RegisteredEventHandler<EventArgs>();
 
-        public RegisteredEventHandler<DeviceManagerEventArgs> DeviceUninitializedEvent =
-            new RegisteredEventHandler<DeviceManagerEventArgs>();
+        public RegisteredEventHandler<RalnoVan.Model.DeviceManagerEventArgs> DeviceUninitializedEvent =
+            new RegisteredEventHandler<RalnoVan.Model.DeviceManagerEventArgs>();
 
         #endregion Public Fields
 
@@ -47,7 +47,7 @@ namespace RalnoVan.WiSpy
         private readonly Dictionary<int, WiSpyDatabaseHandler> _myDataFileHandlerDictionary =
             new Dictionary<int, WiSpyDatabaseHandler>();
 
-        private HidMonitor _myHidMonitor;
+        private RalnoVan.Model.HidMonitor _myHidMonitor;
 
         #endregion Private Fields
 
@@ -72,7 +72,7 @@ namespace RalnoVan.WiSpy
             set { _myLogDatabase = value; }
         }
 
-        public Device MyActiveDevice
+        public RalnoVan.Model.Device MyActiveDevice
         {
             get {
                 if (!MyDataFileHandlerDictionary.ContainsKey(MyActiveDictionaryIndex))
@@ -118,14 +118,14 @@ namespace RalnoVan.WiSpy
             get { return _myDataFileHandlerDictionary; }
         }
 
-        public IDeviceFilter MyDeviceFilter
+        public RalnoVan.Model.IDeviceFilter MyDeviceFilter
         {
             // Must be set before Start, MinimalStart, Resume or Suspend, which all use the monitor
             // it creates.
             set { InitializeMonitors(value); }
         }
 
-        private HidMonitor MyHidMonitor
+        private RalnoVan.Model.HidMonitor MyHidMonitor
         {
             get { return _myHidMonitor; }
             set { _myHidMonitor = value; }
@@ -140,14 +140,14 @@ namespace RalnoVan.WiSpy
             Stop();
         }
 
-        public void ChangeSettings (ISweepSettings config)
+        public void ChangeSettings (RalnoVan.Model.ISweepSettings config)
         {
             WiSpyDatabaseHandler fileHandler;
             // Does nothing when no device is active.
             if (!MyDataFileHandlerDictionary.TryGetValue(MyActiveDictionaryIndex, out fileHandler)) {
                 return;
             }
-            Device originalDevice = fileHandler.MyDevice;
+            RalnoVan.Model.Device originalDevice = fileHandler.MyDevice;
             // The old logger is disposed before the device is reused, and the replacement gets a
             // fresh key rather than the old one.
             RemoveActiveDataFileHandler();
@@ -159,16 +159,16 @@ namespace RalnoVan.WiSpy
 
         public void MinimalStart ()
         {
-            MyHidMonitor.DeviceDiscoveredEvent.MyEvent += HidMonitor_DeviceDiscoveredEvent_Minimal;
-            MyHidMonitor.DeviceRemovedEvent.MyEvent += HidMonitor_DeviceRemovedEvent_Minimal;
+            MyHidMonitor.DeviceDiscoveredEvent += HidMonitor_DeviceDiscoveredEvent_Minimal;
+            MyHidMonitor.DeviceRemovedEvent += HidMonitor_DeviceRemovedEvent_Minimal;
             MyHidMonitor.Start();
         }
 
         public void MinimalStop ()
         {
             MyHidMonitor.Stop();
-            MyHidMonitor.DeviceDiscoveredEvent.MyEvent -= HidMonitor_DeviceDiscoveredEvent_Minimal;
-            MyHidMonitor.DeviceRemovedEvent.MyEvent -= HidMonitor_DeviceRemovedEvent_Minimal;
+            MyHidMonitor.DeviceDiscoveredEvent -= HidMonitor_DeviceDiscoveredEvent_Minimal;
+            MyHidMonitor.DeviceRemovedEvent -= HidMonitor_DeviceRemovedEvent_Minimal;
         }
 
         public void Resume ()
@@ -207,7 +207,7 @@ namespace RalnoVan.WiSpy
             // integers, not the dictionary.
             for (int i = 0; i <= MyConfigIdCount; i++) {
                 if (MyDataFileHandlerDictionary.ContainsKey(i)) {
-                    HidMonitor_DeviceRemovedEvent(Instance, new DeviceEventArgs(MyDataFileHandlerDictionary[i].MyDevice.MyPath));
+                    HidMonitor_DeviceRemovedEvent(Instance, new RalnoVan.Model.DeviceEventArgs(MyDataFileHandlerDictionary[i].MyDevice.MyPath));
                 }
             }
         }
@@ -216,7 +216,7 @@ namespace RalnoVan.WiSpy
 
         #region Private Methods
 
-        private void BuildAndActivateNewDataFileHandler (Device device)
+        private void BuildAndActivateNewDataFileHandler (RalnoVan.Model.Device device)
         {
             // get a new key and a new device data file handler going
             MyConfigIdCount++;
@@ -227,7 +227,7 @@ namespace RalnoVan.WiSpy
 
             MyActiveDictionaryIndex = MyConfigIdCount;
 
-            DeviceInitializedEvent.Raise(this, new DeviceManagerEventArgs(MyConfigIdCount, device));
+            DeviceInitializedEvent.Raise(this, new RalnoVan.Model.DeviceManagerEventArgs(MyConfigIdCount, device));
             DeviceListUpdatedEvent.Raise(this, EventArgs.Empty);
         }
 
@@ -273,11 +273,11 @@ namespace RalnoVan.WiSpy
             MyActiveDictionaryIndex = FindFirstDataFileHandler();
             if (MyActiveDictionaryIndex != -1) {
                 DeviceInitializedEvent.Raise(this,
-                    new DeviceManagerEventArgs(MyActiveDictionaryIndex, MyDataFileHandlerDictionary[MyActiveDictionaryIndex].MyDevice));
+                    new RalnoVan.Model.DeviceManagerEventArgs(MyActiveDictionaryIndex, MyDataFileHandlerDictionary[MyActiveDictionaryIndex].MyDevice));
             }
         }
 
-        private void HidMonitor_DeviceDiscoveredEvent (object sender, DeviceEventArgs e)
+        private void HidMonitor_DeviceDiscoveredEvent (object sender, RalnoVan.Model.DeviceEventArgs e)
         {
             // get a new key and a new device data file handler going
             MyConfigIdCount++;
@@ -292,51 +292,51 @@ namespace RalnoVan.WiSpy
             }
         }
 
-        private void HidMonitor_DeviceDiscoveredEvent_Minimal (object sender, DeviceEventArgs e)
+        private void HidMonitor_DeviceDiscoveredEvent_Minimal (object sender, RalnoVan.Model.DeviceEventArgs e)
         {
             // get a new key and a new device data file handler going
             MyConfigIdCount++;
 
-            var deviceUsb = e.MyDevice as UsbDevice;
+            var deviceUsb = e.MyDevice as RalnoVan.Model.Devices.UsbDevice;
             if (deviceUsb == null)
                 return;
 
             deviceUsb.OpenMinimal();
-            DeviceInitializedEvent.Raise(this, new DeviceManagerEventArgs(MyConfigIdCount, e.MyDevice));
+            DeviceInitializedEvent.Raise(this, new RalnoVan.Model.DeviceManagerEventArgs(MyConfigIdCount, e.MyDevice));
         }
 
-        private void HidMonitor_DeviceRemovedEvent (object sender, DeviceEventArgs e)
+        private void HidMonitor_DeviceRemovedEvent (object sender, RalnoVan.Model.DeviceEventArgs e)
         {
             int configId = FindDataFileHandlerIndexForPath(e.MyPath);
 
             if (configId != -1) {
-                Device device = MyDataFileHandlerDictionary[configId].MyDevice;
+                RalnoVan.Model.Device device = MyDataFileHandlerDictionary[configId].MyDevice;
 
                 MyDataFileHandlerDictionary[configId].Dispose();
                 MyDataFileHandlerDictionary.Remove(configId);
 
                 if (MyActiveDictionaryIndex == configId) {
-                    DeviceUninitializedEvent.Raise(this, new DeviceManagerEventArgs(device));
+                    DeviceUninitializedEvent.Raise(this, new RalnoVan.Model.DeviceManagerEventArgs(device));
                     FindNewActiveDevice();
                 }
                 DeviceListUpdatedEvent.Raise(this, EventArgs.Empty);
             }
         }
 
-        private void HidMonitor_DeviceRemovedEvent_Minimal (object sender, DeviceEventArgs e)
+        private void HidMonitor_DeviceRemovedEvent_Minimal (object sender, RalnoVan.Model.DeviceEventArgs e)
         {
             // Builds a throwaway WiSpyDBx from the path only to close it, regardless of the actual
             // hardware version.
-            WiSpyDBx dbx = new WiSpyDBx(e.MyPath, HardwareVersion.WiSpyDBx);
+            RalnoVan.Model.Devices.WiSpyDBx dbx = new RalnoVan.Model.Devices.WiSpyDBx(e.MyPath, RalnoVan.Model.HardwareVersion.WiSpyDBx);
             dbx.CloseMinimal();
-            DeviceUninitializedEvent.Raise(this, new DeviceManagerEventArgs(dbx));
+            DeviceUninitializedEvent.Raise(this, new RalnoVan.Model.DeviceManagerEventArgs(dbx));
         }
 
         private void HookUpEvents ()
         {
             // now hook up events
-            MyHidMonitor.DeviceRemovedEvent.MyEvent += HidMonitor_DeviceRemovedEvent;
-            MyHidMonitor.DeviceDiscoveredEvent.MyEvent += HidMonitor_DeviceDiscoveredEvent;
+            MyHidMonitor.DeviceRemovedEvent += HidMonitor_DeviceRemovedEvent;
+            MyHidMonitor.DeviceDiscoveredEvent += HidMonitor_DeviceDiscoveredEvent;
         }
 
         // generalized initialization routine used by HIDMonitor_DeviceDiscoveredEvent and
@@ -350,36 +350,36 @@ namespace RalnoVan.WiSpy
                 // tell the world
                 MyActiveDictionaryIndex = MyConfigIdCount;
 
-                DeviceInitializedEvent.Raise(this, new DeviceManagerEventArgs(MyConfigIdCount, dataFileHandler.MyDevice));
+                DeviceInitializedEvent.Raise(this, new RalnoVan.Model.DeviceManagerEventArgs(MyConfigIdCount, dataFileHandler.MyDevice));
                 DeviceListUpdatedEvent.Raise(this, EventArgs.Empty);
                 returnValue = true;
             }
             return returnValue;
         }
 
-        private void InitializeMonitors (IDeviceFilter filter)
+        private void InitializeMonitors (RalnoVan.Model.IDeviceFilter filter)
         {
             // create a new HIDMonitor object with the passed-in filter
-            MyHidMonitor = new HidMonitor(filter);
+            MyHidMonitor = new RalnoVan.Model.HidMonitor(filter);
         }
 
         private void RemoveActiveDataFileHandler ()
         {
-            Device device = MyDataFileHandlerDictionary[MyActiveDictionaryIndex].MyDevice;
+            RalnoVan.Model.Device device = MyDataFileHandlerDictionary[MyActiveDictionaryIndex].MyDevice;
 
             MyDataFileHandlerDictionary[MyActiveDictionaryIndex].Dispose();
             MyDataFileHandlerDictionary.Remove(MyActiveDictionaryIndex);
 
             MyActiveDictionaryIndex = -1;
 
-            DeviceUninitializedEvent.Raise(this, new DeviceManagerEventArgs(device));
+            DeviceUninitializedEvent.Raise(this, new RalnoVan.Model.DeviceManagerEventArgs(device));
         }
 
         private void UnhookEvents ()
         {
             // unhook events
-            MyHidMonitor.DeviceRemovedEvent.MyEvent -= HidMonitor_DeviceRemovedEvent;
-            MyHidMonitor.DeviceDiscoveredEvent.MyEvent -= HidMonitor_DeviceDiscoveredEvent;
+            MyHidMonitor.DeviceRemovedEvent -= HidMonitor_DeviceRemovedEvent;
+            MyHidMonitor.DeviceDiscoveredEvent -= HidMonitor_DeviceDiscoveredEvent;
         }
 
         #endregion Private Methods
