@@ -6,7 +6,7 @@ namespace RalnoVan.Model
     /// <summary>
     /// One sweep's raw reading bytes with the time they were received.
     /// </summary>
-    public sealed class SweepData : List<byte>, ITimedData
+    public sealed partial class SweepData : List<byte>
     {
         public static readonly DateTime Epoch = new DateTime(1970, 1, 1);
 
