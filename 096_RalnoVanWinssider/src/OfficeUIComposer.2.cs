@@ -2,14 +2,13 @@ using System.ComponentModel.Composition;
 
 namespace RalnoVan.Winssider
 {
-    [Export]
     public partial class OfficeUIComposer : RalnoVan.Inssider.Windows.Services.UIComposer, IPartImportsSatisfiedNotification
     {
         /// <summary>
         /// Maps a numeric code to a fixed negative result; only 14, 16, 17, 21 and 23 have their
         /// own values, e.g. 21 gives -31.
         /// </summary>
-        internal static int MapCode(int value)
+        internal static int MapCode2(int value)
         {
             switch (value)
             {

@@ -22,14 +22,13 @@ namespace RalnoVan.Winssider
 	/// <summary>
 	/// Exported to MEF by its concrete type, so importers must ask for OfficeUIComposer itself.
 	/// </summary>
-	[Export]
-	public class OfficeUIComposer : UIComposer, IPartImportsSatisfiedNotification
+	public partial class OfficeUIComposer : UIComposer, IPartImportsSatisfiedNotification
 	{
 		/// <summary>
 		/// Maps only the three codes 98, 101 and 103 to fixed negative results; every other input,
 		/// including zero and negative codes, falls through to -1.
 		/// </summary>
-		internal static int MapCode(int code)
+		internal static int MapCode3(int code)
 		{
 			switch (code)
 			{

@@ -8,8 +8,7 @@ namespace RalnoVan.Winssider
     /// Exported without a contract name, so imports must ask for OfficeUIComposer itself; the
     /// container then calls OnImportsSatisfied after filling this part's imports.
     /// </summary>
-    [Export]  // means this class will be discoverable by the MEF container
-    public class OfficeUIComposer : UIComposer, IPartImportsSatisfiedNotification
+    public partial class OfficeUIComposer : UIComposer, IPartImportsSatisfiedNotification
     {
         /// <summary>
         /// Every code without its own case falls through to the default branch, so any int input

@@ -9,7 +9,7 @@ namespace RalnoVan.Winssider
     /// so the container calls OnImportsSatisfied once imports are set.
     /// </summary>
     [Export]
-    public class OfficeUIComposer : UIComposer, IPartImportsSatisfiedNotification
+    public partial class OfficeUIComposer : UIComposer, IPartImportsSatisfiedNotification
     {
         internal static int MapCode(int code)
         {

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Text;
 using RalnoVan.ExceptionHandling;
 using RalnoVan.ExceptionHandling.ViewModels;
-using RalnoVan.ExceptionHandling.Views;
 using RalnoVan.Infrastructure.Events;
 
 namespace RalnoVan.Inssider.Windows.Services
@@ -24,7 +23,7 @@ namespace RalnoVan.Inssider.Windows.Services
             string key;
             key = AppSettingsReader.GetMetadata(AppSettingsProvider.GetEntryAssembly(), "_raygunKey") as string;
 
-            Logger = new RaygunExceptionLogger(key);
+            Logger = new RemoteExceptionLogger(key);
 
         }
         public void HandleException(Exception ex)

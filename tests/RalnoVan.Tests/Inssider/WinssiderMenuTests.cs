@@ -3,10 +3,12 @@ using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Interfaces;
+using RalnoVan.Inssider.Office.ViewModels;
 using RalnoVan.Inssider.Services;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Events;
@@ -14,6 +16,7 @@ using RalnoVan.WiFi.Models;
 using RalnoVan.WiFi.Services;
 using RalnoVan.WiFiFrontend.Enums;
 using RalnoVan.WiFiFrontend.ViewModels;
+using RalnoVan.Inssider.Windows.Services.Menu;
 using RalnoVan.Winssider.Services.Menu;
 using Xunit;
 
@@ -21,7 +24,7 @@ namespace RalnoVan.Tests.Inssider
 {
 	/// <summary>
 	/// The Winssider editions' menus (096's loaders, built by build/Winssider and build/WinssiderOffice) as MEF composes
-	/// them over the library's menu service: each Load hangs its items, and choosing an item does its job.
+	/// them over the library's menu service, and 049's recording menu: each Load hangs its items, and choosing an item does its job.
 	/// </summary>
 	public class WinssiderMenuTests : IDisposable
 	{
@@ -121,6 +124,52 @@ namespace RalnoVan.Tests.Inssider
 			Assert.Same(second, container.GetExportedValue<NetworkAdaptersProvider>().ItsSelectedNetworkAdapterInfo);
 			Assert.Equal(new[] { "First", "Second" }, wifiMenu.ItsChildren.Select(item => item.ItsDisplayText));
 			Assert.True(Item(wifiMenu, "Second").ItsCheckedFlag);
+		}
+
+		[Fact]
+		public void TheRecordingMenuStartsARecordingAndStopSavesIt()
+		{
+			var recorder = new Recorder();
+			using (var recordingParts = new CompositionContainer(new TypeCatalog(typeof(WSXRecordingMenu), typeof(WSXRecordingMenuViewModel),
+				typeof(MenuService), typeof(MGMenuFactory))))
+			{
+				recordingParts.ComposeExportedValue<IEventAggregator>(events);
+				recordingParts.ComposeExportedValue<IWSXConfigurator>(recorder);
+				// 049's recording loader is exported nowhere: its menu and the menu service are composed into it.
+				var loader = new RecordingMenuLoaderService();
+				recordingParts.SatisfyImportsOnce(loader);
+				loader.Load();
+				MGMenuItem recording = recordingParts.GetExportedValue<IMenuService>().ItsMenuItems.Single(item => item.ItsDisplayText == "_Recording");
+				MGMenuItem start = Item(recording, "Start");
+				MGMenuItem stop = Item(recording, "Stop and Save...");
+				Assert.False(stop.ItsEnabledFlag);
+
+				start.ItsCommand.Execute(null);
+				Assert.Equal(1, recorder.Started);
+				Assert.False(start.ItsEnabledFlag);
+				Assert.True(stop.ItsEnabledFlag);
+
+				stop.ItsCommand.Execute(null);
+				Assert.Equal(1, recorder.Saved);
+				Assert.True(start.ItsEnabledFlag);
+			}
+		}
+
+		/// <summary>The recording's store: counts the starts and the saves of the time frame.</summary>
+		private sealed class Recorder : IWSXConfigurator
+		{
+			public int Started;
+			public int Saved;
+
+			public void StartRecording() => Started++;
+
+			public Task<bool> ExportFromTimeFrame()
+			{
+				Saved++;
+				return Task.FromResult(true);
+			}
+
+			public Task<bool> ExportFromStart() => Task.FromResult(false);
 		}
 	}
 }

@@ -8,7 +8,7 @@ namespace RalnoVan.Inssider.Windows.Services.Menu
     /// No Export attribute here, so MEF won't discover this loader unless it's registered some
     /// other way.
     /// </summary>
-    public class RecordingMenuLoaderService : IMenuLoaderService
+    public partial class RecordingMenuLoaderService : IMenuLoaderService
     {
         [Import]
         internal IMenuService ItsMenuService;

@@ -5,7 +5,7 @@ using RalnoVan.Inssider.Office.ViewModels;
 namespace RalnoVan.Inssider.Windows.Services.Menu
 {
     [Export]
-    public class WSXRecordingMenu
+    public partial class WSXRecordingMenu
     {
         /// <summary>
         /// Separate start and stop items let recording state decide which one is enabled.

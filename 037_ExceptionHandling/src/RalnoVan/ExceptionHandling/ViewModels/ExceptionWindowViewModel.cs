@@ -3,7 +3,7 @@ using System;
 
 namespace RalnoVan.ExceptionHandling.ViewModels
 {
-    public class ExceptionWindowViewModel
+    public partial class ExceptionWindowViewModel
     {
         public ExceptionWindowViewModel([CanBeNull] string appName = null, [CanBeNull] string message = null)
         {
