@@ -1,5 +1,4 @@
 using System.Management;
-using RalnoVan.Inssider.Presenter;
 using RalnoVan.Inssider.Windows.Services;
 using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.NetworksPresenter.Windows;
@@ -7,14 +6,12 @@ using RalnoVan.NetworksPresenter.Office.Windows;
 using RalnoVan.ReportBuilder;
 using RalnoVan.WiFi;
 using RalnoVan.WiSpy;
-using RalnoVan.WiSpyPresenter.Windows;
 using Microsoft.Practices.Prism.Logging;
 using Microsoft.Win32;
 using System.ComponentModel.Composition;
 using System.Net.NetworkInformation;
 using System.Windows;
 using RalnoVan.Inssider;
-using RalnoVan.Inssider.Windows.Presentation;
 using RalnoVan.Technician;
 
 namespace RalnoVan.Winssider
