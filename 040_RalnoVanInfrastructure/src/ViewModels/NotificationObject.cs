@@ -45,6 +45,14 @@ namespace RalnoVan.Infrastructure.ViewModels
         }
 
         /// <summary>
+        /// The name the older view models raise a property by; the same.
+        /// </summary>
+        protected void FirePropertyChangedEvent(string propertyName)
+        {
+            RaisePropertyChanged(propertyName);
+        }
+
+        /// <summary>
         /// Stores the value and raises the property only when the value differs.
         /// </summary>
         protected bool SetProperty<T>(ref T storage, T value, [CallerMemberName] string propertyName = null)

@@ -6,7 +6,7 @@ using RalnoVan.UnilyticsLogger.Interfaces;
 namespace RalnoVan.Inssider.Windows.ViewModels
 {
     [Export]
-    public class SettingsWindowViewModel : NotificationObject
+    public partial class SettingsWindowViewModel : NotificationObject
     {
         private readonly SignalThresholdService _signalThresholdService;
         private readonly IUnilyticsLogger _unilyticsLogger;
