@@ -55,5 +55,23 @@ namespace RalnoVan.Tests.Services
 			Assert.False(licence.MetaCareExpired(new DateTime(2019, 12, 31)));
 			Assert.True(((License)null).MetaCareExpired(DateTime.MinValue));
 		}
+
+		/// <summary>
+		/// 049's trial-expired window: its purchase command runs only once the trial has expired, and the window is told
+		/// when that flag changes.
+		/// </summary>
+		[Fact]
+		public void TheTrialWindowOffersThePurchaseOnlyOnceTheTrialHasExpired()
+		{
+			var model = new RalnoVan.Inssider.Windows.ViewModels.TrialExpiredWindowViewModel();
+			var changed = new System.Collections.Generic.List<string>();
+			model.PropertyChanged += (sender, args) => changed.Add(args.PropertyName);
+			Assert.False(model.ItsPurchaseLicenseCommand.CanExecute(null));
+
+			model.ItsTrialExpiredFlag = true;
+
+			Assert.True(model.ItsPurchaseLicenseCommand.CanExecute(null));
+			Assert.Equal(new[] { "ItsTrialExpiredFlag" }, changed);
+		}
 	}
 }

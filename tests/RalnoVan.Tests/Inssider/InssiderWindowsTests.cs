@@ -1,19 +1,27 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
 using RalnoVan.ExceptionHandling;
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.Inssider.Office.Services;
 using RalnoVan.Inssider.Windows.Services;
+using RalnoVan.Inssider.Windows.ViewModels;
+using RalnoVan.UnilyticsLogger.Interfaces;
 using Xunit;
 
 namespace RalnoVan.Tests.Inssider
 {
 	/// <summary>
-	/// 049's exception handler: once the user agrees in the exception window, the exception is reported (an
-	/// exception too big to send goes as an ArgumentException holding its trace, type and message, cut to 120000
-	/// characters), and the program is asked to shut down.
+	/// 049's windows and handlers (WPF windows cannot open here: the logic under them runs).
 	/// </summary>
-	public class WinssiderExceptionReportTests
+	public class InssiderWindowsTests
 	{
+		/// <summary>
+		/// The exception handler: once the user agrees in the exception window, the exception is reported (an
+		/// exception too big to send goes as an ArgumentException holding its trace, type and message, cut to 120000
+		/// characters), and the program is asked to shut down.
+		/// </summary>
 		[Fact]
 		public void AnAgreedReportIsSentCutToSizeAndTheProgramShutsDown()
 		{
@@ -40,6 +48,23 @@ namespace RalnoVan.Tests.Inssider
 			Assert.Contains(typeof(InvalidOperationException).ToString(), sent.Message);
 			Assert.Equal(120000, sent.Message.Length);
 			Assert.True(shutdown);
+		}
+
+		/// <summary>
+		/// The settings window opens on the signal threshold of the Office signal threshold service, through the view
+		/// model MEF gives it.
+		/// </summary>
+		[Fact]
+		public void TheSettingsWindowOpensOnTheProgramsSignalThreshold()
+		{
+			using (var container = new CompositionContainer(new TypeCatalog(typeof(SettingsWindowViewModel), typeof(SignalThresholdService))))
+			{
+				container.ComposeExportedValue<IUnilyticsLogger>(null);
+
+				var model = container.GetExportedValue<SettingsWindowViewModel>();
+
+				Assert.Equal(-80, model.ItsSignalThreshold);
+			}
 		}
 
 		/// <summary>The user agrees in the exception window (a WPF window, which cannot open here).</summary>
