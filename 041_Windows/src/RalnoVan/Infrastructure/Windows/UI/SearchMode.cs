@@ -4,5 +4,5 @@ namespace RalnoVan.Infrastructure.Windows.UI
 	/// Delayed modes wait before searching; WithoutClear modes keep existing results rather than
 	/// clearing them.
 	/// </summary>
-	public enum SearchMode { Instant, Delayed, DelayedWithoutClear, InstantWithoutClear }
+	public enum SearchMode { Instant, Delayed, DelayedWithoutClear, InstantWithoutClear, OnChange, Manual, OnKeyDown, Empty }
 }
