@@ -8,5 +8,13 @@ namespace RalnoVan.Infrastructure.Windows.Interfaces
 		bool ItsCanBecomeActiveFlag { get; set; }
 		string ItsTabTag { get; set; }
 		string ItsTitle { get; }
+		/// <summary>
+		/// Told before another dashboard is shown in its place (the crash recovery navigator hands no context).
+		/// </summary>
+		void HandleNavigateAway(object navigationContext);
+		/// <summary>
+		/// Told before it is shown as the dashboard.
+		/// </summary>
+		void HandleNavigateTo(object navigationContext);
 	}
 }
