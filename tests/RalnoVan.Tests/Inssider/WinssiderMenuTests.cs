@@ -155,6 +155,23 @@ namespace RalnoVan.Tests.Inssider
 			}
 		}
 
+		[Fact]
+		public void TheOfficeExportItemExportsTheCapture()
+		{
+			var recorder = new Recorder();
+			using (var exportParts = new CompositionContainer(new TypeCatalog(typeof(WSXExportMenu), typeof(WSXExportMenuViewModel))))
+			{
+				exportParts.ComposeExportedValue<IEventAggregator>(events);
+				exportParts.ComposeExportedValue<IWSXConfigurator>(recorder);
+				MGMenuItem export = exportParts.GetExportedValue<WSXExportMenu>().CreateExportMenuItem();
+
+				export.ItsCommand.Execute(null);
+
+				Assert.Equal(1, recorder.Exported);
+				Assert.True(export.ItsCommand.CanExecute(null));
+			}
+		}
+
 		/// <summary>The recording's store: counts the starts and the saves of the time frame.</summary>
 		private sealed class Recorder : IWSXConfigurator
 		{
@@ -169,7 +186,13 @@ namespace RalnoVan.Tests.Inssider
 				return Task.FromResult(true);
 			}
 
-			public Task<bool> ExportFromStart() => Task.FromResult(false);
+			public int Exported;
+
+			public Task<bool> ExportFromStart()
+			{
+				Exported++;
+				return Task.FromResult(true);
+			}
 		}
 	}
 }

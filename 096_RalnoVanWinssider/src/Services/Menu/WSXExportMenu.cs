@@ -2,7 +2,6 @@ using RalnoVan.Infrastructure.Windows.MenuManager;
 using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Controls;
-using RalnoVan.Winssider.User_Controls;
 using RalnoVan.Winssider.ViewModels;
 using RalnoVan.Infrastructure;
 using RalnoVan.Inssider.Office.Services;
@@ -11,14 +10,14 @@ using RalnoVan.Inssider.Helpers;
 namespace RalnoVan.Winssider.Services.Menu
 {
 	[Export]
-	public class WSXExportMenu
+	public partial class WSXExportMenu
 	{
 		#region Fields
 
 		/// <summary>
 		/// Readonly, so it can only be assigned in a constructor; nothing shown assigns it.
 		/// </summary>
-		private readonly RalnoVan.Inssider.Office.Services.WSXExportMenuViewModel _wsxExportMenuVM;
+		private readonly RalnoVan.Inssider.Office.ViewModels.WSXExportMenuViewModel _wsxExportMenuVM;
 
 		#endregion Fields
 	}
