@@ -159,7 +159,8 @@ namespace RalnoVan.Tests.Inssider
 		public void TheOfficeExportItemExportsTheCapture()
 		{
 			var recorder = new Recorder();
-			using (var exportParts = new CompositionContainer(new TypeCatalog(typeof(WSXExportMenu), typeof(WSXExportMenuViewModel))))
+			using (var exportParts = new CompositionContainer(new TypeCatalog(typeof(WSXExportMenu), typeof(WSXExportMenuViewModel),
+				typeof(RalnoVan.Inssider.Office.ABTesting.Recording.RecordingFeatureEnabler))))
 			{
 				exportParts.ComposeExportedValue<IEventAggregator>(events);
 				exportParts.ComposeExportedValue<IWSXConfigurator>(recorder);
