@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using RalnoVan.Inssider.Windows.Models;
@@ -64,6 +65,34 @@ namespace RalnoVan.Inssider.Windows.Services
             /// Keeps the client of the MAC address at the IP address in the network's collection.
             /// </summary>
             public void RegisterNetworkAddress(string ipAddress, IMacAddress macAddress) => collections.GetNetworkClient(ipAddress, macAddress);
+
+            /// <summary>
+            /// The client at the address, null when the collection has none.
+            /// </summary>
+            public IClientDetails GetClient(string ipAddress) => collections.GetMatchedDevice(ipAddress);
+
+            /// <summary>
+            /// Whether no client of the collection is at the address yet.
+            /// </summary>
+            public bool IsNewDevice(string ipAddress) => !collections.DeviceExistsInNetwork(ipAddress);
+
+            /// <summary>
+            /// A device found at the address (through the address table): its client joins the collection.
+            /// </summary>
+            public void DeviceClicked(string ipAddress, IMacAddress macAddress) => collections.GetNetworkClient(ipAddress, macAddress);
+
+            /// <summary>
+            /// This computer's side of the network.
+            /// </summary>
+            public LocalNetworkInfo NetworkInfo => new LocalNetworkInfo();
+        }
+
+        extension(IWiFiCollectionsService wiFiCollections)
+        {
+            /// <summary>
+            /// The clients seen so far, keyed by their MAC address.
+            /// </summary>
+            public ConcurrentDictionary<ulong, IClientDetails> GetSeenDeviceDictionary() => wiFiCollections.ItsClientCollection;
         }
 
         public static TValue GetValueOrDefault<TKey, TValue>(this IReadOnlyDictionary<TKey, TValue> dictionary, TKey key)

@@ -232,7 +232,7 @@ namespace RalnoVan.Inssider.Windows.Services
                 .Select(f => new ArpEntity
                 {
                     IpAddress = f[0],
-                    MacAddress = f[1].Replace('-', ':').ToUpper(),
+                    MacAddress = new RalnoVan.WiFi.Models.MacAddress(f[1].Replace('-', ':').ToUpper()),
                     Type = f[2]
                 }).ToList();
         }
