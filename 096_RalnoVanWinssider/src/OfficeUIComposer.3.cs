@@ -1,5 +1,4 @@
 using System.Management;
-using RalnoVan.Inssider.Presenter;
 using RalnoVan.Inssider.Windows.Services;
 using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.NetworksPresenter.Windows;
@@ -7,14 +6,12 @@ using RalnoVan.NetworksPresenter.Office.Windows;
 using RalnoVan.ReportBuilder;
 using RalnoVan.WiFi;
 using RalnoVan.WiSpy;
-using RalnoVan.WiSpyPresenter.Windows;
 using Microsoft.Practices.Prism.Logging;
 using Microsoft.Win32;
 using System.ComponentModel.Composition;
 using System.Net.NetworkInformation;
 using System.Windows;
 using RalnoVan.Inssider;
-using RalnoVan.Inssider.Windows.Presentation;
 using RalnoVan.Technician;
 
 namespace RalnoVan.Winssider
@@ -22,14 +19,13 @@ namespace RalnoVan.Winssider
 	/// <summary>
 	/// Exported to MEF by its concrete type, so importers must ask for OfficeUIComposer itself.
 	/// </summary>
-	[Export]
-	public class OfficeUIComposer : UIComposer, IPartImportsSatisfiedNotification
+	public partial class OfficeUIComposer : UIComposer, IPartImportsSatisfiedNotification
 	{
 		/// <summary>
 		/// Maps only the three codes 98, 101 and 103 to fixed negative results; every other input,
 		/// including zero and negative codes, falls through to -1.
 		/// </summary>
-		internal static int MapCode(int code)
+		internal static int MapCode3(int code)
 		{
 			switch (code)
 			{
