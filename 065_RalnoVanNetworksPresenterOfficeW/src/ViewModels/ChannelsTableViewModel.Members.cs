@@ -1,15 +1,58 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel.Composition;
 using System.Text;
+using System.Windows.Data;
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.Inssider.Models;
+using RalnoVan.Inssider.Office.Events;
+using RalnoVan.Inssider.Office.Interfaces;
 
 namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels
 {
     public partial class ChannelsTableViewModel
     {
+        private SubscriptionToken itsChannelDataAvailableToken;
+
         /// <summary>
-        /// The committed half of the view model subscribes to nothing (its drill-down token is never
-        /// set), so there is nothing to release.
+        /// The table's rows follow each publication of channel data, as the Mac channel tables'
+        /// do (002/005 ChannelTableViewModel, on the same channel data provider); the view source
+        /// over them is what the channels views bind to.
         /// </summary>
+        [ImportingConstructor]
+        public ChannelsTableViewModel(IEventAggregator eventAggregator, IChannelDataProvider channelDataProvider)
+        {
+            itsEventAggregator = eventAggregator;
+            itsChannelDataProvider = channelDataProvider;
+            itsRefreshLock = new object();
+            m_Channels = new ObservableCollection<NetworkChannel>();
+            ItsChannelCollectionViewSource = new CollectionViewSource { Source = m_Channels };
+            itsChannelDataAvailableToken = itsEventAggregator.GetEvent<ChannelDataAvailableEvent>().Subscribe(OnChannelDataAvailable, ThreadOption.UIThread, true);
+        }
+
+        /// <summary>
+        /// The list is cleared and refilled in place under the refresh lock, so the view source
+        /// keeps its sorting.
+        /// </summary>
+        private void OnChannelDataAvailable(IList<NetworkChannel> channels)
+        {
+            lock (itsRefreshLock)
+            {
+                m_Channels.Clear();
+                foreach (NetworkChannel channel in channels)
+                {
+                    m_Channels.Add(channel);
+                }
+            }
+        }
+
         public void Dispose()
         {
+            if (itsChannelDataAvailableToken != null)
+            {
+                itsEventAggregator.GetEvent<ChannelDataAvailableEvent>().Unsubscribe(itsChannelDataAvailableToken);
+                itsChannelDataAvailableToken = null;
+            }
         }
 
         /// <summary>
