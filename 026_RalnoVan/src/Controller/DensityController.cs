@@ -4,6 +4,7 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using RalnoVan.DataProcessor;
 using RalnoVan.Diagnostics;
+using FrequencyAxisRedrawEventArgs = RalnoVan.Event.FrequencyAxisRedrawEventArgs;
 using RalnoVan.Model;
 using RalnoVan.Model.TimeWindow;
 using RalnoVan.Settings;

@@ -99,7 +99,10 @@ public class DatabaseStateEventArgs : EventArgs
         /// <summary> 
         /// Database is being loaded from disk.
         /// </summary>
-        Loading
+        Loading,
+        // The older status controller's names (026 DatabaseStateController): reading is loading, writing
+        // the backup's copy; cleaning, cancelling and updating are raised by no built store.
+        Cleaning = Loading + 1, Cancelling, Updating, Reading = Loading, Writing = BackingUp
         }
 
     /// <summary>
@@ -110,7 +113,8 @@ public class DatabaseStateEventArgs : EventArgs
         Started,
         Finished,
         Failed,
-        InProgress
+        InProgress,
+        Waiting = Started, Error = Failed, Complete = Finished // the older status controller's names
         }
 
     #endregion

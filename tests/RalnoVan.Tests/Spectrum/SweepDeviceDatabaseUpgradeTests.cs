@@ -228,5 +228,40 @@ namespace RalnoVan.Tests.Spectrum
 			Assert.Equal(new[] { 3 }, _store.ItsSessionIdToSessionInfoDict.Keys);
 			Assert.Equal(2, _store.ItsSessionIdToSessionInfoDict[3].ItsSweepCount);
 		}
+
+		/// <summary>
+		/// The older status controller (026 DatabaseStateController) over the store says "Loading data" when the
+		/// store opens a current (1.2) recording.
+		/// </summary>
+		[Fact]
+		public void TheStatusControllerReportsTheStoreLoadingARecording()
+		{
+			CreateVersion11Recording();
+			Assert.True(_store.LoadDatabase(_database));
+			string upgraded = _database + ".12.data";
+			File.Copy(_database, upgraded);
+			// The upgrade leaves db_version as it was; the copy is marked 1.2, the version the store opens as is.
+			using (var connection = new SQLiteConnection("Data Source=" + upgraded + ";Version=3;"))
+			using (var command = new SQLiteCommand("UPDATE db_version SET Version = '1.2'", connection))
+			{
+				connection.Open();
+				command.ExecuteNonQuery();
+			}
+			var texts = new List<string>();
+			try
+			{
+				using (var controller = new RalnoVan.Controller.DatabaseStateController(_store))
+				{
+					controller.DatabaseStateChangeEvent.ItsEvent += (sender, e) => texts.Add(e.ItsMessage);
+					Assert.True(_store.LoadDatabase(upgraded));
+				}
+			}
+			finally
+			{
+				File.Delete(upgraded);
+			}
+
+			Assert.Equal(new[] { "Loading data" }, texts);
+		}
 	}
 }
