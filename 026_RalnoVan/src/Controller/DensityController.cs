@@ -117,7 +117,7 @@ namespace RalnoVan.Controller {
 			ItsReportData.ItsTimestamp = DateTime.Now.ToLongTimeString();
 
 			return ApplicationProperties.IsTrial
-				? ItsDensityView.DrawCustomGraph(scheme, width, height, Resources.ItsReportWatermarkTexts)
+				? ItsDensityView.DrawCustomGraph(scheme, width, height, Settings.Resources.ItsReportWatermarkTexts)
 				: ItsDensityView.DrawCustomGraph(scheme, width, height, null);
 		}
 
@@ -279,7 +279,7 @@ namespace RalnoVan.Controller {
 			if (ItsDataStore.ItsSessionInfo.ItsDeviceName.Equals(RalnoVan.CaptureDataThread.CAPTURE_DEVICE_TYPE_WISPY_2GHZ))
 				return;
 
-			var freqMarkerDescriptor = new FrequencyGraphView.FrequencyDescriptor {
+			var freqMarkerDescriptor = new FrequencyDescriptor {
 				ItsNumberOfFrequencyPoints = ItsDataStore.ItsSessionInfo.ItsReadingsPerSweep,
 				ItsMinFrequencyMhz = ItsDataStore.ItsSessionInfo.ItsMinFrequencyMhz,
 				ItsMaxFrequencyMhz = ItsDataStore.ItsSessionInfo.ItsMaxFrequencyMhz
@@ -317,7 +317,7 @@ namespace RalnoVan.Controller {
 			var reportData = new ReportData {
 				ItsName = ItsDensityView.Name,
 				ItsReportType = ReportType.DENSITY,
-				ItsDefaultDescription = Resources.DensityViewDefaultDescription,
+				ItsDefaultDescription = Settings.Resources.DensityViewDefaultDescription,
 				ItsTimestamp = DateTime.Now.ToLongTimeString()
 			};
 
@@ -334,7 +334,7 @@ namespace RalnoVan.Controller {
 
 		private void DensityView_HandleResize(object sender, EventArgs e) {
 			UpdateFrequencyAxisEvent.Raise(this, new FrequencyAxisRedrawEventArgs {
-				Style = Settings.Settings.XAxisStyle
+				Style = (RalnoVan.Enum.XAxisStyles) Settings.Settings.XAxisStyle
 			});
 
 			// Before the first data arrives there is no map, so only the axis is redrawn.

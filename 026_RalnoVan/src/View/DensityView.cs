@@ -40,7 +40,7 @@ namespace RalnoVan.View
 		/// </summary>
 		public AmplitudeDefinition ItsAmplitudeDefinition
 		{
-			private get { return _amplitudeDefinition; }
+			get { return _amplitudeDefinition; }
 			set
 			{
 				_amplitudeDefinition = value;
