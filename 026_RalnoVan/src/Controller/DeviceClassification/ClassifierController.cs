@@ -9,7 +9,6 @@ using log4net.Config;
 using System.Collections.Specialized;
 using System.Windows.Forms;
 using RalnoVan.Model;
-using RalnoVan.Model.DeviceClassification;
 using RalnoVan.View;
 using RalnoVan.View.DeviceClassification;
 using RalnoVan.WiSpy;
