@@ -100,9 +100,9 @@ public class DatabaseStateEventArgs : EventArgs
         /// Database is being loaded from disk.
         /// </summary>
         Loading,
-        // The older status controller's names (026 DatabaseStateController): reading is loading, writing
-        // the backup's copy; cleaning, cancelling and updating are raised by no built store.
-        Cleaning = Loading + 1, Cancelling, Updating, Reading = Loading, Writing = BackingUp
+        // The older status controller's names (026 DatabaseStateController): reading is loading; writing,
+        // cleaning, cancelling and updating are raised by no built store.
+        Writing = Loading + 1, Cleaning, Cancelling, Updating, Reading = Loading
         }
 
     /// <summary>
