@@ -7,7 +7,7 @@ namespace RalnoVan.Controller {
 	/// For each frequency step, slides a 13-bucket window up the amplitude axis and records the
 	/// lowest position of the densest window.
 	/// </summary>
-	public class DensityOutlineCreator {
+	public partial class DensityOutlineCreator {
 		private const int MAX_NOISE_FLOOR = 4096;
 
 		public DensityOutlineCreator() {
@@ -32,6 +32,7 @@ namespace RalnoVan.Controller {
 			ItsMaxDensity = 0;
 			ItsNoiseFloorGap = Settings.Settings.OutlineNoiseFloorGap;
 			ItsStepData.Clear();
+			MyDensities.Clear();
 
 			for (var step = 0; step < densityModel.GetLength(0); ++step) {
 				float currentRssiDensityWindow = 0;
@@ -80,6 +81,7 @@ namespace RalnoVan.Controller {
 
 				try {
 					ItsStepData.Add(maxWindowNoiseFloor);
+					MyDensities.Add(maxWindow);
 				} catch (System.IndexOutOfRangeException e) {
 					ItsLogger.Warn(e.ToString());
 					return;

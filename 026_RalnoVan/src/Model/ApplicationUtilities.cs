@@ -10,5 +10,16 @@ namespace RalnoVan.Model
         {
             get { return RalnoVan.Resources.Properties.Settings.Default.ApplicationName; }
         }
+
+        /// <summary>
+        /// A time span as the playback controls label it: whole seconds under a minute, whole
+        /// minutes from there on ("11 minutes").
+        /// </summary>
+        public static string FormattedTimeSpanString(System.TimeSpan span)
+        {
+            if (span < System.TimeSpan.FromMinutes(1))
+                return (int)span.TotalSeconds + " seconds";
+            return (int)span.TotalMinutes + " minutes";
+        }
     }
 }

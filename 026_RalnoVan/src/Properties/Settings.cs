@@ -2,7 +2,8 @@
 // suite's other settings file (004 Settings.Designer.cs) gives the same names; SweepsInClassifySweepCollection
 // and CheckedWifi have no default there (100 sweeps; no checked networks), nor the Wi-Fi table's saved sort
 // (_wifiTableSortProperty/_wifiTableSortDirection: none, ascending); the overview's
-// DensityDisplayUtilization and DisplayNetworksData take 004's DensityDisplayDensity and DensityDisplayNetworks defaults.
+// DensityDisplayUtilization and DisplayNetworksData take 004's DensityDisplayDensity and DensityDisplayNetworks defaults;
+// the oldest views' DensityClassicColorStyle has none there (false: their aggressive colours, 004's DensityColorStyle 0).
 namespace RalnoVan.Properties
 {
 	internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase
@@ -253,6 +254,18 @@ namespace RalnoVan.Properties
 			set
 			{
 				this["DensityDisplayMax"] = value;
+			}
+		}
+		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("False")]
+		public bool DensityClassicColorStyle
+		{
+			get
+			{
+				return (bool)this["DensityClassicColorStyle"];
+			}
+			set
+			{
+				this["DensityClassicColorStyle"] = value;
 			}
 		}
 		[global::System.Configuration.UserScopedSettingAttribute(), global::System.Configuration.DefaultSettingValueAttribute("True")]

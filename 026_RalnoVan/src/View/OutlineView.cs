@@ -13,6 +13,7 @@ using Monitor=System.Threading.Monitor;
 
 
 namespace RalnoVan.View {
+  using Settings = RalnoVan.Properties.Settings;
   /// <summary>
   /// Spectrum view that draws the averaged amplitude outline coloured by density and overlays
   /// labelled signature curves for classified transmitters.
@@ -285,7 +286,8 @@ namespace RalnoVan.View {
 
     #region View methods
 
-    protected override void DrawData(Graphics g, Rectangle graphRect, ColorScheme scheme) {
+    protected override void DrawData(ViewContext context) {
+      Graphics g = context.MyGraphics; Rectangle graphRect = context.MyGraphRectangle; ColorScheme scheme = context.MyColorScheme;
       DrawOutlineData(g, graphRect, scheme);
       // Transmitters are drawn after the outline so their labels sit on top of it.
       DrawTransmitters(g, graphRect, scheme);

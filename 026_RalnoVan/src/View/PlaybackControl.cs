@@ -8,10 +8,12 @@ using RalnoVan.Controller;
 using RalnoVan.Model;
 using RalnoVan.WiSpy;
 using Timer = System.Timers.Timer;
+using RalnoVan.Model.TimeWindow;
 
 
 namespace RalnoVan.View
 {
+    using Settings = RalnoVan.Properties.Settings;
 	public class PlaybackControl : UserControl
 	{
 		public delegate void PlayStateChangedHandler(object sender, PlayerState e);

@@ -6,9 +6,11 @@ using RalnoVan.Controller;
 using RalnoVan.Model;
 using RalnoVan.Properties;
 using RalnoVan.Model.Wifi;
+using RalnoVan.Model.TimeWindow;
 
 namespace RalnoVan.View
 {
+    using Settings = RalnoVan.Properties.Settings;
     public sealed partial class PlaybackWaterfallUnit : PlaybackControl
     {
         private static ILog M_log;

@@ -5,6 +5,7 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using RalnoVan.Controller;
 using RalnoVan.WiSpy;
+using RalnoVan.Model.TimeWindow;
 
 namespace RalnoVan.View
 {

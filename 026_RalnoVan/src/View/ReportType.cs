@@ -14,6 +14,7 @@ namespace RalnoVan.View
         News, // Headline, text scroll
         Showcase, // Text / Picture Combination
         Text, // Only text
-        TREND = Chart // the signature manager's older name: a chart over time
+        TREND = Chart, // the signature manager's older name: a chart over time
+        PDF = Chart // the oldest spectrum views' name: the graph's image, as their GetReportImage draws it
     }
 }

@@ -8,10 +8,10 @@ using System.Drawing.Drawing2D;
 using System.Text;
 using RalnoVan.Controller;
 using RalnoVan.Diagnostics;
-using RalnoVan.Model.Localization;
 using RalnoVan.WiSpy;
 using log4net;
 using log4net.Config;
+using RalnoVan.Model.TimeWindow;
 namespace RalnoVan.View
 {
     // This is the class for all base-level SA window functionality.
@@ -19,7 +19,7 @@ namespace RalnoVan.View
     /// The base class for the SpectrumAnalyzerView.  It overrides the OnPaint
     /// event so that the control does just what you want it to.
     /// </summary>
-	public class SpectrumAnalyzerView : UserControl, IReportable
+	public partial class SpectrumAnalyzerView : UserControl, IReportable
     {
         protected const int MySpacing = 4;
         private const int TickLength = 3;
@@ -459,7 +459,7 @@ namespace RalnoVan.View
 
             //Commiting the new config
             string boolCode = startFreqMHz.ToString("f0") + "-" + stopFreqMHz.ToString("f0") + " 2,JY";
-            ISweepSettings newSettings = SweepSettingsFactory.CreateSettingsFromPresetConfig(
+            RalnoVan.Model.ISweepSettings newSettings = RalnoVan.Model.SweepSettingsFactory.CreateSettingsFromPresetConfig(
                 WiSpyDeviceManager.Instance.MyActiveDevice,
                 boolCode,
                 startFreqMHz,

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+
+namespace RalnoVan.Controller {
+	/// <summary>
+	/// The outline under the oldest outline view's names: MyAmplitudes is the outline's RSSI at each
+	/// step (ItsStepData), MyDensities the density of the densest window there, which the view draws
+	/// the outline's colours from (and zeroes where it clips a point to the noise floor gap).
+	/// </summary>
+	public partial class DensityOutlineCreator {
+		private readonly List<float> _densities = new List<float>();
+
+		public List<int> MyAmplitudes {
+			get { return ItsStepData; }
+		}
+
+		public List<float> MyDensities {
+			get { return _densities; }
+		}
+	}
+}
