@@ -11,7 +11,7 @@ namespace RalnoVan.Controller
         /// This object encapsulates the data collected for a density bitmap
         /// over a period time.
         /// </summary>
-        public class DensityPopup
+        public partial class DensityPopup
         {
                 /// <summary>
                 /// A 1x1 bitmap lets the Bitmap getter return a usable image before CreateBitmap

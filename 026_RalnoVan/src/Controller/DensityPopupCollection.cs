@@ -9,7 +9,7 @@ namespace RalnoVan.Controller
         /// <summary>
         /// List
         /// </summary>
-        public class DensityPopupCollection : List<DensityPopup>
+        public partial class DensityPopupCollection : List<DensityPopup>
         {
                 /// <summary>
                 /// The number of readings to be summarized in a single densitypopup.

@@ -30,7 +30,7 @@ namespace RalnoVan.Controller
     /// Keeps the waterfall view in step with the active sweep session and supplies an image block
     /// for reports.
     /// </summary>
-    public class WaterfallController : AbstractWaterfallController, IReportable
+    public partial class WaterfallController : AbstractWaterfallController, IReportable
     {
         protected ApplicationProperties ItsApplicationProperties { get; set; }
         public bool ItsShowInAddToReportFlag { get; private set; }

@@ -44,5 +44,11 @@ namespace RalnoVan.Properties
 		internal static System.Drawing.Image edit_font => RalnoVan.Settings.Resources.EditFont;
 
 		internal static System.Drawing.Image edit_font_color => RalnoVan.Settings.Resources.EditFontColor;
+
+		internal static System.Drawing.Image longGripOn => RalnoVan.Settings.Resources.LongGripOn;
+
+		internal static System.Drawing.Image plus_16_on => RalnoVan.Settings.Resources.Plus16On;
+
+		internal static System.Drawing.Image minus_16_on => RalnoVan.Settings.Resources.Minus16On;
 	}
 }

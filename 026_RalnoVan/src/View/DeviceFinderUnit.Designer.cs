@@ -4,7 +4,7 @@ namespace RalnoVan.View
 
     using RalnoVan.Controller;
     using RalnoVan.Diagnostics;
-    using RalnoVan.Model.RalnoVanInternet;
+    using RalnoVan.Model.TimeWindow;
     using RalnoVan.Model.Wifi;
     using RalnoVan.WiSpy;
     using System;

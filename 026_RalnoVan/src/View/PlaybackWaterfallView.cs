@@ -12,7 +12,7 @@ namespace RalnoVan.View
     /// <summary>
     ///   A WaterfallView for picking playback datawindows
     /// </summary>
-    public sealed class PlaybackWaterfallView : WaterfallView
+    public sealed partial class PlaybackWaterfallView : SpectrumAnalyzerView
     {
         /// <summary>
         /// Used both as the popup inset from each graph side and as the length of the pointer
@@ -160,6 +160,7 @@ namespace RalnoVan.View
         protected override void Draw(ViewContext context)
         {
             base.Draw(context);
+            DrawConfigOverlays(context);
             // Popups are not drawn during a drag, so they don't cover the edges being moved.
             if (IsMouseInPopup(PointToClient(MousePosition)) && !_isDataWindowTimeSpanChange && !_isMovingDataWindow)
                 DrawPopup(context);
