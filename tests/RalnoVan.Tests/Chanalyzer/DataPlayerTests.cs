@@ -283,6 +283,42 @@ namespace RalnoVan.Tests.Chanalyzer
 			Assert.IsType<RalnoVan.Controller.PlayFileCommand>(s_player.ItsCurrentCommand);
 		}
 
+		/// <summary>
+		/// The oldest playback control (026 View.PlaybackControl) drives the player the kernel gives
+		/// (DataPlayer.Instance): its play, fast and pause buttons set the player's commands, and its longer-span button
+		/// steps the window the kernel gives from 4 s up the ladder to 30 s, over the session's sweeps.
+		/// </summary>
+		[Fact]
+		public void ThePlaybackControlsButtonsDriveThePlayerAndStepTheWindowsSpan()
+		{
+			s_player.UpdateDataWindowTimesImmediate(T0.AddSeconds(10), TimeSpan.FromSeconds(4));
+			Assert.True(WaitFor(() => s_player.ItsCurrentCommand is RalnoVan.Controller.PauseCommand && s_window.ItsTimeSpan == TimeSpan.FromSeconds(4)));
+
+			using (var control = new RalnoVan.View.PlaybackControl { ClickTimerInterval = 100 })
+			{
+				Click(control, "playButton");
+				Assert.IsType<RalnoVan.Controller.PlayFileCommand>(s_player.ItsCurrentCommand);
+				Click(control, "fastButton");
+				Assert.IsType<RalnoVan.Controller.FastForwardCommand>(s_player.ItsCurrentCommand);
+				Click(control, "pauseButton");
+				Assert.IsType<RalnoVan.Controller.PauseCommand>(s_player.ItsCurrentCommand);
+
+				Thread.Sleep(300);
+				Click(control, "IncreaseTimeButton");
+				Assert.True(WaitFor(() => s_window.ItsTimeSpan == TimeSpan.FromSeconds(30)));
+				Assert.Equal("30 seconds", control.Controls.Find("TimeSpanLabel", true)[0].Text);
+				Assert.Equal(T0.AddSeconds(10), s_window.ItsHeadTime);
+				Assert.Equal(11, s_window.GetSweepCollectionClone().Count);
+			}
+		}
+
+		private static void Click(System.Windows.Forms.Control control, string buttonName)
+		{
+			var button = (System.Windows.Forms.Button)control.Controls.Find(buttonName, true)[0];
+			typeof(System.Windows.Forms.Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.Invoke(button, new object[] { EventArgs.Empty });
+		}
+
 		[Fact]
 		public void TheDensityProcessorCountsTheReadingsOfTheWindowTheCommandsMoved()
 		{
