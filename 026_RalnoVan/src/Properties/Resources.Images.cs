@@ -45,7 +45,7 @@ namespace RalnoVan.Properties
 
 		internal static System.Drawing.Image edit_font_color => RalnoVan.Settings.Resources.EditFontColor;
 
-		internal static System.Drawing.Image longGripOn => RalnoVan.Settings.Resources.LongGripOn;
+		internal static System.Drawing.Image longGripOn => RalnoVan.View.Resources.longGripOn;
 
 		internal static System.Drawing.Image plus_16_on => RalnoVan.Settings.Resources.Plus16On;
 

@@ -312,6 +312,59 @@ namespace RalnoVan.Tests.Chanalyzer
 			}
 		}
 
+		/// <summary>
+		/// The oldest playback waterfall (026 View.PlaybackWaterfallView) draws the kernel's window over the recorded
+		/// sweeps of the oldest sweep collection (time runs up the graph: T0 at the bottom, T0+19 s at the top), its
+		/// head and start edges in the play colour, and a double-click on the graph moves the kernel's player head to the
+		/// time under the mouse, keeping the window's span.
+		/// </summary>
+		[Fact]
+		public void ThePlaybackWaterfallDrawsTheWindowOverTheSweepsAndADoubleClickMovesThePlayersHead()
+		{
+			const int configId = 9371;
+			// The views' strings come from the resource service, which the program starts before any view.
+			RalnoVan.View.ResourceService.Initialize();
+			var sweeps = RalnoVan.WiSpy.IncomingSweepCollection.Instance;
+			var model = new RalnoVan.WiSpy.DeviceModel
+			{
+				MyHardwareVersion = RalnoVan.WiSpy.Enums.HardwareVersion.WiSpyDBx, MyStartingFrequencyKhz = 2400000,
+				MyFrequencyResolutionHz = 1000000, MyReadingsPerSweep = 3, MyAmplitudeResolutionDbm = 0.5f,
+				MyAmplitudeOffsetDbm = -134.5f, MyRssiMax = 255
+			};
+			model.InitializeLookupTables();
+			var recorded = new TimeCappedList<RalnoVan.Model.SweepData>();
+			for (int i = 0; i < 20; i++)
+				recorded.Add(new RalnoVan.Model.SweepData(new byte[] { 100, 150, 200 }, T0.AddSeconds(i)));
+			sweeps.SettingsToDeviceModelsDict[configId] = model;
+			sweeps.SettingsToSweepsDict[configId] = recorded;
+			Assert.True(sweeps.ActivateConfigId(configId));
+			try
+			{
+				s_player.UpdateDataWindowTimesImmediate(T0.AddSeconds(10), TimeSpan.FromSeconds(4));
+				Assert.True(WaitFor(() => s_window.ItsHeadTime == T0.AddSeconds(10) && s_player.ItsCurrentCommand is RalnoVan.Controller.PauseCommand));
+
+				using (var view = new RalnoVan.View.PlaybackWaterfallView { Size = new System.Drawing.Size(200, 395), Padding = new System.Windows.Forms.Padding(5, 5, 10, 10), MyDataCeiling = 168 })
+				using (var bitmap = new System.Drawing.Bitmap(200, 395))
+				{
+					view.DrawToBitmap(bitmap, new System.Drawing.Rectangle(0, 0, 200, 395));
+					// The graph is 380 px high from y 5 (the playback unit's padding): 20 px a second of the 19 s recorded.
+					var play = RalnoVan.View.ColorSchemes.Instance.ItsDisplayScheme.PlayColor.ToArgb();
+					Assert.Equal(play, bitmap.GetPixel(150, 385 - 200).ToArgb());
+					Assert.Equal(play, bitmap.GetPixel(150, 385 - 120).ToArgb());
+
+					typeof(System.Windows.Forms.Control).GetMethod("OnMouseDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+						.Invoke(view, new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 2, 150, 385 - 280, 0) });
+				}
+
+				Assert.True(WaitFor(() => Math.Abs((s_window.ItsHeadTime - T0.AddSeconds(14)).TotalMilliseconds) < 100));
+				Assert.Equal(TimeSpan.FromSeconds(4), s_window.ItsTimeSpan);
+			}
+			finally
+			{
+				sweeps.FullClear();
+			}
+		}
+
 		private static void Click(System.Windows.Forms.Control control, string buttonName)
 		{
 			var button = (System.Windows.Forms.Button)control.Controls.Find(buttonName, true)[0];
