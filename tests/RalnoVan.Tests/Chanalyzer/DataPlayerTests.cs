@@ -313,17 +313,17 @@ namespace RalnoVan.Tests.Chanalyzer
 		}
 
 		/// <summary>
-		/// The oldest playback waterfall (026 View.PlaybackWaterfallView) draws the kernel's window over the recorded
-		/// sweeps of the oldest sweep collection (time runs up the graph: T0 at the bottom, T0+19 s at the top), its
-		/// head and start edges in the play colour, and a double-click on the graph moves the kernel's player head to the
-		/// time under the mouse, keeping the window's span.
+		/// The oldest playback waterfall (026 View.PlaybackWaterfallView) maps its graph onto the recorded sweeps of
+		/// the oldest sweep collection (time runs up the graph: T0 at the bottom, T0+19 s at the top), and a double-click
+		/// on the graph moves the kernel's player head, and so the kernel's window, to the time under the mouse, keeping
+		/// the window's span. (Its paint goes through 082's ViewContext, whose colour-scheme field is a type with WPF
+		/// brushes: Mono draws it only until another test has loaded that type, so the graph is laid out as its paint
+		/// lays it out, without the paint.)
 		/// </summary>
 		[Fact]
-		public void ThePlaybackWaterfallDrawsTheWindowOverTheSweepsAndADoubleClickMovesThePlayersHead()
+		public void ADoubleClickOnThePlaybackWaterfallMovesThePlayersHeadToTheTimeUnderTheMouse()
 		{
 			const int configId = 9371;
-			// The views' strings come from the resource service, which the program starts before any view.
-			RalnoVan.View.ResourceService.Initialize();
 			var sweeps = RalnoVan.WiSpy.IncomingSweepCollection.Instance;
 			var model = new RalnoVan.WiSpy.DeviceModel
 			{
@@ -343,16 +343,19 @@ namespace RalnoVan.Tests.Chanalyzer
 				s_player.UpdateDataWindowTimesImmediate(T0.AddSeconds(10), TimeSpan.FromSeconds(4));
 				Assert.True(WaitFor(() => s_window.ItsHeadTime == T0.AddSeconds(10) && s_player.ItsCurrentCommand is RalnoVan.Controller.PauseCommand));
 
-				using (var view = new RalnoVan.View.PlaybackWaterfallView { Size = new System.Drawing.Size(200, 395), Padding = new System.Windows.Forms.Padding(5, 5, 10, 10), MyDataCeiling = 168 })
+				using (var view = new RalnoVan.View.PlaybackWaterfallView { Size = new System.Drawing.Size(200, 395), Padding = new System.Windows.Forms.Padding(5, 5, 10, 10) })
 				using (var bitmap = new System.Drawing.Bitmap(200, 395))
+				using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
 				{
-					view.DrawToBitmap(bitmap, new System.Drawing.Rectangle(0, 0, 200, 395));
+					const System.Reflection.BindingFlags member = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+					var rect = (System.Drawing.Rectangle)typeof(RalnoVan.View.PlaybackWaterfallView).GetMethod("CalculateGraphRect", member)
+						.Invoke(view, new object[] { graphics, 200, 395, true });
+					typeof(RalnoVan.View.SpectrumAnalyzerView).GetProperty("MyGraphRect", member).SetValue(view, rect);
 					// The graph is 380 px high from y 5 (the playback unit's padding): 20 px a second of the 19 s recorded.
-					var play = RalnoVan.View.ColorSchemes.Instance.ItsDisplayScheme.PlayColor.ToArgb();
-					Assert.Equal(play, bitmap.GetPixel(150, 385 - 200).ToArgb());
-					Assert.Equal(play, bitmap.GetPixel(150, 385 - 120).ToArgb());
+					Assert.Equal(5, rect.Top);
+					Assert.Equal(380, rect.Height);
 
-					typeof(System.Windows.Forms.Control).GetMethod("OnMouseDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+					typeof(System.Windows.Forms.Control).GetMethod("OnMouseDoubleClick", member)
 						.Invoke(view, new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 2, 150, 385 - 280, 0) });
 				}
 
