@@ -5,13 +5,14 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using RalnoVan.Controller;
 using RalnoVan.WiSpy;
+using RalnoVan.Model.TimeWindow;
 
 namespace RalnoVan.View
 {
     /// <summary>
     ///   A WaterfallView for picking playback datawindows
     /// </summary>
-    public sealed class PlaybackWaterfallView : WaterfallView
+    public sealed partial class PlaybackWaterfallView : SpectrumAnalyzerView
     {
         /// <summary>
         /// Used both as the popup inset from each graph side and as the length of the pointer
@@ -159,6 +160,7 @@ namespace RalnoVan.View
         protected override void Draw(ViewContext context)
         {
             base.Draw(context);
+            DrawConfigOverlays(context);
             // Popups are not drawn during a drag, so they don't cover the edges being moved.
             if (IsMouseInPopup(PointToClient(MousePosition)) && !_isDataWindowTimeSpanChange && !_isMovingDataWindow)
                 DrawPopup(context);

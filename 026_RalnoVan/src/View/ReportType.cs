@@ -15,6 +15,7 @@ namespace RalnoVan.View
         Showcase, // Text / Picture Combination
         Text, // Only text
         TREND = Chart, // the signature manager's older name: a chart over time
-        DENSITY = Chart, AMPLITUDE = Chart // the older density and Wi-Fi graph controllers' names: their views' charts
+        DENSITY = Chart, AMPLITUDE = Chart, // the older density and Wi-Fi graph controllers' names: their views' charts
+        PDF = Chart // the oldest spectrum views' name: the graph's image, as their GetReportImage draws it
     }
 }

@@ -283,6 +283,98 @@ namespace RalnoVan.Tests.Chanalyzer
 			Assert.IsType<RalnoVan.Controller.PlayFileCommand>(s_player.ItsCurrentCommand);
 		}
 
+		/// <summary>
+		/// The oldest playback control (026 View.PlaybackControl) drives the player the kernel gives
+		/// (DataPlayer.Instance): its play, fast and pause buttons set the player's commands, and its longer-span button
+		/// steps the window the kernel gives from 4 s up the ladder to 30 s, over the session's sweeps.
+		/// </summary>
+		[Fact]
+		public void ThePlaybackControlsButtonsDriveThePlayerAndStepTheWindowsSpan()
+		{
+			s_player.UpdateDataWindowTimesImmediate(T0.AddSeconds(10), TimeSpan.FromSeconds(4));
+			Assert.True(WaitFor(() => s_player.ItsCurrentCommand is RalnoVan.Controller.PauseCommand && s_window.ItsTimeSpan == TimeSpan.FromSeconds(4)));
+
+			using (var control = new RalnoVan.View.PlaybackControl { ClickTimerInterval = 100 })
+			{
+				Click(control, "playButton");
+				Assert.IsType<RalnoVan.Controller.PlayFileCommand>(s_player.ItsCurrentCommand);
+				Click(control, "fastButton");
+				Assert.IsType<RalnoVan.Controller.FastForwardCommand>(s_player.ItsCurrentCommand);
+				Click(control, "pauseButton");
+				Assert.IsType<RalnoVan.Controller.PauseCommand>(s_player.ItsCurrentCommand);
+
+				Thread.Sleep(300);
+				Click(control, "IncreaseTimeButton");
+				Assert.True(WaitFor(() => s_window.ItsTimeSpan == TimeSpan.FromSeconds(30)));
+				Assert.Equal("30 seconds", control.Controls.Find("TimeSpanLabel", true)[0].Text);
+				Assert.Equal(T0.AddSeconds(10), s_window.ItsHeadTime);
+				Assert.Equal(11, s_window.GetSweepCollectionClone().Count);
+			}
+		}
+
+		/// <summary>
+		/// The oldest playback waterfall (026 View.PlaybackWaterfallView) maps its graph onto the recorded sweeps of
+		/// the oldest sweep collection (time runs up the graph: T0 at the bottom, T0+19 s at the top), and a double-click
+		/// on the graph moves the kernel's player head, and so the kernel's window, to the time under the mouse, keeping
+		/// the window's span. (Its paint goes through 082's ViewContext, whose colour-scheme field is a type with WPF
+		/// brushes: Mono draws it only until another test has loaded that type, so the graph is laid out as its paint
+		/// lays it out, without the paint.)
+		/// </summary>
+		[Fact]
+		public void ADoubleClickOnThePlaybackWaterfallMovesThePlayersHeadToTheTimeUnderTheMouse()
+		{
+			const int configId = 9371;
+			var sweeps = RalnoVan.WiSpy.IncomingSweepCollection.Instance;
+			var model = new RalnoVan.WiSpy.DeviceModel
+			{
+				MyHardwareVersion = RalnoVan.WiSpy.Enums.HardwareVersion.WiSpyDBx, MyStartingFrequencyKhz = 2400000,
+				MyFrequencyResolutionHz = 1000000, MyReadingsPerSweep = 3, MyAmplitudeResolutionDbm = 0.5f,
+				MyAmplitudeOffsetDbm = -134.5f, MyRssiMax = 255
+			};
+			model.InitializeLookupTables();
+			var recorded = new TimeCappedList<RalnoVan.Model.SweepData>();
+			for (int i = 0; i < 20; i++)
+				recorded.Add(new RalnoVan.Model.SweepData(new byte[] { 100, 150, 200 }, T0.AddSeconds(i)));
+			sweeps.SettingsToDeviceModelsDict[configId] = model;
+			sweeps.SettingsToSweepsDict[configId] = recorded;
+			Assert.True(sweeps.ActivateConfigId(configId));
+			try
+			{
+				s_player.UpdateDataWindowTimesImmediate(T0.AddSeconds(10), TimeSpan.FromSeconds(4));
+				Assert.True(WaitFor(() => s_window.ItsHeadTime == T0.AddSeconds(10) && s_player.ItsCurrentCommand is RalnoVan.Controller.PauseCommand));
+
+				using (var view = new RalnoVan.View.PlaybackWaterfallView { Size = new System.Drawing.Size(200, 395), Padding = new System.Windows.Forms.Padding(5, 5, 10, 10) })
+				using (var bitmap = new System.Drawing.Bitmap(200, 395))
+				using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+				{
+					const System.Reflection.BindingFlags member = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+					var rect = (System.Drawing.Rectangle)typeof(RalnoVan.View.PlaybackWaterfallView).GetMethod("CalculateGraphRect", member)
+						.Invoke(view, new object[] { graphics, 200, 395, true });
+					typeof(RalnoVan.View.SpectrumAnalyzerView).GetProperty("MyGraphRect", member).SetValue(view, rect);
+					// The graph is 380 px high from y 5 (the playback unit's padding): 20 px a second of the 19 s recorded.
+					Assert.Equal(5, rect.Top);
+					Assert.Equal(380, rect.Height);
+
+					typeof(System.Windows.Forms.Control).GetMethod("OnMouseDoubleClick", member)
+						.Invoke(view, new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 2, 150, 385 - 280, 0) });
+				}
+
+				Assert.True(WaitFor(() => Math.Abs((s_window.ItsHeadTime - T0.AddSeconds(14)).TotalMilliseconds) < 100));
+				Assert.Equal(TimeSpan.FromSeconds(4), s_window.ItsTimeSpan);
+			}
+			finally
+			{
+				sweeps.FullClear();
+			}
+		}
+
+		private static void Click(System.Windows.Forms.Control control, string buttonName)
+		{
+			var button = (System.Windows.Forms.Button)control.Controls.Find(buttonName, true)[0];
+			typeof(System.Windows.Forms.Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.Invoke(button, new object[] { EventArgs.Empty });
+		}
+
 		[Fact]
 		public void TheDensityProcessorCountsTheReadingsOfTheWindowTheCommandsMoved()
 		{
