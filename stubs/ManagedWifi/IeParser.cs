@@ -21,6 +21,14 @@ namespace ManagedWifi
                 Rates = new List<double>();
             }
 
+            /// <summary>A copy of other's settings.</summary>
+            public TypeNSettings(TypeNSettings other)
+            {
+                Is40Mhz = other.Is40Mhz;
+                SecondaryChannelLower = other.SecondaryChannelLower;
+                Rates = new List<double>(other.Rates);
+            }
+
             public bool Is40Mhz { get; set; }
 
             public bool SecondaryChannelLower { get; set; }

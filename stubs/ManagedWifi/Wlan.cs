@@ -35,6 +35,12 @@ namespace ManagedWifi.Wlan
     {
         public WlanBssEntry BaseEntry;
         public byte[] IEs;
+
+        /// <summary>The 802.11n settings its information elements carry; null without HT elements.</summary>
+        public IeParser.TypeNSettings NSettings
+        {
+            get { return IeParser.Parse(IEs); }
+        }
     }
 
     /// <summary>One network (SSID) of the available-network list.</summary>

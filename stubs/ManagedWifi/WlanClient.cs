@@ -119,6 +119,7 @@ namespace ManagedWifi
         private WlanBssEntryN[] _bssEntries = new WlanBssEntryN[0];
         private WlanAvailableNetwork[] _availableNetworks = new WlanAvailableNetwork[0];
         private string _bssFile;
+        private System.Net.NetworkInformation.NetworkInterface _networkInterface;
 
         public WlanInterface(Guid interfaceGuid, string interfaceDescription)
         {
@@ -129,6 +130,37 @@ namespace ManagedWifi
         public Guid InterfaceGuid { get; private set; }
 
         public string InterfaceDescription { get; private set; }
+
+        /// <summary>
+        /// The system's network interface of this adapter: the one paired with it by
+        /// PairNetworkInterface, else the one whose id is the adapter's GUID (none on a system
+        /// whose interfaces are not named by GUID).
+        /// </summary>
+        public System.Net.NetworkInformation.NetworkInterface NetworkInterface
+        {
+            get
+            {
+                if (_networkInterface != null)
+                {
+                    return _networkInterface;
+                }
+                string id = InterfaceGuid.ToString("B");
+                foreach (System.Net.NetworkInformation.NetworkInterface candidate in System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces())
+                {
+                    if (string.Equals(candidate.Id, id, StringComparison.OrdinalIgnoreCase))
+                    {
+                        return candidate;
+                    }
+                }
+                return null;
+            }
+        }
+
+        /// <summary>Pairs the adapter with a system network interface, as a driver would.</summary>
+        public void PairNetworkInterface(System.Net.NetworkInformation.NetworkInterface networkInterface)
+        {
+            _networkInterface = networkInterface;
+        }
 
         /// <summary>A file of BSS lines (see LoadBssFile); it is read now and on every Scan.</summary>
         public string BssFile

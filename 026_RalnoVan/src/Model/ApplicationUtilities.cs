@@ -10,5 +10,11 @@ namespace RalnoVan.Model
         {
             get { return RalnoVan.Resources.Properties.Settings.Default.ApplicationName; }
         }
+
+        /// <summary>The settings' temporary folder, where FileManager keeps its default database.</summary>
+        public static string DefaultTempDirectory
+        {
+            get { return RalnoVan.Settings.Settings.DefaultTempDirectory; }
+        }
     }
 }

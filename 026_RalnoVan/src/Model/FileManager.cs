@@ -9,10 +9,7 @@ using System.Windows.Forms;
 using RalnoVan.Diagnostics;
 using log4net;
 using RalnoVan.WiSpy;
-using RalnoVan.ComponentModel;
-using RalnoVan.Model.Gps;
 using RalnoVan.Model.Wifi;
-using RalnoVan.Collections.Generic;
 using RalnoVan.Properties;
 
 namespace RalnoVan.Model
@@ -20,7 +17,7 @@ namespace RalnoVan.Model
     /// <summary>
     /// Module for storing and retrieving data.
     /// </summary>
-    public sealed class FileManager
+    public sealed partial class FileManager
     {
         private static ILog ourLogger;
         private string myLoadedDatabaseFile;  // path for loaded database
@@ -139,7 +136,7 @@ namespace RalnoVan.Model
                 string deviceModelString = (string)row["deviceModel"];
                 // Enum.Parse accepts an enum name or a numeric string. Anything else throws
                 // ArgumentException.
-                HardwareVersion deviceModel = (HardwareVersion)Enum.Parse(typeof(HardwareVersion), deviceModelString);
+                HardwareVersion deviceModel = (HardwareVersion)System.Enum.Parse(typeof(HardwareVersion), deviceModelString);
                 long sessionStartDate = (long)row["startDate"];
                 // startDate is seconds since 1970. The cast to int drops high bits above int
                 // range. Only the time of day is shown, in the current culture.
@@ -244,7 +241,7 @@ namespace RalnoVan.Model
                     // Parsed before the support check. An unknown name throws ArgumentException
                     // rather than InvalidDataException, so TestDatabase reports the file as not a
                     // database.
-                    HardwareVersion deviceModel = (HardwareVersion)Enum.Parse(typeof(HardwareVersion), deviceModelObject.ToString());
+                    HardwareVersion deviceModel = (HardwareVersion)System.Enum.Parse(typeof(HardwareVersion), deviceModelObject.ToString());
                     currentDbTestArgs.HardwareVersion = deviceModel;
                     // Keep this list in step with the cases in DataRowsToSettingsDictionary.
                     if(!(deviceModel == HardwareVersion.Generation1 || deviceModel == HardwareVersion.Generation2
@@ -272,7 +269,7 @@ namespace RalnoVan.Model
                 // Parsed with the invariant culture, so "." is always the decimal mark. The
                 // comparison is numeric, e.g. "2.10" becomes 2.1 and is lower than 2.9.
                 dbVersion = Convert.ToDouble(blah.ToString() ,System.Globalization.CultureInfo.InvariantCulture);
-                version = Settings.Default.MinDBVersionSupported;
+                version = Properties.Settings.Default.MinDBVersionSupported;
                 if (dbVersion < version)
                 {
                     currentDbTestArgs.IsDBVersionSupported = false;
@@ -346,7 +343,7 @@ namespace RalnoVan.Model
 
             StringBuilder sb_db_version = new StringBuilder(@"");
             sb_db_version.Append(@"INSERT INTO db_version (_id, version) VALUES (1, '");
-            sb_db_version.Append(Convert.ToString((object)Settings.Default.DBVersion, CultureInfo.CurrentCulture).Replace("'", "''"));
+            sb_db_version.Append(Convert.ToString((object)Properties.Settings.Default.DBVersion, CultureInfo.CurrentCulture).Replace("'", "''"));
             sb_db_version.Append(@"')");
 
             StringBuilder newCreateValues = new StringBuilder();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using RalnoVan.Model.WiFi;
+using RalnoVan.Model.Network;
 using System.Text;
 using System.Data;
 using ManagedWifi;
@@ -44,9 +45,9 @@ namespace RalnoVan.Model
 		public Dictionary<int, List<NetworkData>> SettingsToNetworkDataDict = new Dictionary<int, List<NetworkData>>();
 
 		private DatabaseConnection _myDatabaseConnection;
-		private WlanClient.WlanInterface _myInterface;
+		private WlanInterface _myInterface;
 		public DatabaseConnection MyDatabaseConnection { get { return _myDatabaseConnection; } set { _myDatabaseConnection = value; } }
-		public WlanClient.WlanInterface MyInterface { get { return _myInterface; } set { _myInterface = value; } }
+		public WlanInterface MyInterface { get { return _myInterface; } set { _myInterface = value; } }
 
 		/// <summary>
 		/// True once any sighting is loaded; an empty configuration therefore reads as

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using RalnoVan.Model.Wifi;
 using System.Diagnostics;
-using RalnoVan.ComponentModel;
+using RalnoVan.Wifi;
 
 namespace RalnoVan.Model
 {

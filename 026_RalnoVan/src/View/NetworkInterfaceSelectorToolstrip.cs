@@ -139,7 +139,7 @@ namespace RalnoVan.View
                 return;
             }
 
-            ManagedWifi.WlanClient.WlanInterface[] interfaces = RalnoVan.Model.WiFi.NetworkManager.Instance.FetchInterfaces();
+            ManagedWifi.WlanInterface[] interfaces = RalnoVan.Model.WiFi.NetworkManager.Instance.FetchInterfaces();
 
             if (0 < interfaces.Length)
             {
@@ -149,7 +149,7 @@ namespace RalnoVan.View
                 {
                     NetworkInterfaceDropDown.DropDownItems.Clear();
 
-                    foreach (WlanClient.WlanInterface wlanInterface in interfaces)
+                    foreach (WlanInterface wlanInterface in interfaces)
                     {
                         NetworkInterfaceDropDown.DropDownItems.Add(wlanInterface.InterfaceDescription);
                     }

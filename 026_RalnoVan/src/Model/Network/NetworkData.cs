@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization.Formatters.Binary;
+using RalnoVan.WiFi.Models;
 
 namespace RalnoVan.Model.Network
 {

@@ -54,7 +54,7 @@ namespace RalnoVan.Model.Network
 
                         NetworkData networkData = new NetworkData(bssNetwork.BaseEntry.dot11Bssid);
                         NetworkUtilities.ConvertToMbs(bssNetwork.BaseEntry.wlanRateSet.Rates, networkData.Rates, networkData.IsTypeN);
-                        networkData.IsTypeN = bssNetwork.BaseEntry.dot11BssPhyType == Dot11PhyType.HT;
+                        networkData.IsTypeN = bssNetwork.BaseEntry.dot11BssPhyType == Dot11PhyType.Ht;
                         if (bssNetwork.NSettings != null)
                         {
 

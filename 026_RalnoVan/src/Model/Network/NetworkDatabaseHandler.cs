@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using log4net;
 using RalnoVan.Diagnostics;
@@ -248,7 +249,7 @@ namespace RalnoVan.Model.Network
         private void mNetworkScanner_NewNetworkDataEvent(object sender, IncomingDataEventArgs<INetworkData> e)
         {
             //Update thread-safe network array
-            IncomingNetworkDataCollection.Instance.AddRange(e.Data);
+            IncomingNetworkDataCollection.Instance.AddRange(e.Data.Cast<NetworkData>());
             
             try
             {

@@ -19,7 +19,7 @@ namespace RalnoVan.Model.Network {
         private static ILog log;
 
         private readonly AutoResetEvent networkDataAutoResetEvent = new AutoResetEvent(true);
-        private WlanClient.WlanInterface wlanInterface;
+        private WlanInterface wlanInterface;
         private readonly object myLock = new object();
         private EventHandler<IncomingDataEventArgs<INetworkData>> newNetworkDataEvent;
         private INetworkDataFactory networkDataFactory;
@@ -141,7 +141,7 @@ namespace RalnoVan.Model.Network {
             set { this.waitHandles = value; }
         }
 
-        public WlanClient.WlanInterface MyWlanInterface
+        public WlanInterface MyWlanInterface
         {
             get { return wlanInterface; }
             set

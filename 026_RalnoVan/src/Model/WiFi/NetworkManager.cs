@@ -533,7 +533,7 @@ namespace RalnoVan.Model.WiFi
             }
         }
 
-        public WlanClient.WlanInterface[] FetchInterfaces()
+        public WlanInterface[] FetchInterfaces()
         {
             if (MyWlanClient != null)
             {
@@ -542,12 +542,12 @@ namespace RalnoVan.Model.WiFi
 
             // An empty array is returned so callers can enumerate without a null check when no
             // WLAN client could be created.
-            return new WlanClient.WlanInterface[0];
+            return new WlanInterface[0];
         }
 
         public bool SetSelectedInterface(string text)
         {
-            WlanClient.WlanInterface wlanInterface = MyWlanClient.Interfaces.
+            WlanInterface wlanInterface = MyWlanClient.Interfaces.
                 FirstOrDefault(t => t.InterfaceDescription.Equals(text));
 
             if (wlanInterface != null)
