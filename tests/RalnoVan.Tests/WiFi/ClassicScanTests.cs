@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using ManagedWifi.Wlan;
@@ -120,7 +121,61 @@ namespace RalnoVan.Tests.WiFi
 				ManagedWifi.WlanClient.Detach(adapter);
 			}
 		}
-	
+
+		/// <summary>
+		/// The spectrum program's oldest Wi-Fi chain, joined as its network database handler joins
+		/// it: the factory manager's factory reads the adapter the scanner is given, and the scanner
+		/// publishes each read. (The handler, which hands the reads to the incoming network
+		/// collection, asks the oldest device manager for the active device on each read, and that
+		/// manager's HID monitor needs Windows' hid.dll.) The adapter is paired with one of this
+		/// system's interfaces, as its driver would be.
+		/// </summary>
+		[Fact]
+		public void TheOldestScannerPublishesTheSelectedAdaptersNetworks()
+		{
+			var adapter = new ManagedWifi.WlanInterface(Guid.NewGuid(), "oldest chain adapter");
+			adapter.SetBssList(new[]
+			{
+				WiFiScanFixture.Bss("00:11:22:33:44:50", "Office", -48, 90, 2437000, Dot11PhyType.Erp, 0x8002, 12, 108),
+				WiFiScanFixture.Bss("a0:b1:c2:d3:e4:f1", "Unpaired", -60, 40, 5180000, Dot11PhyType.Ofdm, 0x808C)
+			}, new[]
+			{
+				WiFiScanFixture.Network("Office", Dot11AuthAlgorithm.RSNA_PSK, Dot11CipherAlgorithm.CCMP)
+			});
+			adapter.PairNetworkInterface(System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces().First());
+			var factory = RalnoVan.Model.Network.NetworkFactoryManager.NetworkFactory;
+			var scanner = new RalnoVan.Model.Network.NetworkScanner(factory);
+			List<RalnoVan.Model.Network.INetworkData> read = null;
+			var arrived = new ManualResetEventSlim();
+			EventHandler<RalnoVan.Model.IncomingDataEventArgs<RalnoVan.Model.Network.INetworkData>> onData =
+				(sender, e) => { if (e.Data.Any() && read == null) { read = e.Data.ToList(); arrived.Set(); } };
+			scanner.NewNetworkDataEvent += onData;
+			try
+			{
+				scanner.MyWlanInterface = adapter;
+				scanner.Timeout = 20;
+				scanner.Start();
+				Assert.True(arrived.Wait(Timeout));
+				scanner.Stop();
+				Assert.False(scanner.IsScanning);
+			}
+			finally
+			{
+				scanner.NewNetworkDataEvent -= onData;
+				scanner.Dispose();
+				factory.MyWlanInterface = null;
+			}
+
+			// A BSS without a network of its SSID in the adapter's list is left out.
+			var office = read.Single();
+			Assert.Equal("Office", office.Ssid);
+			Assert.Equal("00:11:22:33:44:50", office.MyMacAddress.ItsStringValue);
+			Assert.Equal(6u, office.Channel);
+			Assert.Equal(-48, office.Rssi);
+			Assert.Equal("WPA2:CCMP", office.Privacy);
+			Assert.Equal(new double[] { 1, 6, 54 }, office.Rates);
+		}
+
 		private sealed class AdapterMonitor : AbstractWifiDeviceMonitor
 		{
 			private readonly WifiInterfaceTarget _target;
