@@ -19,6 +19,19 @@ namespace ManagedWifi
     {
         public event EventHandler<InterfaceNotificationEventsArgs> ItsEvent;
 
+        /// <summary>Older callers attach with client.InterfaceArrivedEvent += handler.</summary>
+        public static InterfaceNotificationEvent operator +(InterfaceNotificationEvent notification, EventHandler<InterfaceNotificationEventsArgs> handler)
+        {
+            notification.ItsEvent += handler;
+            return notification;
+        }
+
+        public static InterfaceNotificationEvent operator -(InterfaceNotificationEvent notification, EventHandler<InterfaceNotificationEventsArgs> handler)
+        {
+            notification.ItsEvent -= handler;
+            return notification;
+        }
+
         internal void Raise(object sender)
         {
             EventHandler<InterfaceNotificationEventsArgs> handler = ItsEvent;
@@ -72,14 +85,17 @@ namespace ManagedWifi
             }
         }
 
+        /// <summary>The notification; += and -= hand the same one back, so setting it changes nothing.</summary>
         public InterfaceNotificationEvent InterfaceArrivedEvent
         {
             get { return Arrived; }
+            set { }
         }
 
         public InterfaceNotificationEvent InterfaceRemovedEvent
         {
             get { return Removed; }
+            set { }
         }
 
         /// <summary>Plugs an adapter in and tells every client.</summary>

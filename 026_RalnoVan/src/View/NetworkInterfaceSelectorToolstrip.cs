@@ -197,7 +197,7 @@ namespace RalnoVan.View
             UpdateInterfaceList();
 
             // Auto-start needs at least one listed adapter as well as the setting.
-            if (0 < NetworkInterfaceDropDown.DropDownItems.Count && Settings.Default.AutoStartWiFi)
+            if (0 < NetworkInterfaceDropDown.DropDownItems.Count && Properties.Settings.Default.AutoStartWiFi)
             {
                 StartScan();
             }

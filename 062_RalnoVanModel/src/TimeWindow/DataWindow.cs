@@ -16,7 +16,7 @@ namespace RalnoVan.Model.TimeWindow
     /// later bound and the tail is the head minus ItsTimeSpan, so both kinds of data are queried
     /// over the same interval.
     /// </summary>
-    public class DataWindow
+    public partial class DataWindow
     {
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace RalnoVan.Model.Network
     /// Takes scanned networks from the scanner event, queues them, and writes them to the log
     /// database on its own background thread between Start and Stop.
     /// </summary>
-    public sealed class NetworkDatabaseHandler
+    public sealed partial class NetworkDatabaseHandler
     {
         /// <summary>
         /// These are indexes into mNetworkWaitHandles and must match the order of the array built

@@ -10,9 +10,13 @@ using System.Windows.Forms;
 using ManagedWifi;
 using RalnoVan.Controller;
 using RalnoVan.View;
+using RalnoVan.Model.Network;
+using RalnoVan.Model.Wifi;
 
 namespace RalnoVan.Model.WiFi
 {
+    using Resources = RalnoVan.View.Resources;
+
     public sealed class NetworkManager
     {
         #region Fields
@@ -106,7 +110,7 @@ namespace RalnoVan.Model.WiFi
                     {
                         // If the lookup fails, the warning is shown and null is returned. The next
                         // access tries again and may show the warning again.
-                        _myVendors = Utilities.CreateVendorLookup();
+                        _myVendors = NetworkUtilities.CreateVendorLookup();
                     }
                     catch (Exception exception)
                     {
@@ -157,7 +161,7 @@ namespace RalnoVan.Model.WiFi
             {
                 if ((MyNetworkDatabaseHandler != null) && (MyNetworkDatabaseHandler.MyNetworkScanner != null))
                 {
-                    return MyNetworkDatabaseHandler.MyNetworkScanner.MyScanRate;
+                    return MyNetworkDatabaseHandler.MyNetworkScanner.Timeout;
                 }
                 else
                 {
@@ -170,7 +174,7 @@ namespace RalnoVan.Model.WiFi
             {
                 if ((MyNetworkDatabaseHandler != null) && (MyNetworkDatabaseHandler.MyNetworkScanner != null))
                 {
-                    MyNetworkDatabaseHandler.MyNetworkScanner.MyScanRate = value;
+                    MyNetworkDatabaseHandler.MyNetworkScanner.Timeout = value;
                 }
             }
         }
@@ -355,7 +359,7 @@ namespace RalnoVan.Model.WiFi
                         // We need a AP representation of the network data
                         // before we can see if it exists.
                         ap.Vendor = MyAdapterVendors.GetVendor(ap.MacAddress);
-                        ap.Alias = Utilities.CreateAlias(ap, MyDataModel);
+                        ap.Alias = NetworkUtilities.CreateAlias(ap, MyDataModel);
                         MyDataModel.Add(ap);
 
                         // SeenAPs is never pruned, so a notification and a new colour happen only
@@ -366,32 +370,32 @@ namespace RalnoVan.Model.WiFi
                             Growler.Instance.SendNotification(ap.Ssid + " Channel " + ap.Channel + " Rssi " + ap.Rssi + " Privacy " + ap.Privacy, Growler.NotificationTypes.Network);
 
                             // Start over once every color is in use
-                            if (Utilities.UsedColors.Count >= Utilities.ApColors.Length)
+                            if (NetworkUtilities.UsedColors.Count >= NetworkUtilities.ApColors.Length)
                             {
-                                Utilities.UsedColors.Clear();
+                                NetworkUtilities.UsedColors.Clear();
                             }
 
                             // Pick the next color that isn't in use yet
                             int colorIndex = MyDataModel.Count;
-                            Color color = Utilities.ApColors[colorIndex % Utilities.ApColors.Length];
+                            Color color = NetworkUtilities.ApColors[colorIndex % NetworkUtilities.ApColors.Length];
 
-                            while (Utilities.UsedColors.Contains(color))
+                            while (NetworkUtilities.UsedColors.Contains(color))
                             {
                                 colorIndex++;
-                                color = Utilities.ApColors[colorIndex % Utilities.ApColors.Length];
+                                color = NetworkUtilities.ApColors[colorIndex % NetworkUtilities.ApColors.Length];
 
                                 // This stops the search after every colour has been tried once. If
                                 // all are in use, the last colour tried is reused. With 10 colours
                                 // and 3 access points, the search starts at index 3 and gives up
                                 // once colorIndex reaches 13.
-                                if (colorIndex - MyDataModel.Count >= Utilities.ApColors.Length)
+                                if (colorIndex - MyDataModel.Count >= NetworkUtilities.ApColors.Length)
                                 {
                                     break;
                                 }
                             }
 
                             ap.MyColor = color;
-                            Utilities.UsedColors.Add(color);
+                            NetworkUtilities.UsedColors.Add(color);
                         }
                         else
                         {
@@ -497,7 +501,7 @@ namespace RalnoVan.Model.WiFi
             MyNetworkDatabaseHandler = new NetworkDatabaseHandler() { MyLogNetworkData = _logNetworkData };
             // Live scanning polls every 3000 ms, which differs from the 5000 ms shown while no
             // scanner exists.
-            MyNetworkDatabaseHandler.MyNetworkScanner.MyScanRate = 3000;
+            MyNetworkDatabaseHandler.MyNetworkScanner.Timeout = 3000;
 
             // Set a callback for when the data window changes time spans to know when
             // To load in data from the database
