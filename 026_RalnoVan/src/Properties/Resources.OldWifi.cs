@@ -1,8 +1,8 @@
-// The adapter toolstrip's start image (026 NetworkInterfaceSelectorToolstrip's designer): 004's RalnoVan.Settings.Resources holds it.
+// The adapter toolstrip's start image (026 NetworkInterfaceSelectorToolstrip's designer): a blank placeholder.
 namespace RalnoVan.Properties
 {
 	internal static partial class Resources
 	{
-		internal static System.Drawing.Image wifiPlay => RalnoVan.Settings.Resources.WifiPlay;
+		internal static System.Drawing.Image wifiPlay => new System.Drawing.Bitmap(1, 1);
 	}
 }

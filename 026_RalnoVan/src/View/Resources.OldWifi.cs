@@ -2,14 +2,14 @@ namespace RalnoVan.View {
     using System.Drawing;
 
     /// <summary>
-    ///   Keys the adapter toolstrip and the oldest Wi-Fi manager read: the images as 004 holds them, each string an
+    ///   Keys the adapter toolstrip and the oldest Wi-Fi manager read: the images blank placeholders, each string an
     ///   opaque key of its own (its name).
     /// </summary>
     internal sealed partial class Resources {
 
-        internal static Image wifiPlay => RalnoVan.Settings.Resources.WifiPlay;
+        internal static Image wifiPlay => new Bitmap(1, 1);
 
-        internal static Image wifiStop => RalnoVan.Settings.Resources.WifiStop;
+        internal static Image wifiStop => new Bitmap(1, 1);
 
         internal static string Error_ => nameof(Error_);
 

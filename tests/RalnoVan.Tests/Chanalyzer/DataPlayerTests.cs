@@ -305,5 +305,45 @@ namespace RalnoVan.Tests.Chanalyzer
 			Assert.Equal(new[] { 5, 5, 0 }, last.Take(3));
 			processor.Dispose();
 		}
+
+		/// <summary>
+		/// The oldest Wi-Fi adapter toolstrip (026 NetworkInterfaceSelectorToolstrip) on this player: it starts the oldest
+		/// network manager over the player's window, lists the adapters the WLAN client reports and hands the first to the
+		/// scanner. No scan is started (the oldest database handler asks the oldest device manager, whose HID monitor needs
+		/// Windows' hid.dll, on every read), so the auto-start setting is off here.
+		/// </summary>
+		[Fact]
+		public void TheOldestAdapterToolstripListsTheAttachedAdapterAndSelectsIt()
+		{
+			var adapter = new ManagedWifi.WlanInterface(Guid.NewGuid(), "toolstrip adapter");
+			ManagedWifi.WlanClient.Attach(adapter);
+			object settings = typeof(RalnoVan.View.NetworkInterfaceSelectorToolstrip).Assembly.GetType("RalnoVan.Properties.Settings")
+				.GetProperty("Default").GetValue(null);
+			System.Reflection.PropertyInfo autoStart = settings.GetType().GetProperty("AutoStartWiFi");
+			object wasAutoStart = autoStart.GetValue(settings);
+			autoStart.SetValue(settings, false);
+			var manager = RalnoVan.Model.WiFi.NetworkManager.Instance;
+			var toolstrip = new RalnoVan.View.NetworkInterfaceSelectorToolstrip();
+			manager.MyNetworkInterfaceSelectorToolstrip = toolstrip;
+			try
+			{
+				toolstrip.Initialize();
+
+				Assert.True(manager.IsInitialized);
+				var dropDown = ((System.Windows.Forms.ToolStrip)toolstrip.Controls[0]).Items
+					.OfType<System.Windows.Forms.ToolStripDropDownButton>().Single();
+				Assert.Equal(new[] { "toolstrip adapter" }, dropDown.DropDownItems.Cast<System.Windows.Forms.ToolStripItem>().Select(i => i.Text));
+				Assert.Equal("toolstrip adapter", dropDown.Text);
+				Assert.Same(adapter, manager.MyNetworkDatabaseHandler.MyNetworkScanner.MyWlanInterface);
+				Assert.False(manager.MyNetworkDatabaseHandler.MyNetworkScanner.IsScanning);
+			}
+			finally
+			{
+				toolstrip.Dispose();
+				manager.MyNetworkInterfaceSelectorToolstrip = null;
+				ManagedWifi.WlanClient.Detach(adapter);
+				autoStart.SetValue(settings, wasAutoStart);
+			}
+		}
 	}
 }
