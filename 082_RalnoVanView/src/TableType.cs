@@ -7,6 +7,7 @@ namespace RalnoVan.View
     {
         None,
         Network,
-        Channel
+        Channel,
+        NETWORKS = Network // the oldest networks table's name
     }
 }

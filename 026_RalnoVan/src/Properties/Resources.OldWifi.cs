@@ -1,8 +1,17 @@
-// The adapter toolstrip's start image (026 NetworkInterfaceSelectorToolstrip's designer): a blank placeholder.
+// The adapter toolstrip's start image (026 NetworkInterfaceSelectorToolstrip's designer) and the networks table's sort
+// arrows: blank placeholders; its texts each an opaque key of its own (its name).
 namespace RalnoVan.Properties
 {
 	internal static partial class Resources
 	{
 		internal static System.Drawing.Image wifiPlay => new System.Drawing.Bitmap(1, 1);
+
+		internal static System.Drawing.Image sortAscending => new System.Drawing.Bitmap(1, 1);
+
+		internal static System.Drawing.Image sortDescending => new System.Drawing.Bitmap(1, 1);
+
+		internal static string NetworksTableDefaultDescription => nameof(NetworksTableDefaultDescription);
+
+		internal static string EmptyBlockDefaultDescription => nameof(EmptyBlockDefaultDescription);
 	}
 }

@@ -9,10 +9,13 @@ using log4net;
 using RalnoVan.Controller;
 using RalnoVan.Diagnostics;
 using RalnoVan.Model;
+using RalnoVan.Model.TimeWindow;
 using RalnoVan.Properties;
 
 namespace RalnoVan.View
 {
+    using Settings = RalnoVan.Properties.Settings;
+
     public sealed partial class NetworkGridUnit : ChanalyzerBaseView
     {
         #region Internals

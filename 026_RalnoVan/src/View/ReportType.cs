@@ -14,6 +14,7 @@ namespace RalnoVan.View
         News, // Headline, text scroll
         Showcase, // Text / Picture Combination
         Text, // Only text
-        TREND = Chart // the signature manager's older name: a chart over time
+        TREND = Chart, // the signature manager's older name: a chart over time
+        FREQUENCYAMPLITUDE = Chart // the oldest networks table's name
     }
 }

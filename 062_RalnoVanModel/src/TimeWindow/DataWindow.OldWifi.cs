@@ -12,13 +12,34 @@ namespace RalnoVan.Model.TimeWindow
 {
     /// <summary>
     /// The oldest Wi-Fi manager's names for the window (026 Model.WiFi.NetworkManager reads it as
-    /// DataPlayer.Instance.MyDataWindow): its Wi-Fi data as the oldest model's NetworkData, each
+    /// DataPlayer.Instance.MyDataWindow, the networks table as DataWindow.Instance, the window the
+    /// program's kernel gives, with its head, tail and span as My*): its Wi-Fi data as the oldest model's NetworkData, each
     /// IWifiData made one by NetworkData's constructor of the same nine values. AutoMode and
     /// TimeSpanAlteredEvent are the oldest views' names (the span of each DataWindowAlteredEvent).
     /// </summary>
     public partial class DataWindow
     {
         private RegisteredEventHandler<TimeSpanAlteredEventArgs> _oldWifiTimeSpanAlteredEvent;
+
+        public static DataWindow Instance
+        {
+            get { return DependencyInjection.Instance.ItsKernel.Get<DataWindow>(); }
+        }
+
+        public DateTime MyHeadTime
+        {
+            get { return ItsHeadTime; }
+        }
+
+        public DateTime MyTailTime
+        {
+            get { return ItsTailTime; }
+        }
+
+        public TimeSpan MyTimeSpan
+        {
+            get { return ItsTimeSpan; }
+        }
 
         public bool AutoMode { get; set; }
 
