@@ -176,6 +176,58 @@ namespace RalnoVan.Tests.WiFi
 			Assert.Equal(new double[] { 1, 6, 54 }, office.Rates);
 		}
 
+		/// <summary>
+		/// The oldest networks table (026 NetworkGridUnit) over the scanned network groups, one row a group as the Wi-Fi
+		/// controller makes them: its report table lists each group's SSID, radio MAC address and RSSI, and the header
+		/// box ticks or unticks every row for the graph.
+		/// </summary>
+		[Fact]
+		public void TheOldestNetworksTableListsARowPerScannedNetworkGroup()
+		{
+			using (var fixture = new WiFiScanFixture(new HidingFilter()))
+			using (var form = new System.Windows.Forms.Form())
+			{
+				fixture.Adapter.SetBssList(new[]
+				{
+					WiFiScanFixture.Bss("00:11:22:33:44:50", "Office", -48, 90, 2437000, Dot11PhyType.Ht, 0x8002, 12, 108),
+					WiFiScanFixture.Bss("a0:b1:c2:d3:e4:f0", "Guest", -71, 40, 5180000, Dot11PhyType.Vht, 0x808C, 108)
+				}, new[]
+				{
+					WiFiScanFixture.Network("Office", Dot11AuthAlgorithm.RSNA_PSK, Dot11CipherAlgorithm.CCMP),
+					WiFiScanFixture.Network("Guest", Dot11AuthAlgorithm.IEEE80211_Open, Dot11CipherAlgorithm.None)
+				});
+				var emitter = fixture.Container.GetExportedValue<IWiFiDataEmitter>();
+				fixture.Container.GetExportedValue<PassThroughWiFiDataDirector>();
+				var provider = fixture.Container.GetExportedValue<INetworkDataProvider>();
+				NetworkAdapterInfo adapter = fixture.Next<NetworkAdapterAddedEvent, NetworkAdapterInfo>(emitter.StartAdapterScan, Timeout);
+				Assert.True(emitter.SelectAdapter(adapter));
+				fixture.Next<DataUpdatedEvent, DataUpdatedEventHandlerArgs>(emitter.Start, Timeout);
+				emitter.Stop();
+
+				var rows = new RalnoVan.View.SortableBindingList<RalnoVan.View.WifiTableRow>();
+				foreach (var group in provider.GetAllEssidGroups())
+				{
+					rows.Add(new RalnoVan.View.WifiTableRow(group));
+				}
+				var grid = new RalnoVan.View.NetworkGridUnit();
+				form.Controls.Add(grid);
+				form.Show();
+				grid.MyWifiTableData = rows;
+
+				string[][] table = grid.GetReportHtmlTable();
+				int ssid = Array.IndexOf(table[0], "SSID"), mac = Array.IndexOf(table[0], "MAC Address"), rssi = Array.IndexOf(table[0], "Current dBm");
+				Assert.Equal(new[] { "Guest", "Office" }, table.Skip(1).Select(r => r[ssid]).OrderBy(n => n));
+				var office = table.Skip(1).Single(r => r[ssid] == "Office");
+				Assert.Equal("-48", office[rssi]);
+				Assert.Equal("00:11:22:33:44:50", office[mac]);
+				// The header box as a click sets it (Mono's three-state box announces no change made through Checked).
+				grid.MyHeaderCheckBox.CheckState = System.Windows.Forms.CheckState.Checked;
+				Assert.All(rows, r => Assert.True(r.Graph));
+				grid.MyHeaderCheckBox.CheckState = System.Windows.Forms.CheckState.Unchecked;
+				Assert.All(rows, r => Assert.False(r.Graph));
+			}
+		}
+
 		private sealed class AdapterMonitor : AbstractWifiDeviceMonitor
 		{
 			private readonly WifiInterfaceTarget _target;
