@@ -317,7 +317,7 @@ namespace RalnoVan.Model.Network {
         /// Tests and Returns the list of available adpaters. May throw an exception if there is an error with the Local Area Wireless Service
         /// </summary>
         /// <returns>List of the wireless network adapters available</returns>
-        public WlanInterface[] FetchInterfaces()
+        public WlanClient.WlanInterface[] FetchInterfaces()
         {
             // Always returns an array, empty when there is no client or the wireless service
             // fails.
@@ -330,11 +330,11 @@ namespace RalnoVan.Model.Network {
                 catch (Win32Exception ex)
                 {
                     NetworkManager.Log.Warn(ex.ToString());
-                    return new WlanInterface[] { };
+                    return new WlanClient.WlanInterface[] { };
                 }
             }
 
-            return new WlanInterface[] { };
+            return new WlanClient.WlanInterface[] { };
         }
 
         /// <summary>
