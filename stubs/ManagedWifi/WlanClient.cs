@@ -19,6 +19,19 @@ namespace ManagedWifi
     {
         public event EventHandler<InterfaceNotificationEventsArgs> ItsEvent;
 
+        /// <summary>Older callers attach with client.InterfaceArrivedEvent += handler.</summary>
+        public static InterfaceNotificationEvent operator +(InterfaceNotificationEvent notification, EventHandler<InterfaceNotificationEventsArgs> handler)
+        {
+            notification.ItsEvent += handler;
+            return notification;
+        }
+
+        public static InterfaceNotificationEvent operator -(InterfaceNotificationEvent notification, EventHandler<InterfaceNotificationEventsArgs> handler)
+        {
+            notification.ItsEvent -= handler;
+            return notification;
+        }
+
         internal void Raise(object sender)
         {
             EventHandler<InterfaceNotificationEventsArgs> handler = ItsEvent;
@@ -72,14 +85,17 @@ namespace ManagedWifi
             }
         }
 
+        /// <summary>The notification; += and -= hand the same one back, so setting it changes nothing.</summary>
         public InterfaceNotificationEvent InterfaceArrivedEvent
         {
             get { return Arrived; }
+            set { }
         }
 
         public InterfaceNotificationEvent InterfaceRemovedEvent
         {
             get { return Removed; }
+            set { }
         }
 
         /// <summary>Plugs an adapter in and tells every client.</summary>
@@ -119,6 +135,7 @@ namespace ManagedWifi
         private WlanBssEntryN[] _bssEntries = new WlanBssEntryN[0];
         private WlanAvailableNetwork[] _availableNetworks = new WlanAvailableNetwork[0];
         private string _bssFile;
+        private System.Net.NetworkInformation.NetworkInterface _networkInterface;
 
         public WlanInterface(Guid interfaceGuid, string interfaceDescription)
         {
@@ -129,6 +146,37 @@ namespace ManagedWifi
         public Guid InterfaceGuid { get; private set; }
 
         public string InterfaceDescription { get; private set; }
+
+        /// <summary>
+        /// The system's network interface of this adapter: the one paired with it by
+        /// PairNetworkInterface, else the one whose id is the adapter's GUID (none on a system
+        /// whose interfaces are not named by GUID).
+        /// </summary>
+        public System.Net.NetworkInformation.NetworkInterface NetworkInterface
+        {
+            get
+            {
+                if (_networkInterface != null)
+                {
+                    return _networkInterface;
+                }
+                string id = InterfaceGuid.ToString("B");
+                foreach (System.Net.NetworkInformation.NetworkInterface candidate in System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces())
+                {
+                    if (string.Equals(candidate.Id, id, StringComparison.OrdinalIgnoreCase))
+                    {
+                        return candidate;
+                    }
+                }
+                return null;
+            }
+        }
+
+        /// <summary>Pairs the adapter with a system network interface, as a driver would.</summary>
+        public void PairNetworkInterface(System.Net.NetworkInformation.NetworkInterface networkInterface)
+        {
+            _networkInterface = networkInterface;
+        }
 
         /// <summary>A file of BSS lines (see LoadBssFile); it is read now and on every Scan.</summary>
         public string BssFile

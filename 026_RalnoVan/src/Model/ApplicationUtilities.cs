@@ -4,7 +4,7 @@ namespace RalnoVan.Model
     /// The application facts the older spectrum views read: its name, from the resources' settings (as
     /// ChanalyzerAppInfo.GetTitle reads it).
     /// </summary>
-    public static class ApplicationUtilities
+    public static partial class ApplicationUtilities
     {
         public static string ApplicationName
         {

@@ -16,6 +16,7 @@ namespace RalnoVan.View
         Text, // Only text
         TREND = Chart, // the signature manager's older name: a chart over time
         DENSITY = Chart, AMPLITUDE = Chart, // the older density and Wi-Fi graph controllers' names: their views' charts
-        PDF = Chart // the oldest spectrum views' name: the graph's image, as their GetReportImage draws it
+        PDF = Chart, // the oldest spectrum views' name: the graph's image, as their GetReportImage draws it
+        FREQUENCYAMPLITUDE = Chart // the oldest networks table's name
     }
 }

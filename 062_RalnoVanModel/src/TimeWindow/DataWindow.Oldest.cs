@@ -58,6 +58,8 @@ namespace RalnoVan.Model.TimeWindow
                     return _timeSpanAlteredEvent;
                 }
             }
+            // The oldest Wi-Fi manager's += hands the same event back (DataWindowOldWifiNames).
+            set { }
         }
 
         public void MoveHead(DateTime headTime)

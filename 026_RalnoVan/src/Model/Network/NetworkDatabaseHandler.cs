@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using log4net;
 using RalnoVan.Diagnostics;
@@ -12,7 +13,7 @@ namespace RalnoVan.Model.Network
     /// Takes scanned networks from the scanner event, queues them, and writes them to the log
     /// database on its own background thread between Start and Stop.
     /// </summary>
-    public sealed class NetworkDatabaseHandler
+    public sealed partial class NetworkDatabaseHandler
     {
         /// <summary>
         /// These are indexes into mNetworkWaitHandles and must match the order of the array built
@@ -248,7 +249,7 @@ namespace RalnoVan.Model.Network
         private void mNetworkScanner_NewNetworkDataEvent(object sender, IncomingDataEventArgs<INetworkData> e)
         {
             //Update thread-safe network array
-            IncomingNetworkDataCollection.Instance.AddRange(e.Data);
+            IncomingNetworkDataCollection.Instance.AddRange(e.Data.Cast<NetworkData>());
             
             try
             {
