@@ -1,5 +1,6 @@
 // The adapter toolstrip's start image (026 NetworkInterfaceSelectorToolstrip's designer) and the networks table's sort
-// arrows: blank placeholders; its texts each an opaque key of its own (its name).
+// arrows: blank placeholders; its texts each an opaque key of its own (its name), the time-course graph's (026
+// NetworkGraphUnit) a short wording of its key.
 namespace RalnoVan.Properties
 {
 	internal static partial class Resources
@@ -13,5 +14,7 @@ namespace RalnoVan.Properties
 		internal static string NetworksTableDefaultDescription => nameof(NetworksTableDefaultDescription);
 
 		internal static string EmptyBlockDefaultDescription => nameof(EmptyBlockDefaultDescription);
+
+		internal static string NetworkGraphViewDefaultDescription => "Signal strength of the networks over time";
 	}
 }

@@ -9,6 +9,7 @@ using log4net;
 using RalnoVan.Diagnostics;
 using RalnoVan.Model;
 using RalnoVan.Model.Wifi;
+using RalnoVan.Model.TimeWindow;
 using RalnoVan.WiSpy;
 using RalnoVan.Controller;
 

@@ -1,4 +1,8 @@
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using RalnoVan.Model.Wifi;
 using RalnoVan.WiFi.Models;
 
 namespace RalnoVan.View
@@ -18,6 +22,18 @@ namespace RalnoVan.View
         public MacAddress MacAddress => new MacAddress(ItsRadioMacUlong);
 
         public string Ssid => ItsSsidString;
+
+        /// <summary>
+        /// The oldest time-course graph's names (026 NetworkGraphUnit): the row's colour, its SSIDs and its
+        /// readings, one per RSSI sample its group's access points hold.
+        /// </summary>
+        public Color MyColor => Color.FromArgb(ItsColor.A, ItsColor.R, ItsColor.G, ItsColor.B);
+
+        public string MySsid => ItsSsidString;
+
+        public IEnumerable<IWifiData> MyNetworkDataList =>
+            ItsNetworkDataGroup.ItsMembers.SelectMany(ap => ap.GetRssiHistorySinceTimeThreshold(System.DateTime.MinValue)
+                .Select(sample => (IWifiData)new RalnoVan.Wifi.WifiData { ItsSsid = ap.ItsSsid, ItsRssi = sample.Value, ItsTimestamp = sample.Key }));
     }
 
     /// <summary>

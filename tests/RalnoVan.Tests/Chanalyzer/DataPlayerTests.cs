@@ -399,6 +399,49 @@ namespace RalnoVan.Tests.Chanalyzer
 		}
 
 		/// <summary>
+		/// The oldest time-course graph (026 View.NetworkGraphUnit) over the networks table's rows: one line a network,
+		/// keyed by its radio MAC address, named by its SSID, with a point for each RSSI reading its access point holds,
+		/// and the graph's head and span put on the window the kernel gives.
+		/// </summary>
+		[Fact]
+		public void TheOldestNetworkGraphDrawsALinePerRowFromItsReadingsOnTheWindowsTimes()
+		{
+			s_player.UpdateDataWindowTimesImmediate(T0.AddSeconds(10), TimeSpan.FromSeconds(4));
+			Assert.True(WaitFor(() => s_window.ItsHeadTime == T0.AddSeconds(10) && s_player.ItsCurrentCommand is RalnoVan.Controller.PauseCommand));
+
+			var raw = new RalnoVan.WiFi.Models.RawNetworkData(2437, 6, false)
+			{
+				ItsBssid = new RalnoVan.WiFi.Models.MacAddress("00:11:22:33:44:50"), ItsSsid = "Office", ItsRssi = -55, ItsTimestamp = T0.AddSeconds(8)
+			};
+			var ap = new RalnoVan.WiFi.Models.AccessPoint(raw);
+			ap.UpdateHistoricalData(new RalnoVan.WiFi.Models.RawNetworkData(2437, 6, false)
+			{
+				ItsBssid = raw.ItsBssid, ItsSsid = "Office", ItsRssi = -61, ItsTimestamp = T0.AddSeconds(9)
+			});
+			var rows = new RalnoVan.View.SortableBindingList<RalnoVan.View.WifiTableRow>
+			{
+				new RalnoVan.View.WifiTableRow(new RalnoVan.WiFi.Models.RadioGroup(ap.ItsBssid, new[] { ap })) { ItsGraphFlag = true }
+			};
+
+			using (var unit = new RalnoVan.View.NetworkGraphUnit())
+			{
+				unit.MyWifiTableData = rows;
+
+				var graph = (RalnoVan.View.TimeCourseGraph)typeof(RalnoVan.View.NetworkGraphUnit)
+					.GetProperty("MyGraph2D", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(unit);
+				var line = graph.MyLines.Values.Single();
+				Assert.Same(line, graph[(long)rows[0].ItsRadioMacUlong]);
+				Assert.Equal("Office", line.MyName);
+				Assert.True(line.MyVisibleFlag);
+				Assert.Equal(new[] { -55f, -61f }, line.MyPointsList.Select(p => p.MyMagnitude));
+				Assert.Equal(new[] { T0.AddSeconds(8), T0.AddSeconds(9) }, line.MyPointsList.Select(p => p.MyTimestamp));
+				Assert.Equal(T0.AddSeconds(10), graph.MyHeadTime);
+				Assert.Equal(TimeSpan.FromSeconds(4), graph.MyTimeSpan);
+				unit.Close();
+			}
+		}
+
+		/// <summary>
 		/// The oldest Wi-Fi adapter toolstrip (026 NetworkInterfaceSelectorToolstrip) on this player: it starts the oldest
 		/// network manager over the player's window, lists the adapters the WLAN client reports and hands the first to the
 		/// scanner. No scan is started (the oldest database handler asks the oldest device manager, whose HID monitor needs
