@@ -31,7 +31,7 @@ using MGResources = RalnoVan.Resources.Properties.Resources;
 
 namespace RalnoVan.View
 {
-	public class DensityView : FrequencyGraphView, IHideable
+	public partial class DensityView : FrequencyGraphView, IHideable
 	{
 		#region public members
 		/// <summary>

@@ -5,7 +5,6 @@ using RalnoVan.Controller;
 using RalnoVan.Properties;
 using RalnoVan.WiSpy;
 using RalnoVan.Model;
-using TimeCourseGraph;
 using RalnoVan.Model.Wifi;
 
 namespace RalnoVan.View

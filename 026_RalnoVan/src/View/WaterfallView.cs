@@ -4,7 +4,7 @@ namespace RalnoVan.View
     /// Scrolling waterfall of RSSI sweeps: columns are frequency steps, rows are sweep lines,
     /// newest at the top, with draggable frequency markers, timeline notes and a hover readout.
     /// </summary>
-    public class WaterfallView : FrequencyGraphView, RalnoVan.Interface.IWaterfallView, RalnoVan.Interface.IHideable
+    public partial class WaterfallView : FrequencyGraphView, RalnoVan.Interface.IWaterfallView, RalnoVan.Interface.IHideable
     {
         private System.Drawing.RectangleF _destinationRectangle;
         private float _selectedMarkerStartMhz;
