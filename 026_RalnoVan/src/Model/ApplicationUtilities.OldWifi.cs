@@ -7,5 +7,11 @@ namespace RalnoVan.Model
         {
             get { return RalnoVan.Settings.Settings.DefaultTempDirectory; }
         }
+
+        /// <summary>The settings' application data folder, where the older classifier database was kept.</summary>
+        public static string DefaultAppDataDirectory
+        {
+            get { return RalnoVan.Settings.Settings.DefaultAppDataDirectory; }
+        }
     }
 }

@@ -1,4 +1,5 @@
 using RalnoVan.Controller;
+using RalnoVan.Controller.DeviceClassification;
 
 namespace RalnoVan.View
 {
@@ -9,6 +10,13 @@ namespace RalnoVan.View
     /// </summary>
     public partial class DensityView
     {
+        /// <summary>The older classifier controller hands the view its devices, outline and picked signature.</summary>
+        public ClassifiedDeviceCollection MyClassifiedDeviceCollection { get; set; }
+
+        public DensityOutlineCreator MyDensityOutlineCreator { get; set; }
+
+        public ClassifierSignature MyClassifierSignature { get; set; }
+
         public virtual bool IsNull
         {
             get { return false; }

@@ -4,7 +4,7 @@ using RalnoVan.Model.Classification.Domain;
 
 namespace RalnoVan.Controller.DeviceClassification
 {
-        public class ClassifiedDevice : IComparable<ClassifiedDevice>
+        public partial class ClassifiedDevice : IComparable<ClassifiedDevice>
         {
 
                 /// <summary>

@@ -16,6 +16,10 @@ using RalnoVan.Properties;
 
 namespace RalnoVan.Controller.DeviceClassification
 {
+    using DataWindow = RalnoVan.Model.TimeWindow.DataWindow;
+    using IncomingSweepCollection = RalnoVan.WiSpy.IncomingSweepCollection;
+    using Settings = RalnoVan.Properties.Settings;
+
     public sealed class ClassifierController
     {
         #region Members
@@ -300,7 +304,7 @@ namespace RalnoVan.Controller.DeviceClassification
             }
         }
 
-        public void DataWindow_WispyDataAlteredEvent( object sender, DataWindowDataEventArgs<SweepData> e )
+        public void DataWindow_WispyDataAlteredEvent( object sender, RalnoVan.Model.TimeWindow.DataWindowDataEventArgs<SweepData> e )
         {
         }
 

@@ -14,6 +14,8 @@ using RalnoVan.Controller;
 
 namespace RalnoVan.Controller.DeviceClassification
 {
+    using Resources = RalnoVan.Properties.Resources;
+
     /// <summary>
     ///     Runs a lengthy and separate thread of execution tasked with looking for transmitters of
     ///     interest (found embedded in the CWTransmitter enumeration).  This thread is sequential and
