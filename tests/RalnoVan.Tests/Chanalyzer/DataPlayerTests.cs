@@ -442,6 +442,45 @@ namespace RalnoVan.Tests.Chanalyzer
 		}
 
 		/// <summary>
+		/// The older classifier controller (026 Controller.DeviceClassification.ClassifierController, which the oldest
+		/// view collection creates) on the kernel's window: reconfigured for the active device, it outlines the window's
+		/// sweeps when the window's span changes (one outline step a reading of the device's sweep), on the device's
+		/// noise floor.
+		/// </summary>
+		[Fact]
+		public void TheOlderClassifierControllerOutlinesTheWindowsSweepsWhenItsSpanChanges()
+		{
+			const int configId = 9372;
+			var sweeps = RalnoVan.Model.IncomingSweepCollection.Instance;
+			var model = new RalnoVan.Model.DeviceModel
+			{
+				MyStartingFrequencyKhz = 2400000, MyFrequencyResolutionHz = 1000000, MyReadingsPerSweep = 3,
+				MyAmplitudeResolutionDbm = 0.5f, MyAmplitudeOffsetDbm = -134.5f, MyRssiMax = 255, MyExpectedNoiseFloorRssi = 20
+			};
+			sweeps.SettingsToDeviceModelsDict[configId] = model;
+			sweeps.SettingsToSweepsDict[configId] = new List<RalnoVan.Model.SweepData>();
+			sweeps.ActivateConfigId(configId);
+			var controller = new RalnoVan.Controller.DeviceClassification.ClassifierController();
+			try
+			{
+				// Reconfiguring sets up the sweeps and the outline, then hands them to the density view, which loads WPF
+				// types Mono has not (so the call stops there).
+				Assert.Throws<TypeLoadException>(() => controller.Reconfigure());
+				Assert.Empty(controller.MyDensityOutlineCreator.MyAmplitudes);
+
+				s_player.UpdateDataWindowTimesImmediate(T0.AddSeconds(10), TimeSpan.FromSeconds(4));
+
+				Assert.True(WaitFor(() => controller.MyDensityOutlineCreator.MyAmplitudes.Count == 3));
+				Assert.Equal(20, controller.MyDensityOutlineCreator.MyNoiseFloor);
+			}
+			finally
+			{
+				controller.Dispose();
+				sweeps.FullClear();
+			}
+		}
+
+		/// <summary>
 		/// The oldest Wi-Fi adapter toolstrip (026 NetworkInterfaceSelectorToolstrip) on this player: it starts the oldest
 		/// network manager over the player's window, lists the adapters the WLAN client reports and hands the first to the
 		/// scanner. No scan is started (the oldest database handler asks the oldest device manager, whose HID monitor needs

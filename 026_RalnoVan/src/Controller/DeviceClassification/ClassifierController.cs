@@ -17,7 +17,7 @@ using RalnoVan.Properties;
 namespace RalnoVan.Controller.DeviceClassification
 {
     using DataWindow = RalnoVan.Model.TimeWindow.DataWindow;
-    using IncomingSweepCollection = RalnoVan.WiSpy.IncomingSweepCollection;
+    using IncomingSweepCollection = RalnoVan.Model.IncomingSweepCollection;
     using Settings = RalnoVan.Properties.Settings;
 
     public sealed class ClassifierController

@@ -19,7 +19,7 @@ namespace RalnoVan.Controller.DeviceClassification
 
         public ClassifierDatabaseHandler(string path)
         {
-            connection = new SQLiteConnection("Data Source=" + path + ";Version=3;");
+            connection = new SQLiteConnection("Data Source=" + path + ";Version=3;FailIfMissing=True;");
             connection.Open();
         }
 
