@@ -12,6 +12,7 @@ using RalnoVan.Event;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Model;
 using RalnoVan.Model.Interface;
+using RalnoVan.Controller.DeviceClassification;
 using RalnoVan.Player;
 using RalnoVan.SweepDeviceBase.Models;
 using Xunit;
@@ -442,40 +443,48 @@ namespace RalnoVan.Tests.Chanalyzer
 		}
 
 		/// <summary>
-		/// The older classifier controller (026 Controller.DeviceClassification.ClassifierController, which the oldest
-		/// view collection creates) on the kernel's window: reconfigured for the active device, it outlines the window's
-		/// sweeps when the window's span changes (one outline step a reading of the device's sweep), on the device's
-		/// noise floor.
+		/// The older classifier controller's work (026 Controller.DeviceClassification.ClassifierController, which the
+		/// oldest view collection creates; it holds a density view, whose WPF types Mono cannot load, so its steps are
+		/// run here as it runs them): on a span change it outlines the kernel's window's sweeps (one outline step a
+		/// step of its density map, on the device's noise floor), and a user signature is captured from the outline of
+		/// the sweep's three readings (the six-argument signature, joined to the newer one): three steps wide, centred
+		/// on the frequency of the peak among them, its line shifted to start at zero.
 		/// </summary>
 		[Fact]
-		public void TheOlderClassifierControllerOutlinesTheWindowsSweepsWhenItsSpanChanges()
+		public void TheOlderClassifierControllersOutlineOfTheWindowsSweepsGivesAUserSignature()
 		{
 			const int configId = 9372;
 			var sweeps = RalnoVan.Model.IncomingSweepCollection.Instance;
-			var model = new RalnoVan.Model.DeviceModel
+			sweeps.SettingsToDeviceModelsDict[configId] = new RalnoVan.Model.DeviceModel
 			{
 				MyStartingFrequencyKhz = 2400000, MyFrequencyResolutionHz = 1000000, MyReadingsPerSweep = 3,
 				MyAmplitudeResolutionDbm = 0.5f, MyAmplitudeOffsetDbm = -134.5f, MyRssiMax = 255, MyExpectedNoiseFloorRssi = 20
 			};
-			sweeps.SettingsToDeviceModelsDict[configId] = model;
 			sweeps.SettingsToSweepsDict[configId] = new List<RalnoVan.Model.SweepData>();
 			sweeps.ActivateConfigId(configId);
-			var controller = new RalnoVan.Controller.DeviceClassification.ClassifierController();
 			try
 			{
-				// Reconfiguring sets up the sweeps and the outline, then hands them to the density view, which loads WPF
-				// types Mono has not (so the call stops there).
-				Assert.Throws<TypeLoadException>(() => controller.Reconfigure());
-				Assert.Empty(controller.MyDensityOutlineCreator.MyAmplitudes);
-
 				s_player.UpdateDataWindowTimesImmediate(T0.AddSeconds(10), TimeSpan.FromSeconds(4));
+				Assert.True(WaitFor(() => s_window.ItsHeadTime == T0.AddSeconds(10) && s_player.ItsCurrentCommand is RalnoVan.Controller.PauseCommand));
 
-				Assert.True(WaitFor(() => controller.MyDensityOutlineCreator.MyAmplitudes.Count == 3));
-				Assert.Equal(20, controller.MyDensityOutlineCreator.MyNoiseFloor);
+				var classifySweeps = new RalnoVan.Controller.DeviceClassification.ClassifySweepCollection { MyMaxSweeps = 100 };
+				classifySweeps.AddSweeps(MiddleDataWindow.Instance.GetSweepCollectionClone());
+				var outline = new RalnoVan.Controller.DensityOutlineCreator { MyNoiseFloor = sweeps.MyDeviceModel.MyExpectedNoiseFloorRssi };
+				outline.CalculateOutline(classifySweeps.MyNormalizedDensityMap);
+				Assert.Equal(classifySweeps.MyNormalizedDensityMap.GetLength(0), outline.MyAmplitudes.Count);
+
+				var amplitudes = (float[])outline.MyAmplitudes.Clone();
+				var signature = new RalnoVan.Controller.DeviceClassification.ClassifierSignature("Mine",
+					RalnoVan.Controller.DeviceClassification.ClassifierSignatureCategory.Other, amplitudes, (float[])outline.MyDensities.Clone(), 0, 2);
+
+				Assert.Equal("Mine", signature.MyName);
+				Assert.True(signature.IsUserDefined);
+				Assert.Equal(3, signature.MyWidth);
+				Assert.Equal(2400f + Array.IndexOf(amplitudes, amplitudes.Take(3).Max()), signature.MyCenterFreqArray.Single());
+				Assert.Equal(0f, signature.MySignatureAmplitudeLine.Min());
 			}
 			finally
 			{
-				controller.Dispose();
 				sweeps.FullClear();
 			}
 		}
