@@ -12,6 +12,7 @@ using RalnoVan.Event;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Model;
 using RalnoVan.Model.Interface;
+using RalnoVan.Controller.DeviceClassification;
 using RalnoVan.Player;
 using RalnoVan.SweepDeviceBase.Models;
 using Xunit;
@@ -396,6 +397,96 @@ namespace RalnoVan.Tests.Chanalyzer
 			Assert.Equal(5, last[3]);
 			Assert.Equal(new[] { 5, 5, 0 }, last.Take(3));
 			processor.Dispose();
+		}
+
+		/// <summary>
+		/// The oldest time-course graph (026 View.NetworkGraphUnit) over the networks table's rows: one line a network,
+		/// keyed by its radio MAC address, named by its SSID, with a point for each RSSI reading its access point holds,
+		/// and the graph's head and span put on the window the kernel gives.
+		/// </summary>
+		[Fact]
+		public void TheOldestNetworkGraphDrawsALinePerRowFromItsReadingsOnTheWindowsTimes()
+		{
+			s_player.UpdateDataWindowTimesImmediate(T0.AddSeconds(10), TimeSpan.FromSeconds(4));
+			Assert.True(WaitFor(() => s_window.ItsHeadTime == T0.AddSeconds(10) && s_player.ItsCurrentCommand is RalnoVan.Controller.PauseCommand));
+
+			var raw = new RalnoVan.WiFi.Models.RawNetworkData(2437, 6, false)
+			{
+				ItsBssid = new RalnoVan.WiFi.Models.MacAddress("00:11:22:33:44:50"), ItsSsid = "Office", ItsRssi = -55, ItsTimestamp = T0.AddSeconds(8)
+			};
+			var ap = new RalnoVan.WiFi.Models.AccessPoint(raw);
+			ap.UpdateHistoricalData(new RalnoVan.WiFi.Models.RawNetworkData(2437, 6, false)
+			{
+				ItsBssid = raw.ItsBssid, ItsSsid = "Office", ItsRssi = -61, ItsTimestamp = T0.AddSeconds(9)
+			});
+			var rows = new RalnoVan.View.SortableBindingList<RalnoVan.View.WifiTableRow>
+			{
+				new RalnoVan.View.WifiTableRow(new RalnoVan.WiFi.Models.RadioGroup(ap.ItsBssid, new[] { ap })) { ItsGraphFlag = true }
+			};
+
+			using (var unit = new RalnoVan.View.NetworkGraphUnit())
+			{
+				unit.MyWifiTableData = rows;
+
+				var graph = (RalnoVan.View.TimeCourseGraph)typeof(RalnoVan.View.NetworkGraphUnit)
+					.GetProperty("MyGraph2D", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(unit);
+				var line = graph.MyLines.Values.Single();
+				Assert.Same(line, graph[(long)rows[0].ItsRadioMacUlong]);
+				Assert.Equal("Office", line.MyName);
+				Assert.True(line.MyVisibleFlag);
+				Assert.Equal(new[] { -55f, -61f }, line.MyPointsList.Select(p => p.MyMagnitude));
+				Assert.Equal(new[] { T0.AddSeconds(8), T0.AddSeconds(9) }, line.MyPointsList.Select(p => p.MyTimestamp));
+				Assert.Equal(T0.AddSeconds(10), graph.MyHeadTime);
+				Assert.Equal(TimeSpan.FromSeconds(4), graph.MyTimeSpan);
+				unit.Close();
+			}
+		}
+
+		/// <summary>
+		/// The older classifier controller's work (026 Controller.DeviceClassification.ClassifierController, which the
+		/// oldest view collection creates; it holds a density view, whose WPF types Mono cannot load, so its steps are
+		/// run here as it runs them): on a span change it outlines the kernel's window's sweeps (one outline step a
+		/// step of its density map, on the device's noise floor), and a user signature is captured from the outline of
+		/// the sweep's three readings (the six-argument signature, joined to the newer one): three steps wide, centred
+		/// on the frequency of the peak among them, its line shifted to start at zero.
+		/// </summary>
+		[Fact]
+		public void TheOlderClassifierControllersOutlineOfTheWindowsSweepsGivesAUserSignature()
+		{
+			const int configId = 9372;
+			var sweeps = RalnoVan.Model.IncomingSweepCollection.Instance;
+			sweeps.SettingsToDeviceModelsDict[configId] = new RalnoVan.Model.DeviceModel
+			{
+				MyStartingFrequencyKhz = 2400000, MyFrequencyResolutionHz = 1000000, MyReadingsPerSweep = 3,
+				MyAmplitudeResolutionDbm = 0.5f, MyAmplitudeOffsetDbm = -134.5f, MyRssiMax = 255, MyExpectedNoiseFloorRssi = 20
+			};
+			sweeps.SettingsToSweepsDict[configId] = new List<RalnoVan.Model.SweepData>();
+			sweeps.ActivateConfigId(configId);
+			try
+			{
+				s_player.UpdateDataWindowTimesImmediate(T0.AddSeconds(10), TimeSpan.FromSeconds(4));
+				Assert.True(WaitFor(() => s_window.ItsHeadTime == T0.AddSeconds(10) && s_player.ItsCurrentCommand is RalnoVan.Controller.PauseCommand));
+
+				var classifySweeps = new RalnoVan.Controller.DeviceClassification.ClassifySweepCollection { MyMaxSweeps = 100 };
+				classifySweeps.AddSweeps(MiddleDataWindow.Instance.GetSweepCollectionClone());
+				var outline = new RalnoVan.Controller.DensityOutlineCreator { MyNoiseFloor = sweeps.MyDeviceModel.MyExpectedNoiseFloorRssi };
+				outline.CalculateOutline(classifySweeps.MyNormalizedDensityMap);
+				Assert.Equal(classifySweeps.MyNormalizedDensityMap.GetLength(0), outline.MyAmplitudes.Count);
+
+				var amplitudes = (float[])outline.MyAmplitudes.Clone();
+				var signature = new RalnoVan.Controller.DeviceClassification.ClassifierSignature("Mine",
+					RalnoVan.Controller.DeviceClassification.ClassifierSignatureCategory.Other, amplitudes, (float[])outline.MyDensities.Clone(), 0, 2);
+
+				Assert.Equal("Mine", signature.MyName);
+				Assert.True(signature.IsUserDefined);
+				Assert.Equal(3, signature.MyWidth);
+				Assert.Equal(2400f + Array.IndexOf(amplitudes, amplitudes.Take(3).Max()), signature.MyCenterFreqArray.Single());
+				Assert.Equal(0f, signature.MySignatureAmplitudeLine.Min());
+			}
+			finally
+			{
+				sweeps.FullClear();
+			}
 		}
 
 		/// <summary>
