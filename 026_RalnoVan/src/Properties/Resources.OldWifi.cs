@@ -1,6 +1,6 @@
 // The adapter toolstrip's start image (026 NetworkInterfaceSelectorToolstrip's designer) and the networks table's sort
-// arrows: blank placeholders; its texts each an opaque key of its own (its name), the time-course graph's (026
-// NetworkGraphUnit) a short wording of its key.
+// arrows: blank placeholders; its texts each an opaque key of its own (its name), as its neighbours in Resources.cs
+// (026 NetworkGraphUnit's description among them).
 namespace RalnoVan.Properties
 {
 	internal static partial class Resources
@@ -15,6 +15,6 @@ namespace RalnoVan.Properties
 
 		internal static string EmptyBlockDefaultDescription => nameof(EmptyBlockDefaultDescription);
 
-		internal static string NetworkGraphViewDefaultDescription => "Signal strength of the networks over time";
+		internal static string NetworkGraphViewDefaultDescription => nameof(NetworkGraphViewDefaultDescription);
 	}
 }
