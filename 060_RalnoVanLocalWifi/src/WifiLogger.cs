@@ -158,8 +158,8 @@ namespace RalnoVan.Local.Wifi
             }
             catch(InvalidOperationException ioe)
             {
-                // A queue changed while it is being read can raise InvalidOperationException; it
-                // ends the loop like an interrupt, and no more data reaches the model.
+                // InvalidOperationException ends the loop like an interrupt, and no more data
+                // reaches the model.
                 IoLogger.LogThreadInterrupted(ioe.StackTrace);
             }
             finally
@@ -175,6 +175,7 @@ namespace RalnoVan.Local.Wifi
             var data = new List<IDataElement>();
             // Removes every queued item in one pass so the model gets a single batch per tick;
             // null entries are dropped, and an empty queue yields no call to the model.
+            lock (ItsDataQueue)
             while (ItsDataQueue.Count > 0)
             {
                 ChanalyzerAccessPoint item = ItsDataQueue.Dequeue();
@@ -217,7 +218,7 @@ namespace RalnoVan.Local.Wifi
         private void HandleRawNetworkDataForExportEvent(List<IRawNetworkData> wifiNetworks)
         {
             // Runs on the thread that publishes the event, while the handler thread dequeues from
-            // the same Queue<T>, which has no locking of its own.
+            // the same Queue<T>: both lock it.
             foreach(var chanWifiData in wifiNetworks)
             {
                 // Direct cast: any element that is not a ChanalyzerAccessPoint throws
@@ -227,7 +228,7 @@ namespace RalnoVan.Local.Wifi
 
                 try
                 {
-                    ItsDataQueue.Enqueue(accessPoint);
+                    lock (ItsDataQueue) ItsDataQueue.Enqueue(accessPoint);
                 }
                 catch(Exception ex)
                 {

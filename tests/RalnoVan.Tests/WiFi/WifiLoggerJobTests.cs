@@ -158,6 +158,41 @@ namespace RalnoVan.Tests.WiFi
 		}
 
 		[Fact]
+		public void ReadingsPublishedFromSeveralThreadsAllReachTheDataModel()
+		{
+			// The handler thread empties the logger's queue while publishers fill it: every reading gets through.
+			var services = new CompositionContainer(new TypeCatalog(typeof(WifiServicesContainer)), _fixture.Container);
+			_fixture.Container.ComposeExportedValue<IWiFiDataDirector>(_fixture.Container.GetExportedValue<PassThroughWiFiDataDirector>());
+			_store.ReInitializeLiveDataStore();
+			const int Threads = 4, Batches = 200;
+			using (var logger = new WifiLogger(_fixture.EventAggregator, services.GetExportedValue<WifiServicesContainer>()))
+			{
+				logger.Start();
+				var publishers = Enumerable.Range(0, Threads).Select(t => new Thread(() =>
+				{
+					for (int i = 0; i < Batches; i++)
+					{
+						var reading = new RawNetworkData(2437, 6, false)
+						{
+							ItsBssid = new MacAddress(string.Format("00:11:22:33:{0:x2}:{1:x2}", t, i % 256)),
+							ItsSsid = "Lab", ItsSecurityString = "Open", ItsTimestamp = DateTime.Now, ItsPhyTypeSettings = new PhyTypeSettings()
+						};
+						_fixture.EventAggregator.GetEvent<RawNetworkDataForExportEvent>().Publish(new List<IRawNetworkData> { reading });
+					}
+				})).ToList();
+				publishers.ForEach(p => p.Start());
+				publishers.ForEach(p => p.Join());
+				for (int i = 0; i < 100 && s_dataModel.GetDataElementCountForActiveSession() < Threads * Batches; i++)
+				{
+					Thread.Sleep(100);
+				}
+				logger.Stop();
+			}
+			services.Dispose();
+			Assert.Equal(Threads * Batches, s_dataModel.GetDataElementCountForActiveSession());
+		}
+
+		[Fact]
 		public void TheDataModelDropsReadingsWhileItsStoreIsClosedAndCountsNone()
 		{
 			var reading = new ChanalyzerAccessPoint(new RawNetworkData(2437, 6, false)
