@@ -157,7 +157,7 @@ namespace RalnoVan.Tests.Capture
             public void WriteDefaultSetting<T>(string key, T value) => this[key] = value;
         }
 
-        private sealed class CaptureFileReader : IPcapReaderService
+        internal sealed class CaptureFileReader : IPcapReaderService
         {
             public bool ItsInitializedFlag => true;
             public DateTime ItsPacketStartTime => DateTime.MinValue;
@@ -167,7 +167,7 @@ namespace RalnoVan.Tests.Capture
             public void StopParsingFile() { }
         }
 
-        private sealed class SweepWindow : ISweepDataWindowService
+        internal sealed class SweepWindow : ISweepDataWindowService
         {
             public TimeSpan TimeFrame { get; set; }
             public void ClearProcessedSweepData() { }

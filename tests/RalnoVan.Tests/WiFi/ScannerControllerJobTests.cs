@@ -46,8 +46,8 @@ namespace RalnoVan.Tests.WiFi
 			_container.ComposeExportedValue<IDataStoreConnection>(new SqliteConnection());
 			_container.ComposeExportedValue<IAuthService>(new RalnoVanAppAuthenticationService());
 			_container.ComposeExportedValue<IPacketScannerService>(_scanner);
-			_container.ComposeExportedValue<IPcapReaderService>(new CaptureFileReader());
-			_container.ComposeExportedValue<ISweepDataWindowService>(new SweepWindow());
+			_container.ComposeExportedValue<IPcapReaderService>(new Capture.PacketScannerJobTests.CaptureFileReader());
+			_container.ComposeExportedValue<ISweepDataWindowService>(new Capture.PacketScannerJobTests.SweepWindow());
 		}
 
 		public void Dispose()
@@ -93,26 +93,6 @@ namespace RalnoVan.Tests.WiFi
 			public void MonitorBssid(IBssidDetails bssid) => Calls.Add("MonitorBssid");
 			public void MonitorClient(IClientDetails client) => Calls.Add("MonitorClient");
 			public void UpdateCurrentScanningChannelsList(List<Channel> channelList) => Calls.Add("UpdateCurrentScanningChannelsList");
-		}
-
-		private sealed class CaptureFileReader : IPcapReaderService
-		{
-			public bool ItsInitializedFlag => true;
-			public DateTime ItsPacketStartTime => DateTime.MinValue;
-			public DateTime ItsPacketEndTime => DateTime.MinValue;
-			public void SetDataSourceInfo(DataSourceInfo dataSourceInfo) { }
-			public void ReadFile(string fileName) { }
-			public void StopParsingFile() { }
-		}
-
-		private sealed class SweepWindow : ISweepDataWindowService
-		{
-			public TimeSpan TimeFrame { get; set; }
-			public void ClearProcessedSweepData() { }
-			public void Reset() { }
-			public void StartCollectLiveData() { }
-			public void StopCollectLiveData() { }
-			public void ClearElementCollections() { }
 		}
 	}
 }
