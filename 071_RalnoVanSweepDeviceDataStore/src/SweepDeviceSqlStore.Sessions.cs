@@ -71,6 +71,12 @@ public sealed partial class SweepDeviceSqlStore
             new[] { SqliteConnection.CreateParameter("@name", ((SweepDeviceSessionInfo)session).ItsSessionName ?? string.Empty), IdParameter(session) });
     }
 
+    /// <summary>Writes all the session's values over its SETTINGS row.</summary>
+    public override void UpdateSession(ISessionInfo session)
+    {
+        CreateSession(session);
+    }
+
     public override void DeleteSession(ISessionInfo session)
     {
         ExecuteNonQuery(DbConnection, ItsCurrentDataPath, "delete from SWEEP where " + C.ID + " = @id", new[] { IdParameter(session) });

@@ -255,6 +255,26 @@ namespace RalnoVan.Tests.Spectrum
 		}
 
 		[Fact]
+		public void ASessionRenamedAsTheMainFormRenamesItReopensUnderItsNewName()
+		{
+			_bus.Attach("usb-3-1", Vid, 0x2400, (ushort)Usage.VendorGeneric, "Analyzer");
+			_manager.Start();
+			Assert.True(WaitFor(() => _manager.ItsSweepLoggers.Count == 1));
+			var session = (SweepDeviceSessionInfo)_dataModel.ItsSessionMap.First(s => s.ItsKey == _manager.ItsSweepLoggers.Single().ItsSessionId);
+			session.ItsSessionName = "kitchen";
+			IDataModel model = _dataModel;
+			model.UpdateSessionInfo(session);
+			_manager.Dispose();
+			_dataModel.CloseDataModel();
+
+			var events = new StickyEventAggregator();
+			var reopened = new SweepDeviceDataModel(events, new RalnoVan.SweepDeviceDataStore.SweepDeviceSqlStore(events, new SqliteConnection()), new TimeSpanSynchronizer());
+			Assert.True(reopened.OpenDataModel(_dataFile));
+			Assert.Equal("kitchen", Assert.Single(reopened.GetAllISessionInfo()).SessionName);
+			reopened.CloseDataModel();
+		}
+
+		[Fact]
 		public void AnAnalyzerTheSelectorDropsIsNotSetScanningAndLogsNoSweeps()
 		{
 			var dropped = _bus.Attach("usb-3-4", Vid, 0x2400, (ushort)Usage.VendorGeneric, "Dropped");
