@@ -139,6 +139,8 @@ namespace RalnoVan.WiFi.Models
       {
         _eventAggregator.GetEvent<OldAccessPointsRemovedEvent>().Publish(removed);
       }
+      // Announced as an empty batch that clears the store, so the groups are rebuilt empty at once.
+      _eventAggregator.GetEvent<ApStoreSentDataEvent>().Publish(new ApStoreEventArgs(new List<IRawNetworkData>(), ItsCutoffTimeSpan, true, ItsCutoffTime + ItsCutoffTimeSpan));
     }
 
     public void Dispose()
