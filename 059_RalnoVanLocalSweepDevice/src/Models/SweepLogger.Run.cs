@@ -27,7 +27,12 @@ namespace RalnoVan.Local.SweepDevice.Models
                 _sweepDevice = sweepDevice;
                 _sweepDeviceSessionInfo = sessionInfo;
                 _sessionId = sessionInfo.ItsKey;
-                _dataModel?.CreateSession(sessionInfo);
+                // A device configured in its own handshake (a WiPry) has no sweep settings yet: its
+                // session is created with them at its first sweep.
+                if (sessionInfo.ItsReadingsPerSweep > 0)
+                {
+                    _dataModel?.CreateSession(sessionInfo);
+                }
                 _subscriptionToken = _eventAggregator.GetEvent<SweepDataAvailableEvent>().Subscribe(OnSweepDataAvailable);
                 _runningFlag = true;
             }
@@ -60,6 +65,7 @@ namespace RalnoVan.Local.SweepDevice.Models
         {
             SweepData sweep = e.ItsSweepData;
             SweepDataElement element;
+            bool configured = false;
             lock (_syncLock)
             {
                 // Sweeps of other devices pass by, as do those that arrive after Stop.
@@ -73,9 +79,23 @@ namespace RalnoVan.Local.SweepDevice.Models
                 {
                     _sweepDeviceSessionInfo.ItsStartTime = sweep.ItsTimestamp;
                 }
+                if (_sweepDeviceSessionInfo.ItsReadingsPerSweep == 0)
+                {
+                    _sweepDeviceSessionInfo.ItsStartingFrequencyKhz = e.ItsDeviceConfig.ItsStartFreqKhz;
+                    _sweepDeviceSessionInfo.ItsStepSizeHz = e.ItsDeviceConfig.ItsStepSizeHz;
+                    _sweepDeviceSessionInfo.ItsReadingsPerSweep = e.ItsDeviceConfig.ItsPointsPerSweep;
+                    _sweepDeviceSessionInfo.ItsAmplitudeOffsetDbm = _sweepDevice.ItsAmplitudeOffsetDbm;
+                    _sweepDeviceSessionInfo.ItsAmplitudeResolutionDbm = _sweepDevice.ItsAmplitudeResolutionDbm;
+                    _sweepDeviceSessionInfo.Initialize();
+                    configured = true;
+                }
                 _sweepDeviceSessionInfo.ItsSweepCount++;
             }
 
+            if (configured)
+            {
+                _dataModel?.CreateSession(_sweepDeviceSessionInfo);
+            }
             _dataModel?.InsertDataElements(_sweepDeviceSessionInfo, new[] { element });
         }
     }

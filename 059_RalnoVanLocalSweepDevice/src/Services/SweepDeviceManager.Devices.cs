@@ -73,9 +73,10 @@ namespace RalnoVan.Local.SweepDevice.Services
         {
             ISweepDevice device = e.ItsPayload;
             // The session keeps what its sweeps mean: the device's sweep configuration and the scale
-            // of its readings (a device with no configuration yet leaves them at zero).
+            // of its readings (a device with no configuration yet leaves them at zero until its logger
+            // takes them at the first sweep; one with no parameters may read any byte).
             IDeviceConfig config = device.ItsDeviceConfig;
-            int maxRssi = device.ItsDeviceIdentifier.ItsParameters?.ItsMaxRssi ?? 0;
+            int maxRssi = device.ItsDeviceIdentifier.ItsParameters?.ItsMaxRssi ?? byte.MaxValue;
             var session = new SweepDeviceSessionInfo(GetNextSessionId())
             {
                 ItsLiveFlag = true,

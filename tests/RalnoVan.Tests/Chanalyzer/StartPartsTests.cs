@@ -7,6 +7,7 @@ using System.Linq;
 using System.Threading;
 using Chanalyzer.Infrastructure;
 using Ninject;
+using RalnoVan.DataStoreConnection;
 using RalnoVan.Event;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
@@ -183,6 +184,16 @@ namespace RalnoVan.Tests.Chanalyzer
 					Assert.Equal(first, stored[0].ItsPayload);
 					Assert.Equal(second, stored[1].ItsPayload);
 					manager.Dispose();
+					model.CloseDataModel();
+
+					// Reopened, the recording holds the settings the device took in its handshake, and the
+					// sweep-table export finds every reading in the amplitude table (slope and offset streamed).
+					var reopened = new SweepDeviceDataModel(new StickyEventAggregator(), new RalnoVan.SweepDeviceDataStore.SweepDeviceSqlStore(new StickyEventAggregator(), new SqliteConnection()), new TimeSpanSynchronizer());
+					Assert.True(reopened.OpenDataModel(file));
+					var recorded = (SweepDeviceSessionInfo)Assert.Single(reopened.GetAllISessionInfo());
+					Assert.Equal(new[] { 2384000f, 800000f, points }, new[] { recorded.ItsStartingFrequencyKhz, recorded.ItsStepSizeHz, recorded.ItsReadingsPerSweep });
+					Assert.Equal(first.Select(b => b * 0.5f - 120f), ((SweepDataElement)reopened.GetDataElements(recorded).First()).Amplitudes.Select(b => recorded.AmplitudeTable[b]));
+					reopened.CloseDataModel();
 				}
 			}
 			finally
