@@ -183,6 +183,24 @@ namespace Foundation
 		public NSObject[] Items { get; private set; }
 	}
 
+	public class NSSet : NSObject { }
+
+	/// <summary>An unordered set of objects; enumerating it gives them.</summary>
+	public class NSSet<TKey> : NSSet, IEnumerable<TKey> where TKey : NSObject
+	{
+		private readonly HashSet<TKey> _items;
+		public NSSet(params TKey[] objs) { _items = new HashSet<TKey>(objs); }
+		public IEnumerator<TKey> GetEnumerator() { return _items.GetEnumerator(); }
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
+	}
+
+	/// <summary>An error an API hands back in its out parameter.</summary>
+	public class NSError : NSObject
+	{
+		internal NSError(string localizedDescription) { LocalizedDescription = localizedDescription; }
+		public string LocalizedDescription { get; private set; }
+	}
+
 	/// <summary>
 	/// The app bundle: the directory of the entry assembly. Its Info.plist (beside the exe) answers
 	/// ObjectForInfoDictionary; resources are files in that directory.

@@ -2,6 +2,7 @@ using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Mac.Interfaces;
 using RalnoVan.Inssider;
 using RalnoVan.Inssider.ViewModels;
+using RalnoVan.WiFi.Xamarin.Mac;
 
 namespace RalnoVan.Inssider.Mac
 {
