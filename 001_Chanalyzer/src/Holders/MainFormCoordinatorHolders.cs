@@ -10,7 +10,7 @@ using RalnoVan.WiFi.Windows.ViewModel;
 
 // Holders of MainFormCoordinator (PLAN.md "Hidden strings and holders"): each does the one call its
 // caller's argument types and comments show. Holder005, Holder061 and Holder100 are in
-// MainFormHolders.Round10.cs, InstanceHolder085/086/096/097 in MainFormHolders.Round11.cs.
+// MainFormHolders.ImagesAndLogs.cs, InstanceHolder085/086/096/097 in MainFormHolders.MenusAndSessions.cs.
 
 /// <summary>The main form is made with the program's command-line arguments (those after its path).</summary>
 internal static class InstanceHolder064 { public static string[] dwt() { return Environment.GetCommandLineArgs().Skip(1).ToArray(); } }

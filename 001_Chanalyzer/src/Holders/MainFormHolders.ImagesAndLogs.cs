@@ -9,7 +9,8 @@ using RalnoVan.Controller;
 using RalnoVan.Event;
 using RalnoVan.View;
 
-// More holders of MainForm and MainFormCoordinator (PLAN.md "Hidden strings and holders"), each doing
+// Holders of MainForm and MainFormCoordinator: log lines, colours and images, tab images, the form's
+// designer resources and start-up work (PLAN.md "Hidden strings and holders"), each doing
 // the one call its callers' argument types, names and comments show. Hidden images are blank
 // placeholders, hidden colours Color.Empty; a key handed to a log line stays the opaque key it is.
 
@@ -126,7 +127,7 @@ internal static class SharedHolder589 { public static void dqx(ToolStripItem ite
 
 #endregion
 
-#region Round 10b: the form's designer resources, the file type, the start-up work
+#region The form's designer resources, the file type, the start-up work
 
 /// <summary>
 /// The form's designer resources (no .resx of the form is in the first commit): a lookup handing back
@@ -177,7 +178,7 @@ internal static class SharedHolder018 { public static void Invoke(Form form, str
 
 #endregion
 
-#region Round 10b: licence, colours, sessions, folders, tab events
+#region Licence, colours, sessions, folders, tab events
 
 /// <summary>The licence the sign-in service holds (read only).</summary>
 internal static class SharedHolder067 { public static RalnoVan.LicenseModule.Models.License ccs(IChanalyzerAuthenticationService service) { return service.ItsLicense; } }
@@ -199,7 +200,7 @@ internal static class InstanceHolder026 { public static void dtv(TabControl tabC
 
 #endregion
 
-#region Round 10b: designer properties of the graph views (set between BackColor and Dock, as the designer orders them)
+#region Designer properties of the graph views (set between BackColor and Dock, as the designer orders them)
 
 internal static class SharedHolder576 { public static BorderStyle dpx() { return BorderStyle.None; } }
 internal static class SharedHolder577 { public static void dpz(UserControl view, BorderStyle style) { view.BorderStyle = style; } }

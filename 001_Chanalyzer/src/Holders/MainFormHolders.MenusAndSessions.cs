@@ -21,10 +21,11 @@ using RalnoVan.Model.Interface;
 using RalnoVan.SweepDeviceBase.Models;
 using RalnoVan.View;
 
-// The last holders of MainForm, MainFormCoordinator and SessionPanel (PLAN.md "Hidden strings and
-// holders"). Where no caller writes the action out, it is worked out from the argument and return
-// types, the lines around the call, the same value read or written in plain form elsewhere in the
-// form, and the designer's property order; each such holder says on what its action rests.
+// Holders of MainForm, MainFormCoordinator and SessionPanel: the menus' settings, links, theme,
+// designer properties, start-up and session swaps, closing (PLAN.md "Hidden strings and holders").
+// Where no caller writes the action out, it is worked out from the argument and return types, the
+// lines around the call, the same value read or written in plain form elsewhere in the form, and
+// the designer's property order; each such holder says on what its action rests.
 
 #region Settings the menus show (the same keys the form reads and writes in plain form)
 
