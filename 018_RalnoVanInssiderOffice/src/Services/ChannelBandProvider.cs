@@ -1,4 +1,5 @@
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Office.Events;
 using RalnoVan.Inssider.Office.Interfaces;
 using RalnoVan.WiFi.Enums;
@@ -16,6 +17,19 @@ namespace RalnoVan.Inssider.Office.Services
     {
         private readonly IEventAggregator _eventAggregator;
         private ChannelBand _itsChannelBand;
+
+        /// <summary>
+        /// Follows the band menu: both bands start shown, and the menu keeps one shown, so hiding
+        /// a band leaves the other and showing it again gives both.
+        /// </summary>
+        [ImportingConstructor]
+        public ChannelBandProvider(IEventAggregator eventAggregator)
+        {
+            _eventAggregator = eventAggregator;
+            _itsChannelBand = ChannelBand.Both;
+            _eventAggregator.GetEvent<TwoGhzBandToggleEvent>().Subscribe(shown => ItsChannelBand = shown ? ChannelBand.Both : ChannelBand.FiveGhz, true);
+            _eventAggregator.GetEvent<FiveGhzBandToggleEvent>().Subscribe(shown => ItsChannelBand = shown ? ChannelBand.Both : ChannelBand.TwoGhz, true);
+        }
 
         public ChannelBand ItsChannelBand
         {

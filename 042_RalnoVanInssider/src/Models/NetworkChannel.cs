@@ -27,6 +27,18 @@ namespace RalnoVan.Inssider.Models
 
         #endregion
 
+        /// <summary>
+        /// A channel of the band, with the number and frequencies its channel table gives it; the
+        /// channel data provider adds its networks and signals.
+        /// </summary>
+        public NetworkChannel(uint channelNumber, float centerFreqMhz, float minFreqMhz, float maxFreqMhz)
+        {
+            ItsChannelNumber = channelNumber;
+            ItsCenterFreqMhz = centerFreqMhz;
+            ItsMinFreqMhz = minFreqMhz;
+            ItsMaxFreqMhz = maxFreqMhz;
+        }
+
         public float ItsCenterFreqMhz
         {
             get; private set;

@@ -10,8 +10,8 @@ namespace RalnoVan.WiFi.Services
     {
         /// <summary>
         /// The channels of the band that lie at least partly inside minFreqMhz..maxFreqMhz, lowest
-        /// first. ChannelBand.All means every Wi-Fi channel (2.4, 5 and 6 GHz). A band without a
-        /// channel table gives an empty list.
+        /// first. ChannelBand.All means every Wi-Fi channel (2.4, 5 and 6 GHz), ChannelBand.Both the
+        /// 2.4 and 5 GHz ones. A band without a channel table gives an empty list.
         /// </summary>
         public static List<Channel> GetPartialChannelsWithRange(ChannelBand band, float minFreqMhz, float maxFreqMhz)
         {
@@ -37,6 +37,8 @@ namespace RalnoVan.WiFi.Services
                 case ChannelBand.FiveGhz:
                 case ChannelBand.SixGhz:
                     return GetChannels(ChannelBand.All).Where(channel => ChannelConverter.ConvertToChannelBand((uint)(channel.ItsCenterFreqMhz * 1000)) == band);
+                case ChannelBand.Both:
+                    return GetChannels(ChannelBand.TwoGhz).Concat(GetChannels(ChannelBand.FiveGhz));
                 case ChannelBand.All:
                     // 2.4 GHz channels 1 to 14 are 22 MHz wide; 5 GHz channels 36 to 165 and 6 GHz
                     // channels 1 to 233 are 20 MHz wide, four channel numbers apart.

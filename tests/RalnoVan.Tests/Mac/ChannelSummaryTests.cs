@@ -27,14 +27,14 @@ namespace RalnoVan.Tests.Mac
 		public void TheSelectedChannelsUtilizationAndCountsFillTheSummary()
 		{
 			var events = new EventAggregator();
-			using (var container = new CompositionContainer(new TypeCatalog(typeof(ChannelSummaryViewController), typeof(ChannelDataProvider))))
+			using (var container = new CompositionContainer(new TypeCatalog(typeof(ChannelSummaryViewController), typeof(ChannelDataProvider), typeof(ChannelBandProvider))))
 			{
 				container.ComposeExportedValue<IEventAggregator>(events);
 				var summary = container.GetExportedValue<ChannelSummaryViewController>();
 				var provider = container.GetExportedValue<ChannelDataProvider>();
 				Assert.NotNull(summary.View); // the summary's view is loaded (its labels made) when it is shown
 
-				var channel = new NetworkChannel
+				var channel = new NetworkChannel(6, 2437f, 2426f, 2448f)
 				{
 					ItsMaxDbm = -52.4f,
 					ItsMaxOverlappingDbm = null,

@@ -3,13 +3,16 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
+using System.Reflection;
 using AppKit;
 using Foundation;
 using Mac::RalnoVan.Infrastructure.Events;
 using Mac::RalnoVan.Inssider.Models;
 using Mac::RalnoVan.Inssider.Office.Events;
 using Mac::RalnoVan.Inssider.Mac.Services;
+using Mac::RalnoVan.Inssider.Mac.Services.Menu;
 using Mac::RalnoVan.Inssider.Office.Services;
+using Mac::RalnoVan.NetworksPresenter.Office.Mac.Controllers;
 using Mac::RalnoVan.NetworksPresenter.Office.Mac.ViewModels;
 using Mac::RalnoVan.WiFi.Interfaces;
 using Mac::RalnoVan.WiFi.Models;
@@ -20,7 +23,8 @@ namespace RalnoVan.Tests.Mac
 	/// <summary>
 	/// The Office Mac channel table (002 ChannelTableViewModel) in the Macssider program's container, with 018's
 	/// ChannelDataProvider: published channel data becomes its rows, and a picked row becomes the provider's
-	/// selected channel, which is announced.
+	/// selected channel, which is announced; the provider makes that data from the networks in the program's access
+	/// point store, one row per channel of the band picked on the View menu (018 ChannelBandProvider).
 	/// </summary>
 	[Collection(MacPrograms.Collection)]
 	public class ChannelTableTests : IDisposable
@@ -49,8 +53,8 @@ namespace RalnoVan.Tests.Mac
 			int updates = 0;
 			table.DataSourceUpdatedEvent += (s, e) => updates++;
 
-			var busy = Channel(-41f, -60f, 3, 2, 37.25f, "Yes");
-			var quiet = Channel(-77f, null, 1, 0, 4f, null);
+			var busy = Channel(6, -41f, -60f, 3, 2, 37.25f, "Yes");
+			var quiet = Channel(11, -77f, null, 1, 0, 4f, null);
 			events.GetEvent<ChannelDataAvailableEvent>().Publish(new List<NetworkChannel> { quiet, busy });
 
 			Assert.Equal(1, updates);
@@ -78,9 +82,69 @@ namespace RalnoVan.Tests.Mac
 			Assert.Equal(0, (int)table.ItsLastSelectedRowIndex);
 		}
 
-		private static NetworkChannel Channel(float? maxDbm, float? maxOverlappingDbm, int onChannel, int overlapping, float utilization, string nonErp)
+		[Fact]
+		public void NetworksThatReachTheStoreFillTheChannelTableAndSummaryOfThePickedBand()
 		{
-			return new NetworkChannel
+			var parts = new BandParts();
+			_macssider.Satisfy(parts);
+			var tableView = new NSTableView { Source = parts.Table };
+			Assert.NotNull(parts.Summary.View);
+			var viewMenu = new NSMenu("View");
+			foreach (var loader in parts.ViewMenuLoaders)
+			{
+				loader.Load(viewMenu);
+			}
+
+			// Five networks: two on channel 6, one on 8 (within 6's span), one on 1 (outside it), one on 5 GHz 36.
+			var fiveGhz = new RawNetworkData(5180, 36, false) { ItsBssid = new MacAddress("00:11:22:33:44:54"), ItsSsid = "Five", ItsRssi = -62 };
+			fiveGhz.ItsPhyTypeSettings.ItsPrimaryChannel = 36;
+			RawNetworkData[] networks = { Raw("00:11:22:33:44:50", 6, -48), Raw("00:11:22:33:44:51", 6, -71),
+				Raw("00:11:22:33:44:52", 8, -55), Raw("00:11:22:33:44:53", 1, -80), fiveGhz };
+			MacPrograms.Publish(parts.Events, DateTime.Now, networks);
+			tableView.ReloadData();
+
+			// Both bands are shown at first: 14 channels of 2.4 GHz, then 25 of 5 GHz.
+			string[] channels = Column(parts.Table, tableView, "ChannelColumn");
+			Assert.Equal(39, channels.Length);
+			Assert.Equal(new[] { "2", "-48 dBm", "1", "-55 dBm" }, Row(parts.Table, tableView, Array.IndexOf(channels, "6")));
+			Assert.Equal(new[] { "1", "-80 dBm", "0", "N/A" }, Row(parts.Table, tableView, Array.IndexOf(channels, "1")));
+			Assert.Equal(new[] { "1", "-62 dBm", "0", "N/A" }, Row(parts.Table, tableView, Array.IndexOf(channels, "36")));
+
+			// Picking channel 6 fills the summary.
+			tableView.SelectRow(Array.IndexOf(channels, "6"), false);
+			Assert.Equal(new[] { "2", "-48 dBm", "1", "-55 dBm" },
+				new[] { "TotalAPsTextField", "ChannelRSSITextField", "TotalOverlappingTextField", "OverlappingRSSITextField" }.Select(Label(parts.Summary)).ToArray());
+
+			// Hiding 5 GHz on the View menu leaves the 2.4 GHz channels from the next scan on; channel 6 stays picked.
+			viewMenu.ItemWithTitle("5 GHz Band").PerformActivate();
+			MacPrograms.Publish(parts.Events, DateTime.Now, networks);
+			channels = Column(parts.Table, tableView, "ChannelColumn");
+			Assert.Equal(Enumerable.Range(1, 14).Select(n => n.ToString()), channels);
+			Assert.Equal(5, (int)parts.Table.ItsLastSelectedRowIndex);
+		}
+
+		private static RawNetworkData Raw(string bssid, uint channel, int rssi)
+		{
+			RawNetworkData raw = MacPrograms.Raw(bssid, bssid, channel);
+			raw.ItsRssi = rssi;
+			return raw;
+		}
+
+		private static string[] Row(ChannelTableViewModel table, NSTableView tableView, int row)
+		{
+			return new[] { "OnChannelNetworksColumn", "MaxSignalColumn", "OverlappingNetworksColumn", "MaxOverlappingSignalColumn" }
+				.Select(identifier => Column(table, tableView, identifier)[row]).ToArray();
+		}
+
+		private static Func<string, string> Label(ChannelSummaryViewController summary)
+		{
+			return outlet => ((NSTextField)typeof(ChannelSummaryViewController)
+				.GetProperty(outlet, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(summary)).StringValue;
+		}
+
+		private static NetworkChannel Channel(uint number, float? maxDbm, float? maxOverlappingDbm, int onChannel, int overlapping, float utilization, string nonErp)
+		{
+			return new NetworkChannel(number, 0f, 0f, 0f)
 			{
 				ItsMaxDbm = maxDbm,
 				ItsMaxOverlappingDbm = maxOverlappingDbm,
@@ -98,11 +162,17 @@ namespace RalnoVan.Tests.Mac
 				.ToList();
 		}
 
-		private sealed class Parts
+		private class Parts
 		{
 			[Import] public ChannelTableViewModel Table;
 			[Import] public ChannelDataProvider Provider;
 			[Import] public IEventAggregator Events;
+		}
+
+		private sealed class BandParts : Parts
+		{
+			[Import] public ChannelSummaryViewController Summary;
+			[ImportMany] public IViewMenuItemsLoader[] ViewMenuLoaders;
 		}
 
 		private static string[] Column(ChannelTableViewModel table, NSTableView tableView, string identifier)

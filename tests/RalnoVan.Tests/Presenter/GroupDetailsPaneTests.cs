@@ -33,7 +33,7 @@ namespace RalnoVan.Tests.Presenter
 				var header = container.GetExportedValue<GroupDetailsHeaderViewModel>();
 				Assert.False(dashboard.ItsNetworkDataGroupSelectedFlag);
 
-				details.Open(new NetworkChannel());
+				details.Open(new NetworkChannel(6, 2437f, 2426f, 2448f));
 				Assert.True(dashboard.ItsNetworkDataGroupSelectedFlag);
 
 				header.ItsCloseCommand.Execute(null);
