@@ -12,12 +12,7 @@ namespace CoreWlan
 
 	public enum CWChannelWidth : ulong { Unknown = 0, TwentyMHz = 1, FourtyMHz = 2, EightyMHz = 3, OneHundredSixtyMHz = 4 }
 
-	public enum CWSecurity : long
-	{
-		None = 0, WEP = 1, WPAPersonal = 2, WPAPersonalMixed = 3, WPA2Personal = 4, Personal = 5, DynamicWEP = 6,
-		WPAEnterprise = 7, WPAEnterpriseMixed = 8, WPA2Enterprise = 9, Enterprise = 10, WPA3Personal = 11,
-		WPA3Enterprise = 12, WPA3Transition = 13, Unknown = long.MaxValue
-	}
+	public enum CWSecurity : long { None = 0, WEP = 1, WPAPersonal = 2, WPA2Personal = 4, WPAEnterprise = 7, WPA2Enterprise = 9 }
 
 	/// <summary>
 	/// The Wi-Fi client. It has no interface of its own: a test attaches them with Attach, and a run names a BSS
@@ -164,11 +159,11 @@ namespace CoreWlan
 			{
 				case "IEEE80211_OPEN": return new[] { wep ? CWSecurity.WEP : CWSecurity.None };
 				case "IEEE80211_SHAREDKEY": return new[] { CWSecurity.WEP };
-				case "WPA": return new[] { CWSecurity.WPAEnterprise, CWSecurity.Enterprise };
-				case "WPA_PSK": return new[] { CWSecurity.WPAPersonal, CWSecurity.Personal };
+				case "WPA": return new[] { CWSecurity.WPAEnterprise };
+				case "WPA_PSK": return new[] { CWSecurity.WPAPersonal };
 				case "WPA_NONE": return new CWSecurity[0];
-				case "RSNA": return new[] { CWSecurity.WPA2Enterprise, CWSecurity.Enterprise };
-				case "RSNA_PSK": return new[] { CWSecurity.WPA2Personal, CWSecurity.Personal };
+				case "RSNA": return new[] { CWSecurity.WPA2Enterprise };
+				case "RSNA_PSK": return new[] { CWSecurity.WPA2Personal };
 				default: throw new FormatException("not an authentication algorithm: " + authentication);
 			}
 		}

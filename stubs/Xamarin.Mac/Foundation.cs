@@ -183,10 +183,8 @@ namespace Foundation
 		public NSObject[] Items { get; private set; }
 	}
 
-	public class NSSet : NSObject { }
-
 	/// <summary>An unordered set of objects; enumerating it gives them.</summary>
-	public class NSSet<TKey> : NSSet, IEnumerable<TKey> where TKey : NSObject
+	public class NSSet<TKey> : NSObject, IEnumerable<TKey> where TKey : NSObject
 	{
 		private readonly HashSet<TKey> _items;
 		public NSSet(params TKey[] objs) { _items = new HashSet<TKey>(objs); }
