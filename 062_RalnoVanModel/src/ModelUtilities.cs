@@ -1,6 +1,3 @@
-using System;
-using RalnoVan.Model.Persistence;
-
 namespace RalnoVan.Model
 {
     /// <summary>
@@ -22,12 +19,12 @@ namespace RalnoVan.Model
 
         public static string ByteArrayToString(byte[] bytes)
         {
-            return BitConverter.ToString(bytes).Replace("-", "");
+            return Utilities.ByteArrayToString(bytes);
         }
 
         public static byte[] StringToByteArray(string hex)
         {
-            return DatatypeConversion.StringToByteArray(hex);
+            return Utilities.StringToByteArray(hex);
         }
     }
 }

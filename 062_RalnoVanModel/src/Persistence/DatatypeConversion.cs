@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace RalnoVan.Model.Persistence
 {
@@ -21,12 +20,7 @@ namespace RalnoVan.Model.Persistence
 
         public static byte[] StringToByteArray(string hex)
         {
-            var bytes = new byte[hex.Length / 2];
-            for (int i = 0; i < bytes.Length; i++)
-            {
-                bytes[i] = byte.Parse(hex.Substring(i * 2, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
-            }
-            return bytes;
+            return Utilities.StringToByteArray(hex);
         }
     }
 }
