@@ -4,32 +4,18 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Reactive.Subjects;
-using System.Threading;
 using RalnoVan.Capture.Backend.Interfaces;
 using RalnoVan.Capture.Backend.Services;
-using RalnoVan.DataStoreConnection;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
-using RalnoVan.Local.WiSpy.Services;
-using RalnoVan.Monolith.Windows.Services;
-using RalnoVan.SweepDeviceSqlStore.Services;
-using RalnoVan.Tonic.Common.Interfaces;
-using RalnoVan.Tonic.Common.Models;
-using RalnoVan.Tonic.SweepDevice.Interfaces;
-using RalnoVan.Tonic.SweepDevice.Services;
-using RalnoVan.UnilyticsLogger.Services;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
 using RalnoVan.WiFi.Core.Services;
-using RalnoVan.WiFiAnalytics.Events;
 using RalnoVan.WiFiAnalytics.Interfaces;
-using RalnoVan.WiFiAnalytics.Models;
 using RalnoVan.WiFiAnalytics.Services;
 using Xunit;
-using IDataStoreConnection = RalnoVan.Model.Interface.IDataStoreConnection;
-using SweepDeviceSelector = RalnoVan.Local.SweepDevice.Models.SweepDeviceSelector;
 
 namespace RalnoVan.Tests.Capture
 {
@@ -50,24 +36,15 @@ namespace RalnoVan.Tests.Capture
 
         public PacketScannerJobTests()
         {
-            _container = new CompositionContainer(new TypeCatalog(typeof(ScannerController), typeof(ScanningStateModel), typeof(UnilyticsLoggerService),
-                typeof(TonicSweepDeviceManager), typeof(SweepLogger), typeof(WiSpyDeviceConfigStrategy), typeof(SweepDeviceSelector), typeof(WsxDataModel),
-                typeof(SweepDeviceSQLiteStore), typeof(PacketScannerService), typeof(CaptureHandler), typeof(PacketMetaDataProcessor),
-                typeof(WiFiCollectionsService), typeof(WiFiCollections), typeof(TrimService), typeof(OuiFileVendorGenerator)));
-            _container.ComposeExportedValue(_events);
-            _container.ComposeExportedValue<IDataStoreConnection>(new SqliteConnection());
-            _container.ComposeExportedValue<IAuthService>(new RalnoVanAppAuthenticationService());
-            _container.ComposeExportedValue<IAppSettingsAccessor>(new MemorySettings { { "currentSelectedChannels", new List<string> { "1", "6", "36" } } });
+            _container = WiFi.ScannerControllerJobTests.Compose(_events, typeof(PacketScannerService), typeof(CaptureHandler), typeof(PacketMetaDataProcessor),
+                typeof(WiFiCollectionsService), typeof(WiFiCollections), typeof(TrimService), typeof(OuiFileVendorGenerator));
+            _container.ComposeExportedValue<IAppSettingsAccessor>(new WiFi.WiFiAnalyticsJobTests.MemorySettings { { "currentSelectedChannels", new List<string> { "1", "6", "36" } } });
             _container.ComposeExportedValue<ICaptureDiscoveryService>(_discovery);
-            _container.ComposeExportedValue<IPcapReaderService>(new CaptureFileReader());
-            _container.ComposeExportedValue<ISweepDataWindowService>(new SweepWindow());
         }
 
         public void Dispose()
         {
-            ((IDisposable)_container.GetExportedValue<ISweepDeviceManager>()).Dispose();
-            ((IDisposable)_container.GetExportedValue<IWsxDataModel>()).Dispose();
-            _container.Dispose();
+            WiFi.ScannerControllerJobTests.Release(_container);
         }
 
         [Fact]
@@ -149,32 +126,6 @@ namespace RalnoVan.Tests.Capture
             public readonly Subject<ICaptureDevice> Found = new Subject<ICaptureDevice>();
             public IObservable<ICaptureDevice> DetectContinuous() => Found;
             public void Dispose() => Found.Dispose();
-        }
-
-        private sealed class MemorySettings : Dictionary<string, object>, IAppSettingsAccessor
-        {
-            public T ReadDefaultSetting<T>(string key) => TryGetValue(key, out var value) ? (T)value : default(T);
-            public void WriteDefaultSetting<T>(string key, T value) => this[key] = value;
-        }
-
-        internal sealed class CaptureFileReader : IPcapReaderService
-        {
-            public bool ItsInitializedFlag => true;
-            public DateTime ItsPacketStartTime => DateTime.MinValue;
-            public DateTime ItsPacketEndTime => DateTime.MinValue;
-            public void SetDataSourceInfo(DataSourceInfo dataSourceInfo) { }
-            public void ReadFile(string fileName) { }
-            public void StopParsingFile() { }
-        }
-
-        internal sealed class SweepWindow : ISweepDataWindowService
-        {
-            public TimeSpan TimeFrame { get; set; }
-            public void ClearProcessedSweepData() { }
-            public void Reset() { }
-            public void StartCollectLiveData() { }
-            public void StopCollectLiveData() { }
-            public void ClearElementCollections() { }
         }
     }
 }

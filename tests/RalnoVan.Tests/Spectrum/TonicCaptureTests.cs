@@ -125,7 +125,8 @@ namespace RalnoVan.Tests.Spectrum
 			// xunit waits for the monitor's polling (an async void) to end, so it is stopped here.
 			_container.GetExportedValue<ISweepDeviceStore>().Close();
 		}
-			/// <summary>
+
+		/// <summary>
 		/// InssiderPro's spectrum capture as its build composes it: the Tonic store and manager with its own parts, the
 		/// Tonic selector profile and inSSIDer's Wi-Spy config strategy (042). The analyzer the monitor finds is swapped
 		/// in: the swap is announced before and after the manager activates it.

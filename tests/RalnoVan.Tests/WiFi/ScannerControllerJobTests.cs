@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
+using System.Linq;
 using RalnoVan.DataStoreConnection;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Local.WiSpy.Services;
@@ -40,21 +41,36 @@ namespace RalnoVan.Tests.WiFi
 
 		public ScannerControllerJobTests()
 		{
-			_container = new CompositionContainer(new TypeCatalog(typeof(ScannerController), typeof(ScanningStateModel), typeof(UnilyticsLoggerService),
-				typeof(TonicSweepDeviceManager), typeof(SweepLogger), typeof(WiSpyDeviceConfigStrategy), typeof(SweepDeviceSelector), typeof(WsxDataModel), typeof(SweepDeviceSQLiteStore)));
-			_container.ComposeExportedValue(_events);
-			_container.ComposeExportedValue<IDataStoreConnection>(new SqliteConnection());
-			_container.ComposeExportedValue<IAuthService>(new RalnoVanAppAuthenticationService());
+			_container = Compose(_events);
 			_container.ComposeExportedValue<IPacketScannerService>(_scanner);
-			_container.ComposeExportedValue<IPcapReaderService>(new Capture.PacketScannerJobTests.CaptureFileReader());
-			_container.ComposeExportedValue<ISweepDataWindowService>(new Capture.PacketScannerJobTests.SweepWindow());
 		}
 
 		public void Dispose()
 		{
-			((IDisposable)_container.GetExportedValue<ISweepDeviceManager>()).Dispose();
-			((IDisposable)_container.GetExportedValue<IWsxDataModel>()).Dispose();
-			_container.Dispose();
+			Release(_container);
+		}
+
+		/// <summary>
+		/// The scanner controller with the Monolith's spectrum device manager and recording, and the given parts, composed
+		/// through MEF; the capture file reader and the sweep window stand in.
+		/// </summary>
+		internal static CompositionContainer Compose(IEventAggregator events, params Type[] parts)
+		{
+			var container = new CompositionContainer(new TypeCatalog(new[] { typeof(ScannerController), typeof(ScanningStateModel), typeof(UnilyticsLoggerService),
+				typeof(TonicSweepDeviceManager), typeof(SweepLogger), typeof(WiSpyDeviceConfigStrategy), typeof(SweepDeviceSelector), typeof(WsxDataModel), typeof(SweepDeviceSQLiteStore) }.Concat(parts)));
+			container.ComposeExportedValue(events);
+			container.ComposeExportedValue<IDataStoreConnection>(new SqliteConnection());
+			container.ComposeExportedValue<IAuthService>(new RalnoVanAppAuthenticationService());
+			container.ComposeExportedValue<IPcapReaderService>(new CaptureFileReader());
+			container.ComposeExportedValue<ISweepDataWindowService>(new SweepWindow());
+			return container;
+		}
+
+		internal static void Release(CompositionContainer container)
+		{
+			((IDisposable)container.GetExportedValue<ISweepDeviceManager>()).Dispose();
+			((IDisposable)container.GetExportedValue<IWsxDataModel>()).Dispose();
+			container.Dispose();
 		}
 
 		[Fact]
@@ -93,6 +109,26 @@ namespace RalnoVan.Tests.WiFi
 			public void MonitorBssid(IBssidDetails bssid) => Calls.Add("MonitorBssid");
 			public void MonitorClient(IClientDetails client) => Calls.Add("MonitorClient");
 			public void UpdateCurrentScanningChannelsList(List<Channel> channelList) => Calls.Add("UpdateCurrentScanningChannelsList");
+		}
+
+		private sealed class CaptureFileReader : IPcapReaderService
+		{
+			public bool ItsInitializedFlag => true;
+			public DateTime ItsPacketStartTime => DateTime.MinValue;
+			public DateTime ItsPacketEndTime => DateTime.MinValue;
+			public void SetDataSourceInfo(DataSourceInfo dataSourceInfo) { }
+			public void ReadFile(string fileName) { }
+			public void StopParsingFile() { }
+		}
+
+		private sealed class SweepWindow : ISweepDataWindowService
+		{
+			public TimeSpan TimeFrame { get; set; }
+			public void ClearProcessedSweepData() { }
+			public void Reset() { }
+			public void StartCollectLiveData() { }
+			public void StopCollectLiveData() { }
+			public void ClearElementCollections() { }
 		}
 	}
 }

@@ -134,7 +134,7 @@ namespace RalnoVan.Tests.WiFi
 			}
 		}
 
-		private sealed class MemorySettings : Dictionary<string, object>, IAppSettingsAccessor
+		internal sealed class MemorySettings : Dictionary<string, object>, IAppSettingsAccessor
 		{
 			public T ReadDefaultSetting<T>(string key)
 			{
