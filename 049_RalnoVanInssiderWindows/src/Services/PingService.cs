@@ -121,7 +121,7 @@ namespace RalnoVan.Inssider.Windows.Services
             {
                 string message = "Unexpected error while searching for network devices.";
 
-                BannerDetails bannerDetails = new BannerDetails("\xE927", message, 3, true, false);
+                BannerDetails bannerDetails = BannerHelper.CreateBanner("\xE927", message, 3, true, false);
 
                 this.eventAggregator.GetEvent<ShowBannerRequestEvent>().Publish(bannerDetails);
             }

@@ -16,7 +16,7 @@ namespace RalnoVan.Inssider.Windows.ViewModels
         {
             // The purchase command can execute only while ItsTrialExpiredFlag is true; it opens
             // the purchase URL for the Inssider license type.
-            ItsPurchaseLicenseCommand = new RelayCommand(param => ExternalLinkOpener.Open(new System.Uri(LicenseType.Inssider.GetPurchaseURL())), param => ItsTrialExpiredFlag);
+            ItsPurchaseLicenseCommand = new RelayCommand(param => PresentationHelpers.LaunchUrl(LicenseType.Inssider.GetPurchaseURL()), param => ItsTrialExpiredFlag);
         }
         #endregion
 
