@@ -21,5 +21,6 @@ namespace RalnoVan.WiFi.Core.Interfaces
         void MonitorBssid(IBssidDetails bssid);
         void MonitorClient(IClientDetails client);
         void UpdateCurrentScanningChannelsList(List<Channel> channelList);
+        void ClearAllData();
     }
 }

@@ -319,6 +319,15 @@ namespace RalnoVan.Capture.Backend.Services
             currentChannelsScanning = channelList.ToHashSet();
         }
 
+        /// <summary>
+        /// Clears the data the scanner has fed: it asks the collections, and every other part that
+        /// holds collected data, to clear it.
+        /// </summary>
+        public void ClearAllData()
+        {
+            eventAggregator.GetEvent<ClearAllDataRequestEvent>().Publish(EventArgs.Empty);
+        }
+
         private void AddPacketToProcessorQueue(PacketMetaData packet)
         {
             // Packets that arrive after Dispose has completed adding are dropped.

@@ -580,7 +580,7 @@ namespace RalnoVan.WiFiAnalytics.Services
         /// </summary>
         private void ClearAllDataEventHandler()
         {
-            _eventAggregator.GetEvent<ClearAllDataRequestEvent>().Publish(EventArgs.Empty);
+            _packetScannerService.ClearAllData();
             _sweepDataWindowService.ClearProcessedSweepData();
         }
 
@@ -592,7 +592,7 @@ namespace RalnoVan.WiFiAnalytics.Services
 
             // Switching to live happens before ScanChannels, and capture flags are added without
             // removing existing ones.
-            _eventAggregator.GetEvent<ClearAllDataRequestEvent>().Publish(EventArgs.Empty);
+            _packetScannerService.ClearAllData();
             SetDataSource(true);
 
             if (_sweepDeviceManager.IsCaptureDevicePresent)

@@ -109,6 +109,7 @@ namespace RalnoVan.Tests.WiFi
 			public void MonitorBssid(IBssidDetails bssid) => Calls.Add("MonitorBssid");
 			public void MonitorClient(IClientDetails client) => Calls.Add("MonitorClient");
 			public void UpdateCurrentScanningChannelsList(List<Channel> channelList) => Calls.Add("UpdateCurrentScanningChannelsList");
+			public void ClearAllData() { }
 		}
 
 		private sealed class CaptureFileReader : IPcapReaderService
