@@ -10,7 +10,6 @@ namespace RalnoVan.Model
     {
         public DatabaseTestArgs(string database)
         {
-            MyDatabaseFile = database;
             IsSqliteFile = true;
             HasSettings = true;
             IsHardwareVersionSupported = true;
@@ -20,8 +19,6 @@ namespace RalnoVan.Model
             IsNetworkDatabase = true;
             HasNetworkData = true;
         }
-
-        public string MyDatabaseFile { get; private set; }
 
         public string Error { get; set; }
 

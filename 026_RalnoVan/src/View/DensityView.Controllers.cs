@@ -12,8 +12,7 @@ namespace RalnoVan.View
     /// finder overlay it clears and restores (the controller keeps it; the view keeps its own device
     /// finder range), the classify request it passes on, the classify item it enables (the view's
     /// interferer identifier item), a click, a report image in a colour scheme with watermark texts
-    /// of the settings, a range event's indices, a channel's utilization (its duty cycle) and a
-    /// network row's graph flag.
+    /// of the settings, a range event's indices and a channel's utilization (its duty cycle).
     /// </summary>
     public static class DensityViewControllerNames
     {
@@ -88,15 +87,6 @@ namespace RalnoVan.View
             {
                 get { return channel.DutyCycle; }
                 set { channel.DutyCycle = value; }
-            }
-        }
-
-        extension(WifiTableRow row)
-        {
-            public bool Graph
-            {
-                get { return row.ItsGraphFlag; }
-                set { row.ItsGraphFlag = value; }
             }
         }
     }

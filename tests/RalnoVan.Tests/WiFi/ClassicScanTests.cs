@@ -173,7 +173,7 @@ namespace RalnoVan.Tests.WiFi
 			Assert.Equal(6u, office.Channel);
 			Assert.Equal(-48, office.Rssi);
 			Assert.Equal("WPA2:CCMP", office.Privacy);
-			Assert.Equal(new double[] { 1, 6, 54 }, office.Rates);
+			Assert.Equal(new double[] { 1, 6, 54 }, ((RalnoVan.Model.Network.NetworkData)office).Rates);
 		}
 
 		/// <summary>

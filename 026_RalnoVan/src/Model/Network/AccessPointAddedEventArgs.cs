@@ -4,15 +4,13 @@ using System.Collections.Generic;
 namespace RalnoVan.Model.Network
 {
     /// <summary>
-    /// The access points one update added to NetworkManager's list.
+    /// NetworkManager's notice of an update that added access points to its list (no listener
+    /// reads which ones).
     /// </summary>
     public sealed class AccessPointAddedEventArgs : EventArgs
     {
         public AccessPointAddedEventArgs(List<AccessPoint> accessPoints)
         {
-            MyAccessPoints = accessPoints;
         }
-
-        public List<AccessPoint> MyAccessPoints { get; private set; }
     }
 }

@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using ManagedWifi;
 using RalnoVan.WiFi.Models;
 
 namespace RalnoVan.Model.Network
@@ -22,19 +20,8 @@ namespace RalnoVan.Model.Network
 
         string Privacy { get; }
 
-        uint SignalQuality { get; }
-
-        List<double> Rates { get; }
-
         string NetworkType { get; }
 
         string Mode { get; }
-
-        bool IsTypeN { get; }
-
-        IeParser.TypeNSettings NSettings { get; }
-
-        /// <summary>The concrete data behind this sighting.</summary>
-        NetworkData MyNetworkData { get; }
     }
 }
