@@ -158,8 +158,8 @@ namespace RalnoVan.NetworksPresenter.Windows
 
         extension(AdapterInfo adapter)
         {
-            /// <summary>The adapter's number, as its identifier carries it (0 when it does not).</summary>
-            public int Index => int.TryParse(adapter.ItsId, out int index) ? index : 0;
+            /// <summary>The adapter's number: the one the capture handler gave it, its key in the handler's channel list.</summary>
+            public int Index => RalnoVan.Capture.Backend.CaptureBackendNames.get_Id(adapter);
         }
 
         extension(PacketMetaData packet)
