@@ -60,6 +60,7 @@ namespace RalnoVan.InssiderPro
             var user = authService.CurrentUser();
 
             ProProductSelector.SelectInssiderTeam(user);
+            ProProductSelector.SetSubscriptionTier(user);
             this.RunBootstrapper(authService, user);
 
             base.OnStartup(e);

@@ -1,8 +1,10 @@
 using System.Linq;
 using RalnoVan.Infrastructure.Properties;
 using RalnoVan.Infrastructure.Windows.Bootup;
+using RalnoVan.Inssider.Services;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.Provisioning.Services;
+using RalnoVan.WiFiAnalytics.Models;
 
 namespace RalnoVan.InssiderPro
 {
@@ -23,6 +25,16 @@ namespace RalnoVan.InssiderPro
                 return;
 
             user.ItsSelectedTeam = user.Teams.FirstOrDefault(team => team.ItsSubscription != null);
+        }
+
+        /// <summary>
+        /// The subscription tier the main screen places its views by (UserSubscriptionTier): Paid for a signed-in user
+        /// whom the sign-in gives a paid subscription, else Free.
+        /// </summary>
+        public static void SetSubscriptionTier([CanBeNull] User user)
+        {
+            bool paid = user != null && !user.ItsGuestFlag && user.ItsPaidUserFlag;
+            UserSubscriptionTier.ItsTier = (int)(paid ? SubscriptionTier.Paid : SubscriptionTier.Free);
         }
 
         /// <summary>
