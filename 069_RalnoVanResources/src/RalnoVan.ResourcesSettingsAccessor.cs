@@ -12,7 +12,7 @@ namespace RalnoVan.Resources
     /// </summary>
     [Export(typeof(IAppSettingsAccessor))]
     [Export(typeof(SettingsAccessor))]
-    public class SettingsAccessor : IAppSettingsAccessor, IDisposable
+    public partial class SettingsAccessor : IAppSettingsAccessor, IDisposable
     {
         /// <summary>
         /// Must exist as a bool user setting; if missing, the read yields false and no upgrade

@@ -13,7 +13,7 @@ using RalnoVan.WiFiAnalytics.Interfaces;
 
 namespace RalnoVan.Monolith.Windows.ViewModels {
     [Export]
-    public class PreferencesWindowViewModel : NotificationObject {
+    public partial class PreferencesWindowViewModel : NotificationObject {
         /// <summary>
         /// This text states the accepted range as -80 to -45 dBm. The stored defaults of -67 for
         /// primary and -70 for secondary lie inside it.

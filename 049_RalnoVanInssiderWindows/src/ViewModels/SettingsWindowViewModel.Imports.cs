@@ -1,5 +1,5 @@
 using System.ComponentModel.Composition;
-using RalnoVan.Inssider.Office.Services;
+using RalnoVan.Inssider.Services;
 using RalnoVan.UnilyticsLogger.Interfaces;
 
 namespace RalnoVan.Inssider.Windows.ViewModels

@@ -1,6 +1,6 @@
 using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.ViewModels;
-using RalnoVan.Inssider.Office.Services;
+using RalnoVan.Inssider.Services;
 using RalnoVan.UnilyticsLogger.Interfaces;
 
 namespace RalnoVan.Inssider.Windows.ViewModels

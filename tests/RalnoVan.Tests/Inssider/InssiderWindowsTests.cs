@@ -6,7 +6,6 @@ using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using RalnoVan.ExceptionHandling;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Inssider.Office.Services;
 using RalnoVan.Inssider.Windows.Services;
 using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Networking.Interfaces;
@@ -57,23 +56,6 @@ namespace RalnoVan.Tests.Inssider
 			Assert.Contains(typeof(InvalidOperationException).ToString(), sent.Message);
 			Assert.Equal(120000, sent.Message.Length);
 			Assert.True(shutdown);
-		}
-
-		/// <summary>
-		/// The settings window opens on the signal threshold of the Office signal threshold service, through the view
-		/// model MEF gives it.
-		/// </summary>
-		[Fact]
-		public void TheSettingsWindowOpensOnTheProgramsSignalThreshold()
-		{
-			using (var container = new CompositionContainer(new TypeCatalog(typeof(SettingsWindowViewModel), typeof(SignalThresholdService))))
-			{
-				container.ComposeExportedValue<IUnilyticsLogger>(null);
-
-				var model = container.GetExportedValue<SettingsWindowViewModel>();
-
-				Assert.Equal(-80, model.ItsSignalThreshold);
-			}
 		}
 
 		/// <summary>

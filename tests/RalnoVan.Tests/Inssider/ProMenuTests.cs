@@ -7,6 +7,8 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Inssider.Enums;
+using SignalThresholdChangedEvent = RalnoVan.Inssider.Events.SignalThresholdChangedEvent;
+using ViewTypeSelectedEvent = RalnoVan.Inssider.Events.ViewTypeSelectedEvent;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Services;
 using RalnoVan.Infrastructure.Windows.Bootup;
@@ -46,6 +48,7 @@ namespace RalnoVan.Tests.Inssider
 			container = new CompositionContainer(new TypeCatalog(typeof(FileMenuLoaderService), typeof(ClearDataMenu), typeof(ViewMenuLoaderService),
 				typeof(SettingsMenuLoaderService), typeof(ChannelMenuLoaderService), typeof(TimeframeMenu), typeof(TimeframeSynchronizer), typeof(SelectedGroupTypeSynchronizer),
 				typeof(HelpMenuLoaderService), typeof(OnboardingViewer), typeof(UnilyticsLoggerService), typeof(AboutWindowViewModel),
+				typeof(SignalThresholdMenu), typeof(SignalThresholdService), typeof(SettingsWindowViewModel),
 				typeof(MenuService), typeof(MGMenuFactory)));
 			container.ComposeExportedValue(events);
 			container.ComposeExportedValue<IAppSettingsAccessor>(settings);
@@ -130,16 +133,83 @@ namespace RalnoVan.Tests.Inssider
 			Assert.Equal(TimeSpan.FromMinutes(5), window.TimeFrame);
 		}
 
+		/// <summary>
+		/// View > Channels groups the networks by channel and selects the channels view, which InssiderPro's composer
+		/// shows for ViewTypeSelectedEvent(Channels).
+		/// </summary>
 		[Fact]
-		public void ViewsChannelsItemGroupsTheNetworksByChannel()
+		public void ViewsChannelsItemGroupsTheNetworksByChannelAndSelectsTheChannelsView()
 		{
 			Loader<ViewMenuLoaderService>().Load();
 			Loader<ChannelMenuLoaderService>().Load();
+			var selected = new List<ViewType>();
+			events.GetEvent<ViewTypeSelectedEvent>().Subscribe(args => selected.Add(args.ItsViewType), ThreadOption.PublisherThread, true);
 
 			Item(Menus.ViewMenuItem, "Channels").ItsCommand.Execute(null);
 
 			Assert.Equal(GroupType.Channels, container.GetExportedValue<ISelectedGroupTypeSynchronizer>().ItsSelectedGroupType);
+			Assert.Equal(ViewType.Channels, Assert.Single(selected));
 		}
+
+		/// <summary>
+		/// Settings > Signal Threshold: a preset choice sets, announces and keeps the threshold, is checked, and the
+		/// settings window (the Custom... choice) opens on it.
+		/// </summary>
+		[Fact]
+		public void SettingsSignalThresholdChoiceSetsKeepsAndChecksTheThreshold()
+		{
+			settings["signalThreshold"] = 0;
+			var announced = new List<int>();
+			events.GetEvent<SignalThresholdChangedEvent>().Subscribe(announced.Add, ThreadOption.PublisherThread, true);
+			Loader<SettingsMenuLoaderService>().Load();
+			MGMenuItem thresholds = Item(Menus.ItsMenuItems.Single(item => item.ItsDisplayText == "_Settings"), "Signal _Threshold");
+			Assert.Equal(new[] { "-67 dBm", "-70 dBm", "-80 dBm", "Custom..." }, thresholds.ItsChildren.Select(item => item.ItsDisplayText));
+			Assert.True(Item(thresholds, "Custom...").ItsCheckedFlag);
+
+			Item(thresholds, "-70 dBm").ItsCommand.Execute(null);
+
+			Assert.Equal(new[] { -70 }, announced);
+			Assert.Equal(-70, settings["signalThreshold"]);
+			Assert.Equal(new[] { "-70 dBm" }, thresholds.ItsChildren.Where(item => item.ItsCheckedFlag).Select(item => item.ItsDisplayText));
+			Assert.Equal(-70, container.GetExportedValue<SettingsWindowViewModel>().ItsSignalThreshold);
+		}
+
+		/// <summary>
+		/// The program's settings, written and read back through its own accessor (050 ProSettingsAccessor, made as
+		/// App.SetSkin makes it) as the View menu's Dark item, the timeframe and the thresholds keep them; a key the
+		/// program does not hold reads as its type's default.
+		/// </summary>
+		[Fact]
+		public void TheProgramsOwnAccessorKeepsItsSettings()
+		{
+			var keys = new[] { "darkModeFlag", "applicationTimeSpanSeconds", "primarySignalThreshold" };
+			var kept = keys.Select(key => Accessor().ReadDefaultSetting<object>(key)).ToArray();
+			try
+			{
+				using (var accessor = Accessor())
+				{
+					accessor.WriteDefaultSetting("darkModeFlag", true);
+					accessor.WriteDefaultSetting("applicationTimeSpanSeconds", 300);
+					accessor.WriteDefaultSetting("primarySignalThreshold", "-60");
+				}
+
+				var next = Accessor();
+				Assert.True(next.ReadDefaultSetting<bool>("darkModeFlag"));
+				Assert.Equal(300, next.ReadDefaultSetting<int>("applicationTimeSpanSeconds"));
+				Assert.Equal("-60", next.ReadDefaultSetting<string>("primarySignalThreshold"));
+				Assert.Null(next.ReadDefaultSetting<string>("noSuchSetting"));
+			}
+			finally
+			{
+				using (var accessor = Accessor())
+				{
+					for (int i = 0; i < keys.Length; i++)
+						accessor.WriteDefaultSetting(keys[i], kept[i]);
+				}
+			}
+		}
+
+		private static ProSettingsAccessor Accessor() => new ProSettingsAccessor(new EventAggregator(), new ProAppInfo());
 
 		[Fact]
 		public void HelpsGettingStartedAsksForTheTour()

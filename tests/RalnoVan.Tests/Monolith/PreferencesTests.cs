@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
+using System.Linq;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Inssider.Events;
@@ -14,11 +15,11 @@ namespace RalnoVan.Tests.Monolith
 	/// <summary>
 	/// The Monolith preferences window saves its thresholds through the IThresholdDataService it imports
 	/// (042 ThresholdDataService, composed by MEF as the program does). PreferencesWindowViewModel itself is
-	/// WPF-bound (DelegateCommand&lt;Window&gt;) and stays out until its IRalnoVanAppUIStringsProvider exists.
+	/// WPF-bound (DelegateCommand&lt;Window&gt;): Mono cannot load it.
 	/// </summary>
 	public class PreferencesTests
 	{
-		private static IThresholdDataService Compose(MemorySettings settings, IEventAggregator events)
+		private static IThresholdDataService Compose(IAppSettingsAccessor settings, IEventAggregator events)
 		{
 			var container = new CompositionContainer(new TypeCatalog(typeof(ThresholdDataService)));
 			var batch = new CompositionBatch();
@@ -57,6 +58,41 @@ namespace RalnoVan.Tests.Monolith
 			var next = Compose(settings, new EventAggregator());
 			Assert.Equal(new[] { -60, -75, 40, 35, 10 }, new[] { next.ItsPrimarySignalThreshold, next.ItsSecondarySignalThreshold,
 				next.ItsChannelAirtimeThreshold, next.ItsNonEssidAirtimeThreshold, next.ItsRetryThreshold });
+		}
+
+		/// <summary>
+		/// The Monolith's own settings accessor (069's, built in the program over its 025 settings, as its container makes
+		/// it) keeps the thresholds the preferences save and Tools > LAN Discovery's flag, which can be turned off again.
+		/// </summary>
+		[Fact]
+		public void TheProgramsOwnAccessorKeepsTheThresholdsAndTheLanDiscoveryFlag()
+		{
+			var keys = new[] { "primarySignalThreshold", "secondarySignalThreshold", "channelAirtimeThreshold", "nonEssidAirtimeThreshold", "retryThreshold", "lanDiscoveryFlag" };
+			var kept = keys.Select(key => ProgramAccessor().ReadDefaultSetting<object>(key)).ToArray();
+			try
+			{
+				Compose(ProgramAccessor(), new EventAggregator()).SyncData("-60", "-75", "40", "35", "10");
+				ProgramAccessor().WriteDefaultSetting("lanDiscoveryFlag", true);
+				Assert.True(ProgramAccessor().ReadDefaultSetting<bool>("lanDiscoveryFlag"));
+				ProgramAccessor().WriteDefaultSetting("lanDiscoveryFlag", false);
+
+				var next = Compose(ProgramAccessor(), new EventAggregator());
+				Assert.Equal(new[] { -60, -75, 40, 35, 10 }, new[] { next.ItsPrimarySignalThreshold, next.ItsSecondarySignalThreshold,
+					next.ItsChannelAirtimeThreshold, next.ItsNonEssidAirtimeThreshold, next.ItsRetryThreshold });
+				Assert.False(ProgramAccessor().ReadDefaultSetting<bool>("lanDiscoveryFlag"));
+			}
+			finally
+			{
+				var accessor = ProgramAccessor();
+				for (int i = 0; i < keys.Length; i++)
+					accessor.WriteDefaultSetting(keys[i], kept[i]);
+			}
+		}
+
+		private static IAppSettingsAccessor ProgramAccessor()
+		{
+			var accessor = typeof(RalnoVan.Monolith.Windows.MonolithAppInfo).Assembly.GetType("RalnoVan.Resources.SettingsAccessor", true);
+			return new CompositionContainer(new TypeCatalog(accessor)).GetExportedValue<IAppSettingsAccessor>();
 		}
 
 		[Theory]

@@ -1,3 +1,4 @@
+using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Windows.MenuManager;
 
 namespace RalnoVan.Inssider.Windows.Services.Menu
@@ -10,6 +11,12 @@ namespace RalnoVan.Inssider.Windows.Services.Menu
         /// </summary>
         internal MGMenuItem ItsSettingsMenuItem;
 
+        /// <summary>
+        /// The signal threshold choices and the settings window, when composed (as the timeframe menu).
+        /// </summary>
+        [Import(AllowDefault = true)]
+        internal SignalThresholdMenu ItsSignalThresholdMenu;
+
         public void Load()
         {
             ItsSettingsMenuItem = new MGMenuItem("_Settings", 5);
@@ -18,6 +25,7 @@ namespace RalnoVan.Inssider.Windows.Services.Menu
             {
                 ItsMenuService.AddMenuItem(ItsTimeframeMenu.CreateTimeframeMenuItem(), ItsSettingsMenuItem);
             }
+            ItsSignalThresholdMenu?.AddSignalThresholdMenuItem(ItsSettingsMenuItem);
         }
     }
 }
