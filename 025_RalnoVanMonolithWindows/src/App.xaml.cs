@@ -20,6 +20,13 @@ namespace RalnoVan.Monolith.Windows {
             private set { _skin = value; }
         }
 
+        /// <summary>
+        /// The skin is the one the settings keep (darkModeFlag), set before App.xaml's skin dictionary loads its source.
+        /// </summary>
+        public App() {
+            Skin = Settings.Default.darkModeFlag ? Skin.Dark : Skin.Light;
+        }
+
         protected override void OnStartup(StartupEventArgs e) {
             base.OnStartup(e);
             // Sign-in comes first: the stored token gives the user (a guest when there is none). Only a signed-in, paid

@@ -4,13 +4,25 @@ using System.Windows;
 namespace RalnoVan.InssiderPro.Resources
 {
     /// <summary>
-    /// Resource dictionary whose source follows the program's skin.
+    /// Resource dictionary whose source follows the program's skin: it loads the current skin's source as soon as that
+    /// is set (App.xaml), and again at each change of skin (App.ChangeSkin).
     /// </summary>
     public class SkinResourceDictionary : ResourceDictionary
     {
-        public Uri LightSource { get; set; }
+        private Uri _lightSource;
+        private Uri _darkSource;
 
-        public Uri DarkSource { get; set; }
+        public Uri LightSource
+        {
+            get { return _lightSource; }
+            set { _lightSource = value; UpdateSource(); }
+        }
+
+        public Uri DarkSource
+        {
+            get { return _darkSource; }
+            set { _darkSource = value; UpdateSource(); }
+        }
 
         /// <summary>
         /// Loads the source of the current skin, when one is set for it.
