@@ -34,6 +34,7 @@ namespace RalnoVan.InssiderPro
 
         private readonly AuthenticationService<User> authService;
         private readonly User user;
+        private string cacheFolder;
 
         internal ProBootstrapper(AuthenticationService<User> authService, User user)
         {
@@ -67,14 +68,24 @@ namespace RalnoVan.InssiderPro
             Container.ComposeExportedValue(this.authService);
             Container.ComposeExportedValue(this.authService.ItsTokenRepository);
             // The cloud alias service keeps its cache in the program's folder of the user's local application
-            // data (named as its registry key).
-            Container.ComposeExportedValue(PathHelpers.CombineWithLocalAppDataPath(Path.Combine("RalnoVan", "InssiderPro")));
+            // data (named as its registry key); so does the cloud session.
+            this.cacheFolder = PathHelpers.CombineWithLocalAppDataPath(Path.Combine("RalnoVan", "InssiderPro"));
+            Container.ComposeExportedValue(this.cacheFolder);
             // The SQLite connection the sweep device's recording opens its files with (the composer's sweep device
             // manager and scanner controller rest on it), as the Monolith's bootstrapper composes it.
             Container.ComposeExportedValue<IDataStoreConnection>(new SqliteConnection());
             // Room snapshots are taken only for this user's snapshot entitlement.
             SnapshotHelper.ItsUser = this.user;
             ComposeLoggers();
+        }
+
+        /// <summary>
+        /// Once the modules have composed the main screen, the user's cloud session starts.
+        /// </summary>
+        protected override void InitializeModules()
+        {
+            base.InitializeModules();
+            ProCloudSession.Start(Container, this.user, this.cacheFolder);
         }
 
         /// <summary>

@@ -196,6 +196,41 @@ namespace RalnoVan.Tests.Services
 			}
 		}
 
+		/// <summary>
+		/// InssiderPro's start (ProBootstrapper, through ProCloudSession) starts the cloud session of the signed-in user
+		/// over its composed services: the session an earlier run cached goes up on the session's upload timer and the
+		/// cloud lists its site; a session is kept for the snapshots taken, within the entitlement's limits.
+		/// </summary>
+		[Fact]
+		public void TheProgramsStartSendsTheSessionAnEarlierRunCached()
+		{
+			CacheWithOneVisit("Office", "Lab", 1000);
+			var catalog = new TypeCatalog(typeof(WebRequester), typeof(RalnoVanWiFiInfoService), typeof(SessionCacheService), typeof(CloudUrlExports),
+				typeof(SessionService), typeof(RoomSnapshotService), typeof(NetworkTopologyTranslationService), typeof(NetworkChangesService),
+				typeof(ClientMetaDataCloudService), typeof(ScanningStateModel), typeof(UnilyticsLoggerService),
+				typeof(WiFiCollectionsService), typeof(TrimService), typeof(OuiFileVendorGenerator));
+			var entitlement = new SnapshotEntitlement { ItsMaxSite = 2, ItsMaxRoom = 3 };
+			var user = new User { ItsToken = "token", ItsSelectedTeam = new Team { ItsOrganizationId = Team, ItsSubscription = new Subscription { ItsEntitlements = new Entitlements { ItsSnapShotEntitlement = entitlement } } } };
+			using (var container = new CompositionContainer(catalog))
+			{
+				container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
+				container.ComposeExportedValue<IProxyConfigurationService>(new NoProxy());
+				container.ComposeExportedValue<IAppSettingsAccessor>(_settings);
+				container.ComposeExportedValue<IWiFiCollections>(new BssidOnlyCollections());
+				container.ComposeExportedValue<ISiteTopologyService>(new StarredTopology(new EssidDetails("Office")));
+				container.ComposeExportedValue(user);
+
+				var session = RalnoVan.InssiderPro.ProCloudSession.Start(container, user, _cacheFolder);
+
+				for (int waited = 0; waited < 100 && CachedSessions().Length > 0; waited++)
+					Thread.Sleep(100);
+				Assert.Equal("Office", (string)Assert.Single(_server.Sites)["name"]);
+				Assert.Empty(CachedSessions());
+				Assert.Equal(3, session.ItsMaxRoomsPerSite);
+				Assert.False(session.ItsHasReachedMaxSitesFlag);
+			}
+		}
+
 		private static BssidDetails Heard(ulong mac, string ssid, uint channel, int rssi)
 		{
 			return new BssidDetails(new MacAddress(mac), "Acme") { ItsSsid = ssid, ItsRssi = rssi, ItsChannelInfo = new ChannelInfo { PrimaryChannel = channel } };
