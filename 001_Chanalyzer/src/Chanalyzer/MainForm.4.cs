@@ -303,7 +303,7 @@ namespace Chanalyzer
             ToolStripMenuItem menuItem = new ToolStripMenuItem(string.Format(StringResources.LookupString(38260), control.Text), null, new EventHandler(OnMenuItemClicked));
             menuItem.Checked = true;
             menuItem.Name = control.Text;
-            menuItem.Tag = Tuple.Create(tabPage, position++);
+            menuItem.Tag = new RalnoVan.Helper.ToggledTab(tabPage, position++);
             menuItem.CheckOnClick = true;
             // Any existing item with the same name is removed first, so the menu keeps one entry
             // per tab name.

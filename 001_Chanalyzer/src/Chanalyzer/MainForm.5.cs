@@ -85,7 +85,7 @@ namespace Chanalyzer
 
         private void OnOpenFileClicked(object sender, EventArgs e)
         {
-            if (dragAllowed)
+            if (!dragAllowed)
             {
                 return;
             }
@@ -166,9 +166,9 @@ namespace Chanalyzer
                 return;
             }
 
-            // While dragAllowed is set, open requests from other windows are dropped, the same as
-            // the open-file menu command.
-            if (dragAllowed)
+            // While dragAllowed is cleared (a load runs), open requests from other windows are
+            // dropped, the same as the open-file menu command.
+            if (!dragAllowed)
             {
                 return;
             }

@@ -100,6 +100,7 @@ namespace Chanalyzer
             // that is not a StickyEventAggregator.
             eventAggregator = ItsContainer.Get<IEventAggregator>() as StickyEventAggregator;
             visualizationComponentsStore = ItsContainer.Get<IVisualizationComponentsStore>();
+            appSettings = ItsContainer.Get<IAppSettingsAccessor>();
             SharedHolder018.Invoke(this, appSettings.ReadDefaultSetting<string>(StringResources.LookupString(38704)));
             this.hardwareConfigurationController = ItsContainer.Get<HardwareConfigurationController>();
 
@@ -149,9 +150,6 @@ namespace Chanalyzer
 
             activeDensityController = VisualizationComponentsFactory.CreateDensityController(visualizationComponentsStore);
 
-            // appSettings is reassigned here from the container, after the read above has already
-            // used it.
-            appSettings = ItsContainer.Get<IAppSettingsAccessor>();
             SetAuthenticationService(ItsContainer.Get<IChanalyzerAuthenticationService>());
             styleProvider = ItsContainer.Get<StyleProvider>();
 

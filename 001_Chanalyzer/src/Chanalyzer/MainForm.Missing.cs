@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using RalnoVan.Infrastructure.Events;
+using TabIconType = RalnoVan.Enum.TabIconType;
 
 namespace Chanalyzer
 {
@@ -92,9 +93,24 @@ namespace Chanalyzer
             LoadIcons();
         }
 
-        /// <summary>Shows the panels the settings ask for.</summary>
+        /// <summary>
+        /// Puts the detail views on their tabs, in the order of their tab icons (the device finder has its own
+        /// panel; the WPF marker table has no host on the form), hands the report builder the views that can
+        /// now go into a report, and shows the panels the settings ask for.
+        /// </summary>
         private void InitializePanels()
         {
+            int position = 0;
+            AddTab(GetLearnTabController().ItsView, TabIconType.Learn, ref position);
+            AddTab(GetInterfererIdentifierController().ItsManagerView, TabIconType.Interferers, ref position);
+            AddTab(summaryHost, TabIconType.Channel, ref position);
+            AddTab(ItsWifiTableView, TabIconType.NetworkTable, ref position);
+            AddTab(chartElementHost, TabIconType.NetworkGraph, ref position);
+            AddTab(GetUtilizationView(), TabIconType.Utilization, ref position);
+            AddTab(GetLabTabController().ItsView, TabIconType.Lab, ref position);
+            AddTab(GetNotesView(), TabIconType.Notes, ref position);
+            AddTab(graphHost, TabIconType.Snapshot, ref position);
+            BuildReport();
             UpdatePanelVisibility();
         }
 

@@ -908,6 +908,7 @@ namespace Chanalyzer
       InitializeStateFromSettings();
       BuildSessionGroups();
       RunStartupSequence();
+      UpdateMenuState(true);
       BuildHideableGroups();
     }
 
@@ -981,10 +982,9 @@ namespace Chanalyzer
         appSettings.WriteDefaultSetting<string>(StringResources.LookupString(39357), SharedHolder066.GetDefaultValue());
       }
 
-      // The main menu is built after all menu settings and checks are applied, and
-      // UpdateMenuState(true) then sets the enabled state on the finished menu.
+      // The main menu is built after all menu settings and checks are applied; the constructor
+      // sets its enabled state (UpdateMenuState(true)) once the data model is there.
       InitializeMainMenu();
-      UpdateMenuState(true);
     }
 
     private void InitializeConnectedDevicesStatusBar()
