@@ -30,6 +30,7 @@ using System.Windows.Forms;
 using RalnoVan.License.Windows.Services;
 using RalnoVan.Infrastructure;
 using RalnoVan.Diagnostics;
+using RalnoVan.DataStoreConnection;
 using RalnoVan.ExceptionHandling;
 using RalnoVan.Infrastructure.Windows.Services;
 using RalnoVan.LicenseModule;
@@ -374,7 +375,12 @@ internal sealed partial class ChanalyzerBootstrapper: IChanalyzerBootstrapper, I
 		// With the invariant culture, a start at 14:05:09 on 3 March 2024 gives
 		// "Session_20240303_140509". Sessions started within the same second get the same name.
 		string timestamp = now.ToString("yyyyMMdd_HHmmss", CultureInfo.InvariantCulture);
-		_compositionContainer.ComposeExportedValue<string>("SessionName", "Session_" + timestamp);
+		string sessionName = "Session_" + timestamp;
+		_compositionContainer.ComposeExportedValue<string>("SessionName", sessionName);
+		// The live stores (their one connection) record the session into a recording of that name in
+		// the recordings folder.
+		((SqliteConnection)NinjectKernel.Get<IDataStoreConnection>()).ItsLiveDataPath =
+			Path.Combine(_compositionContainer.GetExportedValue<string>("RecordingsDirectory"), sessionName + ".wsx");
 	}
 
 	/// <summary>

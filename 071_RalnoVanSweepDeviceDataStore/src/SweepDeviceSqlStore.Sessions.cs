@@ -30,6 +30,8 @@ public sealed partial class SweepDeviceSqlStore
     {
         _eventAggregator = eventAggregator;
         DbConnection = connection;
+        // Records into the connection's live file, as the Wi-Fi store does.
+        ItsLiveDataPath = connection.ItsLiveDataPath;
         DataStoreStateChangeEvent = new RegisteredEventHandler<DataStoreStateEventArgs>();
     }
 

@@ -103,6 +103,8 @@ namespace RalnoVan.Local.SweepDevice.Services
             }
 
             PublishDeviceList();
+            // The device is sweeping into its session: the views show it live.
+            _eventAggregator?.GetEvent<SweepDeviceInitializedEvent>().Publish(new DeviceManagerEventArgs(session, config));
         }
 
         private void OnDeviceRemoved(object sender, EventPayload<ISweepDevice> e)
@@ -123,6 +125,7 @@ namespace RalnoVan.Local.SweepDevice.Services
             }
 
             PublishDeviceList();
+            _eventAggregator?.GetEvent<SweepDeviceUninitializedEvent>().Publish(EventArgs.Empty);
         }
 
         private void PublishDeviceList()

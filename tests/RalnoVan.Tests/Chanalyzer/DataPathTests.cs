@@ -94,5 +94,32 @@ namespace RalnoVan.Tests.Chanalyzer
 			Assert.Same(wifiWindow, DataWindowProvider.ItsDataWindow);
 			Assert.Equal(DataModelType.Wifi, DataWindowProvider.GetDataWindowType());
 		}
+
+		/// <summary>
+		/// The main form's start (RunStartupSequence: both stores opened, then the sweep model loaded) on the live
+		/// file the start gives the connection: the sweep store records into it beside the Wi-Fi store, and Save As
+		/// (MainForm.SaveSessionToFile) copies the live recording to a file that opens with its sweeps.
+		/// </summary>
+		[Fact]
+		public void TheStartRecordsIntoTheConnectionsLiveFileAndSaveAsCopiesIt()
+		{
+			var sweepStore = (RalnoVan.SweepDeviceDataStore.SweepDeviceSqlStore)_kernel.Get<IDataStore>(ActiveSweepDevice.ActiveSweepDevice);
+			var wifiStore = (WifiSqlStore)_kernel.Get<IDataStore>(LocalConstants.Wifi);
+			IDataModel model = _kernel.Get<DataModelProvider>().GetDataModel(DataModelType.Sweep);
+			sweepStore.Open();
+			wifiStore.Open();
+			model.Load();
+
+			ISessionInfo session = model.CreateSession(new SweepDeviceSessionInfo(3) { ItsSessionName = "live", ItsLiveFlag = true });
+			model.InsertDataElements(session, Enumerable.Range(0, 3).Select(i => new SweepDataElement(new byte[] { (byte)i, 1, 2 }, T0.AddSeconds(i))).ToList());
+			Assert.Equal(_connection.ItsLiveDataPath, model.SessionStore.ItsCurrentDataPath);
+			string saved = Path.Combine(_folder, "saved.wsx");
+			Assert.True(model.SessionStore.Connection.SaveAs(saved));
+
+			var reopened = new SweepDeviceDataModel(new StickyEventAggregator(), new RalnoVan.SweepDeviceDataStore.SweepDeviceSqlStore(new StickyEventAggregator(), new SqliteConnection()), new TimeSpanSynchronizer());
+			Assert.True(reopened.OpenDataModel(saved));
+			Assert.Equal(3, reopened.GetDataElementCountForSession(Assert.Single(reopened.GetAllISessionInfo())));
+			reopened.CloseDataModel();
+		}
 	}
 }

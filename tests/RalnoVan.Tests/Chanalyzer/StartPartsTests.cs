@@ -15,6 +15,7 @@ using RalnoVan.Local.SweepDevice.Models;
 using RalnoVan.Local.SweepDevice.Services;
 using RalnoVan.Model;
 using RalnoVan.Model.Interface;
+using RalnoVan.SweepDeviceBase.Events;
 using RalnoVan.SweepDeviceBase.Models;
 using RalnoVan.Tests.Programs;
 using RalnoVan.Tests.Spectrum;
@@ -131,8 +132,10 @@ namespace RalnoVan.Tests.Chanalyzer
 		/// The sweep device manager as the start composes it (the catalog of the bootstrapper's assemblies, less
 		/// what Mono cannot load; the kernel's aggregator composed in and set on ApplicationController with the
 		/// container's settings) finds a WiPry on the stand-in libusb through the program's own filter, selector
-		/// and monitor (089 WiPryDeviceMonitor), and the readings the test hands the device land in the kernel's
-		/// "Sweep" data model. The device answers to its vendor and product constants (089 WiPryConstants).
+		/// and monitor (089 WiPryDeviceMonitor), the views are told the device is live (SweepDeviceInitializedEvent
+		/// with its session), and the readings the test hands the device land in the kernel's "Sweep" data model;
+		/// the main form's Save As copies the recording. The device answers to its vendor and product constants
+		/// (089 WiPryConstants).
 		/// </summary>
 		[Fact]
 		public void AWiPryFoundThroughTheProgramsFilterSweepsIntoTheKernelsSweepModel()
@@ -141,6 +144,7 @@ namespace RalnoVan.Tests.Chanalyzer
 			IKernel kernel = ProgramKernel.Kernel;
 			var model = (SweepDeviceDataModel)kernel.Get<IDataModel>("Sweep");
 			string file = Path.Combine(Path.GetTempPath(), "wipry-" + Guid.NewGuid().ToString("N") + ".db");
+			string saved = Path.ChangeExtension(file, ".wsx");
 			var usb = new StandInLibUsb { Vid = WiPryConstants.USB_VENDOR_ID, Pid = WiPryConstants.USB_PRODUCT_ID };
 			usb.InTransfers.Add(WiPryCaptureTests.Discover(0.5f, -120f));
 			usb.InTransfers.Add(WiPryCaptureTests.Ack(Valid, 4));
@@ -163,6 +167,8 @@ namespace RalnoVan.Tests.Chanalyzer
 					ApplicationController.ItsInstance.ItsEventAggregator = kernel.Get<IStickyEventAggregator>();
 					ApplicationController.ItsInstance.ItsAppSettingsAccessor = container.GetExportedValue<IAppSettingsAccessor>();
 					var manager = container.GetExportedValue<SweepDeviceManager>();
+					var initialized = new List<ISessionInfo>();
+					kernel.Get<IStickyEventAggregator>().GetEvent<SweepDeviceInitializedEvent>().Subscribe(args => initialized.Add(args.ItsSessionInfo), true);
 					manager.Start();
 
 					Assert.True(WaitFor(() => manager.ItsSweepLoggers.Count == 1));
@@ -179,17 +185,20 @@ namespace RalnoVan.Tests.Chanalyzer
 					}
 
 					ISessionInfo session = logger.ItsSweepDeviceSessionInfo;
+					Assert.True(WaitFor(() => initialized.Count == 1));
+					Assert.Same(session, initialized[0]);
 					Assert.True(WaitFor(() => model.GetDataElementCountForSession(session) == 2));
 					var stored = model.GetDataElements(session).Cast<SweepDataElement>().ToList();
 					Assert.Equal(first, stored[0].ItsPayload);
 					Assert.Equal(second, stored[1].ItsPayload);
 					manager.Dispose();
+					Assert.True(model.SessionStore.Connection.SaveAs(saved)); // MainForm.SaveSessionToFile
 					model.CloseDataModel();
 
-					// Reopened, the recording holds the settings the device took in its handshake, and the
+					// Reopened, the saved recording holds the settings the device took in its handshake, and the
 					// sweep-table export finds every reading in the amplitude table (slope and offset streamed).
 					var reopened = new SweepDeviceDataModel(new StickyEventAggregator(), new RalnoVan.SweepDeviceDataStore.SweepDeviceSqlStore(new StickyEventAggregator(), new SqliteConnection()), new TimeSpanSynchronizer());
-					Assert.True(reopened.OpenDataModel(file));
+					Assert.True(reopened.OpenDataModel(saved));
 					var recorded = (SweepDeviceSessionInfo)Assert.Single(reopened.GetAllISessionInfo());
 					Assert.Equal(new[] { 2384000f, 800000f, points }, new[] { recorded.ItsStartingFrequencyKhz, recorded.ItsStepSizeHz, recorded.ItsReadingsPerSweep });
 					Assert.Equal(first.Select(b => b * 0.5f - 120f), ((SweepDataElement)reopened.GetDataElements(recorded).First()).Amplitudes.Select(b => recorded.AmplitudeTable[b]));
@@ -204,6 +213,7 @@ namespace RalnoVan.Tests.Chanalyzer
 				ApplicationController.ItsInstance.ItsAppSettingsAccessor = previousSettings;
 				model.CloseDataModel();
 				File.Delete(file);
+				File.Delete(saved);
 			}
 		}
 	}
