@@ -48,14 +48,28 @@ namespace RalnoVan.Controller
         public float ItsStopMhz { get; set; }
 
         /// <summary>
-        /// Carries out the tool on the picked range: a zoom asks for the new span; the other tools
-        /// read the range from this controller.
+        /// Carries out the tool on the picked range: a zoom asks for the new span, the device finder
+        /// is pointed at the range, and the interferer tool asks for an identifier over it.
         /// </summary>
         public void ApplyTool()
         {
-            if (ItsTool == RangeSelectorModeEnum.Zoom && ItsStopMhz > ItsStartMhz)
+            if (ItsStopMhz <= ItsStartMhz)
             {
-                _eventAggregator.GetEvent<ZoomToNewConfigEvent>().Publish(new FrequencyRangeEventArgs(ItsStartMhz, ItsStopMhz));
+                return;
+            }
+
+            var range = new FrequencyRangeEventArgs(ItsStartMhz, ItsStopMhz);
+            if (ItsTool == RangeSelectorModeEnum.Zoom)
+            {
+                _eventAggregator.GetEvent<ZoomToNewConfigEvent>().Publish(range);
+            }
+            else if (ItsTool == RangeSelectorModeEnum.DeviceFinder)
+            {
+                _eventAggregator.GetEvent<DeviceFinderEvent>().Publish(range);
+            }
+            else if (ItsTool == RangeSelectorModeEnum.Interferer)
+            {
+                _eventAggregator.GetEvent<CreateInterfererIdentifierEvent>().Publish(range);
             }
         }
 

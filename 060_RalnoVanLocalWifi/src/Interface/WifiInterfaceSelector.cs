@@ -1,21 +1,34 @@
+using System;
 using System.Collections.Generic;
+using RalnoVan.Event;
+using RalnoVan.Infrastructure.Events;
 using RalnoVan.Model.Interface;
 
 namespace RalnoVan.Local.Wifi.Interface
 {
 	/// <summary>
 	/// The spectrum program's Wi-Fi adapter menu over the device manager: the adapter names it lists
-	/// (read under SyncRoot) and the adapter it scans with.
+	/// (read under SyncRoot) and the adapter it scans with. When the device manager's adapter list
+	/// changes, the selector reads it again and tells the menu (InterfaceSelectorListUpdatedEvent).
 	/// </summary>
 	public class WifiInterfaceSelector
 	{
 		private readonly IWifiDeviceManager _deviceManager;
+		private readonly IEventAggregator _eventAggregator;
 		private List<string> _interfaceNames = new List<string>();
 
-		public WifiInterfaceSelector(IWifiDeviceManager deviceManager)
+		public WifiInterfaceSelector(IWifiDeviceManager deviceManager, IEventAggregator eventAggregator)
 		{
 			_deviceManager = deviceManager;
+			_eventAggregator = eventAggregator;
 			UpdateStatus();
+			_eventAggregator.GetEvent<DeviceManagerInterfaceListUpdatedEvent>().Subscribe(OnInterfaceListUpdated, true);
+		}
+
+		private void OnInterfaceListUpdated(EventArgs e)
+		{
+			UpdateStatus();
+			_eventAggregator.GetEvent<InterfaceSelectorListUpdatedEvent>().Publish(EventArgs.Empty);
 		}
 
 		public object SyncRoot { get; } = new object();

@@ -43,5 +43,45 @@ namespace RalnoVan.Tests.Chanalyzer
 			Assert.Equal(RangeSelectorModeEnum.None, tool.ItsTool);
 			Assert.Equal(1, zooms);
 		}
+
+		/// <summary>
+		/// The device finder and interferer tools, joined as AppBindingsModule joins them: the device finder tool
+		/// points the finder at the picked range (DeviceFinderEvent), the interferer tool asks for an identifier over
+		/// it (CreateInterfererIdentifierEvent); the finder controller runs once the range reaches the form
+		/// (DeviceFinderChangedEvent) and its stop tells the form to put the device's range back, once.
+		/// </summary>
+		[Fact]
+		public void DeviceFinderAndInterfererToolsSendThePickedRangeAndTheFinderTellsItsStop()
+		{
+			IKernel kernel = new StandardKernel();
+			kernel.Load(new INinjectModule[] { new EventAndSettingsModule() });
+			kernel.Bind<DensityToolController>().To<DensityToolController>().InSingletonScope();
+			kernel.Bind<DeviceFinderController>().To<DeviceFinderController>().InSingletonScope();
+			var aggregator = kernel.Get<IEventAggregator>();
+			var tool = kernel.Get<DensityToolController>();
+			var finder = kernel.Get<DeviceFinderController>();
+			FrequencyRangeEventArgs found = null, identified = null;
+			int stops = 0;
+			aggregator.GetEvent<DeviceFinderEvent>().Subscribe(a => found = a, true);
+			aggregator.GetEvent<CreateInterfererIdentifierEvent>().Subscribe(a => identified = a, true);
+			aggregator.GetEvent<DeviceFinderStoppedEvent>().Subscribe(a => stops++, true);
+			tool.ItsStartMhz = 2412f;
+			tool.ItsStopMhz = 2437f;
+
+			aggregator.GetEvent<RangeSelectorEvent>().Publish(RangeSelectorModeEnum.DeviceFinder);
+			tool.ApplyTool();
+			aggregator.GetEvent<RangeSelectorEvent>().Publish(RangeSelectorModeEnum.Interferer);
+			tool.ApplyTool();
+
+			Assert.Equal(new[] { 2412f, 2437f }, new[] { found.StartFrequency, found.StopFrequency });
+			Assert.Equal(new[] { 2412f, 2437f }, new[] { identified.StartFrequency, identified.StopFrequency });
+
+			aggregator.GetEvent<DeviceFinderChangedEvent>().Publish(found);
+			Assert.True(finder.IsRunning);
+			finder.Stop();
+			finder.Stop();
+			Assert.False(finder.IsRunning);
+			Assert.Equal(1, stops);
+		}
 	}
 }

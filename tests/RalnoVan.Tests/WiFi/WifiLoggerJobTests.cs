@@ -138,13 +138,34 @@ namespace RalnoVan.Tests.WiFi
 			var wifiServices = services.GetExportedValue<WifiServicesContainer>();
 			_store.ReInitializeLiveDataStore();
 
-			// The manager starts listing the adapters as it is made; the list reaches the menu's selector.
+			// The manager starts listing the adapters as it is made; the list reaches the menu's selector, and
+			// an adapter listed later reaches the menu (InterfaceSelectorListUpdatedEvent) through both.
 			WifiDeviceManager manager = null;
 			_fixture.Next<DeviceManagerInterfaceListUpdatedEvent, EventArgs>(() => manager = new WifiDeviceManager(_fixture.EventAggregator, wifiServices), Timeout);
+			var second = new ManagedWifi.WlanInterface(Guid.NewGuid(), "second adapter");
 			using (manager)
 			{
-				var selector = new WifiInterfaceSelector(manager);
+				var selector = new WifiInterfaceSelector(manager, _fixture.EventAggregator);
 				Assert.Equal(new[] { "test adapter" }, selector.InterfaceNames);
+				int menuUpdates = 0;
+				_fixture.EventAggregator.GetEvent<RalnoVan.Event.InterfaceSelectorListUpdatedEvent>().Subscribe(e => menuUpdates++, true);
+				ManagedWifi.WlanClient.Attach(second);
+				List<string> listed;
+				try
+				{
+					wifiServices.Adapter.StartDataCollection();
+					for (int i = 0; i < 100 && selector.InterfaceNames.Count() < 2; i++)
+					{
+						Thread.Sleep(100);
+					}
+					listed = selector.InterfaceNames.OrderBy(name => name).ToList();
+				}
+				finally
+				{
+					ManagedWifi.WlanClient.Detach(second);
+				}
+				Assert.Equal(new[] { "second adapter", "test adapter" }, listed);
+				Assert.True(menuUpdates > 0);
 				_fixture.Next<WifiScanStartEvent, EventArgs>(() => selector.SelectInterface("test adapter", s_dataModel), Timeout);
 				Assert.Equal(_fixture.Adapter.InterfaceGuid, wifiServices.Adapter.SelectedAdapter.ItsGuid);
 				for (int i = 0; i < 100 && s_dataModel.GetDataElementCountForActiveSession() < 1; i++)
