@@ -9,15 +9,16 @@ namespace RalnoVan.Winssider.Services
     public abstract partial class UIComposer
     {
         /// <summary>
-        /// Places the views every edition shares into the shell and its regions (the region names of
-        /// <see cref="MagicStrings.RegionNames"/>), then the edition's own views. Called from the module's
-        /// ComposeUI, so only once the licence is verified.
+        /// Places the views every edition shares into the shell and its regions (the menu bar in the menu region,
+        /// as 009 ProUIComposer does; the others in the region names of <see cref="MagicStrings.RegionNames"/>),
+        /// then the edition's own views. Called from the module's ComposeUI, so only once the licence is verified.
         /// </summary>
         public void Compose()
         {
-            // The shell holds no region of its own; the dashboard carries the content regions.
+            // The dashboard carries the content regions; the menu bar goes to the menu region (041 MainRegionNames).
             _shell.Content = _dashboardView;
 
+            _regionManager.SetUpView(MainRegionNames.MenuContentRegion, _menuControl);
             _regionManager.SetUpView(MagicStrings.RegionNames.APPLICATION_STATE_CONTENT_REGION, _wiFiAppStateView);
             _regionManager.SetUpView(MagicStrings.RegionNames.FILTER_SELECTORS_CONTENT_REGION, _filterSelectorsView);
             _regionManager.SetUpView(MagicStrings.RegionNames.FILTER_TABS_CONTENT_REGION, _filterTabsView);

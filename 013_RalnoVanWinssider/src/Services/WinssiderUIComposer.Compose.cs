@@ -18,7 +18,8 @@ namespace RalnoVan.Winssider.Services
         }
 
         /// <summary>
-        /// Places Winssider's analyzer and scanner views into their regions, the help overlay on top.
+        /// Places Winssider's analyzer and scanner views into their regions, the help overlay on top, and hangs the
+        /// View menu's grouping and band items.
         /// </summary>
         protected override void SetUpAppSpecificViews()
         {
@@ -32,6 +33,8 @@ namespace RalnoVan.Winssider.Services
             _regionManager.SetUpView(MagicStrings.RegionNames.GROUP_SUMMARY_CONTENT_REGION, _groupSummaryView);
 
             _regionManager.SetUpView(MagicStrings.RegionNames.HELP_OVERLAY_CONTENT_REGION_NAME, _helpOverlayView);
+
+            _radioGroupsMenuLoaderService.Load();
         }
     }
 }

@@ -57,6 +57,13 @@ namespace RalnoVan.Winssider.Services
         [Import]
         private HelpOverlayView _helpOverlayView;
 
+        /// <summary>
+        /// The View menu's grouping and band items (096 BaseRadioGroupsMenuLoaderService, exported only as itself, so
+        /// the menu service does not load it): loaded with the views.
+        /// </summary>
+        [Import]
+        private Menu.BaseRadioGroupsMenuLoaderService _radioGroupsMenuLoaderService;
+
 
         #endregion
     }
