@@ -16,6 +16,11 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels
     [Export]
     public class OfficeGroupTypeSelectorViewModel : GroupTypeSelectorViewModel
     {
-
+        [ImportingConstructor]
+        public OfficeGroupTypeSelectorViewModel(Infrastructure.Events.IEventAggregator eventAggregator,
+            Inssider.Interfaces.ISelectedGroupTypeSynchronizer selectedGroupTypeSynchronizer)
+            : base(eventAggregator, selectedGroupTypeSynchronizer)
+        {
+        }
     }
 }

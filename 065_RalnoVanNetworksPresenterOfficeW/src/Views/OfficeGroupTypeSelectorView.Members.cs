@@ -1,13 +1,22 @@
+using System.ComponentModel.Composition;
+using RalnoVan.NetworksPresenter.Office.Windows.ViewModels;
+
 namespace RalnoVan.NetworksPresenter.Office.Windows.Views
 {
     public partial class OfficeGroupTypeSelectorView
     {
         /// <summary>
-        /// Nothing more is known of what the view does once its imports are in; the committed
-        /// code names no handler or view model to join here.
+        /// The Office group type selector's view model (066 GroupTypeSelectorViewModel under the Office name).
+        /// </summary>
+        [Import]
+        private OfficeGroupTypeSelectorViewModel _itsViewModel;
+
+        /// <summary>
+        /// Once its imports are in, the view binds to its view model.
         /// </summary>
         public void OnImportsSatisfied()
         {
+            DataContext = _itsViewModel;
         }
     }
 }
