@@ -22,5 +22,11 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels
     /// </summary>
     [Export]
     public class OfficeGroupMembersTableViewModel : GroupMembersTableViewModel, IReportDelegate { 
+        [ImportingConstructor]
+        public OfficeGroupMembersTableViewModel(IEventAggregator eventAggregator, WiFi.Services.NetworkDataProvider networkDataProvider,
+            Inssider.Services.AccessPointColorProvider apColorProvider)
+            : base(eventAggregator, networkDataProvider, apColorProvider)
+        {
+        }
     }
 }

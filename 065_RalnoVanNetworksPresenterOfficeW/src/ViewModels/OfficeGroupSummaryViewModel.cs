@@ -10,5 +10,11 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels
     [Export]
     public class OfficeGroupSummaryViewModel : GroupSummaryViewModel
     {
+        [ImportingConstructor]
+        public OfficeGroupSummaryViewModel(Infrastructure.Events.IEventAggregator eventAggregator, WiFi.Services.NetworkDataProvider networkDataProvider,
+            WiFi.Services.ChannelRecommender channelRecommender, Infrastructure.Interfaces.IAppSettingsAccessor appSettings)
+            : base(eventAggregator, networkDataProvider, channelRecommender, appSettings)
+        {
+        }
     }
 }

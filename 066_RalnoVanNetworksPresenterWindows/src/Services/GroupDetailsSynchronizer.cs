@@ -7,7 +7,8 @@ using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.NetworksPresenter.Windows.ViewModels;
 using RalnoVan.WiFi.Enums;
-using DashboardViewModel = RalnoVan.Winssider.ViewModels.DashboardViewModel;
+// The dashboard's view model is the one 096 DashboardView binds (013's DashboardViewModel holds the same flag).
+using DashboardViewModel = RalnoVan.Winssider.ViewModels.BaseDashboardViewModel;
 using Microsoft.Practices.Prism.Regions;
 
 namespace RalnoVan.NetworksPresenter.Windows.Services

@@ -44,16 +44,19 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 		public string ItsTitle
 		{
 			get { return _title; }
-			set { _title = value; }
+			set { _title = value; RaisePropertyChanged(() => ItsTitle); }
 		}
 
+		private INetworkDataGroup _selectedDataGroup;
+
 		/// <summary>
-		/// Virtual, so a subclass can react when a new group is assigned.
+		/// Virtual, so a subclass can react when a new group is assigned. The title is the group's
+		/// masked identifier.
 		/// </summary>
 		public virtual INetworkDataGroup ItsSelectedDataGroup
 		{
-			set;
-			protected get;
+			set { _selectedDataGroup = value; ItsTitle = value?.ItsMaskedIdentifier; }
+			protected get { return _selectedDataGroup; }
 		}
 	}
 }

@@ -8,6 +8,8 @@ using RalnoVan.Inssider.ViewModels;
 using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.WiFi.Enums;
+using RalnoVan.WiFi.Events;
+using RalnoVan.WiFi.Models;
 using RalnoVan.WiFi.Services;
 using RalnoVan.Infrastructure.ViewModels;
 
@@ -46,5 +48,30 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 		private const string COCHANNEL_SUMMARY_COLLAPSED = "coChannelSummaryCollapsed";
 
 		public bool ItsCoChannelSummaryCollapsedFlag { get; private set; }
+
+		[ImportingConstructor]
+		public GroupSummaryViewModel(IEventAggregator eventAggregator, NetworkDataProvider networkDataProvider,
+			ChannelRecommender channelRecommender, IAppSettingsAccessor appSettings)
+		{
+			_eventAggregator = eventAggregator;
+			_networkDataProvider = networkDataProvider;
+			_channelRecommender = channelRecommender;
+			_appSettings = appSettings;
+			ItsOverlappingSummaryCollapsedFlag = _appSettings.ReadDefaultSetting<bool>(OVERLAPPING_SUMMARY_COLLAPSED);
+			ItsCoChannelSummaryCollapsedFlag = _appSettings.ReadDefaultSetting<bool>(COCHANNEL_SUMMARY_COLLAPSED);
+			_eventAggregator.GetEvent<SelectedDataGroupChangedEvent>().Subscribe(args => ShowSelectedRadioSummary(), ThreadOption.UIThread, true);
+			_eventAggregator.GetEvent<DataUpdatedEvent>().Subscribe(args => ShowSelectedRadioSummary(), ThreadOption.UIThread, true);
+		}
+
+		/// <summary>
+		/// The summary is the selected radio's, made afresh at each selection and data update; with no radio
+		/// selected there is none.
+		/// </summary>
+		private void ShowSelectedRadioSummary()
+		{
+			var radio = _networkDataProvider.ItsSelectedGroupViewModel?.ItsCurrentGroup as RadioGroup;
+			ItsSummaryInfo = radio == null ? null : new RadioSummaryInfo(radio, _channelRecommender);
+			RaisePropertyChanged(() => ItsSummaryInfo);
+		}
 	}
 }

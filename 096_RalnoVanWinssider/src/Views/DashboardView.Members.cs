@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using RalnoVan.Infrastructure.Windows.UI.Animation;
+using RalnoVan.Winssider.ViewModels;
 
 namespace RalnoVan.Winssider.Views
 {
@@ -43,10 +44,12 @@ namespace RalnoVan.Winssider.Views
         }
 
         /// <summary>
-        /// The animations are made once MEF has set the view model.
+        /// The animations are made once MEF has set the view model; the details column follows the view model's
+        /// group-selected flag (the group details synchronizer raises it on opening the details, lowers it on closing).
         /// </summary>
         public void OnImportsSatisfied()
         {
+            SetBinding(DetailsVisibilityFlagProperty, new System.Windows.Data.Binding(nameof(BaseDashboardViewModel.ItsNetworkDataGroupSelectedFlag)));
             _itsExpandAnimation = new GridLengthAnimation { From = new GridLength(0), Duration = DETAILS_ANIMATION_DURATION };
             _itsCollapseAnimation = new GridLengthAnimation { To = new GridLength(0), Duration = DETAILS_ANIMATION_DURATION };
         }

@@ -13,8 +13,8 @@ using Xunit;
 namespace RalnoVan.Tests.Presenter
 {
 	/// <summary>
-	/// The group details pane (066 GroupDetailsSynchronizer, GroupDetailsHeaderViewModel, 013
-	/// DashboardViewModel), joined through MEF over the library's Wi-Fi parts: opening a channel's
+	/// The group details pane (066 GroupDetailsSynchronizer, GroupDetailsHeaderViewModel, 096
+	/// BaseDashboardViewModel), joined through MEF over the library's Wi-Fi parts: opening a channel's
 	/// details shows the pane; the header's close button hides it again.
 	/// </summary>
 	[Collection(WiFiScanFixture.AdapterCollection)]
@@ -25,11 +25,11 @@ namespace RalnoVan.Tests.Presenter
 		{
 			using (var fixture = new WiFiScanFixture(new HidingFilter()))
 			using (var container = new CompositionContainer(new TypeCatalog(
-				typeof(GroupDetailsSynchronizer), typeof(GroupDetailsHeaderViewModel), typeof(DashboardViewModel),
+				typeof(GroupDetailsSynchronizer), typeof(GroupDetailsHeaderViewModel), typeof(BaseDashboardViewModel),
 				typeof(SelectedGroupTypeSynchronizer), typeof(OfficeAppFeatureProvider)), fixture.Container))
 			{
 				var details = container.GetExportedValue<IGroupDetailsSynchronizer>();
-				var dashboard = container.GetExportedValue<DashboardViewModel>();
+				var dashboard = container.GetExportedValue<BaseDashboardViewModel>();
 				var header = container.GetExportedValue<GroupDetailsHeaderViewModel>();
 				Assert.False(dashboard.ItsNetworkDataGroupSelectedFlag);
 
