@@ -1,3 +1,4 @@
+using System.ComponentModel.Composition;
 using System.Windows;
 using RalnoVan.NetworksPresenter.Windows.ViewModels;
 
@@ -9,6 +10,12 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.Views
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// The signal-over-time view model (the one the size callback below drives) becomes the data context.
+        /// </summary>
+        [Import]
+        private DataOverTimeViewModel ItsViewModel { set { DataContext = value; } }
 
         /// <summary>
         /// A size set through a binding skips the CLR setter; it reaches the data-over-time view

@@ -29,16 +29,7 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.Views {
         /// <summary> if this object has satisfied its imports </summary>
         private bool _itsIsImportsSatisfied;
 
-        /// <summary>
-        /// Internal rather than private, so other types in this assembly can reach the grid that
-        /// lays out the graph and splitter columns.
-        /// </summary>
-        internal Grid _grid;
-
-        /// <summary>
-        /// Internal like the grid, so code in this assembly can reach the splitter between the
-        /// graph columns.
-        /// </summary>
-        internal GridSplitter _gridSplitter;
+        // _grid, the grid that lays out the graph and splitter columns, and _gridSplitter, the splitter between
+        // the graph columns, are the markup's (OfficeGraphsView.xaml).
     }
 }

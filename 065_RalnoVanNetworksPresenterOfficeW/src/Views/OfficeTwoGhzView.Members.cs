@@ -1,3 +1,5 @@
+using System.ComponentModel.Composition;
+using RalnoVan.NetworksPresenter.Office.Windows.ViewModels;
 using System.Windows;
 using RalnoVan.NetworksPresenter.Windows.ViewModels;
 
@@ -9,6 +11,12 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.Views
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// The Office 2.4 GHz band view model (the one the size callback below drives) becomes the data context.
+        /// </summary>
+        [Import]
+        private OfficeTwoGhzViewModel ItsViewModel { set { DataContext = value; } }
 
         /// <summary>
         /// A size set through a binding skips the CLR setter; it reaches the band view model's

@@ -19,8 +19,10 @@ using RalnoVan.Inssider.Windows.Services;
 using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.Infrastructure.ViewModels;
+using RalnoVan.Infrastructure.Windows.UI;
 using RalnoVan.NetworksPresenter.Windows.Helpers;
 using RalnoVan.WiFi.Enums;
+using RalnoVan.WiFi.Events;
 using RalnoVan.WiFi.Extensions;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;
@@ -95,5 +97,55 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 		private readonly IAppSettingsAccessor _appSettings;
 		private readonly ITimeframeSynchronizer _timeframeSynchronizer;
 		internal WifiDrawingVisualRenderer _axesDrawer;
+
+		[ImportingConstructor]
+		public DataOverTimeViewModel(IEventAggregator eventAggregator, INetworkDataProvider networkDataProvider, RadioStore radioStore,
+			AccessPointColorProvider accessPointColorProvider, IAppSettingsAccessor appSettings)
+		{
+			_eventAggregator = eventAggregator;
+			_networkDataProvider = networkDataProvider;
+			_radioStore = radioStore;
+			_accessPointColorProvider = accessPointColorProvider;
+			_appSettings = appSettings;
+			ItsSizeChangedCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand<object>(size =>
+			{
+				ItsViewModelControlSize = (Size)size;
+				Draw();
+			});
+			_eventAggregator.GetEvent<SelectedDataGroupChangedEvent>().Subscribe(args => Draw(), ThreadOption.UIThread, true);
+			_eventAggregator.GetEvent<DataUpdatedEvent>().Subscribe(args => Draw(), ThreadOption.UIThread, true);
+		}
+
+		/// <summary>
+		/// One line per member of the selected group: its signal over the application's time span (the stored
+		/// timeframe, as the timeframe synchronizer and the Mac time graph read it) up to now, in its access point
+		/// colour, over the network graphs' signal range, at the control's size. No group, span or size: no image.
+		/// </summary>
+		private void Draw()
+		{
+			INetworkDataGroup group = _networkDataProvider.ItsSelectedGroupViewModel;
+			_lastIterationTimeSpan = TimeSpan.FromSeconds(_appSettings.ReadDefaultSetting<int>(AppSettings.TimeframeSelectedTimeframe));
+			if (group == null || _lastIterationTimeSpan <= TimeSpan.Zero || _controlSize.Width < 1 || _controlSize.Height < 1)
+			{
+				ItsCompositeImageSource = null;
+				RaisePropertyChanged(() => ItsCompositeImageSource);
+				return;
+			}
+			_lastWidth = _controlSize.Width;
+			DateTime now = DateTime.Now;
+			var signalRange = new NetworkDrawingSizeInitializer();
+			var drawable = new Drawing.DataOverTimeDrawableData(_lastIterationTimeSpan, now, signalRange.GetYAxisMinRssi(), signalRange.GetYAxisMaxRssi());
+			foreach (IAccessPoint accessPoint in group.ItsMembers)
+			{
+				var signal = new System.Collections.Generic.SortedList<DateTime, float>();
+				foreach (var reading in accessPoint.GetRssiHistorySinceTimeThreshold(now - _lastIterationTimeSpan))
+				{
+					signal[reading.Key] = reading.Value;
+				}
+				drawable.AddDrawableLine(signal, _accessPointColorProvider.GetAccessPointColor(accessPoint).ToFrozenSolidBrush(), System.Windows.Media.DashStyles.Solid);
+			}
+			ItsCompositeImageSource = drawable.GetBitmap(new Drawing.SizeParameters((int)_controlSize.Width, (int)_controlSize.Height));
+			RaisePropertyChanged(() => ItsCompositeImageSource);
+		}
 	}
 }

@@ -1,6 +1,9 @@
 using System.ComponentModel.Composition;
+using System.Windows;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Windows.UI;
+using RalnoVan.Inssider.Events;
+using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFiFrontend.Enums;
 using RalnoVan.WiFiFrontend.ViewModels;
 
@@ -31,11 +34,14 @@ namespace RalnoVan.Winssider.Services
         }
 
         /// <summary>
-        /// Places the Office views into their MagicStrings regions, the help overlay on top; the networks
-        /// table and the graph details follow the application state.
+        /// Joins the group members and summary views to their view models and places the Office views into
+        /// their MagicStrings regions, the help overlay on top; the networks table and the graph details follow
+        /// the application state, the table and details views the grouping.
         /// </summary>
         protected override void SetUpAppSpecificViews()
         {
+            _itsOfficeGroupMembersTableView.DataContext = _itsOfficeGroupMembersTableViewModel;
+            _itsOfficeGroupSummaryView.DataContext = _itsOfficeGroupSummaryViewModel;
             _regionManager.SetUpView(MagicStrings.RegionNames.GROUP_TIMEGRAPH_CONTENT_REGION, _itsOfficeDataOverTimeView);
             _regionManager.SetUpView(MagicStrings.RegionNames.GROUP_TYPE_SELECTOR_CONTENT_REGION, _itsOfficeGroupTypeSelectorView);
             _regionManager.SetUpView(MagicStrings.RegionNames.GROUP_DETAILS_HEADER_CONTENT_REGION, _itsOfficeGroupDetailsHeaderView);
@@ -50,11 +56,35 @@ namespace RalnoVan.Winssider.Services
 
             _isUIComposed = true;
             ApplicationStateContentInitialize(_itsWiFiAppStateViewModel.ItsState);
+            _eventAggregator.GetEvent<GroupTypeSelectedEvent>().Subscribe(info => ShowGroupTypeViews(info.ItsGroupType), ThreadOption.UIThread, true);
+        }
+
+        /// <summary>
+        /// Once the networks table is placed, the channel grouping shows the channel views where the group views
+        /// stand (the channels table for the networks table, the channel's networks and summary for the group's
+        /// members and summary, the utilization over time for the signal over time); any other grouping the group views.
+        /// </summary>
+        private void ShowGroupTypeViews(GroupType groupType)
+        {
+            if (!_isNetworksTableViewSet)
+                return;
+
+            bool channels = groupType == GroupType.Channels;
+            ShowInRegion(MagicStrings.RegionNames.GROUP_TABLE_CONTENT_REGION, channels ? (FrameworkElement)_itsChannelsTableView : _itsGroupTableView);
+            ShowInRegion(MagicStrings.RegionNames.GROUP_MEMBERS_TABLE_CONTENT_REGION, channels ? (FrameworkElement)_itsChannelNetworksTableView : _itsOfficeGroupMembersTableView);
+            ShowInRegion(MagicStrings.RegionNames.GROUP_SUMMARY_CONTENT_REGION, channels ? (FrameworkElement)_itsChannelSummaryView : _itsOfficeGroupSummaryView);
+            ShowInRegion(MagicStrings.RegionNames.GROUP_TIMEGRAPH_CONTENT_REGION, channels ? (FrameworkElement)_itsUtilizationDataOverTimeView : _itsOfficeDataOverTimeView);
+        }
+
+        private void ShowInRegion(string regionName, FrameworkElement view)
+        {
+            _regionManager.SetUpView(regionName, view);
+            _regionManager.Regions[regionName].Activate(view);
         }
 
         /// <summary>
         /// Once the UI is composed and the program is in its normal (data) state, places the ungrouped networks
-        /// table with its Office view model and the graphs, each only once.
+        /// table with its Office view model (then the views of the grouping) and the graphs, each only once.
         /// </summary>
         private void ApplicationStateContentInitialize(WiFiAppStateType state)
         {
@@ -66,6 +96,7 @@ namespace RalnoVan.Winssider.Services
                 _itsGroupTableView.DataContext = _itsOfficeGroupTableViewModel;
                 _regionManager.SetUpView(MagicStrings.RegionNames.GROUP_TABLE_CONTENT_REGION, _itsGroupTableView);
                 _isNetworksTableViewSet = true;
+                ShowGroupTypeViews(_itsSelectedGroupTypeSynchronizer.ItsSelectedGroupType);
             }
 
             if (!_isGraphDetailsViewSet)
