@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.Composition;
 using System.Linq;
 using RalnoVan.WiSpy.Interfaces;
 
@@ -10,6 +11,11 @@ namespace RalnoVan.WiSpy.Services
     /// </summary>
     public partial class UtilizationScoreCalculator
     {
+        /// <summary>
+        /// Made by MEF from the density processors the program composes; where it composes none, the calculator is
+        /// left out and its importers (083 ChannelRecommender, an optional import) go without RF scores.
+        /// </summary>
+        [ImportingConstructor]
         public UtilizationScoreCalculator(IChannelDensityProcessor infraChannelDensity, IChannelDensityProcessor adhocChannelDensity)
         {
             this.infraChannelDensity = infraChannelDensity;
