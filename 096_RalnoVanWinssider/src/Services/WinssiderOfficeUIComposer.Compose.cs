@@ -62,7 +62,8 @@ namespace RalnoVan.Winssider.Services
         /// <summary>
         /// Once the networks table is placed, the channel grouping shows the channel views where the group views
         /// stand (the channels table for the networks table, the channel's networks and summary for the group's
-        /// members and summary, the utilization over time for the signal over time); any other grouping the group views.
+        /// members and summary, the utilization over time for the signal over time); any other grouping shows the
+        /// group views.
         /// </summary>
         private void ShowGroupTypeViews(GroupType groupType)
         {
