@@ -14,6 +14,8 @@ namespace Chanalyzer.Infrastructure
         {
             this.eventAggregator = eventAggregator;
             this.appSettingsAccessor = appSettingsAccessor;
+            // The stored choice, for the programs that never call Synchronize (the Winssider editions' Help item).
+            ItsOptInFlag = appSettingsAccessor.ReadDefaultSetting<bool>(METRICS_COLLECTION_ENABLED_SETTINGS_KEY);
         }
 
         /// <summary>

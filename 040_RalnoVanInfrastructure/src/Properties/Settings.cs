@@ -4,7 +4,8 @@ namespace RalnoVan.Infrastructure.Properties {
     /// <summary>
     /// The settings store that Winssider's <c>RalnoVan.Winssider.Services.SettingsAccessor</c> reads and writes through
     /// the indexer, <c>Upgrade</c>, <c>Reload</c> and <c>Save</c>; it declares the keys the program's shell keeps (its
-    /// window placement), and keys it does not declare read as not found.
+    /// window placement) and those its parts read (the usage-data opt-in, the help overlay's first showing), and keys it
+    /// does not declare read as not found.
     /// </summary>
     public sealed class Settings : global::System.Configuration.ApplicationSettingsBase {
         
@@ -40,6 +41,34 @@ namespace RalnoVan.Infrastructure.Properties {
             }
             set {
                 this["isMaximized"] = value;
+            }
+        }
+        
+        /// <summary>
+        /// The usage-data opt-in (014 OptInStateSynchronizer.METRICS_COLLECTION_ENABLED_SETTINGS_KEY).
+        /// </summary>
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool MetricsCollectionEnabled {
+            get {
+                return ((bool)(this["MetricsCollectionEnabled"]));
+            }
+            set {
+                this["MetricsCollectionEnabled"] = value;
+            }
+        }
+        
+        /// <summary>
+        /// Whether the help overlay has shown itself once (096 HelpOverlayViewModel.HELP_OVERLAY_HAS_BEEN_SHOWN).
+        /// </summary>
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool mainScreenHelpHasBeenShownFlag {
+            get {
+                return ((bool)(this["mainScreenHelpHasBeenShownFlag"]));
+            }
+            set {
+                this["mainScreenHelpHasBeenShownFlag"] = value;
             }
         }
     }

@@ -22,6 +22,20 @@ namespace RalnoVan.Winssider.ViewModels
         /// </summary>
         private string _itsVersionString;
 
+        /// <summary>
+        /// The window names the program and its version, from the program's own information; no file gives the
+        /// edition's footer, company link or licence lines, so the footer and link stay unset and the list empty.
+        /// </summary>
+        [ImportingConstructor]
+        public AboutWindowViewModel(ApplicationInformationBase information)
+        {
+            _information = information;
+            _itsVersionString = _information.GetVersion().ToString();
+            ItsTitle = _information.GetName();
+            ItsHeader = string.Format("{0} {1}", ItsTitle, _itsVersionString);
+            ItsLicenseStrings = new List<string>();
+        }
+
         public string ItsTitle
         {
             get { return _itsTitle; }

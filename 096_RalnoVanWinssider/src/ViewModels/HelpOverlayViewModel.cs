@@ -2,6 +2,8 @@ using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.ViewModels;
+using RalnoVan.WiFiFrontend.Enums;
+using RalnoVan.WiFiFrontend.Events;
 
 namespace RalnoVan.Winssider.ViewModels
 {
@@ -19,6 +21,24 @@ namespace RalnoVan.Winssider.ViewModels
         /// </summary>
         private readonly IAppSettingsAccessor _appSettingsAccessor;
         private bool _itsShowOverlayFlag;
+
+        /// <summary>
+        /// The overlay shows itself once, the first time the program enters its initial state (as the Mac composer's
+        /// empty-state watcher does); Help > Help Overlay shows it at any time.
+        /// </summary>
+        [ImportingConstructor]
+        public HelpOverlayViewModel(IEventAggregator eventAggregator, IAppSettingsAccessor appSettingsAccessor)
+        {
+            _eventAggregator = eventAggregator;
+            _appSettingsAccessor = appSettingsAccessor;
+            _eventAggregator.GetEvent<WiFiAppStateChangedEvent>().Subscribe(state =>
+            {
+                if (state != WiFiAppStateType.Initial || _appSettingsAccessor.ReadDefaultSetting<bool>(HELP_OVERLAY_HAS_BEEN_SHOWN))
+                    return;
+                ItsShowOverlayFlag = true;
+                _appSettingsAccessor.WriteDefaultSetting(HELP_OVERLAY_HAS_BEEN_SHOWN, true);
+            }, true);
+        }
 
         /// <summary>
         /// Drives visibility of the help overlay view.

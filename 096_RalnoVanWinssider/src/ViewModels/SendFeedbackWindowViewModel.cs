@@ -9,6 +9,8 @@ using System.ComponentModel.Composition;
 using RalnoVan.Leanalytics;
 using RalnoVan.Infrastructure;
 using RalnoVan.Leanalytics.Interfaces;
+using RalnoVan.Leanalytics.DataPoints;
+using RalnoVan.Inssider.Services;
 
 
 namespace RalnoVan.Winssider.ViewModels
@@ -36,6 +38,19 @@ namespace RalnoVan.Winssider.ViewModels
 		private string _itsFeedbackWindowTitle;
 		private ICommand _itsSendFeedbackCommand;
 		#endregion Fields
+
+		/// <summary>
+		/// Sending hands the typed text to the analytics session under the licence service's feedback key
+		/// (<see cref="LeanalyticsStrings.LICENSE_FEEDBACK"/>) and empties the box.
+		/// </summary>
+		public SendFeedbackWindowViewModel()
+		{
+			ItsSendFeedbackCommand = new DelegateCommand(() =>
+			{
+				_leanalyticsLogger?.ItsSession?.QueueDataPoint(new StringDataPoint { ItsKey = LeanalyticsStrings.LICENSE_FEEDBACK, ItsValue = ItsFeedbackText });
+				ItsFeedbackText = string.Empty;
+			});
+		}
 
 		#region Properties
 

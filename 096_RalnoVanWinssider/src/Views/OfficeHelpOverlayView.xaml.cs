@@ -26,5 +26,13 @@ namespace RalnoVan.Winssider.Views
             // to the injected view model, never to null.
             ScanHelpOverlayCanvas.DataContext = viewModel;
         }
+
+        /// <summary>
+        /// A click on the overlay hides it.
+        /// </summary>
+        private void ScanHelpOverlayCanvas_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            viewModel.ItsShowOverlayFlag = false;
+        }
     }
 }
