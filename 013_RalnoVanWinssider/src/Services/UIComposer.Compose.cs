@@ -1,4 +1,6 @@
 using RalnoVan.Infrastructure.Windows.UI;
+using RalnoVan.LicenseModule.Helpers;
+using RalnoVan.WiFiFrontend.Enums;
 using RalnoVan.Winssider.Resources;
 
 namespace RalnoVan.Winssider.Services
@@ -23,6 +25,16 @@ namespace RalnoVan.Winssider.Services
             _regionManager.SetUpView(MagicStrings.RegionNames.FILTER_TABS_CONTENT_REGION, _filterTabsView);
 
             SetUpAppSpecificViews();
+
+            // The app state panel follows the licence registration, as the Mac composer's handlers do: while the
+            // registration window waits it shows the registration state, and a registered key ends that state.
+            _itsEventAggregator.GetEvent<RegistrationAwaitingEvent>()
+                .Subscribe(e => _wiFiAppStateViewModel.ForceStateTo(WiFiAppStateType.LicenseRegistration), true);
+            _itsEventAggregator.GetEvent<KeySuccessfullyRegisteredEvent>().Subscribe(license =>
+            {
+                if (_wiFiAppStateViewModel.ItsState == WiFiAppStateType.AwaitingRegistration)
+                    _wiFiAppStateViewModel.ResetToDefaultState();
+            }, true);
         }
     }
 }

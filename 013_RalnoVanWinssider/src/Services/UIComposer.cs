@@ -1,5 +1,6 @@
 using System.ComponentModel.Composition;
 using System.Windows;
+using RalnoVan.Infrastructure.Events;
 using Inssider.Filters.Windows.Views;
 using Microsoft.Practices.Prism.Regions;
 using RalnoVan.Infrastructure.Windows.MenuManager;
@@ -36,6 +37,8 @@ namespace RalnoVan.Winssider.Services
         private MenuUserControl _menuControl;
         [Import]
         protected Shell _shell;
+        [Import]
+        private IEventAggregator _itsEventAggregator;
 
         #region Analyzer
         

@@ -13,13 +13,15 @@ namespace RalnoVan.Winssider.Services
     public class WinssiderBootstrapper : BaseBootstrapper
     {
         /// <summary>
-        /// The modules of this edition (ModuleDefinition's scanner and analyzer guids, then WinssiderModuleDefinition).
+        /// The modules of this edition (ModuleDefinition's scanner and analyzer guids, then WinssiderModuleDefinition,
+        /// then the tour's UserOnboardingModuleDefinition).
         /// </summary>
         private static readonly string[] SupportedModulesGuids =
         {
             "5E61CFE0-A618-94E4-6A94-15DDDBF9A9E6",
             "7550093C-F499-42EA-91F4-0F0BB407B2A4",
-            "9CCAC9DD-758A-4207-BD8D-710629BE2A43"
+            "9CCAC9DD-758A-4207-BD8D-710629BE2A43",
+            "5E0CEFAF-4BD7-4BD4-AA02-2615FC44B30B"
         };
 
         /// <summary>

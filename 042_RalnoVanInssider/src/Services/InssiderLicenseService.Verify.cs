@@ -1,4 +1,5 @@
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.LicenseModule.Helpers;
 
 namespace RalnoVan.Inssider.Services
 {
@@ -43,11 +44,12 @@ namespace RalnoVan.Inssider.Services
         }
 
         /// <summary>
-        /// Keeps the licence that passed Verify.
+        /// Keeps the licence that passed Verify and tells its listeners (the licence menu's trial days-left item).
         /// </summary>
         protected virtual void PostVerifyLicense(License license)
         {
             _itsLicense = license;
+            _EventAggregator.GetEvent<LicenseUpdatedEvent>().Publish(license);
         }
     }
 }

@@ -1,6 +1,8 @@
 using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.ViewModels;
+using RalnoVan.WiFi.Events;
 using RalnoVan.WiFi.Interfaces;
 using System.Windows.Input;
 
@@ -24,6 +26,21 @@ namespace RalnoVan.Inssider.Windows.ViewModels
         private string _itsCurrentAlias;
         private ICommand _itsFinishedAliasEditingCommand;
         private ICommand _itsEditCompletedCommandHandler;
+
+        /// <summary>
+        /// The window's finished alias becomes the radio's alias (a blank one removes it) for every listener: the
+        /// alias provider that names the access points and the service that keeps the alias file.
+        /// </summary>
+        [ImportingConstructor]
+        public AliasWindowViewModel(IEventAggregator eventAggregator)
+        {
+            _eventAggregator = eventAggregator;
+            ItsFinishedAliasEditingCommand = new DelegateCommand<string>(alias =>
+            {
+                ItsNewAlias = alias;
+                _eventAggregator.GetEvent<AliasModifiedEvent>().Publish(new AliasModifiedEventArgs(ItsBssid.ItsUlongRadioValue, alias));
+            });
+        }
 
         /// <summary>
         /// A plain setter with no change notification, so bindings won't see updates made from

@@ -1,6 +1,7 @@
 using RalnoVan.WiFi.Interfaces;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.ComponentModel.Composition;
 using System.Windows.Data;
 using RalnoVan.Infrastructure.Events;
@@ -12,10 +13,13 @@ using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Office.Interfaces;
 using RalnoVan.Infrastructure.ViewModels;
 using Microsoft.Win32;
+using RalnoVan.Infrastructure;
 
 namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels
 {
-    using IAlertService = RalnoVan.Inssider.Office.Interfaces.IAlertService;
+    // The alert services the library exports (042 AlertService) and their groups.
+    using IAlertService = RalnoVan.Inssider.Interfaces.IAlertService;
+    using AlertGroup = RalnoVan.Inssider.Models.AlertGroup;
     /// <summary>
     /// Exported through MEF, so views that import this type receive it from the container rather
     /// than creating it themselves.
@@ -60,5 +64,33 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels
         /// </summary>
         public ICommand ItsMoveNextCommand { get; private set; }
         public ICommand ItsMovePrevCommand { get; private set; }
+
+        /// <summary>
+        /// One group per alert service, the first one shown; the paging commands step through the shown group's alerts.
+        /// </summary>
+        [ImportingConstructor]
+        public AlertsViewModel(IEventAggregator eventAggregator, INetworkDataProvider networkDataProvider,
+            [ImportMany] IEnumerable<IAlertService> alertServices, ISelectedGroupTypeSynchronizer selectedGroupTypeSynchronizer)
+        {
+            itsEventAggregator = eventAggregator;
+            itsNetworkDataProvider = networkDataProvider;
+            itsAlertServices = alertServices;
+            m_ItsSelectedGroupTypeSynchronizer = selectedGroupTypeSynchronizer;
+            ItsGroupType = itsGroupType = selectedGroupTypeSynchronizer.ItsSelectedGroupType;
+            ItsAlertGroupsCollection = new ObservableCollection<AlertGroup>(itsAlertServices.Select(service => service.ItsAlertGroup));
+            ItsAlertGroupsViewSource = new CollectionViewSource { Source = ItsAlertGroupsCollection };
+            ItsSetAlertGroupCommand = new DelegateCommand<AlertGroup>(SetAlertGroup);
+            ItsMoveNextCommand = new DelegateCommand(() => ItsAlertViewSource.View?.MoveCurrentToNext());
+            ItsMovePrevCommand = new DelegateCommand(() => ItsAlertViewSource.View?.MoveCurrentToPrevious());
+            SetAlertGroup(ItsAlertGroupsCollection.FirstOrDefault());
+        }
+
+        private void SetAlertGroup(AlertGroup alertGroup)
+        {
+            ItsAlertGroup = alertGroup;
+            ItsAlertViewSource = new CollectionViewSource { Source = alertGroup?.ItsAlerts };
+            RaisePropertyChanged(nameof(ItsAlertGroup));
+            RaisePropertyChanged(nameof(ItsAlertViewSource));
+        }
     }
 }

@@ -9,6 +9,11 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.Views
     [Export]
     public partial class EditAliasView
     {
+        public EditAliasView()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Private setter-only import that sets the DataContext when MEF composes the view.
         /// </summary>

@@ -10,8 +10,8 @@ namespace RalnoVan.UserOnboarding.Services
     public class CultureInfoProvider : ICultureInfoProvider
     {
         /// <summary>
-        /// Read-only and never assigned here, so it stays null unless set elsewhere.
+        /// The two-letter language of the current UI culture.
         /// </summary>
-        public string ItsCurrentLanguage { get; }
+        public string ItsCurrentLanguage => System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
     }
 }

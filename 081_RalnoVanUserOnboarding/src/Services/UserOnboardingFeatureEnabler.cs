@@ -56,6 +56,17 @@ namespace RalnoVan.UserOnboarding.Services
         #endregion
 
         /// <summary>
+        /// The tour is offered where the current language is English, the culture the enabler compares against. The
+        /// A/B split its random bucket and registry keys belong to gives no share in any file, so no user is drawn out.
+        /// </summary>
+        [ImportingConstructor]
+        public UserOnboardingFeatureEnabler(ICultureInfoProvider cultureInfoProvider)
+        {
+            _cultureInfoProvider = cultureInfoProvider;
+            ItsFeatureEnabledFlag = _cultureInfoProvider.ItsCurrentLanguage == _englishCultureName;
+        }
+
+        /// <summary>
         /// Only this class can change the flag; callers read it to decide whether the tour is
         /// offered.
         /// </summary>

@@ -13,13 +13,15 @@ namespace RalnoVan.Winssider.Services
     public class WinssiderOfficeBootstrapper : BaseBootstrapper
     {
         /// <summary>
-        /// The modules of this edition (ModuleDefinition's scanner and analyzer guids, then WinssiderOfficeModuleDefinition).
+        /// The modules of this edition (ModuleDefinition's scanner and analyzer guids, then WinssiderOfficeModuleDefinition,
+        /// then the tour's UserOnboardingModuleDefinition).
         /// </summary>
         private static readonly string[] SupportedModulesGuids =
         {
             "5E61CFE0-A618-94E4-6A94-15DDDBF9A9E6",
             "7550093C-F499-42EA-91F4-0F0BB407B2A4",
-            "D1C761B6-96F0-4829-9FAC-B89B79E1267A"
+            "D1C761B6-96F0-4829-9FAC-B89B79E1267A",
+            "5E0CEFAF-4BD7-4BD4-AA02-2615FC44B30B"
         };
 
         /// <summary>

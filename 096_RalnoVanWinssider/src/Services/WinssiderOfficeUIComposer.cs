@@ -8,6 +8,7 @@ using RalnoVan.NetworksPresenter.Office.Windows.ViewModels;
 using RalnoVan.NetworksPresenter.Windows.Views;
 using RalnoVan.Inssider.Services;
 using RalnoVan.LicenseModule.Enums;
+using RalnoVan.LicenseModule.Helpers;
 using RalnoVan.NetworksPresenter.Office.Windows.Views;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.Winssider.Resources;
@@ -127,7 +128,7 @@ namespace RalnoVan.Winssider.Services
             _eventAggregator.GetEvent<WiFiAppStateChangedEvent>().Subscribe(ApplicationStateContentInitialize, true);
             // The registered licence argument is ignored; every registration reapplies the licence
             // to the Office UI.
-            _eventAggregator.GetEvent<LicenseRegisteredEvent.EventAnnouncement>().Subscribe((License) => { SetLicenseToOfficeApplication(); });
+            _eventAggregator.GetEvent<KeySuccessfullyRegisteredEvent>().Subscribe((License) => { SetLicenseToOfficeApplication(); });
         }
     }
 }
