@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
+using System.Reflection;
 using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Infrastructure.ViewModels;
 
@@ -23,15 +24,17 @@ namespace RalnoVan.Winssider.ViewModels
         private string _itsVersionString;
 
         /// <summary>
-        /// The window names the program and its version, from the program's own information; no file gives the
-        /// edition's footer, company link or licence lines, so the footer and link stay unset and the list empty.
+        /// The window names the program and its version (its assembly's product and file version), from the program's
+        /// own information; it is made with the Help menu, before the shell shows, so it reads nothing of the shell. No
+        /// file gives the edition's footer, company link or licence lines, so the footer and link stay unset and the
+        /// list empty.
         /// </summary>
         [ImportingConstructor]
         public AboutWindowViewModel(ApplicationInformationBase information)
         {
             _information = information;
-            _itsVersionString = _information.GetVersion().ToString();
-            ItsTitle = _information.GetName();
+            _itsVersionString = _information.GetApplicationAttribute<AssemblyFileVersionAttribute>()?.Version;
+            ItsTitle = _information.GetApplicationAttribute<AssemblyProductAttribute>()?.Product;
             ItsHeader = string.Format("{0} {1}", ItsTitle, _itsVersionString);
             ItsLicenseStrings = new List<string>();
         }

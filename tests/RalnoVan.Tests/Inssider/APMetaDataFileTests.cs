@@ -25,6 +25,7 @@ namespace RalnoVan.Tests.Inssider
 	/// when it is heard again. InssiderPro's alias cache (033 AccessPointAliasCacheService) keeps the
 	/// same file with a header and the team, and takes the legacy alias files over.
 	/// </summary>
+	[Collection("Program start")] // the legacy ApAlias file is also the Winssider Office alias file (Programs/WinssiderJobsTests.cs)
 	public class APMetaDataFileTests : IDisposable
 	{
 		private const ulong Mac = 0x001122334455UL;

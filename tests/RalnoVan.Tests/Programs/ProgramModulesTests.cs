@@ -34,12 +34,13 @@ namespace RalnoVan.Tests.Programs
 		/// <summary>The pack path 041 Bootstrapper.CreateModuleCatalog builds.</summary>
 		private static readonly Uri CatalogUri = new Uri("/Modules;component/ModuleCatalog.xaml", UriKind.Relative);
 
-		/// <summary>Scanner, analyzer and Winssider module guids, as WinssiderBootstrapper hands them to its ModuleLoader.</summary>
+		/// <summary>Scanner, analyzer, Winssider and tour module guids, as WinssiderBootstrapper hands them to its ModuleLoader.</summary>
 		private static readonly string[] WinssiderGuids =
 		{
 			"5E61CFE0-A618-94E4-6A94-15DDDBF9A9E6",
 			"7550093C-F499-42EA-91F4-0F0BB407B2A4",
-			"9CCAC9DD-758A-4207-BD8D-710629BE2A43"
+			"9CCAC9DD-758A-4207-BD8D-710629BE2A43",
+			"5E0CEFAF-4BD7-4BD4-AA02-2615FC44B30B"
 		};
 
 		[Fact]

@@ -36,20 +36,22 @@ namespace RalnoVan.Tests.Programs
 	[Collection("Program start")]
 	public class WinssiderLicenceGateTests
 	{
-		/// <summary>Scanner, analyzer and Winssider module guids, as WinssiderBootstrapper hands them to its ModuleLoader.</summary>
-		private static readonly string[] WinssiderGuids =
+		/// <summary>Scanner, analyzer, Winssider and tour module guids, as WinssiderBootstrapper hands them to its ModuleLoader.</summary>
+		internal static readonly string[] WinssiderGuids =
 		{
 			"5E61CFE0-A618-94E4-6A94-15DDDBF9A9E6",
 			"7550093C-F499-42EA-91F4-0F0BB407B2A4",
-			"9CCAC9DD-758A-4207-BD8D-710629BE2A43"
+			"9CCAC9DD-758A-4207-BD8D-710629BE2A43",
+			"5E0CEFAF-4BD7-4BD4-AA02-2615FC44B30B"
 		};
 
-		/// <summary>Scanner, analyzer and Office module guids, as WinssiderOfficeBootstrapper hands them to its ModuleLoader.</summary>
-		private static readonly string[] OfficeGuids =
+		/// <summary>Scanner, analyzer, Office and tour module guids, as WinssiderOfficeBootstrapper hands them to its ModuleLoader.</summary>
+		internal static readonly string[] OfficeGuids =
 		{
 			"5E61CFE0-A618-94E4-6A94-15DDDBF9A9E6",
 			"7550093C-F499-42EA-91F4-0F0BB407B2A4",
-			"D1C761B6-96F0-4829-9FAC-B89B79E1267A"
+			"D1C761B6-96F0-4829-9FAC-B89B79E1267A",
+			"5E0CEFAF-4BD7-4BD4-AA02-2615FC44B30B"
 		};
 
 		[Fact]
@@ -103,7 +105,7 @@ namespace RalnoVan.Tests.Programs
 		}
 
 		/// <summary>The edition's bootstrapper's steps up to its modules, as the summary above says.</summary>
-		private sealed class EditionStart : MefBootstrapper
+		internal sealed class EditionStart : MefBootstrapper
 		{
 			private readonly Assembly _program;
 			private readonly string[] _guids;
