@@ -32,12 +32,19 @@ namespace RalnoVan.Local.Wifi
             }
 
             /// <summary>
-            /// The adapter last selected; setting it selects it in the emitter, which announces it.
+            /// The adapter last selected; setting it selects it in the emitter and, once the emitter takes it, in
+            /// the provider, which announces it.
             /// </summary>
             public NetworkAdapterInfo SelectedAdapter
             {
                 get { return _provider.ItsSelectedNetworkAdapterInfo; }
-                set { _emitter.SelectAdapter(value); }
+                set
+                {
+                    if (_emitter.SelectAdapter(value))
+                    {
+                        _provider.ItsSelectedNetworkAdapterInfo = value;
+                    }
+                }
             }
 
             /// <summary>

@@ -10,7 +10,7 @@ namespace RalnoVan.WiFi.Services
   {
     /// <summary>
     /// Follows the adapters the scanner announces as added or removed, publishing the whole list in
-    /// NetworkAdapterListUpdatedEvent after each change, and the adapter last selected.
+    /// NetworkAdapterListUpdatedEvent after each change.
     /// </summary>
     [ImportingConstructor]
     public NetworkAdaptersProvider(IEventAggregator eventAggregator)
@@ -19,7 +19,6 @@ namespace RalnoVan.WiFi.Services
       _networkAdapterInfoList = new List<NetworkAdapterInfo>();
       _eventAggregator.GetEvent<NetworkAdapterAddedEvent>().Subscribe(OnAdapterAdded);
       _eventAggregator.GetEvent<NetworkAdapterRemovedEvent>().Subscribe(OnAdapterRemoved);
-      _eventAggregator.GetEvent<NetworkAdapterSelectedEvent>().Subscribe(adapter => ItsSelectedNetworkAdapterInfo = adapter);
     }
 
     /// <summary>
@@ -35,9 +34,15 @@ namespace RalnoVan.WiFi.Services
       NetworkAdapterListInfo list;
       lock (_networkAdapterInfoList)
       {
-        _networkAdapterInfoList.RemoveAll(known => known.ItsGuid == adapter.ItsGuid);
+        _networkAdapterInfoList.RemoveAll(known => IsSameAdapter(known, adapter));
         _networkAdapterInfoList.Add(adapter);
         list = new NetworkAdapterListInfo(_networkAdapterInfoList);
+      }
+      // With none selected yet, the first adapter announced (the scanner announces the connected one first)
+      // becomes the selection, before the menus check the selected adapter in the new list.
+      if (ItsSelectedNetworkAdapterInfo == null)
+      {
+        ItsSelectedNetworkAdapterInfo = adapter;
       }
       _eventAggregator.GetEvent<NetworkAdapterListUpdatedEvent>().Publish(list);
     }
@@ -47,10 +52,18 @@ namespace RalnoVan.WiFi.Services
       NetworkAdapterListInfo list;
       lock (_networkAdapterInfoList)
       {
-        _networkAdapterInfoList.RemoveAll(known => known.ItsGuid == adapter.ItsGuid);
+        _networkAdapterInfoList.RemoveAll(known => IsSameAdapter(known, adapter));
         list = new NetworkAdapterListInfo(_networkAdapterInfoList);
       }
       _eventAggregator.GetEvent<NetworkAdapterListUpdatedEvent>().Publish(list);
+    }
+
+    /// <summary>
+    /// One adapter by its GUID and name: the Mac's interfaces have no GUID, so there the name tells them apart.
+    /// </summary>
+    private static bool IsSameAdapter(NetworkAdapterInfo known, NetworkAdapterInfo adapter)
+    {
+      return known.ItsGuid == adapter.ItsGuid && known.ItsAdapterName == adapter.ItsAdapterName;
     }
   }
 }

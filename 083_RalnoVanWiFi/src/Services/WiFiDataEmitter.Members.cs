@@ -63,14 +63,13 @@ namespace RalnoVan.WiFi.Services
 			}
 		}
 
+		/// <summary>
+		/// Hands the adapter to the scanner. The choice itself is announced by NetworkAdaptersProvider, and
+		/// RescanWithNetworkAdapter answers the announcement through this, so nothing is announced here.
+		/// </summary>
 		public bool SelectAdapter(NetworkAdapterInfo info)
 		{
-			bool selected = this.ItsWiFiDataProvider.SelectAdapter(info);
-			if (selected)
-			{
-				this.ItsEventAggregator.GetEvent<NetworkAdapterSelectedEvent>().Publish(info);
-			}
-			return selected;
+			return this.ItsWiFiDataProvider.SelectAdapter(info);
 		}
 
 		/// <summary>

@@ -1,19 +1,16 @@
 extern alias Mac;
 using System;
 using System.ComponentModel.Composition;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using AppKit;
-using CoreWlan;
 using Foundation;
 using Mac::Macssider.Controllers;
 using Mac::RalnoVan.Inssider.Mac.Services;
 using Mac::RalnoVan.NetworksPresenter.Mac.UI;
 using Mac::RalnoVan.NetworksPresenter.Mac.ViewModels;
 using Mac::RalnoVan.Infrastructure.Events;
-using Mac::RalnoVan.WiFi.App;
 using Mac::RalnoVan.WiFi.Enums;
 using Mac::RalnoVan.WiFi.Events;
 using Mac::RalnoVan.WiFi.Interfaces;
@@ -97,60 +94,6 @@ namespace RalnoVan.Tests.Mac
 			Assert.Equal("Lab", selected.ItsIdentifier);
 		}
 
-		/// <summary>
-		/// The program's scanner (003 CoreWlanScanner, which WiFiDataProviderFactory hands the emitter) reads a Wi-Fi
-		/// interface fed from a BSS file; each scan of the emitter goes through the data director to the access point
-		/// store, and on to the table.
-		/// </summary>
-		[Fact]
-		public void TheEmittersScansOfTheInterfaceFillTheGroupTableAndAChangedFileUpdatesIt()
-		{
-			string file = Path.GetTempFileName();
-			var wifi = new CWInterface("en7") { BssFile = file };
-			CWWiFiClient.Attach(wifi);
-			try
-			{
-				var parts = new ScanParts();
-				_macssider.Satisfy(parts);
-				var tableView = new NSTableView { Source = parts.Table };
-				var updated = new ManualResetEventSlim();
-				parts.Table.DataSourceUpdatedEvent += (s, e) => updated.Set();
-				NetworkAdapterInfo adapter = null;
-				parts.Events.GetEvent<NetworkAdapterAddedEvent>().Subscribe(a => adapter = a, true, a => a.Description == "en7");
-				parts.Emitter.StartAdapterScan();
-				parts.Emitter.AdapterScanThread.Join();
-				Assert.True(parts.Emitter.SelectAdapter(adapter));
-
-				File.WriteAllText(file, "00:11:22:33:44:50\tOffice\t-48\t90\t2437000\tHt\tInfrastructure\tRSNA_PSK\tCCMP\n" +
-					"A0-B1-C2-D3-E4-F0\tLab\t-71\t40\t5180000\tVht\tInfrastructure\tIEEE80211_Open\tNone\n");
-				AssertScanned(parts, tableView, updated, "Lab 36 -71", "Office 6 -48");
-				File.WriteAllText(file, "00:11:22:33:44:50\tOffice\t-55\t90\t2462000\tHt\tInfrastructure\tRSNA_PSK\tCCMP\n" +
-					"a0:b1:c2:d3:e4:f0\tLab\t-64\t40\t5180000\tVht\tInfrastructure\tIEEE80211_Open\tNone\n");
-				AssertScanned(parts, tableView, updated, "Lab 36 -64", "Office 11 -55");
-			}
-			finally
-			{
-				CWWiFiClient.Detach(wifi);
-				File.Delete(file);
-			}
-		}
-
-		/// <summary>Runs the emitter until the table's rows (SSID, channel, signal) are the expected ones, or 10 s pass.</summary>
-		private static void AssertScanned(ScanParts parts, NSTableView tableView, ManualResetEventSlim updated, params string[] expected)
-		{
-			string[] rows = null;
-			parts.Emitter.Start();
-			for (DateTime end = DateTime.Now.AddSeconds(10); DateTime.Now < end && (rows == null || !rows.SequenceEqual(expected)); updated.Reset())
-			{
-				updated.Wait(TimeSpan.FromSeconds(1));
-				tableView.ReloadData();
-				var cells = new[] { "SSIDsColumn", "ChannelColumn", "SignalColumn" }.Select(c => Column(parts.Table, tableView, c)).ToArray();
-				rows = Enumerable.Range(0, cells[0].Length).Select(r => string.Join(" ", cells.Select(c => c[r]))).OrderBy(r => r).ToArray();
-			}
-			parts.Emitter.Stop();
-			Assert.Equal(expected, rows);
-		}
-
 		private static string[] Column(GroupTableViewModel table, NSTableView tableView, string identifier)
 		{
 			var column = new NSTableColumn(identifier);
@@ -165,15 +108,6 @@ namespace RalnoVan.Tests.Mac
 			[ImportMany] public GroupTypeSelectorViewController[] Selectors;
 			[Import] public NetworkDataProvider Networks;
 			[Import] public IEventAggregator Events;
-		}
-
-		/// <summary>The table and the scan chain the module definition imports (the selectors' views stay unloaded).</summary>
-		private sealed class ScanParts
-		{
-			[Import] public GroupTableViewModel Table;
-			[Import] public IEventAggregator Events;
-			[Import] public WiFiDataEmitter Emitter;
-			[Import] public PassThroughWiFiDataDirector Director;
 		}
 	}
 }

@@ -4,7 +4,6 @@ using System.Linq;
 using IPIntertop;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.WiFi.Enums;
-using RalnoVan.WiFi.Events;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;
 using RalnoVan.WiFi.Services;
@@ -27,18 +26,18 @@ namespace RalnoVan.Tests.WiFi
 			{
 				container.ComposeExportedValue<IEventAggregator>(events);
 				var provider = container.GetExportedValue<IWiFiLinkSpeedProvider>();
-				container.GetExportedValue<NetworkAdaptersProvider>();
+				var adapters = container.GetExportedValue<NetworkAdaptersProvider>();
 
 				Assert.Equal(WiFiConnectionStatus.AdapterOff, provider.CanReturnLinkSpeed());
 				Assert.Equal("0Mbps", provider.GetLinkSpeedString());
 
 				// An adapter the IP helper does not list counts as connected, with no speed.
-				events.GetEvent<NetworkAdapterSelectedEvent>().Publish(new NetworkAdapterInfo { Description = "no such adapter" });
+				adapters.ItsSelectedNetworkAdapterInfo = new NetworkAdapterInfo { Description = "no such adapter" };
 				Assert.Equal(WiFiConnectionStatus.Connected, provider.CanReturnLinkSpeed());
 				Assert.Equal(0, provider.GetLinkSpeedMbps());
 
 				IP_ADAPTER_ADDRESSES listed = IPAddressExtension.GetAllNetworkInterfaces(FAMILY.AF_INET).First();
-				events.GetEvent<NetworkAdapterSelectedEvent>().Publish(new NetworkAdapterInfo { Description = listed.Description });
+				adapters.ItsSelectedNetworkAdapterInfo = new NetworkAdapterInfo { Description = listed.Description };
 				bool known = listed.TrasmitLinkSpeed != ulong.MaxValue;
 				Assert.Equal(known ? WiFiConnectionStatus.Connected : WiFiConnectionStatus.NotConnected, provider.CanReturnLinkSpeed());
 				Assert.Equal(known ? listed.TrasmitLinkSpeed / 1000000d : 0, provider.GetLinkSpeedMbps());
