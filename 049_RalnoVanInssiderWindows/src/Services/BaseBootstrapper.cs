@@ -13,6 +13,7 @@ using RalnoVan.Inssider.Services;
 using RalnoVan.UnilyticsLogger.Services;
 using WPFLocalizeExtension.Engine;
 using RalnoVan.WiFi.App;
+using RalnoVan.WiFi.Models;
 
 namespace RalnoVan.Inssider.Windows.Services
 {
@@ -49,13 +50,15 @@ namespace RalnoVan.Inssider.Windows.Services
 
         /// <summary>
         /// The container holds the program's one event aggregator from the start: the base bootstrapper's
-        /// BootDependencies and every part take it from there.
+        /// BootDependencies and every part take it from there. The access point store, the source of the
+        /// network groups, is built by hand over it, as the Mac programs' bootstrapper builds it.
         /// </summary>
         protected override CompositionContainer CreateContainer()
         {
             CompositionContainer container = base.CreateContainer();
             _eventAggregator = new EventAggregator();
             container.ComposeExportedValue<IEventAggregator>(_eventAggregator);
+            AccessPointStore.Compose(container);
             return container;
         }
 

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
@@ -25,6 +27,18 @@ namespace RalnoVan.WiFi.Models
       _defaultCutoffTimeSpan = DEFAULT_CUTOFF_TIMESPAN;
       ItsCutoffTimeSpan = _defaultCutoffTimeSpan;
       _networkDataCollection = new List<IAccessPoint>();
+    }
+
+    /// <summary>
+    /// The store as a program's bootstrapper composes it: made over the container's event aggregator and settings
+    /// accessor, its imports satisfied, and composed as IAccessPointStore.
+    /// </summary>
+    public static AccessPointStore Compose(CompositionContainer container)
+    {
+      var store = new AccessPointStore(container.GetExportedValue<IEventAggregator>(), container.GetExportedValue<IAppSettingsAccessor>());
+      container.SatisfyImportsOnce(store);
+      container.ComposeExportedValue<IAccessPointStore>(store);
+      return store;
     }
 
     public void OnImportsSatisfied()

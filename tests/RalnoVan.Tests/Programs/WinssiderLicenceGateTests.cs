@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
+using System.Linq;
+using System.Threading;
 using System.Windows;
+using ManagedWifi.Wlan;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using System.Reflection;
@@ -9,12 +13,20 @@ using Microsoft.Practices.Prism.MefExtensions;
 using Microsoft.Practices.Prism.Modularity;
 using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Infrastructure.Windows.Services;
+using RalnoVan.Inssider.Office.Events;
+using RalnoVan.Inssider.Office.Interfaces;
 using RalnoVan.Inssider.Resources;
 using RalnoVan.License.Windows.ViewModels;
 using RalnoVan.LicenseModule;
 using RalnoVan.LicenseModule.Interfaces;
 using RalnoVan.LicenseModule.Models;
 using RalnoVan.LicenseModule.Services;
+using RalnoVan.Tests.WiFi;
+using RalnoVan.WiFi.App;
+using RalnoVan.WiFi.Events;
+using RalnoVan.WiFi.Interfaces;
+using RalnoVan.WiFi.Models;
+using RalnoVan.WiFi.Services;
 using RalnoVan.Winssider;
 using RalnoVan.Winssider.Services;
 using Xunit;
@@ -83,6 +95,70 @@ namespace RalnoVan.Tests.Programs
 		}
 
 		/// <summary>
+		/// Behind the gate: the Office container holds the access point store its bootstrapper composes, and the start its
+		/// module runs past the licence check (013 ModuleDefinition.Initialize, after the UI; the module itself is not made,
+		/// its loggers hook the WPF application) over the container's aggregator and emitter lists the adapter, selects it
+		/// and scans it: the networks reach 083 NetworkDataProvider's groups and 018 ChannelDataProvider's channels.
+		/// </summary>
+		[Fact]
+		public void PastTheLicenceTheOfficeModuleScansTheFirstAdapterIntoTheNetworkGroupsAndTheChannels()
+		{
+			var adapter = new ManagedWifi.WlanInterface(Guid.NewGuid(), "office adapter");
+			adapter.SetBssList(new[]
+			{
+				WiFiScanFixture.Bss("00:11:22:33:44:50", "Office", -48, 90, 2437000, Dot11PhyType.Ht, 0x8002, 108),
+				WiFiScanFixture.Bss("a0:b1:c2:d3:e4:f0", "Lab", -71, 40, 5180000, Dot11PhyType.Vht, 0x808C, 108)
+			}, new[]
+			{
+				WiFiScanFixture.Network("Office", Dot11AuthAlgorithm.RSNA_PSK, Dot11CipherAlgorithm.CCMP),
+				WiFiScanFixture.Network("Lab", Dot11AuthAlgorithm.IEEE80211_Open, Dot11CipherAlgorithm.None)
+			});
+			ManagedWifi.WlanClient.Attach(adapter);
+			var start = new EditionStart(typeof(WinssiderOfficeAppInfo).Assembly, OfficeGuids);
+			try
+			{
+				start.Run();
+				Assert.IsType<AccessPointStore>(start.Exported<IAccessPointStore>());
+				var groups = new List<string>();
+				var channels = new List<string>();
+				var scanned = new CountdownEvent(2);
+				start.ItsEventAggregator.GetEvent<DataUpdatedEvent>().Subscribe(update => Once(scanned, groups, update.ItsEssidGroups.Select(g => g.ItsIdentifier)), true);
+				start.ItsEventAggregator.GetEvent<ChannelDataAvailableEvent>().Subscribe(update => Once(scanned, channels,
+					update.SelectMany(channel => channel.ItsOnChannelNetworks.Select(ap => channel.ItsChannelNumber + " " + ap.ItsSsid))), true);
+				// The parts the module's imports make (the data director), and those the composer's views would.
+				start.Exported<PassThroughWiFiDataDirector>();
+				start.Exported<NetworkDataProvider>();
+				start.Exported<IChannelDataProvider>();
+				var adapters = start.Exported<NetworkAdaptersProvider>();
+
+				RalnoVan.Winssider.ModuleDefinition.StartScanning(start.ItsEventAggregator, start.Exported<IWiFiDataEmitter>());
+
+				Assert.True(scanned.Wait(TimeSpan.FromSeconds(20)));
+				Assert.Equal("office adapter", adapters.ItsSelectedNetworkAdapterInfo.Description);
+				Assert.Equal(new[] { "Lab", "Office" }, groups);
+				Assert.Equal(new[] { "36 Lab", "6 Office" }, channels);
+			}
+			finally
+			{
+				start.Exported<IWiFiDataEmitter>().Stop();
+				ManagedWifi.WlanClient.Detach(adapter);
+			}
+		}
+
+		/// <summary>Keeps the first non-empty publication, sorted, and counts it.</summary>
+		private static void Once(CountdownEvent scanned, List<string> kept, IEnumerable<string> published)
+		{
+			lock (kept)
+			{
+				if (kept.Count == 0 && published.Any())
+				{
+					kept.AddRange(published.OrderBy(item => item));
+					scanned.Signal();
+				}
+			}
+		}
+
+		/// <summary>
 		/// The edition's container gives its own app information and licence service, one of each; the check
 		/// ModuleDefinition.Initialize runs refuses the licence and asks, on the container's aggregator, to shut down.
 		/// </summary>
@@ -137,6 +213,7 @@ namespace RalnoVan.Tests.Programs
 			{
 				CompositionContainer container = base.CreateContainer();
 				container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
+				AccessPointStore.Compose(container);
 				return container;
 			}
 

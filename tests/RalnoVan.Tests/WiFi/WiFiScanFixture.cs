@@ -16,8 +16,8 @@ namespace RalnoVan.Tests.WiFi
 	/// <summary>
 	/// Joins the Wi-Fi scan parts as the program's bootstrapper does: a MEF catalog of the
 	/// library, the event aggregator and settings accessor composed in, the access point store
-	/// built by hand and satisfied, and a ManagedWifi adapter plugged in with the BSS entries a
-	/// test hands it.
+	/// composed as the Windows programs' bootstrappers compose it (AccessPointStore.Compose), and a
+	/// ManagedWifi adapter plugged in with the BSS entries a test hands it.
 	/// </summary>
 	internal sealed class WiFiScanFixture : IDisposable
 	{
@@ -39,9 +39,7 @@ namespace RalnoVan.Tests.WiFi
 			Container.ComposeExportedValue<IEventAggregator>(EventAggregator);
 			Container.ComposeExportedValue<IAppSettingsAccessor>(new MemorySettings());
 			Container.ComposeExportedValue<INetworkDataGroupFilterService>(filter);
-			AccessPointStore = new AccessPointStore(EventAggregator, Container.GetExportedValue<IAppSettingsAccessor>());
-			Container.SatisfyImportsOnce(AccessPointStore);
-			Container.ComposeExportedValue<IAccessPointStore>(AccessPointStore);
+			AccessPointStore = AccessPointStore.Compose(Container);
 			ManagedWifi.WlanClient.Attach(Adapter);
 		}
 
