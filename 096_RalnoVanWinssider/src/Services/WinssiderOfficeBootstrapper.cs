@@ -1,9 +1,11 @@
 using System.ComponentModel.Composition;
 using System.Reflection;
+using RalnoVan.DataStoreConnection;
 using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Infrastructure.Windows.Services;
 using RalnoVan.Inssider.Resources;
 using RalnoVan.LicenseModule;
+using RalnoVan.Model.Interface;
 
 namespace RalnoVan.Winssider.Services
 {
@@ -35,6 +37,8 @@ namespace RalnoVan.Winssider.Services
         {
             base.ConfigureContainer();
             Container.ComposeExportedValue<IModuleLoader>(new ModuleLoader(SupportedModulesGuids));
+            // The recording File > Export... writes goes to its SQLite file through one connection.
+            Container.ComposeExportedValue<IDataStoreConnection>(new SqliteConnection());
             ComposeAnalyticsKeys();
             ComposeLoggers();
             ComposeLicenseRegistryPaths();

@@ -24,7 +24,8 @@ namespace RalnoVan.Tests.Inssider
 {
 	/// <summary>
 	/// The Winssider editions' menus (096's loaders, built by build/Winssider and build/WinssiderOffice) as MEF composes
-	/// them over the library's menu service, and 049's recording menu: each Load hangs its items, and choosing an item does its job.
+	/// them over the library's menu service, and 049's recording menu: each Load hangs its items, and choosing an item does its job
+	/// (the Office File menu in its program's container: WinssiderLicenceGateTests).
 	/// </summary>
 	public class WinssiderMenuTests : IDisposable
 	{
@@ -155,24 +156,6 @@ namespace RalnoVan.Tests.Inssider
 			}
 		}
 
-		[Fact]
-		public void TheOfficeExportItemExportsTheCapture()
-		{
-			var recorder = new Recorder();
-			using (var exportParts = new CompositionContainer(new TypeCatalog(typeof(WSXExportMenu), typeof(WSXExportMenuViewModel),
-				typeof(RalnoVan.Inssider.Office.ABTesting.Recording.RecordingFeatureEnabler))))
-			{
-				exportParts.ComposeExportedValue<IEventAggregator>(events);
-				exportParts.ComposeExportedValue<IWSXConfigurator>(recorder);
-				MGMenuItem export = exportParts.GetExportedValue<WSXExportMenu>().CreateExportMenuItem();
-
-				export.ItsCommand.Execute(null);
-
-				Assert.Equal(1, recorder.Exported);
-				Assert.True(export.ItsCommand.CanExecute(null));
-			}
-		}
-
 		/// <summary>The recording's store: counts the starts and the saves of the time frame.</summary>
 		private sealed class Recorder : IWSXConfigurator
 		{
@@ -187,13 +170,7 @@ namespace RalnoVan.Tests.Inssider
 				return Task.FromResult(true);
 			}
 
-			public int Exported;
-
-			public Task<bool> ExportFromStart()
-			{
-				Exported++;
-				return Task.FromResult(true);
-			}
+			public Task<bool> ExportFromStart() => Task.FromResult(true);
 		}
 	}
 }

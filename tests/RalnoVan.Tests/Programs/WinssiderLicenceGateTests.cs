@@ -2,17 +2,22 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
+using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using ManagedWifi.Wlan;
+using RalnoVan.DataStoreConnection;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using System.Reflection;
 using Microsoft.Practices.Prism.MefExtensions;
 using Microsoft.Practices.Prism.Modularity;
 using RalnoVan.Infrastructure.Windows.Bootup;
+using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Infrastructure.Windows.Services;
+using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Office.Events;
 using RalnoVan.Inssider.Office.Interfaces;
 using RalnoVan.Inssider.Resources;
@@ -21,6 +26,8 @@ using RalnoVan.LicenseModule;
 using RalnoVan.LicenseModule.Interfaces;
 using RalnoVan.LicenseModule.Models;
 using RalnoVan.LicenseModule.Services;
+using RalnoVan.Model.Interface;
+using RalnoVan.SweepDeviceSqlStore.Services;
 using RalnoVan.Tests.WiFi;
 using RalnoVan.WiFi.App;
 using RalnoVan.WiFi.Events;
@@ -29,6 +36,7 @@ using RalnoVan.WiFi.Models;
 using RalnoVan.WiFi.Services;
 using RalnoVan.Winssider;
 using RalnoVan.Winssider.Services;
+using RalnoVan.Winssider.Services.Menu;
 using Xunit;
 
 namespace RalnoVan.Tests.Programs
@@ -145,6 +153,43 @@ namespace RalnoVan.Tests.Programs
 			}
 		}
 
+		/// <summary>
+		/// The Office File menu as its container composes it (096 OfficeFileMenuLoaderService): Clear Data empties the access
+		/// point store (042 ClearDataMenuViewModel), and Export... (096 WSXExportMenu over 018's export view model and
+		/// WSXConfigurator) writes the recording into a copy of the template beside the program, saved where the user
+		/// chooses (the program's save dialog is WPF: a path chosen here stands in for it).
+		/// </summary>
+		[Fact]
+		public void TheOfficeFileMenuClearsTheStoreAndExportsTheRecordingToAWsxFile()
+		{
+			string template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Template.wsx");
+			ChosenPath.Path = Path.Combine(Path.GetTempPath(), "office-" + Guid.NewGuid().ToString("N") + ".wsx");
+			var store = new SweepDeviceSQLiteStore(new SqliteConnection());
+			store.ReInitializeDatabase(template);
+			store.CloseDataStoreConnection();
+			try
+			{
+				var start = new EditionStart(typeof(WinssiderOfficeAppInfo).Assembly, OfficeGuids);
+				start.Run();
+				start.Exported<OfficeFileMenuLoaderService>().Load();
+				MGMenuItem file = start.Exported<IMenuService>().ItsMenuFactory.FileMenuItem;
+				var accessPoints = start.Exported<IAccessPointStore>();
+				WiFiScanRulesTests.Publish(start.ItsEventAggregator, DateTime.Now, WiFiScanRulesTests.Raw("00:11:22:33:44:50", "Office", 6));
+				Assert.Single(accessPoints.GetNetworkDataCollection());
+
+				file.ItsChildren.Single(item => item.ItsDisplayText == "Clear Data").ItsCommand.Execute(null);
+				Assert.Empty(accessPoints.GetNetworkDataCollection());
+
+				file.ItsChildren.Single(item => item.ItsDisplayText == "Export...").ItsCommand.Execute(null);
+				Assert.True(File.Exists(ChosenPath.Path));
+			}
+			finally
+			{
+				File.Delete(template);
+				File.Delete(ChosenPath.Path);
+			}
+		}
+
 		/// <summary>Keeps the first non-empty publication, sorted, and counts it.</summary>
 		private static void Once(CountdownEvent scanned, List<string> kept, IEnumerable<string> published)
 		{
@@ -207,6 +252,10 @@ namespace RalnoVan.Tests.Programs
 				AggregateCatalog.AddAssemblyOnce(typeof(Bootstrapper).Assembly);
 				ProgramStart.AvoidWpf(AggregateCatalog);
 				ProgramStart.Swap(AggregateCatalog, typeof(BaseRegistrationHandler), typeof(GateRegistrationHandler));
+				if (_program == typeof(WinssiderOfficeAppInfo).Assembly)
+				{
+					ProgramStart.Swap(AggregateCatalog, typeof(IExportPathProvider), typeof(ChosenPath));
+				}
 			}
 
 			protected override CompositionContainer CreateContainer()
@@ -223,6 +272,10 @@ namespace RalnoVan.Tests.Programs
 				ItsApplicationInformation = Container.GetExportedValue<ApplicationInformationBase>();
 				ItsEventAggregator = Container.GetExportedValue<IEventAggregator>();
 				Container.ComposeExportedValue<IModuleLoader>(new ModuleLoader(_guids));
+				if (_program == typeof(WinssiderOfficeAppInfo).Assembly)
+				{
+					Container.ComposeExportedValue<IDataStoreConnection>(new SqliteConnection());
+				}
 				Container.ComposeExportedValue(ExceptionLogger.LOG_FILENAME_KEY, InssiderMagicStrings.EXCEPTION_LOG_FILE_NAME_PREFIX);
 				Container.ComposeExportedValue(TraceTextFileLoggerHandler.TRACE_LOG_FILENAME_KEY, InssiderMagicStrings.TRACE_LOG_FILE_NAME_PREFIX);
 				Container.ComposeExportedValue(LicenseMagicStrings.STORED_LICENSE_REGISTRY_PATH, LicenseMagicStrings.STORED_LICENSE_REGISTRY_PATH);
@@ -234,6 +287,15 @@ namespace RalnoVan.Tests.Programs
 			protected override void InitializeModules()
 			{
 			}
+		}
+
+		/// <summary>The Office export's save dialog (WPF) left out: the path a test chose.</summary>
+		[Export(typeof(IExportPathProvider))]
+		public sealed class ChosenPath : IExportPathProvider
+		{
+			public static string Path;
+
+			public Task<string> GetPathAsync() => Task.FromResult(Path);
 		}
 
 		/// <summary>
