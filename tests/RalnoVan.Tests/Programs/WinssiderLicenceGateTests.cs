@@ -1,22 +1,42 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
+using ManagedWifi.Wlan;
+using RalnoVan.DataStoreConnection;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using System.Reflection;
 using Microsoft.Practices.Prism.MefExtensions;
 using Microsoft.Practices.Prism.Modularity;
 using RalnoVan.Infrastructure.Windows.Bootup;
+using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Infrastructure.Windows.Services;
+using RalnoVan.Inssider.Interfaces;
+using RalnoVan.Inssider.Office.Events;
+using RalnoVan.Inssider.Office.Interfaces;
 using RalnoVan.Inssider.Resources;
 using RalnoVan.License.Windows.ViewModels;
 using RalnoVan.LicenseModule;
 using RalnoVan.LicenseModule.Interfaces;
 using RalnoVan.LicenseModule.Models;
 using RalnoVan.LicenseModule.Services;
+using RalnoVan.Model.Interface;
+using RalnoVan.SweepDeviceSqlStore.Services;
+using RalnoVan.Tests.WiFi;
+using RalnoVan.WiFi.App;
+using RalnoVan.WiFi.Events;
+using RalnoVan.WiFi.Interfaces;
+using RalnoVan.WiFi.Models;
+using RalnoVan.WiFi.Services;
 using RalnoVan.Winssider;
 using RalnoVan.Winssider.Services;
+using RalnoVan.Winssider.Services.Menu;
 using Xunit;
 
 namespace RalnoVan.Tests.Programs
@@ -85,6 +105,107 @@ namespace RalnoVan.Tests.Programs
 		}
 
 		/// <summary>
+		/// Behind the gate: the Office container holds the access point store its bootstrapper composes, and the start its
+		/// module runs past the licence check (013 ModuleDefinition.Initialize, after the UI; the module itself is not made,
+		/// its loggers hook the WPF application) over the container's aggregator and emitter lists the adapter, selects it
+		/// and scans it: the networks reach 083 NetworkDataProvider's groups and 018 ChannelDataProvider's channels.
+		/// </summary>
+		[Fact]
+		public void PastTheLicenceTheOfficeModuleScansTheFirstAdapterIntoTheNetworkGroupsAndTheChannels()
+		{
+			var adapter = new ManagedWifi.WlanInterface(Guid.NewGuid(), "office adapter");
+			adapter.SetBssList(new[]
+			{
+				WiFiScanFixture.Bss("00:11:22:33:44:50", "Office", -48, 90, 2437000, Dot11PhyType.Ht, 0x8002, 108),
+				WiFiScanFixture.Bss("a0:b1:c2:d3:e4:f0", "Lab", -71, 40, 5180000, Dot11PhyType.Vht, 0x808C, 108)
+			}, new[]
+			{
+				WiFiScanFixture.Network("Office", Dot11AuthAlgorithm.RSNA_PSK, Dot11CipherAlgorithm.CCMP),
+				WiFiScanFixture.Network("Lab", Dot11AuthAlgorithm.IEEE80211_Open, Dot11CipherAlgorithm.None)
+			});
+			ManagedWifi.WlanClient.Attach(adapter);
+			var start = new EditionStart(typeof(WinssiderOfficeAppInfo).Assembly, OfficeGuids);
+			try
+			{
+				start.Run();
+				Assert.IsType<AccessPointStore>(start.Exported<IAccessPointStore>());
+				var groups = new List<string>();
+				var channels = new List<string>();
+				var scanned = new CountdownEvent(2);
+				start.ItsEventAggregator.GetEvent<DataUpdatedEvent>().Subscribe(update => Once(scanned, groups, update.ItsEssidGroups.Select(g => g.ItsIdentifier)), true);
+				start.ItsEventAggregator.GetEvent<ChannelDataAvailableEvent>().Subscribe(update => Once(scanned, channels,
+					update.SelectMany(channel => channel.ItsOnChannelNetworks.Select(ap => channel.ItsChannelNumber + " " + ap.ItsSsid))), true);
+				// The parts the module's imports make (the data director), and those the composer's views would.
+				start.Exported<PassThroughWiFiDataDirector>();
+				start.Exported<NetworkDataProvider>();
+				start.Exported<IChannelDataProvider>();
+				var adapters = start.Exported<NetworkAdaptersProvider>();
+
+				RalnoVan.Winssider.ModuleDefinition.StartScanning(start.ItsEventAggregator, start.Exported<IWiFiDataEmitter>());
+
+				Assert.True(scanned.Wait(TimeSpan.FromSeconds(20)));
+				Assert.Equal("office adapter", adapters.ItsSelectedNetworkAdapterInfo.Description);
+				Assert.Equal(new[] { "Lab", "Office" }, groups);
+				Assert.Equal(new[] { "36 Lab", "6 Office" }, channels);
+			}
+			finally
+			{
+				start.Exported<IWiFiDataEmitter>().Stop();
+				ManagedWifi.WlanClient.Detach(adapter);
+			}
+		}
+
+		/// <summary>
+		/// The Office File menu as its container composes it (096 OfficeFileMenuLoaderService): Clear Data empties the access
+		/// point store (042 ClearDataMenuViewModel), and Export... (096 WSXExportMenu over 018's export view model and
+		/// WSXConfigurator) writes the recording into a copy of the template beside the program, saved where the user
+		/// chooses (the program's save dialog is WPF: a path chosen here stands in for it).
+		/// </summary>
+		[Fact]
+		public void TheOfficeFileMenuClearsTheStoreAndExportsTheRecordingToAWsxFile()
+		{
+			string template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Template.wsx");
+			ChosenPath.Path = Path.Combine(Path.GetTempPath(), "office-" + Guid.NewGuid().ToString("N") + ".wsx");
+			var store = new SweepDeviceSQLiteStore(new SqliteConnection());
+			store.ReInitializeDatabase(template);
+			store.CloseDataStoreConnection();
+			try
+			{
+				var start = new EditionStart(typeof(WinssiderOfficeAppInfo).Assembly, OfficeGuids);
+				start.Run();
+				start.Exported<OfficeFileMenuLoaderService>().Load();
+				MGMenuItem file = start.Exported<IMenuService>().ItsMenuFactory.FileMenuItem;
+				var accessPoints = start.Exported<IAccessPointStore>();
+				WiFiScanRulesTests.Publish(start.ItsEventAggregator, DateTime.Now, WiFiScanRulesTests.Raw("00:11:22:33:44:50", "Office", 6));
+				Assert.Single(accessPoints.GetNetworkDataCollection());
+
+				file.ItsChildren.Single(item => item.ItsDisplayText == "Clear Data").ItsCommand.Execute(null);
+				Assert.Empty(accessPoints.GetNetworkDataCollection());
+
+				file.ItsChildren.Single(item => item.ItsDisplayText == "Export...").ItsCommand.Execute(null);
+				Assert.True(File.Exists(ChosenPath.Path));
+			}
+			finally
+			{
+				File.Delete(template);
+				File.Delete(ChosenPath.Path);
+			}
+		}
+
+		/// <summary>Keeps the first non-empty publication, sorted, and counts it.</summary>
+		private static void Once(CountdownEvent scanned, List<string> kept, IEnumerable<string> published)
+		{
+			lock (kept)
+			{
+				if (kept.Count == 0 && published.Any())
+				{
+					kept.AddRange(published.OrderBy(item => item));
+					scanned.Signal();
+				}
+			}
+		}
+
+		/// <summary>
 		/// The edition's container gives its own app information and licence service, one of each; the check
 		/// ModuleDefinition.Initialize runs refuses the licence and asks, on the container's aggregator, to shut down.
 		/// </summary>
@@ -135,12 +256,17 @@ namespace RalnoVan.Tests.Programs
 				AggregateCatalog.AddAssemblyOnce(typeof(Bootstrapper).Assembly);
 				ProgramStart.AvoidWpf(AggregateCatalog);
 				ProgramStart.Swap(AggregateCatalog, typeof(BaseRegistrationHandler), typeof(GateRegistrationHandler));
+				if (_program == typeof(WinssiderOfficeAppInfo).Assembly)
+				{
+					ProgramStart.Swap(AggregateCatalog, typeof(IExportPathProvider), typeof(ChosenPath));
+				}
 			}
 
 			protected override CompositionContainer CreateContainer()
 			{
 				CompositionContainer container = base.CreateContainer();
 				container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
+				AccessPointStore.Compose(container);
 				return container;
 			}
 
@@ -150,6 +276,10 @@ namespace RalnoVan.Tests.Programs
 				ItsApplicationInformation = Container.GetExportedValue<ApplicationInformationBase>();
 				ItsEventAggregator = Container.GetExportedValue<IEventAggregator>();
 				Container.ComposeExportedValue<IModuleLoader>(new ModuleLoader(_guids));
+				if (_program == typeof(WinssiderOfficeAppInfo).Assembly)
+				{
+					Container.ComposeExportedValue<IDataStoreConnection>(new SqliteConnection());
+				}
 				Container.ComposeExportedValue(ExceptionLogger.LOG_FILENAME_KEY, InssiderMagicStrings.EXCEPTION_LOG_FILE_NAME_PREFIX);
 				Container.ComposeExportedValue(TraceTextFileLoggerHandler.TRACE_LOG_FILENAME_KEY, InssiderMagicStrings.TRACE_LOG_FILE_NAME_PREFIX);
 				Container.ComposeExportedValue(LicenseMagicStrings.STORED_LICENSE_REGISTRY_PATH, LicenseMagicStrings.STORED_LICENSE_REGISTRY_PATH);
@@ -161,6 +291,15 @@ namespace RalnoVan.Tests.Programs
 			protected override void InitializeModules()
 			{
 			}
+		}
+
+		/// <summary>The Office export's save dialog (WPF) left out: the path a test chose.</summary>
+		[Export(typeof(IExportPathProvider))]
+		public sealed class ChosenPath : IExportPathProvider
+		{
+			public static string Path;
+
+			public Task<string> GetPathAsync() => Task.FromResult(Path);
 		}
 
 		/// <summary>
