@@ -1,9 +1,11 @@
 using System.ComponentModel.Composition;
 using System.Reflection;
+using RalnoVan.DataStoreConnection;
 using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Infrastructure.Windows.Services;
 using RalnoVan.Inssider.Resources;
 using RalnoVan.LicenseModule;
+using RalnoVan.Model.Interface;
 
 namespace RalnoVan.Winssider.Services
 {
@@ -38,6 +40,9 @@ namespace RalnoVan.Winssider.Services
             ComposeAnalyticsKeys();
             ComposeLoggers();
             ComposeLicenseRegistryPaths();
+            // The SQLite connection the Wi-Spy recording (the Recording menu's and Export...'s store) opens its files with,
+            // as the Monolith's and InssiderPro's bootstrappers compose it.
+            Container.ComposeExportedValue<IDataStoreConnection>(new SqliteConnection());
         }
 
         /// <summary>

@@ -24,7 +24,8 @@ namespace RalnoVan.Tests.Inssider
 {
 	/// <summary>
 	/// The Winssider editions' menus (096's loaders, built by build/Winssider and build/WinssiderOffice) as MEF composes
-	/// them over the library's menu service, and 049's recording menu: each Load hangs its items, and choosing an item does its job.
+	/// them over the library's menu service, and 049's recording menu as the programs that hold it register it: each Load
+	/// hangs its items, and choosing an item does its job.
 	/// </summary>
 	public class WinssiderMenuTests : IDisposable
 	{
@@ -126,19 +127,25 @@ namespace RalnoVan.Tests.Inssider
 			Assert.True(Item(wifiMenu, "Second").ItsCheckedFlag);
 		}
 
-		[Fact]
-		public void TheRecordingMenuStartsARecordingAndStopSavesIt()
+		/// <summary>
+		/// The programs whose menus hold 049's Recording menu register its loader (their projects build its export half):
+		/// their menu service finds it among the program's loaders and loads it, with the recording store standing in.
+		/// </summary>
+		[Theory]
+		[InlineData("RalnoVan.InssiderPro")]
+		[InlineData("RalnoVan.Winssider.Office")]
+		public void TheProgramsMenuServiceLoadsTheRecordingMenuWhoseStartRecordsAndStopSaves(string program)
 		{
 			var recorder = new Recorder();
-			using (var recordingParts = new CompositionContainer(new TypeCatalog(typeof(WSXRecordingMenu), typeof(WSXRecordingMenuViewModel),
-				typeof(MenuService), typeof(MGMenuFactory))))
+			var catalog = new AggregateCatalog(new AssemblyCatalog(program == "RalnoVan.InssiderPro" ? typeof(RalnoVan.InssiderPro.ProAppInfo).Assembly
+				: typeof(OfficeFileMenuLoaderService).Assembly), new TypeCatalog(typeof(InssiderMenuService), typeof(WSXRecordingMenu),
+				typeof(WSXRecordingMenuViewModel), typeof(MenuService), typeof(MGMenuFactory)));
+			Programs.ProgramStart.AvoidWpf(catalog);
+			using (var recordingParts = new CompositionContainer(catalog))
 			{
 				recordingParts.ComposeExportedValue<IEventAggregator>(events);
 				recordingParts.ComposeExportedValue<IWSXConfigurator>(recorder);
-				// 049's recording loader is exported nowhere: its menu and the menu service are composed into it.
-				var loader = new RecordingMenuLoaderService();
-				recordingParts.SatisfyImportsOnce(loader);
-				loader.Load();
+				recordingParts.GetExportedValue<InssiderMenuService>();
 				MGMenuItem recording = recordingParts.GetExportedValue<IMenuService>().ItsMenuItems.Single(item => item.ItsDisplayText == "_Recording");
 				MGMenuItem start = Item(recording, "Start");
 				MGMenuItem stop = Item(recording, "Stop and Save...");
