@@ -1,4 +1,6 @@
+using System;
 using System.ComponentModel.Composition;
+using System.IO;
 using System.Linq;
 using System.Windows.Controls;
 using RalnoVan.Infrastructure.Events;
@@ -8,6 +10,7 @@ using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Events;
 using RalnoVan.Monolith.Windows.Enums;
 using RalnoVan.Monolith.Windows.Events;
+using RalnoVan.Provisioning.Events;
 using RalnoVan.Tonic.Common.Interfaces;
 using RalnoVan.WiFiAnalytics.Models;
 
@@ -18,6 +21,8 @@ namespace RalnoVan.Monolith.Windows
 
     public partial class ProUIComposer
     {
+        private bool _backgroundWebRequestsStarted;
+
         [ImportingConstructor]
         public ProUIComposer(IEventAggregator eventAggregator, ILocalizer localizer, ScanningStateModel scanningState,
             ITemporaryFolderAccessController temporaryFolderAccessController)
@@ -61,6 +66,7 @@ namespace RalnoVan.Monolith.Windows
 
             _eventAggregator.GetEvent<AppStateChangedEvent>().Subscribe(SwitchOnAppState, ThreadOption.UIThread);
             _eventAggregator.GetEvent<ViewTypeSelectedEvent>().Subscribe(SwitchOnViewType, ThreadOption.UIThread);
+            _eventAggregator.GetEvent<CaptureToFileInProgress>().Subscribe(OfferCaptureFile, ThreadOption.UIThread);
             SwitchOnAppState(_appstateView.ItsViewModel?.ItsAppState ?? TonicAppState.InitializingScanners);
         }
 
@@ -78,6 +84,25 @@ namespace RalnoVan.Monolith.Windows
 
             ClearRegion(RegionNames.APPLICATION_STATE_FULL_CONTENT_REGION);
             SwitchOnViewType(new ViewTypeSelectedEventArgs(ViewType.Networks));
+
+            // The background web requests (the signed-in user's token and messages) start once, with the first data.
+            if (_backgroundWebRequestsStarted)
+                return;
+            _backgroundWebRequestsStarted = true;
+            _eventAggregator.GetEvent<StartBackgroundWebRequestsEvent>().Publish(EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// When a capture written to file ends (Stop, Save Recent Capture), the save prompt offers to move it out of the
+        /// capture folder or to discard it.
+        /// </summary>
+        private void OfferCaptureFile(bool capturing)
+        {
+            if (capturing || _continuousWritePcapService.ItsCaptureFilePath == null)
+                return;
+
+            _saveCaptureViewModel.ItsFileName = Path.GetFileName(_continuousWritePcapService.ItsCaptureFilePath);
+            _saveCaptureView.Show();
         }
 
         /// <summary>

@@ -32,6 +32,7 @@ namespace RalnoVan.InssiderPro
 	using RalnoVan.Provisioning.Events;
 	using RalnoVan.Provisioning.Models;
 	using RalnoVan.Provisioning.Services;
+	using RalnoVan.Tonic.Common.Events;
 	using RalnoVan.WiFi.Core.Enums;
 	using RalnoVan.WiFi.Core.Events;
 	using RalnoVan.WiFiAnalytics.Interfaces;
@@ -480,6 +481,8 @@ namespace RalnoVan.InssiderPro
 		private void PcapParseRequestCallback(string siteName)
 		{
 			SetWindowTitle(siteName);
+			// The pcap is parsed as the 802.11 capture of a capture file parse request (the scanner controller loads it).
+			_eventAggregator.GetEvent<CaptureFileParseRequestEvent>().Publish(new CaptureFileParseRequestEventArgs(null, siteName, null, false));
 		}
 
 		private void SetWindowTitle(string siteName)

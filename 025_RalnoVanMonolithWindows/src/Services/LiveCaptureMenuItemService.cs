@@ -46,6 +46,20 @@ namespace RalnoVan.Monolith.Windows.Services
             _liveIsRunning = true;
         }
 
+        /// <summary>
+        /// The menu item this service drives, the File menu's Start Capture (FileMenuLoaderService hands it over as it
+        /// loads): choosing it restarts the capture, as a change of the bound adapters or of the live status does.
+        /// </summary>
+        public MGMenuItem ItsMenuItem
+        {
+            get { return _menuItem; }
+            set
+            {
+                _menuItem = value;
+                _menuItem.ItsCommand = new MGCommand(ChangeMenuItemButtonState);
+            }
+        }
+
         private async void OnIncompatibleFileWarningClosed(EventArgs e)
         {
             // Closing the warning with no bound adapters does nothing; otherwise the restart runs

@@ -1,4 +1,3 @@
-using System;
 using System.ComponentModel.Composition;
 
 namespace RalnoVan.Inssider.Windows.Services
@@ -10,6 +9,14 @@ namespace RalnoVan.Inssider.Windows.Services
     [Export]
     public class FileDropHandler : RalnoVan.Infrastructure.Windows.Interfaces.IFileDropHandler
     {
+        private readonly RalnoVan.Inssider.Interfaces.IRecentCaptureFileProvider _recentCaptureFileProvider;
+
+        [ImportingConstructor]
+        public FileDropHandler(RalnoVan.Inssider.Interfaces.IRecentCaptureFileProvider recentCaptureFileProvider)
+        {
+            _recentCaptureFileProvider = recentCaptureFileProvider;
+        }
+
         public bool CanHandleFile(string fullpath)
         {
             if (string.IsNullOrWhiteSpace(System.IO.Path.GetFullPath(fullpath)))
@@ -20,11 +27,11 @@ namespace RalnoVan.Inssider.Windows.Services
         }
 
         /// <summary>
-        /// Every call throws, including for paths CanHandleFile accepts.
+        /// A dropped capture file opens as one chosen from the recent captures does.
         /// </summary>
         public void HandleFile(string fullpath)
         {
-            throw new NotSupportedException();
+            _recentCaptureFileProvider.OpenCaptureFile(fullpath);
         }
     }
 }

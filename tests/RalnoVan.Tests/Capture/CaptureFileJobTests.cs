@@ -91,7 +91,7 @@ namespace RalnoVan.Tests.Capture
             return scans.Last();
         }
 
-        private static PacketMetaData Packet(DateTime time, uint channel, byte[] frame)
+        internal static PacketMetaData Packet(DateTime time, uint channel, byte[] frame)
         {
             return new PacketMetaData { Timestamp = time, ChannelNumber = channel, Rssi = -50, Noise = -95, Payload = frame, PacketLength = frame.Length };
         }

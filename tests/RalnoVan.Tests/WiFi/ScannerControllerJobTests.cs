@@ -56,12 +56,21 @@ namespace RalnoVan.Tests.WiFi
 		/// </summary>
 		internal static CompositionContainer Compose(IEventAggregator events, params Type[] parts)
 		{
+			return Compose(events, new RalnoVanAppAuthenticationService(), new CaptureFileReader(), parts);
+		}
+
+		/// <summary>
+		/// The same with the given sign-in answer, and the given capture file reader or (null) the parts' own.
+		/// </summary>
+		internal static CompositionContainer Compose(IEventAggregator events, IAuthService authService, IPcapReaderService reader, params Type[] parts)
+		{
 			var container = new CompositionContainer(new TypeCatalog(new[] { typeof(ScannerController), typeof(ScanningStateModel), typeof(UnilyticsLoggerService),
 				typeof(TonicSweepDeviceManager), typeof(SweepLogger), typeof(WiSpyDeviceConfigStrategy), typeof(SweepDeviceSelector), typeof(WsxDataModel), typeof(SweepDeviceSQLiteStore) }.Concat(parts)));
 			container.ComposeExportedValue(events);
 			container.ComposeExportedValue<IDataStoreConnection>(new SqliteConnection());
-			container.ComposeExportedValue<IAuthService>(new RalnoVanAppAuthenticationService());
-			container.ComposeExportedValue<IPcapReaderService>(new CaptureFileReader());
+			container.ComposeExportedValue(authService);
+			if (reader != null)
+				container.ComposeExportedValue(reader);
 			container.ComposeExportedValue<ISweepDataWindowService>(new SweepWindow());
 			return container;
 		}
@@ -94,7 +103,7 @@ namespace RalnoVan.Tests.WiFi
 			Assert.Equal("StopScanning", _scanner.Calls[_scanner.Calls.Count - 1]);
 		}
 
-		private sealed class PacketScanner : IPacketScannerService
+		internal sealed class PacketScanner : IPacketScannerService
 		{
 			public readonly List<string> Calls = new List<string>();
 
