@@ -110,7 +110,7 @@ namespace RalnoVan.Tests.Capture
             return m.ToArray();
         }
 
-        private static byte[] PcapRadiotap()
+        internal static byte[] PcapRadiotap()
         {
             var m = new MemoryStream();
             var w = new BinaryWriter(m);

@@ -37,7 +37,7 @@ namespace RalnoVan.Tests.Monolith
 	/// <summary>
 	/// The Monolith's capture jobs behind the sign-in gate, its parts composed by MEF as the program composes them (the
 	/// live capture's menu item service, the continuous pcap writer, the recent captures and the drop handler, over the
-	/// scanner controller with its spectrum device manager) under its File menu: Start Capture, Save Recent Capture, a
+	/// scanner controller with its spectrum device manager): File > Start Capture, Save Recent Capture, an opened and a
 	/// dropped capture. The packet scanner stands in (no adapter captures under Mono); the capture file reader is the
 	/// program's.
 	/// </summary>
@@ -47,6 +47,7 @@ namespace RalnoVan.Tests.Monolith
 		private readonly string folder = Path.Combine(Path.GetTempPath(), "capture-" + Guid.NewGuid().ToString("N"));
 		private readonly IEventAggregator events = new EventAggregator();
 		private readonly ScannerControllerJobTests.PacketScanner scanner = new ScannerControllerJobTests.PacketScanner();
+		private readonly BssidOnlyCollections collections = new BssidOnlyCollections();
 		private readonly SignIn signIn = new SignIn();
 		private readonly CompositionContainer container;
 
@@ -57,7 +58,7 @@ namespace RalnoVan.Tests.Monolith
 				typeof(MenuService), typeof(MGMenuFactory), typeof(ContinuousWritePcapService), typeof(PcapWriterService), typeof(PcapScannerService),
 				typeof(SnapshotReaderService), typeof(RecentCaptureFileProvider), typeof(ZipFileHandlerService), typeof(FileDropHandler), typeof(SweepDeviceManager));
 			container.ComposeExportedValue<IPacketScannerService>(scanner);
-			container.ComposeExportedValue<IWiFiCollections>(new BssidOnlyCollections());
+			container.ComposeExportedValue<IWiFiCollections>(collections);
 			container.ComposeExportedValue<IAppSettingsAccessor>(new WiFi.WiFiAnalyticsJobTests.MemorySettings { { ViewConstants.ITS_SETTING_KEY_DIRECTORY_CAPTURE_FILE, folder } });
 		}
 
@@ -135,18 +136,34 @@ namespace RalnoVan.Tests.Monolith
 		}
 
 		[Fact]
-		public void ADroppedCaptureIsAskedToBeParsedAndJoinsTheRecentCaptures()
+		public void AnOpenedPcapFillsTheCollectionsAndADroppedCaptureJoinsTheRecentCaptures()
 		{
-			string capture = Path.Combine(folder, "dropped.pcap");
-			File.WriteAllBytes(capture, new byte[24]);
+			string capture = Path.Combine(folder, "survey.pcap");
+			File.WriteAllBytes(capture, CaptureFileJobTests.PcapRadiotap());
+			// The main screen's composer imports the scanner controller, and the recent captures through its start-up screen.
+			container.GetExportedValue<IScannerController>();
+			var recent = container.GetExportedValue<IRecentCaptureFileProvider>();
+
+			// A pcap opened as the 802.11 capture of a parse request (what InssiderPro's command line asks for).
+			using (var opened = new ManualResetEventSlim())
+			{
+				events.GetEvent<ChannelScanCompletedEvent>().Subscribe(scan => opened.Set(), true);
+				events.GetEvent<CaptureFileParseRequestEvent>().Publish(new CaptureFileParseRequestEventArgs(null, capture, null, false));
+				Assert.True(opened.Wait(TimeSpan.FromSeconds(10)));
+			}
+			Assert.Equal(new[] { "Lab", "Office" }, collections.ItsBssidCollection.Values.Select(b => ((BssidDetails)b).ItsSsid).OrderBy(ssid => ssid));
+			Assert.Equal(capture, recent.ItsRecentFilesCollection.Single().FilePath);
+
+			// Dropped on the main window: which of the request's paths it takes follows the file's kind, told by extension
+			// names the code hides.
+			string dropped = Path.Combine(folder, "dropped.pcap");
+			File.Copy(capture, dropped);
 			CaptureFileParseRequestEventArgs request = null;
 			events.GetEvent<CaptureFileParseRequestEvent>().Subscribe(args => request = args, true);
+			container.GetExportedValue<IFileDropHandler>().HandleFile(dropped);
 
-			container.GetExportedValue<IFileDropHandler>().HandleFile(capture);
-
-			// Which of the request's paths it takes follows the file's kind, told by extension names the code hides.
-			Assert.Contains(capture, new[] { request.Dot11CapturePath, request.SpectrumCapturePath });
-			Assert.Equal(capture, container.GetExportedValue<IRecentCaptureFileProvider>().ItsRecentFilesCollection.Single().FilePath);
+			Assert.Contains(dropped, new[] { request.Dot11CapturePath, request.SpectrumCapturePath });
+			Assert.Equal(new[] { dropped, capture }, recent.ItsRecentFilesCollection.Select(file => file.FilePath));
 		}
 
 		/// <summary>The sign-in answer as the test sets it (the program's own answers no until a sign-in it cannot make here).</summary>
