@@ -39,11 +39,12 @@ namespace RalnoVan.Winssider.Services
         {
             base.ConfigureContainer();
             Container.ComposeExportedValue<IModuleLoader>(new ModuleLoader(SupportedModulesGuids));
-            // The recording File > Export... writes goes to its SQLite file through one connection.
-            Container.ComposeExportedValue<IDataStoreConnection>(new SqliteConnection());
             ComposeAnalyticsKeys();
             ComposeLoggers();
             ComposeLicenseRegistryPaths();
+            // The SQLite connection the Wi-Spy recording (the Recording menu's and Export...'s store) opens its files with,
+            // as the Monolith's and InssiderPro's bootstrappers compose it.
+            Container.ComposeExportedValue<IDataStoreConnection>(new SqliteConnection());
         }
 
         /// <summary>
