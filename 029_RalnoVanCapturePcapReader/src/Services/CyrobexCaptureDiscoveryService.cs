@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.ComponentModel.Composition;
 using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
+using System.Reactive;
 using System.Reactive.Linq;
+using System.Reactive.Subjects;
 using RalnoVan.Capture.Backend.Interfaces;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.UnilyticsLogger;
@@ -12,6 +15,7 @@ using Zeroconf;
 
 namespace RalnoVan.Capture.PcapReader.Services
 {
+    [Export(typeof(ICaptureDiscoveryService))]
     public class CyrobexCaptureDiscoveryService : ICaptureDiscoveryService, IDisposable
     {
         private const string SERVICE_TYPE = "_cyrobex_capture._tcp.local.";
@@ -38,6 +42,13 @@ namespace RalnoVan.Capture.PcapReader.Services
         /// </summary>
         private static readonly ConcurrentDictionary<string, string> mDiscoveredDeviceCache = new ConcurrentDictionary<string, string>();
         private static int mCaptureServiceCtr = 0;
+        private readonly Subject<Unit> _disposed = new Subject<Unit>();
+
+        [ImportingConstructor]
+        public CyrobexCaptureDiscoveryService(IEventAggregator eventAggregator, IAdapterRankProviderService adapterRankProviderService)
+            : this(eventAggregator, adapterRankProviderService, false)
+        {
+        }
 
         public CyrobexCaptureDiscoveryService(IEventAggregator eventAggregator, IAdapterRankProviderService adapterRankProviderService, bool scannerOnlyMode = false)
         {
@@ -53,11 +64,13 @@ namespace RalnoVan.Capture.PcapReader.Services
             return Observable.Merge(SubnetScanDetection(), ZeroconfDetection())
                 .Where(PassesServiceUpdateCheck)
                 .Select(InitializeDevice)
-                .Where(d => d != null);
+                .Where(d => d != null)
+                .TakeUntil(_disposed);
         }
 
         public void Dispose()
         {
+            _disposed.OnNext(Unit.Default);
             mDiscoveredDeviceCache.Clear();
         }
 

@@ -3,11 +3,22 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
+using System.IO;
+using System.Linq;
 using System.Reactive.Subjects;
+using System.Reflection;
+using System.Threading;
+using CyrobexCapture;
 using RalnoVan.Capture.Backend.Interfaces;
 using RalnoVan.Capture.Backend.Services;
+using RalnoVan.DataStoreConnection;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
+using RalnoVan.Infrastructure.Windows.Bootup;
+using RalnoVan.Inssider.Windows.Events;
+using RalnoVan.Inssider.Windows.ViewModels;
+using RalnoVan.Provisioning.Models;
+using RalnoVan.Tests.Programs;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFi.Core.Interfaces;
@@ -16,6 +27,8 @@ using RalnoVan.WiFi.Core.Services;
 using RalnoVan.WiFiAnalytics.Interfaces;
 using RalnoVan.WiFiAnalytics.Services;
 using Xunit;
+using Zeroconf;
+using IDataStoreConnection = RalnoVan.Model.Interface.IDataStoreConnection;
 
 namespace RalnoVan.Tests.Capture
 {
@@ -126,6 +139,110 @@ namespace RalnoVan.Tests.Capture
             public readonly Subject<ICaptureDevice> Found = new Subject<ICaptureDevice>();
             public IObservable<ICaptureDevice> DetectContinuous() => Found;
             public void Dispose() => Found.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// The live packet scan as InssiderPro and the Monolith compose it behind their sign-in gates (the exe and the library
+    /// as far as Mono reads them; no view is made): their WLAN Pi Go discovery (029) finds the capture device announced on
+    /// the network, the capture service stand-in (stubs/CyrobexCapture) playing a capture the test writes with the
+    /// program's pcap writer; the scanner controller scans the channels of the stored selection, then those the channels
+    /// selection panel adds, and what the device hears on them fills the Wi-Fi collections.
+    /// </summary>
+    public sealed class ProgramPacketScanTests : IDisposable
+    {
+        private readonly IEventAggregator _events = new EventAggregator();
+        private readonly WiFi.WiFiAnalyticsJobTests.MemorySettings _settings = new WiFi.WiFiAnalyticsJobTests.MemorySettings { { "currentSelectedChannels", new List<string> { "1", "6" } } };
+        private readonly string _file = Path.Combine(Path.GetTempPath(), "wlanpigo-" + Guid.NewGuid().ToString("N") + ".pcap");
+        private CompositionContainer _container;
+
+        public void Dispose()
+        {
+            if (_container != null)
+            {
+                foreach (ICaptureDevice device in ((CaptureHandler)_container.GetExportedValue<ICaptureHandler>()).ItsCaptureDevices.Values.ToList())
+                {
+                    device.Disconnect();
+                }
+                WiFi.ScannerControllerJobTests.Release(_container);
+            }
+            CaptureServiceClient.CaptureFile = null;
+            ZeroconfResolver.ForgetAll();
+            File.Delete(_file);
+        }
+
+        [Theory]
+        [InlineData("InssiderPro")]
+        [InlineData("Monolith")]
+        public void TheProgramFindsTheCaptureDeviceAndScansTheSelectedChannelsIntoTheCollections(string program)
+        {
+            var frames = new[] { Beacon(1, 0x01, "One"), Beacon(6, 0x06, "Six"), Beacon(11, 0x0B, "Eleven"), Beacon(36, 0x24, "ThirtySix") };
+            Assert.True(new RalnoVan.WiFiAnalytics.Services.PcapWriterService(_events, new BssidOnlyCollections()).WritePacketCaptureFile(frames, _file));
+            CaptureServiceClient.CaptureFile = _file;
+            var service = new Service { Name = "wlanpigo._cyrobex_capture._tcp.local.", ServiceName = "_cyrobex_capture._tcp.local.", Port = 8080 };
+            ZeroconfResolver.Announce(new ZeroconfHost { Id = "wlanpigo", IPAddress = "127.0.0.1", Services = new Dictionary<string, IService> { { service.ServiceName, service } } });
+            _container = Compose(program == "InssiderPro" ? typeof(RalnoVan.InssiderPro.ProAppInfo).Assembly : typeof(RalnoVan.Monolith.Windows.MonolithAppInfo).Assembly);
+            var collections = _container.GetExportedValue<IWiFiCollections>();
+
+            _container.GetExportedValue<IScannerController>();
+
+            Assert.True(WaitFor(() => Ssids(collections).Contains("One") && Ssids(collections).Contains("Six")));
+            Assert.DoesNotContain("Eleven", Ssids(collections));
+            Assert.DoesNotContain("ThirtySix", Ssids(collections));
+
+            var panel = _container.GetExportedValue<ChannelsSelectionViewModel>();
+            _events.GetEvent<ChannelsSelectionViewRequestEvent>().Publish(EventArgs.Empty);
+            Assert.True(panel.ItsShowChannelsSelectionViewFlag);
+            Assert.Equal(new uint[] { 1, 6, 11 }, panel.ItsTwoFourGHzButton.ItsChannels);
+            Assert.True(panel.ItsTwoFourGHzButton.ItsSelectedFlag);
+            Assert.False(panel.ItsFiveGHzButton.ItsSelectedFlag);
+            Assert.False(panel.ItsSixGHzButton.ItsSupportedFlag);
+
+            panel.ItsSelectBandCommand.Execute(panel.ItsFiveGHzButton);
+
+            Assert.Equal(new[] { "1", "6", "11", "36" }, (List<string>)_settings["currentSelectedChannels"]);
+            Assert.True(WaitFor(() => Ssids(collections).Contains("ThirtySix") && Ssids(collections).Contains("Eleven")));
+        }
+
+        /// <summary>
+        /// The program's catalogs as its bootstrapper adds them (its exe, then the library), less what Mono cannot read,
+        /// with the values it composes; the settings are kept in memory here.
+        /// </summary>
+        private CompositionContainer Compose(Assembly exe)
+        {
+            var catalog = new AggregateCatalog();
+            catalog.AddAssemblyOnce(exe);
+            catalog.AddAssemblyOnce(typeof(Bootstrapper).Assembly);
+            ProgramStart.AvoidWpf(catalog);
+            ProgramStart.LeaveOut(catalog, typeof(IAppSettingsAccessor));
+            var container = new CompositionContainer(catalog);
+            container.ComposeExportedValue(_events);
+            container.ComposeExportedValue<IAppSettingsAccessor>(_settings);
+            container.ComposeExportedValue(new User());
+            container.ComposeExportedValue<IDataStoreConnection>(new SqliteConnection());
+            if (exe == typeof(RalnoVan.Monolith.Windows.MonolithAppInfo).Assembly)
+            {
+                // The Monolith's sign-in service (025) names WPF types Mono cannot read, so it is made as its part would be.
+                container.ComposeExportedValue<RalnoVan.Tonic.Common.Interfaces.IAuthService>(new RalnoVan.Monolith.Windows.Services.RalnoVanAppAuthenticationService());
+            }
+            return container;
+        }
+
+        private static PacketMetaData Beacon(uint channel, byte last, string ssid)
+        {
+            byte[] frame = CaptureFrames.Beacon(last, ssid);
+            return new PacketMetaData { Timestamp = new DateTime(2026, 3, 4, 5, 6, 7).AddMilliseconds(10 * last), ChannelNumber = channel, Rssi = -50, Noise = -95, Payload = frame, PacketLength = frame.Length };
+        }
+
+        private static List<string> Ssids(IWiFiCollections collections)
+        {
+            return collections.ItsBssidCollection.Values.Select(bssid => bssid.ItsSsid).ToList();
+        }
+
+        private static bool WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 300 && !condition(); i++) Thread.Sleep(50);
+            return condition();
         }
     }
 }

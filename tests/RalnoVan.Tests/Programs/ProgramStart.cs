@@ -29,13 +29,22 @@ namespace RalnoVan.Tests.Programs
 		/// </summary>
 		public static void Swap(AggregateCatalog aggregateCatalog, Type contract, Type standIn)
 		{
+			LeaveOut(aggregateCatalog, contract);
+			aggregateCatalog.Catalogs.Add(new TypeCatalog(standIn));
+		}
+
+		/// <summary>
+		/// Leaves out the parts that export the contract of <paramref name="contract"/> (a value composed by hand takes
+		/// their place).
+		/// </summary>
+		public static void LeaveOut(AggregateCatalog aggregateCatalog, Type contract)
+		{
 			string contractName = AttributedModelServices.GetContractName(contract);
 			foreach (var catalog in aggregateCatalog.Catalogs.ToList())
 			{
 				aggregateCatalog.Catalogs.Remove(catalog);
 				aggregateCatalog.Catalogs.Add(catalog.Filter(part => part.ExportDefinitions.All(export => export.ContractName != contractName)));
 			}
-			aggregateCatalog.Catalogs.Add(new TypeCatalog(standIn));
 		}
 
 		private static IEnumerable<Type> LoadableParts(Assembly assembly)
