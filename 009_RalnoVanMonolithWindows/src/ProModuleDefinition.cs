@@ -3,7 +3,7 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Infrastructure.Windows.Services;
 using RalnoVan.Monolith.Windows.Services;
-using RalnoVan.Inssider.Interfaces;
+using RalnoVan.Tonic.SweepDevice.Interfaces;
 using RalnoVan.WiFi.Core.Interfaces;
 using Microsoft.Practices.Prism.Modularity;
 

@@ -33,6 +33,7 @@ namespace RalnoVan.Tests.Chanalyzer
 	/// opt-in synchronizer comes from the MEF catalog of IChanalyzerBootstrapper's assembly, with the
 	/// event aggregator and a settings accessor composed in.
 	/// </summary>
+	[Collection("hidapi bus")]
 	public class StartPartsTests
 	{
 		private sealed class MemorySettings : IAppSettingsAccessor

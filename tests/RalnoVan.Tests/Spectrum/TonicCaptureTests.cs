@@ -30,6 +30,13 @@ using RalnoVan.WiSpy.HidApi.Models;
 using RalnoVan.WiSpy.HidApi.Services;
 using RalnoVan.WiSpy.Interfaces;
 using RalnoVan.WiSpy.Models;
+using RalnoVan.Infrastructure.Windows.Bootup;
+using RalnoVan.Inssider.Windows.ViewModels;
+using RalnoVan.Monolith.Windows;
+using RalnoVan.Tests.Programs;
+using RalnoVan.WiPry.Configs;
+using RalnoVan.WiPry.LibUsb;
+using RalnoVan.WiPry.Resources;
 using Xunit;
 
 namespace RalnoVan.Tests.Spectrum
@@ -164,8 +171,53 @@ namespace RalnoVan.Tests.Spectrum
 		}
 
 		/// <summary>
-		/// The store the Monolith's module opens (042 SweepDeviceStore, with its config strategy and the Tonic selector
-		/// profile, composed as in build/Monolith): an analyzer found on the bus is activated and sweeps into the store, which publishes its
+		/// The store the Monolith's module opens, from the program's own catalogs (the exe, then the library, as far as
+		/// Mono reads them), opened as the module's Initialize opens it (Mono cannot load the module, whose composer field
+		/// is of a WPF-laden type): its WiPry monitor finds a WiPry Clarity on the stand-in libusb through the
+		/// program's own filter, and the analyzer is announced to the sweep device manager, which activates it, and to the
+		/// status bar.
+		/// </summary>
+		[Fact]
+		public void TheMonolithsStoreAnnouncesAWiPryOnTheUsbStandIn()
+		{
+			var usb = new StandInLibUsb { Vid = WiPryConstants.USB_VENDOR_ID, Pid = WiPryConstants.USB_PRODUCT_ID };
+			usb.InTransfers.Add(WiPryCaptureTests.Discover(0.5f, -120f));
+			usb.InTransfers.Add(WiPryCaptureTests.Ack(WiPryConstants.HEADER_DEV2IOS_RESPONSE_VALID, 4));
+			usb.InTransfers.Add(WiPryCaptureTests.Ack(WiPryConstants.HEADER_DEV2IOS_RESPONSE_VALID, 3));
+			ILibUsb previousUsb = LibUsbApi.ItsLibUsb;
+			LibUsbApi.ItsLibUsb = usb;
+			var catalog = new AggregateCatalog();
+			catalog.AddAssemblyOnce(typeof(MonolithAppInfo).Assembly);
+			catalog.AddAssemblyOnce(typeof(Bootstrapper).Assembly);
+			ProgramStart.AvoidWpf(catalog);
+			try
+			{
+				using (var program = new CompositionContainer(catalog))
+				{
+					program.ComposeExportedValue<IEventAggregator>(new EventAggregator());
+					program.ComposeExportedValue<IDataStoreConnection>(new SqliteConnection());
+					var status = program.GetExportedValue<SweepDeviceStatusViewModel>();
+					var manager = program.GetExportedValue<ISweepDeviceManager>();
+					var store = program.GetExportedValue<ISweepDeviceStore>();
+
+					store.Open();
+
+					Assert.True(WaitFor(() => status.ItsHasSweepDeviceFlag));
+					Assert.Equal(WiPryDeviceIdentifierStore.Clarity(), manager.ItsCurrentSweepDevice.ItsDeviceIdentifier);
+					store.Close();
+					((IDisposable)manager).Dispose();
+					((IDisposable)program.GetExportedValue<IWsxDataModel>()).Dispose();
+				}
+			}
+			finally
+			{
+				LibUsbApi.ItsLibUsb = previousUsb;
+			}
+		}
+
+		/// <summary>
+		/// The 042 store built with the Monolith (its SweepDeviceStore, with its config strategy and the Tonic selector
+		/// profile, composed as in build/Monolith; the program's module opens the Tonic store): an analyzer found on the bus is activated and sweeps into the store, which publishes its
 		/// sweeps; showing the 2.4 GHz band gives a Wi-Spy 2.4x the 2.4 GHz config, and leaving it its full-band
 		/// config again.
 		/// </summary>

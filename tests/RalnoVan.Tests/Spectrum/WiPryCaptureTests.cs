@@ -19,6 +19,7 @@ namespace RalnoVan.Tests.Spectrum
 	/// A WiPry device over the stand-in libusb: the handshake answers and the spectrum packets a
 	/// test hands the device's IN endpoint come out as sweeps.
 	/// </summary>
+	[Collection("hidapi bus")]
 	public class WiPryCaptureTests : IDisposable
 	{
 		private const byte Sop = WiPryConstants.START_OF_PACKET;
