@@ -1,4 +1,5 @@
 using log4net;
+using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFi.Core.Models;
 
 namespace RalnoVan.WiFiAnalytics.Services
@@ -9,8 +10,8 @@ namespace RalnoVan.WiFiAnalytics.Services
 
         /// <summary>
         /// Switches between the live scan and a capture file: the packet scanner and the capture
-        /// file reader are told where their data comes from, and the scanning state whether it is
-        /// live.
+        /// file reader are told where their data comes from, the scanning state whether it is
+        /// live, and the views and menus too (LiveStatusChangedEvent).
         /// </summary>
         private void SetDataSource(bool isLive)
         {
@@ -18,6 +19,7 @@ namespace RalnoVan.WiFiAnalytics.Services
             _packetScannerService.SetDataSourceInfo(dataSourceInfo);
             _pcapReaderService.SetDataSourceInfo(dataSourceInfo);
             _scanningStateModel.SetLiveDataFlag(isLive);
+            _eventAggregator.GetEvent<LiveStatusChangedEvent>().Publish(isLive);
         }
     }
 }

@@ -26,7 +26,11 @@ using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFiAnalytics.Events;
+using RalnoVan.Capture.Backend.Interfaces;
+using RalnoVan.DataStoreConnection;
+using RalnoVan.WiFiAnalytics.Interfaces;
 using Xunit;
+using IDataStoreConnection = RalnoVan.Model.Interface.IDataStoreConnection;
 
 namespace RalnoVan.Tests.Inssider
 {
@@ -179,6 +183,38 @@ namespace RalnoVan.Tests.Inssider
 				Assert.Contains(menus.ItsMenuFactory.FileMenuItem.ItsChildren, item => item.ItsDisplayText == "Clear Data");
 				Assert.Contains(menus.ViewMenuItem.ItsChildren, item => item.ItsDisplayText == "Dark");
 			}
+		}
+
+		/// <summary>
+		/// Clear Data and the Timeframe item are made disabled. In InssiderPro's composition (as in the test above; no
+		/// capture device is looked for here) the scanner controller announces the live data source it starts with, and
+		/// that enables both; the View and Settings menus show the one Timeframe item.
+		/// </summary>
+		[Fact]
+		public void TheScannerControllersLiveStatusEnablesClearDataAndTheTimeframe()
+		{
+			var catalog = new AggregateCatalog();
+			catalog.AddAssemblyOnce(typeof(ProAppInfo).Assembly);
+			catalog.AddAssemblyOnce(typeof(Bootstrapper).Assembly);
+			ProgramStart.AvoidWpf(catalog);
+			ProgramStart.LeaveOut(catalog, typeof(ICaptureDiscoveryService));
+			var program = new CompositionContainer(catalog);
+			program.ComposeExportedValue(events);
+			program.ComposeExportedValue(new User());
+			program.ComposeExportedValue<IDataStoreConnection>(new SqliteConnection());
+			program.GetExportedValue<InssiderMenuService>();
+			IMenuService menus = program.GetExportedValue<IMenuService>();
+			MGMenuItem clearData = Item(menus.ItsMenuFactory.FileMenuItem, "Clear Data");
+			MGMenuItem timeframe = Item(menus.ViewMenuItem, "_Timeframe");
+			Assert.Same(timeframe, Item(menus.ItsMenuItems.Single(item => item.ItsDisplayText == "_Settings"), "_Timeframe"));
+			Assert.False(clearData.ItsEnabledFlag);
+			Assert.False(timeframe.ItsEnabledFlag);
+
+			program.GetExportedValue<IScannerController>();
+
+			Assert.True(clearData.ItsEnabledFlag);
+			Assert.True(timeframe.ItsEnabledFlag);
+			WiFi.ScannerControllerJobTests.Release(program);
 		}
 
 		private sealed class Window : ISweepDataWindowService

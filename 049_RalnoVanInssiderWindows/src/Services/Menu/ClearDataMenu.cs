@@ -23,12 +23,19 @@ namespace RalnoVan.Inssider.Windows.Services.Menu
     internal Lazy<TonicSweepDataProcessor> SixGhzDensityProcessor;
 
     private readonly IEventAggregator _eventAggregator;
+    private MGMenuItem _clearDataMenuItem;
+
+    /// <summary>
+    /// The Clear Data item is made disabled; a change of live status (the scan or a capture file becoming the data
+    /// source) enables it.
+    /// </summary>
     [ImportingConstructor]
     public ClearDataMenu(IEventAggregator eventAggregator)
     {
       _eventAggregator = eventAggregator;
 
       _eventAggregator.GetEvent<ActiveWiSpyDeviceRemovedEvent>().Subscribe(device => HandleClearDataMenu());
+      _eventAggregator.GetEvent<LiveStatusChangedEvent>().Subscribe(isLive => _clearDataMenuItem?.SetMenuEnabled(true));
     }
 
     /// <summary>
@@ -51,9 +58,9 @@ namespace RalnoVan.Inssider.Windows.Services.Menu
 
     internal MGMenuItem CreateClearDataMenuItem()
     {
-      var clearDataMenuItem = new MGMenuItem { Text = "Clear Data", FormsItemId = 14, IsVisible = true, IsEnabled = false, Command = new DelegateCommand(HandleClearDataMenuClick) };
+      _clearDataMenuItem = new MGMenuItem { Text = "Clear Data", FormsItemId = 14, IsVisible = true, IsEnabled = false, Command = new DelegateCommand(HandleClearDataMenuClick) };
 
-      return clearDataMenuItem;
+      return _clearDataMenuItem;
     }
   }
 }

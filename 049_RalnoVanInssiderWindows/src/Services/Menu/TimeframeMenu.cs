@@ -44,8 +44,15 @@ namespace RalnoVan.Inssider.Windows.Services.Menu
       _eventAggregator.GetEvent<ApplicationShortcutKeyRequestEvent>().Subscribe(UpdateTimeframeFromKeyboard);
     }
 
+    /// <summary>
+    /// The timeframe item is built once: the View and Settings menus that ask for it again share it, so the
+    /// fields, the check marks and the enabled choices stay those of the items shown.
+    /// </summary>
     internal MGMenuItem CreateTimeframeMenuItem()
     {
+      if (_ItsTimeframeMenuItem != null)
+        return _ItsTimeframeMenuItem;
+
       var currentOption = _timeframeSynchronizer.GetTimeFrameOption();
 
       MGMenuItem timeframeMenuItem = new MGMenuItem() { Text = "_Timeframe", IsVisible = true, IsEnabled = false, FormsItemId = 30 };

@@ -64,8 +64,9 @@ namespace RalnoVan.Inssider.Windows.Services.Menu
         private void LiveStatusChangedEventHandler(bool obj)
         {
             // Any change of live status re-enables every timeframe choice, lifting the limits set
-            // from a loaded capture.
+            // from a loaded capture, and the Timeframe item itself, made disabled.
             UpdateTimeframeOptions();
+            ViewTimeframeMenu?.ItsTimeframeMenuItem?.SetMenuEnabled(true);
         }
 
         private void UpdateTimeframeOptions()
