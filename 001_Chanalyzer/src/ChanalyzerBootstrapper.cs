@@ -285,6 +285,8 @@ internal sealed partial class ChanalyzerBootstrapper: IChanalyzerBootstrapper, I
 		NinjectKernel.Bind<IChanalyzerAuthenticationService>().ToConstant<IChanalyzerAuthenticationService>(this.GetExportedValue<IChanalyzerAuthenticationService>());
 
 		AccessPointStore accessPointStore = new AccessPointStore(_eventAggregator, GetExportedValue<IAppSettingsAccessor>());
+		// Its imports satisfied, the store subscribes to the Wi-Fi data director's batches.
+		_compositionContainer.SatisfyImportsOnce(accessPointStore);
 		_compositionContainer.ComposeExportedValue<IAccessPointStore>(accessPointStore);
 		// The store is registered under both its interface and its concrete type so imports of
 		// either receive the same instance.
