@@ -35,7 +35,7 @@ namespace RalnoVan.Monolith.Windows
 
         /// <summary>
         /// Places the main screen once MEF has set every view. The composer is made only behind the sign-in gate
-        /// (ProModuleDefinition imports it), so the views go into the shell and its regions here; the network list,
+        /// (ProModuleDefinition imports it), so the views go into the shell's and the dashboard's regions here; the network list,
         /// channel and client views follow the app state and the selected view type.
         /// </summary>
         public void OnImportsSatisfied()
@@ -45,7 +45,7 @@ namespace RalnoVan.Monolith.Windows
             _uiCompositionStarted = true;
 
             defaultAppInstanceName = _shellViewModel.ItsTitle;
-            _shell.Content = _dashboardView;
+            _regionManager.SetUpView(MainRegionNames.MainContentRegion, _dashboardView);
 
             _regionManager.SetUpView(MainRegionNames.MenuContentRegion, _menuUserControl);
             _regionManager.SetUpView(MainRegionNames.ProgressContentRegion, _fileProgressView);

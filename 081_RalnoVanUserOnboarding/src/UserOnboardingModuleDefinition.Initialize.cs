@@ -1,4 +1,5 @@
 using System.Windows;
+using Microsoft.Practices.Prism.Regions;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.UserOnboarding.Views;
@@ -11,7 +12,7 @@ namespace RalnoVan.UserOnboarding
 
         /// <summary>
         /// The tour opens when it is asked for (the Help menu's Getting Started, the first run):
-        /// a dialog window showing the card view.
+        /// a dialog window showing the card view, whose card content region joins the region manager.
         /// </summary>
         public void Initialize()
         {
@@ -24,6 +25,7 @@ namespace RalnoVan.UserOnboarding
             {
                 ItsCardView.Value.DataContext = ItsCardViewModel.Value;
                 ItsUserOnboardingWindow = new UserOnboardingDialogWindow { ViewModel = ItsUserOnboardingWindowViewModel.Value, Content = ItsCardView.Value };
+                RegionManager.SetRegionManager(ItsUserOnboardingWindow, ItsRegionManager.Value);
                 ItsUserOnboardingWindow.Closed += (sender, args) => ItsUserOnboardingWindow = null;
             }
 

@@ -1,13 +1,15 @@
+using RalnoVan.Infrastructure.Windows.UI;
+
 namespace RalnoVan.Winssider
 {
     public partial class OfficeUIComposer
     {
         /// <summary>
-        /// Puts the imported dashboard into the shell, then the edition's own views.
+        /// Puts the imported dashboard into the shell's main content region, then the edition's own views.
         /// </summary>
         public void OnImportsSatisfied()
         {
-            _shell.Content = _dashboardView;
+            _regionManager.SetUpView(MainRegionNames.MainContentRegion, _dashboardView);
             SetUpAppSpecificViews();
         }
 

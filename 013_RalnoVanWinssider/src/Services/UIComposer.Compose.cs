@@ -11,14 +11,15 @@ namespace RalnoVan.Winssider.Services
     public abstract partial class UIComposer
     {
         /// <summary>
-        /// Places the views every edition shares into the shell and its regions (the menu bar in the menu region,
-        /// as 009 ProUIComposer does; the others in the region names of <see cref="MagicStrings.RegionNames"/>),
-        /// then the edition's own views. Called from the module's ComposeUI, so only once the licence is verified.
+        /// Places the views every edition shares into the shell's regions (the dashboard in the main content region,
+        /// the menu bar in the menu region, as 009 ProUIComposer does) and the dashboard's (the region names of
+        /// <see cref="MagicStrings.RegionNames"/>), then the edition's own views. Called from the module's ComposeUI,
+        /// so only once the licence is verified.
         /// </summary>
         public void Compose()
         {
-            // The dashboard carries the content regions; the menu bar goes to the menu region (041 MainRegionNames).
-            _shell.Content = _dashboardView;
+            // The dashboard carries the content regions; it and the menu bar go to the shell's regions (041 MainRegionNames).
+            _regionManager.SetUpView(MainRegionNames.MainContentRegion, _dashboardView);
 
             _regionManager.SetUpView(MainRegionNames.MenuContentRegion, _menuControl);
             _regionManager.SetUpView(MagicStrings.RegionNames.APPLICATION_STATE_CONTENT_REGION, _wiFiAppStateView);

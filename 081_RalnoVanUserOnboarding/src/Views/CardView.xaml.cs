@@ -10,6 +10,11 @@ namespace RalnoVan.UserOnboarding.Views
     [Export]
     public partial class CardView : UserControl
     {
+        public CardView()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// The composed card view model becomes the DataContext directly on import.
         /// </summary>

@@ -37,21 +37,24 @@ namespace RalnoVan.Winssider.Views
             }
             else
             {
-                view._itsDetailsColumnWidth = detailsColumn.ActualWidth;
-                view._itsCollapseAnimation.From = new GridLength(view._itsDetailsColumnWidth);
+                if (detailsColumn.ActualWidth > 0)
+                    view._itsDetailsColumnWidth = detailsColumn.ActualWidth;
+                view._itsCollapseAnimation.From = new GridLength(detailsColumn.ActualWidth);
                 detailsColumn.BeginAnimation(ColumnDefinition.WidthProperty, view._itsCollapseAnimation);
             }
         }
 
         /// <summary>
         /// The animations are made once MEF has set the view model; the details column follows the view model's
-        /// group-selected flag (the group details synchronizer raises it on opening the details, lowers it on closing).
+        /// group-selected flag (the group details synchronizer raises it on opening the details, lowers it on closing),
+        /// closed until a group is opened, then as wide as the markup makes it or as it was when last closed.
         /// </summary>
         public void OnImportsSatisfied()
         {
-            SetBinding(DetailsVisibilityFlagProperty, new System.Windows.Data.Binding(nameof(BaseDashboardViewModel.ItsNetworkDataGroupSelectedFlag)));
             _itsExpandAnimation = new GridLengthAnimation { From = new GridLength(0), Duration = DETAILS_ANIMATION_DURATION };
             _itsCollapseAnimation = new GridLengthAnimation { To = new GridLength(0), Duration = DETAILS_ANIMATION_DURATION };
+            _itsDetailsColumnWidth = PrimaryContent.ColumnDefinitions[1].Width.Value;
+            SetBinding(DetailsVisibilityFlagProperty, new System.Windows.Data.Binding(nameof(BaseDashboardViewModel.ItsNetworkDataGroupSelectedFlag)));
         }
 
         /// <summary>

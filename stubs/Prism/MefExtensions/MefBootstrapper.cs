@@ -15,7 +15,8 @@ namespace Microsoft.Practices.Prism.MefExtensions
 {
     /// <summary>
     /// <see cref="Run"/> builds the module catalog, the part catalog and the container, sets the service locator,
-    /// creates and initializes the shell, then initializes the modules. Each step is a method a program may override.
+    /// creates the shell, hands it the container's region manager (the regions its markup names join it) and
+    /// initializes it, then initializes the modules. Each step is a method a program may override.
     /// </summary>
     public abstract class MefBootstrapper
     {
@@ -42,7 +43,11 @@ namespace Microsoft.Practices.Prism.MefExtensions
             ServiceLocator.SetLocatorProvider(() => locator);
             Shell = CreateShell();
             if (Shell != null)
+            {
+                RegionManager.SetRegionManager(Shell, Container.GetExportedValue<IRegionManager>());
+                RegionHosts.CreateWaitingRegions();
                 InitializeShell();
+            }
             InitializeModules();
         }
 

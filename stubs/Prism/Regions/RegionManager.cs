@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
+using System.Windows;
 using Microsoft.Practices.ServiceLocation;
 
 namespace Microsoft.Practices.Prism.Regions
@@ -16,10 +17,42 @@ namespace Microsoft.Practices.Prism.Regions
         void RequestNavigate(string regionName, Uri source);
     }
 
+    /// <summary>
+    /// Markup names a region on the element that hosts it (<see cref="RegionNameProperty"/>); the bootstrapper hands
+    /// its shell the region manager (<see cref="RegionManagerProperty"/>). A named host becomes a region of the manager
+    /// found on it or above it once it stands in such a tree, at the latest when the manager's regions are next asked
+    /// for (so a view placed into a region brings its own named hosts).
+    /// </summary>
     [Export(typeof(IRegionManager))]
     public class RegionManager : IRegionManager
     {
+        public static readonly DependencyProperty RegionNameProperty = DependencyProperty.RegisterAttached(
+            "RegionName", typeof(string), typeof(RegionManager), new PropertyMetadata(null, (host, e) => RegionHosts.Wait(host)));
+
+        public static readonly DependencyProperty RegionManagerProperty = DependencyProperty.RegisterAttached(
+            "RegionManager", typeof(IRegionManager), typeof(RegionManager), new PropertyMetadata(null));
+
         private readonly RegionCollection regions = new RegionCollection();
+
+        public static string GetRegionName(DependencyObject host)
+        {
+            return (string)host.GetValue(RegionNameProperty);
+        }
+
+        public static void SetRegionName(DependencyObject host, string regionName)
+        {
+            host.SetValue(RegionNameProperty, regionName);
+        }
+
+        public static IRegionManager GetRegionManager(DependencyObject element)
+        {
+            return (IRegionManager)element.GetValue(RegionManagerProperty);
+        }
+
+        public static void SetRegionManager(DependencyObject element, IRegionManager regionManager)
+        {
+            element.SetValue(RegionManagerProperty, regionManager);
+        }
 
         public IRegionCollection Regions
         {
@@ -60,6 +93,7 @@ namespace Microsoft.Practices.Prism.Regions
             {
                 get
                 {
+                    RegionHosts.CreateWaitingRegions();
                     IRegion region;
                     if (regionName == null || !byName.TryGetValue(regionName, out region))
                         throw new KeyNotFoundException("The region manager has no region named '" + regionName + "'.");
@@ -78,11 +112,13 @@ namespace Microsoft.Practices.Prism.Regions
 
             public bool ContainsRegionWithName(string regionName)
             {
+                RegionHosts.CreateWaitingRegions();
                 return regionName != null && byName.ContainsKey(regionName);
             }
 
             public IEnumerator<IRegion> GetEnumerator()
             {
+                RegionHosts.CreateWaitingRegions();
                 return byName.Values.ToList().GetEnumerator();
             }
 
