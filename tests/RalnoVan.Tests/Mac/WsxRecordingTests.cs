@@ -42,9 +42,7 @@ namespace RalnoVan.Tests.Mac
 			// The program's bundle: its Info.plist and the bundled template, an empty recording.
 			Directory.CreateDirectory(_dir);
 			File.Copy(Path.Combine(MacPrograms.Folder("RalnoVan.InssiderPlus.Mac"), "Info.plist"), Path.Combine(_dir, "Info.plist"));
-			var template = new SweepDeviceSQLiteStore(new SqliteConnection());
-			template.ReInitializeDatabase(Path.Combine(_dir, "Template.wsx"));
-			template.CloseDataStoreConnection();
+			File.Copy(Path.Combine(MacPrograms.Folder("RalnoVan.InssiderPlus.Mac"), "Template.wsx"), Path.Combine(_dir, "Template.wsx"));
 			_homeExisted = Directory.Exists(_home);
 			_templateCopyExisted = File.Exists(Path.Combine(_home, "Template.wsx"));
 
