@@ -3,7 +3,7 @@ using System;
 namespace RalnoVan.Infrastructure.Services
 {
     /// <summary>
-    /// The flag goes false to true when disposed and never goes back.
+    /// The flag is true from creation until disposed: a using block defers while it runs.
     /// </summary>
     public class Deferrer : IDisposable
     {
@@ -11,12 +11,12 @@ namespace RalnoVan.Infrastructure.Services
 
         public Deferrer()
         {
-            ItsDeferFlag = false;
+            ItsDeferFlag = true;
         }
 
         public void Dispose()
         {
-            ItsDeferFlag = true;
+            ItsDeferFlag = false;
         }
     }
 }

@@ -70,12 +70,20 @@ namespace RalnoVan.Inssider.Mac.Services
 
         private void ApplyEvents() {
             _eventAggregator
-                .GetEvent<NetworkGroupViewModelSelectedEvent>()
+                .GetEvent<SelectedDataGroupChangedEvent>()
                 .Subscribe(GroupSelectedEventHandler);
             _eventAggregator
                 .GetEvent<GroupTypeSelectedEvent>()
                 .Subscribe(NetworkGroupTypeSelectedEventHandler);
             _groupDetailsHeaderViewController.DetailsCloseClickedEvent += DetailsCloseClickedEventHandler;
+        }
+
+        /// <summary>
+        /// The provider announces a selection with its group; the pane shows the provider's view
+        /// model of it (null when the selection was cleared).
+        /// </summary>
+        private void GroupSelectedEventHandler(SelectedDataGroupChangedEventHandlerArgs args) {
+            GroupSelectedEventHandler(_networkDataProvider.ItsSelectedGroupViewModel);
         }
 
         private void GroupSelectedEventHandler(SelectedNetworkDataGroupViewModel item) {
