@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using RalnoVan.Inssider;
+using RalnoVan.Inssider.Models;
 using RalnoVan.Inssider.Services;
 using RalnoVan.WiFi;
 using RalnoVan.Infrastructure.Interfaces;
@@ -18,6 +19,19 @@ namespace Inssider.Filters.Windows.ViewModels
     [Export]
     internal sealed class FilterSelectorsViewModel : BaseFilterSelectorsViewModel
     {
+        /// <summary>
+        /// Each filter command takes the typed query and hands it to the base's handler of its field.
+        /// </summary>
+        public FilterSelectorsViewModel()
+        {
+            ItsSsidFilterCommand = new RalnoVan.Inssider.DelegateCommand<FilterQuery>(SsidFilterCommandHandler);
+            ItsMacAddressFilterCommand = new RalnoVan.Inssider.DelegateCommand<FilterQuery>(MacAddressFilterCommandHandler);
+            ItsChannelFilterCommand = new RalnoVan.Inssider.DelegateCommand<FilterQuery>(ChannelFilterCommandHandler);
+            ItsSignalFilterCommand = new RalnoVan.Inssider.DelegateCommand<FilterQuery>(SignalFilterCommandHandler);
+            ItsSecurityFilterCommand = new RalnoVan.Inssider.DelegateCommand<FilterQuery>(SecurityFilterCommandHandler);
+            ItsPhyTypeFilterCommand = new RalnoVan.Inssider.DelegateCommand<FilterQuery>(PhyTypeFilterCommandHandler);
+        }
+
         #region Commands
 
         /// <summary>

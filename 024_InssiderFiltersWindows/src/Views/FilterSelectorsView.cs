@@ -3,6 +3,7 @@ namespace Inssider.Filters.Windows.Views
     using Inssider.Filters.Windows.Annotations;
     using RalnoVan.Infrastructure.Events;
     using System.ComponentModel.Composition;
+    using FilterSelectorSource = Inssider.Filters.Windows.ViewModels.FilterSelectorsViewModel;
     using System.Resources;
     using System.Windows;
     using System.Windows.Controls;

@@ -13,13 +13,15 @@ namespace RalnoVan.Inssider.Services
     /// <summary>
     /// Base of the view models behind the filter selector bars. Each typed filter becomes a tab in
     /// the shared filter tab list (its tag is the query); the same filter typed again re-selects its
-    /// tab, and closing a tab takes it off the list. The text filters are not applied to the
-    /// network groups: no caller shows their matching rule (the filter service hides bands only).
+    /// tab, and closing a tab takes it off the list. Each open tab's query filters the network
+    /// groups through the group filter service the network data provider asks.
     /// </summary>
     public abstract class BaseFilterSelectorsViewModel : NotificationObject
     {
         [Import(AllowDefault = true)]
         private IFilterTabHandler _filterTabHandler;
+        [Import(AllowDefault = true)]
+        private NetworkDataGroupFilterService _networkDataGroupFilterService;
 
         public IFilterTabHandler ItsFilterTabHandler
         {
@@ -73,6 +75,10 @@ namespace RalnoVan.Inssider.Services
             var tab = createTab(filter.ItsQueryString.Trim());
             tab.ItsTag = filter;
             _filterTabHandler.AddTab(tab);
+            if (_networkDataGroupFilterService != null)
+            {
+                _networkDataGroupFilterService.AddQuery(filter);
+            }
         }
 
         private void RemoveFilterTab(ITabElement tab)
@@ -80,6 +86,10 @@ namespace RalnoVan.Inssider.Services
             if (_filterTabHandler != null && tab != null)
             {
                 _filterTabHandler.RemoveTab(tab);
+                if (_networkDataGroupFilterService != null)
+                {
+                    _networkDataGroupFilterService.RemoveQuery(tab.ItsTag as FilterQuery);
+                }
             }
         }
     }
