@@ -182,6 +182,32 @@ namespace AppKit
 			sheet.MakeKeyAndOrderFront(docWindow);
 		}
 
+		/// <summary>
+		/// Sends an action to the method of the target (else of the delegate, where the responder
+		/// chain ends) that answers its selector; false when none does.
+		/// </summary>
+		public bool SendAction(ObjCRuntime.Selector action, NSObject target, NSObject sender)
+		{
+			object receiver = target ?? (object)Delegate;
+			MethodInfo method = action == null || receiver == null ? null : receiver.GetType()
+				.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.FirstOrDefault(m => m.GetCustomAttributes<ExportAttribute>(true).Any(e => e.Selector == action.Name));
+			if (method == null)
+			{
+				return false;
+			}
+			method.Invoke(receiver, method.GetParameters().Length == 0 ? null : new object[] { sender });
+			return true;
+		}
+
+		/// <summary>A modal window is shown at once; nothing blocks here, and StopModal ends its session.</summary>
+		public nint RunModalForWindow(NSWindow window)
+		{
+			ModalWindow = window;
+			window.MakeKeyAndOrderFront(this);
+			return 0;
+		}
+
 		public void StopModal()
 		{
 			ModalWindow = null;

@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Mac's AppKit menus: menus and items that hold their items, titles, states and represented objects; a test or run "clicks" an item with PerformActivate.
+// Stand-in for Xamarin.Mac's AppKit menus: menus and items that hold their items, titles, states, represented objects and actions; a test or run "clicks" an item with PerformActivate.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -100,12 +100,16 @@ namespace AppKit
 
 		public event EventHandler Activated;
 
-		/// <summary>What AppKit does when a user picks the item.</summary>
+		/// <summary>What AppKit does when a user picks the item: its handler runs, else its action is sent.</summary>
 		public virtual void PerformActivate()
 		{
-			if (Enabled)
+			if (Enabled && Activated != null)
 			{
-				Activated?.Invoke(this, EventArgs.Empty);
+				Activated(this, EventArgs.Empty);
+			}
+			else if (Enabled)
+			{
+				NSApplication.SharedApplication.SendAction(Action, Target, this);
 			}
 		}
 	}

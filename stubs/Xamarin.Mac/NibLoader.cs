@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Mac's nib loading: the nibs are not here, so a window or view controller made from a nib name gets the class registered under that name (or the plain base class) and each [Outlet] a new instance of its declared type; where the bundle holds a nib as a .xib, the table views its owner's outlets connect get its table columns, and the main menu is read from the bundle's main nib (its menu items' titles, tags and submenus).
+// Stand-in for Xamarin.Mac's nib loading: the nibs are not here, so a window or view controller made from a nib name gets the class registered under that name (or the plain base class) and each [Outlet] a new instance of its declared type; where the bundle holds a nib as a .xib, the table views its owner's outlets connect get its table columns, and the main menu is read from the bundle's main nib (its menu items' titles, tags, actions and submenus).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -143,6 +143,8 @@ namespace AppKit
 				NSMenuItem item = (string)element.Attribute("isSeparatorItem") == "YES" ? NSMenuItem.SeparatorItem : new NSMenuItem((string)element.Attribute("title") ?? string.Empty);
 				item.Tag = (int?)element.Attribute("tag") ?? 0;
 				item.KeyEquivalent = (string)element.Attribute("keyEquivalent") ?? string.Empty;
+				XElement action = element.Elements("connections").Elements("action").FirstOrDefault();
+				item.Action = action == null ? null : new ObjCRuntime.Selector((string)action.Attribute("selector"));
 				XElement submenu = element.Elements("menu").FirstOrDefault(m => (string)m.Attribute("key") == "submenu");
 				if (submenu != null)
 				{

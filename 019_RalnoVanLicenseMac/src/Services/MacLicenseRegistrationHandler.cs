@@ -3,6 +3,7 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using AppKit;
 using RalnoVan.Infrastructure.Models;
+using RalnoVan.LicenseModule.Helpers;
 using RalnoVan.LicenseModule.Models;
 using RalnoVan.License.Mac.Views;
 using RalnoVan.LicenseModule.Interfaces;
@@ -39,6 +40,14 @@ namespace RalnoVan.License.Mac.Services
         {
         }
 
-
+        /// <summary>
+        /// Registration is awaited while its window runs (its closing ends the modal session), as
+        /// the Windows handler announces before it shows its window.
+        /// </summary>
+        public override void StartRegistrationProcess()
+        {
+            _eventAggregator.GetEvent<RegistrationAwaitingEvent>().Publish(System.EventArgs.Empty);
+            NSApplication.SharedApplication.RunModalForWindow(_Controller.Window);
+        }
     }
 }

@@ -6,6 +6,7 @@ using Foundation;
 using RalnoVan.Inssider.Mac.Controllers;
 using RalnoVan.Inssider.Mac.Services.Menu;
 using RalnoVan.Inssider.Services;
+using RalnoVan.LicenseModule.Helpers;
 using RalnoVan.LicenseModule.Models;
 using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
@@ -62,6 +63,8 @@ namespace RalnoVan.Inssider.Mac.Services
             _aboutWindowController.Value.ItsLicense = license;
 
             base.PostVerifyLicense(license);
+            // The UI composer returns the app state panel from an awaited registration.
+            ItsEventAggregator.GetEvent<LicenseVerifiedEvent>().Publish(license);
         }
 
         protected bool DeactivationRequested() {
