@@ -3,6 +3,7 @@ using System.ComponentModel.Composition;
 using Foundation;
 using Newtonsoft.Json;
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.Infrastructure.Models;
 
 namespace RalnoVan.Infrastructure.Mac.Services
 {
@@ -51,13 +52,20 @@ namespace RalnoVan.Infrastructure.Mac.Services
             }
         }
 
+        /// <summary>
+        /// Stores the value, then announces the key's old and new value (as the Windows settings
+        /// accessor does) to the parts that follow the setting.
+        /// </summary>
         public void WriteDefaultSetting<T>(string key, T value)
         {
+            T oldValue;
             lock (_syncLock)
             {
+                oldValue = ReadDefaultSetting<T>(key);
                 NSUserDefaults.StandardUserDefaults.SetString(JsonConvert.SerializeObject(value), key);
                 NSUserDefaults.StandardUserDefaults.Synchronize();
             }
+            _eventAggregator.GetEvent<AppSettingUpdatedEvent<T>>().Publish(new AppSetting<T>(key, oldValue, value));
         }
 
         public void Dispose()

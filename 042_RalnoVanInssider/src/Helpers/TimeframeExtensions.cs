@@ -14,15 +14,27 @@ namespace RalnoVan.Inssider.Helpers
             {
                 return TimeframeOption.None;
             }
+            if (secs <= (int)TimeframeOption.ThirtySec)
+            {
+                return TimeframeOption.ThirtySec;
+            }
             if (secs <= (int)TimeframeOption.OneMinute)
             {
                 return TimeframeOption.OneMinute;
+            }
+            if (secs <= (int)TimeframeOption.TwoMin)
+            {
+                return TimeframeOption.TwoMin;
             }
             if (secs <= (int)TimeframeOption.FiveMinutes)
             {
                 return TimeframeOption.FiveMinutes;
             }
-            // Values between FiveMinutes and FifteenMinutes fall through to the final return.
+            if (secs <= (int)TimeframeOption.TenMin)
+            {
+                return TimeframeOption.TenMin;
+            }
+            // Values between TenMin and FifteenMinutes fall through to the final return.
             if (secs > (int)TimeframeOption.FifteenMinutes)
             {
                 return TimeframeOption.OneHour;

@@ -27,8 +27,12 @@ namespace RalnoVan.Inssider.Services
 
         public TimeframeOption ItsTimeframeOption { get; private set; }
 
+        /// <summary>
+        /// The capture collections and sweep window are optional: the Mac programs compose neither.
+        /// </summary>
         [ImportingConstructor]
-        public TimeframeSynchronizer(IEventAggregator eventAggregator, IAppSettingsAccessor settingsAccessor, IWiFiCollectionsService wiFiCollections, ISweepDataWindowService sweepDataWindowService)
+        public TimeframeSynchronizer(IEventAggregator eventAggregator, IAppSettingsAccessor settingsAccessor,
+            [Import(AllowDefault = true)] IWiFiCollectionsService wiFiCollections, [Import(AllowDefault = true)] ISweepDataWindowService sweepDataWindowService)
         {
             this._ea = eventAggregator;
             this._settingsAccessor = settingsAccessor;
@@ -82,7 +86,10 @@ namespace RalnoVan.Inssider.Services
             // span.
             var newSpan = new TimeSpan(0, 0, (int)this.ItsTimeframeOption);
             this._ea.GetEvent<TimeFrameUpdatedEvent>().Publish(newSpan);
-            this._sweepDataWindowService.TimeFrame = newSpan;
+            if (this._sweepDataWindowService != null)
+            {
+                this._sweepDataWindowService.TimeFrame = newSpan;
+            }
         }
     }
 }

@@ -48,6 +48,9 @@ namespace RalnoVan.Inssider.Mac.Services
 		{
 			ComposeKeys ();
 			AttributedModelServices.ComposeExportedValue<IAppFeatureProvider> (_container, new BaseAppFeatureProvider ());
+			// The signed-in user (the Plus program) is given to the parts that import it.
+			if (ItsUser != null)
+				AttributedModelServices.ComposeExportedValue (_container, ItsUser);
 		}
 		
 		void CreateContainer()

@@ -13,13 +13,19 @@ using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.Inssider.Mac.Services.Menu
 {
+    /// <summary>
+    /// A View menu group, after the grouping and band items (as Macssider's own loader of this name).
+    /// </summary>
     [Export]
-    public class TimeFrameMenuLoader
+    [Export(typeof(IViewMenuItemsLoader))]
+    public class TimeFrameMenuLoader : IViewMenuItemsLoader
     {
         private readonly List<NSMenuItem> menuItems;
         private readonly ITimeframeSynchronizer timeframeSynchronizer;
         private readonly User user;
         private readonly IEventAggregator eventAggregator;
+
+        public int ItsPreferredOrder => 3;
 
         [ImportingConstructor]
         public TimeFrameMenuLoader(IEventAggregator eventAggregator, ITimeframeSynchronizer timeFrameSyncrhonizer, User user)
