@@ -86,6 +86,9 @@ namespace RalnoVan.InssiderPlus.Mac
         [Import]
         protected FilterSelectorsViewController _filterSelectorsViewController;
 
+        [Import]
+        private HelpOverlayViewController _helpOverlayViewController;
+
         /// <summary>
         /// Places every imported region view first, then the two band content regions, so the
         /// layout and visibility calls below act on views that are already in place.
@@ -134,6 +137,12 @@ namespace RalnoVan.InssiderPlus.Mac
 
             _eventAggregator.GetEvent<FiveGhzBandToggleEvent>().Subscribe(OnFiveGhzBandToggle);
             _eventAggregator.GetEvent<TwoGhzBandToggleEvent>().Subscribe(OnTwoGhzBandToggle);
+            _helpOverlayViewController.CloseHelpOverlayClickedEvent += OnCloseHelpOverlayClicked;
+        }
+
+        void OnCloseHelpOverlayClicked(object sender, EventArgs e)
+        {
+            _mainWindowController.HideHelpOverlayContainer();
         }
 
         void GroupTypeSelected(GroupTypeSelectionInfo obj)
@@ -227,12 +236,13 @@ namespace RalnoVan.InssiderPlus.Mac
         }
 
         /// <summary>
-        /// Detaches only the collection handler; the aggregator subscriptions made in
+        /// Detaches the collection and help overlay handlers; the aggregator subscriptions made in
         /// SubscribeToEvents are not removed here.
         /// </summary>
         public virtual void Dispose()
         {
             _itsFilterTabsHandler.ItsFilterTabs.CollectionChanged -= OnFilterTabsChanged;
+            _helpOverlayViewController.CloseHelpOverlayClickedEvent -= OnCloseHelpOverlayClicked;
         }
 
         void SetupContentLayout()
