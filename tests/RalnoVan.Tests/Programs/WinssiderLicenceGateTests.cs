@@ -37,7 +37,7 @@ namespace RalnoVan.Tests.Programs
 	public class WinssiderLicenceGateTests
 	{
 		/// <summary>Scanner, analyzer and Winssider module guids, as WinssiderBootstrapper hands them to its ModuleLoader.</summary>
-		private static readonly string[] WinssiderGuids =
+		internal static readonly string[] WinssiderGuids =
 		{
 			"5E61CFE0-A618-94E4-6A94-15DDDBF9A9E6",
 			"7550093C-F499-42EA-91F4-0F0BB407B2A4",
@@ -103,7 +103,7 @@ namespace RalnoVan.Tests.Programs
 		}
 
 		/// <summary>The edition's bootstrapper's steps up to its modules, as the summary above says.</summary>
-		private sealed class EditionStart : MefBootstrapper
+		internal sealed class EditionStart : MefBootstrapper
 		{
 			private readonly Assembly _program;
 			private readonly string[] _guids;

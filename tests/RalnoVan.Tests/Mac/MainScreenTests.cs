@@ -1,0 +1,205 @@
+extern alias Mac;
+using System;
+using System.ComponentModel.Composition;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using AppKit;
+using Foundation;
+using Mac::Macssider;
+using Mac::RalnoVan.Infrastructure.Events;
+using Mac::RalnoVan.Inssider.Mac.Controllers;
+using Mac::RalnoVan.Inssider.Mac.Services;
+using Mac::RalnoVan.Inssider.Services;
+using Mac::RalnoVan.License.Mac.Views;
+using Mac::RalnoVan.NetworksPresenter.Mac.Events;
+using Mac::RalnoVan.NetworksPresenter.Mac.UI;
+using Mac::RalnoVan.NetworksPresenter.Mac.ViewModels;
+using Mac::RalnoVan.Provisioning.Models;
+using Mac::RalnoVan.WiFi.Events;
+using Mac::RalnoVan.WiFi.Interfaces;
+using Mac::RalnoVan.WiFiFrontend.Enums;
+using Mac::RalnoVan.WiFiFrontend.ViewModels;
+using ObjCRuntime;
+using Xunit;
+using FilterSelectorsViewController = Mac::Inssider.Filters.Mac.Controllers.FilterSelectorsViewController;
+
+namespace RalnoVan.Tests.Mac
+{
+	/// <summary>
+	/// The main screen of the Mac programs on the AppKit stand-in, in each program's container (its bootstrapper) with the
+	/// main menu of its nib. Behind the licence check, the UI composer places the views and networks come as the scanner's
+	/// data director hands them to the access point store (the scan start is left out): picking a group table row after a
+	/// batch selects the group and opens its details pane; a filter typed into the filter bar leaves the matching rows.
+	/// Through the module definition (menus, UI, licence check): View > Timeframe sets the time span; the refused licence
+	/// offers Register..., which shows the registration window while the app state panel awaits the registration; the
+	/// product menu's About item reaches the app delegate; Plus's help overlay closes.
+	/// </summary>
+	[Collection(MacPrograms.Collection)]
+	public class MainScreenTests : IDisposable
+	{
+		private readonly NSApplication _application = NSApplication.SharedApplication;
+		private readonly NSMenu _menuBar = NSApplication.SharedApplication.MainMenu;
+		private BaseBootstrapper _program;
+
+		public void Dispose()
+		{
+			_program?.Dispose();
+			_application.MainMenu = _menuBar;
+			_application.Delegate = null;
+			NSBundle.SetMainBundlePath(null);
+		}
+
+		/// <summary>Starts the program's bootstrapper with the menu bar of its main nib, and takes the parts.</summary>
+		private T Start<T>(string program, string bootstrapper, T parts, params object[] arguments)
+		{
+			_program = MacPrograms.Start(program, bootstrapper, MacPrograms.Folder(program), arguments);
+			_application.MainMenu = MacPrograms.MainMenu();
+			_program.Satisfy(parts);
+			return parts;
+		}
+
+		[Fact]
+		public void APickedRowAfterABatchSelectsItsGroupAndOpensItsDetailsPane()
+		{
+			var parts = Start("Macssider", "AppBootstrapper", new MacssiderParts());
+			parts.Composer.Compose();
+			NSTableView tableView = Outlet<NSTableView>(parts.GroupTable, "ItsGroupTableView");
+			var details = new System.Collections.Generic.List<bool>();
+			parts.Events.GetEvent<DetailsVisibilityChangedEvent>().Subscribe(details.Add, ThreadOption.PublisherThread, true);
+			INetworkDataGroup selected = null;
+			parts.Events.GetEvent<SelectedDataGroupChangedEvent>().Subscribe(a => selected = a.ItsSelectedGroup, ThreadOption.PublisherThread, true);
+
+			// The table reloads each batch with row selection deferred while it reselects the row.
+			Batch(parts, MacPrograms.Raw("00:11:22:33:44:50", "Office", 6), MacPrograms.Raw("a0:b1:c2:d3:e4:f0", "Lab", 11));
+			Assert.Equal(2, (int)tableView.RowCount);
+			tableView.SelectRow(1, false);
+
+			Assert.NotNull(selected);
+			Assert.Equal(new[] { true }, details);
+		}
+
+		[Fact]
+		public void AnSsidTypedIntoTheFilterBarLeavesTheMatchingRowsUntilItsTabIsClosed()
+		{
+			var parts = Start("Macssider", "AppBootstrapper", new MacssiderParts());
+			parts.Composer.Compose();
+			Batch(parts, MacPrograms.Raw("00:11:22:33:44:50", "Office", 6), MacPrograms.Raw("00:11:22:33:44:60", "Kitchen", 1),
+				MacPrograms.Raw("a0:b1:c2:d3:e4:f0", "Lab", 11));
+			Assert.Equal(3, (int)parts.Table.GetRowCount(null));
+
+			// The SSID field sends its action to the filter bar's controller when the user presses Enter.
+			var ssidField = Outlet<NSTextField>(parts.FilterBar, "SsidField");
+			ssidField.StringValue = "kitch";
+			Assert.True(_application.SendAction(new Selector("queryEntered:"), parts.FilterBar, ssidField));
+
+			Assert.Equal(1, (int)parts.Table.GetRowCount(null));
+			Assert.Equal("Kitchen", parts.Networks.GetAllEssidGroups().Single().ItsIdentifier);
+			parts.Tabs.ItsFilterTabs.Single().Remove();
+			Assert.Equal(3, (int)parts.Table.GetRowCount(null));
+		}
+
+		/// <summary>
+		/// As the AppDelegate satisfies itself: the module definition imports the menu service (which loads the menus),
+		/// composes the UI and runs the licence check, which adds Register... and refuses (without NSApplication.Main
+		/// the stand-in's Terminate ends nothing, so the menus stay to be picked).
+		/// </summary>
+		[Fact]
+		public void TheStartsMenusSetTheTimeframeRegisterWhileTheStatePanelAwaitsItAndOpenAbout()
+		{
+			var start = Start("Macssider", "AppBootstrapper", new ModuleStart());
+			Assert.True(_application.Terminated);
+
+			NSMenu timeframes = ViewMenu().ItemWithTitle("Timeframe").Submenu;
+			Assert.Equal(new[] { "2 min", "5 min", "10 min" }, timeframes.Items.Select(i => i.Title));
+			foreach (string pick in new[] { "2 min", "10 min" })
+			{
+				timeframes.ItemWithTitle(pick).PerformActivate();
+				Assert.Equal(new[] { pick }, timeframes.Items.Where(i => i.State == NSCellStateValue.On).Select(i => i.Title));
+			}
+			Assert.Equal(600, start.Settings.ReadDefaultSetting<int>("applicationTimeSpanSeconds"));
+
+			_application.MainMenu.ItemAt(0).Submenu.ItemWithTitle("Register...").PerformActivate();
+
+			NSWindow registration = start.Registration.Window;
+			Assert.True(registration.IsVisible);
+			Assert.Same(registration, _application.ModalWindow);
+			Assert.Equal(WiFiAppStateType.LicenseRegistration, start.State.ItsState);
+			Assert.False(Outlet<NSBox>(start.MainWindow, "appStateContainer").Hidden);
+
+			// The About item's action goes to the app delegate (the responder chain's end), composed as the program's.
+			var appDelegate = (NSApplicationDelegate)Activator.CreateInstance(typeof(OfficeModuleDefinition).Assembly.GetType("Macssider.AppDelegate"));
+			_program.Satisfy(appDelegate);
+			_application.Delegate = appDelegate;
+			_application.MainMenu.ItemAt(0).Submenu.ItemWithTitle("About Macssider").PerformActivate();
+			Assert.Same(start.MainWindow.Window, start.About.Window.ParentWindow);
+			Assert.True(start.About.Window.IsVisible);
+		}
+
+		/// <summary>
+		/// The Plus program's start behind the sign-in (its module definition, with its own UI composer): View >
+		/// Timeframe, and the help overlay's close button.
+		/// </summary>
+		[Fact]
+		public void PlusOffersTheTimeframesAndTheHelpOverlaysCloseButtonHidesIt()
+		{
+			var parts = Start("RalnoVan.InssiderPlus.Mac", "RalnoVan.InssiderPlus.Mac.AuthenticatedUser", new PlusParts(), new User());
+			Assert.Equal(new[] { "30 sec", "2 min", "5 min", "10 min" }, ViewMenu().ItemWithTitle("Timeframe").Submenu.Items.Select(i => i.Title));
+
+			_application.MainMenu.ItemWithTag(100).Submenu.ItemWithTitle("Show Overlay").PerformActivate();
+			var overlay = Outlet<NSView>(parts.MainWindow, "helpOverlayContainer");
+			Assert.False(overlay.Hidden);
+			// The overlay nib's close button sends its action to the overlay's controller.
+			Assert.True(_application.SendAction(new Selector("CloseHelpOverlay:"), parts.HelpOverlay, new NSButton()));
+			Assert.True(overlay.Hidden);
+		}
+
+		/// <summary>Hands scanned networks to the access point store and waits until the group table has them.</summary>
+		private static void Batch(MacssiderParts parts, params Mac::RalnoVan.WiFi.Models.RawNetworkData[] readings)
+		{
+			var updated = new ManualResetEventSlim();
+			parts.Table.DataSourceUpdatedEvent += (s, e) => updated.Set();
+			MacPrograms.Publish(parts.Events, DateTime.Now, readings);
+			Assert.True(updated.Wait(TimeSpan.FromSeconds(10)));
+		}
+
+		private NSMenu ViewMenu()
+		{
+			return _application.MainMenu.Items.Single(i => i.Submenu?.Title == "View").Submenu;
+		}
+
+		private static T Outlet<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+		}
+
+		private sealed class MacssiderParts
+		{
+			[Import] public OfficeUIComposer Composer;
+			[Import] public GroupTableViewController GroupTable;
+			[Import] public GroupTableViewModel Table;
+			[Import] public Mac::RalnoVan.WiFi.Services.NetworkDataProvider Networks;
+			[Import] public FilterSelectorsViewController FilterBar;
+			[Import] public FilterTabsHandler Tabs;
+			[Import] public IEventAggregator Events;
+		}
+
+		/// <summary>What the AppDelegate imports, and the windows the test looks at.</summary>
+		private sealed class ModuleStart
+		{
+			[Import] public OfficeModuleDefinition Module;
+			[Import] public MainWindowController MainWindow;
+			[Import] public AboutWindowController About;
+			[Import] public RegistrationWindowController Registration;
+			[Import] public WiFiAppStateViewModel State;
+			[Import] public Mac::RalnoVan.Infrastructure.Interfaces.IAppSettingsAccessor Settings;
+		}
+
+		private sealed class PlusParts
+		{
+			[Import] public Mac::RalnoVan.InssiderPlus.Mac.OfficeModuleDefinition Module;
+			[Import] public MainWindowController MainWindow;
+			[Import] public HelpOverlayViewController HelpOverlay;
+		}
+	}
+}
