@@ -19,15 +19,16 @@ namespace RalnoVan.UserOnboarding
         }
 
         /// <summary>
-        /// Puts the view that shows the given card into the card's content region; a card no view
-        /// shows is left out.
+        /// Puts the view that shows the given card into the card's content region, or brings it back there when it
+        /// was shown before; a card no view shows is left out.
         /// </summary>
         public void Compose(BaseCardContentViewModel characterCardSection)
         {
             ICardContentView view = _prefixSectionViews.FirstOrDefault(v => ReferenceEquals(v.ItsContentViewModel, characterCardSection));
             if (view != null)
             {
-                _regionManager.SetUpView(UserOnboardingMagicStrings.RegionNames.CardContentRegionName, (IFrameworkInputElement)view, true);
+                _regionManager.SetUpView(UserOnboardingMagicStrings.RegionNames.CardContentRegionName, (IFrameworkInputElement)view);
+                _regionManager.Regions[UserOnboardingMagicStrings.RegionNames.CardContentRegionName].Activate(view);
             }
         }
     }

@@ -12,7 +12,8 @@ namespace RalnoVan.UserOnboarding
 
         /// <summary>
         /// The tour opens when it is asked for (the Help menu's Getting Started, the first run):
-        /// a dialog window showing the card view, whose card content region joins the region manager.
+        /// a dialog window showing the card view, whose card content region joins the region manager and shows the
+        /// first card.
         /// </summary>
         public void Initialize()
         {
@@ -26,6 +27,7 @@ namespace RalnoVan.UserOnboarding
                 ItsCardView.Value.DataContext = ItsCardViewModel.Value;
                 ItsUserOnboardingWindow = new UserOnboardingDialogWindow { ViewModel = ItsUserOnboardingWindowViewModel.Value, Content = ItsCardView.Value };
                 RegionManager.SetRegionManager(ItsUserOnboardingWindow, ItsRegionManager.Value);
+                ItsCardViewModel.Value.ShowCard(0);
                 ItsUserOnboardingWindow.Closed += (sender, args) => ItsUserOnboardingWindow = null;
             }
 
