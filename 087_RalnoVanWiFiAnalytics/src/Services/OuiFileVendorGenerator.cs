@@ -24,6 +24,7 @@ namespace RalnoVan.WiFiAnalytics.Services
     private static Dictionary<ulong, string> ouiTable28 = null;
     private static Dictionary<ulong, string> ouiTable36 = null;
     private static bool canRewriteLocalFile = false;
+    private static readonly object tablesLock = new object();
 
     private string localOuiFile;
     private const string OuiFilename = "RalnoVan.WiFiAnalytics.oui.txt";
@@ -50,17 +51,21 @@ namespace RalnoVan.WiFiAnalytics.Services
 
     public void Initialize()
     {
-      // The tables are static and built once per process. Any later instance reuses them.
-      if (ouiTable != null)
+      // The tables are filled by one caller at a time; a lookup waits until they are full.
+      lock (tablesLock)
       {
-        return;
+        // The tables are static and built once per process. Any later instance reuses them.
+        if (ouiTable != null)
+        {
+          return;
+        }
+
+        // Create the tables and add the well-known special addresses.
+        this.CreateOuiTables();
+
+        // Use the embedded resource, or the local copy when the resource is missing.
+        this.FillOuiTable(this.GetLatestLocalOuiFile());
       }
-
-      // Create the tables and add the well-known special addresses.
-      this.CreateOuiTables();
-
-      // Use the embedded resource, or the local copy when the resource is missing.
-      this.FillOuiTable(this.GetLatestLocalOuiFile());
     }
 
     /// <summary>
