@@ -12,7 +12,7 @@ using RalnoVan.WiFi.Interfaces;
 
 namespace RalnoVan.WiFi.Core.Models
 {
-    [Export(typeof(IWiFiCollections))]
+    // Exported as IWiFiCollections by WiFiCollectionsService, which derives from it over the same collections.
     public partial class WiFiCollections : IWiFiCollections
     {
         public const int QUEUE_FLUSH_DELAY_MSEC = 100;
@@ -24,7 +24,7 @@ namespace RalnoVan.WiFi.Core.Models
 
         private ConcurrentDictionary<ulong, IBssidDetails> _hiddenBssids;
 
-        private readonly object _radioCollectionLock;
+        protected readonly object _radioCollectionLock;
 
         public ConcurrentDictionary<ulong, IClientDetails> ItsClientCollection { get; private set; }
 

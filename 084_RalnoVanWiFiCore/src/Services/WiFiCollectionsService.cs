@@ -17,9 +17,13 @@ namespace RalnoVan.WiFi.Core.Services;
 /// <summary>
 /// Exported to MEF as IWiFiCollectionsService. It owns the live collections and runs one background
 /// task that performs queued collection trims one at a time.
+/// Exported as IWiFiCollections too: the capture and the readers file into the collections of its base,
+/// WiFiCollections (with the network groups), which the views, monitors and trims here read. Members named
+/// as the base's hide them: IWiFiCollections is answered by the base's, IWiFiCollectionsService by these.
 /// </summary>
 [Export(typeof(IWiFiCollectionsService))]
-public class WiFiCollectionsService : IWiFiCollectionsService, IDisposable
+[Export(typeof(IWiFiCollections))]
+public class WiFiCollectionsService : WiFiCollections, IWiFiCollectionsService, IDisposable
 {
     #region Constants
 
@@ -87,7 +91,7 @@ public class WiFiCollectionsService : IWiFiCollectionsService, IDisposable
 
     private ConcurrentDictionary<ulong, IBssidDetails> _ItsHiddenBssidCollection;
 
-    private readonly object _RadioLock = new object();
+    private object _RadioLock => _radioCollectionLock;
 
     private BlockingCollection<DateTime> _ItsTrimTimesCollection;
 
@@ -97,7 +101,7 @@ public class WiFiCollectionsService : IWiFiCollectionsService, IDisposable
 
     [ImportingConstructor]
     public WiFiCollectionsService(IEventAggregator eventAggregator, IVendorGenerator vendorGenerator,
-        ITrimService trimService)
+        ITrimService trimService) : base(eventAggregator, vendorGenerator)
     {
         _Eventaggregator = eventAggregator;
         _ItsVendorGenerator = vendorGenerator;
@@ -828,13 +832,14 @@ public class WiFiCollectionsService : IWiFiCollectionsService, IDisposable
     /// </summary>
     private void InitializeCollections()
     {
-        this.ItsBssidCollection = new ConcurrentDictionary<ulong, IBssidDetails>();
+        // The BSSIDs, clients, ESSIDs and radios are the base's, which IWiFiCollections' writers fill.
+        this.ItsBssidCollection = base.ItsBssidCollection;
 
         this._ItsHiddenBssidCollection = new ConcurrentDictionary<ulong, IBssidDetails>();
 
-        this.ItsClientCollection = new ConcurrentDictionary<ulong, IClientDetails>();
+        this.ItsClientCollection = base.ItsClientCollection;
 
-        this.ItsEssidCollection = new ConcurrentDictionary<string, IEssidDetails>();
+        this.ItsEssidCollection = base.ItsEssidCollection;
 
         this.ItsChannelDetailsCollection = new ConcurrentDictionary<Channel, ChannelDetails>();
 
@@ -842,7 +847,7 @@ public class WiFiCollectionsService : IWiFiCollectionsService, IDisposable
 
         this.ItsRnrBssidCollection = new ConcurrentDictionary<ulong, IBssidDetails>();
 
-        this._ItsRadiosInTheRange = new List<IApRadioDetails>();
+        this._ItsRadiosInTheRange = base.ItsRadioCollection;
 
         // The vendor list loads in the background. Vendor lookups made before it finishes may
         // return an empty name, and AddBssid and AddRnrBssid only fill in the vendor when the name
@@ -864,6 +869,7 @@ public class WiFiCollectionsService : IWiFiCollectionsService, IDisposable
             var channelDetails = new ChannelDetails(channel.ItsBand, channel.ItsChannelNumber, channel.ItsCenterFrequency);
 
             this.ItsChannelDetailsCollection.TryAdd(channel, channelDetails);
+            ItsChannelCollection[channel] = channelDetails;
         }
 
         foreach (var channel in Channel.GetChannels(ChannelBand.FiveGhz, true))
@@ -871,6 +877,7 @@ public class WiFiCollectionsService : IWiFiCollectionsService, IDisposable
             var channelDetails = new ChannelDetails(channel.ItsBand, channel.ItsChannelNumber, channel.ItsCenterFrequency);
 
             this.ItsChannelDetailsCollection.TryAdd(channel, channelDetails);
+            ItsChannelCollection[channel] = channelDetails;
         }
     }
 

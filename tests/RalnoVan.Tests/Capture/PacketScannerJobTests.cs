@@ -50,7 +50,7 @@ namespace RalnoVan.Tests.Capture
         public PacketScannerJobTests()
         {
             _container = WiFi.ScannerControllerJobTests.Compose(_events, typeof(PacketScannerService), typeof(CaptureHandler), typeof(PacketMetaDataProcessor),
-                typeof(WiFiCollectionsService), typeof(WiFiCollections), typeof(TrimService), typeof(OuiFileVendorGenerator));
+                typeof(WiFiCollectionsService), typeof(TrimService), typeof(OuiFileVendorGenerator));
             _container.ComposeExportedValue<IAppSettingsAccessor>(new WiFi.WiFiAnalyticsJobTests.MemorySettings { { "currentSelectedChannels", new List<string> { "1", "6", "36" } } });
             _container.ComposeExportedValue<ICaptureDiscoveryService>(_discovery);
         }

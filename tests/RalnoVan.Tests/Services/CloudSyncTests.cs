@@ -18,7 +18,6 @@ using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Services;
 using RalnoVan.Infrastructure.Windows.Services;
 using RalnoVan.Provisioning.Models;
-using RalnoVan.Tests.Capture;
 using RalnoVan.UnilyticsLogger.Services;
 using RalnoVan.WiFi.Core.Interfaces;
 using RalnoVan.WiFi.Core.Models;
@@ -151,9 +150,6 @@ namespace RalnoVan.Tests.Services
 			// The session service as MEF composes it, with the room snapshot, topology and client services.
 			var office = Heard(0x001122334401UL, "Office", 6, -50);
 			var cafe = Heard(0x001122334402UL, "Cafe", 11, -70);
-			var heard = new BssidOnlyCollections();
-			heard.AddBssid(office);
-			heard.AddBssid(cafe);
 			var starred = new EssidDetails("Office");
 			starred.AddBssid(office);
 			var catalog = new TypeCatalog(typeof(WebRequester), typeof(RalnoVanWiFiInfoService), typeof(SessionCacheService), typeof(CloudUrlExports),
@@ -165,9 +161,11 @@ namespace RalnoVan.Tests.Services
 				container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
 				container.ComposeExportedValue<IProxyConfigurationService>(new NoProxy());
 				container.ComposeExportedValue<IAppSettingsAccessor>(_settings);
-				container.ComposeExportedValue<IWiFiCollections>(heard);
 				container.ComposeExportedValue<ISiteTopologyService>(new StarredTopology(starred));
 				container.ComposeExportedValue(new User { ItsSelectedTeam = new Team { ItsOrganizationId = Team } });
+				var heard = container.GetExportedValue<IWiFiCollections>();
+				heard.AddBssid(office);
+				heard.AddBssid(cafe);
 				var session = container.GetExportedValue<ISessionService>();
 				session.Initialize(_cacheFolder, false, 1, 5);
 				var site = session.CreateSite("HQ");
@@ -216,7 +214,6 @@ namespace RalnoVan.Tests.Services
 				container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
 				container.ComposeExportedValue<IProxyConfigurationService>(new NoProxy());
 				container.ComposeExportedValue<IAppSettingsAccessor>(_settings);
-				container.ComposeExportedValue<IWiFiCollections>(new BssidOnlyCollections());
 				container.ComposeExportedValue<ISiteTopologyService>(new StarredTopology(new EssidDetails("Office")));
 				container.ComposeExportedValue(user);
 

@@ -17,6 +17,7 @@ using RalnoVan.WiFiAnalytics.Events;
 using RalnoVan.WiFiAnalytics.Interfaces;
 using RalnoVan.WiFiAnalytics.Models;
 using RalnoVan.WiFiAnalytics.Services;
+using RalnoVan.WiFi.Core.Services;
 using Xunit;
 using Channel = RalnoVan.WiFi.Core.Models.Channel;
 
@@ -35,7 +36,7 @@ namespace RalnoVan.Tests.WiFi
 
 		public WiFiAnalyticsJobTests()
 		{
-			_container = new CompositionContainer(new TypeCatalog(typeof(WiFiCollections), typeof(SiteTopologyService),
+			_container = new CompositionContainer(new TypeCatalog(typeof(WiFiCollectionsService), typeof(TrimService), typeof(SiteTopologyService),
 				typeof(NetworkAnalysisService), typeof(ScanningStateModel), typeof(ObservationOperationService), typeof(UnilyticsLoggerService)));
 			_container.ComposeExportedValue<IEventAggregator>(_events);
 			_container.ComposeExportedValue<IVendorGenerator>(new NoVendors());

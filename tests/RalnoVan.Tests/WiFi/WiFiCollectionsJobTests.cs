@@ -3,7 +3,11 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
+using RalnoVan.Capture.Backend.Services;
 using RalnoVan.Infrastructure.Events;
+using RalnoVan.Infrastructure.Windows.Bootup;
+using RalnoVan.Tests.Capture;
+using RalnoVan.Tests.Programs;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
 using RalnoVan.WiFi.Core.Interfaces;
@@ -79,32 +83,63 @@ namespace RalnoVan.Tests.WiFi
 		[Fact]
 		public void TheCollectionsGroupAnAccessPointsBssidsIntoOneNetworkGroupThatCanBeStarred()
 		{
-			using (var container = new CompositionContainer(new TypeCatalog(typeof(WiFiCollections))))
+			var collections = (WiFiCollections)_container.GetExportedValue<IWiFiCollections>();
+			var announced = new List<NetworkGroup>();
+			_events.GetEvent<StarredNetworkGroupsChangedEvent>().Subscribe(announced.Add, ThreadOption.PublisherThread, true);
+			IBssidDetails office = Bssid("00:11:22:33:44:50", "Office", 6, 0.8);
+			IBssidDetails guest = Bssid("00:11:22:33:44:51", "Guest", 6, 0.5);
+			IBssidDetails lab = Bssid("a0:b1:c2:d3:e4:f0", "Lab", 36, 0.4);
+			foreach (var bssid in new[] { office, guest, lab })
 			{
-				container.ComposeExportedValue<IEventAggregator>(_events);
-				container.ComposeExportedValue<IVendorGenerator>(new TableVendors { { 0x001122, "Acme" } });
-				var collections = (WiFiCollections)container.GetExportedValue<IWiFiCollections>();
-				var announced = new List<NetworkGroup>();
-				_events.GetEvent<StarredNetworkGroupsChangedEvent>().Subscribe(announced.Add, ThreadOption.PublisherThread, true);
-				IBssidDetails office = Bssid("00:11:22:33:44:50", "Office", 6, 0.8);
-				IBssidDetails guest = Bssid("00:11:22:33:44:51", "Guest", 6, 0.5);
-				IBssidDetails lab = Bssid("a0:b1:c2:d3:e4:f0", "Lab", 36, 0.4);
-				foreach (var bssid in new[] { office, guest, lab })
-				{
-					collections.AddBssid(bssid);
-				}
+				collections.AddBssid(bssid);
+			}
 
-				// Adjacent addresses are one access point's: Office and Guest share a group, Lab has its own.
-				NetworkGroup group = collections.GetOrCreateNetworkGroup(office);
-				Assert.Equal(new[] { guest, office }.OrderBy(b => b.ItsMacAddress.Value), group.ItsBssidDetails.OrderBy(b => b.ItsMacAddress.Value));
-				Assert.Equal(2, collections.ItsNetworkGroupCollection.Count);
-				Assert.Equal("Acme", office.ItsVendorname);
+			// Adjacent addresses are one access point's: Office and Guest share a group, Lab has its own.
+			NetworkGroup group = collections.GetOrCreateNetworkGroup(office);
+			Assert.Equal(new[] { guest, office }.OrderBy(b => b.ItsMacAddress.Value), group.ItsBssidDetails.OrderBy(b => b.ItsMacAddress.Value));
+			Assert.Equal(2, collections.ItsNetworkGroupCollection.Count);
+			Assert.Equal("Acme", office.ItsVendorname);
 
-				collections.SetNetworkGroupStarred(group, true);
-				Assert.Equal(new[] { group }, announced);
-				Assert.Equal(new[] { group }, collections.ItsStarredNetworkGroups);
-				Assert.True(office.ItsEssidDetails.IsStarred() && guest.ItsEssidDetails.IsStarred());
-				Assert.False(lab.ItsEssidDetails.IsStarred());
+			collections.SetNetworkGroupStarred(group, true);
+			Assert.Equal(new[] { group }, announced);
+			Assert.Equal(new[] { group }, collections.ItsStarredNetworkGroups);
+			Assert.True(office.ItsEssidDetails.IsStarred() && guest.ItsEssidDetails.IsStarred());
+			Assert.False(lab.ItsEssidDetails.IsStarred());
+		}
+
+		/// <summary>
+		/// InssiderPro's catalogs (the exe, then the library, as far as Mono reads them; the Monolith's compose the same
+		/// library parts) give the capture (027's frame processor, 029's readers: IWiFiCollections) and the screens, the
+		/// scanner's monitors and the trimming (IWiFiCollectionsService) one collections: a beacon heard fills the network
+		/// list the network screen shows, in a network group; a channel utilization read from a snapshot reaches the
+		/// channels screen; a trim of the service drops the network the capture filed.
+		/// </summary>
+		[Fact]
+		public void TheCaptureFillsTheCollectionsTheScreensReadAndTrim()
+		{
+			var catalog = new AggregateCatalog();
+			catalog.AddAssemblyOnce(typeof(RalnoVan.InssiderPro.ProAppInfo).Assembly);
+			catalog.AddAssemblyOnce(typeof(Bootstrapper).Assembly);
+			ProgramStart.AvoidWpf(catalog);
+			using (var container = new CompositionContainer(catalog))
+			{
+				container.ComposeExportedValue(_events);
+				var capture = container.GetExportedValue<IWiFiCollections>();
+				var screens = container.GetExportedValue<IWiFiCollectionsService>();
+				container.GetExportedValue<PacketMetaDataProcessor>().ProcessPacket(new PacketMetaData
+					{ Payload = CaptureFrames.Beacon(0x10, "Office"), Timestamp = DateTime.UtcNow, Rssi = -48, ChannelNumber = 6 });
+
+				Assert.True(screens.ItsEssidCollection.TryGetValue("Office", out IEssidDetails office));
+				IBssidDetails heard = office.ItsBssidCollection.Values.Single();
+				Assert.Same(heard, screens.GetBssid(heard.ItsMacAddress));
+				Assert.Contains(heard, capture.ItsNetworkGroupCollection.Values.Single().ItsBssidDetails);
+
+				Channel six = Channel.GetChannel(6, ChannelBand.TwoPointFourGHz);
+				capture.GetChannel(six).ObservedUtil(40);
+				Assert.Equal(40, screens.GetChannel(six).ItsObservedUtilization);
+
+				screens.TrimOldCollection(DateTime.UtcNow.AddMinutes(1));
+				Assert.Null(capture.GetBssid(heard.ItsMacAddress));
 			}
 		}
 
