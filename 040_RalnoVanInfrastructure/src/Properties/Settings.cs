@@ -4,8 +4,8 @@ namespace RalnoVan.Infrastructure.Properties {
     /// <summary>
     /// The settings store that Winssider's <c>RalnoVan.Winssider.Services.SettingsAccessor</c> reads and writes through
     /// the indexer, <c>Upgrade</c>, <c>Reload</c> and <c>Save</c>; it declares the keys the program's shell keeps (its
-    /// window placement) and those its parts read (the usage-data opt-in, the help overlay's first showing), and keys it
-    /// does not declare read as not found.
+    /// window placement) and those its parts read (the usage-data opt-in, the help overlay's first showing, the graphs'
+    /// timeframe), and keys it does not declare read as not found.
     /// </summary>
     public sealed class Settings : global::System.Configuration.ApplicationSettingsBase {
         
@@ -55,6 +55,21 @@ namespace RalnoVan.Infrastructure.Properties {
             }
             set {
                 this["MetricsCollectionEnabled"] = value;
+            }
+        }
+        
+        /// <summary>
+        /// The graphs' timeframe in seconds (042 AppSettings.TimeframeSelectedTimeframe), which 066 DataOverTimeViewModel
+        /// draws; the Monolith's and InssiderPro's default.
+        /// </summary>
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("120")]
+        public int applicationTimeSpanSeconds {
+            get {
+                return ((int)(this["applicationTimeSpanSeconds"]));
+            }
+            set {
+                this["applicationTimeSpanSeconds"] = value;
             }
         }
         

@@ -103,6 +103,16 @@ namespace RalnoVan.Tests.Programs
 			}
 		}
 
+		/// <summary>
+		/// The group details' signal over time (066 DataOverTimeViewModel, a WPF bitmap: not made here) draws the stored
+		/// timeframe, which the edition's settings hold at the other Windows programs' two minutes.
+		/// </summary>
+		[Fact]
+		public void TheSignalOverTimeGraphHasATimeframeToDraw()
+		{
+			Assert.Equal(120, Start(false).Exported<IAppSettingsAccessor>().ReadDefaultSetting<int>(RalnoVan.Inssider.Models.AppSettings.TimeframeSelectedTimeframe));
+		}
+
 		[Fact]
 		public void TheHelpOverlayShowsItselfOnceOnTheFirstInitialState()
 		{
