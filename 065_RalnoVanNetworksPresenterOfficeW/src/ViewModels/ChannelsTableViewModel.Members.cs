@@ -1,7 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
+using System.Linq;
 using System.Text;
+using System.Threading;
 using System.Windows.Data;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Models;
@@ -17,7 +20,8 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels
         /// <summary>
         /// The table's rows follow each publication of channel data, as the Mac channel tables'
         /// do (002/005 ChannelTableViewModel, on the same channel data provider); the view source
-        /// over them is what the channels views bind to.
+        /// over them is what the channels views bind to. Picking a row (the grid's selection moves
+        /// the view's current item) selects its channel and opens its details, as the group table does.
         /// </summary>
         [ImportingConstructor]
         public ChannelsTableViewModel(IEventAggregator eventAggregator, IChannelDataProvider channelDataProvider)
@@ -28,6 +32,22 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels
             m_Channels = new ObservableCollection<NetworkChannel>();
             ItsChannelCollectionViewSource = new CollectionViewSource { Source = m_Channels };
             itsChannelDataAvailableToken = itsEventAggregator.GetEvent<ChannelDataAvailableEvent>().Subscribe(OnChannelDataAvailable, ThreadOption.UIThread, true);
+            ItsChannelCollectionViewSource.View.CurrentChanged += OnCurrentChannelChanged;
+        }
+
+        /// <summary>
+        /// A picked row, not one the refresh moves to (a refresh holds the refresh lock), is the
+        /// selected channel, and its details open.
+        /// </summary>
+        private void OnCurrentChannelChanged(object sender, EventArgs e)
+        {
+            var channel = ItsChannelCollectionViewSource.View.CurrentItem as NetworkChannel;
+            if (Monitor.IsEntered(itsRefreshLock) || channel == null)
+            {
+                return;
+            }
+            itsChannelDataProvider.SetSelectedChannel(channel);
+            groupDetailsSynchronizer.Value.Open(channel);
         }
 
         /// <summary>
@@ -43,11 +63,15 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels
                 {
                     m_Channels.Add(channel);
                 }
+                // The selected channel's row stays picked, so a click on any other row is a change.
+                uint? selected = itsChannelDataProvider.ItsSelectedNetworkChannel?.ItsChannelNumber;
+                ItsChannelCollectionViewSource.View.MoveCurrentTo(m_Channels.FirstOrDefault(channel => channel.ItsChannelNumber == selected));
             }
         }
 
         public void Dispose()
         {
+            ItsChannelCollectionViewSource.View.CurrentChanged -= OnCurrentChannelChanged;
             if (itsChannelDataAvailableToken != null)
             {
                 itsEventAggregator.GetEvent<ChannelDataAvailableEvent>().Unsubscribe(itsChannelDataAvailableToken);
