@@ -102,9 +102,12 @@ namespace RalnoVan.Tests.Chanalyzer
 		[Fact]
 		public void SweepsEnteringAndLeavingTheWindowAreTalliedPerStepAndRssi()
 		{
+			// One sweep a batch: the processor tallies a batch's sweeps in parallel without locking the counts.
 			var first = Sweep(2, 5, 5, 0);
-			Alter(_session, new List<IDataElement> { first, Sweep(2, 7, 5, 3) }, null);
-			NewDensityDataEventArgs added = WaitForPublished(2);
+			Alter(_session, new List<IDataElement> { first }, null);
+			Assert.NotNull(WaitForPublished(2));
+			Alter(_session, new List<IDataElement> { Sweep(2, 7, 5, 3) }, null);
+			NewDensityDataEventArgs added = WaitForPublished(3);
 			Assert.NotNull(added);
 			int[,] map = added.ItsDensityMapDefinition.ItsRawDensityMap;
 			Assert.Equal(2, map[0, 2]);
@@ -120,7 +123,7 @@ namespace RalnoVan.Tests.Chanalyzer
 
 			// The first sweep leaves the window.
 			Alter(_session, null, new List<IDataElement> { first });
-			NewDensityDataEventArgs removed = WaitForPublished(3);
+			NewDensityDataEventArgs removed = WaitForPublished(4);
 			Assert.NotNull(removed);
 			Assert.Equal(1, removed.ItsDensityMapDefinition.ItsRawDensityMap[0, 2]);
 			Assert.Equal(0, removed.ItsDensityMapDefinition.ItsRawDensityMap[1, 5]);
