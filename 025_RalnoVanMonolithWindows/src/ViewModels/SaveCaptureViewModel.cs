@@ -181,6 +181,7 @@ namespace RalnoVan.Monolith.Windows.ViewModels
 
                             // Get the new default path
                             this.ItsDefaultPath = Path.GetDirectoryName(itsNewFileSelectedPath);
+                            this.ItsCurrentFileFullPath = itsNewFileSelectedPath;
                             BannerDetails banner = new BannerDetails(TextResources.ITS_LOCALIZE_VS_SUCCESS, TextResources.ITS_LOCALIZE_WIDE_FILE_SAVED, new BannerPriority(2), true, false) { ItsButtonMessage = TextResources.ITS_LOCALIZE_TM_OPEN_NOW, ItsButtonAction = this.OpenTonicPcap };
                             this.ItsEventAggregator.GetEvent<ShowBannerRequestEvent>().Publish(banner);
 
@@ -215,9 +216,9 @@ namespace RalnoVan.Monolith.Windows.ViewModels
 
         private void OpenTonicPcap()
         {
-            // Publishes the value of ItsDefaultPath, which after a successful move is the
-            // directory of the chosen file.
-            this.ItsEventAggregator.GetEvent<OpenPcapFileRequestEvent>().Publish(this.ItsDefaultPath);
+            // Publishes the saved file: after a successful move ItsCurrentFileFullPath is the
+            // chosen file.
+            this.ItsEventAggregator.GetEvent<OpenPcapFileRequestEvent>().Publish(this.ItsCurrentFileFullPath);
         }
 
         /// <summary>Discard command; removes the current capture file</summary>

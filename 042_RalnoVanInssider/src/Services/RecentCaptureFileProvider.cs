@@ -1,5 +1,6 @@
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
+using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Tonic.Common.Events;
 using RalnoVan.Tonic.Common.Models;
@@ -69,6 +70,7 @@ namespace RalnoVan.Inssider.Services
 		private void SubscribeToEvents()
 		{
 			itsEventAggregator.GetEvent<CaptureFileParseRequestEvent>().Subscribe(HandleCaptureFileParseRequest);
+			itsEventAggregator.GetEvent<OpenPcapFileRequestEvent>().Subscribe(OpenCaptureFile);
 		}
 
 		private void LoadRecentFilesList()

@@ -10,6 +10,7 @@ using RalnoVan.Capture.PcapScanner.Services;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Windows.Interfaces;
+using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Interfaces;
@@ -19,8 +20,13 @@ using RalnoVan.Monolith.Windows;
 using RalnoVan.Monolith.Windows.Enums;
 using RalnoVan.Monolith.Windows.Events;
 using RalnoVan.Monolith.Windows.Services;
+using Microsoft.IdentityModel.JsonWebTokens;
+using Microsoft.IdentityModel.Tokens;
+using RalnoVan.LicenseModule;
 using RalnoVan.Provisioning.Models;
+using RalnoVan.Provisioning.Services;
 using RalnoVan.Tests.Capture;
+using RalnoVan.Tests.Programs;
 using RalnoVan.Tonic.Common.Events;
 using RalnoVan.Tonic.Common.Interfaces;
 using RalnoVan.WiFi.Core.Events;
@@ -37,9 +43,9 @@ namespace RalnoVan.Tests.Monolith
 	/// <summary>
 	/// The Monolith's capture jobs behind the sign-in gate, its parts composed by MEF as the program composes them (the
 	/// live capture's menu item service, the continuous pcap writer, the recent captures and the drop handler, over the
-	/// scanner controller with its spectrum device manager): File > Start Capture, Save Recent Capture, an opened and a
-	/// dropped capture. The packet scanner stands in (no adapter captures under Mono); the capture file reader is the
-	/// program's.
+	/// scanner controller with its spectrum device manager, and the program's sign-in answer): File > Start Capture, Save
+	/// Recent Capture, an opened, a dropped and a saved capture opened from its banner. The packet scanner stands in (no
+	/// adapter captures under Mono); the capture file reader is the program's.
 	/// </summary>
 	public sealed class CaptureMenuTests : IDisposable
 	{
@@ -48,13 +54,16 @@ namespace RalnoVan.Tests.Monolith
 		private readonly IEventAggregator events = new EventAggregator();
 		private readonly ScannerControllerJobTests.PacketScanner scanner = new ScannerControllerJobTests.PacketScanner();
 		private readonly BssidOnlyCollections collections = new BssidOnlyCollections();
-		private readonly SignIn signIn = new SignIn();
+		private readonly User user = new UserFactory<User>().FromToken(new JsonWebToken(new JsonWebTokenHandler().CreateToken(
+			new SecurityTokenDescriptor { Claims = new Dictionary<string, object> { { "email", "ann@example.org" } } })));
+		private readonly CompositionContainer program;
 		private readonly CompositionContainer container;
 
 		public CaptureMenuTests()
 		{
 			Directory.CreateDirectory(folder);
-			container = ScannerControllerJobTests.Compose(events, signIn, null, typeof(LiveCaptureMenuItemService),
+			program = SignedIn(events, user);
+			container = ScannerControllerJobTests.Compose(events, program.GetExportedValue<IAuthService>(), null, typeof(LiveCaptureMenuItemService),
 				typeof(MenuService), typeof(MGMenuFactory), typeof(ContinuousWritePcapService), typeof(PcapWriterService), typeof(PcapScannerService),
 				typeof(SnapshotReaderService), typeof(RecentCaptureFileProvider), typeof(ZipFileHandlerService), typeof(FileDropHandler), typeof(SweepDeviceManager));
 			container.ComposeExportedValue<IPacketScannerService>(scanner);
@@ -65,7 +74,32 @@ namespace RalnoVan.Tests.Monolith
 		public void Dispose()
 		{
 			ScannerControllerJobTests.Release(container);
+			program.Dispose();
 			Directory.Delete(folder, true);
+		}
+
+		/// <summary>
+		/// The Monolith's catalogs behind the sign-in gate (the exe, then the library, as far as Mono reads them) with what
+		/// ProBootstrapper composes for its sign-in service (025 RalnoVanAppAuthenticationService): the user the stored
+		/// token gave, the service that signed them in and the licence registry paths. The registration handler's window is
+		/// WPF: its window-less half stands in.
+		/// </summary>
+		private static CompositionContainer SignedIn(IEventAggregator events, User user)
+		{
+			var catalog = new AggregateCatalog();
+			catalog.AddAssemblyOnce(typeof(MonolithAppInfo).Assembly);
+			catalog.AddAssemblyOnce(typeof(Bootstrapper).Assembly);
+			ProgramStart.AvoidWpf(catalog);
+			ProgramStart.LeaveOut(catalog, typeof(IAppSettingsAccessor));
+			catalog.Catalogs.Add(new TypeCatalog(typeof(WinssiderLicenceGateTests.GateRegistrationHandler)));
+			var signedIn = new CompositionContainer(catalog);
+			signedIn.ComposeExportedValue(events);
+			signedIn.ComposeExportedValue<IAppSettingsAccessor>(new WiFi.WiFiAnalyticsJobTests.MemorySettings());
+			signedIn.ComposeExportedValue(user);
+			signedIn.ComposeExportedValue(new AuthenticationService<User>(new TonicTokenRepository(null), new AuthServer("Monolith", (string)null, "http://127.0.0.1:9/")));
+			signedIn.ComposeExportedValue(LicenseMagicStrings.STORED_LICENSE_REGISTRY_PATH, LicenseMagicStrings.STORED_LICENSE_REGISTRY_PATH);
+			signedIn.ComposeExportedValue(LicenseMagicStrings.ENTERPRISE_REGISTRY_PATH_KEY, LicenseMagicStrings.ENTERPRISE_REGISTRY_PATH_KEY);
+			return signedIn;
 		}
 
 		/// <summary>
@@ -84,7 +118,8 @@ namespace RalnoVan.Tests.Monolith
 		[InlineData(false)]
 		public void StartCaptureRestartsThePacketCaptureSourceForAPaidUserOnly(bool paid)
 		{
-			signIn.Paid = paid;
+			// The signed-in user is paid only by this call (the sign-in server here refuses everyone).
+			user.ItsPaidUserFlag = paid;
 			var states = new List<TonicAppState>();
 			int warnings = 0;
 			events.GetEvent<AppStateChangedEvent>().Subscribe(states.Add, true);
@@ -136,7 +171,7 @@ namespace RalnoVan.Tests.Monolith
 		}
 
 		[Fact]
-		public void AnOpenedPcapFillsTheCollectionsAndADroppedCaptureJoinsTheRecentCaptures()
+		public void AnOpenedPcapFillsTheCollectionsAndADroppedOrSavedCaptureOpensAndJoinsTheRecentCaptures()
 		{
 			string capture = Path.Combine(folder, "survey.pcap");
 			File.WriteAllBytes(capture, CaptureFileJobTests.PcapRadiotap());
@@ -164,21 +199,13 @@ namespace RalnoVan.Tests.Monolith
 
 			Assert.Contains(dropped, new[] { request.Dot11CapturePath, request.SpectrumCapturePath });
 			Assert.Equal(new[] { dropped, capture }, recent.ItsRecentFilesCollection.Select(file => file.FilePath));
-		}
 
-		/// <summary>The sign-in answer as the test sets it (the program's own answers no until a sign-in it cannot make here).</summary>
-		private sealed class SignIn : IAuthService
-		{
-			public bool Paid;
-			public bool IsProUser => Paid;
-			public bool IsSubscribed => Paid;
-			public bool ShowPaidFeatures => Paid;
-			public User ActiveUser => null;
-			public IPrincipal GetCurrentPrincipal() => null;
-			public bool IsFeatureEnabled() => Paid;
-			public bool IsLicensePaymentActive() => Paid;
-			public bool IsPaid() => Paid;
-			public bool IsUserLicensed() => Paid;
+			// Saved from the save prompt, whose banner's Open now asks for the saved file: it opens the same way.
+			request = null;
+			events.GetEvent<OpenPcapFileRequestEvent>().Publish(capture);
+
+			Assert.Contains(capture, new[] { request.Dot11CapturePath, request.SpectrumCapturePath });
+			Assert.Equal(new[] { capture, dropped }, recent.ItsRecentFilesCollection.Select(file => file.FilePath));
 		}
 	}
 }

@@ -304,11 +304,12 @@ namespace RalnoVan.Tests.Programs
 
 		/// <summary>
 		/// The registration handler with its registration window left out (WPF does not run here), made from what
-		/// WindowsLicenseRegistrationHandler's constructor imports; a test may hand it the licence it has cached, else it
-		/// asks the licence service.
+		/// WindowsLicenseRegistrationHandler's constructor imports and exported as it is; a test may hand it the licence it
+		/// has cached, else it asks the licence service. It shows no window and finds no enterprise key.
 		/// </summary>
 		[Export(typeof(BaseRegistrationHandler))]
-		public sealed class GateRegistrationHandler : BaseRegistrationHandler
+		[Export(typeof(RalnoVan.License.Windows.Services.IWindowsLicenseRegistrationHandler))]
+		public sealed class GateRegistrationHandler : BaseRegistrationHandler, RalnoVan.License.Windows.Services.IWindowsLicenseRegistrationHandler
 		{
 			[ImportingConstructor]
 			public GateRegistrationHandler(IEventAggregator ea, IAppSettingsAccessor sa, ILicenseService ls,
@@ -321,6 +322,18 @@ namespace RalnoVan.Tests.Programs
 			public static RalnoVan.LicenseModule.Models.License Cached;
 
 			public override RalnoVan.LicenseModule.Models.License GetCachedLicense() => Cached ?? base.GetCachedLicense();
+
+			public void ShowLicensingErrorMessageDialog(string errorMessage)
+			{
+			}
+
+			public void LookForEnterpriseKeyInRegistry(string regPath)
+			{
+			}
+
+			public void TryVerifyEnterpriseKeyFromRegistry(string regPath)
+			{
+			}
 		}
 	}
 }
