@@ -326,9 +326,9 @@ namespace RalnoVan.Monolith.Windows.Properties {
         }
         
         [global::System.Configuration.UserScopedSettingAttribute()]
-        public global::System.Collections.Generic.List<uint> currentSelectedChannels {
+        public global::System.Collections.Generic.List<string> currentSelectedChannels {
             get {
-                return ((global::System.Collections.Generic.List<uint>)(this["currentSelectedChannels"]));
+                return ((global::System.Collections.Generic.List<string>)(this["currentSelectedChannels"]));
             }
             set {
                 this["currentSelectedChannels"] = value;

@@ -180,6 +180,13 @@ namespace RalnoVan.InssiderPro.Properties
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
+        public global::System.Collections.Generic.List<string> currentSelectedChannels
+        {
+            get { return ((global::System.Collections.Generic.List<string>)(this["currentSelectedChannels"])); }
+            set { this["currentSelectedChannels"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
         public global::System.Collections.Specialized.StringCollection deletedObservations
         {
             get { return ((global::System.Collections.Specialized.StringCollection)(this["deletedObservations"])); }

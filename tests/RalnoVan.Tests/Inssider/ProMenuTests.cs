@@ -180,13 +180,13 @@ namespace RalnoVan.Tests.Inssider
 
 		/// <summary>
 		/// The program's settings, written and read back through its own accessor (050 ProSettingsAccessor, made as
-		/// App.SetSkin makes it) as the View menu's Dark item, the timeframe and the thresholds keep them; a key the
-		/// program does not hold reads as its type's default.
+		/// App.SetSkin makes it) as the View menu's Dark item, the timeframe, the thresholds and the channels panel keep
+		/// them; a key the program does not hold reads as its type's default.
 		/// </summary>
 		[Fact]
 		public void TheProgramsOwnAccessorKeepsItsSettings()
 		{
-			var keys = new[] { "darkModeFlag", "applicationTimeSpanSeconds", "primarySignalThreshold" };
+			var keys = new[] { "darkModeFlag", "applicationTimeSpanSeconds", "primarySignalThreshold", "currentSelectedChannels" };
 			var kept = keys.Select(key => Accessor().ReadDefaultSetting<object>(key)).ToArray();
 			try
 			{
@@ -195,12 +195,14 @@ namespace RalnoVan.Tests.Inssider
 					accessor.WriteDefaultSetting("darkModeFlag", true);
 					accessor.WriteDefaultSetting("applicationTimeSpanSeconds", 300);
 					accessor.WriteDefaultSetting("primarySignalThreshold", "-60");
+					accessor.WriteDefaultSetting("currentSelectedChannels", new List<string> { "1", "6", "36" });
 				}
 
 				var next = Accessor();
 				Assert.True(next.ReadDefaultSetting<bool>("darkModeFlag"));
 				Assert.Equal(300, next.ReadDefaultSetting<int>("applicationTimeSpanSeconds"));
 				Assert.Equal("-60", next.ReadDefaultSetting<string>("primarySignalThreshold"));
+				Assert.Equal(new[] { "1", "6", "36" }, next.ReadDefaultSetting<List<string>>("currentSelectedChannels"));
 				Assert.Null(next.ReadDefaultSetting<string>("noSuchSetting"));
 			}
 			finally

@@ -62,12 +62,13 @@ namespace RalnoVan.Tests.Monolith
 
 		/// <summary>
 		/// The Monolith's own settings accessor (069's, built in the program over its 025 settings, as its container makes
-		/// it) keeps the thresholds the preferences save and Tools > LAN Discovery's flag, which can be turned off again.
+		/// it) keeps the thresholds the preferences save, Tools > LAN Discovery's flag, which can be turned off again, and
+		/// the channels selection as the channels panel writes it and the packet scanner reads it.
 		/// </summary>
 		[Fact]
-		public void TheProgramsOwnAccessorKeepsTheThresholdsAndTheLanDiscoveryFlag()
+		public void TheProgramsOwnAccessorKeepsTheThresholdsTheLanDiscoveryFlagAndTheSelectedChannels()
 		{
-			var keys = new[] { "primarySignalThreshold", "secondarySignalThreshold", "channelAirtimeThreshold", "nonEssidAirtimeThreshold", "retryThreshold", "lanDiscoveryFlag" };
+			var keys = new[] { "primarySignalThreshold", "secondarySignalThreshold", "channelAirtimeThreshold", "nonEssidAirtimeThreshold", "retryThreshold", "lanDiscoveryFlag", "currentSelectedChannels" };
 			var kept = keys.Select(key => ProgramAccessor().ReadDefaultSetting<object>(key)).ToArray();
 			try
 			{
@@ -75,11 +76,13 @@ namespace RalnoVan.Tests.Monolith
 				ProgramAccessor().WriteDefaultSetting("lanDiscoveryFlag", true);
 				Assert.True(ProgramAccessor().ReadDefaultSetting<bool>("lanDiscoveryFlag"));
 				ProgramAccessor().WriteDefaultSetting("lanDiscoveryFlag", false);
+				ProgramAccessor().WriteDefaultSetting("currentSelectedChannels", new List<string> { "1", "6", "36" });
 
 				var next = Compose(ProgramAccessor(), new EventAggregator());
 				Assert.Equal(new[] { -60, -75, 40, 35, 10 }, new[] { next.ItsPrimarySignalThreshold, next.ItsSecondarySignalThreshold,
 					next.ItsChannelAirtimeThreshold, next.ItsNonEssidAirtimeThreshold, next.ItsRetryThreshold });
 				Assert.False(ProgramAccessor().ReadDefaultSetting<bool>("lanDiscoveryFlag"));
+				Assert.Equal(new[] { "1", "6", "36" }, ProgramAccessor().ReadDefaultSetting<List<string>>("currentSelectedChannels"));
 			}
 			finally
 			{
