@@ -71,14 +71,6 @@ namespace RalnoVan.Tests.Programs
 			{
 				if (!type.IsDefined(typeof(ExportAttribute), false) && !type.IsDefined(typeof(InheritedExportAttribute), true))
 					return false;
-				// A lazy import of a type Mono cannot load is not handed to MEF: reading it would leave the Lazy type failed
-				// for the rest of the run, and with it every type holding such a field (097 FileMenuLoaderService's).
-				foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-				{
-					Type lazy = field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(Lazy<>) ? field.FieldType.GetGenericArguments()[0] : null;
-					if (lazy != null && lazy.Assembly.GetType(lazy.FullName) == null)
-						return false;
-				}
 				var part = AttributedModelServices.CreatePartDefinition(type, null);
 				return part.ExportDefinitions.Any() && part.ImportDefinitions.All(import => import.ContractName != null);
 			}
