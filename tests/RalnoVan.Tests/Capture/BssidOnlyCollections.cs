@@ -8,7 +8,7 @@ using RalnoVan.WiFi.Interfaces;
 namespace RalnoVan.Tests.Capture
 {
     /// <summary>
-    /// Test double of the Wi-Fi collections (084 WiFiCollections does not build yet): keeps
+    /// Test double of the Wi-Fi collections (084 WiFiCollectionsService): keeps
     /// BSSIDs by address, which is all the capture readers touch.
     /// </summary>
     internal class BssidOnlyCollections : IWiFiCollections
