@@ -1,5 +1,10 @@
 using RalnoVan.NetworksPresenter.Windows.ViewModels;
 using System.ComponentModel.Composition;
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.Inssider.Drawing;
+using RalnoVan.Inssider.Interfaces;
+using RalnoVan.NetworksPresenter.Windows.Helpers;
+using RalnoVan.WiFi.Interfaces;
 
 namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels
 {
@@ -10,5 +15,11 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels
     [Export]
     public class OfficeTwoGhzViewModel : TwoGhzViewModel
     {
+        [ImportingConstructor]
+        public OfficeTwoGhzViewModel(IEventAggregator eventAggregator, INetworkDataProvider networkDataProvider, IGroupColorProvider colorProvider,
+            AxesBrushProvider axesBrushProvider, NetworkDrawingSizeInitializer networkDrawingSizeInitializer)
+            : base(eventAggregator, networkDataProvider, colorProvider, axesBrushProvider, networkDrawingSizeInitializer)
+        {
+        }
     }
 }

@@ -7,9 +7,13 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.Views
 {
     public partial class OfficeTwoGhzView
     {
+        /// <summary>
+        /// The graph's grid gives the size the band view model draws at, as 066 TwoGhzView's does.
+        /// </summary>
         public OfficeTwoGhzView()
         {
             InitializeComponent();
+            Container.SizeChanged += (sender, e) => ControlSize = e.NewSize;
         }
 
         /// <summary>

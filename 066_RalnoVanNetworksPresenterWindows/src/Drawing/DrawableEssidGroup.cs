@@ -49,19 +49,19 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
 			var drawingContext = new WifiDrawingContext(ItsNetworkDrawingSizeInitializer);
 			foreach (var networkGroup in _networkGroupHash)
 			{
-				foreach (var network in networkGroup.ItsAccessPointList)
+				foreach (var network in networkGroup.ItsMembers)
 				{
 					//draw normal line
 					var dataContext = new DataContext()
 					{
 						ItsNetwork = network,
-						ItsColor = _groupColorProvider.GetColorForNetworkGroup(networkGroup),
-						ItsRenderStyle = (networkGroup.ItsGroupType == GroupType.CurrentNetwork) ? RenderStyleEnum.CurrentNetwork : RenderStyleEnum.Normal,
+						ItsColor = _groupColorProvider.GetColorBrush(networkGroup),
+						ItsRenderStyle = networkGroup.ItsMemberConnectedFlag ? RenderStyleEnum.CurrentNetwork : RenderStyleEnum.Normal,
 						ItsChannelBand = _selectedChannelBand
 					};
 					// First pass draws every radio that is not 802.11ac. A radio is skipped when
 					// it has no channel or its channel frequency is flagged invalid.
-					if (dataContext.ItsChannel != null && !dataContext.ItsChannel.ItsChannelFrequency.ItsInvalidChannelFrequencyFlag && network.ItsPhyMode != PhyModeEnum.Mode_802_11_AC)
+					if (dataContext.ItsChannel != null && dataContext.ItsChannel.ItsCenterFreqMhz > 0 && network.ItsPhyTypeSettings.ItsPhyType != WlanPhyType.Ac)
 					{
 						dataContext.DrawUsingDrawingContext(drawingContext);
 					}
@@ -72,7 +72,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
 			//obscuring 20 Mhz Lines.
 			foreach (var networkGroup in _networkGroupHash)
 			{
-				foreach (var network in networkGroup.ItsAccessPointList)
+				foreach (var network in networkGroup.ItsMembers)
 				{
 					// Second pass draws only 802.11ac radios, after the others, so their wide
 					// shapes lie on top of the lines already drawn. Non-current groups use
@@ -80,11 +80,11 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
 					var dataContext = new DataContext()
 					{
 						ItsNetwork = network,
-						ItsColor = _groupColorProvider.GetColorForNetworkGroup(networkGroup),
-						ItsRenderStyle = (networkGroup.ItsGroupType == GroupType.CurrentNetwork) ? RenderStyleEnum.CurrentNetwork : RenderStyleEnum.ForceRemote,
+						ItsColor = _groupColorProvider.GetColorBrush(networkGroup),
+						ItsRenderStyle = networkGroup.ItsMemberConnectedFlag ? RenderStyleEnum.CurrentNetwork : RenderStyleEnum.ForceRemote,
 						ItsChannelBand = _selectedChannelBand
 					};
-					if (dataContext.ItsChannel != null && !dataContext.ItsChannel.ItsChannelFrequency.ItsInvalidChannelFrequencyFlag && network.ItsPhyMode == PhyModeEnum.Mode_802_11_AC)
+					if (dataContext.ItsChannel != null && dataContext.ItsChannel.ItsCenterFreqMhz > 0 && network.ItsPhyTypeSettings.ItsPhyType == WlanPhyType.Ac)
 					{
 						dataContext.DrawUsingDrawingContext(drawingContext);
 					}

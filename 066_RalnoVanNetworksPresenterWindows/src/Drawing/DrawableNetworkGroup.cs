@@ -4,7 +4,6 @@ using System.Windows.Media;
 using RalnoVan.Inssider.Drawing;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Helpers;
-using RalnoVan.Inssider.Settings;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Extensions;
 using RalnoVan.WiFi.Interfaces;

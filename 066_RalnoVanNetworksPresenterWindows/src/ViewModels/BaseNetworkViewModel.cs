@@ -18,6 +18,7 @@ using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.NetworksPresenter.Windows.Helpers;
 using RalnoVan.WiFi.Enums;
+using RalnoVan.WiFi.Events;
 using RalnoVan.WiFi.Extensions;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Services;
@@ -92,5 +93,48 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 		/// Width used for the last render.
 		/// </summary>
 		private double _lastWidth;
+
+		/// <summary>
+		/// The graph follows the network data provider's publications (its radio groups when the radio grouping is
+		/// selected, its ESSID groups otherwise, as the provider filtered them) and the control's size; each redraws it.
+		/// </summary>
+		protected BaseNetworkViewModel(IEventAggregator eventAggregator, INetworkDataProvider networkDataProvider, IGroupColorProvider colorProvider,
+			AxesBrushProvider axesBrushProvider, NetworkDrawingSizeInitializer networkDrawingSizeInitializer)
+		{
+			_eventAggregator = eventAggregator;
+			_networkDataProvider = networkDataProvider;
+			_colorProvider = colorProvider;
+			_axesBrushProvider = axesBrushProvider;
+			_networkDrawingSizeInitializer = networkDrawingSizeInitializer;
+			ItsSizeChangedCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand<object>(size =>
+			{
+				ItsViewModelControlSize = (Size)size;
+				Draw();
+			});
+			_eventAggregator.GetEvent<DataUpdatedEvent>().Subscribe(args =>
+			{
+				ItsSelectedGroupType = _networkDataProvider.ItsSelectedGroupType;
+				// A copy: the provider's lists are live, and the drawable reads the groups twice.
+				_networkDataGroups = new List<INetworkDataGroup>(ItsSelectedGroupType == GroupType.Radio ? args.ItsRadioGroups : args.ItsEssidGroups);
+				Draw();
+			}, ThreadOption.UIThread, true);
+		}
+
+		/// <summary>
+		/// Every access point of the groups that is on the band (066 DrawableEssidGroup), at the control's size. No
+		/// groups or no size: no image. The axes brush provider holds no axis brushes, and no axes are drawn.
+		/// </summary>
+		private void Draw()
+		{
+			ItsCompositeImageSource = null;
+			if (_networkDataGroups != null && _controlSize.Width >= 1 && _controlSize.Height >= 1)
+			{
+				_lastWidth = _controlSize.Width;
+				var drawable = new Drawing.DrawableEssidGroup(_networkDataGroups, _colorProvider, ItsChannelBand, null, null);
+				drawable.SetNetworkDrawingSize(_networkDrawingSizeInitializer, ItsChannelBand);
+				ItsCompositeImageSource = drawable.GetBitmap(new Drawing.SizeParameters((int)_controlSize.Width, (int)_controlSize.Height));
+			}
+			RaisePropertyChanged(() => ItsCompositeImageSource);
+		}
 	}
 }

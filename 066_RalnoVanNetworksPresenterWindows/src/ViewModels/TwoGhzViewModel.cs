@@ -1,6 +1,7 @@
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider;
+using RalnoVan.Inssider.Drawing;
 using RalnoVan.Inssider.Enums;
 using RalnoVan.Inssider.Helpers;
 using RalnoVan.Inssider.Interfaces;
@@ -9,6 +10,7 @@ using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.NetworksPresenter.Windows.Helpers;
 using RalnoVan.WiFi.Enums;
+using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Services;
 using RalnoVan.Infrastructure.ViewModels;
 
@@ -26,6 +28,14 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 		private bool _isVisible;
 		private NetworkGraphYAxisAlignmentEnum _networkGraphYAxisAlignment;
 		private ChannelBand _channelBand;
+
+		[ImportingConstructor]
+		public TwoGhzViewModel(IEventAggregator eventAggregator, INetworkDataProvider networkDataProvider, IGroupColorProvider colorProvider,
+			AxesBrushProvider axesBrushProvider, NetworkDrawingSizeInitializer networkDrawingSizeInitializer)
+			: base(eventAggregator, networkDataProvider, colorProvider, axesBrushProvider, networkDrawingSizeInitializer)
+		{
+			ItsChannelBand = ChannelBand.TwoGhz;
+		}
 
 		protected override NetworkGraphYAxisAlignmentEnum ItsNetworkGraphYAxisAlignment
 		{

@@ -27,9 +27,11 @@ using RalnoVan.LicenseModule.Interfaces;
 using RalnoVan.LicenseModule.Models;
 using RalnoVan.LicenseModule.Services;
 using RalnoVan.Model.Interface;
+using RalnoVan.NetworksPresenter.Windows.Drawing;
 using RalnoVan.SweepDeviceSqlStore.Services;
 using RalnoVan.Tests.WiFi;
 using RalnoVan.WiFi.App;
+using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Events;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;
@@ -190,6 +192,28 @@ namespace RalnoVan.Tests.Programs
 				File.Delete(template);
 				File.Delete(ChosenPath.Path);
 			}
+		}
+
+		/// <summary>
+		/// The Office's 2.4 GHz graph (065 OfficeTwoGhzViewModel on 066 BaseNetworkViewModel; its bitmap is WPF: not made
+		/// here) draws, through 066 DrawableEssidGroup, a line for each member of the groups the provider publishes, over
+		/// the member's channel on the graph's band (066 DataContext); a network of the other band has none.
+		/// </summary>
+		[Fact]
+		public void TheOfficeBandGraphsDrawEachNetworkOfTheOfficeDataOverItsChannelOnTheirBand()
+		{
+			var start = new EditionStart(typeof(WinssiderOfficeAppInfo).Assembly, OfficeGuids);
+			start.Run();
+			var provider = start.Exported<INetworkDataProvider>();
+			RawNetworkData lab = WiFiScanRulesTests.Raw("a0:b1:c2:d3:e4:f0", "Lab", 36);
+			lab.ItsPhyTypeSettings.ChannelBand = ChannelBand.FiveGhz;
+			WiFiScanRulesTests.Publish(start.ItsEventAggregator, DateTime.Now, WiFiScanRulesTests.Raw("00:11:22:33:44:50", "Office", 6), lab);
+			// The radio groups: the grouping the provider starts with.
+			IAccessPoint[] members = provider.GetAllRadioGroups().SelectMany(group => group.ItsMembers).OrderBy(ap => ap.ItsSsid).ToArray();
+
+			Func<ChannelBand, float?[]> lines = band => members.Select(ap => new DataContext { ItsNetwork = ap, ItsChannelBand = band }.ItsChannel?.ItsCenterFreqMhz).ToArray();
+			Assert.Equal(new float?[] { null, 2437 }, lines(ChannelBand.TwoGhz));
+			Assert.Equal(new float?[] { 5180, null }, lines(ChannelBand.FiveGhz));
 		}
 
 		/// <summary>Keeps the first non-empty publication, sorted, and counts it.</summary>
