@@ -6,9 +6,13 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.Views
 {
     public partial class OfficeDataOverTimeView
     {
+        /// <summary>
+        /// The graph's grid gives the size the view model draws at, as the Office 2.4 GHz view's does.
+        /// </summary>
         public OfficeDataOverTimeView()
         {
             InitializeComponent();
+            ContainerGrid.SizeChanged += (sender, e) => ControlSize = e.NewSize;
         }
 
         /// <summary>
