@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
-using System.Reflection;
 using AppKit;
 using Foundation;
 using Mac::RalnoVan.Infrastructure.Events;
@@ -113,7 +112,7 @@ namespace RalnoVan.Tests.Mac
 			// Picking channel 6 fills the summary.
 			tableView.SelectRow(Array.IndexOf(channels, "6"), false);
 			Assert.Equal(new[] { "2", "-48 dBm", "1", "-55 dBm" },
-				new[] { "TotalAPsTextField", "ChannelRSSITextField", "TotalOverlappingTextField", "OverlappingRSSITextField" }.Select(Label(parts.Summary)).ToArray());
+				new[] { "TotalAPsTextField", "ChannelRSSITextField", "TotalOverlappingTextField", "OverlappingRSSITextField" }.Select(outlet => MacPrograms.Outlet<NSTextField>(parts.Summary, outlet).StringValue).ToArray());
 
 			// Hiding 5 GHz on the View menu leaves the 2.4 GHz channels from the next scan on; channel 6 stays picked.
 			viewMenu.ItemWithTitle("5 GHz Band").PerformActivate();
@@ -134,12 +133,6 @@ namespace RalnoVan.Tests.Mac
 		{
 			return new[] { "OnChannelNetworksColumn", "MaxSignalColumn", "OverlappingNetworksColumn", "MaxOverlappingSignalColumn" }
 				.Select(identifier => Column(table, tableView, identifier)[row]).ToArray();
-		}
-
-		private static Func<string, string> Label(ChannelSummaryViewController summary)
-		{
-			return outlet => ((NSTextField)typeof(ChannelSummaryViewController)
-				.GetProperty(outlet, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(summary)).StringValue;
 		}
 
 		private static NetworkChannel Channel(uint number, float? maxDbm, float? maxOverlappingDbm, int onChannel, int overlapping, float utilization, string nonErp)

@@ -80,6 +80,12 @@ namespace RalnoVan.Tests.Mac
 			return raw;
 		}
 
+		/// <summary>A nib outlet of its owner (the owner's non-public property of that name).</summary>
+		public static T Outlet<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+		}
+
 		/// <summary>Hands scanned networks to the access point store, as the scanner's data director does.</summary>
 		public static void Publish(IEventAggregator aggregator, DateTime headTime, params RawNetworkData[] readings)
 		{

@@ -2,7 +2,6 @@ extern alias Mac;
 using System;
 using System.ComponentModel.Composition;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using AppKit;
 using Foundation;
@@ -64,7 +63,7 @@ namespace RalnoVan.Tests.Mac
 		{
 			var parts = Start("Macssider", "AppBootstrapper", new MacssiderParts());
 			parts.Composer.Compose();
-			NSTableView tableView = Outlet<NSTableView>(parts.GroupTable, "ItsGroupTableView");
+			NSTableView tableView = MacPrograms.Outlet<NSTableView>(parts.GroupTable, "ItsGroupTableView");
 			var details = new System.Collections.Generic.List<bool>();
 			parts.Events.GetEvent<DetailsVisibilityChangedEvent>().Subscribe(details.Add, ThreadOption.PublisherThread, true);
 			INetworkDataGroup selected = null;
@@ -89,7 +88,7 @@ namespace RalnoVan.Tests.Mac
 			Assert.Equal(3, (int)parts.Table.GetRowCount(null));
 
 			// The SSID field sends its action to the filter bar's controller when the user presses Enter.
-			var ssidField = Outlet<NSTextField>(parts.FilterBar, "SsidField");
+			var ssidField = MacPrograms.Outlet<NSTextField>(parts.FilterBar, "SsidField");
 			ssidField.StringValue = "kitch";
 			Assert.True(_application.SendAction(new Selector("queryEntered:"), parts.FilterBar, ssidField));
 
@@ -125,7 +124,7 @@ namespace RalnoVan.Tests.Mac
 			Assert.True(registration.IsVisible);
 			Assert.Same(registration, _application.ModalWindow);
 			Assert.Equal(WiFiAppStateType.LicenseRegistration, start.State.ItsState);
-			Assert.False(Outlet<NSBox>(start.MainWindow, "appStateContainer").Hidden);
+			Assert.False(MacPrograms.Outlet<NSBox>(start.MainWindow, "appStateContainer").Hidden);
 
 			// The About item's action goes to the app delegate (the responder chain's end), composed as the program's.
 			var appDelegate = (NSApplicationDelegate)Activator.CreateInstance(typeof(OfficeModuleDefinition).Assembly.GetType("Macssider.AppDelegate"));
@@ -147,7 +146,7 @@ namespace RalnoVan.Tests.Mac
 			Assert.Equal(new[] { "30 sec", "2 min", "5 min", "10 min" }, ViewMenu().ItemWithTitle("Timeframe").Submenu.Items.Select(i => i.Title));
 
 			_application.MainMenu.ItemWithTag(100).Submenu.ItemWithTitle("Show Overlay").PerformActivate();
-			var overlay = Outlet<NSView>(parts.MainWindow, "helpOverlayContainer");
+			var overlay = MacPrograms.Outlet<NSView>(parts.MainWindow, "helpOverlayContainer");
 			Assert.False(overlay.Hidden);
 			// The overlay nib's close button sends its action to the overlay's controller.
 			Assert.True(_application.SendAction(new Selector("CloseHelpOverlay:"), parts.HelpOverlay, new NSButton()));
@@ -166,11 +165,6 @@ namespace RalnoVan.Tests.Mac
 		private NSMenu ViewMenu()
 		{
 			return _application.MainMenu.Items.Single(i => i.Submenu?.Title == "View").Submenu;
-		}
-
-		private static T Outlet<T>(object owner, string name)
-		{
-			return (T)owner.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 		}
 
 		private sealed class MacssiderParts

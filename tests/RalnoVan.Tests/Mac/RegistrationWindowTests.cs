@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
-using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using AppKit;
@@ -61,8 +60,8 @@ namespace RalnoVan.Tests.Mac
 			});
 			var controller = _container.GetExportedValue<RegistrationWindowController>();
 			Assert.NotNull(controller.Window); // loads the window: its fields and the register button's handler
-			var submit = Outlet<NSButton>(controller, "RegisterSubmitButton");
-			var message = Outlet<NSTextField>(controller, "RegistrationErrorMessageTextField");
+			var submit = MacPrograms.Outlet<NSButton>(controller, "RegisterSubmitButton");
+			var message = MacPrograms.Outlet<NSTextField>(controller, "RegistrationErrorMessageTextField");
 
 			// Nothing typed: the missing fields are marked and no request is made.
 			submit.PerformClick(submit);
@@ -70,9 +69,9 @@ namespace RalnoVan.Tests.Mac
 			Assert.NotEqual(string.Empty, message.StringValue);
 			Assert.Empty(refusals);
 
-			Outlet<NSTextField>(controller, "UserNameTextField").StringValue = "A. User";
-			Outlet<NSTextField>(controller, "EmailTextField").StringValue = "user@example.com";
-			var key = Outlet<NSTextField>(controller, "RegistrationCodeTextField");
+			MacPrograms.Outlet<NSTextField>(controller, "UserNameTextField").StringValue = "A. User";
+			MacPrograms.Outlet<NSTextField>(controller, "EmailTextField").StringValue = "user@example.com";
+			var key = MacPrograms.Outlet<NSTextField>(controller, "RegistrationCodeTextField");
 			key.StringValue = "AAAA-BBBB-CCCC-DDDD";
 			controller.ControlTextDidChange(new NSNotification("controlTextDidChange:", key));
 
@@ -88,13 +87,6 @@ namespace RalnoVan.Tests.Mac
 			Assert.True(submit.Enabled);
 			Assert.Equal(new[] { LicenseResponseEnum.NoInternetConnection.ToString() }, refusals);
 			Assert.Equal(LicenseMessageProvider.GetLicenseResponseText(LicenseResponseEnum.NoInternetConnection), message.StringValue);
-		}
-
-		private static T Outlet<T>(RegistrationWindowController controller, string name)
-		{
-			return (T)typeof(RegistrationWindowController)
-				.GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic)
-				.GetValue(controller);
 		}
 
 		private sealed class Offline : IInternetConnectionChecker
