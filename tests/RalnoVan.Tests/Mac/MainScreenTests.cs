@@ -1,9 +1,11 @@
 extern alias Mac;
 using System;
 using System.ComponentModel.Composition;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using AppKit;
+using CoreWlan;
 using Foundation;
 using Mac::Macssider;
 using Mac::RalnoVan.Infrastructure.Events;
@@ -17,6 +19,7 @@ using Mac::RalnoVan.NetworksPresenter.Mac.ViewModels;
 using Mac::RalnoVan.Provisioning.Models;
 using Mac::RalnoVan.WiFi.Events;
 using Mac::RalnoVan.WiFi.Interfaces;
+using Mac::RalnoVan.WiFi.Services;
 using Mac::RalnoVan.WiFiFrontend.Enums;
 using Mac::RalnoVan.WiFiFrontend.ViewModels;
 using ObjCRuntime;
@@ -27,9 +30,13 @@ namespace RalnoVan.Tests.Mac
 {
 	/// <summary>
 	/// The main screen of the Mac programs on the AppKit stand-in, in each program's container (its bootstrapper) with the
-	/// main menu of its nib. Behind the licence check, the UI composer places the views and networks come as the scanner's
-	/// data director hands them to the access point store (the scan start is left out): picking a group table row after a
-	/// batch selects the group and opens its details pane; a filter typed into the filter bar leaves the matching rows.
+	/// main menu of its nib. How scanning starts: through the module definition (003 BaseModuleDefinition, behind the licence
+	/// check, answers an adapter choice with a rescan and lists the adapters), the first interface the program's scanner
+	/// (003 CoreWlanScanner) announces becomes the selection and the emitter's scans of it fill the group table; another
+	/// interface chosen in the Wi-Fi menu (003 WiFiMenuService) scans in its place, announced once. Behind the licence check,
+	/// the UI composer places the views and networks come as the scanner's data director hands them to the access point
+	/// store: picking a group table row after a batch selects the group and opens its details pane; a filter typed into the
+	/// filter bar leaves the matching rows.
 	/// Through the module definition (menus, UI, licence check): View > Timeframe sets the time span; the refused licence
 	/// offers Register..., which shows the registration window while the app state panel awaits the registration; the
 	/// product menu's About item reaches the app delegate; Plus's help overlay closes.
@@ -56,6 +63,47 @@ namespace RalnoVan.Tests.Mac
 			_application.MainMenu = MacPrograms.MainMenu();
 			_program.Satisfy(parts);
 			return parts;
+		}
+
+		[Fact]
+		public void TheFirstInterfaceScansIntoTheGroupTableAndAnotherChosenInTheWiFiMenuScansInItsPlace()
+		{
+			string office = Path.GetTempFileName(), guest = Path.GetTempFileName();
+			File.WriteAllText(office, "00:11:22:33:44:50\tOffice\t-48\t90\t2437000\tHt\tInfrastructure\tRSNA_PSK\tCCMP\n" +
+				"a0:b1:c2:d3:e4:f0\tLab\t-71\t40\t5180000\tVht\tInfrastructure\tIEEE80211_Open\tNone\n");
+			File.WriteAllText(guest, "00:11:22:33:44:60\tGuest\t-60\t70\t2412000\tHt\tInfrastructure\tIEEE80211_Open\tNone\n");
+			var en0 = new CWInterface("en0") { BssFile = office };
+			var en1 = new CWInterface("en1") { BssFile = guest };
+			CWWiFiClient.Attach(en0);
+			CWWiFiClient.Attach(en1);
+			try
+			{
+				var parts = Start("Macssider", "AppBootstrapper", new ScanParts());
+				Assert.Equal(new[] { "Lab 36 -71", "Office 6 -48" }, Rows(parts.Table, rows => rows.Length == 2));
+				Assert.Equal("en0", parts.Adapters.ItsSelectedNetworkAdapterInfo.Description);
+
+				int announcements = 0;
+				parts.Events.GetEvent<NetworkAdapterSelectedEvent>().Subscribe(a => announcements++, ThreadOption.PublisherThread, true);
+				parts.Emitter.AdapterScanThread.Join();
+				NSMenu wifiMenu = _application.MainMenu.Items.Single(item => item.Submenu?.Title == "WiFi").Submenu;
+				Assert.Equal(new[] { "en0", "en1" }, wifiMenu.Items.Select(item => item.Title));
+				Assert.Equal(NSCellStateValue.On, wifiMenu.ItemWithTitle("en0").State);
+				wifiMenu.ItemWithTitle("en1").PerformActivate();
+
+				Assert.Equal(new[] { "Guest 1 -60", "Lab 36 -71", "Office 6 -48" }, Rows(parts.Table, rows => rows.Length == 3));
+				Assert.Equal("en1", parts.Adapters.ItsSelectedNetworkAdapterInfo.Description);
+				Thread.Sleep(WiFiDataEmitter.ScanInterval + WiFiDataEmitter.ScanInterval);
+				Assert.Equal(1, announcements);
+			}
+			finally
+			{
+				_program?.Dispose();
+				_program = null;
+				CWWiFiClient.Detach(en0);
+				CWWiFiClient.Detach(en1);
+				File.Delete(office);
+				File.Delete(guest);
+			}
 		}
 
 		[Fact]
@@ -162,6 +210,21 @@ namespace RalnoVan.Tests.Mac
 			Assert.True(updated.Wait(TimeSpan.FromSeconds(10)));
 		}
 
+		/// <summary>The table's rows (SSID, channel, signal), sorted, once they pass the check (or after 10 s).</summary>
+		private static string[] Rows(GroupTableViewModel table, Func<string[], bool> check)
+		{
+			var tableView = new NSTableView { Source = table };
+			var columns = new[] { "SSIDsColumn", "ChannelColumn", "SignalColumn" }.Select(c => new NSTableColumn(c)).ToArray();
+			string[] rows = null;
+			for (DateTime end = DateTime.Now.AddSeconds(10); DateTime.Now < end && (rows == null || !check(rows)); Thread.Sleep(100))
+			{
+				rows = Enumerable.Range(0, (int)table.GetRowCount(tableView))
+					.Select(row => string.Join(" ", columns.Select(c => ((NSTableCellView)table.GetViewForItem(tableView, c, row)).TextField.StringValue)))
+					.OrderBy(r => r).ToArray();
+			}
+			return rows;
+		}
+
 		private NSMenu ViewMenu()
 		{
 			return _application.MainMenu.Items.Single(i => i.Submenu?.Title == "View").Submenu;
@@ -172,10 +235,20 @@ namespace RalnoVan.Tests.Mac
 			[Import] public OfficeUIComposer Composer;
 			[Import] public GroupTableViewController GroupTable;
 			[Import] public GroupTableViewModel Table;
-			[Import] public Mac::RalnoVan.WiFi.Services.NetworkDataProvider Networks;
+			[Import] public NetworkDataProvider Networks;
 			[Import] public FilterSelectorsViewController FilterBar;
 			[Import] public FilterTabsHandler Tabs;
 			[Import] public IEventAggregator Events;
+		}
+
+		/// <summary>The module definition, as the program's AppDelegate imports it, and what the test reads.</summary>
+		private sealed class ScanParts
+		{
+			[Import] public OfficeModuleDefinition Module;
+			[Import] public GroupTableViewModel Table;
+			[Import] public NetworkAdaptersProvider Adapters;
+			[Import] public IEventAggregator Events;
+			[Import] public WiFiDataEmitter Emitter;
 		}
 
 		/// <summary>What the AppDelegate imports, and the windows the test looks at.</summary>
