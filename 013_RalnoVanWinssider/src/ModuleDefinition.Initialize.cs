@@ -1,7 +1,3 @@
-using RalnoVan.Infrastructure.Events;
-using RalnoVan.WiFi.Events;
-using RalnoVan.WiFi.Interfaces;
-
 namespace RalnoVan.Winssider
 {
 	public abstract partial class ModuleDefinition
@@ -17,18 +13,9 @@ namespace RalnoVan.Winssider
 			if (_licenseService.IsLicenseVerified)
 			{
 				ComposeUI();
-				StartScanning(_eventAggregator, _dataEmitter);
+				// As 049's module starts scanning (its StartScanning, shared by the Windows modules).
+				Inssider.Windows.ModuleDefinition.StartScanning(_eventAggregator, _dataEmitter);
 			}
-		}
-
-		/// <summary>
-		/// As the Mac modules start: choosing another network adapter restarts the scan with it (on the
-		/// UI thread), then the adapters are listed.
-		/// </summary>
-		internal static void StartScanning(IEventAggregator eventAggregator, IWiFiDataEmitter dataEmitter)
-		{
-			eventAggregator.GetEvent<NetworkAdapterSelectedEvent>().Subscribe(na => dataEmitter.RescanWithNetworkAdapter(na), ThreadOption.UIThread, true);
-			dataEmitter.StartAdapterScan();
 		}
 	}
 }

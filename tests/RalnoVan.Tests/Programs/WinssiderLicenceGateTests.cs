@@ -143,7 +143,7 @@ namespace RalnoVan.Tests.Programs
 				start.Exported<IChannelDataProvider>();
 				var adapters = start.Exported<NetworkAdaptersProvider>();
 
-				RalnoVan.Winssider.ModuleDefinition.StartScanning(start.ItsEventAggregator, start.Exported<IWiFiDataEmitter>());
+				RalnoVan.Inssider.Windows.ModuleDefinition.StartScanning(start.ItsEventAggregator, start.Exported<IWiFiDataEmitter>());
 
 				Assert.True(scanned.Wait(TimeSpan.FromSeconds(20)));
 				Assert.Equal("office adapter", adapters.ItsSelectedNetworkAdapterInfo.Description);
