@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Windows.MenuManager;
@@ -103,16 +102,7 @@ namespace RalnoVan.Tests.Inssider
 		{
 			// The menu follows the adapter list on the UI thread; with no context to post to, as here, it follows it as
 			// the list is published.
-			SynchronizationContext context = SynchronizationContext.Current;
-			SynchronizationContext.SetSynchronizationContext(null);
-			try
-			{
-				Loader("WifiMenuLoaderService").Load();
-			}
-			finally
-			{
-				SynchronizationContext.SetSynchronizationContext(context);
-			}
+			Programs.WinssiderScreenTests.OnThisThread(() => Loader("WifiMenuLoaderService").Load());
 			MGMenuItem wifiMenu = Menus.ItsMenuItems.Single(item => item.ItsDisplayText == "_Wi-Fi");
 			Assert.Equal("No Wi-Fi adapter connected", wifiMenu.ItsChildren.Single().ItsDisplayText);
 			var first = new NetworkAdapterInfo { ItsAdapterName = "First", ItsGuid = Guid.NewGuid() };

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Threading;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Services;
@@ -10,7 +9,6 @@ using RalnoVan.NetworksPresenter.Windows.ViewModels;
 using RalnoVan.Tests.WiFi;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Interfaces;
-using RalnoVan.WiFi.Models;
 using RalnoVan.Winssider;
 using RalnoVan.Winssider.Services.Menu;
 using RalnoVan.Winssider.ViewModels;
@@ -21,7 +19,7 @@ namespace RalnoVan.Tests.Programs
 	/// <summary>
 	/// Winssider's main screen behind its licence gate, in the edition's own container (WinssiderLicenceGateTests'
 	/// EditionStart): the view models its composer's views bind, made by that container (the views and the composer
-	/// are WPF and are not made here). The access point store is built by hand, as WiFiScanFixture does.
+	/// are WPF and are not made here), over the access point store the start composes.
 	/// </summary>
 	[Collection("Program start")]
 	public class WinssiderScreenTests
@@ -37,7 +35,7 @@ namespace RalnoVan.Tests.Programs
 		/// <summary>
 		/// The view models follow the data on the UI thread; with no context to post to, as here, on the publishing thread.
 		/// </summary>
-		private static void OnThisThread(Action test)
+		internal static void OnThisThread(Action test)
 		{
 			SynchronizationContext context = SynchronizationContext.Current;
 			SynchronizationContext.SetSynchronizationContext(null);
@@ -71,8 +69,6 @@ namespace RalnoVan.Tests.Programs
 		[Fact]
 		public void APickedRadioOpensItsDetailsWithItsTitleAndSummary() => OnThisThread(() =>
 		{
-			var store = new AccessPointStore(start.ItsEventAggregator, start.Exported<IAppSettingsAccessor>());
-			start.SatisfyImports(store);
 			var provider = start.Exported<INetworkDataProvider>();
 			var header = start.Exported<GroupDetailsHeaderViewModel>();
 			var summary = start.Exported<GroupSummaryViewModel>();
