@@ -184,8 +184,10 @@ namespace RalnoVan.Tests.Programs
 				file.ItsChildren.Single(item => item.ItsDisplayText == "Clear Data").ItsCommand.Execute(null);
 				Assert.Empty(accessPoints.GetNetworkDataCollection());
 
-				file.ItsChildren.Single(item => item.ItsDisplayText == "Export...").ItsCommand.Execute(null);
+				MGMenuItem export = file.ItsChildren.Single(item => item.ItsDisplayText == "Export...");
+				export.ItsCommand.Execute(null);
 				Assert.True(File.Exists(ChosenPath.Path));
+				Assert.True(export.ItsCommand.CanExecute(null));
 			}
 			finally
 			{
