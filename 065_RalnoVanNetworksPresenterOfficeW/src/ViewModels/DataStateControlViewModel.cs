@@ -32,11 +32,11 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels {
         private ICommand _itsClearDataCommand;
 
         /// <summary>
-        /// The store and the two density processors are those the program composes, where it composes them.
+        /// The store is the one the program composes; the two density processors are those it composes, where it does.
         /// </summary>
         [ImportingConstructor]
         public DataStateControlViewModel(IEventAggregator eventAggregator,
-            [Import(AllowDefault = true)] IAccessPointStore accessPointStore,
+            IAccessPointStore accessPointStore,
             [Import(InssiderMagicStrings.SettingsKey.TWO_GHZ_DENSITY_PROCESSOR, AllowDefault = true)] DensityDataProcessor twoGhzDensityDataProcessor,
             [Import(InssiderMagicStrings.SettingsKey.FIVE_GHZ_DENSITY_PROCESSOR, AllowDefault = true)] DensityDataProcessor fiveGhzDensityDataProcessor)
         {
@@ -59,7 +59,7 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels {
         /// </summary>
         private void ClearData()
         {
-            _itsAccessPointStore?.Reset();
+            _itsAccessPointStore.Reset();
             _its2_4GhzDensityDataProcessor?.Reset();
             _its5GhzDensityDataProcessor?.Reset();
             _itsEventAggregator.GetEvent<ClearAllDataRequestEvent>().Publish(EventArgs.Empty);
