@@ -34,7 +34,7 @@ namespace RalnoVan.Tests.Programs
 	[Collection("Program start")]
 	public class WinssiderJobsTests
 	{
-		private static WinssiderLicenceGateTests.EditionStart Start(bool office)
+		internal static WinssiderLicenceGateTests.EditionStart Start(bool office)
 		{
 			var start = office
 				? new WinssiderLicenceGateTests.EditionStart(typeof(WinssiderOfficeAppInfo).Assembly, WinssiderLicenceGateTests.OfficeGuids)

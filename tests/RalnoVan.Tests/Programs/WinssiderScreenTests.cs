@@ -9,7 +9,6 @@ using RalnoVan.NetworksPresenter.Windows.ViewModels;
 using RalnoVan.Tests.WiFi;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Interfaces;
-using RalnoVan.Winssider;
 using RalnoVan.Winssider.Services.Menu;
 using RalnoVan.Winssider.ViewModels;
 using Xunit;
@@ -24,13 +23,7 @@ namespace RalnoVan.Tests.Programs
 	[Collection("Program start")]
 	public class WinssiderScreenTests
 	{
-		private readonly WinssiderLicenceGateTests.EditionStart start =
-			new WinssiderLicenceGateTests.EditionStart(typeof(WinssiderAppInfo).Assembly, WinssiderLicenceGateTests.WinssiderGuids);
-
-		public WinssiderScreenTests()
-		{
-			start.Run();
-		}
+		private readonly WinssiderLicenceGateTests.EditionStart start = WinssiderJobsTests.Start(false);
 
 		/// <summary>
 		/// The view models follow the data on the UI thread; with no context to post to, as here, on the publishing thread.
