@@ -12,6 +12,7 @@ using RalnoVan.Capture.Backend.Interfaces;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.UnilyticsLogger;
 using Zeroconf;
+using Log = RalnoVan.Cloud.Services.Log;
 
 namespace RalnoVan.Capture.PcapReader.Services
 {

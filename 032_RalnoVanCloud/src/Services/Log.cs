@@ -3,8 +3,8 @@ using System;
 namespace RalnoVan.Cloud.Services
 {
     /// <summary>
-    /// The log the alias service (AccessPointMetaDataCloudService) writes its steps to: the
-    /// application log, one finished message at a time.
+    /// The log the alias service (AccessPointMetaDataCloudService) and the capture device discovery (029
+    /// CyrobexCaptureDiscoveryService) write their steps to: the application log, one finished message at a time.
     /// </summary>
     internal static class Log
     {
