@@ -33,7 +33,7 @@ namespace CyrobexCapture
     /// own timing (a gap of more than a second counts as one), and starts the file again at its end. It reads classic
     /// pcap files of 802.11 frames, with or without a radiotap header.
     /// </summary>
-    public sealed class CaptureServiceClient : IDisposable
+    public sealed class CaptureServiceClient
     {
         public const string CaptureFileVariable = "CYROBEX_CAPTURE_FILE";
 
@@ -114,11 +114,6 @@ namespace CyrobexCapture
                 Monitor.PulseAll(_gate);
             }
             Closed?.Invoke();
-        }
-
-        public void Dispose()
-        {
-            Close();
         }
 
         private void Play(int run)
