@@ -44,7 +44,7 @@ namespace RalnoVan.Monolith.Windows.Services
             // Start Capture is the live capture service's item: choosing it restarts the capture.
             ItsStartCaptureMenuItem = new MGMenuItem("Start Capture", 2);
             _liveCaptureMenuItemService.ItsMenuItem = ItsStartCaptureMenuItem;
-            ItsStopCaptureMenuItem = new MGMenuItem("Stop Capture", 3) { ItsCommand = new MGCommand(() => RequestCapture(false)) };
+            ItsStopCaptureMenuItem = new MGMenuItem("Stop Capture", 3) { ItsCommand = new MGCommand(RequestStop) };
             ItsSaveRecentPcapMenuItem = new MGMenuItem("Save Recent Capture", 4) { ItsCommand = new MGCommand(() => _eventAggregator.GetEvent<SaveRecentToPcapRequestEvent>().Publish(EventArgs.Empty)) };
             var preferencesMenuItem = new MGMenuItem("Preferences", 5) { ItsCommand = new MGCommand(() => new PreferencesWindow { DataContext = _preferencesWindowViewModel.Value }.ShowDialog()) };
 
@@ -53,13 +53,13 @@ namespace RalnoVan.Monolith.Windows.Services
         }
 
         /// <summary>
-        /// Asks for the packet capture to restart (start) or to end (stop: no capture type).
+        /// Asks for the packet capture to end (no capture type).
         /// </summary>
-        private void RequestCapture(bool start)
+        private void RequestStop()
         {
-            _requestedStart = start;
-            _requestedStop = !start;
-            _eventAggregator.GetEvent<RestartCaptureRequestEvent>().Publish(new RestartCaptureRequestEventArgs { ItsCaptureType = start ? TonicCaptureType.Packet : TonicCaptureType.None });
+            _requestedStart = false;
+            _requestedStop = true;
+            _eventAggregator.GetEvent<RestartCaptureRequestEvent>().Publish(new RestartCaptureRequestEventArgs { ItsCaptureType = TonicCaptureType.None });
         }
     }
 }
