@@ -14,7 +14,6 @@ using RalnoVan.Capture.Backend.Services;
 using RalnoVan.DataStoreConnection;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
-using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Inssider.Windows.Events;
 using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Provisioning.Models;
@@ -210,10 +209,7 @@ namespace RalnoVan.Tests.Capture
         /// </summary>
         private CompositionContainer Compose(Assembly exe)
         {
-            var catalog = new AggregateCatalog();
-            catalog.AddAssemblyOnce(exe);
-            catalog.AddAssemblyOnce(typeof(Bootstrapper).Assembly);
-            ProgramStart.AvoidWpf(catalog);
+            var catalog = ProgramStart.Catalog(exe);
             ProgramStart.LeaveOut(catalog, typeof(IAppSettingsAccessor));
             var container = new CompositionContainer(catalog);
             container.ComposeExportedValue(_events);

@@ -10,7 +10,6 @@ using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Windows.Interfaces;
 using Microsoft.IdentityModel.JsonWebTokens;
 using Microsoft.IdentityModel.Tokens;
-using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Inssider.Services;
 using RalnoVan.InssiderPro;
 using RalnoVan.InssiderPro.Services;
@@ -134,10 +133,7 @@ namespace RalnoVan.Tests.Inssider
 		[Fact]
 		public void NetworksHeardAreAnnouncedAsTheEssidCollectionTheMainScreenWaitsFor()
 		{
-			var catalog = new AggregateCatalog();
-			catalog.AddAssemblyOnce(typeof(ProAppInfo).Assembly);
-			catalog.AddAssemblyOnce(typeof(Bootstrapper).Assembly);
-			ProgramStart.AvoidWpf(catalog);
+			var catalog = ProgramStart.Catalog(typeof(ProAppInfo).Assembly);
 			using (var program = new CompositionContainer(catalog))
 			{
 				program.ComposeExportedValue(events);

@@ -239,10 +239,7 @@ namespace RalnoVan.Tests.Inssider
 		[Fact]
 		public void TheProgramsMenuServiceLoadsViewAndFileTogether()
 		{
-			var catalog = new AggregateCatalog();
-			catalog.AddAssemblyOnce(typeof(ProAppInfo).Assembly);
-			catalog.AddAssemblyOnce(typeof(Bootstrapper).Assembly);
-			ProgramStart.AvoidWpf(catalog);
+			var catalog = ProgramStart.Catalog(typeof(ProAppInfo).Assembly);
 			using (var program = new CompositionContainer(catalog))
 			{
 				program.ComposeExportedValue(events);
@@ -265,10 +262,7 @@ namespace RalnoVan.Tests.Inssider
 		[Fact]
 		public void TheScannerControllersLiveStatusEnablesClearDataAndTheTimeframe()
 		{
-			var catalog = new AggregateCatalog();
-			catalog.AddAssemblyOnce(typeof(ProAppInfo).Assembly);
-			catalog.AddAssemblyOnce(typeof(Bootstrapper).Assembly);
-			ProgramStart.AvoidWpf(catalog);
+			var catalog = ProgramStart.Catalog(typeof(ProAppInfo).Assembly);
 			ProgramStart.LeaveOut(catalog, typeof(ICaptureDiscoveryService));
 			var program = new CompositionContainer(catalog);
 			program.ComposeExportedValue(events);

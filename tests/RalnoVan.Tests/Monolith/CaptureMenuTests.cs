@@ -10,7 +10,6 @@ using RalnoVan.Capture.PcapScanner.Services;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Windows.Interfaces;
-using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Interfaces;
@@ -86,10 +85,7 @@ namespace RalnoVan.Tests.Monolith
 		/// </summary>
 		private static CompositionContainer SignedIn(IEventAggregator events, User user)
 		{
-			var catalog = new AggregateCatalog();
-			catalog.AddAssemblyOnce(typeof(MonolithAppInfo).Assembly);
-			catalog.AddAssemblyOnce(typeof(Bootstrapper).Assembly);
-			ProgramStart.AvoidWpf(catalog);
+			var catalog = ProgramStart.Catalog(typeof(MonolithAppInfo).Assembly);
 			ProgramStart.LeaveOut(catalog, typeof(IAppSettingsAccessor));
 			catalog.Catalogs.Add(new TypeCatalog(typeof(WinssiderLicenceGateTests.GateRegistrationHandler)));
 			var signedIn = new CompositionContainer(catalog);

@@ -4,6 +4,7 @@ using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using System.Reflection;
+using RalnoVan.Infrastructure.Windows.Bootup;
 
 namespace RalnoVan.Tests.Programs
 {
@@ -14,6 +15,19 @@ namespace RalnoVan.Tests.Programs
 	/// </summary>
 	internal static class ProgramStart
 	{
+		/// <summary>
+		/// The catalogs of a program's bootstrapper behind its gate: its exe, then the library (041's
+		/// typeof(Bootstrapper).Assembly), as far as Mono reads them.
+		/// </summary>
+		public static AggregateCatalog Catalog(Assembly exe)
+		{
+			var catalog = new AggregateCatalog();
+			catalog.AddAssemblyOnce(exe);
+			catalog.AddAssemblyOnce(typeof(Bootstrapper).Assembly);
+			AvoidWpf(catalog);
+			return catalog;
+		}
+
 		public static void AvoidWpf(AggregateCatalog aggregateCatalog)
 		{
 			foreach (var catalog in aggregateCatalog.Catalogs.OfType<AssemblyCatalog>().ToList())

@@ -30,7 +30,6 @@ using RalnoVan.WiSpy.HidApi.Models;
 using RalnoVan.WiSpy.HidApi.Services;
 using RalnoVan.WiSpy.Interfaces;
 using RalnoVan.WiSpy.Models;
-using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Inssider.Windows.ViewModels;
 using RalnoVan.Monolith.Windows;
 using RalnoVan.Tests.Programs;
@@ -186,10 +185,7 @@ namespace RalnoVan.Tests.Spectrum
 			usb.InTransfers.Add(WiPryCaptureTests.Ack(WiPryConstants.HEADER_DEV2IOS_RESPONSE_VALID, 3));
 			ILibUsb previousUsb = LibUsbApi.ItsLibUsb;
 			LibUsbApi.ItsLibUsb = usb;
-			var catalog = new AggregateCatalog();
-			catalog.AddAssemblyOnce(typeof(MonolithAppInfo).Assembly);
-			catalog.AddAssemblyOnce(typeof(Bootstrapper).Assembly);
-			ProgramStart.AvoidWpf(catalog);
+			var catalog = ProgramStart.Catalog(typeof(MonolithAppInfo).Assembly);
 			try
 			{
 				using (var program = new CompositionContainer(catalog))
