@@ -5,7 +5,6 @@ using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using RalnoVan.Capture.Backend.Services;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Windows.Bootup;
 using RalnoVan.Tests.Capture;
 using RalnoVan.Tests.Programs;
 using RalnoVan.WiFi.Core.Enums;
@@ -117,11 +116,7 @@ namespace RalnoVan.Tests.WiFi
 		[Fact]
 		public void TheCaptureFillsTheCollectionsTheScreensReadAndTrim()
 		{
-			var catalog = new AggregateCatalog();
-			catalog.AddAssemblyOnce(typeof(RalnoVan.InssiderPro.ProAppInfo).Assembly);
-			catalog.AddAssemblyOnce(typeof(Bootstrapper).Assembly);
-			ProgramStart.AvoidWpf(catalog);
-			using (var container = new CompositionContainer(catalog))
+			using (var container = new CompositionContainer(ProgramStart.Catalog(typeof(RalnoVan.InssiderPro.ProAppInfo).Assembly)))
 			{
 				container.ComposeExportedValue(_events);
 				var capture = container.GetExportedValue<IWiFiCollections>();
