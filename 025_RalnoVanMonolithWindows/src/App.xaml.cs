@@ -1,5 +1,6 @@
 using System.Windows;
 using RalnoVan.Infrastructure.Windows.Services;
+using RalnoVan.Inssider.Services;
 using RalnoVan.Monolith.Windows.Services;
 using RalnoVan.Provisioning.Models;
 using RalnoVan.Provisioning.Services;
@@ -33,8 +34,12 @@ namespace RalnoVan.Monolith.Windows {
             // user gets the product; everyone else gets the sign-in gate.
             var authService = new AuthenticationService<User>(new TonicTokenRepository(new RegistryIO()), new AuthServer(Settings.Default.ClientId, (string)null, Settings.Default.ApiBaseUrl));
             var user = authService.CurrentUser();
-            if (user.IsAuthorizedForProduct(false))
+            if (user.IsAuthorizedForProduct(false)) {
+                // The shared views place their paid parts by the subscription tier (UserSubscriptionTier), as InssiderPro's
+                // start sets it: only a paid user gets here.
+                UserSubscriptionTier.ItsTier = (int)RalnoVan.WiFiAnalytics.Models.SubscriptionTier.Paid;
                 new ProBootstrapper(authService, user).Run();
+            }
             else
                 new AuthenticationBootstrapper(authService, user).Run();
         }
