@@ -308,6 +308,12 @@ namespace RalnoVan.Capture.Backend.Services
             {
                 currentChannelsScanning = channelsFromSettings.Select((channelNum) => Channel.GetChannel(channelNum)).ToHashSet();
             }
+            else
+            {
+                // No channels stored yet (a new user): every available channel is scanned, as the channels
+                // selection panel shows every supported band selected while the setting holds none.
+                currentChannelsScanning = availableChannels.ToHashSet();
+            }
         }
 
         /// <summary>

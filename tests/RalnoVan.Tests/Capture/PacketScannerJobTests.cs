@@ -145,8 +145,9 @@ namespace RalnoVan.Tests.Capture
     /// The live packet scan as InssiderPro and the Monolith compose it behind their sign-in gates (the exe and the library
     /// as far as Mono reads them; no view is made): their WLAN Pi Go discovery (029) finds the capture device announced on
     /// the network, the capture service stand-in (stubs/CyrobexCapture) playing a capture the test writes with the
-    /// program's pcap writer; the scanner controller scans the channels of the stored selection, then those the channels
-    /// selection panel adds, and what the device hears on them fills the Wi-Fi collections.
+    /// program's pcap writer; the scanner controller scans the channels of the stored selection (with none stored, every
+    /// channel the panel shows selected), then those the channels selection panel adds, and what the device hears on them
+    /// fills the Wi-Fi collections.
     /// </summary>
     public sealed class ProgramPacketScanTests : IDisposable
     {
@@ -175,15 +176,7 @@ namespace RalnoVan.Tests.Capture
         [InlineData("Monolith")]
         public void TheProgramFindsTheCaptureDeviceAndScansTheSelectedChannelsIntoTheCollections(string program)
         {
-            var frames = new[] { Beacon(1, 0x01, "One"), Beacon(6, 0x06, "Six"), Beacon(11, 0x0B, "Eleven"), Beacon(36, 0x24, "ThirtySix") };
-            Assert.True(new RalnoVan.WiFiAnalytics.Services.PcapWriterService(_events, new BssidOnlyCollections()).WritePacketCaptureFile(frames, _file));
-            CaptureServiceClient.CaptureFile = _file;
-            var service = new Service { Name = "wlanpigo._cyrobex_capture._tcp.local.", ServiceName = "_cyrobex_capture._tcp.local.", Port = 8080 };
-            ZeroconfResolver.Announce(new ZeroconfHost { Id = "wlanpigo", IPAddress = "127.0.0.1", Services = new Dictionary<string, IService> { { service.ServiceName, service } } });
-            _container = Compose(program == "InssiderPro" ? typeof(RalnoVan.InssiderPro.ProAppInfo).Assembly : typeof(RalnoVan.Monolith.Windows.MonolithAppInfo).Assembly);
-            var collections = _container.GetExportedValue<IWiFiCollections>();
-
-            _container.GetExportedValue<IScannerController>();
+            var collections = Start(program);
 
             Assert.True(WaitFor(() => Ssids(collections).Contains("One") && Ssids(collections).Contains("Six")));
             Assert.DoesNotContain("Eleven", Ssids(collections));
@@ -201,6 +194,41 @@ namespace RalnoVan.Tests.Capture
 
             Assert.Equal(new[] { "1", "6", "11", "36" }, (List<string>)_settings["currentSelectedChannels"]);
             Assert.True(WaitFor(() => Ssids(collections).Contains("ThirtySix") && Ssids(collections).Contains("Eleven")));
+        }
+
+        /// <summary>
+        /// A new user (no channels stored): the panel shows every band the device supports selected, and the scan covers
+        /// them, so the networks of every channel of the capture arrive.
+        /// </summary>
+        [Theory]
+        [InlineData("InssiderPro")]
+        [InlineData("Monolith")]
+        public void OnAFirstRunTheProgramScansTheChannelsThePanelShowsSelected(string program)
+        {
+            _settings.Remove("currentSelectedChannels");
+
+            var collections = Start(program);
+
+            Assert.True(WaitFor(() => new[] { "One", "Six", "Eleven", "ThirtySix" }.All(Ssids(collections).Contains)));
+            var panel = _container.GetExportedValue<ChannelsSelectionViewModel>();
+            Assert.True(panel.ItsTwoFourGHzButton.ItsSelectedFlag && panel.ItsFiveGHzButton.ItsSelectedFlag);
+        }
+
+        /// <summary>
+        /// The WLAN Pi Go announced on this machine plays a capture of one network on each of channels 1, 6, 11 and 36;
+        /// the program's container is made and its scanner controller started.
+        /// </summary>
+        private IWiFiCollections Start(string program)
+        {
+            var frames = new[] { Beacon(1, 0x01, "One"), Beacon(6, 0x06, "Six"), Beacon(11, 0x0B, "Eleven"), Beacon(36, 0x24, "ThirtySix") };
+            Assert.True(new RalnoVan.WiFiAnalytics.Services.PcapWriterService(_events, new BssidOnlyCollections()).WritePacketCaptureFile(frames, _file));
+            CaptureServiceClient.CaptureFile = _file;
+            var service = new Service { Name = "wlanpigo._cyrobex_capture._tcp.local.", ServiceName = "_cyrobex_capture._tcp.local.", Port = 8080 };
+            ZeroconfResolver.Announce(new ZeroconfHost { Id = "wlanpigo", IPAddress = "127.0.0.1", Services = new Dictionary<string, IService> { { service.ServiceName, service } } });
+            _container = Compose(program == "InssiderPro" ? typeof(RalnoVan.InssiderPro.ProAppInfo).Assembly : typeof(RalnoVan.Monolith.Windows.MonolithAppInfo).Assembly);
+            var collections = _container.GetExportedValue<IWiFiCollections>();
+            _container.GetExportedValue<IScannerController>();
+            return collections;
         }
 
         /// <summary>
