@@ -112,7 +112,14 @@ namespace RalnoVan.NetworksPresenter.Mac.ViewModels
                     // Sorting must come before the index lookup so the remembered row matches the
                     // sorted order.
                     SortNetworkGroups();
-                    ItsLastSelectedRowIndex = _networkGroups.IndexOf(_networkDataProvider.ItsSelectedGroup);
+                    // Each batch brings new group objects: the selected group's row is the one of
+                    // its identifier, and the selection follows that row's group.
+                    var selectedGroup = _networkDataProvider.ItsSelectedGroupViewModel;
+                    ItsLastSelectedRowIndex = selectedGroup == null ? -1 : _networkGroups.FindIndex(g => g.ItsIdentifier == selectedGroup.ItsIdentifier);
+                    if (ItsLastSelectedRowIndex >= 0)
+                    {
+                        selectedGroup.ItsUnderlyingNetworkDataGroup = _networkGroups[(int)ItsLastSelectedRowIndex];
+                    }
 
                     foreach (var dataGroup in _networkGroups)
                     {

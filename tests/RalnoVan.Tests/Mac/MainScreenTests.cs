@@ -35,8 +35,8 @@ namespace RalnoVan.Tests.Mac
 	/// (003 CoreWlanScanner) announces becomes the selection and the emitter's scans of it fill the group table; another
 	/// interface chosen in the Wi-Fi menu (003 WiFiMenuService) scans in its place, announced once. Behind the licence check,
 	/// the UI composer places the views and networks come as the scanner's data director hands them to the access point
-	/// store: picking a group table row after a batch selects the group and opens its details pane; a filter typed into the
-	/// filter bar leaves the matching rows.
+	/// store: picking a group table row after a batch selects the group and opens its details pane, and the row stays picked
+	/// at the next batch; a filter typed into the filter bar leaves the matching rows.
 	/// Through the module definition (menus, UI, licence check): View > Timeframe sets the time span; the refused licence
 	/// offers Register..., which shows the registration window while the app state panel awaits the registration; the
 	/// product menu's About item reaches the app delegate; Plus's help overlay closes.
@@ -106,24 +106,57 @@ namespace RalnoVan.Tests.Mac
 			}
 		}
 
+		/// <summary>
+		/// Through the program's start, scanning a BSS file: the picked row stays picked at the next scan, whose group
+		/// (with its new signal) is the one the details header shows. The scan loop is stopped and scans are made one
+		/// at a time, so each batch and the pick follow one another as on the main thread.
+		/// </summary>
 		[Fact]
-		public void APickedRowAfterABatchSelectsItsGroupAndOpensItsDetailsPane()
+		public void APickedRowAfterABatchSelectsItsGroupOpensItsDetailsPaneAndStaysPickedAtTheNextBatch()
 		{
-			var parts = Start("Macssider", "AppBootstrapper", new MacssiderParts());
-			parts.Composer.Compose();
-			NSTableView tableView = MacPrograms.Outlet<NSTableView>(parts.GroupTable, "ItsGroupTableView");
-			var details = new System.Collections.Generic.List<bool>();
-			parts.Events.GetEvent<DetailsVisibilityChangedEvent>().Subscribe(details.Add, ThreadOption.PublisherThread, true);
-			INetworkDataGroup selected = null;
-			parts.Events.GetEvent<SelectedDataGroupChangedEvent>().Subscribe(a => selected = a.ItsSelectedGroup, ThreadOption.PublisherThread, true);
+			string first = Path.GetTempFileName(), rescan = Path.GetTempFileName();
+			File.WriteAllText(first, "00:11:22:33:44:50\tOffice\t-48\t90\t2437000\tHt\tInfrastructure\tRSNA_PSK\tCCMP\n" +
+				"a0:b1:c2:d3:e4:f0\tDockside\t-71\t40\t5180000\tVht\tInfrastructure\tIEEE80211_Open\tNone\n");
+			File.WriteAllText(rescan, File.ReadAllText(first).Replace("-71", "-55"));
+			var en0 = new CWInterface("en0") { BssFile = first };
+			CWWiFiClient.Attach(en0);
+			try
+			{
+				var parts = Start("Macssider", "AppBootstrapper", new ScanParts());
+				Assert.Equal(new[] { "Dockside 36 -71", "Office 6 -48" }, Rows(parts.Table, rows => rows.Length == 2));
+				parts.Emitter.AdapterScanThread.Join();
+				parts.Emitter.Stop();
+				NSTableView tableView = MacPrograms.Outlet<NSTableView>(parts.GroupTable, "ItsGroupTableView");
+				var details = new System.Collections.Generic.List<bool>();
+				parts.Events.GetEvent<DetailsVisibilityChangedEvent>().Subscribe(details.Add, ThreadOption.PublisherThread, true);
+				INetworkDataGroup selected = null;
+				parts.Events.GetEvent<SelectedDataGroupChangedEvent>().Subscribe(a => selected = a.ItsSelectedGroup, ThreadOption.PublisherThread, true);
 
-			// The table reloads each batch with row selection deferred while it reselects the row.
-			Batch(parts, MacPrograms.Raw("00:11:22:33:44:50", "Office", 6), MacPrograms.Raw("a0:b1:c2:d3:e4:f0", "Lab", 11));
-			Assert.Equal(2, (int)tableView.RowCount);
-			tableView.SelectRow(1, false);
+				// The table reloads each batch with row selection deferred while it reselects the row.
+				parts.Emitter.ScanOnce();
+				Assert.Equal(2, (int)tableView.RowCount);
+				var ssids = new NSTableColumn("SSIDsColumn");
+				nint dockside = Enumerable.Range(0, 2).Single(row => ((NSTableCellView)tableView.ViewForRow(row, ssids)).TextField.StringValue == "Dockside");
+				tableView.SelectRow(dockside, false);
+				Assert.Equal("Dockside", selected.ItsMembersSsids);
+				Assert.Equal(new[] { true }, details);
 
-			Assert.NotNull(selected);
-			Assert.Equal(new[] { true }, details);
+				en0.BssFile = rescan;
+				parts.Emitter.ScanOnce();
+				Assert.Equal(new[] { "Dockside 36 -55", "Office 6 -48" }, Rows(parts.Table, rows => true));
+				Assert.Equal(dockside, tableView.SelectedRow);
+				// The details header shows the provider's selected group: the rescan's.
+				Assert.Equal(selected.ItsMaskedIdentifier, MacPrograms.Outlet<NSTextField>(parts.Header, "GroupDetailsHeaderLabel").StringValue);
+				Assert.Equal(-55f, parts.Networks.ItsSelectedGroupViewModel.ItsSignal);
+			}
+			finally
+			{
+				_program?.Dispose();
+				_program = null;
+				CWWiFiClient.Detach(en0);
+				File.Delete(first);
+				File.Delete(rescan);
+			}
 		}
 
 		[Fact]
@@ -233,7 +266,6 @@ namespace RalnoVan.Tests.Mac
 		private sealed class MacssiderParts
 		{
 			[Import] public OfficeUIComposer Composer;
-			[Import] public GroupTableViewController GroupTable;
 			[Import] public GroupTableViewModel Table;
 			[Import] public NetworkDataProvider Networks;
 			[Import] public FilterSelectorsViewController FilterBar;
@@ -249,6 +281,9 @@ namespace RalnoVan.Tests.Mac
 			[Import] public NetworkAdaptersProvider Adapters;
 			[Import] public IEventAggregator Events;
 			[Import] public WiFiDataEmitter Emitter;
+			[Import] public GroupTableViewController GroupTable;
+			[Import] public GroupDetailsHeaderViewController Header;
+			[Import] public NetworkDataProvider Networks;
 		}
 
 		/// <summary>What the AppDelegate imports, and the windows the test looks at.</summary>
