@@ -3,6 +3,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using AppKit;
 using CoreWlan;
@@ -147,18 +148,29 @@ namespace RalnoVan.Tests.Mac
 		}
 
 		/// <summary>
-		/// As the AppDelegate satisfies itself: the module definition imports the menu service (which loads the menus),
-		/// composes the UI and runs the licence check, which adds Register... and refuses (without NSApplication.Main
-		/// the stand-in's Terminate ends nothing, so the menus stay to be picked).
+		/// As NSApplication.Main starts the program: its AppDelegate wakes from the main nib (registering the bundle's
+		/// UserSettings.plist as the defaults), then satisfies itself as the launch begins: the module definition imports
+		/// the menu service (which loads the menus), composes the UI and runs the licence check, which adds Register...
+		/// and refuses (without NSApplication.Main the stand-in's Terminate ends nothing, so the menus stay to be picked).
 		/// </summary>
 		[Fact]
 		public void TheStartsMenusSetTheTimeframeRegisterWhileTheStatePanelAwaitsItAndOpenAbout()
 		{
-			var start = Start("Macssider", "AppBootstrapper", new ModuleStart());
+			NSBundle.SetMainBundlePath(MacPrograms.Folder("Macssider"));
+			_application.MainMenu = MacPrograms.MainMenu();
+			var appDelegate = (BaseAppDelegate)Activator.CreateInstance(typeof(OfficeModuleDefinition).Assembly.GetType("Macssider.AppDelegate"));
+			appDelegate.AwakeFromNib();
+			appDelegate.WillFinishLaunching(new NSNotification("NSApplicationWillFinishLaunchingNotification"));
+			_program = (BaseBootstrapper)typeof(BaseAppDelegate).GetField("_bootstrapper", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(appDelegate);
+			var start = new ModuleStart();
+			_program.Satisfy(start);
 			Assert.True(_application.Terminated);
 
 			NSMenu timeframes = ViewMenu().ItemWithTitle("Timeframe").Submenu;
 			Assert.Equal(new[] { "2 min", "5 min", "10 min" }, timeframes.Items.Select(i => i.Title));
+			// Before any pick: the bundle's default span, checked in the menu.
+			Assert.Equal(120, start.Settings.ReadDefaultSetting<int>("applicationTimeSpanSeconds"));
+			Assert.Equal(new[] { "2 min" }, timeframes.Items.Where(i => i.State == NSCellStateValue.On).Select(i => i.Title));
 			foreach (string pick in new[] { "2 min", "10 min" })
 			{
 				timeframes.ItemWithTitle(pick).PerformActivate();
@@ -175,8 +187,6 @@ namespace RalnoVan.Tests.Mac
 			Assert.False(MacPrograms.Outlet<NSBox>(start.MainWindow, "appStateContainer").Hidden);
 
 			// The About item's action goes to the app delegate (the responder chain's end), composed as the program's.
-			var appDelegate = (NSApplicationDelegate)Activator.CreateInstance(typeof(OfficeModuleDefinition).Assembly.GetType("Macssider.AppDelegate"));
-			_program.Satisfy(appDelegate);
 			_application.Delegate = appDelegate;
 			_application.MainMenu.ItemAt(0).Submenu.ItemWithTitle("About Macssider").PerformActivate();
 			Assert.Same(start.MainWindow.Window, start.About.Window.ParentWindow);
