@@ -122,7 +122,7 @@ namespace RalnoVan.Tests.Chanalyzer
 			_player.SeekToTime(T0.AddSeconds(1.5), true);
 			Assert.True(WaitFor(() => _window.ItsHeadTime == T0.AddSeconds(1.5)));
 			Assert.True(WaitFor(() => _player.Status.State == PlayerState.Paused));
-			Assert.Equal(new[] { 0, 1 }, WindowSweeps());
+			Assert.True(WaitFor(() => WindowSweeps().SequenceEqual(new[] { 0, 1 })), "sweeps " + string.Join(",", WindowSweeps()));
 
 			Request(ViewPlayerState.FastForward);   // twice the recorded speed
 			Request(ViewPlayerState.FastForward);   // four times
@@ -304,12 +304,12 @@ namespace RalnoVan.Tests.Chanalyzer
 				Click(control, "pauseButton");
 				Assert.IsType<RalnoVan.Controller.PauseCommand>(s_player.ItsCurrentCommand);
 
-				Thread.Sleep(300);
+				Assert.True(WaitFor(() => (bool)typeof(RalnoVan.View.PlaybackControl).GetField("canClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(control)));
 				Click(control, "IncreaseTimeButton");
 				Assert.True(WaitFor(() => s_window.ItsTimeSpan == TimeSpan.FromSeconds(30)));
 				Assert.Equal("30 seconds", control.Controls.Find("TimeSpanLabel", true)[0].Text);
 				Assert.Equal(T0.AddSeconds(10), s_window.ItsHeadTime);
-				Assert.Equal(11, s_window.GetSweepCollectionClone().Count);
+				Assert.True(WaitFor(() => s_window.GetSweepCollectionClone().Count == 11), "sweeps " + s_window.ItsSweepCount);
 			}
 		}
 
