@@ -305,10 +305,11 @@ namespace RalnoVan.Tests.Chanalyzer
 				Assert.IsType<RalnoVan.Controller.PauseCommand>(s_player.ItsCurrentCommand);
 
 				Assert.True(WaitFor(() => (bool)typeof(RalnoVan.View.PlaybackControl).GetField("canClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(control)));
+				DateTime head = s_window.ItsHeadTime;   // T0+10 s, unless a tick fell between the play and pause clicks
 				Click(control, "IncreaseTimeButton");
 				Assert.True(WaitFor(() => s_window.ItsTimeSpan == TimeSpan.FromSeconds(30)));
 				Assert.Equal("30 seconds", control.Controls.Find("TimeSpanLabel", true)[0].Text);
-				Assert.Equal(T0.AddSeconds(10), s_window.ItsHeadTime);
+				Assert.Equal(head, s_window.ItsHeadTime);
 				Assert.True(WaitFor(() => s_window.GetSweepCollectionClone().Count == 11), "sweeps " + s_window.ItsSweepCount);
 			}
 		}
