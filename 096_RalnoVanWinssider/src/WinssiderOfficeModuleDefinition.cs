@@ -31,6 +31,11 @@ namespace RalnoVan.Winssider
         internal const string GROUP_GUID = "C2D658C6-96F0-4829-9FAC-C77A79E1366C";
 
         /// <summary>
+        /// Imported only so the menu service is created; it is not read here.
+        /// </summary>
+        [Import]
+        private InssiderMenuService _inssiderMenuService = null;
+        /// <summary>
         /// Spectrum device store and manager, imported so they exist once the module loads.
         /// </summary>
         [Import]

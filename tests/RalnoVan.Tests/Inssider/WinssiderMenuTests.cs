@@ -7,7 +7,6 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Windows.MenuManager;
 using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Interfaces;
-using RalnoVan.Inssider.Office.ViewModels;
 using RalnoVan.Inssider.Services;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Events;
@@ -15,7 +14,6 @@ using RalnoVan.WiFi.Models;
 using RalnoVan.WiFi.Services;
 using RalnoVan.WiFiFrontend.Enums;
 using RalnoVan.WiFiFrontend.ViewModels;
-using RalnoVan.Inssider.Windows.Services.Menu;
 using RalnoVan.Winssider.Services.Menu;
 using Xunit;
 
@@ -119,7 +117,8 @@ namespace RalnoVan.Tests.Inssider
 
 		/// <summary>
 		/// The programs whose menus hold 049's Recording menu register its loader (their projects build its export half):
-		/// their menu service finds it among the program's loaders and loads it, with the recording store standing in.
+		/// the menu service the program's module imports finds it among the program's loaders (the program's catalogs) and
+		/// loads it, with the recording store standing in.
 		/// </summary>
 		[Theory]
 		[InlineData("RalnoVan.InssiderPro")]
@@ -127,15 +126,14 @@ namespace RalnoVan.Tests.Inssider
 		public void TheProgramsMenuServiceLoadsTheRecordingMenuWhoseStartRecordsAndStopSaves(string program)
 		{
 			var recorder = new Recorder();
-			var catalog = new AggregateCatalog(new AssemblyCatalog(program == "RalnoVan.InssiderPro" ? typeof(RalnoVan.InssiderPro.ProAppInfo).Assembly
-				: typeof(OfficeFileMenuLoaderService).Assembly), new TypeCatalog(typeof(InssiderMenuService), typeof(WSXRecordingMenu),
-				typeof(WSXRecordingMenuViewModel), typeof(MenuService), typeof(MGMenuFactory)));
-			Programs.ProgramStart.AvoidWpf(catalog);
+			Type module = program == "RalnoVan.InssiderPro" ? typeof(RalnoVan.InssiderPro.ProModuleDefinition) : typeof(RalnoVan.Winssider.WinssiderOfficeModuleDefinition);
+			var catalog = Programs.ProgramStart.Catalog(program == "RalnoVan.InssiderPro" ? module.Assembly : typeof(OfficeFileMenuLoaderService).Assembly);
+			Programs.ProgramStart.LeaveOut(catalog, typeof(IWSXConfigurator));
 			using (var recordingParts = new CompositionContainer(catalog))
 			{
 				recordingParts.ComposeExportedValue<IEventAggregator>(events);
 				recordingParts.ComposeExportedValue<IWSXConfigurator>(recorder);
-				recordingParts.GetExportedValue<InssiderMenuService>();
+				Programs.ProgramStart.ModuleImport<InssiderMenuService>(catalog, recordingParts, module);
 				MGMenuItem recording = recordingParts.GetExportedValue<IMenuService>().ItsMenuItems.Single(item => item.ItsDisplayText == "_Recording");
 				MGMenuItem start = Item(recording, "Start");
 				MGMenuItem stop = Item(recording, "Stop and Save...");

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
+using System.ComponentModel.Composition.Primitives;
+using System.ComponentModel.Composition.ReflectionModel;
 using System.Linq;
 using System.Reflection;
 using RalnoVan.Infrastructure.Windows.Bootup;
@@ -59,6 +61,18 @@ namespace RalnoVan.Tests.Programs
 				aggregateCatalog.Catalogs.Remove(catalog);
 				aggregateCatalog.Catalogs.Add(catalog.Filter(part => part.ExportDefinitions.All(export => export.ContractName != contractName)));
 			}
+		}
+
+		/// <summary>
+		/// What the program's module imports as <typeparamref name="T"/>, made by the program's container as it makes it for
+		/// the module: by the module's own import in the catalog (the module itself is not made here, its loggers hook the
+		/// WPF application), so a module that does not import it gives nothing.
+		/// </summary>
+		public static T ModuleImport<T>(ComposablePartCatalog catalog, ExportProvider container, Type module)
+		{
+			ImportDefinition import = catalog.Parts.Single(part => ReflectionModelServices.GetPartType(part).Value == module).ImportDefinitions
+				.Single(definition => definition.ContractName == AttributedModelServices.GetContractName(typeof(T)));
+			return (T)container.GetExports(import).Single().Value;
 		}
 
 		private static IEnumerable<Type> LoadableParts(Assembly assembly)

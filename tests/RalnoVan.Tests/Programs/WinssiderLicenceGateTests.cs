@@ -21,6 +21,7 @@ using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Office.Events;
 using RalnoVan.Inssider.Office.Interfaces;
 using RalnoVan.Inssider.Resources;
+using RalnoVan.Inssider.Services;
 using RalnoVan.License.Windows.ViewModels;
 using RalnoVan.LicenseModule;
 using RalnoVan.LicenseModule.Interfaces;
@@ -38,7 +39,6 @@ using RalnoVan.WiFi.Models;
 using RalnoVan.WiFi.Services;
 using RalnoVan.Winssider;
 using RalnoVan.Winssider.Services;
-using RalnoVan.Winssider.Services.Menu;
 using Xunit;
 
 namespace RalnoVan.Tests.Programs
@@ -158,10 +158,10 @@ namespace RalnoVan.Tests.Programs
 		}
 
 		/// <summary>
-		/// The Office File menu as its container composes it (096 OfficeFileMenuLoaderService): Clear Data empties the access
-		/// point store (042 ClearDataMenuViewModel), and Export... (096 WSXExportMenu over 018's export view model and
-		/// WSXConfigurator) writes the recording into a copy of the template beside the program, saved where the user
-		/// chooses (the program's save dialog is WPF: a path chosen here stands in for it).
+		/// The Office File menu (096 OfficeFileMenuLoaderService) as the menu service the Office module imports loads it:
+		/// Clear Data empties the access point store (042 ClearDataMenuViewModel), and Export... (096 WSXExportMenu over
+		/// 018's export view model and WSXConfigurator) writes the recording into a copy of the template beside the program,
+		/// saved where the user chooses (the program's save dialog is WPF: a path chosen here stands in for it).
 		/// </summary>
 		[Fact]
 		public void TheOfficeFileMenuClearsTheStoreAndExportsTheRecordingToAWsxFile()
@@ -175,7 +175,7 @@ namespace RalnoVan.Tests.Programs
 			{
 				var start = new EditionStart(typeof(WinssiderOfficeAppInfo).Assembly, OfficeGuids);
 				start.Run();
-				start.Exported<OfficeFileMenuLoaderService>().Load();
+				start.ModuleImport<InssiderMenuService>(typeof(WinssiderOfficeModuleDefinition));
 				MGMenuItem file = start.Exported<IMenuService>().ItsMenuFactory.FileMenuItem;
 				var accessPoints = start.Exported<IAccessPointStore>();
 				WiFiScanRulesTests.Publish(start.ItsEventAggregator, DateTime.Now, WiFiScanRulesTests.Raw("00:11:22:33:44:50", "Office", 6));
@@ -270,6 +270,9 @@ namespace RalnoVan.Tests.Programs
 			public T Exported<T>() => Container.GetExportedValue<T>();
 
 			public void SatisfyImports(object part) => Container.SatisfyImportsOnce(part);
+
+			/// <summary>What the edition's module imports as T (ProgramStart.ModuleImport), from this start's catalogs and container.</summary>
+			public T ModuleImport<T>(Type module) => ProgramStart.ModuleImport<T>(AggregateCatalog, Container, module);
 
 			protected override IModuleCatalog CreateModuleCatalog()
 			{
