@@ -198,6 +198,7 @@ namespace RalnoVan.Tests.Mac
 			var start = new ModuleStart();
 			_program.Satisfy(start);
 			Assert.True(_application.Terminated);
+			Assert.Single(start.MainWindow.Window.ContentView.Subviews.Single(v => v.Identifier == "RadioSummaryContentRegion").Subviews);
 
 			NSMenu timeframes = ViewMenu().ItemWithTitle("Timeframe").Submenu;
 			Assert.Equal(new[] { "2 min", "5 min", "10 min" }, timeframes.Items.Select(i => i.Title));
