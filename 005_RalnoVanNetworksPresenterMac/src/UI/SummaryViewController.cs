@@ -145,7 +145,7 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
 
             if (_provider.ItsSelectedGroupType == GroupType.RadioGroup)
             {
-                var radio = selectedDataGroup as RadioGroup;
+                var radio = _provider.ItsSelectedGroupViewModel.ItsCurrentGroup as RadioGroup;
 
                 if (radio != null)
                 {

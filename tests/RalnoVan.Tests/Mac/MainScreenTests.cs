@@ -37,7 +37,7 @@ namespace RalnoVan.Tests.Mac
 	/// interface chosen in the Wi-Fi menu (003 WiFiMenuService) scans in its place, announced once. Behind the licence check,
 	/// the UI composer places the views and networks come as the scanner's data director hands them to the access point
 	/// store: picking a group table row after a batch selects the group and opens its details pane, and the row stays picked
-	/// at the next batch; a filter typed into the filter bar leaves the matching rows.
+	/// at the next batch; a picked radio fills the radio summary; a filter typed into the filter bar leaves the matching rows.
 	/// Through the module definition (menus, UI, licence check): View > Timeframe sets the time span; the refused licence
 	/// offers Register..., which shows the registration window while the app state panel awaits the registration; the
 	/// product menu's About item reaches the app delegate; Plus's help overlay closes.
@@ -149,6 +149,54 @@ namespace RalnoVan.Tests.Mac
 				// The details header shows the provider's selected group: the rescan's.
 				Assert.Equal(selected.ItsMaskedIdentifier, MacPrograms.Outlet<NSTextField>(parts.Header, "GroupDetailsHeaderLabel").StringValue);
 				Assert.Equal(-55f, parts.Networks.ItsSelectedGroupViewModel.ItsSignal);
+			}
+			finally
+			{
+				_program?.Dispose();
+				_program = null;
+				CWWiFiClient.Detach(en0);
+				File.Delete(first);
+				File.Delete(rescan);
+			}
+		}
+
+		/// <summary>
+		/// Through the program's start, scanning a BSS file: the radio picked in the group table fills 005's summary
+		/// (RadioSummaryContentRegion), with the same-channel and overlapping radios, and the next batch's values follow.
+		/// </summary>
+		[Fact]
+		public void APickedRadioFillsTheSummaryWithItsSameChannelAndOverlappingRadiosAndFollowsTheNextBatch()
+		{
+			string first = Path.GetTempFileName(), rescan = Path.GetTempFileName();
+			File.WriteAllText(first, "00:11:22:33:44:50\tLighthouse\t-47\t95\t2437000\tHt\tInfrastructure\tRSNA_PSK\tCCMP\n" +
+				"00:11:22:33:44:60\tPier-Cafe\t-82\t20\t2437000\tHt\tInfrastructure\tIEEE80211_Open\tNone\n" +
+				"00:11:22:33:44:70\tQuay-Lab\t-84\t15\t2427000\tHt\tInfrastructure\tIEEE80211_Open\tNone\n");
+			File.WriteAllText(rescan, File.ReadAllText(first).Replace("-47", "-52"));
+			var en0 = new CWInterface("en0") { BssFile = first };
+			CWWiFiClient.Attach(en0);
+			try
+			{
+				var parts = Start("Macssider", "AppBootstrapper", new ScanParts());
+				Rows(parts.Table, rows => rows.Length == 3);
+				parts.Emitter.AdapterScanThread.Join();
+				parts.Emitter.Stop();
+				parts.Emitter.ScanOnce();
+				NSTableView tableView = MacPrograms.Outlet<NSTableView>(parts.GroupTable, "ItsGroupTableView");
+				var ssids = new NSTableColumn("SSIDsColumn");
+				tableView.SelectRow(Enumerable.Range(0, 3).Single(row => ((NSTableCellView)tableView.ViewForRow(row, ssids)).TextField.StringValue == "Lighthouse"), false);
+
+				var summary = parts.Summaries.OfType<Mac::RalnoVan.NetworksPresenter.Mac.Controllers.OfficeSummaryViewController>().Single();
+				Func<string, NSView> outlet = name => (NSView)typeof(SummaryViewController).GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(summary);
+				Func<string, string> text = name => ((NSTextField)outlet(name)).StringValue;
+				Assert.Equal(new[] { "-47 dBm", "6", "11" }, new[] { "_signalTextField", "_channelTextField", "_recommendedChannelTextField" }.Select(text));
+				Assert.False(outlet("_radioCoChannelInfoView").Hidden);
+				Assert.Equal(new[] { "1", "-82", "Pier-Cafe" }, new[] { "CoChannelNumberOfAps", "CoChannelSignalTextField", "CoChannelApSsidTextField" }.Select(text));
+				Assert.False(outlet("_radioOverlappingInfoView").Hidden);
+				Assert.Equal(new[] { "1", "-84", "Quay-Lab" }, new[] { "OverlappingNumberOfAps", "OverlappingSignalTextField", "OverlappingApSsidTextField" }.Select(text));
+
+				en0.BssFile = rescan;
+				parts.Emitter.ScanOnce();
+				Assert.Equal("-52 dBm", text("_signalTextField"));
 			}
 			finally
 			{
@@ -294,6 +342,7 @@ namespace RalnoVan.Tests.Mac
 			[Import] public GroupTableViewController GroupTable;
 			[Import] public GroupDetailsHeaderViewController Header;
 			[Import] public NetworkDataProvider Networks;
+			[ImportMany] public SummaryViewController[] Summaries;
 		}
 
 		/// <summary>What the AppDelegate imports, and the windows the test looks at.</summary>
