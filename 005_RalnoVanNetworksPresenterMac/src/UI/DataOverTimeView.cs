@@ -107,7 +107,7 @@ namespace RalnoVan.NetworksPresenter.Mac.UI {
 
          // Only Radio and Essid groups get lines; any other group type shows only the axes.
          if (_networkDataProvider != null && _networkDataProvider.ItsSelectedGroupType == GroupType.Radio) {
-            RadioLinesOverTimeIllustrator radioLineIllustrator = new RadioLinesOverTimeIllustrator(_networkDataProvider.ItsSelectedGroup, _radioStore, _colorFactory, _timeSpan, LINES_DRAW_PRIORITY, FontDictionaryProvider.FontDictionaryProviderInstance());
+            RadioLinesOverTimeIllustrator radioLineIllustrator = new RadioLinesOverTimeIllustrator(_networkDataProvider.ItsSelectedGroupViewModel.ItsCurrentGroup, _radioStore, _colorFactory, _timeSpan, LINES_DRAW_PRIORITY, FontDictionaryProvider.FontDictionaryProviderInstance());
             radioLineIllustrator.Draw(cgContext, drawingSizeInitializer);
          }
          else if (_networkDataProvider != null && _networkDataProvider.ItsSelectedGroupType == GroupType.Essid) {
