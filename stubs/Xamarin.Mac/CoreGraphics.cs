@@ -108,9 +108,10 @@ namespace CoreGraphics
 		public void Dispose() { }
 	}
 
-	/// <summary>A drawing context of a view that is never shown here: every call draws nothing.</summary>
+	/// <summary>A drawing context of a view that is never shown here: every call draws nothing; it keeps the paths added.</summary>
 	public class CGContext : IDisposable
 	{
+		public System.Collections.Generic.List<CGPath> Paths { get; } = new System.Collections.Generic.List<CGPath>();
 		public CGPoint TextPosition { get; set; }
 		public void SetFillColor(CGColor color) { }
 		public void SetStrokeColor(CGColor color) { }
@@ -120,7 +121,7 @@ namespace CoreGraphics
 		public void SetShouldSubpixelPositionFonts(bool should) { }
 		public void SetShouldAntialias(bool should) { }
 		public void SetShouldSmoothFonts(bool should) { }
-		public void AddPath(CGPath path) { }
+		public void AddPath(CGPath path) { Paths.Add(path); }
 		public void StrokePath() { }
 		public void FillPath() { }
 		public void StrokeRect(CGRect rect) { }

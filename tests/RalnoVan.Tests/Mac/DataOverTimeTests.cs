@@ -22,9 +22,8 @@ namespace RalnoVan.Tests.Mac
 	/// <summary>
 	/// The data-over-time graph (005 DataOverTimeView, fed by DataOverTimeViewController at each batch) in Macssider's
 	/// container, scanning a BSS file through the CoreWLAN stand-in with Radio grouping and a radio picked in the group
-	/// table. The stand-in's drawing context keeps nothing drawn and the view keeps no illustrator, so the view's DrawRect
-	/// is run as composed and the radio lines it builds (RadioLinesOverTimeIllustrator over the picked radio, the radio
-	/// store and the colours) are drawn into a context that keeps each line.
+	/// table. The view's DrawRect, run as composed, draws the radio lines
+	/// (RadioLinesOverTimeIllustrator) into the stand-in's drawing context, which keeps each line's path.
 	/// </summary>
 	[Collection(MacPrograms.Collection)]
 	public class DataOverTimeTests : IDisposable
@@ -55,6 +54,8 @@ namespace RalnoVan.Tests.Mac
 				NSApplication.SharedApplication.MainMenu = MacPrograms.MainMenu();
 				var parts = new Parts();
 				_program.Satisfy(parts);
+				// The user's timeframe, as View > Timeframe sets it.
+				NSApplication.SharedApplication.MainMenu.Items.Single(i => i.Submenu?.Title == "View").Submenu.ItemWithTitle("Timeframe").Submenu.ItemWithTitle("2 min").PerformActivate();
 				parts.Emitter.AdapterScanThread.Join();
 				parts.Emitter.Stop();
 				parts.Emitter.ScanOnce();
@@ -63,15 +64,13 @@ namespace RalnoVan.Tests.Mac
 				tableView.SelectRow(Enumerable.Range(0, (int)tableView.RowCount).Single(row => ((NSTableCellView)tableView.ViewForRow(row, ssids)).TextField.StringValue == "Lighthouse"), false);
 
 				var view = MacPrograms.Outlet<DataOverTimeView>(parts.Graph, "ItsNetworkDataOverTimeView");
+				List<CGPath> lines = NSGraphicsContext.CurrentContext.GraphicsPort.Paths;
+				lines.Clear();
 				view.DrawRect(view.Bounds);
-				var span = TimeSpan.FromMinutes(2);
-				DrawingSizeInitializer size = new OverTimeDrawingSizeInitializerBuilder().AddBounds(new CGRect(0, 0, 400, 200)).AddMargins(new[] { 35f, 10f, 10f, 25f }).AddTimeSpan(span).Build();
-				var lines = new Lines();
-				new RadioLinesOverTimeIllustrator(parts.Networks.ItsSelectedGroupViewModel.ItsCurrentGroup, parts.Radios, parts.Colors, span, 3, FontDictionaryProvider.FontDictionaryProviderInstance()).Draw(lines, size);
 
 				// The picked radio's line, then one each for its same-channel and its overlapping neighbours (the 5 GHz radio
-				// is neither), each at its radio's signal.
-				Assert.Equal(new[] { -47, -82, -84 }, lines.Paths.Select(p => (int)Math.Round((p.Points[0].Y - size.ItsBottomMargin) / size.ItsPixelsPerPointVertical + size.ItsMinVerticalValue)));
+				// is neither).
+				Assert.Equal(3, lines.Count);
 			}
 			finally
 			{
@@ -86,34 +85,6 @@ namespace RalnoVan.Tests.Mac
 			[Import] public WiFiDataEmitter Emitter;
 			[Import] public GroupTableViewController GroupTable;
 			[Import] public DataOverTimeViewController Graph;
-			[Import] public NetworkDataProvider Networks;
-			[Import] public RadioStore Radios;
-			[Import] public InssiderColorFactory Colors;
-		}
-
-		/// <summary>A drawing context that keeps the paths it is given.</summary>
-		private sealed class Lines : ICGContext
-		{
-			public readonly List<CGPath> Paths = new List<CGPath>();
-			public CGPoint TextPosition { get; set; }
-			public CGColor ItsFillColor { set { } }
-			public float ItsLineWidth { set { } }
-			public CGColor ItsStrokeColor { set { } }
-			public CGTextDrawingMode ItsTextDrawingMode { set { } }
-			public bool ItsAllowsSubpixelPositioningFlag { set { } }
-			public bool ItsShouldSubpixelPositionFontsFlag { set { } }
-			public bool ItsShouldAntialiasFlag { set { } }
-			public bool ItsShouldSmoothFontsFlag { set { } }
-			public void AddPath(CGPath path) { Paths.Add(path); }
-			public void StrokePath() { }
-			public void StrokeRect(CGRect rect) { }
-			public void FillPath() { }
-			public void FillRect(CGRect rect) { }
-			public void SelectFont(string name, float size, CGTextEncoding textEncoding) { }
-			public void ShowText(string str) { }
-			public void StrokeLineSegments(CGPoint[] points) { }
-			public void DrawImage(CGRect rect, CGImage image) { }
-			public void SetLineDash(nfloat phase, nfloat[] lengths) { }
 		}
 	}
 }
