@@ -26,14 +26,23 @@ namespace RalnoVan.WiPry.LibUsb
         {
             private static bool Is64 => IntPtr.Size == 8;
 
+            // libusb is initialised once, before the first call; the context Init writes is the one the calls pass
+            // (LibContext releases it with Exit).
+            private static readonly Lazy<LibContext> Context = new Lazy<LibContext>(() =>
+            {
+                var context = IntPtr.Zero;
+                if (Is64) NativeMethods64.Init(ref context); else NativeMethods.Init(ref context);
+                return LibContext.Create(context);
+            });
+
             // The handles stay owned by the device, which closes them through Close.
             private static LibDeviceHandle Wrap(IntPtr devHandle) => LibDeviceHandle.Create(devHandle, false);
 
             public IntPtr OpenDeviceWithVidPid(ushort vendorId, ushort productId)
             {
                 var handle = Is64
-                    ? NativeMethods64.OpenDeviceWithVidPid(LibContext.Zero, vendorId, productId)
-                    : NativeMethods.OpenDeviceWithVidPid(LibContext.Zero, vendorId, productId);
+                    ? NativeMethods64.OpenDeviceWithVidPid(Context.Value, vendorId, productId)
+                    : NativeMethods.OpenDeviceWithVidPid(Context.Value, vendorId, productId);
                 if (handle == null || handle.IsInvalid)
                 {
                     return IntPtr.Zero;
