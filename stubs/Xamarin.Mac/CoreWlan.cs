@@ -14,6 +14,8 @@ namespace CoreWlan
 
 	public enum CWSecurity : long { None = 0, WEP = 1, WPAPersonal = 2, WPA2Personal = 4, WPAEnterprise = 7, WPA2Enterprise = 9 }
 
+	public enum CWPhyMode : long { None = 0, A = 1, B = 2, G = 3, N = 4, AC = 5 }
+
 	/// <summary>
 	/// The Wi-Fi client. It has no interface of its own: a test attaches them with Attach, and a run names a BSS
 	/// file in the MANAGEDWIFI_BSS_FILE environment variable, which adds the interface en0 hearing that file.
@@ -115,6 +117,7 @@ namespace CoreWlan
 	{
 		private static readonly string[] Ciphers = { "None", "WEP40", "TKIP", "CCMP", "WEP104", "WEP" };
 		private readonly CWSecurity[] _security;
+		private readonly CWPhyMode _phyMode;
 
 		internal CWNetwork(string[] cells)
 		{
@@ -136,6 +139,7 @@ namespace CoreWlan
 				throw new FormatException("not a cipher algorithm: " + cells[8]);
 			}
 			_security = Security(cells[7].ToUpperInvariant(), cells[8].StartsWith("WEP", StringComparison.OrdinalIgnoreCase));
+			_phyMode = PhyMode(cells[5].ToUpperInvariant());
 		}
 
 		public string Ssid { get; private set; }
@@ -152,6 +156,12 @@ namespace CoreWlan
 			return _security.Contains(security);
 		}
 
+		/// <summary>The BSS line names one phy type, so a network supports that one mode.</summary>
+		public bool SupportsPhyMode(CWPhyMode phyMode)
+		{
+			return _phyMode == phyMode;
+		}
+
 		/// <summary>The security types a network of that authentication (and WEP cipher or not) offers.</summary>
 		private static CWSecurity[] Security(string authentication, bool wep)
 		{
@@ -165,6 +175,21 @@ namespace CoreWlan
 				case "RSNA": return new[] { CWSecurity.WPA2Enterprise };
 				case "RSNA_PSK": return new[] { CWSecurity.WPA2Personal };
 				default: throw new FormatException("not an authentication algorithm: " + authentication);
+			}
+		}
+
+		/// <summary>The mode of a Dot11PhyType name (none for the FHSS, infrared and unknown phys).</summary>
+		private static CWPhyMode PhyMode(string phyType)
+		{
+			switch (phyType)
+			{
+				case "DSSS": case "HRDSSS": return CWPhyMode.B;
+				case "OFDM": return CWPhyMode.A;
+				case "ERP": return CWPhyMode.G;
+				case "HT": return CWPhyMode.N;
+				case "VHT": return CWPhyMode.AC;
+				case "UNKNOWN": case "FHSS": case "IRBASEBAND": return CWPhyMode.None;
+				default: throw new FormatException("not a phy type: " + phyType);
 			}
 		}
 

@@ -188,7 +188,7 @@ namespace RalnoVan.Tests.Mac
 				var summary = parts.Summaries.OfType<Mac::RalnoVan.NetworksPresenter.Mac.Controllers.OfficeSummaryViewController>().Single();
 				Func<string, NSView> outlet = name => (NSView)typeof(SummaryViewController).GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(summary);
 				Func<string, string> text = name => ((NSTextField)outlet(name)).StringValue;
-				Assert.Equal(new[] { "-47 dBm", "6", "11" }, new[] { "_signalTextField", "_channelTextField", "_recommendedChannelTextField" }.Select(text));
+				Assert.Equal(new[] { "-47 dBm", "6", "11", "Ht" }, new[] { "_signalTextField", "_channelTextField", "_recommendedChannelTextField", "_phyTextField" }.Select(text));
 				Assert.False(outlet("_radioCoChannelInfoView").Hidden);
 				Assert.Equal(new[] { "1", "-82", "Pier-Cafe" }, new[] { "CoChannelNumberOfAps", "CoChannelSignalTextField", "CoChannelApSsidTextField" }.Select(text));
 				Assert.False(outlet("_radioOverlappingInfoView").Hidden);

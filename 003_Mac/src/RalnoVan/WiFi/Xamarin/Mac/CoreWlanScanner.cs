@@ -39,6 +39,18 @@ namespace RalnoVan.WiFi.Xamarin.Mac
 			(CWSecurity.None, WlanAuthentication.Open, "Open")
 		};
 
+		/// <summary>
+		/// The phy modes a network may support and their phy types (WlanPhyType has none for 802.11ax).
+		/// </summary>
+		private static readonly (CWPhyMode, WlanPhyType)[] PhyModes =
+		{
+			(CWPhyMode.A, WlanPhyType.Ofdm),
+			(CWPhyMode.B, WlanPhyType.Hrdsss),
+			(CWPhyMode.G, WlanPhyType.Erp),
+			(CWPhyMode.N, WlanPhyType.Ht),
+			(CWPhyMode.AC, WlanPhyType.Vht)
+		};
+
 		private readonly IEventAggregator _eventAggregator;
 		private CWInterface _wifiInterface;
 
@@ -96,8 +108,8 @@ namespace RalnoVan.WiFi.Xamarin.Mac
 
 		/// <summary>
 		/// One reading: channel, band and width from the network's channel, the frequency of the
-		/// primary channel, signal in dBm and security. A network whose BSSID macOS withholds gives
-		/// null.
+		/// primary channel, signal in dBm, the phy modes supported and security. A network whose
+		/// BSSID macOS withholds gives null.
 		/// </summary>
 		private static IRawNetworkData CreateRawNetworkData(CWNetwork network, DateTime scanTime)
 		{
@@ -129,6 +141,7 @@ namespace RalnoVan.WiFi.Xamarin.Mac
 				case CWChannelWidth.OneHundredSixtyMHz: settings.ItsChannelWidth = ChannelWidthSupport.OneSixty; break;
 				default: settings.ItsChannelWidth = ChannelWidthSupport.Twenty; break;
 			}
+			settings.SetSupportedPhyTypes(PhyModes.Where(p => network.SupportsPhyMode(p.Item1)).Select(p => p.Item2));
 			foreach (var (security, authentication, text) in SecurityTypes)
 			{
 				if (network.SupportsSecurity(security))
