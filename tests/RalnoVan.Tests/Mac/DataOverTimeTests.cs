@@ -10,10 +10,7 @@ using CoreWlan;
 using Foundation;
 using Mac::Macssider;
 using Mac::RalnoVan.Inssider.Mac.Services;
-using Mac::RalnoVan.Inssider.Services;
-using Mac::RalnoVan.NetworksPresenter.Mac.Services;
 using Mac::RalnoVan.NetworksPresenter.Mac.UI;
-using Mac::RalnoVan.WiFi.Models;
 using Mac::RalnoVan.WiFi.Services;
 using Xunit;
 
