@@ -239,7 +239,9 @@ namespace RalnoVan.Tests.Capture
         {
             var catalog = ProgramStart.Catalog(exe);
             ProgramStart.LeaveOut(catalog, typeof(IAppSettingsAccessor));
-            var container = new CompositionContainer(catalog);
+            // Thread-safe: the capture discovery's timer resolves 027 AdapterRankProviderService's lazy logger import while
+            // the test goes on composing.
+            var container = new CompositionContainer(catalog, true);
             container.ComposeExportedValue(_events);
             container.ComposeExportedValue<IAppSettingsAccessor>(_settings);
             container.ComposeExportedValue(new User());
