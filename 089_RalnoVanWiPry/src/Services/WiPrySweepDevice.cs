@@ -30,6 +30,8 @@ namespace RalnoVan.WiPry.Services
         private const int ReadBufferSize = 512;
 
         private readonly IntPtr _handle;
+        // The libusb the device was opened on; its calls stay there.
+        private readonly ILibUsb _libUsb = LibUsbApi.ItsLibUsb;
         private CancellationTokenSource _scanCancellation;
         private Task _scanTask;
 
@@ -42,15 +44,15 @@ namespace RalnoVan.WiPry.Services
         public WiPrySweepDevice(DeviceIdentifier deviceIdentifier)
         {
             ItsDeviceIdentifier = deviceIdentifier;
-            _handle = LibUsbApi.ItsLibUsb.OpenDeviceWithVidPid(deviceIdentifier.ItsVid, deviceIdentifier.ItsPid);
+            _handle = _libUsb.OpenDeviceWithVidPid(deviceIdentifier.ItsVid, deviceIdentifier.ItsPid);
             if (_handle == IntPtr.Zero)
             {
                 throw new InvalidOperationException("No WiPry device is attached.");
             }
-            var claimed = LibUsbApi.ItsLibUsb.ClaimInterface(_handle, InterfaceNumber);
+            var claimed = _libUsb.ClaimInterface(_handle, InterfaceNumber);
             if (claimed != Error.Success)
             {
-                LibUsbApi.ItsLibUsb.Close(_handle);
+                _libUsb.Close(_handle);
                 throw new InvalidOperationException("The WiPry interface could not be claimed: " + claimed);
             }
             ItsDeviceState = DeviceState.UsbClaimed;
@@ -110,8 +112,8 @@ namespace RalnoVan.WiPry.Services
         public void Close()
         {
             StopScanning();
-            LibUsbApi.ItsLibUsb.ReleaseInterface(_handle, InterfaceNumber);
-            LibUsbApi.ItsLibUsb.Close(_handle);
+            _libUsb.ReleaseInterface(_handle, InterfaceNumber);
+            _libUsb.Close(_handle);
         }
 
         public void Dispose()
@@ -248,13 +250,13 @@ namespace RalnoVan.WiPry.Services
         private void Send<T>(T packet) where T : struct
         {
             var bytes = Helper.Utils.ConvertStructureToBytes(packet);
-            LibUsbApi.ItsLibUsb.BulkTransfer(_handle, WiPryConstants.USB_ENDPOINT_OUT, bytes, bytes.Length, out _, TransferTimeoutMs);
+            _libUsb.BulkTransfer(_handle, WiPryConstants.USB_ENDPOINT_OUT, bytes, bytes.Length, out _, TransferTimeoutMs);
         }
 
         private bool Receive(out byte[] packet)
         {
             var buffer = new byte[ReadBufferSize];
-            var result = LibUsbApi.ItsLibUsb.BulkTransfer(_handle, WiPryConstants.USB_ENDPOINT_IN, buffer, buffer.Length, out var actual, TransferTimeoutMs);
+            var result = _libUsb.BulkTransfer(_handle, WiPryConstants.USB_ENDPOINT_IN, buffer, buffer.Length, out var actual, TransferTimeoutMs);
             packet = buffer.Take(actual).ToArray();
             return result == Error.Success && actual > 0;
         }

@@ -28,6 +28,25 @@ namespace RalnoVan.WiSpy.HidApi.Models
         /// <summary>The hidapi library every HidDevice calls; the native one unless replaced.</summary>
         public static IHidApi ItsHidApi { get; set; } = new NativeHidApi();
 
+        // An open device's calls go to the library that opened it, whatever ItsHidApi is by then.
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<IntPtr, IHidApi> s_openedOn = new System.Collections.Concurrent.ConcurrentDictionary<IntPtr, IHidApi>();
+
+        private static IHidApi On(IntPtr device) => s_openedOn.TryGetValue(device, out var hidApi) ? hidApi : ItsHidApi;
+
+        private static IntPtr OpenDevice(string path)
+        {
+            var hidApi = ItsHidApi;
+            var device = hidApi.hid_open_path(path);
+            if (device != IntPtr.Zero) s_openedOn[device] = hidApi;
+            return device;
+        }
+
+        private static void CloseDevice(IntPtr device)
+        {
+            On(device).hid_close(device);
+            s_openedOn.TryRemove(device, out _);
+        }
+
         /// <summary>
         /// Lists the attached HID devices that present the given usage (and usage page, 0 for any).
         /// </summary>
@@ -66,15 +85,15 @@ namespace RalnoVan.WiSpy.HidApi.Models
         // each native call of this class goes to ItsHidApi.
         private static class Native
         {
-            public static void hid_close(IntPtr device) => ItsHidApi.hid_close(device);
+            public static void hid_close(IntPtr device) => CloseDevice(device);
             public static IntPtr hid_enumerate(ushort vendorId, ushort productId) => ItsHidApi.hid_enumerate(vendorId, productId);
-            public static string hid_error(IntPtr device) => ItsHidApi.hid_error(device);
+            public static string hid_error(IntPtr device) => On(device).hid_error(device);
             public static int hid_exit() => ItsHidApi.hid_exit();
             public static void hid_free_enumeration(IntPtr devs) => ItsHidApi.hid_free_enumeration(devs);
-            public static int hid_get_feature_report(IntPtr device, byte[] data, uint length) => ItsHidApi.hid_get_feature_report(device, data, length);
-            public static IntPtr hid_open_path(string path) => ItsHidApi.hid_open_path(path);
-            public static int hid_read_timeout(IntPtr device, byte[] data, uint length, int milliseconds) => ItsHidApi.hid_read_timeout(device, data, length, milliseconds);
-            public static int hid_send_feature_report(IntPtr device, byte[] data, int length) => ItsHidApi.hid_send_feature_report(device, data, length);
+            public static int hid_get_feature_report(IntPtr device, byte[] data, uint length) => On(device).hid_get_feature_report(device, data, length);
+            public static IntPtr hid_open_path(string path) => OpenDevice(path);
+            public static int hid_read_timeout(IntPtr device, byte[] data, uint length, int milliseconds) => On(device).hid_read_timeout(device, data, length, milliseconds);
+            public static int hid_send_feature_report(IntPtr device, byte[] data, int length) => On(device).hid_send_feature_report(device, data, length);
         }
 
         private static class Native64
