@@ -56,9 +56,7 @@ namespace RalnoVan.Tests.Mac
 				parts.Emitter.AdapterScanThread.Join();
 				parts.Emitter.Stop();
 				parts.Emitter.ScanOnce();
-				NSTableView tableView = MacPrograms.Outlet<NSTableView>(parts.GroupTable, "ItsGroupTableView");
-				var ssids = new NSTableColumn("SSIDsColumn");
-				tableView.SelectRow(Enumerable.Range(0, (int)tableView.RowCount).Single(row => ((NSTableCellView)tableView.ViewForRow(row, ssids)).TextField.StringValue == "Lighthouse"), false);
+				MacPrograms.PickRow(MacPrograms.Outlet<NSTableView>(parts.GroupTable, "ItsGroupTableView"), "Lighthouse");
 
 				var view = MacPrograms.Outlet<DataOverTimeView>(parts.Graph, "ItsNetworkDataOverTimeView");
 				List<CGPath> lines = NSGraphicsContext.CurrentContext.GraphicsPort.Paths;

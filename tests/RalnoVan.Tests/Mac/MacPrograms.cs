@@ -86,6 +86,15 @@ namespace RalnoVan.Tests.Mac
 			return (T)owner.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 		}
 
+		/// <summary>Picks the group table's row of that SSID, as a click does, and gives the row.</summary>
+		public static nint PickRow(NSTableView tableView, string ssid)
+		{
+			var ssids = new NSTableColumn("SSIDsColumn");
+			nint row = Enumerable.Range(0, (int)tableView.RowCount).Single(r => ((NSTableCellView)tableView.ViewForRow(r, ssids)).TextField.StringValue == ssid);
+			tableView.SelectRow(row, false);
+			return row;
+		}
+
 		/// <summary>Hands scanned networks to the access point store, as the scanner's data director does.</summary>
 		public static void Publish(IEventAggregator aggregator, DateTime headTime, params RawNetworkData[] readings)
 		{

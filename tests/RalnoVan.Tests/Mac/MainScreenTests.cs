@@ -136,9 +136,7 @@ namespace RalnoVan.Tests.Mac
 				// The table reloads each batch with row selection deferred while it reselects the row.
 				parts.Emitter.ScanOnce();
 				Assert.Equal(2, (int)tableView.RowCount);
-				var ssids = new NSTableColumn("SSIDsColumn");
-				nint dockside = Enumerable.Range(0, 2).Single(row => ((NSTableCellView)tableView.ViewForRow(row, ssids)).TextField.StringValue == "Dockside");
-				tableView.SelectRow(dockside, false);
+				nint dockside = MacPrograms.PickRow(tableView, "Dockside");
 				Assert.Equal("Dockside", selected.ItsMembersSsids);
 				Assert.Equal(new[] { true }, details);
 
@@ -181,9 +179,7 @@ namespace RalnoVan.Tests.Mac
 				parts.Emitter.AdapterScanThread.Join();
 				parts.Emitter.Stop();
 				parts.Emitter.ScanOnce();
-				NSTableView tableView = MacPrograms.Outlet<NSTableView>(parts.GroupTable, "ItsGroupTableView");
-				var ssids = new NSTableColumn("SSIDsColumn");
-				tableView.SelectRow(Enumerable.Range(0, 3).Single(row => ((NSTableCellView)tableView.ViewForRow(row, ssids)).TextField.StringValue == "Lighthouse"), false);
+				MacPrograms.PickRow(MacPrograms.Outlet<NSTableView>(parts.GroupTable, "ItsGroupTableView"), "Lighthouse");
 
 				var summary = parts.Summaries.OfType<Mac::RalnoVan.NetworksPresenter.Mac.Controllers.OfficeSummaryViewController>().Single();
 				Func<string, NSView> outlet = name => (NSView)typeof(SummaryViewController).GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(summary);
