@@ -309,6 +309,16 @@ namespace Chanalyzer
             deviceMenuItem.Text = StringResources.LookupString(36814);
             deviceMenuItem.Click += new EventHandler(OnFormLoad);
 
+            dataMenu.DropDownItems.AddRange(new ToolStripItem[]
+            {
+                captureMenuItem2,
+                lowerMenuItemSix,
+                centerFrequencyMenuItem,
+                importMenuItem,
+                lowerMenuItemSeven,
+                darkThemeMenuItem,
+                autoRefreshMenuItem
+            });
             dataMenu.Name = StringResources.LookupString(36821);
             dataMenu.Size = new Size(EmbeddedResources.GetInt32Value(43), EmbeddedResources.GetInt32Value(11));
             dataMenu.Text = StringResources.LookupString(36843);
@@ -351,7 +361,7 @@ namespace Chanalyzer
 
             autoRefreshMenuItem.Checked = InstanceHolder003.dsb(Holder100.bsc());
             autoRefreshMenuItem.CheckOnClick = true;
-            autoRefreshMenuItem.CheckState = CheckState.Unchecked;
+            autoRefreshMenuItem.CheckState = autoRefreshMenuItem.Checked ? CheckState.Checked : CheckState.Unchecked;
             autoRefreshMenuItem.Name = StringResources.LookupString(36502);
             autoRefreshMenuItem.Size = new Size(EmbeddedResources.GetInt32Value(44), EmbeddedResources.GetInt32Value(34));
             SharedHolder255.cre(autoRefreshMenuItem, true);
@@ -813,6 +823,8 @@ namespace Chanalyzer
             leftPanel.ResumeLayout(false);
             contextMenuStrip.ResumeLayout(false);
             waterfallPlaybackView.ResumeLayout(false);
+            secondaryWaterfallPlaybackView.ResumeLayout(false);
+            densityView.ResumeLayout(false);
             ResumeLayout(false);
             PerformLayout();
         }
