@@ -142,7 +142,7 @@ namespace Chanalyzer
 
             if (addToSessions)
             {
-                eventAggregator.GetEvent<PlaybackDataSourceChangedEvent>().Publish(DataModelType.WiFi);
+                eventAggregator.GetEvent<PlaybackDataSourceChangedEvent>().Publish(fileType);
                 UpdateSavedSessions(fileName);
             }
 
