@@ -185,11 +185,13 @@ namespace Chanalyzer
         private void OnDeviceConfigChanged(EventArgs e)
         {
             // Nothing is restored unless HandleDeviceCommand saved a primary config first.
-            if (GetPrimaryDeviceConfig() == null)
+            IDeviceConfig primaryConfig = GetPrimaryDeviceConfig();
+            if (primaryConfig == null)
                 return;
 
+            SetPrimaryDeviceConfig(null);
             DisableDragAndNotify();
-            GetSweepDeviceManager().ApplyDeviceConfigs(GetPrimaryDeviceConfig(), GetSecondaryDeviceConfig());
+            GetSweepDeviceManager().ApplyDeviceConfigs(primaryConfig, GetSecondaryDeviceConfig());
             // The saved secondary config is cleared once restored, so a later restore cannot reuse
             // it.
             SetSecondaryDeviceConfig(null);
