@@ -142,9 +142,8 @@ internal sealed class MainFormLayout
             return;
         }
 
-        // The value hides the panel, so true leaves it invisible but docked to Fill, and false
-        // shows it docked to the bottom.
-        this.GetMainPanel().Visible = !value;
+        // True shows the panel docked to Fill, and false hides it docked to the bottom.
+        this.GetMainPanel().Visible = value;
         var dockValue = value ? DockStyle.Fill : DockStyle.Bottom;
         this.GetMainPanel().Dock = dockValue;
     }
