@@ -74,7 +74,7 @@ namespace CoreGraphics
 	}
 
 	[Flags]
-	public enum CGBitmapFlags : uint { None = 0, ByteOrderDefault = 0 }
+	public enum CGBitmapFlags : uint { None = 0, Last = 3, ByteOrderDefault = 0 }
 
 	public enum CGColorRenderingIntent { Default }
 

@@ -87,7 +87,7 @@ namespace RalnoVan.NetworksPresenter.Office.Mac.UI
             // bytes, to match the 32-bit pixels and the width × 4 bytes per row given to CGImage.
             var provider = new CGDataProvider(pixelData, 0, height * width * ARGB_WIDTH);
             var image = new CGImage(width, height, 8, 32, width * ARGB_WIDTH, colorSpace,
-                CGBitmapFlags.None, provider, null, true, CGColorRenderingIntent.Default);
+                CGBitmapFlags.Last, provider, null, true, CGColorRenderingIntent.Default);
 
             CGRect bounds = DensityDataBoundsCalculator.GetBounds(drawingSizeInitializer, _axisAlignment);
 
