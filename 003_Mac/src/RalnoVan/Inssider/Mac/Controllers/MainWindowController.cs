@@ -248,7 +248,7 @@ namespace RalnoVan.Inssider.Mac.Controllers
 			detailRegion.RemoveConstraints (appStateContainerConstraints);
 			var mainRegionFrame = mainRegion.Frame;
 			((NSView)detailRegionContainer.Animator).Frame = new CGRect (mainRegionFrame.GetMaxX (), mainRegionFrame.GetMinY (), 
-														this.Window.Frame.GetMaxX() - mainRegionFrame.GetMaxX (), detailRegionContainer.Frame.Height);
+														this.Window.Frame.Width - mainRegionFrame.GetMaxX (), detailRegionContainer.Frame.Height);
 			mainRegion.AddConstraint(appStateContainerDetailsView);
 			NSAnimationContext.EndGrouping ();
 			detailRegion.UpdateConstraints();
