@@ -10,17 +10,17 @@ namespace RalnoVan.Inssider.Mac.Services
     public class FakeUnilyticsLogger : IUnilyticsLogger
     {        
         /// <summary>
-        /// Returns a null Task rather than a completed one, so a caller that awaits this gets a
-        /// NullReferenceException.
+        /// Returns a completed Task, so a caller that awaits this continues at once; nothing was
+        /// logged, so its result is false.
         /// </summary>
         public Task<bool> LogAppStoppedAsync(bool withError, IEnumerable<IAppDataCollector> collectors = null)
         {
-            return null;
+            return Task.FromResult(false);
         }
 
         public Task LogAsync(string eventType, Dictionary<string, string> eventProperties = null, Dictionary<string, string> userProperties = null)
         {
-            return null;
+            return Task.CompletedTask;
         }
 
         public void Use(IUnilyticsLoggerClient client, Dictionary<string, string> extraSessionData = null)
