@@ -55,15 +55,14 @@ namespace RalnoVan.Inssider.Mac.Services
 
         public virtual void StartSynching() {
             EstablishTableViewForStaticMode();
-            // This calls _currentGroupTableViewController, which is still null if
-            // _selectedGroupType was Unknown when the table view was chosen.
+            // This calls _currentGroupTableViewController, which was chosen just above.
             SetupViewsForSelectedGroupType(_selectedGroupTypeSynchronizer.ItsSelectedGroupType);
             ApplyEvents();
         }
 
         private void EstablishTableViewForStaticMode() {
             // Picks the table controller only once; later calls leave the current one in place.
-            if (_currentGroupTableViewController == null && _selectedGroupType != GroupType.Unknown) {
+            if (_currentGroupTableViewController == null) {
                 _currentGroupTableViewController = _groupTableViewController;
             }
         }
