@@ -68,6 +68,14 @@ namespace AppKit
 
 	public class NSMutableParagraphStyle : NSParagraphStyle { }
 
+	/// <summary>The keys of a string's drawing attributes.</summary>
+	public static class NSStringAttributeKey
+	{
+		public static NSString Font { get { return new NSString("NSFont"); } }
+		public static NSString ParagraphStyle { get { return new NSString("NSParagraphStyle"); } }
+		public static NSString ForegroundColor { get { return new NSString("NSColor"); } }
+	}
+
 	/// <summary>An image by name; the images are not here, so it is blank.</summary>
 	public class NSImage : NSObject
 	{

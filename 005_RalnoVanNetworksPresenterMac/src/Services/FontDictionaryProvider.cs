@@ -37,7 +37,7 @@ namespace RalnoVan.NetworksPresenter.Mac.Services
             // be invisible.
             var fontColor = NSColor.FromDeviceRgba(0, 0, 0, 0);
             fontDictionary = NSDictionary.FromObjectsAndKeys(new NSObject[] {font, paragraphStyle, fontColor},
-                new NSObject[] {(NSString)"font", (NSString)"paragraphStyle", (NSString)"foregroundColor"});
+                new NSObject[] {NSStringAttributeKey.Font, NSStringAttributeKey.ParagraphStyle, NSStringAttributeKey.ForegroundColor});
         }
 
         /// <summary>
