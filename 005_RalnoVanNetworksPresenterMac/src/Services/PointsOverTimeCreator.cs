@@ -49,9 +49,9 @@ namespace RalnoVan.NetworksPresenter.Mac.Services
         /// </summary>
         private void AddClosingPoints(CGPoint[] points, int count)
         {
-            // Unlike data points, this does not subtract the minimum, so the baseline is the
-            // bottom margin only when ItsMinVerticalValue is zero.
-            nfloat yVal = drawingSizeInitializer.ItsPixelsPerPointVertical * drawingSizeInitializer.ItsMinVerticalValue + drawingSizeInitializer.ItsBottomMargin;
+            // As with data points, the minimum value maps to the bottom margin, so the baseline
+            // is the bottom margin.
+            nfloat yVal = (nfloat) drawingSizeInitializer.ItsBottomMargin;
             points[count] = new CGPoint(points[count - 1].X, yVal);
             points[count + 1] = new CGPoint(points[0].X, yVal);
         }
