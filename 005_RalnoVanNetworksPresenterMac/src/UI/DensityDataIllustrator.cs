@@ -57,7 +57,7 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
          var dataProvider = new CGDataProvider(pixelData, 0, height * width * (int)(4));
          var image = new CGImage(width, height, 8,
                                    32, width * (int)(4), colorSpace,
-                                   CGBitmapFlags.ByteOrderDefault, dataProvider,
+                                   CGBitmapFlags.ByteOrderDefault | CGBitmapFlags.Last, dataProvider,
                                    null, true, CGColorRenderingIntent.Default);
 
          var bounds = DensityDataBoundsCalculator.GetBounds(drawingSizeInitializer, _networkGraphYAxisAlignment);
