@@ -147,9 +147,8 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
 			ssidColumn.Width = remainingWidth*(float)_detailsModeColumnWidths[id2++];
 			widthSum += ssidColumn.Width;
 
-			// The loop starts at the index after the SSID share, so the first details column is
-			// skipped and keeps its width.
-			for (int i = id2; i < columns.Count - 1; i++)
+			// Every details column but the last takes its share, in order after the SSID share.
+			for (int i = 0; i < columns.Count - 1; i++)
 			{
 				var column = columns[i];
 				var width = remainingWidth*(float)_detailsModeColumnWidths[id2++];
