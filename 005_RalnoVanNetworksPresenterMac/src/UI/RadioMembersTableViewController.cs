@@ -12,7 +12,7 @@ using ExportAttribute = System.ComponentModel.Composition.ExportAttribute;
 
 namespace RalnoVan.NetworksPresenter.Mac.UI
 {
-    [Export]
+    [System.ComponentModel.Composition.Export]
     [RegionViewController("RadioMembersTableContentRegion")]
     [Register("RadioMembersTableViewController")]
     public class RadioMembersTableViewController : BaseMembersTableViewController, IPartImportsSatisfiedNotification
