@@ -120,12 +120,12 @@ namespace RalnoVan.NetworksPresenter.Mac.ViewModels
                         _channels.Sort((first, second) => Nullable.Compare(first.ItsWiFiUtilization, second.ItsWiFiUtilization) * direction);
                         break;
                     case "MaxOverlappingSignalColumn":
-                        // Signals are compared as formatted text, so the order follows character
-                        // order of the strings, not numeric dBm order.
-                        _channels.Sort((first, second) => string.Compare(first.ItsMaxOverlappingDbm.ConvertToFormattedDbmString(), second.ItsMaxOverlappingDbm.ConvertToFormattedDbmString()) * direction);
+                        // Signals are compared by their numeric dBm values; as above, a channel with
+                        // no measurement comes first when ascending.
+                        _channels.Sort((first, second) => Nullable.Compare(first.ItsMaxOverlappingDbm, second.ItsMaxOverlappingDbm) * direction);
                         break;
                     case "MaxSignalColumn":
-                        _channels.Sort((first, second) => string.Compare(first.ItsMaxDbm.ConvertToFormattedDbmString(), second.ItsMaxDbm.ConvertToFormattedDbmString()) * direction);
+                        _channels.Sort((first, second) => Nullable.Compare(first.ItsMaxDbm, second.ItsMaxDbm) * direction);
                         break;
                     case "OnChannelNetworksColumn":
                         _channels.Sort((first, second) => first.ItsOnChannelNetworks.Count.CompareTo(second.ItsOnChannelNetworks.Count) * direction);
