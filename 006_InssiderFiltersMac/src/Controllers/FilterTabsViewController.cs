@@ -156,6 +156,9 @@ namespace Inssider.Filters.Mac.Controllers
 
 			// Unsubscribing stops a disposed controller from receiving collection events.
 			MyFilterTabsHandler.ItsFilterTabs.CollectionChanged -= FilterTabsCollectionChangedHandler;
+
+			ReleaseDesignerOutlets();
+			base.Dispose(disposing);
 		}
 
 		[Outlet]
