@@ -79,6 +79,7 @@ namespace RalnoVan.Monolith.Windows.ViewModels
         /// </summary>
         private double _timerInterval;
         private bool _fileLoadingFlag;
+        private double _fileLoadingProgress;
         private bool _showFileLoadingViewFlag;
 
         /// <summary>
@@ -125,12 +126,20 @@ namespace RalnoVan.Monolith.Windows.ViewModels
         /// <summary>
         /// The progress of the file being loaded
         /// </summary>
-        public double ItsFileLoadingProgress { get; set; }
+        public double ItsFileLoadingProgress
+        {
+            get => _fileLoadingProgress;
+            set => SetProperty(ref _fileLoadingProgress, value);
+        }
 
         /// <summary>
         /// The boolean to show the intermediary view that occurs on access to the monolith
         /// </summary>
-        public bool ItsShowFileLoadingViewFlag { get; set; }
+        public bool ItsShowFileLoadingViewFlag
+        {
+            get => _showFileLoadingViewFlag;
+            set => SetProperty(ref _showFileLoadingViewFlag, value);
+        }
 
         /// <summary>
         /// Url to use to navigate to the driver download portion of the web site
