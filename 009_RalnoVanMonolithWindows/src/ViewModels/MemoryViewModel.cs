@@ -13,6 +13,15 @@ namespace RalnoVan.Monolith.Windows.ViewModels
 		private readonly IEventAggregator _eventAggregator;
 		private double _currentMemory;
 
-		public double ItsCurrentMemory { get; set; }
+		public double ItsCurrentMemory
+		{
+			get { return _currentMemory; }
+			set
+			{
+				if (_currentMemory == value) return;
+				_currentMemory = value;
+				RaisePropertyChanged("ItsCurrentMemory");
+			}
+		}
     }
 }
