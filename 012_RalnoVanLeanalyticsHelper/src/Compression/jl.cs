@@ -502,9 +502,16 @@ namespace Compression
             }
             internal void ReadBytes(byte[] output, int offset, int count)
             {
-                int numRead = stream.Read(output, offset, count);
-                // Position counts bits, so the number of bytes read is multiplied by 8.
-                Position += numRead << 3;
+                int total = 0;
+                while (total < count)
+                {
+                    int numRead = stream.Read(output, offset + total, count - total);
+                    if (numRead <= 0)
+                        throw new EndOfStreamException();
+                    total += numRead;
+                    // Position counts bits, so the number of bytes read is multiplied by 8.
+                    Position += numRead << 3;
+                }
             }
         }
 
