@@ -482,9 +482,18 @@ namespace Deflate
             /// </summary>
             internal void ReadBytes(byte[] buffer, int offset, int count)
             {
-                int read = stream.Read(buffer, offset, count);
+                int total = 0;
+                while (total < count)
+                {
+                    int read = stream.Read(buffer, offset + total, count - total);
+                    if (read <= 0)
+                    {
+                        throw new EndOfStreamException();
+                    }
+                    total += read;
+                }
                 // Position is in bits, so the byte count is multiplied by 8.
-                Position += read << 3;
+                Position += total << 3;
             }
         }
 
