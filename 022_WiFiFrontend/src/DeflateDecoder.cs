@@ -418,10 +418,17 @@ internal sealed class DeflateDecoder
 
         internal void ReadBytes(byte[] target, int offset, int count)
         {
-            // May return fewer bytes than requested; the bit count follows the actual read, but
-            // the caller does not see the shortfall.
-            int read = stream.Read(target, offset, count);
-            totalBitsRead += read << 3;
+            // Reads until count bytes have arrived; the bit count follows each actual read, and a
+            // stream that ends first throws.
+            while (count > 0)
+            {
+                int read = stream.Read(target, offset, count);
+                if (read <= 0)
+                    throw new EndOfStreamException();
+                totalBitsRead += read << 3;
+                offset += read;
+                count -= read;
+            }
         }
     }
 
