@@ -77,7 +77,7 @@ namespace RalnoVan.inSSIDer.Controller
         {
             // Results that arrive when the state is not Scanning are dropped, so a late batch
             // after a stop does not repaint the list.
-            if (e.CurrentScanState == ScanningState.Scanning)
+            if (e.CurrentScanState == ScanningState.Scanning && MyViewManager != null)
                 MyViewManager.MainView.MyAccessPointCollection = e.FilteredAccessPoints;
         }
 
@@ -153,6 +153,9 @@ namespace RalnoVan.inSSIDer.Controller
         private void MainViewNetworkScanStateChangedEvent(object sender, 
             SingleMessageEventArgs<WirelessNetworkDevice> e)
         {
+            if (MyNetworkController == null)
+                return;
+
             ScanningState toggleState = (MyNetworkController.CurrentNetworkScanState == ScanningState.Scanning)
                 ? ScanningState.Ready
                 : ScanningState.Scanning;
@@ -178,7 +181,7 @@ namespace RalnoVan.inSSIDer.Controller
         private void NetworkScanStateChangedEvent(object sender, SingleMessageEventArgs<ScanningState> e)
         {
             // None is never passed on, so the window keeps showing its last known state.
-            if (e.Message != ScanningState.None)
+            if (e.Message != ScanningState.None && MyViewManager != null)
                 MyViewManager.MainView.SwitchNetworkScanState(e.Message);
         }
 
@@ -239,7 +242,7 @@ namespace RalnoVan.inSSIDer.Controller
         /// </summary>
         private void UpdateWirelessDevices(IList<WirelessNetworkDevice> devices)
         {
-            if (devices == null || devices.Count == 0)
+            if (devices == null || devices.Count == 0 || MyViewManager == null)
                 return;
 
             MyViewManager.MainView.MyWirelessDevices = devices;
