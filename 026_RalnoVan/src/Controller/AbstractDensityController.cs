@@ -177,8 +177,8 @@ namespace RalnoVan.Controller
         /// </summary>
         public Image GetCurrentViewSnapshotForReport(int width, int height)
         {
-            // No null check on the data window here, unlike InitializeReportDataDefinition.
-            ItsReportData.ItsTimestamp = DataWindowProvider.ItsDataWindow.ItsHeadTime.ToLongTimeString();
+            // Falls back to time zero when no data window exists, as InitializeReportDataDefinition does.
+            ItsReportData.ItsTimestamp = DataWindowProvider.ItsDataWindow != null ? DataWindowProvider.ItsDataWindow.ItsHeadTime.ToLongTimeString() : DateTime.MinValue.ToLongTimeString();
             
             if (ItsApplicationProperties.ItsTrialFlag)
             {
