@@ -411,7 +411,19 @@ namespace RalnoVan.Controller {
             }
             catch(System.OutOfMemoryException)
             {
+                lock (ItsViewLock)
+                {
+                    ItsWaterfallViewIsUpdating = false;
+                }
                 GC.Collect();
+            }
+            catch
+            {
+                lock (ItsViewLock)
+                {
+                    ItsWaterfallViewIsUpdating = false;
+                }
+                throw;
             }
         }
 
