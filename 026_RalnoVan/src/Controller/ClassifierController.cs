@@ -50,8 +50,7 @@ namespace RalnoVan.Controller
 
     public ClassifierController()
     {
-      // The handlers are never unsubscribed, so the data window keeps this controller alive for as
-      // long as it lives.
+      // The handlers are unsubscribed in Dispose.
       DataPlayer.Instance.MyDataWindow.WispyDataAlteredEvent += DataWindow_WispyDataAlteredEvent;
       DataPlayer.Instance.MyDataWindow.TimeSpanAlteredEvent += DataWindow_TimeSpanAlteredEvent;
     }
@@ -188,8 +187,7 @@ namespace RalnoVan.Controller
     {
       lock (this)
       {
-        // The lock only guards thread creation; RebuildModel runs unlocked on its own thread and
-        // may overlap later sweep events.
+        // The lock only guards thread creation; RebuildModel takes the same lock on its own thread.
         var thread = new System.Threading.Thread(RebuildModel);
         thread.Start();
       }
@@ -276,6 +274,8 @@ namespace RalnoVan.Controller
 
     public void Dispose()
     {
+      DataPlayer.Instance.MyDataWindow.WispyDataAlteredEvent -= DataWindow_WispyDataAlteredEvent;
+      DataPlayer.Instance.MyDataWindow.TimeSpanAlteredEvent -= DataWindow_TimeSpanAlteredEvent;
       // Assumes Initialize has run and a manager view is set; otherwise these calls throw.
       _myDatabaseHandler.Dispose();
       if (_myClassifySweepCollection != null)
@@ -338,6 +338,7 @@ namespace RalnoVan.Controller
     /// </summary>
     private void RebuildModel()
     {
+      lock (this)
       try//IEnumerator Fix
       {
         MyClassifySweepCollection.Clear();
