@@ -106,7 +106,7 @@ namespace RalnoVan.Controller
           if (rssi < MinRssiEver)
             MinRssiEver = rssi;
           
-          else if (rssi > MaxRssiEver)
+          if (rssi > MaxRssiEver)
             MaxRssiEver = rssi;
         }
       }
@@ -117,9 +117,12 @@ namespace RalnoVan.Controller
         try
         {
           SweepData sd = base[0];
-          // A null oldest entry is never removed here, so this loop would not end.
+          // A null oldest entry is removed without touching the map.
           if (null == sd)
+          {
+            RemoveAt(0);
             continue;
+          }
           for (int i = 0; i < sd.Count; i++)
           {
             try
@@ -130,7 +133,7 @@ namespace RalnoVan.Controller
             }
             catch (IndexOutOfRangeException)
             {
-              return; //it turns out that we get a few sweeps of some odd sort at device restarts.
+              break; //it turns out that we get a few sweeps of some odd sort at device restarts.
             }
           }
         }
