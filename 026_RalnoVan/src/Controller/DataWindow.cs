@@ -27,6 +27,9 @@ namespace RalnoVan.Controller {
         public RegisteredEventHandler<DataWindowDataEventArgs<SweepData>> WispyDataAlteredEvent = new RegisteredEventHandler<DataWindowDataEventArgs<SweepData>>();
 
         public DataWindow() {
+            if (_instance == null) {
+                _instance = this;
+            }
             Initialize();
         }
 
