@@ -86,7 +86,7 @@ namespace RalnoVan.Controller {
                     var scanStr = WiSpyLogger.ByteArrayToString(sd.ToArray());
 
                     sb.Append("INSERT INTO scan_element (scan_time, scan_fw_counter, scan_dc_counter, ")
-                        .Append(", leading_german_time, lagging_german_time, ")
+                        .Append("leading_german_time, lagging_german_time, ")
                         .Append("time_resolution, num_amplitude_samples, amplitude_samples) VALUES (")
                         .Append(-1).Append(", ")
                         .Append(sd.MySecond).Append(", ")
