@@ -321,7 +321,7 @@ namespace RalnoVan.Controller
         private void InternalUpdateCollection()
         {
             // Now querry the wifi collection fresh based on these timestamps
-            this.MyWifiDataContainer = IncomingWifiCollection.Instance.CollectWifiDataBetweenTimestamps( DataWindow.Instance.MyHeadTime, DataWindow.Instance.MyTailTime );
+            this.MyWifiDataContainer = IncomingWifiCollection.Instance.CollectWifiDataBetweenTimestamps( this.HeadTimeStamp, this.TailTimeStamp );
         }
         #endregion
     }
