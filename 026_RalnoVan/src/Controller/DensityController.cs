@@ -204,6 +204,11 @@ namespace RalnoVan.Controller {
 			if (channelStart < 0 || channelEnd > ItsDataStore.ItsSessionInfo.ItsReadingsPerSweep)
 				return;
 
+			// A channel ending at the session's top frequency, one step past the last reading,
+			// takes the readings up to the last one.
+			if (channelEnd == ItsDataStore.ItsSessionInfo.ItsReadingsPerSweep)
+				--channelEnd;
+
 			// For example, steps 10 to 20 give a span of 11 and a midpoint of 15.
 			int channelSpan = channelEnd - channelStart + 1;
 			int channelMid = channelStart + channelSpan/2;
@@ -213,7 +218,7 @@ namespace RalnoVan.Controller {
 			double current = 0;
 			double max = 0;
 			float utilization = 0;
-			for (uint step = (uint) channelStart; step < channelEnd; ++step) {
+			for (uint step = (uint) channelStart; step <= channelEnd; ++step) {
 				try {
 					// Power values are summed in the linear domain and mapped back to amplitude
 					// after averaging. This needs both lookup tables to be ascending.
@@ -406,7 +411,7 @@ namespace RalnoVan.Controller {
 		/// This expects ItsDensityMapDefinition to have been set by NewData.
 		/// </summary>
 		private void UpdateDensityView_DensityModel() {
-			if (ItsDensityMapDefinition.ItsNormalizedDensityMap == null)
+			if (ItsDensityMapDefinition == null || ItsDensityMapDefinition.ItsNormalizedDensityMap == null)
 				return;
 
 			ItsTopoColorMap.Reconfigure(ItsDataStore.ItsSessionInfo.ItsReadingsPerSweep, ItsDataStore.ItsSessionInfo.ItsExpectedNoiseFloorRssi);
