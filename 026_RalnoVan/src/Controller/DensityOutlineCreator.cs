@@ -74,7 +74,7 @@ namespace RalnoVan.Controller {
 
 					if (currentRssiDensityWindow > maxWindow) {
 						maxWindow = currentRssiDensityWindow;
-						maxWindowNoiseFloor = rssi;
+						maxWindowNoiseFloor = rssi - windowStartOffset;
 					}
 				}
 
