@@ -336,8 +336,11 @@ namespace RalnoVan.Controller.DeviceClassification
 
         public void Reconfigure()
         {
-            this.InitializeDataWindow();
-            this.InitializeDensityOutlineCreator();
+            lock ( m_Lock )
+            {
+                this.InitializeDataWindow();
+                this.InitializeDensityOutlineCreator();
+            }
             this.ConfigureDensityViewController();
             EnsureNonNullActiveSignaturesSetting();
             this.RebuildClassifiers();
@@ -550,6 +553,7 @@ namespace RalnoVan.Controller.DeviceClassification
                     ClassifierDatabaseHandler handler = new ClassifierDatabaseHandler( ApplicationUtilities.DefaultAppDataDirectory + Path.DirectorySeparatorChar + "ClassifierDB.sqlite3" );
                     MyClassifierList.AddRange( handler.FetchClassifiers() );
                     handler.Dispose();
+                    SaveObj( MyClassifierList, MyUserDefinedClassifierLocation );
                     File.Delete( ApplicationUtilities.DefaultAppDataDirectory + Path.DirectorySeparatorChar + "ClassifierDB.sqlite3" );
                 }
             }
@@ -681,14 +685,17 @@ namespace RalnoVan.Controller.DeviceClassification
         /// </summary>
         private void UpdateClassificationValuesInBackground()
         {
-            try
+            lock ( m_Lock )
             {
-                RefreshClassifySweepCollection();
-                CalculateDensityOutline();
-            }
-            catch ( NullReferenceException ex )
-            {
-                MyLogger.Warn( ex.ToString() );
+                try
+                {
+                    RefreshClassifySweepCollection();
+                    CalculateDensityOutline();
+                }
+                catch ( NullReferenceException ex )
+                {
+                    MyLogger.Warn( ex.ToString() );
+                }
             }
         }
 
