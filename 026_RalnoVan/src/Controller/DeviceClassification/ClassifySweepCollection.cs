@@ -152,7 +152,7 @@ namespace RalnoVan.Controller.DeviceClassification
                     {
                         MinRssiEver = oSweep[i];
                     }
-                    else if (oSweep[i] > MaxRssiEver)
+                    if (oSweep[i] > MaxRssiEver)
                     {
                         MaxRssiEver = oSweep[i];
                     }
