@@ -259,8 +259,11 @@ namespace RalnoVan.Controller.DeviceClassification
             // Only the latest pair is kept, and the engine thread reads it by reference. A Set
             // during a pass is cleared by the Reset after it. A Set during the sleep starts the
             // next pass, so passes run at most once a second.
-            MyAmplitudes = amplitudes;
-            MyDensities = densities;
+            lock (MyDataLocker)
+            {
+                MyAmplitudes = amplitudes;
+                MyDensities = densities;
+            }
             // Flip on the flag to keep classifying
             bool bSignalResult = MyClassifyEvent.Set();
         }
@@ -343,6 +346,14 @@ namespace RalnoVan.Controller.DeviceClassification
 
             IncomingSweepCollection oRSSICollection = IncomingSweepCollection.Instance;
 
+            float[] amplitudes;
+            float[] densities;
+            lock (MyDataLocker)
+            {
+                amplitudes = MyAmplitudes;
+                densities = MyDensities;
+            }
+
             foreach (ClassifierSignature oSig in MyActiveSignatures)
             {
                 int MaxDistance = oSig.MyMaxDistance;
@@ -370,13 +381,13 @@ namespace RalnoVan.Controller.DeviceClassification
                     for (int j = centerStep - 7; j < centerStep + 7; j++)
                     {
                         // calc datadump index
-                        if (j < 0 || j >= MyAmplitudes.Length)
+                        if (j < 0 || j >= amplitudes.Length)
                         {
                             continue;
                         }
                         else
                         {
-                            maxDataPoint = Math.Max(maxDataPoint, myAmplitudes[j]);
+                            maxDataPoint = Math.Max(maxDataPoint, amplitudes[j]);
                         }
                     }
 
@@ -417,13 +428,13 @@ namespace RalnoVan.Controller.DeviceClassification
                         for (int k = (searchIndex - 2); k < (searchIndex + 2); k++)
                         {
                             // Make sure we're in range of the end of the sweep
-                            if (k < 0 || k >= MyAmplitudes.Length)
+                            if (k < 0 || k >= amplitudes.Length)
                             {
                                 continue;
                             }
                             else
                             {
-                                float tempValue = MyAmplitudes[k];
+                                float tempValue = amplitudes[k];
                                 float nearestDiff = minDiff;
 
                                 // Distance between the measured amplitude and the signature point
@@ -436,7 +447,7 @@ namespace RalnoVan.Controller.DeviceClassification
                                 {
                                     nearestSweepAmplitude[j] = tempValue;
                                     diffs[j] = minDiff;
-                                    rawDensity[j] = MyDensities[k];
+                                    rawDensity[j] = densities[k];
                                 }
                             }
                         }
