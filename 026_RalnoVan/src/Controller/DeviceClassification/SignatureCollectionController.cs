@@ -743,8 +743,8 @@ namespace RalnoVan.Controller.DeviceClassification {
 
                 newClassifierBlock.ItsSignatureHeight = classifier.Value.GetNormalizedHeightRssi();
                 newClassifierBlock.ItsSignatureRssiLine = classifier.Value.ItsLine.Select(y => (int)y).ToArray();
-                newClassifierBlock.IsEnabled = true;
-                newClassifierBlock.ItsConfidence = 70;
+                newClassifierBlock.IsEnabled = classifier.Value.ItsEnabledFlag;
+                newClassifierBlock.ItsConfidence = classifier.Value.ItsConfidence;
 
                 itsClassifierBlocks.Add(newClassifierBlock);
             }
