@@ -480,9 +480,9 @@ namespace RalnoVan.Controller
 			//Recalculates the opposite end of the span based on ItsSpanMhz
 			if (currentBand != ItsCurrentBand)
 			{
-				// When the start moves into another band, the stop is moved to keep the span. That
-				// call can come back here if the stop also changes band.
-				SetNewStopFrequencyMhz(ItsStartFrequencyMhz + ItsSpanMhz);
+				// When the start moves into another band, the stop is moved to keep the span,
+				// limited to the maximum of the start's band.
+				ItsStopFrequencyMhz = System.Math.Min(ItsStartFrequencyMhz + ItsSpanMhz, ItsMaxFrequencyMhzForBand);
 			}
 
 			//Validates that the StopFrequency still exceed the beginning regardless of starting bounds
@@ -552,7 +552,7 @@ namespace RalnoVan.Controller
 			if (currentBand != ItsCurrentBand)
 			{
 				// When the stop moves into another band, the start is moved to keep the span. That
-				// call can come back here.
+				// call does not come back here.
 				SetNewStartFrequencyMhz(ItsStopFrequencyMhz - ItsSpanMhz);
 			}
 
