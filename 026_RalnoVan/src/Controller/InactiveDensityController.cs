@@ -13,7 +13,7 @@ namespace RalnoVan.Controller
     /// Density view for the inactive session; it subscribes to density updates on construction and
     /// must be disposed to release that subscription.
     /// </summary>
-    public class InactiveDensityController : AbstractDensityController
+    public class InactiveDensityController : AbstractDensityController, IDisposable
     {
         private SubscriptionToken _normalizedDensityUpdateReadyEventSubscriptionToken;
 
