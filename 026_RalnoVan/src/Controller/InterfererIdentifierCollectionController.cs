@@ -330,9 +330,14 @@ namespace RalnoVan.Controller
             }
 
             var sessionInfo = this.ItsDataModel.ItsActiveSession as SweepDeviceSessionInfo;
+            if (sessionInfo == null)
+            {
+                System.Diagnostics.Trace.TraceWarning("WiSpyInterferenceManagementController_HandleCreateNewInterfererIdentifierRequest: sessionInfo is not SweepDeviceSessionInfo.");
+                return;
+            }
 
-            // The range is turned into sweep step indices here. This assumes the active session is
-            // a SweepDeviceSessionInfo; here it is not checked for null.
+            // The range is turned into sweep step indices here. The request is ignored when the
+            // active session is not a SweepDeviceSessionInfo.
             var startIndex = sessionInfo.MhzToStepIndex(e.ItsLowerFrequencyMhz);
             var endIndex = sessionInfo.MhzToStepIndex(e.ItsUpperFrequencyMhz);
 
@@ -869,7 +874,7 @@ namespace RalnoVan.Controller
                     }
 
                     var identifierId = (int)identifier.ItsId;
-                    if (this.ItsInterfererIdentifierDict.ContainsKey(identifierId))
+                    if (this.ItsInterfererIdentifierDict.ContainsKey(identifierId + 1000))
                     {
                         continue;
                     }
@@ -880,7 +885,7 @@ namespace RalnoVan.Controller
                     var updatedIdentifier = identifier;
                     // This is the same plus-1000 offset used for new user identifiers, which keeps
                     // user keys clear of application keys. Note that the ContainsKey check above
-                    // tests the bare id, not the offset key.
+                    // tests the offset key.
                     this.ItsInterfererIdentifierDict.Add(identifierId + 1000, updatedIdentifier);
                 }
 
