@@ -72,11 +72,11 @@ namespace RalnoVan.Controller
         }
         public void Dispose()
         {
-            // Aggregator subscriptions are only removed when a view was set. Only the color scheme
-            // handler is removed there.
+            // Aggregator subscriptions are always removed. View handlers are removed when a view
+            // was set.
+            UnsubscribeEvents();
             if (this._ItsSessionManagerView != null)
             {
-                UnsubscribeEvents();
                 this._ItsSessionManagerView.Dispose();
             }
         }
@@ -99,10 +99,16 @@ namespace RalnoVan.Controller
 
         private void UnsubscribeEvents()
         {
-            _ItsSessionManagerView.SessionBlockClicked.ItsEvent -= HandleSessionBlockClicked;
-            _ItsSessionManagerView.SessionBlockDelete.ItsEvent -= HandleSessionBlockDelete;
-            _ItsSessionManagerView.SessionBlockRename.ItsEvent -= HandleSessionBlockRename;
+            if (_ItsSessionManagerView != null)
+            {
+                _ItsSessionManagerView.SessionBlockClicked.ItsEvent -= HandleSessionBlockClicked;
+                _ItsSessionManagerView.SessionBlockDelete.ItsEvent -= HandleSessionBlockDelete;
+                _ItsSessionManagerView.SessionBlockRename.ItsEvent -= HandleSessionBlockRename;
+            }
 
+            _ItsEventAggregator.GetEvent<SessionMapChangedEvent>().Unsubscribe(HandleSessionMapChanged);
+            _ItsEventAggregator.GetEvent<SessionNameChangedEvent>().Unsubscribe(HandleSessionMapChanged);
+            _ItsEventAggregator.GetEvent<DataModelProviderEvent>().Unsubscribe(HandleDataModelProvider);
             _ItsEventAggregator.GetEvent<ColorSchemeChangedEvent>().Unsubscribe(HandleColorSchemeChange);
         }
 
@@ -177,7 +183,7 @@ namespace RalnoVan.Controller
                 ItsDeviceName = viewSession.ItsDeviceName,
                 ItsFrequencyRange = viewSession.ItsFrequencyRange,
                 ItsIsLiveDataFlag = viewSession.ItsLiveFlag,
-                ItsTimeSpan = viewSession.ItsStartTime.ToShortTimeString().ToLower() + (" am/pm - "), //Time is not neccessarily from today
+                ItsTimeSpan = viewSession.ItsStartTime.ToShortTimeString().ToLower() + (" - "), //Time is not neccessarily from today
             };
 
             // A live session has no end yet, so the range is left open and no sweep count is
