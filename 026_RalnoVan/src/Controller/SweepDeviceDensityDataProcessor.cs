@@ -170,7 +170,7 @@ namespace RalnoVan.Controller
                 return;
             }
 
-            System.Threading.Tasks.Parallel.ForEach(sweeps, sweepData =>
+            System.Threading.Tasks.Parallel.ForEach(sweeps, new ParallelOptions { MaxDegreeOfParallelism = 1 }, sweepData =>
             {
                 try
                 {
@@ -287,14 +287,14 @@ namespace RalnoVan.Controller
         protected virtual void DataModel_SessionMapChangedEvent(SessionStateContainer sessionStateContainer)
         {
             // A change to the session map triggers a full rebuild on a background task.
-            Task.Factory.StartNew(RebuildModel);
+            Task.Factory.StartNew(RebuildModelAndBroadcastNewData);
         }
 
         void ActiveSessionSwappedHandler(SessionStateContainer ignored)
         {
             // Swapping the active session changes which session ItsSweepDeviceSessionInfo returns,
             // so the tallies are rebuilt.
-            Task.Factory.StartNew(new System.Action(RebuildModel));
+            Task.Factory.StartNew(new System.Action(RebuildModelAndBroadcastNewData));
         }
 
         void TallyDataAddedAndRemoved(DataWindowDataEventArgs<IDataElement> dataWindowDataEventArgs)
@@ -446,7 +446,7 @@ namespace RalnoVan.Controller
             }
 
             System.Threading.Tasks.Parallel.ForEach
-            (sweeps, sweepData =>
+            (sweeps, new ParallelOptions { MaxDegreeOfParallelism = 1 }, sweepData =>
             {
                 try
                 {
