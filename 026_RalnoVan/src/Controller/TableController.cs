@@ -80,7 +80,8 @@ namespace RalnoVan.Controller
                 ItsReportBlockType = ReportBlockTypeEnum.SummaryDescription,
                 ItsDefaultDescription = defaultDescription,
                 ItsTimestamp = DataWindowProvider.ItsDataWindow != null ? DataWindowProvider.ItsDataWindow.ItsHeadTime.ToLongTimeString() : timeZero.ToLongTimeString(),
-                ItsUserDescription = string.IsNullOrEmpty(userDescription) ? defaultDescription : userDescription
+                ItsUserDescription = string.IsNullOrEmpty(userDescription) ? defaultDescription : userDescription,
+                ItsBaseName = baseName
             };
 
             this.ItsReportData = reportData;
