@@ -698,10 +698,7 @@ namespace RalnoVan.Controller
         // Flags the access points of the network whose BSSID matches the connected Mac Address
         private void MarkConnectedAccessPoints(INetworkDataGroup network)
         {
-            if (_connectedMacAddress == null)
-            {
-                return;
-            }
+            var connectedMacAddress = _connectedMacAddress;
 
             foreach (var ap in network.ItsMembers)
             {
@@ -712,10 +709,8 @@ namespace RalnoVan.Controller
 
                 // The comparison uses the numeric MAC value. IsConnectedApRadio compares the
                 // string forms instead.
-                if (ap.ItsBssid.ItsUlongValue == _connectedMacAddress.ItsUlongValue)
-                {
-                    ap.ItsConnectedFlag = true;
-                }
+                ap.ItsConnectedFlag = connectedMacAddress != null &&
+                    ap.ItsBssid.ItsUlongValue == connectedMacAddress.ItsUlongValue;
             }
         }
 
@@ -726,9 +721,12 @@ namespace RalnoVan.Controller
             // the SSID of the group's first member.
             if (_connectedMacAddress == null)
                 return false;
-            else if (_bssidSsidDictionary.ContainsKey(_connectedMacAddress) &&
-                _bssidSsidDictionary[_connectedMacAddress] == network.ItsMembers.First().ItsSsid)
-                return true;
+            lock (_bssidSsidDictionary)
+            {
+                if (_bssidSsidDictionary.ContainsKey(_connectedMacAddress) &&
+                    _bssidSsidDictionary[_connectedMacAddress] == network.ItsMembers.First().ItsSsid)
+                    return true;
+            }
 
             return false;
         }
@@ -762,6 +760,8 @@ namespace RalnoVan.Controller
         {
             // For a BSSID that is already known, the SSID recorded first is kept and later SSIDs
             // in the added list are ignored.
+            lock (_bssidSsidDictionary)
+            {
             foreach (var ap in accessPointsChangedArgs.ItsNewAccessPoints)
             {
                 if (_bssidSsidDictionary.ContainsKey(ap.ItsBssid) == false)
@@ -778,6 +778,7 @@ namespace RalnoVan.Controller
                 {
                     _bssidSsidDictionary.Remove(ap.ItsBssid);
                 }
+            }
             }
 
         }
