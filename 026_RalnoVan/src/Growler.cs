@@ -142,9 +142,12 @@ namespace RalnoVan
             Notification notification = new Notification(ItsAppName, notifications[(int) type].Name,
                                                          null, notifications[(int) type].DisplayName, message);
 
-            myQueue.Enqueue(notification);
-            // The pooling thread drains the whole queue on each wakeup.
-            myReadyEvent.Set();
+            lock (myQueue)
+            {
+                myQueue.Enqueue(notification);
+                // The pooling thread drains the whole queue on each wakeup.
+                myReadyEvent.Set();
+            }
         }
 
         void PoolQueue()
@@ -158,9 +161,18 @@ namespace RalnoVan
                     // the queue is drained.
                     WaitHandle.WaitAny(myWaitHandles);
 
-                    while (myQueue.Count > 0)
+                    for (;;)
                     {
-                        Notification notification = myQueue.Dequeue();
+                        Notification notification;
+                        lock (myQueue)
+                        {
+                            if (myQueue.Count == 0)
+                            {
+                                myReadyEvent.Reset();
+                                break;
+                            }
+                            notification = myQueue.Dequeue();
+                        }
 
                         try
                         {
@@ -174,8 +186,6 @@ namespace RalnoVan
                             return;
                         }
                     }
-
-                    myReadyEvent.Reset();
                 }
             }
             catch (ThreadInterruptedException)
