@@ -886,7 +886,10 @@ namespace RalnoVan.HardwareConfig
             }
             itsView.DrawToBitmap(bitmap, clientRectangle);
             ReportData itsReportData = this.ItsReportData;
-            itsReportData.ItsTimestamp = DataWindowProvider.ItsDataWindow.ItsHeadTime.ToLongTimeString();
+            if (DataWindowProvider.ItsDataWindow != null)
+            {
+                itsReportData.ItsTimestamp = DataWindowProvider.ItsDataWindow.ItsHeadTime.ToLongTimeString();
+            }
             this.ItsReportData.ItsTableContents = this.BuildReportTable();
             // A snapshot whose top-left pixel is not white is returned as drawn. Otherwise the
             // generic table-block image is returned instead.
