@@ -788,6 +788,11 @@ namespace RalnoVan.HardwareConfig
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                UnhookEvents();
+            }
+
             if (disposing && (components != null))
             {
                 components.Dispose();
