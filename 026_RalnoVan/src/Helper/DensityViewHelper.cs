@@ -64,7 +64,7 @@ namespace RalnoVan.Helper
             }
 
             // Calculate Bounds of identifier range
-            int len = rind - lind + 1;
+            int len = Math.Max(0, rind - lind + 1);
 
             // Now we get the vertical translation factors
             var ht = GetViewHeightFactor();
@@ -99,6 +99,10 @@ namespace RalnoVan.Helper
             catch (NullReferenceException ex)
             {
                 Trace.TraceError(ex.StackTrace);
+                return;
+            }
+            if (drawableIdentifier.Length == 0)
+            {
                 return;
             }
             PointF peak = drawableIdentifier.Last();  // cast to int - we lose precision here.
