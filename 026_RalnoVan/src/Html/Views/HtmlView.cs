@@ -93,6 +93,16 @@ namespace RalnoVan.Html.Views
             UnsubscribeFromWebBrowserEvents();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                UnsubscribeFromWebBrowserEvents();
+            }
+
+            base.Dispose(disposing);
+        }
+
         public void Browse(String url)
         {
             useDefaultUrl = false;
@@ -179,7 +189,7 @@ namespace RalnoVan.Html.Views
                 currentTimingMode = "None";
             }
 
-            if (oldSessionTimingState != currentTimingMode)
+            if (oldSessionTimingState != currentTimingMode && ItsWebBrowser.Url != null)
             {
                 useDefaultUrl = false;
                 ItsWebBrowser.Navigate(TagUrlLater(ItsWebBrowser.Url.ToString()));
@@ -266,6 +276,7 @@ namespace RalnoVan.Html.Views
 
             tooLateTimer = new System.Timers.Timer();
             tooLateTimer.AutoReset = false;
+            tooLateTimer.SynchronizingObject = this;
             tooLateTimer.Elapsed += tooLateTimer_Elapsed;
             tooLateTimer.Interval = 1000;
         }
