@@ -195,9 +195,9 @@ namespace RalnoVan.Model
 							  	};
 			deviceModel.InitializeLookupTables(); 
 
-			// Add throws on a duplicate id; Dispose removes only the description entry, so the
-			// device model entry outlives this handler.
-			IncomingSweepCollection.Instance.SettingsToDeviceModelsDict.Add(MyConfigId, deviceModel);
+			// Assignment replaces an entry left by an earlier start; Dispose removes only the
+			// description entry, so the device model entry outlives this handler.
+			IncomingSweepCollection.Instance.SettingsToDeviceModelsDict[MyConfigId] = deviceModel;
 
 			//build a string based upon our settings
 			var startMhz = (int)Math.Round((double)(MyDevice.MySweepSettings.MyStartFrequencyHz / 1000000f));
@@ -208,9 +208,8 @@ namespace RalnoVan.Model
 										  (float)MyDevice.MySweepSettings.MyReadingsPerSweep / 1000000f);
 			var sweepDescription = MyDevice.MyName + " (" + startMhz + "-" + stopMhz + " MHz)";
 
-			// Dispose removes this entry, so Add here fails only if WriteHeader runs twice for one
-			// id.
-			IncomingSweepCollection.Instance.SettingsToStringsDict.Add(MyConfigId, sweepDescription);
+			// Dispose removes this entry; a later start for the same id replaces it.
+			IncomingSweepCollection.Instance.SettingsToStringsDict[MyConfigId] = sweepDescription;
 		}
 
 		/// <summary>
@@ -266,6 +265,7 @@ namespace RalnoVan.Model
 			// header was not written.
 			MyDevice.SweepReadEvent += _sweepHandler;
 			_stopEvent.Reset();
+			ShutdownPending = false;
 
 			var oldSweepThread = MyHandlerThread;
 			MyHandlerThread = new Thread(SweepProcessorThreadFunc);
@@ -369,17 +369,17 @@ namespace RalnoVan.Model
                 // Each sweep is stored as a hex string: bytes 0x0A 0xFF become "0AFF".
                 var bytes = ByteArrayToString(sweep.ToArray());
 
-                // All inserts of the batch are appended into one command text with no separator
-                // between them.
+                // All inserts of the batch are appended into one command text, each ended by a
+                // semicolon.
                 builder.Append(@"INSERT INTO DATA(sourceid, sec, usec, flags, duration, value) values( ");
                 builder.Append(MyConfigId);
                 builder.Append(@", ");
                 builder.Append(sweep.MySecond);
                 builder.Append(@", ");
                 builder.Append(sweep.MyMillisecond);
-                builder.Append(@", 1, 0, ");
+                builder.Append(@", 1, 0, '");
                 builder.Append(bytes);
-                builder.Append(@")");
+                builder.Append(@"');");
             }
 
 			// The setting only gates the write; statements are built and the queue drained either
