@@ -111,6 +111,8 @@ namespace RalnoVan.Model.Devices
                 // its old contents.
                 Marshal.Copy(ptr, buf, 0, bytesRead);
             }
+
+            Marshal.FreeHGlobal(ptr);
                   
             return success;
         }
