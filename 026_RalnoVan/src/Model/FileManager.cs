@@ -89,11 +89,12 @@ namespace RalnoVan.Model
             RalnoVan.WiSpy.IncomingSweepCollection.Instance.FullClear();
             RalnoVan.Model.Wifi.IncomingWifiCollection.Instance.FullClear();
 
-            // IF NOT EXISTS lets this batch run again on the same file without error; existing
-            // tables and their rows are kept. The statements are joined with ";" and sent as one
+            // Existing tables are dropped first, so each run starts from empty tables. The
+            // statements are joined with ";" and sent as one
             // command. Most columns have no declared type, so SQLite stores values as given.
             StringBuilder createTables = new StringBuilder();
             createTables.Append(
+                @"DROP TABLE IF EXISTS session;DROP TABLE IF EXISTS wispy_session;DROP TABLE IF EXISTS spectral_data;DROP TABLE IF EXISTS spectrum_settings;DROP TABLE IF EXISTS exp_appconfig;DROP TABLE IF EXISTS db_version;DROP TABLE IF EXISTS wifi_timestamps;DROP TABLE IF EXISTS networks;DROP TABLE IF EXISTS signal;DROP TABLE IF EXISTS hop_channel_data;DROP TABLE IF EXISTS client;" +
                 @"CREATE TABLE IF NOT EXISTS session (_id,deviceModel,hardwareVersion,deviceSN,calFactor,hasTemperatureSensor,minProtocol,firmwareVersion,calTemperature,startDate,webpinVersion,maxProtocol,startSettingsIndex,minAllowableLCD,maxAllowableLCD,minLCD,maxLCD,resolution,nCenterFreqs,bandwidth,ampThreshold,noiseFloorOffset,minDutyCycle,maxSweepTime,analysisBandwidth,inputBandwidth)" + ";" +
                 @"CREATE TABLE IF NOT EXISTS wispy_session (_id,deviceModel,hardwareVersion,deviceSN,calFactor,hasTemperatureSensor,minProtocol,firmwareVersion,calTemperature,startDate,webpinVersion,maxProtocol,startSettingsIndex,minAllowableLCD,maxAllowableLCD,minLCD,maxLCD,resolution,nCenterFreqs,bandwidth,ampThreshold,noiseFloorOffset,minDutyCycle,maxSweepTime,analysisBandwidth,inputBandwidth)" + ";" +
                 @"CREATE TABLE IF NOT EXISTS spectral_data (_id,timestamp,startFrequency,freq_ResolutionHz,freq_ElementCount,amplitude_offset_dBm,amplitude_resolution_dBm,amplitudeData,session_id )" + ";" +
