@@ -117,14 +117,22 @@ namespace RalnoVan.Model.IO
 
             foreach (Delegate d in listeners)
             {
-                // Each listener runs on a thread pool thread via delegate BeginInvoke.
+                // Listeners owned by the calling thread run here, since marshalling them back
+                // would wait on this thread while it is blocked below.
+                ISynchronizeInvoke owner = d.Target as ISynchronizeInvoke;
+                if (owner != null && !owner.InvokeRequired)
+                {
+                    InvokeDelegate(d, args);
+                    continue;
+                }
+                // Other listeners run on a thread pool thread via delegate BeginInvoke.
                 IAsyncResult handle = invoker.BeginInvoke(d, args, null, null);
                 handles.Add(handle.AsyncWaitHandle);
             }
             WaitHandle[] handleArray = handles.ToArray();
-            // WaitAll accepts at most 64 handles and throws on an STA thread with more than one,
-            // which covers the usual Windows Forms main thread.
-            WaitHandle.WaitAll(handleArray);
+            // Each handle is waited on separately, so any number of handles works on STA threads too.
+            foreach (WaitHandle waitHandle in handleArray)
+                waitHandle.WaitOne();
             if (_disposeHandle == null)
                 _disposeHandle = KillWaitHandle;
 
