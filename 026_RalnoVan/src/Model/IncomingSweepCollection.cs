@@ -163,11 +163,11 @@ namespace RalnoVan.Model
                     List<SweepData> sweepColl = new List<SweepData>(rows.Count);
                     for (int i = 0; i < rows.Count; ++i)
                     {
-                        long secondsSinceEpoch = (long)rows[i]["TimestampMilliseconds"];
-                        long msFragment = (long)rows[i]["TimestampMilliseconds"];
+                        long secondsSinceEpoch = (long)rows[i]["TimestampMilliseconds"] / 1000;
+                        long msFragment = (long)rows[i]["TimestampMilliseconds"] % 1000;
                         string blobString = (string)rows[i]["SweepBlob"];
-                        // The same column feeds both seconds and milliseconds, so SweepData
-                        // receives the milliseconds value added again as a fractional part.
+                        // The same column feeds both seconds and milliseconds; the seconds are its
+                        // whole-second part and the fragment is the remaining milliseconds.
                         SweepData sd = new SweepData(Utilities.StringToByteArray(blobString), (int)secondsSinceEpoch, (int)msFragment);
 
                         sweepColl.Add(sd);
