@@ -175,6 +175,7 @@ namespace RalnoVan.Model.Network
             {
                 _Log.Warn(e.ToString());
                 mNetworkScanner.Stop();
+                _IsRunning = false;
                 throw;
             }
 
@@ -253,9 +254,12 @@ namespace RalnoVan.Model.Network
             
             try
             {
-                foreach (INetworkData data in e.Data)
+                lock (this.mLock)
                 {
-                    this._NewNetworkData.Enqueue(data);
+                    foreach (INetworkData data in e.Data)
+                    {
+                        this._NewNetworkData.Enqueue(data);
+                    }
                 }
             }
             catch (Exception exc)
@@ -273,7 +277,11 @@ namespace RalnoVan.Model.Network
 
         private void ProcessNetworkData()
         {
-            StringBuilder sqlCommand = _NetworkFactory.GetInsertQuery(this._NewNetworkData );
+            StringBuilder sqlCommand;
+            lock (this.mLock)
+            {
+                sqlCommand = _NetworkFactory.GetInsertQuery(this._NewNetworkData );
+            }
             // Resetting after each batch makes the thread wait for the next signal instead of
             // looping.
             this._AddNetworkDataEvent.Reset();
