@@ -381,10 +381,10 @@ namespace RalnoVan.Model.Network {
                     {
                         this.billedOnDllNotFoundException = true;
                         DialogResult result = MessageBox.Show(Strings.NetworkManager_Initialize_Missing_NDIS_Library, Strings.RalnoVan_Software_Library_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        this.IsInitialized = false;
-                        return;
                     }
                 }
+                this.IsInitialized = false;
+                return;
             }
 
             // Passes the cached logging flag to the new handler.
@@ -422,8 +422,11 @@ namespace RalnoVan.Model.Network {
             else
             {
                 // x-- makes the loop recheck the entry that shifted into slot x after RemoveAt.
-                for (int x = 0; x < MyDataModel.Count; x++)
-                    if (MyDataModel[x].Stale) { MyDataModel.RemoveAt(x); x--; }
+                lock (this.mylock)
+                {
+                    for (int x = 0; x < MyDataModel.Count; x++)
+                        if (MyDataModel[x].Stale) { MyDataModel.RemoveAt(x); x--; }
+                }
                     
                 // after the above for loop then...
                 var addedaps = new List<AccessPoint>();
@@ -447,7 +450,9 @@ namespace RalnoVan.Model.Network {
                             continue;
                         }
 
-                        ap.Vendor = this.MyAdapterVendors.GetVendor(ap.MacAddress);
+                        var vendors = this.MyAdapterVendors;
+                        if (vendors != null)
+                            ap.Vendor = vendors.GetVendor(ap.MacAddress);
                         ap.Alias = NetworkUtilities.CreateAlias(ap, MyDataModel);
                         MyDataModel.Add(ap);
                      
