@@ -234,9 +234,9 @@ namespace RalnoVan.Model
                     if (lsi > MaxPoints)
                     {
                         // If the span needs more than 256 points, the step is widened to span/256.
-                        // The floored count then stays at or below 256.
+                        // The floored count is then capped at 256.
                         MyStepSizeHz = deltaF / MaxPoints;
-                        lsi = ((uint)Math.Floor(deltaF / MyStepSizeHz)); // Round Down
+                        lsi = Math.Min((uint)Math.Floor(deltaF / MyStepSizeHz), (uint)MaxPoints); // Round Down
                     }
                     else if (lsi < 1)
                     {
