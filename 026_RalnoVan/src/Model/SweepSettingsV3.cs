@@ -119,9 +119,9 @@ namespace RalnoVan.Model
                     {
                         // If the span needs more than 4096 points, the step is widened to
                         // span/4096. The step setter then re-quantises it, and the count is
-                        // recomputed by flooring against the new step.
+                        // recomputed by flooring against the new step and capped at 4096.
                         MyStepSizeHz = deltaF/MaxPoints;
-                        numReadings = (ushort)Math.Floor(deltaF/MyStepSizeHz);
+                        numReadings = (ushort)Math.Min(Math.Floor(deltaF/MyStepSizeHz), MaxPoints);
                     }
                     else if (numReadings < MinPoints)
                     {
