@@ -358,7 +358,11 @@ namespace RalnoVan.Model.WiFi
                     {
                         // We need a AP representation of the network data
                         // before we can see if it exists.
-                        ap.Vendor = MyAdapterVendors.GetVendor(ap.MacAddress);
+                        AdapterVendors vendors = MyAdapterVendors;
+                        if (vendors != null)
+                        {
+                            ap.Vendor = vendors.GetVendor(ap.MacAddress);
+                        }
                         ap.Alias = NetworkUtilities.CreateAlias(ap, MyDataModel);
                         MyDataModel.Add(ap);
 
