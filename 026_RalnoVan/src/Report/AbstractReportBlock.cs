@@ -163,6 +163,8 @@ namespace RalnoVan.Report {
         }
 
         private void AbstractReportPanel_MouseUp(object sender, MouseEventArgs e) {
+            // A block not hosted in the table container has nothing to reorder.
+            if (MyPanelIndex != -1)
             foreach (Control c in MyReportBuilderView.MyTableContainer.Controls) {
                 bool isTarget;
 
