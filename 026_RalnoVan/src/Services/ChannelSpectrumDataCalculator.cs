@@ -55,15 +55,21 @@ namespace RalnoVan.Services
                 return;
             }
 
-            // Counts both ends, but the loop below stops before the max index, so averages are
-            // taken over one more reading than is summed; e.g. indices 10–14 give 5, while 4 are
-            // summed.
+            // A channel ending at the session's top frequency, one step past the last reading,
+            // takes the readings up to the last one.
+            if (ChannelMaxIndex == _sweepDeviceSessionInfo.ItsReadingsPerSweep && ChannelMinIndex < ChannelMaxIndex)
+            {
+                ChannelMaxIndex--;
+            }
+
+            // Counts both ends, as the loop below does, so averages are taken over the readings
+            // summed; e.g. indices 10–14 give 5, and 5 are summed.
             NumReadings = ChannelMaxIndex - ChannelMinIndex + 1;
             int CenterIndex = ChannelMinIndex + NumReadings / 2;
 
             try
             {
-                for (uint i = (uint) ChannelMinIndex; i < ChannelMaxIndex; i++)
+                for (uint i = (uint) ChannelMinIndex; i <= ChannelMaxIndex; i++)
                 {
                     CalculateDensityTraceTotals(i);
                     CalculateDensityMapTotals(i, CenterIndex);

@@ -42,13 +42,13 @@ namespace RalnoVan.Tests.Chanalyzer
 
 			_calculator.CalculateSpectrumDataForChannel(channel, 10);
 
-			// Readings 2..5 are summed and divided by the 5 the span counts (2..6), and the linear
-			// mean is read back at the next table entry up: RSSI 10, 12 and 15.
+			// Readings 2..6 are summed and divided by the 5 the span counts, and the linear mean is
+			// read back at the next table entry up: RSSI 10, 12 and 15.
 			Assert.Equal(-90f, channel.ItsAverageDbm);
 			Assert.Equal(-88f, channel.ItsCurrentDbm);
 			Assert.Equal(-85f, channel.ItsMaxDbm);
-			// The noise floor is the mean raw reading (40 / 5 = RSSI 8).
-			Assert.Equal(-92f, channel.ItsNoiseFloorDbm);
+			// The noise floor is the mean raw reading (50 / 5 = RSSI 10).
+			Assert.Equal(-90f, channel.ItsNoiseFloorDbm);
 			// No density above the grading floor (RSSI 100): the channel is clear.
 			Assert.Equal(100f, channel.ItsGrade);
 		}
