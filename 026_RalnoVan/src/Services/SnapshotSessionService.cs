@@ -585,7 +585,11 @@ namespace RalnoVan.Services
             // Success! We sent some new data, so let's update what we know.
             try
             {
-                var sendSiteSnapshotResponse = JsonConvert.DeserializeObject<SendSiteSnapshotResponse>(response.Content).ItsData;
+                var sendSiteSnapshotResponse = JsonConvert.DeserializeObject<SendSiteSnapshotResponse>(response.Content)?.ItsData;
+                if (sendSiteSnapshotResponse == null)
+                {
+                    return false;
+                }
 
                 // Access the site visit id.
 				itsSnapshotSession.ItsSiteId = sendSiteSnapshotResponse.ItsSiteId;
@@ -601,7 +605,7 @@ namespace RalnoVan.Services
                     // Server room visits are matched to local snapshots by timestamp alone. A
                     // snapshot with no matching visit keeps its unsent flag and goes out again on
                     // the next send.
-                    RoomVisitResponse room = sendSiteSnapshotResponse.ItsRoomVisitResponses.FirstOrDefault(visit => visit.ItsTimestamp == snapshot.ItsTimestamp);
+                    RoomVisitResponse room = sendSiteSnapshotResponse.ItsRoomVisitResponses?.FirstOrDefault(visit => visit.ItsTimestamp == snapshot.ItsTimestamp);
                     if (room != null)
                     {
                         // RoomSnapshot must be a class, since its field is set through the foreach
