@@ -66,11 +66,11 @@ namespace RalnoVan.Services
         {
             foreach (IAccessPoint membersAp in row.ItsGroupApList)
             {
-                // Returns on the first undecorated AP, so later APs in the row get no line at all.
+                // An undecorated AP is skipped; later APs in the row still get their lines.
                 WifiDataDecoration decoratedData = itsDecoratedWiFiDataProvider.TryGetDecoratedRadioForAp(membersAp);
                 if (decoratedData == null)
                 {
-                    return;
+                    continue;
                 }
 
                 // Each AP gets its own line keyed by its BSSID, replacing itsTimeGraphLine on
@@ -166,10 +166,10 @@ namespace RalnoVan.Services
             var prevRssiData = rssiHistoryList.First();
             foreach (var rssiData in rssiHistoryList)
             {
-                if (rssiData.Key <= this.itsDataWindow.ItsTailTime)
+                if (rssiData.Key > prevRssiData.Key.AddMilliseconds(5 * 1000))
                 {
-                    // Points at or before the tail time get an extra point 5 s after the previous
-                    // sample, so the line holds its level until the next reading.
+                    // Samples more than 5 s after the previous one get an extra point 5 s after the
+                    // previous sample, so the line holds its level until the next reading.
                     this.itsTimeGraphLine.AddPoint(rssiData.Value, 0, prevRssiData.Key.AddMilliseconds(5 * 1000), offset);
                 }
 
