@@ -224,7 +224,7 @@ namespace RalnoVan.View
 
             // The cast truncates, so only value == maxValue reaches 255. Example: min -100, max
             // -20, value -60 gives 0.5 * 255 = 127.5, stored as 127, or 128 when inverted.
-            int grayScaleValue = (int)(((value - minValue) / (maxValue - minValue)) * 255);
+            int grayScaleValue = (maxValue == minValue) ? 0 : (int)(((value - minValue) / (maxValue - minValue)) * 255);
 
             if (!floorIsBlack) //This value is subtracted so as to flip it (white becomes black & black becomes white)
             {
@@ -247,7 +247,7 @@ namespace RalnoVan.View
 
             // Same scaling as the gray ramp. The RGB of baseColor is kept and its own alpha is
             // replaced.
-            int alpha = (int)(((value - minValue) / (maxValue - minValue)) * 255); //Alpha goes from 0(transparent) to 255(opaque)
+            int alpha = (maxValue == minValue) ? 0 : (int)(((value - minValue) / (maxValue - minValue)) * 255); //Alpha goes from 0(transparent) to 255(opaque)
 
             return Color.FromArgb(alpha, baseColor);
         }
