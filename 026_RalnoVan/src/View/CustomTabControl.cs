@@ -279,11 +279,11 @@ namespace RalnoVan.View
         {
             string text = TabPages[index].Text;
             Rectangle tabRect = GetTabRect(index);
-            // Text is drawn only for tabs with an image index, and reads the image array without a
-            // null or range check.
-            if (TabPages[index].ImageIndex >= 0)
+            // Text is drawn for every tab, shifted past the image when the tab has a drawable one.
+            int imageIndex = TabPages[index].ImageIndex;
+            int imageWidth = ItsImages != null && imageIndex >= 0 && imageIndex < ItsImages.Length && ItsImages[imageIndex] != null ? ItsImages[imageIndex].Width : 0;
             {
-                Rectangle textRectangle = new Rectangle(tabRect.Left + ItsImages[TabPages[index].ImageIndex].Width + 2, tabRect.Top + 2, tabRect.Width - ItsImages[TabPages[index].ImageIndex].Width + 2, tabRect.Height - 2);
+                Rectangle textRectangle = new Rectangle(tabRect.Left + imageWidth + 2, tabRect.Top + 2, tabRect.Width - imageWidth + 2, tabRect.Height - 2);
                 StringFormat strFormat = new StringFormat
                 {
                     Alignment = StringAlignment.Near,
