@@ -61,13 +61,11 @@ namespace RalnoVan.View
         #region IDisposable Methods
 
         /// <summary>
-        /// This hides rather than overrides Component.Dispose, so event tokens are released only
-        /// when a caller holds a DensityToolView reference; calls through Control or IDisposable
-        /// skip the unsubscribe.
+        /// This hides rather than overrides Component.Dispose; event tokens are released in
+        /// Dispose(bool), so calls through Control or IDisposable also unsubscribe.
         /// </summary>
         public new void Dispose()
         {
-            UnsuscribeFromRequiredEvents();
             base.Dispose();
         }
 
@@ -166,19 +164,18 @@ namespace RalnoVan.View
         }
 
         /// <summary>
-        /// Centers the panel on the selector position, clamped so it stays within Left..Right.
-        /// Example: leftSide 50, panel width 132 gives 50 - 66 = -16, clamped to Left. Left and
-        /// Right are in parent coordinates while Location is in this control's, so the two coincide
-        /// only when Left is 0.
+        /// Centers the panel on the selector position, clamped so it stays within 0..Width.
+        /// Example: leftSide 50, panel width 132 gives 50 - 66 = -16, clamped to 0. The bounds
+        /// are in this control's coordinates, the same as Location.
         /// </summary>
         private void MoveToolView(int leftSide)
         {
             int newLeft = leftSide - _displayPanel.Width / 2;
 
-            if (newLeft < Left)
-                newLeft = Left;
-            else if (newLeft + _displayPanel.Width > Right)
-                newLeft = Right - _displayPanel.Width;
+            if (newLeft < 0)
+                newLeft = 0;
+            else if (newLeft + _displayPanel.Width > Width)
+                newLeft = Width - _displayPanel.Width;
 
             _displayPanel.Location = new Point(newLeft, this._displayPanel.Location.Y);
         }
@@ -256,6 +253,7 @@ namespace RalnoVan.View
         {
             if (disposing)
             {
+                UnsuscribeFromRequiredEvents();
                 if (components != null)
                 {
                     components.Dispose();
