@@ -298,8 +298,8 @@ namespace RalnoVan.View
 		#endregion
 		#region public methods
 		/// <summary>
-		/// Hides the base Dispose so event-aggregator subscriptions are also released; they are not
-		/// released when disposal goes through the Dispose(bool) override.
+		/// Hides the base Dispose so event-aggregator subscriptions are also released; they are
+		/// released as well when disposal goes through the Dispose(bool) override.
 		/// </summary>
 		public new void Dispose()
 		{
@@ -1346,6 +1346,10 @@ namespace RalnoVan.View
 			{
 				Trace.TraceWarning(invalidOperationException.ToString());
 			}
+			finally
+			{
+				utilizationBitmap.Dispose();
+			}
 		}
 		private Bitmap BuildUtilizationBitmap(AbstractColorScheme colorScheme)
 		{
@@ -1674,6 +1678,10 @@ namespace RalnoVan.View
 				if (components != null)
 				{
 					components.Dispose();
+				}
+				if (this._eventAggregator != null)
+				{
+					this.DisposeEvents();
 				}
 			}
 			base.Dispose(disposing);
