@@ -91,7 +91,7 @@ namespace RalnoVan.View.DeviceClassification
                 return;
             }
 
-            var blocksInBand = new System.Collections.Generic.SortedList<string, ClassifierSignatureBlock>();
+            var blocksInBand = new System.Collections.Generic.SortedList<Tuple<string, int>, ClassifierSignatureBlock>();
 
             this.SuspendLayout();
 
@@ -128,11 +128,11 @@ namespace RalnoVan.View.DeviceClassification
                     }
                 }
 
-                // SortedList.Add throws on a duplicate key, so the running count is appended to
-                // keep keys unique when names repeat. For example, two signatures named "Oven" at
-                // positions 0 and 2 get "Oven0" and "Oven2". The order follows the combined
-                // string.
-                blocksInBand.Add(block.MyClassifierSignature.MyName + blocksInBand.Count, block);
+                // SortedList.Add throws on a duplicate key, so the running count is paired with
+                // the name to keep keys unique when names repeat. For example, two signatures named
+                // "Oven" at positions 0 and 2 get ("Oven", 0) and ("Oven", 2). The order follows
+                // the name, then the count.
+                blocksInBand.Add(Tuple.Create(block.MyClassifierSignature.MyName, blocksInBand.Count), block);
             }
 
             // All blocks are added in one call while layout is still suspended.
