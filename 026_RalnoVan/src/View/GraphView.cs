@@ -266,7 +266,7 @@ namespace RalnoVan.View
         {
           theLine[i + 1] = line[i];
         }
-        theLine[length - 1].X = rect.Right;
+        theLine[length].X = rect.Right;
       }
       catch (IndexOutOfRangeException)
       {
