@@ -94,7 +94,7 @@ namespace RalnoVan.View
             // apNameLabel
             // 
             this.apNameLabel.AutoSize = true;
-            this.apNameLabel.Location = new System.Drawing.Point(12, 43);
+            this.apNameLabel.Location = new System.Drawing.Point(12, 14);
             this.apNameLabel.Name = "apNameLabel";
             this.apNameLabel.Size = new System.Drawing.Size(51, 13);
             this.apNameLabel.TabIndex = 8;
@@ -103,7 +103,7 @@ namespace RalnoVan.View
             // macAddrLabel
             // 
             this.macAddrLabel.AutoSize = true;
-            this.macAddrLabel.Location = new System.Drawing.Point(12, 14);
+            this.macAddrLabel.Location = new System.Drawing.Point(12, 43);
             this.macAddrLabel.Name = "macAddrLabel";
             this.macAddrLabel.Size = new System.Drawing.Size(62, 13);
             this.macAddrLabel.TabIndex = 9;
