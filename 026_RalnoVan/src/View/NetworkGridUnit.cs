@@ -123,7 +123,7 @@ namespace RalnoVan.View
             {
                 using (LinearGradientBrush brush = new LinearGradientBrush(new Point(r2.Left, r2.Top - 1), new Point(r2.Left, r2.Bottom), MyLightHeaderColor, MyDarkHeaderColor))
                     e.Graphics.FillRectangle(brush, r2);
-                if (wifiTableData.MySortDirection == ListSortDirection.Descending)
+                if (wifiTableData != null && wifiTableData.MySortDirection == ListSortDirection.Descending)
                 {
                     e.Graphics.DrawImage(global::RalnoVan.Properties.Resources.sortDescending, e.CellBounds.Left, e.CellBounds.Top + 2);
                 }
@@ -156,7 +156,7 @@ namespace RalnoVan.View
             }
             // A three-state box goes to Checked or Unchecked here. CheckStateChanged then updates
             // all rows, but only if the state actually changes.
-            this.MyHeaderCheckBox.Checked = enable;
+            this.MyHeaderCheckBox.CheckState = enable ? CheckState.Checked : CheckState.Unchecked;
         }
 
         /// <summary>
