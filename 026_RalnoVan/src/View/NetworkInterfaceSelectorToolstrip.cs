@@ -27,6 +27,7 @@ namespace RalnoVan.View
         public NetworkInterfaceSelectorToolstrip()
         {
             InitializeComponent();
+            Disposed += (sender, e) => Dispose();
         }
 
         private Bitmap MyStartImage
