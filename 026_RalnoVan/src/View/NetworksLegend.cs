@@ -168,8 +168,16 @@ namespace RalnoVan.View
                 // Draw network names and symbols on legend
                 myBrush.Color = scheme.LabelForeColor;
                 int currentLabel = 20;
+                // A new list assigned through MyNetworkDataList sets the flag, so the next draw
+                // sizes the array to the visible count.
+                if (_lineNeedsRepainting)
+                    _hitTestRects = new Rectangle[numNetworks];
+                int row = 0;
                 foreach (var networkData in visibleNetworks)
                 {
+                    if (_hitTestRects != null && row < _hitTestRects.Length)
+                        _hitTestRects[row] = new Rectangle(0, currentLabel, legendWidth - 3, (int)Font.Height + 5);
+                    row++;
                     borderPen.Color = networkData.MyColor;
                     // The colour sample runs from x = 5 to x = 10, at half the font height below
                     // the row top. With Font.Height 13 and the first row at 20, that is y = 26.
@@ -178,10 +186,6 @@ namespace RalnoVan.View
                     currentLabel += (int)Font.Height + 5;
                 }
 
-                // A new list assigned through MyNetworkDataList sets the flag, so the next draw
-                // sizes the array to the visible count.
-                if (_lineNeedsRepainting)
-                    _hitTestRects = new Rectangle[numNetworks];
                 _lineNeedsRepainting = false;
             }
             catch (InvalidOperationException ioe)
@@ -248,6 +252,9 @@ namespace RalnoVan.View
 
 				Invalidate();
 				_idxRollOver = index;
+				_activeTimeCourseLine = MyNetworkDataList.Where(t => t.MyVisibleFlag).ElementAtOrDefault(index);
+				if (_activeTimeCourseLine != null)
+					_activeTimeCourseLine.MySelectedFlag = true;
 			}
 
 		}
