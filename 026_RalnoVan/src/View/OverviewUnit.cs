@@ -88,16 +88,11 @@ namespace RalnoVan.View
 		}
 
 		/// <summary>
-		/// This hides UserControl.Dispose() rather than overriding it. Only calls made through an
-		/// OverviewUnit reference run the unsubscribe and splitter save first; calls through
-		/// Control or IDisposable skip both.
+		/// This hides UserControl.Dispose() rather than overriding it. The unsubscribe and splitter
+		/// save run in Dispose(bool), so calls through Control or IDisposable run them as well.
 		/// </summary>
 		public void Dispose()
 		{
-			this.UnsubscribeFromEvents();
-			// Must run before base.Dispose, while _statsPanels still reports a real height to
-			// divide by.
-			this.SaveSplitterRatio();
 			base.Dispose();
 		}
 
@@ -479,6 +474,13 @@ namespace RalnoVan.View
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				this.UnsubscribeFromEvents();
+				// Must run before base.Dispose, while _statsPanels still reports a real height to
+				// divide by.
+				this.SaveSplitterRatio();
+			}
 			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
