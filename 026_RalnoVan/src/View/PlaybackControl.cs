@@ -285,11 +285,11 @@ namespace RalnoVan.View
 
         protected virtual void OnAutoTimeSpanCheckBoxCheckedChanged(object sender, EventArgs e)
         {
-            // Auto mode and the button states follow the stored setting. The step buttons stay
+            // Auto mode and the button states follow the checkbox. The step buttons stay
             // disabled while auto mode is on.
-            DataWindow.Instance.AutoMode = Settings.Default.AutoMode;
-            IncreaseTimeButton.Enabled = !Settings.Default.AutoMode;
-            DecreaseTimeButton.Enabled = !Settings.Default.AutoMode;
+            DataWindow.Instance.AutoMode = autoTimeSpanCheckBox.Checked;
+            IncreaseTimeButton.Enabled = !autoTimeSpanCheckBox.Checked;
+            DecreaseTimeButton.Enabled = !autoTimeSpanCheckBox.Checked;
         }
 
 	    protected virtual void OnDecreaseTimeButtonClick(object sender, EventArgs e)
