@@ -191,6 +191,8 @@ namespace RalnoVan.View
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if(disposing)
+                RemoveWFCEventHandlers();
             if(disposing && (components != null))
             {
                 components.Dispose();
