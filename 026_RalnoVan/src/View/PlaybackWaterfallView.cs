@@ -599,9 +599,12 @@ namespace RalnoVan.View
             // Height is multiplied before the long division so pixel precision survives. For
             // example, height 400, a 1000 s scan and a time 250 s before the head give
             // 400*250/1000 = 100, so y = Top + 100.
+            long scanLength = IncomingSweepCollection.Instance.MyHeadTime.Ticks - IncomingSweepCollection.Instance.MyTailTime.Ticks;
+            if (scanLength == 0)
+                return clientRect.Top;
             float yPixel = clientRect.Top + clientRect.Height *
                            (IncomingSweepCollection.Instance.MyHeadTime.Ticks - time.Ticks) /
-                           (IncomingSweepCollection.Instance.MyHeadTime.Ticks - IncomingSweepCollection.Instance.MyTailTime.Ticks);
+                           scanLength;
             return yPixel;
         }
 
