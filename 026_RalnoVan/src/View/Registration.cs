@@ -79,7 +79,7 @@ namespace RalnoVan.View
             this.lblIndustry.Name = "lblIndustry";
             this.lblIndustry.Size = new System.Drawing.Size(35, 13);
             this.lblIndustry.TabIndex = 0;
-            this.lblIndustry.Text = "Email";
+            this.lblIndustry.Text = "Company";
             // 
             // lblEmail
             // 
@@ -88,7 +88,7 @@ namespace RalnoVan.View
             this.lblEmail.Name = "lblEmail";
             this.lblEmail.Size = new System.Drawing.Size(32, 13);
             this.lblEmail.TabIndex = 1;
-            this.lblEmail.Text = "Name";
+            this.lblEmail.Text = "Email";
             // 
             // lblCompany
             // 
@@ -98,7 +98,7 @@ namespace RalnoVan.View
             this.lblCompany.Name = "lblCompany";
             this.lblCompany.Size = new System.Drawing.Size(43, 13);
             this.lblCompany.TabIndex = 2;
-            this.lblCompany.Text = "Company";
+            this.lblCompany.Text = "Industry";
             // 
             // lblPhone
             // 
@@ -108,7 +108,7 @@ namespace RalnoVan.View
             this.lblPhone.Name = "lblPhone";
             this.lblPhone.Size = new System.Drawing.Size(41, 13);
             this.lblPhone.TabIndex = 3;
-            this.lblPhone.Text = "Industry";
+            this.lblPhone.Text = "Network";
             // 
             // cbNet99
             // 
