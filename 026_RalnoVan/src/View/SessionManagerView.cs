@@ -116,13 +116,18 @@ namespace RalnoVan.View {
     /// </summary>
     private void RemoveSessionBlocks() {
       // flowLayoutPanel1.Controls.Clear() doesn't unregister events.
+      var removed = new List<SessionManagerBlock>();
       foreach(var block in flowLayoutPanel1.Controls) {
         var sessionBlock = (SessionManagerBlock)block;
+        removed.Add(sessionBlock);
         sessionBlock.Click -= SessionBlock_Click;
         sessionBlock.SessionBlockDeletedEvent.ItsEvent -= SessionBlock_Deleted;
         sessionBlock.SessionBlockRenameEvent.ItsEvent -= SessionBlock_Rename;
       }
       flowLayoutPanel1.Controls.Clear();
+      foreach(var removedBlock in removed) {
+        removedBlock.Dispose();
+      }
     }
 
     private void SessionBlock_Rename(object sender, EventArgs e) {
