@@ -349,9 +349,13 @@ namespace RalnoVan.View
                 {
                     CalculateLegendRect(context);
 
-                    // When the legend is shown but no lines are selected, context.ItsRectangle is
-                    // left as it was.
+                    // When the legend is shown but no lines are selected, context.ItsRectangle
+                    // takes the full width.
                     context.ItsRectangle = new Rectangle(ItsLeftPad, Padding.Top, Width - ItsLeftPad - ItsRightPad - ItsLegendRect.Width - ItsExternalLegendPadding, Height - Padding.Top - bottomPad);
+                }
+                else
+                {
+                    context.ItsRectangle = new Rectangle(ItsLeftPad, Padding.Top, Width - ItsLeftPad - ItsRightPad, Height - Padding.Top - bottomPad);
                 }
             }
             else
@@ -375,7 +379,7 @@ namespace RalnoVan.View
                 return;
             }
 
-            this.ItsLegendRect = new Rectangle(this.Right - legendWidth - 1, ItsInternalLegendPadding, legendWidth, stackedHeight);
+            this.ItsLegendRect = new Rectangle(this.Width - legendWidth - 1, ItsInternalLegendPadding, legendWidth, stackedHeight);
 
             // The array is sized by ItsSelectedLineCount. If more lines are visible than that, the
             // index overflow is caught below and traced.
