@@ -78,7 +78,7 @@ namespace RalnoVan.View
             InitializeComponent();
 
             ShowTraceOnOverlay.Checked = showTraceOverlay;
-            _darkColorScheme           = isLightColorScheme;
+            _darkColorScheme           = !isLightColorScheme;
             _recentTraceColorsFile     = recentTraceColorsFile;
             // Defaults must be captured before the restore call repaints the buttons; otherwise
             // they would be copied from restored colours instead of the designer ones.
