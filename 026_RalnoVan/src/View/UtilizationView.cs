@@ -386,8 +386,8 @@ namespace RalnoVan.View
         /// </summary>
         private void OnParentSizeChanged(object sender, EventArgs e)
         {
-            ThresholdBox.Left = Left + ItsLeftPad + 12;
-            ThresholdBox.Top = Top + Padding.Top + 12;
+            ThresholdBox.Left = ItsLeftPad + 12;
+            ThresholdBox.Top = Padding.Top + 12;
         }
 
         protected override void Dispose(bool disposing)
