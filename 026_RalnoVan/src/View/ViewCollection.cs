@@ -421,9 +421,10 @@ namespace RalnoVan.View
                 RSSDownloader.DoWork += (s, e) =>
                     {
                         #region Load from Remote RSS
-                        // The feed is downloaded beside the news file with an .xml extension, so a
-                        // failed download does not overwrite the page being shown.
-                        string rssTemp = Path.ChangeExtension(rssFile, "xml");
+                        // The feed is downloaded beside the news file with a .txt extension; once it
+                        // has arrived, Download turns it into the .htm beside it, so a failed
+                        // download does not overwrite the page being shown.
+                        string rssTemp = Path.ChangeExtension(rssFile, "txt");
 
                         HTML.Download.UpdateFile(rssTemp, Settings.Default.RssRemotePath);
                         #endregion
