@@ -453,7 +453,7 @@ namespace RalnoVan.View
             {
                 labelTime = labelTime.AddSeconds(1.0);
             }
-            string text = labelTime.ToString("mm:ss.fffffff").ToLowerInvariant();
+            string text = labelTime.ToShortTimeString().ToLowerInvariant();
             // For sub-minute steps, labels on a whole minute use the foreground colour; the others
             // use mm:ss.
             if (ItsYAxisStepSize < 60f)
@@ -515,7 +515,10 @@ namespace RalnoVan.View
                 context.ItsGraphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.High;
                 try
                 {
-                    context.ItsGraphics.DrawImage(BuildWaterfallBitmap(context.ItsColorScheme), _destinationRectangle, _sourceRectangle, System.Drawing.GraphicsUnit.Pixel);
+                    using (System.Drawing.Bitmap bitmap = BuildWaterfallBitmap(context.ItsColorScheme))
+                    {
+                        context.ItsGraphics.DrawImage(bitmap, _destinationRectangle, _sourceRectangle, System.Drawing.GraphicsUnit.Pixel);
+                    }
                 }
                 catch (System.OverflowException ex)
                 {
