@@ -96,8 +96,6 @@ namespace RalnoVan.View
         public void Dispose()
         {
             base.Dispose();
-            Stop();
-            ReleaseDeviceMonitorEvents();
         }
 
         /// <summary>
@@ -364,6 +362,11 @@ namespace RalnoVan.View
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Stop();
+                ReleaseDeviceMonitorEvents();
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
