@@ -196,12 +196,13 @@ namespace RalnoVan.ViewModel
             // order by rssi descending
             snapshotTuples.Sort((a, b) =>
             {
-                // Null RSSI sorts ahead of every measured value. When a is null this returns -1.
-                // When only b is null, the comparison a > null is false, so it returns 1. Either
-                // way the null entry comes first, so entries without a reading can take the top
-                // slots.
+                // Null RSSI sorts after every measured value. When a is null this returns 1.
+                // When only b is null it returns -1. Either way the null entry comes last, so
+                // entries without a reading take the top slots only when nothing else is
+                // available.
                 if (a.Item1.ItsRssi == b.Item1.ItsRssi) return 0;
-                if (a.Item1.ItsRssi == null) return -1;
+                if (a.Item1.ItsRssi == null) return 1;
+                if (b.Item1.ItsRssi == null) return -1;
                 return (a.Item1.ItsRssi > b.Item1.ItsRssi) ? -1 : 1;
             });
 
