@@ -534,14 +534,24 @@ namespace RalnoVan.ViewModel
 
         /// <summary>
         /// This is async void because it is a command handler, so exceptions from the awaited work
-        /// are not observed by any caller. The room's busy flag is cleared only if the await
-        /// completes normally.
+        /// are not observed by any caller. The room's busy flag and the site-change lock are
+        /// cleared however the await completes.
         /// </summary>
         private async void OnSnapshotRoom(RoomViewModel roomViewModel)
         {
             roomViewModel.ItsSnapshotTakingFlag = true;
-            await TakeSnapshotAndUpdateRadioList(roomViewModel);
-            roomViewModel.ItsSnapshotTakingFlag = false;
+            try
+            {
+                await TakeSnapshotAndUpdateRadioList(roomViewModel);
+            }
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                roomViewModel.ItsSnapshotTakingFlag = false;
+                ItsSelectedSiteIsAllowedToChangeFlag = true;
+            }
         }
 
         private async Task TakeSnapshotAndUpdateRadioList(RoomViewModel roomViewModel)
@@ -549,8 +559,8 @@ namespace RalnoVan.ViewModel
             Room room = roomViewModel.ItsRoom;
 
             // Site switching is locked while a snapshot is taken and sent. It is unlocked on both
-            // exits, the null-snapshot return and normal completion. If SendSnapshots throws, it
-            // stays locked.
+            // exits, the null-snapshot return and normal completion. If SendSnapshots throws,
+            // OnSnapshotRoom unlocks it.
             ItsSelectedSiteIsAllowedToChangeFlag = false;
             RoomSnapshot snapshot = _itsRoomSnapshotService.TakeSnapshot(room);
             if (snapshot == null)
@@ -765,6 +775,9 @@ namespace RalnoVan.ViewModel
 
         private void OnAddNewRoom()
         {
+            if (ItsSelectedSiteInfo == null)
+                return;
+
             Room room = CreateRoom();
             if (room == null)
                 return;
@@ -772,9 +785,10 @@ namespace RalnoVan.ViewModel
             // New rooms go first in both the view list and the site's own room list, so the two
             // lists keep the same order.
             _itsRoomCollection.Insert(0, AddRoomToRoomlist(room));
-            // This assumes a site is selected. The command is enabled with no selected site as
-            // long as a room name is entered.
+            // A site is selected here, because the method returns early without one. The command
+            // is enabled with no selected site as long as a room name is entered.
             ItsSelectedSiteInfo.ItsRooms.Insert(0, room);
+            UpdateSnapshotAvailability();
             ItsHideSidebarFlag = true;
             ItsSiteHasRoomFlag = true;
         }
@@ -792,7 +806,7 @@ namespace RalnoVan.ViewModel
 
 
             // This runs before OnAddNewRoom inserts the new room, so the count here excludes it.
-            // Remaining rooms therefore reads one higher than the list after the add.
+            // OnAddNewRoom recalculates availability after the insert.
             UpdateSnapshotAvailability();
             return room;
         }
