@@ -149,11 +149,11 @@ namespace RalnoVan.Capture.Backend.Helpers
             // The enum values are compared by their order in the enum, so the ranges below depend
             // on how OperatingClass is declared. Reordering its members would silently move
             // classes into a different band.
-            if (operatingClass == OperatingClass.Channels1to13At2Point4Ghz || operatingClass == OperatingClass.Channels14At2Point4Ghz || operatingClass == OperatingClass.ChannelList36to48)
+            if (operatingClass == OperatingClass.Channels1to13At2Point4Ghz || operatingClass == OperatingClass.Channels14At2Point4Ghz)
             {
                 return ChannelBand.Band2Point4GHz;
             }
-            else if (operatingClass == OperatingClass.ChannelList52to64)
+            else if (operatingClass == OperatingClass.ChannelList36to48 || operatingClass == OperatingClass.ChannelList52to64)
             {
                 return ChannelBand.Band5GHz;
             }
