@@ -152,7 +152,11 @@ namespace RalnoVan.Capture.Backend.Models
         {
             // Integer split of the channels over the devices, with the first `remaining` devices
             // in order taking one extra: 7 channels over 3 devices gives capacities 3, 2, 2.
-            // Throws DivideByZeroException when deviceIds is empty.
+            // Returns an empty assignment when deviceIds is empty.
+            if (deviceIds.Count == 0)
+            {
+                return new Dictionary<int, List<Channel>>();
+            }
             int spreadPerChannel = channels.Count / deviceIds.Count;
             int remaining = channels.Count % deviceIds.Count;
 
