@@ -2,7 +2,7 @@ namespace RalnoVan.Capture.Backend.Properties {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "17.0.3.0")]
     internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase {
         
-        private static Settings defaultInstance;
+        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
 
         public static Settings Default {
             get { return defaultInstance; }
