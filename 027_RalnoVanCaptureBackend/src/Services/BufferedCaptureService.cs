@@ -269,7 +269,18 @@ namespace RalnoVan.Capture.Backend.Services
             {
                 try
                 {
-                    isData = this._packetQueue.TryTake(out dataPacket);
+                    // Only the oldest packet is looked at; it is taken only when it is older than
+                    // the cutoff, so fresh packets stay in the buffer.
+                    isData = false;
+                    foreach (PacketMetaData oldest in this._packetQueue)
+                    {
+                        isData = oldest.Timestamp < expiry;
+                        break;
+                    }
+                    if (isData)
+                    {
+                        isData = this._packetQueue.TryTake(out dataPacket);
+                    }
                 }
                 catch (InvalidOperationException)
                 {
@@ -324,15 +335,22 @@ namespace RalnoVan.Capture.Backend.Services
             // copied.
             this.Stop();
 
+            bool wasCapturing = this._isCapturing;
             this._isCapturing = false;
 
-            // ToArray copies the buffer without removing anything, so buffering goes on with the
-            // same packets after the save.
-            PacketMetaData[] packetMetaData = this._packetQueue.ToArray();
+            try
+            {
+                // ToArray copies the buffer without removing anything, so buffering goes on with the
+                // same packets after the save.
+                PacketMetaData[] packetMetaData = this._packetQueue.ToArray();
 
-            this._pcapWriterService.Write(packetMetaData, fileName);
-
-            this.Start();
+                this._pcapWriterService.Write(packetMetaData, fileName);
+            }
+            finally
+            {
+                this._isCapturing = wasCapturing;
+                this.Start();
+            }
         }
         /// <summary>
         ///  Start Packet Scanning and writing 
@@ -345,15 +363,20 @@ namespace RalnoVan.Capture.Backend.Services
             // that is not yet open.
             this.Stop();
 
-            this._isCapturing = true;
+            try
+            {
+                // Opened before the drain so the buffered packets come first in the file, ahead of
+                // those the listener writes later.
+                this._pcapWriterService.Open(fileName);
 
-            // Opened before the drain so the buffered packets come first in the file, ahead of
-            // those the listener writes later.
-            this._pcapWriterService.Open(fileName);
+                this._isCapturing = true;
 
-            this.QueueToPcapFile();
-
-            this.Start();
+                this.QueueToPcapFile();
+            }
+            finally
+            {
+                this.Start();
+            }
 
 
         }
