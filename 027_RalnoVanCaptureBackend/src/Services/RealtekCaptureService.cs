@@ -204,9 +204,11 @@ public partial class RealtekCaptureService : ICaptureHandler, IDisposable
                     if (adapterConfig.AnyChannel())
                     {
                         var nextChannel = adapterConfig.NextChannelForAdapter();
+                        var channelAttempts = 0;
                         while (adapterConfig.ChannelCount() > 3 &&
                                (adapterConfig.ChannelCount() % 5) != 0 &&
-                               _preExistingChannelDictionary[nextChannel] < 3)
+                               _preExistingChannelDictionary[nextChannel] < 3 &&
+                               ++channelAttempts < adapterConfig.ChannelCount())
                         {
                             nextChannel = adapterConfig.NextChannelForAdapter();
                         }
@@ -345,7 +347,10 @@ public partial class RealtekCaptureService : ICaptureHandler, IDisposable
                             }
                             currentPacket.SetSgi(radiotapHeadersIndependentData.SgiAdvertised == 1);
                         }
-                        _preExistingChannelDictionary[rxInfo.FragAndDuration] = _preExistingChannelDictionary[rxInfo.FragAndDuration] + 1;
+                        if (_preExistingChannelDictionary.TryGetValue(rxInfo.FragAndDuration, out var channelPacketCount))
+                        {
+                            _preExistingChannelDictionary[rxInfo.FragAndDuration] = channelPacketCount + 1;
+                        }
 
                         published = true;
                         _processPackets?.Invoke(currentPacket);
