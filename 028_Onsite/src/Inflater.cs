@@ -343,8 +343,17 @@ internal sealed class Inflater
 
         internal void ReadBytes(byte[] i, int @as, int by)
         {
-            int num = this.stream.Read(i, @as, by);
-            this.BitsRead += (long)(num << 3);
+            while (by > 0)
+            {
+                int num = this.stream.Read(i, @as, by);
+                if (num <= 0)
+                {
+                    throw new EndOfStreamException();
+                }
+                this.BitsRead += (long)(num << 3);
+                @as += num;
+                by -= num;
+            }
         }
 
         private Stream stream;
