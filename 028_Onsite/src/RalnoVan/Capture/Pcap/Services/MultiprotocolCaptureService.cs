@@ -229,6 +229,7 @@ namespace RalnoVan.Capture.Pcap.Services
 
             // Dispose previous scheduler
             this.channelScheduler?.Dispose();
+            this.channelScheduler = null;
 
             // Validate scheduler has any devices
             if (channelScheduler == null || channelScheduler.Devices == null || channelScheduler.Devices.Count == 0)
@@ -403,9 +404,12 @@ namespace RalnoVan.Capture.Pcap.Services
                 packet.ChannelScanInfo = scanInfo;
                 // Packets from an adapter without a status entry, such as one already removed,
                 // still get processed but update no status.
-                if (adapterStatus.ContainsKey(packet.CaptureAdapterNumber))
+                lock (adapterStatus)
                 {
-                    adapterStatus[packet.CaptureAdapterNumber].LastPacketTime = packet.Timestamp;
+                    if (adapterStatus.ContainsKey(packet.CaptureAdapterNumber))
+                    {
+                        adapterStatus[packet.CaptureAdapterNumber].LastPacketTime = packet.Timestamp;
+                    }
                 }
                 _processPacket?.Invoke(packet);
             }
@@ -480,7 +484,13 @@ namespace RalnoVan.Capture.Pcap.Services
             }
             finally
             {
-                channelHopControl.Reset();
+                try
+                {
+                    channelHopControl.Reset();
+                }
+                catch (ObjectDisposedException)
+                {
+                }
             }
         }
 
@@ -499,14 +509,17 @@ namespace RalnoVan.Capture.Pcap.Services
         /// </summary>
         private void ClearAdapterCaptureStatus()
         {
-            adapterStatus.Clear();
-            foreach (KeyValuePair<int, ICaptureDevice> device in staticCaptureDevicesWithCyrobexDiscovery)
+            lock (adapterStatus)
             {
-                AdapterCaptureStatus status = new AdapterCaptureStatus();
-                status.LastPacketTime = DateTime.Now;
-                // Every current adapter starts with a last-packet time of now, not the time of its
-                // last real packet.
-                adapterStatus[device.Key] = status;
+                adapterStatus.Clear();
+                foreach (KeyValuePair<int, ICaptureDevice> device in staticCaptureDevicesWithCyrobexDiscovery)
+                {
+                    AdapterCaptureStatus status = new AdapterCaptureStatus();
+                    status.LastPacketTime = DateTime.Now;
+                    // Every current adapter starts with a last-packet time of now, not the time of its
+                    // last real packet.
+                    adapterStatus[device.Key] = status;
+                }
             }
         }
     }
