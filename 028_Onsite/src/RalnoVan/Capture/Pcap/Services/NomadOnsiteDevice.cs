@@ -278,6 +278,7 @@ namespace RalnoVan.Capture.Pcap.Services
                             _client!.Monitor(new Onsite.Null());
                             _captureCall?.Dispose();
                             _captureCall = null;
+                            readerTask[1] = null!;
 
                             // Build call mode
                             captureRequest = new Onsite.CaptureRequest();
@@ -312,7 +313,12 @@ namespace RalnoVan.Capture.Pcap.Services
                         try
                         {
                             readerTask[0] = Task.Delay(10);
-                            readerTask[1] = _captureCall.ResponseStream.MoveNext();
+                            // A read still pending from an earlier pass is awaited again rather
+                            // than started anew.
+                            if (readerTask[1] is null || readerTask[1].IsCompleted)
+                            {
+                                readerTask[1] = _captureCall.ResponseStream.MoveNext();
+                            }
                             // WaitAny returns 1 only when the stream produced a message before the
                             // 10 ms delay ran out. Otherwise the loop goes round again, so queued
                             // channel and state requests are served at least that often.
