@@ -35,6 +35,7 @@ namespace RalnoVan.Capture.PcapReader.Services
         private IDisposable? _discoverySubscription = null;
         private IDisposable? _packetSubscription = null;
         private ProcessPacket? _packetProcessor = null;
+        private int _scanGeneration = 0;
 
         #region ICaptureHandler Properties
 
@@ -353,6 +354,8 @@ namespace RalnoVan.Capture.PcapReader.Services
                                 return;
                             }
 
+                            var scanGeneration = ++_scanGeneration;
+
                             // Hop to each channel sequentially
                             Task.Run(async () =>
                             {
@@ -378,7 +381,7 @@ namespace RalnoVan.Capture.PcapReader.Services
                                         // failure may have cleared it between hops.
                                         lock (_deviceLock)
                                         {
-                                            if (_currentDevice == null)
+                                            if (_currentDevice == null || scanGeneration != _scanGeneration)
                                             {
                                                 // Returning here ends the whole hop loop, not just
                                                 // this channel.
@@ -500,7 +503,7 @@ namespace RalnoVan.Capture.PcapReader.Services
         }
 
         /// <summary>
-        /// This only ends monitoring. The device stays held, so ItsInitializedFlag stays true.
+        /// This ends monitoring and the channel hop loop. The device stays held, so ItsInitializedFlag stays true.
         /// </summary>
         public void StopScanning()
         {
@@ -508,6 +511,10 @@ namespace RalnoVan.Capture.PcapReader.Services
 
             lock (_deviceLock)
             {
+                _scanGeneration++;
+                _packetSubscription?.Dispose();
+                _packetSubscription = null;
+
                 if (_currentDevice != null)
                 {
                     try
