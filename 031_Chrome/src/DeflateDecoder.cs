@@ -334,9 +334,16 @@ internal sealed class DeflateDecoder {
 		}
 
 		internal void ReadBytes(byte[] buffer, int offset, int count) {
-			int read = this.stream.Read(buffer, offset, count);
-			// Counts only the bytes the stream returned, which can be fewer than asked.
-			this.BitsRead += read << 3;
+			// Reads again until count bytes arrive, since one read can return fewer than asked.
+			while (count > 0) {
+				int read = this.stream.Read(buffer, offset, count);
+				if (read <= 0) {
+					throw new EndOfStreamException("Stream ended inside a stored block.");
+				}
+				this.BitsRead += read << 3;
+				offset += read;
+				count -= read;
+			}
 		}
 
 		private uint bits;
