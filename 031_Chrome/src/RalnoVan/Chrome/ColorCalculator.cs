@@ -117,7 +117,7 @@ namespace RalnoVan.Chrome
 
             // Looks for the first segment [Positions[i], Positions[i+1]] that contains the
             // fraction; a fraction exactly on a stop matches the earlier segment.
-            while (i < colors.Positions.Length - 1 && (colors.Positions[i] > fraction || colors.Positions[i + 1] < fraction))
+            while (i < colors.Positions.Length - 1 && !(colors.Positions[i] <= fraction && fraction <= colors.Positions[i + 1]))
             {
                 i++;
             }
