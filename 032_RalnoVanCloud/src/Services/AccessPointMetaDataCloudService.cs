@@ -278,9 +278,18 @@ namespace RalnoVan.Cloud.Services
 
 			string aliasJson = JsonConvert.SerializeObject(bssidMetaData);
 
-			// Unlike the download and post calls, a cancellation thrown here is not caught and
-			// reaches the caller.
-			RalnoVanWebResponse response = await _ralnoVanWiFiInfoService.UpdateAliasAsync(_user.Username, Convert.ToUInt32(_user.PartnerId), bssidMetaData.Id.Value, aliasJson, CancellationToken.None).ConfigureAwait(false);
+			// Like the download and post calls, a cancellation thrown here is caught and
+			// counts as a failed save.
+			RalnoVanWebResponse response = null;
+			try
+			{
+				response = await _ralnoVanWiFiInfoService.UpdateAliasAsync(_user.Username, Convert.ToUInt32(_user.PartnerId), bssidMetaData.Id.Value, aliasJson, CancellationToken.None).ConfigureAwait(false);
+			}
+			catch (OperationCanceledException)
+			{
+				Log.Info("Timedout while saving alias to the cloud.");
+				return false;
+			}
 
 			bool success = false;
 			if (response != null)
