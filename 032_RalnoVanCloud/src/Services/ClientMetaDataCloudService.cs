@@ -149,10 +149,9 @@ namespace RalnoVan.Cloud.Services
         {
             foreach (var cloudMetaData in metadataList)
             {
-                // TryAdd leaves an existing entry in place, so an Id already in the cache keeps
-                // its old metadata, including its IsSentToCloud value, and only Ids not yet cached
-                // are recorded.
-                MetaDataCache.TryAdd(cloudMetaData.Id, cloudMetaData);
+                // The passed metadata replaces any existing entry, so its IsSentToCloud value is
+                // recorded for every Id.
+                MetaDataCache[cloudMetaData.Id] = cloudMetaData;
             }
         }
 
