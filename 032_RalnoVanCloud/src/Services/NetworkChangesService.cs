@@ -92,6 +92,7 @@ namespace RalnoVan.Cloud.Services
             {
                 if (_bssidAddedToken != null)
                     _eventAggregator.GetEvent<BssidAddedEvent>().Unsubscribe(_bssidAddedToken);
+                _bssidAddedToken = null;
             }
             if (isLive && _bssidAddedToken == null)
                 _bssidAddedToken = _eventAggregator.GetEvent<BssidAddedEvent>().Subscribe(OnBssidAdded, true);
