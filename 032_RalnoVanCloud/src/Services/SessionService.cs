@@ -66,6 +66,7 @@ namespace RalnoVan.Cloud.Services
 		private bool _disposed;
 		private int _newIdIncrementer;
 		private System.Timers.Timer _uploadTimer;
+		private int _uploadInProgress;
 
 		public string ItsSiteName => ItsCurrentSite != null ? ItsCurrentSite.name : string.Empty;
 
@@ -888,8 +889,18 @@ namespace RalnoVan.Cloud.Services
 		/// </summary>
 		private async void OnUploadTimerElapsed(object sender, ElapsedEventArgs e)
 		{
-			await SendSnapshots().ConfigureAwait(false);
-			await UploadCachedSessions().ConfigureAwait(false);
+			if (Interlocked.CompareExchange(ref _uploadInProgress, 1, 0) != 0)
+				return;
+
+			try
+			{
+				await SendSnapshots().ConfigureAwait(false);
+				await UploadCachedSessions().ConfigureAwait(false);
+			}
+			finally
+			{
+				Interlocked.Exchange(ref _uploadInProgress, 0);
+			}
 		}
 
 		private async Task UploadCachedSessions()
