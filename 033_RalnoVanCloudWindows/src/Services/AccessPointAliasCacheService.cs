@@ -157,6 +157,14 @@ namespace RalnoVan.Cloud.Windows.Services
 			{
 				ErrorLoggingService.LogError("{0} {1}", LOAD_EXCEPTION_TEXT, e.Message);
 			}
+			catch (UnauthorizedAccessException e)
+			{
+				ErrorLoggingService.LogError("{0} {1}", LOAD_EXCEPTION_TEXT, e.Message);
+			}
+			catch (TypeConverterException e)
+			{
+				ErrorLoggingService.LogError("{0} {1}", LOAD_EXCEPTION_TEXT, e.Message);
+			}
 		}
 
 		private void migrate_prepared_header()
