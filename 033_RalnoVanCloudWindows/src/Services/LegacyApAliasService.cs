@@ -44,6 +44,7 @@ namespace RalnoVan.Cloud.Windows.Services
 		/// </summary>
 		public Dictionary<ulong, string> GetLegacyApAliases()
 		{
+			itsLegacyAliasMapper = new Dictionary<ulong, string>();
 			try
 			{
 				// Checked again at call time because the file may have changed since construction.
@@ -95,9 +96,7 @@ namespace RalnoVan.Cloud.Windows.Services
 				ErrorLoggingService.LogError("{0} {1}", LOAD_EXCEPTION_TEXT, e.Message);
 			}
 
-			// The same dictionary instance is returned on every call and is never cleared, so a
-			// second call re-adds keys, hits a duplicate on the first row and returns the earlier
-			// contents.
+			// A new dictionary instance is built and returned on every call.
 			return itsLegacyAliasMapper;
 		}
 	}
