@@ -242,10 +242,10 @@ namespace RalnoVan.Cloud.Windows.ViewModels
                 else
                 {
                     siteInfo.visible = true;
-                    // An existing entry only takes the new rooms and access points when it already
-                    // has a room list. Either way it is marked visible and no longer last
+                    // An existing entry only takes the new rooms and access points when the
+                    // incoming data has a room list. Either way it is marked visible and no longer last
                     // retrieved.
-                    if (siteInfo.rooms != null)
+                    if (newSiteInfo.rooms != null)
                     {
                         siteInfo.rooms = newSiteInfo.rooms;
                         siteInfo.AccessPoints = newSiteInfo.AccessPoints;
@@ -381,7 +381,8 @@ namespace RalnoVan.Cloud.Windows.ViewModels
                 .ToList();
             // The room's signal strength is the best quality among the non-null radios of the
             // snapshot.
-            room.signalStrength = radios.Select(r => r.quality).Max();
+            if (radios.Count > 0)
+                room.signalStrength = radios.Select(r => r.quality).Max();
 
             _eventAggregator.GetEvent<SnapshotTakenEvent>().Publish(EventArgs.Empty);
             room.snapshot = roomSnapshot;
@@ -473,7 +474,7 @@ namespace RalnoVan.Cloud.Windows.ViewModels
             _itsRoomCollection.Clear();
             if (ItsSelectedSiteInfo == null)
                 return;
-            foreach (var room in ItsSelectedSiteInfo.rooms)
+            foreach (var room in ItsSelectedSiteInfo.rooms ?? new List<Room>())
             {
                 // Only rooms with a positive id are shown when rebuilding. Rooms with id zero or
                 // below stay in the site's list but get no view model here.
