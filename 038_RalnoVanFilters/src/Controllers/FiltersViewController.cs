@@ -146,21 +146,32 @@ namespace RalnoVan.Filters.Controllers
         /// </summary>
         private void BackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            ConfigureFilter(ItsCurrentChannelFilters);
-            ConfigureFilter(ItsCurrentSecurityFilters);
-            ConfigureFilter(ItsCurrentTextFilters);
-            ConfigureFilter(ItsCurrentNetworkTypeFilters);
+            var snapshots = (Dictionary<int, IFilter<T>>[])e.Argument;
+            ConfigureFilter(snapshots[0]);
+            ConfigureFilter(snapshots[1]);
+            ConfigureFilter(snapshots[2]);
+            ConfigureFilter(snapshots[3]);
         }
+
+        private bool _rebuildRunning;
+        private bool _rebuildPending;
 
         /// <summary>
         /// Handlers are removed from the worker because every rebuild creates a new one.
         /// </summary>
         private void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            FiltersUpdatedEvent.Raise(this, EventArgs.Empty);
             var worker = (BackgroundWorker)sender;
             worker.DoWork -= BackgroundWorker_DoWork;
             worker.RunWorkerCompleted -= BackgroundWorker_RunWorkerCompleted;
+            _rebuildRunning = false;
+            if (_rebuildPending)
+            {
+                _rebuildPending = false;
+                ReconfigureFilters();
+                return;
+            }
+            FiltersUpdatedEvent.Raise(this, EventArgs.Empty);
         }
 
         private void ConfigureFilter(Dictionary<int, IFilter<T>> filters)
@@ -415,11 +426,23 @@ namespace RalnoVan.Filters.Controllers
         /// </summary>
         private void ReconfigureFilters()
         {
+            if (_rebuildRunning)
+            {
+                _rebuildPending = true;
+                return;
+            }
+            _rebuildRunning = true;
             ItsFilterHandler.ClearFilters();
             var backgroundWorker = new BackgroundWorker();
             backgroundWorker.DoWork += BackgroundWorker_DoWork;
             backgroundWorker.RunWorkerCompleted += BackgroundWorker_RunWorkerCompleted;
-            backgroundWorker.RunWorkerAsync();
+            backgroundWorker.RunWorkerAsync(new[]
+                {
+                    new Dictionary<int, IFilter<T>>(ItsCurrentChannelFilters),
+                    new Dictionary<int, IFilter<T>>(ItsCurrentSecurityFilters),
+                    new Dictionary<int, IFilter<T>>(ItsCurrentTextFilters),
+                    new Dictionary<int, IFilter<T>>(ItsCurrentNetworkTypeFilters)
+                });
         }
 
         /// <summary>
