@@ -120,6 +120,7 @@ namespace RalnoVan.Filters.Views
                 last.CheckedChanged += OnCheckedChanged;
                 Controls.Add(last);
             }
+            FilterCheckBoxList_LayoutComplete(this, EventArgs.Empty);
         }
                 
         /// <summary>
