@@ -74,6 +74,7 @@ namespace RalnoVan.Filters.Views
             // through a TextFilterControl reference; calls through Control or IDisposable go to
             // Dispose(bool) and skip this unhooking.
             _filterTextBox.LostFocus -= filterTextBox_LostFocus;
+            base.Dispose();
         }
 
         /// <summary>
