@@ -77,7 +77,7 @@ namespace RalnoVan.Filters.Views
             Graphics g = this.CreateGraphics();
             // Widens the text box to fit the placeholder text plus 5 pixels of padding.
             _filterTextBox.Size = new Size((int)g.MeasureString(_placeholderText, _filterTextBox.Font).Width + 5, _filterTextBox.Height);
-            this.Size = new Size(settingsPanel.Width + _filterTextBox.Width, this.Height / 2);
+            this.Size = new Size(settingsPanel.Width + _filterTextBox.Width, settingsPanel.Height);
             g.Dispose();
         }
         public void RePositionRadioButtons(string allignment)
