@@ -14,6 +14,12 @@ namespace RalnoVan.Html
 
             public void HandleDownloadCompletedCallback(object sender, AsyncCompletedEventArgs e)
             {
+                if (e.Cancelled || e.Error != null)
+                {
+                    Logger.Warn(e.Error != null ? e.Error.Message : "Download cancelled.");
+                    File.Delete(localFile);
+                    return;
+                }
                 // Only XML downloads are transformed, so the news HTML is written beside the
                 // temporary file using the same base name.
                 if (Path.GetExtension(localFile) == Resources.XmlExtension)
