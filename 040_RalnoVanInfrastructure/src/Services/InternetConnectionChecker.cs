@@ -12,11 +12,11 @@ public static class InternetConnectionChecker
             // A null argument falls back to an IP literal, which resolves without a DNS lookup.
             string urlToUse = url ?? "8.8.8.8";
             var addresses = System.Net.Dns.GetHostAddresses(urlToUse);
-            return addresses[1].ToString().Length > 6;
+            return addresses.Length > 0 && addresses[0].ToString().Length > 6;
         }
         catch (Exception)
         {
-            return true;
+            return false;
         }
     }
 }
