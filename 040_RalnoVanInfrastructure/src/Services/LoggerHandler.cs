@@ -36,7 +36,7 @@ public abstract class LoggerHandler : IDisposable
     
     public void Dispose()
     {
-        Dispose(false);
+        Dispose(true);
         GC.SuppressFinalize(this);
     }
 
