@@ -445,9 +445,19 @@ internal sealed class InflateUtil
 
 		internal void ReadBytes(byte[] buffer, int offset, int count)
 		{
-			int read = stream.Read(buffer, offset, count);
-			// Only the bytes actually returned by Stream.Read are counted.
-			bitPosition += read << 3;
+			// A short read is repeated until count bytes have arrived; the end of input throws.
+			while (count > 0)
+			{
+				int read = stream.Read(buffer, offset, count);
+				if (read <= 0)
+				{
+					throw new EndOfStreamException();
+				}
+				// Only the bytes actually returned by Stream.Read are counted.
+				bitPosition += read << 3;
+				offset += read;
+				count -= read;
+			}
 		}
 	}
 
