@@ -82,8 +82,8 @@ namespace RalnoVan.Infrastructure.Windows.Converters
 					string key = source.ToString();
 
 					// Keys already starting with "Key_" are used as they are; any other key has
-					// its first four characters dropped.
-					klp._itsLocExtension.Key = key.StartsWith("Key_") ? key : $"{key.Substring(4)}";
+					// the KeyPrefix put in front of it.
+					klp._itsLocExtension.Key = key.StartsWith("Key_") ? key : $"{klp.KeyPrefix}{key}";
 				}
 			}
 		}
