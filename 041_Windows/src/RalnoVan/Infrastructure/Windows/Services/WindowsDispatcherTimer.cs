@@ -10,6 +10,7 @@ namespace RalnoVan.Infrastructure.Windows.Services
     /// created it.
     /// </summary>
     [Export(typeof(IDispatcherTimer))]
+    [PartCreationPolicy(CreationPolicy.NonShared)]
     public class WindowsDispatcherTimer : DispatcherTimer, IDispatcherTimer
     {
         /// <summary>
