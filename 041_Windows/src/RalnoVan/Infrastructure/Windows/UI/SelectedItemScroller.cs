@@ -43,11 +43,16 @@ namespace RalnoVan.Infrastructure.Windows.UI {
             // Turning the property off unsubscribes nothing; only the first scroll detaches the
             // handler.
             if ((bool)e.NewValue) {
-                // The handler is static and created once, so it keeps the grid and collection from
-                // the first attach; later grids reuse that same delegate.
-                d_autoScroll ??= ( ( o, arg2 ) => OnAutoScrollToCurrentItem( listBox, itemCollection.CurrentPosition ) );
+                // A handler is created per attach for this grid and collection; it is stored in
+                // d_autoScroll while it runs so that the scroll detaches this same delegate.
+                EventHandler? handler = null;
+                handler = ( ( o, arg2 ) => {
+                    d_autoScroll = handler;
+                    OnAutoScrollToCurrentItem( listBox, itemCollection.CurrentPosition );
+                } );
+                d_autoScroll = handler;
 
-                itemCollection.CurrentChanged += d_autoScroll;
+                itemCollection.CurrentChanged += handler;
             }
         }
 
