@@ -21,6 +21,8 @@ namespace RalnoVan.Infrastructure.Windows.UI {
             // again or switched to false.
             listBox.SelectionChanged -= DataGrid_OnSelectionChanged;
             listBox.PreviewMouseLeftButtonDown -= DataGrid_OnPreviewMouseLeftButtonDown;
+            if (!(bool) e.NewValue)
+                return;
             listBox.SelectionChanged += DataGrid_OnSelectionChanged;
             listBox.PreviewMouseLeftButtonDown += DataGrid_OnPreviewMouseLeftButtonDown;
         }
@@ -45,6 +47,10 @@ namespace RalnoVan.Infrastructure.Windows.UI {
             if (result is not DataGridRow dataRow)
                 return;
 
+            // Ctrl and Shift clicks extend or reduce a multi-row selection as the grid does.
+            if ((Keyboard.Modifiers & (ModifierKeys.Control | ModifierKeys.Shift)) != 0)
+                return;
+
             // Get the DataGrid parent and check selection ability
             var   dataGrid          = (DataGrid) sender;
             var currentSelectedItem = dataGrid.SelectedItem;
@@ -61,6 +67,8 @@ namespace RalnoVan.Infrastructure.Windows.UI {
 
         private static void DataGrid_OnSelectionChanged(object sender, SelectionChangedEventArgs e) {
             var grid = (DataGrid) sender;
+            if ((Keyboard.Modifiers & (ModifierKeys.Control | ModifierKeys.Shift)) != 0)
+                return;
 
             // Re-applies the first added item, or null when a change only removed items.
             object? item = e.AddedItems.Count > 0 ? e.AddedItems[0] : null;
