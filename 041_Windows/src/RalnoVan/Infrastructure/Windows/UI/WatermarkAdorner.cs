@@ -33,10 +33,10 @@ namespace RalnoVan.Infrastructure.Windows.UI
                 mContentPresenter.HorizontalAlignment = HorizontalAlignment.Center;
             }
 
-            // Binds to the adorned element's visibility through an inverting converter, so the
-            // adorner's visibility follows the control's.
-            var binding = new Binding(VisibilityProperty.Name) { Source = element };
-            binding.Converter = new VisibilityToInverseVisibilityConverter();
+            // Binds to the adorned element's visibility through a boolean-to-visibility converter,
+            // so the adorner's visibility follows the control's.
+            var binding = new Binding(IsVisibleProperty.Name) { Source = element };
+            binding.Converter = new BooleanToVisibilityConverter();
             SetBinding(VisibilityProperty, binding);
         }
 
