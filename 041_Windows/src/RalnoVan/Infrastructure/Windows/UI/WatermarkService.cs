@@ -98,8 +98,7 @@ namespace RalnoVan.Infrastructure.Windows.UI
         {
             Control control = (Control)sender;
 
-            if (!IsEmpty(control))
-                HideWatermark(control);
+            HideWatermark(control);
         }
 
         private static void ControlLoaded(object sender, RoutedEventArgs e)
