@@ -89,7 +89,7 @@ namespace RalnoVan.Infrastructure.Windows.UI
                     placement.length = Marshal.SizeOf(typeof(WINDOWPLACEMENT)); // normalized to 44
                     placement.flags = 0x04; // flag for WPF setWindowPlacement api desired
                                             //change try restore this, this is part of getting rid of the screen shoudld say restoring in uc windows, and causeing it to be too big
-                    placement.showCmd = placement.showCmd == /* SW.SHOWMINIMIZED */ 0x03 ? 0x04 /* SW.RESTORE*/ : placement.showCmd;
+                    placement.showCmd = placement.showCmd == /* SW.SHOWMINIMIZED */ 0x02 ? 0x04 /* SW.RESTORE*/ : placement.showCmd;
                     // Malformed XML makes Deserialize throw InvalidOperationException, caught
                     // below, so a bad saved value leaves the window as it is.
                     SetWindowPlacement(windowHandle, ref placement);
