@@ -101,7 +101,7 @@ namespace RalnoVan.Inssider.Services
 
                     // Clamping the low end to 1 skips bin 0, and the high end is clamped to the
                     // last bin. If the channel lies outside the sweep, size can drop to zero or
-                    // below, giving infinity, NaN or a misleading value.
+                    // below, and the channel then gets no average.
                     lowestIndex = Math.Max(1, lowestIndex);
                     highestIndex = Math.Min(data.Length - 1, highestIndex);
 
@@ -112,6 +112,11 @@ namespace RalnoVan.Inssider.Services
                     }
 
                     int size = highestIndex - lowestIndex + 1;
+                    if (size <= 0)
+                    {
+                        channelDetail.AirspaceViewChannelDataAvailable = null;
+                        continue;
+                    }
                     channelDetail.AirspaceViewChannelDataAvailable = total / size;
                 }
             }
