@@ -35,7 +35,7 @@ namespace RalnoVan.Inssider.Services
             // A stored value outside -95..-26, including an unset 0, falls back to -26.
             var threshold =  IsSignalThresholdWithinBounds(signalThreshold)
                 ? signalThreshold
-                : MAX_VALUE + 1; // Set it to the default value if it is OutOfBounds
+                : MAX_VALUE - 1; // Set it to the default value if it is OutOfBounds
             Sync(threshold);
         }
 
@@ -57,7 +57,7 @@ namespace RalnoVan.Inssider.Services
         
         public void ResetToDefault()
         {
-            Sync(MAX_VALUE + 1);
+            Sync(MAX_VALUE - 1);
         }
     }
 }

@@ -156,8 +156,8 @@ namespace RalnoVan.Tests.Inssider
 		}
 
 		/// <summary>
-		/// Settings > Signal Threshold: a preset choice sets, announces and keeps the threshold, is checked, and the
-		/// settings window (the Custom... choice) opens on it.
+		/// Settings > Signal Threshold: an unset threshold starts at the default -26 dBm; a preset choice sets, announces
+		/// and keeps the threshold, is checked, and the settings window (the Custom... choice) opens on it.
 		/// </summary>
 		[Fact]
 		public void SettingsSignalThresholdChoiceSetsKeepsAndChecksTheThreshold()
@@ -172,7 +172,7 @@ namespace RalnoVan.Tests.Inssider
 
 			Item(thresholds, "-70 dBm").ItsCommand.Execute(null);
 
-			Assert.Equal(new[] { -70 }, announced);
+			Assert.Equal(new[] { -26, -70 }, announced);
 			Assert.Equal(-70, settings["signalThreshold"]);
 			Assert.Equal(new[] { "-70 dBm" }, thresholds.ItsChildren.Where(item => item.ItsCheckedFlag).Select(item => item.ItsDisplayText));
 			Assert.Equal(-70, container.GetExportedValue<SettingsWindowViewModel>().ItsSignalThreshold);
