@@ -153,8 +153,9 @@ namespace RalnoVan.Inssider.Services.SweepDevice
             for (var level = MaxAmplitudeIndex; level >= 0; level--)
             {
                 // Skips rows that would land past the band's last bin once shifted by the device's
-                // start offset.
-                if (row + FrequencyBinOffset >= colorMap.GetLength(0))
+                // start offset, or past the device's last step once shifted by the index offset.
+                if (row + FrequencyBinOffset >= colorMap.GetLength(0) ||
+                    row + sweepIndexOffset >= WeightedColorMap.GetLength(0))
                     continue;
 
                 // Reads the counts at row + sweepIndexOffset, which skips device steps that fall
@@ -171,11 +172,11 @@ namespace RalnoVan.Inssider.Services.SweepDevice
                 // The brightness comes from this level's own count, not the cumulative one.
                 var brightness = CalculateIntensity(WeightedColorMap[row + sweepIndexOffset, level], maxWeight);
                 // In the light scheme the intensity drives saturation and brightness is set to
-                // zero.
+                // full.
                 if (ColorCalculator.LightColorScheme)
                 {
                     saturation = brightness;
-                    brightness = 0.0;
+                    brightness = 1.0;
                 }
 
                 colorMap[row + FrequencyBinOffset, level] = ColorCalculator.FromHsb(hue, saturation, brightness);
@@ -210,8 +211,8 @@ namespace RalnoVan.Inssider.Services.SweepDevice
         private float AccumulateWeight(float weight, int row, int level)
         {
             // thresholdLevel is in raw device units while MinimumAmplitude is fixed at -110, so
-            // the index only lines up when the raw units match those of GetAmplitude.
-            var thresholdIndex = thresholdLevel - MinimumAmplitude;
+            // it is converted back to dBm before the offset is taken.
+            var thresholdIndex = (int) Math.Round(thresholdLevel * amplitudeResolution + amplitudeOffset) - MinimumAmplitude;
             var sweepCount = SweepQueue.Count;
             weight += WeightedColorMap[row, level];
             if (level == thresholdIndex)
