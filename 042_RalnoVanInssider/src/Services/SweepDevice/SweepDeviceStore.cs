@@ -68,6 +68,10 @@ namespace RalnoVan.Inssider.Services.SweepDevice
         }
         private void SetupStore()
         {
+            lock (connectedLock)
+            {
+                DeactivateConnectedDevices();
+            }
             _connectedSweepDevices = new List<ISweepDevice>();
             ItsOpenFlag = true;
             _blockingSweepCollection = new BlockingCollection<SweepDataEventArgs>();
@@ -348,19 +352,21 @@ namespace RalnoVan.Inssider.Services.SweepDevice
 
         private void PublishDevicesFromCollection()
         {
+            var tokenSource = _cancellationTokenSource;
+            var sweepCollection = _blockingSweepCollection;
             while (true)
             {
                 // Checked on every pass because FinishBlockingCollection completes adding and
                 // cancels the token together; either one alone ends the loop, and a later
                 // ReconfigureConnectedDevices starts a new poller on a new collection and token.
-                if (_cancellationTokenSource.IsCancellationRequested || _blockingSweepCollection.IsAddingCompleted)
+                if (tokenSource.IsCancellationRequested || sweepCollection.IsAddingCompleted)
                 {
                     return;
                 }
 
                 PublishLastAvailableSweepFromSweepCollection();
-                // At most one sweep is published every 150 ms, so when devices write faster,
-                // sweeps build up in the collection.
+                // At most one sweep is published every 150 ms; when devices write faster, the
+                // older sweeps are dropped and only the newest is published.
                 Thread.Sleep(SWEEP_AVAILABILITY_UPDATE);
             }
         }
@@ -371,10 +377,16 @@ namespace RalnoVan.Inssider.Services.SweepDevice
         {
             SweepDataEventArgs sweepMessage;
             // TryTake does not wait, so an empty collection only costs one sleep interval.
-            var sweepIsAvailableInCollection = _blockingSweepCollection.TryTake(out sweepMessage);
+            SweepDataEventArgs lastSweepMessage = default(SweepDataEventArgs);
+            var sweepIsAvailableInCollection = false;
+            while (_blockingSweepCollection.TryTake(out sweepMessage))
+            {
+                lastSweepMessage = sweepMessage;
+                sweepIsAvailableInCollection = true;
+            }
             if (sweepIsAvailableInCollection)
             {
-                _eventAggregator.GetEvent<SweepDataAvailableEvent>().Publish(sweepMessage);
+                _eventAggregator.GetEvent<SweepDataAvailableEvent>().Publish(lastSweepMessage);
             }
         }
 
