@@ -201,7 +201,7 @@ namespace RalnoVan.Inssider.Services
             // returned.
             if (operationStartTime != operationEndTime)
             {
-                elements = _dataModel.GetSessionElements(session, operationEndTime, operationStartTime).ToList();
+                elements = _dataModel.GetSessionElements(session, operationStartTime, operationEndTime).ToList();
             }
 
             return elements;
