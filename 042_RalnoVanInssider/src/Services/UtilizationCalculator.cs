@@ -42,9 +42,8 @@ namespace RalnoVan.Inssider.Services
                 }
 
                 const int scaleFactor = 100;
-                // The sum covers one more bin than the divisor counts; a channel that fits in a
-                // single bin divides by zero, which gives infinity or NaN before the cast to int.
-                var value = (int)((sum / (endFreqIndex - startFreqIndex)) * scaleFactor);
+                // The divisor counts every bin in the sum, both edge bins included.
+                var value = (int)((sum / (endFreqIndex - startFreqIndex + 1)) * scaleFactor);
                 retList.Add(new KeyValuePair<DateTime, int>(pair.Key, value));
             }
 
