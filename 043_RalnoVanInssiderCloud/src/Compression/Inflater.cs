@@ -400,10 +400,19 @@ namespace Compression
 
 			internal void ReadBytes(byte[] buffer, int offset, int count)
 			{
-				int read = stream.Read(buffer, offset, count);
-				// A short read from the stream is not retried; only the bytes actually read are
-				// counted.
-				bitPosition += read << 3;
+				int total = 0;
+				// A short read from the stream is retried until count bytes have arrived; the end
+				// of input throws instead of leaving stale bytes.
+				while (total < count)
+				{
+					int read = stream.Read(buffer, offset + total, count - total);
+					if (read <= 0)
+					{
+						throw new EndOfStreamException("Unexpected end of compressed stream.");
+					}
+					total += read;
+				}
+				bitPosition += total << 3;
 			}
 		}
 
