@@ -298,15 +298,24 @@ namespace RalnoVan.Inssider.Cloud.Windows.ViewModels
         /// <param name="roomToSnapshot">A RoomViewModel which represents a row in the rooms collection.</param>
         private async void SnapshotRoom(RoomViewModel roomToSnapshot)
         {
-            // The flag is set before the awaits so the UI shows progress at once; if either await
-            // throws, the flag is never cleared and, being async void, the exception goes to the
-            // synchronization context.
+            // The flag is set before the awaits so the UI shows progress at once; it is cleared
+            // whether or not either await throws, and being async void, exceptions are kept here.
             roomToSnapshot.ItsSnapshotTakingFlag = true;
-            await _roomSnapshotService.TakeSnapshot();
-            // The access point lists are refreshed only after the snapshot has finished, so they
-            // reflect the new scan.
-            await UpdateRoomSnapshotAccessPoints(roomToSnapshot);
-            roomToSnapshot.ItsSnapshotTakingFlag = false;
+            try
+            {
+                await _roomSnapshotService.TakeSnapshot();
+                // The access point lists are refreshed only after the snapshot has finished, so they
+                // reflect the new scan.
+                await UpdateRoomSnapshotAccessPoints(roomToSnapshot);
+            }
+            catch (Exception)
+            {
+                // The snapshot could not be completed; the room is left ready for another attempt.
+            }
+            finally
+            {
+                roomToSnapshot.ItsSnapshotTakingFlag = false;
+            }
         }
         #endregion
 
