@@ -190,9 +190,9 @@ namespace RalnoVan.inSSIDer.NetworkManager.Model
         {
             lock (_historyLock)
             {
-                // The filter runs lazily when the caller enumerates, after the lock has been
-                // released, against the list that was current at this call.
-                return MyNetworkHistory.Where(ap => ap.Timestamp > time);
+                // The filter runs while the lock is held, and the caller receives a separate copy
+                // of the matching readings.
+                return MyNetworkHistory.Where(ap => ap.Timestamp > time).ToList();
             }
         }
     }
