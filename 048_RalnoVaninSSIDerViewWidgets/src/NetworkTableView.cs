@@ -122,7 +122,7 @@ namespace RalnoVan.inSSIDer.View.Widgets
 		/// A model that sits on top of the model above and provides a way to sort.
 		/// </summary>
 		/// <value>The model of my tree.</value>
-		private static TreeModelSort MyTreeModelSort { get; set; }
+		private TreeModelSort MyTreeModelSort { get; set; }
 
 		/// <summary>
 		/// A column that contains the graph toggling checkbox cell renderer.
@@ -401,7 +401,7 @@ namespace RalnoVan.inSSIDer.View.Widgets
 		/// <param name="sortid">Sortid.</param>
 		/// <param name="columnAlign">Column align.</param>
 		/// <param name="cellAlign">Cell align.</param>
-		private static TreeViewColumn CreateColumn(string title, TreeCellDataFunc func, TreeIterCompareFunc compFunc,
+		private TreeViewColumn CreateColumn(string title, TreeCellDataFunc func, TreeIterCompareFunc compFunc,
 		                                           int sortid, float columnAlign, float cellAlign)
 		{
 			var column = new TreeViewColumn
