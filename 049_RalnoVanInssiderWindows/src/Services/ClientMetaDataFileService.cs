@@ -141,7 +141,7 @@ namespace RalnoVan.Inssider.Windows.Services
                             {
                                 ClientMetaData clientMetaData = ClientDetailsHelper.CreateClientMetaData(macAddress);
                                 clientMetaData.Alias = alias;
-                                clientMetaData.DeviceMake = broadcastName;
+                                clientMetaData.DeviceMake = makeModel;
                                 ClientMetaData existingMetaData = clientMetaData;
                                 _metaData[macAddress] = existingMetaData;
                                 Log.Debug(string.Format("Loaded ClientMetaData from alias file: MAC={0}, Alias={1}, MakeModel={2}",
@@ -189,7 +189,14 @@ namespace RalnoVan.Inssider.Windows.Services
 
             // Overwrites the previous backup on every load, so the backup reflects the file as it
             // stood at this start-up.
-            File.Copy(_eventDataFileLocation, _backupFileLocation, true);
+            try
+            {
+                File.Copy(_eventDataFileLocation, _backupFileLocation, true);
+            }
+            catch (Exception ex)
+            {
+                Log.Error("Exception saving alias file: " + ex.Cleanse());
+            }
         }
 
         private bool ProcessEventDataFile()
@@ -329,8 +336,15 @@ namespace RalnoVan.Inssider.Windows.Services
         /// <param name="newMetaData">The metadata for this client.</param>
         public void AddOrUpdateMetaData(ClientMetaData newMetaData)
         {
-            // Stored and looked up by the shifted value. This method relies on _metaData having
-            // already been created by the lazy load in GetMetaData.
+            // Stored and looked up by the shifted value. The record is loaded here first if no
+            // earlier call has loaded it.
+            lock (_syncBlock)
+            {
+                if (_metaData == null)
+                {
+                    LoadMetaData();
+                }
+            }
             ulong macAddress = newMetaData.MacAddress.GetShifted();
             try
             {

@@ -54,10 +54,10 @@ namespace RalnoVan.Tests.Inssider
 				var client = new ClientDetails(new MacAddress(Mac), "Acme");
 				events.GetEvent<ClientAddedEvent>().Publish(client);
 				Assert.Equal("Laptop", client.Alias);
-				Assert.Equal("guest-net", client.DeviceMakeModel);
+				Assert.Equal("Acme X1", client.DeviceMakeModel);
 			}
 			Assert.False(File.Exists(Path.Combine(Dir, "ClientAlias.csv")));
-			Assert.Equal("73588229205,Laptop,guest-net,0,0,,", File.ReadAllText(Path.Combine(Dir, "ClientMetaData.csv")).Trim());
+			Assert.Equal("73588229205,Laptop,Acme X1,0,0,,", File.ReadAllText(Path.Combine(Dir, "ClientMetaData.csv")).Trim());
 
 			var nextRun = new EventAggregator();
 			using (Compose(nextRun))
@@ -69,7 +69,7 @@ namespace RalnoVan.Tests.Inssider
 				update.BroadcastName = "phone";
 				nextRun.GetEvent<ClientMetaDataChangedEvent>().Publish(update);
 			}
-			Assert.Equal("73588229205,Laptop,guest-net,3,0,0,phone", File.ReadAllText(Path.Combine(Dir, "ClientMetaData.csv")).Trim());
+			Assert.Equal("73588229205,Laptop,Acme X1,3,0,0,phone", File.ReadAllText(Path.Combine(Dir, "ClientMetaData.csv")).Trim());
 		}
 	}
 }
