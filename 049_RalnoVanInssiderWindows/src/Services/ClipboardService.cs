@@ -37,7 +37,14 @@ namespace RalnoVan.Inssider.Windows.Services
 
             dataObject.SetText(tableData);
 
-            System.Windows.Clipboard.SetDataObject(dataObject);
+            try
+            {
+                System.Windows.Clipboard.SetDataObject(dataObject);
+            }
+            catch (System.Runtime.InteropServices.COMException)
+            {
+                // Another process may have the clipboard locked, so let the user click copy again.
+            }
         }
 
         /// <summary>
