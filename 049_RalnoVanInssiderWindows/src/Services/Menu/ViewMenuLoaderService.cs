@@ -145,11 +145,11 @@ namespace RalnoVan.Inssider.Windows.Services.Menu
 
         protected void CreateViewMenuItems()
         {
-            ItsAppSettingsAccessor.ReadDefaultSetting<bool>("darkModeFlag");
+            bool darkModeFlag = ItsAppSettingsAccessor.ReadDefaultSetting<bool>("darkModeFlag");
 
             DarkModeMenuItem = new MGMenuItem("Dark", 5)
             {
-                ItsHasCheckmark = false,
+                ItsHasCheckmark = darkModeFlag,
                 ItsIsChecked = true,
                 ItsCommand = new MGCommand(DarkMode_Handler)
             };
