@@ -199,7 +199,7 @@ namespace RalnoVan.Inssider.Windows.Services
 
             XDocument xdocument = XDocument.Load(iFileToUpdate);
             IEnumerable<XElement> results = xdocument.Descendants("setting")
-                        .Where(e => e.FirstNode.ToString().Equals(settingKey));
+                        .Where(e => (string)e.Attribute("name") == settingKey);
             if (results == null)
                 return;
 
@@ -292,7 +292,7 @@ namespace RalnoVan.Inssider.Windows.Services
 
             XDocument xdocument = XDocument.Load(iFileToUpdate);
             IEnumerable<XElement> results = xdocument.Descendants("setting")
-                        .Where(e => e.FirstNode.ToString().Equals(settingKey));
+                        .Where(e => (string)e.Attribute("name") == settingKey);
             if (results != null)
             {
 
@@ -362,7 +362,7 @@ namespace RalnoVan.Inssider.Windows.Services
             string settingKey = GetSettingKeyNameFromView(iView);
 
             IEnumerable<XElement> results = XDocument.Load(iFileToUpdate).Descendants("setting")
-                        .Where(e => e.FirstNode.ToString().Equals(settingKey));
+                        .Where(e => (string)e.Attribute("name") == settingKey);
             if (results == null)
                 return;
 
@@ -385,7 +385,7 @@ namespace RalnoVan.Inssider.Windows.Services
 
             XDocument xdocument = XDocument.Load(iFileToUpdate);
             IEnumerable<XElement> results = xdocument.Descendants("setting")
-                        .Where(e => e.FirstNode.ToString().Equals(iSettingsKeyName));
+                        .Where(e => (string)e.Attribute("name") == iSettingsKeyName);
 
             if (results == null)
                 return oldTimeGraphList;
