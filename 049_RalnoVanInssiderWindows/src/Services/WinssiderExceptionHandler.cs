@@ -32,10 +32,10 @@ namespace RalnoVan.Inssider.Windows.Services
             // Only an InvalidEnumArgumentException whose message holds this marker text is tagged
             // LTE; every other exception is sent without tags.
             bool isLte = wie != null && wie.Message.Contains("Æ ☂ ה ᴪ");
-            // Throws if StackTrace is null, as for an exception that was never thrown. Above
+            // A null StackTrace, as for an exception that was never thrown, counts as empty. Above
             // 120000 characters, the report is replaced by an ArgumentException holding the trace,
             // type name and message, cut to 120000 characters.
-            if (ex.Message.Length + ex.StackTrace.Length > 120000)
+            if (ex.Message.Length + (ex.StackTrace ?? string.Empty).Length > 120000)
             {
                 ex = new ArgumentException(ExceptionMessage(ex));
                 ErrorLogger.Log("Exception message was too big to send, partially sent to Raygun : {0}",
