@@ -143,6 +143,8 @@ namespace RalnoVan.Inssider.Windows.Services
         /// </summary>
         private void StopMonitoring()
         {
+            _subscription?.Dispose();
+            _subscription = null;
             if (MonitorThread == null || !MonitorThread.IsAlive)
             {
                 Logs.Logs.Error("Stopping the monitor thread when it is not scanning.");
