@@ -30,13 +30,17 @@ namespace RalnoVan.Inssider.Windows.ViewModels
         
         
         /// <summary>
-        /// Unlike the other properties, this setter raises no change notification, so bindings see
-        /// a new name only when another property's notification makes them refresh.
+        /// Like the other properties, this setter raises a change notification, so bindings see
+        /// a new name as soon as it is set.
         /// </summary>
         public string ItsSweepDeviceName
         {
             get => _sweepDeviceName;
-            set => _sweepDeviceName = value;
+            set
+            {
+                _sweepDeviceName = value;
+                RaisePropertyChanged(() => ItsSweepDeviceName);
+            }
         }
 
         public bool ItsSweepDeviceStatusVisibilityFlag
