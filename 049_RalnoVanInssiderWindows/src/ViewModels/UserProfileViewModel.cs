@@ -349,7 +349,7 @@ namespace RalnoVan.Inssider.Windows.ViewModels
                     new KeyValuePair<string, string>("token", this.itsTokenRepository.ItsToken),
                 });
 
-                request.Content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
+                request.Content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
 
                 var response = await httpClient.SendAsync(request);
 
