@@ -97,8 +97,11 @@ namespace RalnoVan.Inssider.Windows.Views
             this.networkGraphsRow.Height = new GridLength(newNetGraphRowHeight, GridUnitType.Star);
 
             // Save off the layout so it's preserved:
-            this.ItsViewModel.ItsCurrentGridDimensions.ItsPrimaryContentRowHeight = newContentHeight;
-            this.ItsViewModel.ItsCurrentGridDimensions.ItsNetworkGraphsRowHeight = newNetGraphRowHeight;
+            if (this.ItsViewModel.ItsCurrentGridDimensions != null)
+            {
+                this.ItsViewModel.ItsCurrentGridDimensions.ItsPrimaryContentRowHeight = newContentHeight;
+                this.ItsViewModel.ItsCurrentGridDimensions.ItsNetworkGraphsRowHeight = newNetGraphRowHeight;
+            }
         }
 
         private void gridSplitterVertical_DragCompleted(
@@ -119,8 +122,11 @@ namespace RalnoVan.Inssider.Windows.Views
             this.viewContentColumn.Width = new GridLength(newTopColWidth, GridUnitType.Star);
 
             // Save off the layout so it's preserved:
-            this.ItsViewModel.ItsCurrentGridDimensions.ItsTimeGraphsColumnWidth = newNetGraphColWidth;
-            this.ItsViewModel.ItsCurrentGridDimensions.ItsViewContentColumnWidth = newTopColWidth;
+            if (this.ItsViewModel.ItsCurrentGridDimensions != null)
+            {
+                this.ItsViewModel.ItsCurrentGridDimensions.ItsTimeGraphsColumnWidth = newNetGraphColWidth;
+                this.ItsViewModel.ItsCurrentGridDimensions.ItsViewContentColumnWidth = newTopColWidth;
+            }
         }
 
         private void gridSplitterHorizontal_DragStarted(
