@@ -529,7 +529,7 @@ namespace RalnoVan.InssiderPro
 		{
 			// This removes every view from the named region, and an empty region is left
 			// unchanged.
-			foreach (var currentView in _regionManager.Regions[regionName].Views)
+			foreach (var currentView in _regionManager.Regions[regionName].Views.ToList())
 			{
 				_regionManager.Regions[regionName].Remove(currentView);
 			}
