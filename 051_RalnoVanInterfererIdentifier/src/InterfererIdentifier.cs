@@ -413,13 +413,13 @@ namespace RalnoVan.InterfererIdentifier
         /// <param name="stopIndex"></param>
         public void Initialize(List<int> outlineInflectionData, int startIndex, int stopIndex, float itsMinFrequencyMhz)
         {
-            // The count is clamped to the data length. The source is still read at startIndex +
-            // index, so startIndex must leave enough room in outlineInflectionData.
+            // The count is clamped to the data remaining from startIndex, since the source is read
+            // at startIndex + index.
             int numberOfIndicies = (stopIndex - startIndex) + ResourceArrays.GetIntValue(3);
 
-            if (numberOfIndicies > outlineInflectionData.Count)
+            if (numberOfIndicies > outlineInflectionData.Count - startIndex)
             {
-                numberOfIndicies = outlineInflectionData.Count;
+                numberOfIndicies = outlineInflectionData.Count - startIndex;
             }
 
             // Initialize data array
