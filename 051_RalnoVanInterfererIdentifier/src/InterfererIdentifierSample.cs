@@ -104,10 +104,10 @@ namespace RalnoVan.InterfererIdentifier
             clonedSample.ItsDevice = ItsDevice;
             clonedSample.ItsFrequencyResolutionMhz = ItsFrequencyResolutionMhz;
             clonedSample.ItsInterfererIdentifier = ItsInterfererIdentifier;
-            // Start is set while the clone's stop is still zero, so it always passes; stop then
-            // only needs to exceed it.
-            clonedSample.ItsSampleStartMhz = ItsSampleStartMhz;
-            clonedSample.ItsSampleStopMhz = ItsSampleStopMhz;
+            // Start and stop are copied as they are, so a source range the setters accepted is
+            // reproduced even while one end is still unset.
+            clonedSample._sampleStartMhz = _sampleStartMhz;
+            clonedSample._sampleStopMhz = _sampleStopMhz;
             clonedSample.ItsSweepStartMhz = ItsSweepStartMhz;
             clonedSample.ItsSweepStopMhz = ItsSweepStopMhz;
 
