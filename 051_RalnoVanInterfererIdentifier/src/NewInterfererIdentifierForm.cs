@@ -78,22 +78,26 @@ namespace RalnoVan.InterfererIdentifier
 
         private void inputNameTextBox_KeyDown(object sender, KeyEventArgs e)
         {
-            // OK stays disabled while the name is empty or only whitespace, and the panel is left
-            // as it was.
-            bool isNameBlank=IsNameBlank();
-            okButton.Enabled=!isNameBlank;
-            if (isNameBlank) return;
+            // KeyDown fires before the key is applied to the text, so the checks are deferred
+            // until the text reflects this keystroke.
+            BeginInvoke((MethodInvoker)delegate
+            {
+                if (IsDisposed) return;
+                // OK stays disabled while the name is empty or only whitespace, and the panel is left
+                // as it was.
+                bool isNameBlank=IsNameBlank();
+                okButton.Enabled=!isNameBlank;
+                if (isNameBlank) return;
 
-            SuspendLayout();
-            // The existing-entry panel shows only on an exact match against the known names.
-            // KeyDown fires before the key is applied to the text, so the check sees the text as
-            // it was before this keystroke.
-            existingInterfererIdentifierPanel.Visible=nameComboBox.AutoCompleteCustomSource.Contains(nameComboBox.Text);
-            // Shrinks or grows the form by the panel height captured in UpdateForm, so the buttons
-            // stay visible whichever way the panel toggles.
-            this.Size=new Size(this.Size.Width,
-                (existingInterfererIdentifierPanel.Visible)? ItsHeightWithPanelActive: ItsHeightWithoutPanel);
-            ResumeLayout();
+                SuspendLayout();
+                // The existing-entry panel shows only on an exact match against the known names.
+                existingInterfererIdentifierPanel.Visible=nameComboBox.AutoCompleteCustomSource.Contains(nameComboBox.Text);
+                // Shrinks or grows the form by the panel height captured in UpdateForm, so the buttons
+                // stay visible whichever way the panel toggles.
+                this.Size=new Size(this.Size.Width,
+                    (existingInterfererIdentifierPanel.Visible)? ItsHeightWithPanelActive: ItsHeightWithoutPanel);
+                ResumeLayout();
+            });
         }
 
         private void okButton_Click(object sender, EventArgs e)
@@ -168,8 +172,8 @@ namespace RalnoVan.InterfererIdentifier
 
         #region Private Data Members (10) 
 
-        private const string interfererIdentifierItemPropertyCategoryName="CategoryName";
-        private const string interfererIdentifierItemPropertyCategoryId="CategoryId";
+        private const string interfererIdentifierItemPropertyCategoryName="Value";
+        private const string interfererIdentifierItemPropertyCategoryId="Key";
         private bool isNameNew;
         private bool addToExistingInterfererIdentifierFlag;
         private int newInterfererCategoryId;
