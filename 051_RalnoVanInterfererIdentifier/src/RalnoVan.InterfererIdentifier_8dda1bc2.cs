@@ -356,8 +356,13 @@ internal sealed class Inflater
 
         internal void ReadBytes(byte[] buffer, int offset, int count)
         {
-            int read = stream.Read(buffer, offset, count);
-            bitPosition += read << 3;
+            int total = 0;
+            int read;
+            while (total < count && (read = stream.Read(buffer, offset + total, count - total)) > 0)
+            {
+                total += read;
+            }
+            bitPosition += total << 3;
         }
     }
 
