@@ -287,8 +287,15 @@ internal sealed class Inflater
 
     internal void ReadBytes(byte[] buffer, int offset, int count)
     {
-      int num = this.stream.Read(buffer, offset, count);
-      this.BitPosition += (long) (num << 3);
+      while (count > 0)
+      {
+        int num = this.stream.Read(buffer, offset, count);
+        if (num <= 0)
+          throw new System.IO.EndOfStreamException();
+        this.BitPosition += (long) (num << 3);
+        offset += num;
+        count -= num;
+      }
     }
   }
 
