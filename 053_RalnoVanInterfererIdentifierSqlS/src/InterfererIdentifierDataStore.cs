@@ -72,14 +72,14 @@ namespace RalnoVan.InterfererIdentifier.SqlStore
 		}
 
 		/// <summary>
-		/// Only rows of the Devices table are deleted here. Sweep elements, samples and identifiers
+		/// Only rows of the SweepElements table are deleted here. Devices, samples and identifiers
 		/// stay in place.
 		/// </summary>
 		public void RemoveAllSweeps()
 		{
 			lock (ItsDatabaseConnection)
 			{
-				const String sqlQuery = @"DELETE FROM '__DATABASE__'.Devices";
+				const String sqlQuery = @"DELETE FROM '__DATABASE__'.'SweepElements'";
 				SqlHelpers.ExecuteNonQuery(ItsDatabaseConnection, ItsDataPath, sqlQuery, null);
 			}
 		}
