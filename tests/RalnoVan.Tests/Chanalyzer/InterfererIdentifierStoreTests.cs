@@ -1,8 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using Chanalyzer;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.InterfererIdentifier;
+using RalnoVan.InterfererIdentifier.Model;
 using RalnoVan.InterfererIdentifier.SqlStore;
 using RalnoVan.Model.Interface;
 using RalnoVan.SweepDeviceBase.Models;
@@ -57,6 +59,43 @@ namespace RalnoVan.Tests.Chanalyzer
 				// An identifier whose samples saw no sweep is refused.
 				var unseen = new RalnoVan.InterfererIdentifier.InterfererIdentifier { ItsName = "Idle", ItsCategory = new InterfererCategory(4), ItsLine = new byte[] { 1 } };
 				Assert.Throws<ArgumentOutOfRangeException>(() => store.AddInterfererIdentifier(unseen));
+			}
+			finally
+			{
+				store.Dispose();
+				File.Delete(path);
+			}
+		}
+
+		/// <summary>
+		/// Opening another capture in Spectrum mode clears the store (MainForm.RefreshAnalyzerState through
+		/// DataStoreConnections): the samples' sweeps go, the identifier, its sample and the sample's device stay.
+		/// </summary>
+		[Fact]
+		public void ClearingTheStoreDropsTheSweepsAndKeepsTheDevices()
+		{
+			string path = Path.Combine(Path.GetTempPath(), "interferers-" + Guid.NewGuid().ToString("N") + ".db");
+			var store = new InterfererIdentifierDataStore(new EventAggregator());
+			try
+			{
+				store.OpenDataStore(path);
+				var identifier = new RalnoVan.InterfererIdentifier.InterfererIdentifier { ItsName = "Oven", ItsCategory = new InterfererCategory(4), ItsLine = new byte[] { 1, 2, 3, 4 } };
+				var sample = new InterfererIdentifierSample { ItsSampleStartMhz = 2440, ItsSampleStopMhz = 2460, ItsDevice = new Device(7) { ItsName = "WiSpy" } };
+				sample.ItsDevice.ChannelWidth = 20f;
+				sample.ItsDevice.DutyCycle = 0.4f;
+				sample.AveragePower = -70f;
+				sample.PeakPower = -50f;
+				sample.MinimumY = -90f;
+				sample.MaximumY = -40f;
+				sample.AddSweep(new SweepDataElement(new byte[] { 10, 20, 30 }, new DateTime(2024, 5, 1, 12, 0, 0, DateTimeKind.Utc), DataElementType.Sweep));
+				identifier.AddSample(sample);
+				store.AddInterfererIdentifier(identifier);
+
+				((IInterfererIdentifierDataStore)store).Clear();
+
+				var readSample = store.GetInterfererIdentifierByName("Oven").ItsSamples.Single();
+				Assert.Equal("WiSpy", readSample.ItsDevice.ItsName);
+				Assert.Empty(readSample.ItsSweeps);
 			}
 			finally
 			{
