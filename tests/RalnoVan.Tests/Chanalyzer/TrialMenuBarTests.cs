@@ -37,5 +37,30 @@ namespace RalnoVan.Tests.Chanalyzer
 				Assert.Equal(803, upload.Left);
 			}
 		}
+
+		/// <summary>
+		/// While a load or a device change runs, the main form turns drag and drop off and its main panel
+		/// hides, docked to the bottom; when it is done the panel shows again, filling the window.
+		/// </summary>
+		[Fact]
+		public void TheMainPanelHidesWhileALoadRunsAndShowsFillingTheWindowAfter()
+		{
+			using (var form = new Form { Width = 1000, Height = 300 })
+			{
+				var panel = new Panel { Dock = DockStyle.Fill };
+				form.Controls.Add(panel);
+				form.Show();
+				var layout = new MainFormLayout();
+				layout.SetMainPanel(panel);
+
+				layout.ApplyPanelVisibility(false);
+				Assert.False(panel.Visible);
+				Assert.Equal(DockStyle.Bottom, panel.Dock);
+
+				layout.ApplyPanelVisibility(true);
+				Assert.True(panel.Visible);
+				Assert.Equal(DockStyle.Fill, panel.Dock);
+			}
+		}
 	}
 }
