@@ -101,10 +101,10 @@ namespace RalnoVan.Model.Classification.Domain
                 result.ItsClassifier = ItsClassifier;
                 result.ItsDevice = ItsDevice.Clone();
                 result.ItsFrequencyResolutionMhz = ItsFrequencyResolutionMhz;
-                // Start is copied before stop, so the stop check compares against a start that is
-                // already valid.
-                result.ItsSampleStartMhz = ItsSampleStartMhz;
-                result.ItsSampleStopMhz = ItsSampleStopMhz;
+                // Start and stop are copied as they are, so a range whose stop is still unset is
+                // reproduced too.
+                result.sampleStartMhz = sampleStartMhz;
+                result.sampleStopMhz = sampleStopMhz;
                 result.ItsSweepStartMhz = ItsSweepStartMhz;
                 result.ItsSweepStopMhz = ItsSweepStopMhz;
                 return result;
@@ -116,8 +116,8 @@ namespace RalnoVan.Model.Classification.Domain
                 result.ItsClassifier = ItsClassifier;
                 result.ItsDevice = ItsDevice.Clone();
                 result.ItsFrequencyResolutionMhz = ItsFrequencyResolutionMhz;
-                result.ItsSampleStartMhz = ItsSampleStartMhz;
-                result.ItsSampleStopMhz = ItsSampleStopMhz;
+                result.sampleStartMhz = sampleStartMhz;
+                result.sampleStopMhz = sampleStopMhz;
                 result.ItsSweepStartMhz = ItsSweepStartMhz;
                 result.ItsSweepStopMhz = ItsSweepStopMhz;
                 return result;
