@@ -17,10 +17,15 @@ namespace RalnoVan.Monolith.Windows.ViewModels
         private readonly IEventAggregator _eventAggregater;
         private double _currentMemory = 0;
 
-        /// <summary>
-        /// Auto-property with no change notification, so bindings do not update when it is set
-        /// later.
-        /// </summary>
-        public double ItsCurrentMemory { get; set; }
+        public double ItsCurrentMemory
+        {
+            get { return _currentMemory; }
+            set
+            {
+                if (_currentMemory == value) return;
+                _currentMemory = value;
+                RaisePropertyChanged("ItsCurrentMemory");
+            }
+        }
     }
 }
