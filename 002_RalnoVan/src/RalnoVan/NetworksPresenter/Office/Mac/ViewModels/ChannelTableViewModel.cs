@@ -100,12 +100,12 @@ namespace RalnoVan.NetworksPresenter.Office.Mac.ViewModels
 					itsChannels.Sort((c1, c2) => c1.ItsUtilization.CompareTo(c2.ItsUtilization) * order);
 					break;
 				case "MaxOverlappingSignalColumn": // MaxOverlay
-					// Signal columns sort by formatted text, not numeric dBm, so the result
-					// follows string order.
-					itsChannels.Sort((c1, c2) => String.Compare(c1.ItsMaxOverlappingDbm.ConvertToFormattedDbmString(), c2.ItsMaxOverlappingDbm.ConvertToFormattedDbmString()) * order);
+					// Signal columns sort by their numeric dBm values; a channel with no value
+					// comes first in ascending order.
+					itsChannels.Sort((c1, c2) => Nullable.Compare(c1.ItsMaxOverlappingDbm, c2.ItsMaxOverlappingDbm) * order);
 					break;
 				case "MaxSignalColumn": // MaxSignal
-					itsChannels.Sort((c1, c2) => String.Compare(c1.ItsMaxDbm.ConvertToFormattedDbmString(), c2.ItsMaxDbm.ConvertToFormattedDbmString()) * order);
+					itsChannels.Sort((c1, c2) => Nullable.Compare(c1.ItsMaxDbm, c2.ItsMaxDbm) * order);
 					break;
 				case "OnChannelNetworksColumn": // OnChannel
 					itsChannels.Sort((c1, c2) => c1.ItsOnChannelNetworks.Count.CompareTo(c2.ItsOnChannelNetworks.Count) * order);
