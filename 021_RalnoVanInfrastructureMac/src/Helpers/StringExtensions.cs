@@ -36,7 +36,7 @@ namespace RalnoVan.Infrastructure.Mac.Helpers
 			var paragraphStyle = new NSMutableParagraphStyle { Alignment = alignment };
 			var attributes = NSDictionary.FromObjectsAndKeys(
 				new NSObject[] { NSFont.FromFontName(fontName, fontSize), paragraphStyle, color },
-				new NSObject[] { (NSString)"font", (NSString)"paragraphStyle", (NSString)"foregroundColor" });
+				new NSObject[] { NSStringAttributeKey.Font, NSStringAttributeKey.ParagraphStyle, NSStringAttributeKey.ForegroundColor });
 			return new NSAttributedString(text, attributes);
 		}
 	}
