@@ -79,6 +79,23 @@ namespace RalnoVan.Tests.Mac
 			}
 		}
 
+		[Fact]
+		public void ADetailsPaneOpenedWithTheWindowAwayFromTheScreensLeftEdgeFillsTheStripBesideTheMainRegion()
+		{
+			using (var container = new CompositionContainer(new TypeCatalog(typeof(MainWindowController))))
+			{
+				var controller = ComposeMainWindowController(container);
+				controller.Window.SetFrame(new CGRect(400, 200, 1118, 680), true);
+				MacPrograms.Outlet<AppKit.NSView>(controller, "mainRegion").Frame = new CGRect(0, 0, 700, 600);
+
+				controller.ShowRadioDetailsView();
+
+				CGRect details = MacPrograms.Outlet<AppKit.NSView>(controller, "detailRegionContainer").Frame;
+				Assert.Equal(700, (double)details.X);
+				Assert.Equal(418, (double)details.Width);
+			}
+		}
+
 		private static AppKit.NSView HelpOverlay(MainWindowController controller)
 		{
 			return (AppKit.NSView)typeof(MainWindowController)
