@@ -225,6 +225,27 @@ namespace RalnoVan.Tests.Mac
 		}
 
 		/// <summary>
+		/// With the UI composed, the details pane's close button gives the group table its full width back: beside the
+		/// swatch, the SSID column and then each details column, in order, take their shares, the last what is left, so
+		/// the columns fill the table's view.
+		/// </summary>
+		[Fact]
+		public void TheDetailsPanesCloseButtonSharesTheGroupTablesWidthAmongItsColumns()
+		{
+			var parts = Start("Macssider", "AppBootstrapper", new DetailsParts());
+			parts.Composer.Compose();
+			parts.GroupTable.View.Frame = new CoreGraphics.CGRect(0, 0, 1000, 300);
+
+			Assert.True(_application.SendAction(new Selector("closeDetails:"), parts.Header, new NSButton()));
+
+			NSTableColumn[] shown = MacPrograms.Outlet<NSTableView>(parts.GroupTable, "ItsGroupTableView").TableColumns()
+				.Where(column => !column.Hidden).ToArray();
+			Assert.Equal(1000, shown.Sum(column => (double)column.Width), 2);
+			// The swatch keeps 12 points; the channel column, the first details column, takes 12 % of the other 988.
+			Assert.Equal(988 * 0.12, (double)shown.Single(column => column.Identifier == "ChannelColumn").Width, 2);
+		}
+
+		/// <summary>
 		/// As NSApplication.Main starts the program: its AppDelegate wakes from the main nib (registering the bundle's
 		/// UserSettings.plist as the defaults), then satisfies itself as the launch begins: the module definition imports
 		/// the menu service (which loads the menus), composes the UI and runs the licence check, which adds Register...
@@ -326,6 +347,13 @@ namespace RalnoVan.Tests.Mac
 			[Import] public FilterSelectorsViewController FilterBar;
 			[Import] public FilterTabsHandler Tabs;
 			[Import] public IEventAggregator Events;
+		}
+
+		private sealed class DetailsParts
+		{
+			[Import] public OfficeUIComposer Composer;
+			[Import] public GroupTableViewController GroupTable;
+			[Import] public GroupDetailsHeaderViewController Header;
 		}
 
 		/// <summary>The module definition, as the program's AppDelegate imports it, and what the test reads.</summary>
