@@ -16,6 +16,7 @@ using Mac::RalnoVan.NetworksPresenter.Office.Mac.ViewModels;
 using Mac::RalnoVan.WiFi.Interfaces;
 using Mac::RalnoVan.WiFi.Models;
 using Xunit;
+using PresenterChannelTableViewModel = Mac::RalnoVan.NetworksPresenter.Mac.ViewModels.ChannelTableViewModel;
 
 namespace RalnoVan.Tests.Mac
 {
@@ -79,6 +80,35 @@ namespace RalnoVan.Tests.Mac
 			// New data keeps the selected channel's row (now first, as the busy one is gone).
 			events.GetEvent<ChannelDataAvailableEvent>().Publish(new List<NetworkChannel> { quiet });
 			Assert.Equal(0, (int)table.ItsLastSelectedRowIndex);
+		}
+
+		/// <summary>
+		/// Sorting by a signal column orders the channels by dBm, in the Office table and in 005's channel table
+		/// (RalnoVan.NetworksPresenter.Mac), which the program's container also composes.
+		/// </summary>
+		[Fact]
+		public void SortingBySignalOrdersTheChannelsByStrength()
+		{
+			var parts = new SortParts();
+			_macssider.Satisfy(parts);
+			var tableView = new NSTableView { Source = parts.Table };
+			var presenterTableView = new NSTableView { Source = parts.PresenterTable };
+
+			parts.Events.GetEvent<ChannelDataAvailableEvent>().Publish(new List<NetworkChannel>
+			{
+				Channel(1, -41f, -62f, 1, 1, 0f, null), Channel(6, -5f, -9f, 1, 1, 0f, null), Channel(11, -77f, -80f, 1, 1, 0f, null)
+			});
+
+			foreach (var sorted in new[] { tableView, presenterTableView })
+			{
+				sorted.SortDescriptors = new[] { new NSSortDescriptor("MaxSignalColumn", true) };
+				sorted.Source.SortDescriptorsChanged(sorted, new NSSortDescriptor[0]);
+				Assert.Equal(new[] { "-77 dBm", "-41 dBm", "-5 dBm" }, Column(sorted.Source, sorted, "MaxSignalColumn"));
+
+				sorted.SortDescriptors = new[] { new NSSortDescriptor("MaxOverlappingSignalColumn", false) };
+				sorted.Source.SortDescriptorsChanged(sorted, new NSSortDescriptor[0]);
+				Assert.Equal(new[] { "6", "1", "11" }, Column(sorted.Source, sorted, "ChannelColumn"));
+			}
 		}
 
 		[Fact]
@@ -162,13 +192,18 @@ namespace RalnoVan.Tests.Mac
 			[Import] public IEventAggregator Events;
 		}
 
+		private sealed class SortParts : Parts
+		{
+			[Import] public PresenterChannelTableViewModel PresenterTable;
+		}
+
 		private sealed class BandParts : Parts
 		{
 			[Import] public ChannelSummaryViewController Summary;
 			[ImportMany] public IViewMenuItemsLoader[] ViewMenuLoaders;
 		}
 
-		private static string[] Column(ChannelTableViewModel table, NSTableView tableView, string identifier)
+		private static string[] Column(NSTableViewSource table, NSTableView tableView, string identifier)
 		{
 			var column = new NSTableColumn(identifier);
 			return Enumerable.Range(0, (int)table.GetRowCount(tableView))
