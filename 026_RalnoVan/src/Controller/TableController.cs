@@ -39,9 +39,8 @@ namespace RalnoVan.Controller
 
         public virtual System.Drawing.Image GetCurrentViewSnapshotForReport(int width, int height)
         {
-            // Reads DataWindowProvider.ItsDataWindow without a null check, unlike
-            // InitializeReportDataDefinition, so a snapshot needs a live data window.
-            ItsReportData.ItsTimestamp = DataWindowProvider.ItsDataWindow.ItsHeadTime.ToLongTimeString();
+            // Falls back to time zero when no data window exists, as InitializeReportDataDefinition does.
+            ItsReportData.ItsTimestamp = DataWindowProvider.ItsDataWindow != null ? DataWindowProvider.ItsDataWindow.ItsHeadTime.ToLongTimeString() : DateTime.MinValue.ToLongTimeString();
             ItsReportData.ItsTableContents = this.SerializeTableAs2DArray();
             ItsReportData.ItsBaseName = ItsReportData.ItsBaseName;
             ItsReportData.ItsTitle = ItsReportData.ItsTitle;
