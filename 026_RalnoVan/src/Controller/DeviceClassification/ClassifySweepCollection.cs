@@ -197,16 +197,16 @@ namespace RalnoVan.Controller.DeviceClassification
                             --myDensityMap[i, oSweep[i]];
                         }
                     }
-
-                    // Get rid of the stuff we're not going to use anymore
-                    if (this.Count != 0)
-                        this.RemoveAt(0);
                 }
                 catch (IndexOutOfRangeException e)
                 {
+                    // The sweep's hits stopped at the same cell when it was added.
                     DensityLog.Warn(e.ToString());
-                    return;
                 }
+
+                // Get rid of the stuff we're not going to use anymore
+                if (this.Count != 0)
+                    this.RemoveAt(0);
             }
 
             // Now do the math to turn things into densities
