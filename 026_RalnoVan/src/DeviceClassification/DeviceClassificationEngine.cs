@@ -65,6 +65,7 @@ namespace RalnoVan.DeviceClassification
         }
         private bool _shutdownPending;
         private readonly object _shutdownLock = new object();
+        private readonly object _dataLock = new object();
         private readonly WaitHandle[] _waitHandles;
 
         /// <summary>
@@ -137,10 +138,12 @@ namespace RalnoVan.DeviceClassification
         /// <param name="densities"></param>
         public void ClassifyTransmitters(float[] amplitudes, float[] densities)
         {
-            // These arrays are swapped without a lock, so the thread may read an amplitude array
-            // and a density array from different sweeps.
-            MyAmplitudes = amplitudes;
-            MyDensities = densities;
+            // The pair is swapped under the data lock, so the thread reads both arrays of one sweep.
+            lock (_dataLock)
+            {
+                MyAmplitudes = amplitudes;
+                MyDensities = densities;
+            }
             // This is a manual-reset event, so it stays set until the thread clears it after
             // processing; sweeps arriving meanwhile only replace the arrays.
             MyDataAvailableEvent.Set();
@@ -187,6 +190,14 @@ namespace RalnoVan.DeviceClassification
 
             float[] rssiToAmpTable = IncomingSweepCollection.Instance.MyDeviceModel.MyRssiToAmpLookupTable;
 
+            float[] amplitudes;
+            float[] densities;
+            lock (_dataLock)
+            {
+                amplitudes = MyAmplitudes;
+                densities = MyDensities;
+            }
+
                 // The temporary collection is rebuilt on every pass.
                 MyClassifiedDeviceTempCollection.Clear();
 
@@ -214,9 +225,9 @@ namespace RalnoVan.DeviceClassification
                             // the upper bound is exclusive.
                             for (int ix = freq_pt - 7; ix < freq_pt + 7; ix++)
                             {
-                                if (ix < 0 || ix >= MyAmplitudes.Length)
+                                if (ix < 0 || ix >= amplitudes.Length)
                                     continue;
-                                captured_max = Math.Max(captured_max, MyAmplitudes[ix]);
+                                captured_max = Math.Max(captured_max, amplitudes[ix]);
                             }
 
                             // The signature line is zero-based, so this is the peak height above
@@ -254,17 +265,17 @@ namespace RalnoVan.DeviceClassification
                                 // value closest to the shifted signature point.
                                 for (int ix = currtPt - 2; ix < currtPt + 2; ix++)
                                 {
-                                    if (ix < 0 || ix >= MyAmplitudes.Length)
+                                    if (ix < 0 || ix >= amplitudes.Length)
                                         continue;
                                     float cur = System.Math.Abs(
-                                        MyAmplitudes[ix] - oldAmp + amplitudeModifier);
+                                        amplitudes[ix] - oldAmp + amplitudeModifier);
                                     if (cur >= low)
                                         continue;
 
                                     // Bins with no in-range neighbour stay 0 in all three arrays.
-                                    amplitudesForTransmitterAsAmps[jj] = MyAmplitudes[ix];
+                                    amplitudesForTransmitterAsAmps[jj] = amplitudes[ix];
                                     captsLocDiff[jj] = cur;
-                                    densitiesForTransmitter[jj] = MyDensities[ix];
+                                    densitiesForTransmitter[jj] = densities[ix];
 
                                     low = cur;
                                 }
