@@ -14,6 +14,7 @@ using RalnoVan.SweepDeviceBase.Models;
 using Xunit;
 using DataWindowAlteredEventArgs = RalnoVan.Model.Events.DataWindowAlteredEventArgs;
 using DataWindowAlteredEvent = RalnoVan.Model.Events.DataWindowAlteredEvent;
+using SwapActiveSessionEvent = RalnoVan.Model.Events.SwapActiveSessionEvent;
 
 namespace RalnoVan.Tests.Chanalyzer
 {
@@ -26,16 +27,19 @@ namespace RalnoVan.Tests.Chanalyzer
 	{
 		private readonly EventAggregator _events = new EventAggregator();
 		private readonly SweepDeviceSessionInfo _session;
+		private readonly SweepDeviceSessionInfo _inactive;
+		private readonly Model _model;
 		private readonly SweepDeviceDensityDataProcessor _processor;
 		private readonly List<NewDensityDataEventArgs> _published = new List<NewDensityDataEventArgs>();
 
 		// The sweep model with the session the player shows set as its active one.
 		private sealed class Model : SweepDeviceDataModel
 		{
-			public Model(IEventAggregator events, ISessionInfo active)
+			public Model(IEventAggregator events, ISessionInfo active, ISessionInfo inactive)
 				: base(events, new RalnoVan.SweepDeviceDataStore.SweepDeviceSqlStore(events, new SqliteConnection()), new TimeSpanSynchronizer())
 			{
 				ItsActiveSession = active;
+				ItsInactiveSession = inactive;
 			}
 		}
 
@@ -63,9 +67,16 @@ namespace RalnoVan.Tests.Chanalyzer
 				ItsAmplitudeResolutionDbm = 1, ItsAmplitudeOffsetDbm = -100, ItsExpectedNoiseFloorRssi = 1
 			};
 			_session.Initialize();
-			var model = new Model(_events, _session);
-			DataWindowProvider.SetDataWindow(new EmptyWindow(_events, model), DataModelType.SweepDevice);
-			_processor = new SweepDeviceDensityDataProcessor(_events, model) { IsPrimary = true };
+			// A second recording shown in the inactive view: 6 readings a sweep.
+			_inactive = new SweepDeviceSessionInfo(5)
+			{
+				ItsReadingsPerSweep = 6, ItsMaxRssi = 10, ItsDataCeiling = 10,
+				ItsAmplitudeResolutionDbm = 1, ItsAmplitudeOffsetDbm = -100, ItsExpectedNoiseFloorRssi = 1
+			};
+			_inactive.Initialize();
+			_model = new Model(_events, _session, _inactive);
+			DataWindowProvider.SetDataWindow(new EmptyWindow(_events, _model), DataModelType.SweepDevice);
+			_processor = new SweepDeviceDensityDataProcessor(_events, _model) { IsPrimary = true };
 			_events.GetEvent<NewDensityDataEvent>().Subscribe(e => { lock (_published) _published.Add(e); }, ThreadOption.PublisherThread, true);
 
 			// The window moved: the processor sizes its tallies from the session and publishes them.
@@ -128,6 +139,42 @@ namespace RalnoVan.Tests.Chanalyzer
 			Assert.Equal(1, removed.ItsDensityMapDefinition.ItsRawDensityMap[0, 2]);
 			Assert.Equal(0, removed.ItsDensityMapDefinition.ItsRawDensityMap[1, 5]);
 			Assert.Equal(new[] { 1, 1, 1, 1 }, removed.ItsDensityMapDefinition.ItsSweepCountList);
+		}
+
+		[Fact]
+		public void EverySweepOfABatchIsTallied()
+		{
+			// A batch as a rebuild hands in a full window: many sweeps with the same readings.
+			var batch = Enumerable.Range(0, 50000).Select(i => (IDataElement)Sweep(2, 5, 7, 3)).ToList();
+			Alter(_session, batch, null);
+			NewDensityDataEventArgs added = WaitForPublished(2);
+			Assert.NotNull(added);
+			int[,] map = added.ItsDensityMapDefinition.ItsRawDensityMap;
+			Assert.Equal(50000, map[0, 2]);
+			Assert.Equal(50000, map[1, 5]);
+			Assert.Equal(50000, map[2, 7]);
+			Assert.Equal(50000, map[3, 3]);
+			Assert.Equal(new[] { 50000, 50000, 50000, 50000 }, added.ItsDensityMapDefinition.ItsSweepCountList);
+		}
+
+		[Fact]
+		public void SwappingInTheInactiveSessionPublishesItsTallies()
+		{
+			// The inactive view's swap button: the data model swaps its sessions, and the density
+			// views are handed the tallies of the session now active.
+			_model.TurnOn();
+			try
+			{
+				_events.GetEvent<SwapActiveSessionEvent>().Publish(EventArgs.Empty);
+				NewDensityDataEventArgs swapped = WaitForPublished(2);
+				Assert.NotNull(swapped);
+				Assert.Same(_inactive, swapped.ItsConfigDataDefinition.ItsSweepDeviceSessionInfo);
+				Assert.Equal(6, swapped.ItsDensityMapDefinition.ItsRawDensityMap.GetLength(0));
+			}
+			finally
+			{
+				_model.TurnOff();
+			}
 		}
 
 		[Fact]
