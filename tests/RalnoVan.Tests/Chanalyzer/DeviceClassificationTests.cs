@@ -130,6 +130,45 @@ namespace RalnoVan.Tests.Chanalyzer
 			Assert.True(WaitFor(() => found.MyScore > 0));
 		}
 
+		/// <summary>A sweep of the classifier's buffer: the same reading at every step.</summary>
+		private static SweepData Flat(byte rssi, int readings)
+		{
+			var data = new byte[readings];
+			for (int i = 0; i < readings; i++)
+				data[i] = rssi;
+			return new SweepData(data, DateTime.Now);
+		}
+
+		[Fact]
+		public void A_transmitter_at_the_band_edge_is_counted_in_the_classifiers_density()
+		{
+			// The classifier controller's sweep buffer (026 Controller.DeviceClassification.ClassifySweepCollection)
+			// fed one sweep of the noise floor, RSSI 48, with a transmitter at RSSI 90 on its first step.
+			var buffer = new RalnoVan.Controller.DeviceClassification.ClassifySweepCollection { MyMaxSweeps = 10 };
+			SweepData sweep = Flat(48, Readings);
+			sweep[0] = 90;
+			buffer.AddSweeps(new[] { sweep });
+
+			Assert.Equal(90, buffer.MaxRssiEver);
+			Assert.Equal(0.1f, buffer.MyNormalizedDensityMap[0, 90]);
+			Assert.Equal(0.1f, buffer.MyNormalizedDensityMap[1, 48]);
+		}
+
+		[Fact]
+		public void A_sweep_of_another_length_leaves_the_classifiers_buffer_in_turn()
+		{
+			// After a time span change the buffer is cleared to the model's size; a device restart
+			// then hands in one sweep with a reading more than the model has.
+			var buffer = new RalnoVan.Controller.DeviceClassification.ClassifySweepCollection { MyMaxSweeps = 2 };
+			buffer.Clear();
+			buffer.AddSweeps(new[] { Flat(60, Readings + 1) });
+			for (int i = 0; i < 3; i++)
+				buffer.AddSweeps(new[] { Flat(48, Readings) });
+
+			Assert.Equal(2, buffer.Count);
+			Assert.Equal(1f, buffer.MyNormalizedDensityMap[0, 48]);
+		}
+
 		[Fact]
 		public void A_shown_transmitter_not_matched_for_a_second_is_dropped()
 		{
