@@ -1575,6 +1575,10 @@ namespace RalnoVan.View
 			this.Cursor = CustomCursors.ItsHandGrabCursor;
 			this.ItsDensityViewHelper.ItsSweepDeviceSessionInfo = this.ItsSweepDeviceSessionInfo;
 			PointF[] drawableIdentifierDefinition = this.ItsDensityViewHelper.GetDrawableIdentifier();
+			if (drawableIdentifierDefinition.Length == 0)
+			{
+				return;
+			}
 			PointF finalPoint = drawableIdentifierDefinition.Last();
 			Single identifierWidth = finalPoint.X;
 			Single yMin = drawableIdentifierDefinition.Select(index => index.Y).Min();
