@@ -93,6 +93,7 @@ namespace RalnoVan.WiSpy.Devices
             {
                 Marshal.Copy(ptrBuf, buf, 0, numberOfInputBuffers);
             }
+            Marshal.FreeHGlobal(ptrBuf);
 
             return flag;
         }
