@@ -296,7 +296,7 @@ namespace RalnoVan.WiSpy
                     // When more than 256 readings are needed, the step grows to span / 256 instead
                     // of the count growing.
                     MyStepSizeHz = span / 256f;
-                    readings = (ushort)(Math.Floor(span / MyStepSizeHz));
+                    readings = (ushort)Math.Min(Math.Floor(span / MyStepSizeHz), MaxPoints);
                 }
                 else if (readings < 1) readings = 1;
                 _myDeviceInfo.LastStepIndex = (byte)(readings - 1);
