@@ -203,7 +203,7 @@ namespace RalnoVan.WiSpy {
             uint numChannels = (uint) Math.Round(totalBand / FreqResolution) + 1;
             if (numChannels > MaxPoints) {
             FreqResolution = totalBand / MaxPoints;
-            numChannels = (ushort) Math.Floor(totalBand / FreqResolution);
+            numChannels = (ushort) Math.Min(Math.Floor(totalBand / FreqResolution), MaxPoints);
             } else if (numChannels < MinPoints) {
             numChannels = MinPoints;
             }
