@@ -172,7 +172,7 @@ namespace RalnoVan.WiSpy
                 {
                     // When more than 4096 readings are needed, the step grows to span / 4096.
                     MyStepSizeHz = span / 4096f;
-                    readings = (ushort)(Math.Floor(span / MyStepSizeHz));
+                    readings = (ushort)Math.Min(Math.Floor(span / MyStepSizeHz), MaxPoints);
                 }
                 else if (readings < 1) readings = 1;
                 _deviceInfo.MyReadingsPerSweep = readings;
