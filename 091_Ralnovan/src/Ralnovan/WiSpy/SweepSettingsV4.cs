@@ -351,7 +351,7 @@ namespace RalnoVan.WiSpy
                     // round that step up or down, so the Floor below recomputes the count from the
                     // step actually stored.
                     MyStepSizeHz = frequencyDifference / (float)MaxPoints;
-                    readingsPerSweep = (ushort)Math.Floor(frequencyDifference / MyStepSizeHz);
+                    readingsPerSweep = (ushort)Math.Min(Math.Floor(frequencyDifference / MyStepSizeHz), MaxPoints);
                 }
                 else if (readingsPerSweep < MinPoints)
                     readingsPerSweep = (ushort)MinPoints;
