@@ -145,7 +145,7 @@ namespace RalnoVan.WiSpy
                 if (points > MaxPoints)
                 {
                     FreqResolution = span/MaxPoints;
-                    points = (ushort) Math.Floor(span/FreqResolution);
+                    points = (ushort) Math.Min(Math.Floor(span/FreqResolution), MaxPoints);
                 }
                 else if (points < MinPoints)
                 {
