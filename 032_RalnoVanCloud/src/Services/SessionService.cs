@@ -474,7 +474,9 @@ namespace RalnoVan.Cloud.Services
 
 			try
 			{
-				var siteResponse = JsonConvert.DeserializeObject<SendSiteSnapshotResponse>(webResponse.GetResponseString()).data;
+				var siteResponse = JsonConvert.DeserializeObject<SendSiteSnapshotResponse>(webResponse.GetResponseString())?.data;
+				if (siteResponse == null)
+					return false;
 
 				_session.ItsSiteId = siteResponse.site_id;
 				_session.ItsVisitId = siteResponse.visit_id;
@@ -486,7 +488,7 @@ namespace RalnoVan.Cloud.Services
 					// Snapshots are paired with room visits by timestamp. A snapshot with no
 					// matching visit keeps ItsSentFlag false, so PrepareSessionForUpload picks it
 					// up again on the next timer tick.
-					var roomVisit = siteResponse.room_visits.FirstOrDefault(visit => visit.timestamp == snapshot.ItsTimestamp);
+					var roomVisit = siteResponse.room_visits?.FirstOrDefault(visit => visit.timestamp == snapshot.ItsTimestamp);
 					if (roomVisit == null)
 						continue;
 
