@@ -337,11 +337,11 @@ namespace RalnoVan.Cloud.Windows.ViewModels
         private static int ByHighestSignalStraightForward(Tuple<BssidSnapshot, RadioSnapshot> a, Tuple<BssidSnapshot, RadioSnapshot> b)
         {
             // RSSI is nullable, so nulls are handled explicitly before the numeric comparison. Two
-            // nulls compare as equal.
+            // nulls compare as equal; a null sorts after every measured value.
             var aRssi = a.Item1.Rssi;
             var bRssi = b.Item1.Rssi;
-            if (aRssi == null) return bRssi == null ? 0 : -1;
-            if (bRssi == null) return 1;
+            if (aRssi == null) return bRssi == null ? 0 : 1;
+            if (bRssi == null) return -1;
             if (aRssi == bRssi) return 0;
             // Returning -1 for the larger RSSI gives a descending order. For example, -40 sorts
             // ahead of -70 dBm.
