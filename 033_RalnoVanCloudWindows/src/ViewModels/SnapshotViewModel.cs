@@ -527,6 +527,9 @@ namespace RalnoVan.Cloud.Windows.ViewModels
 
         private void AddRoomExecute()
         {
+            if (ItsSelectedSiteInfo == null)
+                return;
+
             // NewRoom clears ItsNewRoomName, so the name cannot be reused by a second click.
             var room = NewRoom();
             if (room == null)
@@ -536,6 +539,7 @@ namespace RalnoVan.Cloud.Windows.ViewModels
             _itsRoomCollection.Insert(0, NewRoom(room));
 
             ItsSelectedSiteInfo.rooms.Insert(0, room);
+            UpdateRemainingRoomCount();
 
             ItsHideSidebarFlag = true;
             ItsSiteHasRoomFlag = true;
