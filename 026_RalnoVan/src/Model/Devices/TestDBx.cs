@@ -32,8 +32,8 @@ namespace RalnoVan.Model.Devices
         {
             _myDeviceCapabilities = new CapabilitiesDbx();
             _myDefaultStartFrequencyHz = 2.4e9f;
-            _myStepSizeHz = 372.925f;
-            // Covers 256 readings, indices 0 to 255: 2.4e9 + 255 * 372.925 = 2400095095.875 Hz,
+            _myStepSizeHz = 372.925e3f;
+            // Covers 256 readings, indices 0 to 255: 2.4e9 + 255 * 372925 = 2495095875 Hz,
             // held as a float and therefore rounded.
             _myDefaultStopFrequencyHz = _myDefaultStartFrequencyHz + 255 * _myStepSizeHz;
             _myDefaultFilterBandwidthIndex = 3;
