@@ -54,6 +54,21 @@ namespace RalnoVan.Tests.Chanalyzer
 		}
 
 		/// <summary>
+		/// A range picked on the spectrum view that a 2.4x covers only at its widest step (2400-2520 MHz at
+		/// 333.3 kHz needs more than 256 readings) gets the full 256 readings at that step.
+		/// </summary>
+		[Fact]
+		public void AWideRangeOnA24xGetsAllItsReadingsAtTheWidestStep()
+		{
+			Device device = DeviceFactory.CreateHidDevice(@"\\?\hid#mghid_wispy24x#0004");
+
+			ISweepSettings settings = SweepSettingsFactory.CreateSettingsFromPresetConfig(device, "2400-2520", 2400f, 2520f, 333.3f, 200f);
+
+			Assert.Equal(256u, settings.MyReadingsPerSweep);
+			Assert.InRange(settings.MyStopFrequencyHz, 2.5e9f, 2.52e9f);
+		}
+
+		/// <summary>
 		/// The oldest views' logger generation (091) on the older device layer: the Wi-Spy database handler, once
 		/// started on a discovered device, writes the device's settings row into the log database and describes the
 		/// device in 091's incoming sweep collection; that collection, loading the row back from the log, makes the
