@@ -86,6 +86,37 @@ namespace RalnoVan.Tests.Chanalyzer
 			}
 		}
 
+		/// <summary>
+		/// A room's card on the snapshot panel shows the two strongest access points of the starred
+		/// network from its snapshot; one heard without a reading does not take a slot from them.
+		/// </summary>
+		[Fact]
+		public void ARoomCardShowsTheStrongestMeasuredAccessPointsAheadOfOneWithoutAReading()
+		{
+			var snapshot = new RoomSnapshot
+			{
+				ItsRadioSnapshots = new List<RadioSnapshot>
+				{
+					new RadioSnapshot
+					{
+						ItsChannel = 6,
+						ItsBssidSnapshots = new List<BssidSnapshot>
+						{
+							new BssidSnapshot { ItsDisplaySsid = "Office", ItsName = "Lobby AP" },
+							new BssidSnapshot { ItsDisplaySsid = "Office", ItsName = "Desk AP", ItsRssi = -70 },
+							new BssidSnapshot { ItsDisplaySsid = "Office", ItsName = "Hall AP", ItsRssi = -50 },
+						}
+					}
+				},
+				ItsChannelWiFiUtilizations = new List<ChannelUtilizationSnapshot>()
+			};
+			var hall = new Room(3, "Hall") { ItsRoomSnapshot = snapshot };
+
+			var card = new RalnoVan.ViewModel.RoomViewModel(hall, "Office");
+
+			Assert.Equal(new[] { "Hall AP", "Desk AP" }, card.ItsStrongestTwoGHzRadioAccessPoints.ConvertAll(ap => ap.ItsName));
+		}
+
 		private static Team Team(SnapshotEntitlement entitlement)
 		{
 			return new Team { ItsOrganizationId = 3, ItsSubscription = new Subscription { ItsEntitlements = new Entitlements { ItsSnapShotEntitlement = entitlement } } };
