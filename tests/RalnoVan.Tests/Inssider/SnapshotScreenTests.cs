@@ -42,6 +42,24 @@ namespace RalnoVan.Tests.Inssider
 		}
 
 		[Fact]
+		public void AnAccessPointWithoutAReadingLeavesTheTopSlotsToTheMeasuredOnes()
+		{
+			var snapshot = new RoomSnapshot
+			{
+				ItsRadioSnapshots = new List<RadioSnapshot>
+				{
+					Radio(6, null, new BssidSnapshot { ItsDisplaySsid = "Office" }, Bssid("Office", -70), Bssid("Office", -50)),
+				},
+				ItsChannelWiFiUtilizations = new List<ChannelUtilizationSnapshot>()
+			};
+			var hall = new Room(2, "Hall") { ItsRoomSnapshot = snapshot };
+
+			var card = new RoomViewModel(hall, new List<string> { "Office" });
+
+			Assert.Equal(new int?[] { -50, -70 }, card.ItsStrongestTwoGHzRadioAccessPoints.Select(ap => ap.ItsRssi));
+		}
+
+		[Fact]
 		public void NoSnapshotsAreTakenWithoutASignedInUserWhoseTeamHoldsASnapshotEntitlement()
 		{
 			try
