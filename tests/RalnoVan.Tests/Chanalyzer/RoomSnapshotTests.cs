@@ -65,6 +65,41 @@ namespace RalnoVan.Tests.Chanalyzer
 			}
 		}
 
+		/// <summary>
+		/// A reply that takes the session but lists no room visits numbers nothing: the snapshot
+		/// stays unsent and the new room keeps its local id.
+		/// </summary>
+		[Fact]
+		public async Task AReplyWithoutRoomVisitsLeavesTheSnapshotUnsent()
+		{
+			var office = Radio("00:11:22:33:44:01", "Office", 6);
+			var provider = new Networks(office);
+			var events = new EventAggregator();
+			var topology = new SiteTopologyService(events, provider);
+			var rooms = new RoomSnapshotService(topology, provider);
+			var requester = new Requester { WithoutRoomVisits = true };
+			var user = new User { ItsSelectedTeam = Team(new SnapshotEntitlement { ItsMaxRoom = 5, ItsMaxSite = 2 }) };
+			var session = new SnapshotSessionService(events, requester, user, rooms, provider);
+			try
+			{
+				var kitchen = new Room(-1, "Kitchen") { ItsIsNewRoomFlag = true };
+				var site = new SiteInfo { ItsSiteId = -2, ItsSiteName = "HQ", ItsRooms = new List<Room> { kitchen } };
+				topology.InitializeFromRampart(new List<string> { "Office" });
+				session.InitializeWithSelectedSite(site);
+
+				RoomSnapshot snapshot = rooms.TakeSnapshot(kitchen);
+				await session.SendSnapshots();
+
+				Assert.False(snapshot.ItsHasBeenSentFlag);
+				Assert.Equal(-1, kitchen.ItsId);
+				Assert.Equal(9, site.ItsSiteId);
+			}
+			finally
+			{
+				session.Dispose();
+			}
+		}
+
 		[Fact]
 		public void WithoutASnapshotEntitlementNoRoomsAreAllowedAndTheSiteLimitCountsAsReached()
 		{
@@ -153,6 +188,7 @@ namespace RalnoVan.Tests.Chanalyzer
 		private sealed class Requester : IWebRequester
 		{
 			public long Answer;
+			public bool WithoutRoomVisits;
 			public string Sent;
 
 			public Task<RestResponse> SendSiteInfoRequestAsync(string authToken, uint? teamId, string bssids, CancellationToken cancellationToken)
@@ -165,7 +201,7 @@ namespace RalnoVan.Tests.Chanalyzer
 				Sent = jsonPayload;
 				var body = new SendSiteSnapshotResponse
 				{
-					ItsData = new SiteResponse { ItsSiteId = 9, ItsSiteVisitId = 4, ItsRoomVisitResponses = new List<RoomVisitResponse> { new RoomVisitResponse { ItsId = 5, ItsTimestamp = Answer, ItsRoomId = 77 } } }
+					ItsData = new SiteResponse { ItsSiteId = 9, ItsSiteVisitId = 4, ItsRoomVisitResponses = WithoutRoomVisits ? null : new List<RoomVisitResponse> { new RoomVisitResponse { ItsId = 5, ItsTimestamp = Answer, ItsRoomId = 77 } } }
 				};
 				return Task.FromResult(new RestResponse(new RestRequest()) { StatusCode = HttpStatusCode.Created, Content = JsonConvert.SerializeObject(body) });
 			}
