@@ -318,12 +318,15 @@ namespace RalnoVan.Model.WiFi
             }
 
             // Remove ALL stale APs
-            for (int index = 0; index < MyDataModel.Count; ++index)
+            lock (MyDataModel)
             {
-                if (MyDataModel[index].Stale)
+                for (int index = 0; index < MyDataModel.Count; ++index)
                 {
-                    MyDataModel.RemoveAt(index);
-                    --index;
+                    if (MyDataModel[index].Stale)
+                    {
+                        MyDataModel.RemoveAt(index);
+                        --index;
+                    }
                 }
             }
 
@@ -495,10 +498,10 @@ namespace RalnoVan.Model.WiFi
                     _errorShown = true;
                     var result = MessageBox.Show(Resources.ExceptionDllNotFound, 
                         Resources.ExceptionTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
-
-                    IsInitialized = false;
-                    return;
                 }
+
+                IsInitialized = false;
+                return;
             }
 
             // Set startup parameters
