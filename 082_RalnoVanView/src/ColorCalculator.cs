@@ -334,9 +334,8 @@ namespace RalnoVan.View
                 value = maxValue;
             }
 
-            // With max equal to min this divides by zero, and the resulting cast does not give a
-            // valid 0 to 255 intensity.
-            int intensity = (int)(((value - minValue) / (maxValue - minValue)) * 255);
+            // With max equal to min the range is empty, and the value counts as the minimum.
+            int intensity = (maxValue == minValue) ? 0 : (int)(((value - minValue) / (maxValue - minValue)) * 255);
 
             if (!floorIsBlack)
             {
@@ -365,7 +364,7 @@ namespace RalnoVan.View
             }
 
             // calc alpha as int
-            int alpha = ((int)(((float)((value - minValue) / (maxValue - minValue))) * 255));
+            int alpha = (maxValue == minValue) ? 0 : ((int)(((float)((value - minValue) / (maxValue - minValue))) * 255));
 
             // we've calculated an alpha byte, so do the color
             Color result = Color.FromArgb(alpha, baseColor);
