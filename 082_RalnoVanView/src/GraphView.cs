@@ -450,7 +450,7 @@ namespace RalnoVan.View
       pointF[length + 1] = new PointF(rect.Right, rect.Bottom - 1);
       for (var i = 0; i < length; i++)
         pointF[i + 1] = line[i];
-      pointF[length - 1].X = rect.Right;
+      pointF[length].X = rect.Right;
       return pointF;
     }
 
