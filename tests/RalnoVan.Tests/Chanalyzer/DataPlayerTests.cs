@@ -315,6 +315,39 @@ namespace RalnoVan.Tests.Chanalyzer
 		}
 
 		/// <summary>
+		/// The oldest playback control's Auto box (026 View.PlaybackControl): ticking it puts the window the kernel
+		/// gives in auto mode and takes the span buttons away; unticking it gives them back.
+		/// </summary>
+		[Fact]
+		public void ThePlaybackControlsAutoBoxSetsTheWindowsAutoModeAndTheSpanButtons()
+		{
+			bool wasAuto = s_window.AutoMode;
+			try
+			{
+				using (var control = new RalnoVan.View.PlaybackControl { ClickTimerInterval = 100 })
+				{
+					var auto = (System.Windows.Forms.CheckBox)control.Controls.Find("autoTimeSpanCheckBox", true)[0];
+					System.Windows.Forms.Control longer = control.Controls.Find("IncreaseTimeButton", true)[0];
+					System.Windows.Forms.Control shorter = control.Controls.Find("DecreaseTimeButton", true)[0];
+
+					auto.Checked = true;
+					Assert.True(s_window.AutoMode);
+					Assert.False(longer.Enabled);
+					Assert.False(shorter.Enabled);
+
+					auto.Checked = false;
+					Assert.False(s_window.AutoMode);
+					Assert.True(longer.Enabled);
+					Assert.True(shorter.Enabled);
+				}
+			}
+			finally
+			{
+				s_window.AutoMode = wasAuto;
+			}
+		}
+
+		/// <summary>
 		/// The oldest playback waterfall (026 View.PlaybackWaterfallView) maps its graph onto the recorded sweeps of
 		/// the oldest sweep collection (time runs up the graph: T0 at the bottom, T0+19 s at the top), and a double-click
 		/// on the graph moves the kernel's player head, and so the kernel's window, to the time under the mouse, keeping
