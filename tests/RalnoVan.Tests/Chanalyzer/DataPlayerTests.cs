@@ -477,6 +477,50 @@ namespace RalnoVan.Tests.Chanalyzer
 		}
 
 		/// <summary>
+		/// The oldest time-course graph's legend (026 View.NetworksLegend, filled by NetworkGraphUnit with the graph's
+		/// lines): once painted, the pointer on a network's entry marks that network's line selected, so the graph
+		/// highlights it, and the pointer off the entries clears the mark.
+		/// </summary>
+		[Fact]
+		public void ThePointerOnALegendEntryOfTheOldestNetworkGraphSelectsThatNetworksLine()
+		{
+			s_player.UpdateDataWindowTimesImmediate(T0.AddSeconds(10), TimeSpan.FromSeconds(4));
+			Assert.True(WaitFor(() => s_window.ItsHeadTime == T0.AddSeconds(10) && s_player.ItsCurrentCommand is RalnoVan.Controller.PauseCommand));
+
+			var raw = new RalnoVan.WiFi.Models.RawNetworkData(2437, 6, false)
+			{
+				ItsBssid = new RalnoVan.WiFi.Models.MacAddress("00:11:22:33:44:51"), ItsSsid = "Lobby", ItsRssi = -58, ItsTimestamp = T0.AddSeconds(8)
+			};
+			var rows = new RalnoVan.View.SortableBindingList<RalnoVan.View.WifiTableRow>
+			{
+				new RalnoVan.View.WifiTableRow(new RalnoVan.WiFi.Models.RadioGroup(raw.ItsBssid, new[] { new RalnoVan.WiFi.Models.AccessPoint(raw) })) { ItsGraphFlag = true }
+			};
+			const System.Reflection.BindingFlags member = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+
+			using (var unit = new RalnoVan.View.NetworkGraphUnit())
+			using (var bitmap = new System.Drawing.Bitmap(120, 200))
+			using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+			{
+				unit.MyWifiTableData = rows;
+				var legend = (RalnoVan.View.NetworksLegend)unit.Controls.Find("MyLegendPanel", true)[0];
+				var line = legend.MyNetworkDataList.Single();
+				Assert.Equal("Lobby", line.MyName);
+
+				typeof(System.Windows.Forms.Control).GetMethod("OnPaint", member)
+					.Invoke(legend, new object[] { new System.Windows.Forms.PaintEventArgs(graphics, new System.Drawing.Rectangle(0, 0, 120, 200)) });
+				// The first entry's row starts 20 px down.
+				typeof(System.Windows.Forms.Control).GetMethod("OnMouseMove", member)
+					.Invoke(legend, new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.None, 0, 8, 25, 0) });
+				Assert.True(line.MySelectedFlag);
+
+				typeof(System.Windows.Forms.Control).GetMethod("OnMouseMove", member)
+					.Invoke(legend, new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.None, 0, 8, 190, 0) });
+				Assert.False(line.MySelectedFlag);
+				unit.Close();
+			}
+		}
+
+		/// <summary>
 		/// The older classifier controller's work (026 Controller.DeviceClassification.ClassifierController, which the
 		/// oldest view collection creates; it holds a density view, whose WPF types Mono cannot load, so its steps are
 		/// run here as it runs them): on a span change it outlines the kernel's window's sweeps (one outline step a
