@@ -606,5 +606,49 @@ namespace RalnoVan.Tests.Chanalyzer
 				autoStart.SetValue(settings, wasAutoStart);
 			}
 		}
+
+		/// <summary>
+		/// The oldest Wi-Fi adapter toolstrip, closed with the window that holds it (the window disposes its controls):
+		/// an adapter plugged in afterwards no longer reaches the closed toolstrip.
+		/// </summary>
+		[Fact]
+		public void TheOldestAdapterToolstripClosedWithItsWindowNoLongerFollowsTheAdapters()
+		{
+			var adapter = new ManagedWifi.WlanInterface(Guid.NewGuid(), "toolstrip adapter");
+			var later = new ManagedWifi.WlanInterface(Guid.NewGuid(), "later adapter");
+			ManagedWifi.WlanClient.Attach(adapter);
+			object settings = typeof(RalnoVan.View.NetworkInterfaceSelectorToolstrip).Assembly.GetType("RalnoVan.Properties.Settings")
+				.GetProperty("Default").GetValue(null);
+			System.Reflection.PropertyInfo autoStart = settings.GetType().GetProperty("AutoStartWiFi");
+			object wasAutoStart = autoStart.GetValue(settings);
+			autoStart.SetValue(settings, false);
+			var manager = RalnoVan.Model.WiFi.NetworkManager.Instance;
+			var window = new System.Windows.Forms.Panel();
+			var toolstrip = new RalnoVan.View.NetworkInterfaceSelectorToolstrip();
+			window.Controls.Add(toolstrip);
+			manager.MyNetworkInterfaceSelectorToolstrip = toolstrip;
+			try
+			{
+				toolstrip.Initialize();
+				var dropDown = ((System.Windows.Forms.ToolStrip)toolstrip.Controls[0]).Items
+					.OfType<System.Windows.Forms.ToolStripDropDownButton>().Single();
+				Assert.Equal(new[] { "toolstrip adapter" }, dropDown.DropDownItems.Cast<System.Windows.Forms.ToolStripItem>().Select(i => i.Text));
+
+				window.Dispose();
+				ManagedWifi.WlanClient.Attach(later);
+
+				Assert.True(toolstrip.IsDisposed);
+				Assert.Equal(new[] { "toolstrip adapter" }, dropDown.DropDownItems.Cast<System.Windows.Forms.ToolStripItem>().Select(i => i.Text));
+			}
+			finally
+			{
+				window.Dispose();
+				toolstrip.Dispose();
+				manager.MyNetworkInterfaceSelectorToolstrip = null;
+				ManagedWifi.WlanClient.Detach(later);
+				ManagedWifi.WlanClient.Detach(adapter);
+				autoStart.SetValue(settings, wasAutoStart);
+			}
+		}
 	}
 }
