@@ -362,6 +362,10 @@ internal sealed class Inflater
             {
                 total += read;
             }
+            if (total < count)
+            {
+                throw new EndOfStreamException();
+            }
             bitPosition += total << 3;
         }
     }
