@@ -427,9 +427,18 @@ namespace App.Loading
 
             internal void ReadBytes(byte[] buffer, int offset, int length)
             {
-                var num = stream.Read(buffer, offset, length);
-                // This advances by the bytes actually read, which can be fewer than length.
-                BitPosition += num << 3;
+                while (length > 0)
+                {
+                    var num = stream.Read(buffer, offset, length);
+                    if (num <= 0)
+                    {
+                        throw new EndOfStreamException();
+                    }
+                    // This advances by the bytes actually read, which can be fewer than length.
+                    BitPosition += num << 3;
+                    offset += num;
+                    length -= num;
+                }
             }
         }
 
