@@ -399,9 +399,18 @@ internal sealed class DeflateHelpers
 
 		internal void ReadRaw(byte[] e, int r, int @as)
 		{
-			int by = stream.Read(e, r, @as);
-			// position is in bits, so the raw byte count is multiplied by 8.
-			position += by << 3;
+			while (@as > 0)
+			{
+				int by = stream.Read(e, r, @as);
+				if (by <= 0)
+				{
+					throw new System.IO.EndOfStreamException();
+				}
+				// position is in bits, so the raw byte count is multiplied by 8.
+				position += by << 3;
+				r += by;
+				@as -= by;
+			}
 		}
 	}
 
