@@ -129,6 +129,31 @@ namespace RalnoVan.Tests.Inssider
 		}
 
 		[Fact]
+		public void ARowOfTheMetaDataFileThatCannotBeReadLeavesTheRowsBeforeItWithTheAliasService()
+		{
+			File.WriteAllLines(file, new[]
+			{
+				"team_id,mac_address,alias,broadcast_name,vendor,model,signature_sent",
+				"7,00:11:22:33:44:55,Lobby,,,,False",
+				"7,00:11:22:33:44:66,Hall,,,,",
+			});
+			var guest = new User { ItsSelectedTeam = new Team { ItsOrganizationId = 7 } };
+			using (var container = new CompositionContainer(new TypeCatalog(typeof(AccessPointAliasCacheService), typeof(AccessPointMetaDataCloudService))))
+			{
+				container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
+				container.ComposeExportedValue(guest);
+				container.ComposeExportedValue(aliasCacheFolder);
+				container.ComposeExportedValue<IWiFiCollectionsService>(null);
+				container.ComposeExportedValue<IRalnoVanWiFiInfoService>(null);
+				container.GetExportedValue<AccessPointAliasCacheService>();
+				var aliases = container.GetExportedValue<IAccessPointMetaDataService>();
+
+				Assert.True(SpinWait.SpinUntil(() => aliases.GetBssidMetaData().Count == 1, 10000));
+				Assert.Equal("Lobby", aliases.GetBssidMetaData()[0].ItsAlias);
+			}
+		}
+
+		[Fact]
 		public void TheLegacyApAliasFileNamesAnAccessPointWithItsWildcardNibbleAsZero()
 		{
 			File.WriteAllLines(legacyApAliasFile, new[] { "00:11:22:33:44:5X,Lobby" });
