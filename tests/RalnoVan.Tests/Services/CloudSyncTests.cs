@@ -228,6 +228,109 @@ namespace RalnoVan.Tests.Services
 			}
 		}
 
+		/// <summary>
+		/// The session service's upload timer (every 5 s) while the cloud takes longer than that to answer
+		/// a snapshot upload: the next tick does not send the same snapshot again beside it.
+		/// </summary>
+		[Fact]
+		public void ASnapshotUploadSlowerThanTheUploadTimerIsNotSentAgainWhileItRuns()
+		{
+			var office = Heard(0x001122334401UL, "Office", 6, -50);
+			var starred = new EssidDetails("Office");
+			starred.AddBssid(office);
+			var catalog = new TypeCatalog(typeof(WebRequester), typeof(RalnoVanWiFiInfoService), typeof(SessionCacheService), typeof(CloudUrlExports),
+				typeof(SessionService), typeof(RoomSnapshotService), typeof(NetworkTopologyTranslationService), typeof(NetworkChangesService),
+				typeof(ClientMetaDataCloudService), typeof(ScanningStateModel), typeof(UnilyticsLoggerService),
+				typeof(WiFiCollectionsService), typeof(TrimService), typeof(OuiFileVendorGenerator));
+			using (var slowCloud = new SlowCloud(TimeSpan.FromSeconds(8)))
+			{
+				CloudSettings.Default.siteDataUrl = slowCloud.Url;
+				try
+				{
+					using (var container = new CompositionContainer(catalog))
+					{
+						container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
+						container.ComposeExportedValue<IProxyConfigurationService>(new NoProxy());
+						container.ComposeExportedValue<IAppSettingsAccessor>(_settings);
+						container.ComposeExportedValue<ISiteTopologyService>(new StarredTopology(starred));
+						container.ComposeExportedValue(new User { ItsToken = "token", ItsSelectedTeam = new Team { ItsOrganizationId = Team } });
+						container.GetExportedValue<IWiFiCollections>().AddBssid(office);
+						var session = container.GetExportedValue<ISessionService>();
+						session.Initialize(_cacheFolder, false, 1, 5);
+						var site = session.CreateSite("HQ");
+						var lab = session.CreateRoom("Lab");
+						site.ItsRoomsList.Add(lab);
+						session.InitializeWithSelectedSite(site);
+						Assert.NotNull(session.TakeSnapshot(lab));
+
+						// Ticks at 5 s and 10 s; the upload of the first runs until 13 s.
+						Thread.Sleep(12000);
+
+						Assert.Equal(1, slowCloud.Uploads);
+					}
+				}
+				finally
+				{
+					CloudSettings.Default.siteDataUrl = _server.SiteDataUrl;
+				}
+			}
+		}
+
+		/// <summary>
+		/// A cloud that answers each snapshot upload (POST) after a delay, each request on its own thread.
+		/// </summary>
+		private sealed class SlowCloud : IDisposable
+		{
+			private readonly HttpListener _listener = new HttpListener();
+			private readonly TimeSpan _delay;
+			private int _uploads;
+
+			public SlowCloud(TimeSpan delay)
+			{
+				_delay = delay;
+				var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+				probe.Start();
+				int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+				probe.Stop();
+				Url = "http://127.0.0.1:" + port + "/api/sites";
+				_listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+				_listener.Start();
+				new Thread(Serve) { IsBackground = true }.Start();
+			}
+
+			public string Url { get; }
+			public int Uploads => Volatile.Read(ref _uploads);
+
+			private void Serve()
+			{
+				while (_listener.IsListening)
+				{
+					HttpListenerContext context;
+					try { context = _listener.GetContext(); }
+					catch (Exception) { return; }
+					ThreadPool.QueueUserWorkItem(_ =>
+					{
+						try
+						{
+							if (context.Request.HttpMethod == "POST")
+							{
+								Interlocked.Increment(ref _uploads);
+								Thread.Sleep(_delay);
+							}
+							context.Response.StatusCode = 503;
+							context.Response.Close();
+						}
+						catch (Exception) { }
+					});
+				}
+			}
+
+			public void Dispose()
+			{
+				_listener.Close();
+			}
+		}
+
 		private static BssidDetails Heard(ulong mac, string ssid, uint channel, int rssi)
 		{
 			return new BssidDetails(new MacAddress(mac), "Acme") { ItsSsid = ssid, ItsRssi = rssi, ItsChannelInfo = new ChannelInfo { PrimaryChannel = channel } };
