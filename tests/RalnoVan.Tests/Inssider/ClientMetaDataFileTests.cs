@@ -71,5 +71,23 @@ namespace RalnoVan.Tests.Inssider
 			}
 			Assert.Equal("73588229205,Laptop,Acme X1,3,0,0,phone", File.ReadAllText(Path.Combine(Dir, "ClientMetaData.csv")).Trim());
 		}
+
+		/// <summary>
+		/// An alias and make given before any client was looked up are kept, and the client heard next gets them.
+		/// </summary>
+		[Fact]
+		public void AnAliasGivenBeforeAnyLookupIsKept()
+		{
+			var events = new EventAggregator();
+			using (Compose(events))
+			{
+				events.GetEvent<ClientMetaDataChangedEvent>().Publish(ClientDetailsHelper.CreateClientMetaData(Mac, "Printer", "Acme P2", 0, 0, 0));
+				var client = new ClientDetails(new MacAddress(Mac), "Acme");
+				events.GetEvent<ClientAddedEvent>().Publish(client);
+				Assert.Equal("Printer", client.Alias);
+				Assert.Equal("Acme P2", client.DeviceMakeModel);
+			}
+			Assert.Equal("73588229205,Printer,Acme P2,0,0,0,", File.ReadAllText(Path.Combine(Dir, "ClientMetaData.csv")).Trim());
+		}
 	}
 }
