@@ -119,6 +119,19 @@ namespace RalnoVan.Tests.Inssider
 			Assert.All(timeframes.ItsChildren, item => Assert.True(item.ItsEnabledFlag));
 		}
 
+		/// <summary>
+		/// A dark skin kept from the last run shows as a checked Dark item.
+		/// </summary>
+		[Fact]
+		public void ViewsDarkItemIsCheckedWhenTheKeptSkinIsDark()
+		{
+			settings["darkModeFlag"] = true;
+
+			Loader<ViewMenuLoaderService>().Load();
+
+			Assert.True(Item(Menus.ViewMenuItem, "Dark").ItsCheckedFlag);
+		}
+
 		[Fact]
 		public void SettingsTimeframeChoiceSetsTheSharedTimeframe()
 		{
