@@ -103,6 +103,9 @@ namespace RalnoVan.Tests.Spectrum
 			var high = new ChannelDetails(WiFiBand.TwoPointFourGHz, 11, 2462);
 			collections.ItsChannelCollection[Channel.GetChannel(1, WiFiBand.TwoPointFourGHz)] = low;
 			collections.ItsChannelCollection[Channel.GetChannel(11, WiFiBand.TwoPointFourGHz)] = high;
+			// A channel of no known band is measured too, but this one lies outside the 2.4 GHz sweep.
+			var outside = new ChannelDetails(WiFiBand.ChannelBandUnknown, 36, 5180);
+			collections.ItsChannelCollection[Channel.GetChannel(36, WiFiBand.ChannelBandUnknown)] = outside;
 			int announced = 0;
 			_events.GetEvent<ChannelSpectrumUtilizationAvailableEvent>().Subscribe(e => announced++, true);
 
@@ -116,6 +119,7 @@ namespace RalnoVan.Tests.Spectrum
 				Publish(_t0, p => (byte)(_config.ItsStartFreqHz + (ulong)p * _config.ItsStepSizeHz < 2440000000UL ? 40 : 20));
 				Assert.Equal(-48.0, low.ItsSpectrumUtilization.Value, 3);
 				Assert.Equal(-88.0, high.ItsSpectrumUtilization.Value, 3);
+				Assert.Null(outside.ItsSpectrumUtilization);
 				Assert.Equal(1, announced);
 
 				// Another band clears the figures.
