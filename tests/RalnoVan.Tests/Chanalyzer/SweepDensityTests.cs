@@ -113,7 +113,6 @@ namespace RalnoVan.Tests.Chanalyzer
 		[Fact]
 		public void SweepsEnteringAndLeavingTheWindowAreTalliedPerStepAndRssi()
 		{
-			// One sweep a batch: the processor tallies a batch's sweeps in parallel without locking the counts.
 			var first = Sweep(2, 5, 5, 0);
 			Alter(_session, new List<IDataElement> { first }, null);
 			Assert.NotNull(WaitForPublished(2));
