@@ -18,6 +18,20 @@ namespace RalnoVan.Tests.Chanalyzer
 	/// </summary>
 	public class InterfererIdentifierStoreTests
 	{
+		/// <summary>A sample of 2440-2460 MHz taken by a Wi-Spy, with its powers and one sweep.</summary>
+		private static InterfererIdentifierSample WiSpySample()
+		{
+			var sample = new InterfererIdentifierSample { ItsSampleStartMhz = 2440, ItsSampleStopMhz = 2460, ItsDevice = new Device(7) { ItsName = "WiSpy" } };
+			sample.ItsDevice.ChannelWidth = 20f;
+			sample.ItsDevice.DutyCycle = 0.4f;
+			sample.AveragePower = -70f;
+			sample.PeakPower = -50f;
+			sample.MinimumY = -90f;
+			sample.MaximumY = -40f;
+			sample.AddSweep(new SweepDataElement(new byte[] { 10, 20, 30 }, new DateTime(2024, 5, 1, 12, 0, 0, DateTimeKind.Utc), DataElementType.Sweep));
+			return sample;
+		}
+
 		[Fact]
 		public void SavesAndReadsBackAnIdentifier()
 		{
@@ -30,15 +44,7 @@ namespace RalnoVan.Tests.Chanalyzer
 				var identifier = new RalnoVan.InterfererIdentifier.InterfererIdentifier { ItsName = "Oven", ItsCategory = new InterfererCategory(4), ItsLine = new byte[] { 1, 2, 3, 4 } };
 				identifier.DetectionThreshold = 0.7f;
 				identifier.AddWidth(20f);
-				var sample = new InterfererIdentifierSample { ItsSampleStartMhz = 2440, ItsSampleStopMhz = 2460, ItsDevice = new Device(7) { ItsName = "WiSpy" } };
-				sample.ItsDevice.ChannelWidth = 20f;
-				sample.ItsDevice.DutyCycle = 0.4f;
-				sample.AveragePower = -70f;
-				sample.PeakPower = -50f;
-				sample.MinimumY = -90f;
-				sample.MaximumY = -40f;
-				sample.AddSweep(new SweepDataElement(new byte[] { 10, 20, 30 }, new DateTime(2024, 5, 1, 12, 0, 0, DateTimeKind.Utc), DataElementType.Sweep));
-				identifier.AddSample(sample);
+				identifier.AddSample(WiSpySample());
 
 				Assert.True(store.AddInterfererIdentifier(identifier) > 1);
 
@@ -80,15 +86,7 @@ namespace RalnoVan.Tests.Chanalyzer
 			{
 				store.OpenDataStore(path);
 				var identifier = new RalnoVan.InterfererIdentifier.InterfererIdentifier { ItsName = "Oven", ItsCategory = new InterfererCategory(4), ItsLine = new byte[] { 1, 2, 3, 4 } };
-				var sample = new InterfererIdentifierSample { ItsSampleStartMhz = 2440, ItsSampleStopMhz = 2460, ItsDevice = new Device(7) { ItsName = "WiSpy" } };
-				sample.ItsDevice.ChannelWidth = 20f;
-				sample.ItsDevice.DutyCycle = 0.4f;
-				sample.AveragePower = -70f;
-				sample.PeakPower = -50f;
-				sample.MinimumY = -90f;
-				sample.MaximumY = -40f;
-				sample.AddSweep(new SweepDataElement(new byte[] { 10, 20, 30 }, new DateTime(2024, 5, 1, 12, 0, 0, DateTimeKind.Utc), DataElementType.Sweep));
-				identifier.AddSample(sample);
+				identifier.AddSample(WiSpySample());
 				store.AddInterfererIdentifier(identifier);
 
 				((IInterfererIdentifierDataStore)store).Clear();

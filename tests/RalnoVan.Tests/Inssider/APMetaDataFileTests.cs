@@ -106,10 +106,12 @@ namespace RalnoVan.Tests.Inssider
 			Assert.Equal("73588229205,Lobby,Acme,X-100,lobby-ap", File.ReadAllText(file).Trim());
 		}
 
-		[Fact]
-		public void TheLegacyAliasFileIsTakenIntoTheMetaDataFileWithTheTeamAndHandedToTheAliasService()
+		/// <summary>
+		/// The alias cache and metadata services as MEF composes them for a user of team 7: the alias service
+		/// comes to hold one access point, aliased Lobby.
+		/// </summary>
+		private void AssertTheAliasServiceOfTeam7HoldsLobbyAlone()
 		{
-			File.WriteAllLines(legacyFile, new[] { "00:11:22:33:44:55,Lobby", "not-a-mac,Bad" });
 			var guest = new User { ItsSelectedTeam = new Team { ItsOrganizationId = 7 } };
 			using (var container = new CompositionContainer(new TypeCatalog(typeof(AccessPointAliasCacheService), typeof(AccessPointMetaDataCloudService))))
 			{
@@ -124,6 +126,13 @@ namespace RalnoVan.Tests.Inssider
 				Assert.True(SpinWait.SpinUntil(() => aliases.GetBssidMetaData().Count == 1, 10000));
 				Assert.Equal("Lobby", aliases.GetBssidMetaData()[0].ItsAlias);
 			}
+		}
+
+		[Fact]
+		public void TheLegacyAliasFileIsTakenIntoTheMetaDataFileWithTheTeamAndHandedToTheAliasService()
+		{
+			File.WriteAllLines(legacyFile, new[] { "00:11:22:33:44:55,Lobby", "not-a-mac,Bad" });
+			AssertTheAliasServiceOfTeam7HoldsLobbyAlone();
 			Assert.Equal(new[] { "team_id,mac_address,alias,broadcast_name,vendor,model,signature_sent", "7,00:11:22:33:44:55,Lobby,,,,False" },
 				File.ReadAllLines(file));
 		}
@@ -137,20 +146,7 @@ namespace RalnoVan.Tests.Inssider
 				"7,00:11:22:33:44:55,Lobby,,,,False",
 				"7,00:11:22:33:44:66,Hall,,,,",
 			});
-			var guest = new User { ItsSelectedTeam = new Team { ItsOrganizationId = 7 } };
-			using (var container = new CompositionContainer(new TypeCatalog(typeof(AccessPointAliasCacheService), typeof(AccessPointMetaDataCloudService))))
-			{
-				container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
-				container.ComposeExportedValue(guest);
-				container.ComposeExportedValue(aliasCacheFolder);
-				container.ComposeExportedValue<IWiFiCollectionsService>(null);
-				container.ComposeExportedValue<IRalnoVanWiFiInfoService>(null);
-				container.GetExportedValue<AccessPointAliasCacheService>();
-				var aliases = container.GetExportedValue<IAccessPointMetaDataService>();
-
-				Assert.True(SpinWait.SpinUntil(() => aliases.GetBssidMetaData().Count == 1, 10000));
-				Assert.Equal("Lobby", aliases.GetBssidMetaData()[0].ItsAlias);
-			}
+			AssertTheAliasServiceOfTeam7HoldsLobbyAlone();
 		}
 
 		[Fact]

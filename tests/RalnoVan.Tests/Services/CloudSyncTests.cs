@@ -152,10 +152,7 @@ namespace RalnoVan.Tests.Services
 			var cafe = Heard(0x001122334402UL, "Cafe", 11, -70);
 			var starred = new EssidDetails("Office");
 			starred.AddBssid(office);
-			var catalog = new TypeCatalog(typeof(WebRequester), typeof(RalnoVanWiFiInfoService), typeof(SessionCacheService), typeof(CloudUrlExports),
-				typeof(SessionService), typeof(RoomSnapshotService), typeof(NetworkTopologyTranslationService), typeof(NetworkChangesService),
-				typeof(ClientMetaDataCloudService), typeof(ScanningStateModel), typeof(UnilyticsLoggerService),
-				typeof(WiFiCollectionsService), typeof(TrimService), typeof(OuiFileVendorGenerator));
+			var catalog = SessionCatalog();
 			using (var container = new CompositionContainer(catalog))
 			{
 				container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
@@ -203,10 +200,7 @@ namespace RalnoVan.Tests.Services
 		public void TheProgramsStartSendsTheSessionAnEarlierRunCached()
 		{
 			CacheWithOneVisit("Office", "Lab", 1000);
-			var catalog = new TypeCatalog(typeof(WebRequester), typeof(RalnoVanWiFiInfoService), typeof(SessionCacheService), typeof(CloudUrlExports),
-				typeof(SessionService), typeof(RoomSnapshotService), typeof(NetworkTopologyTranslationService), typeof(NetworkChangesService),
-				typeof(ClientMetaDataCloudService), typeof(ScanningStateModel), typeof(UnilyticsLoggerService),
-				typeof(WiFiCollectionsService), typeof(TrimService), typeof(OuiFileVendorGenerator));
+			var catalog = SessionCatalog();
 			var entitlement = new SnapshotEntitlement { ItsMaxSite = 2, ItsMaxRoom = 3 };
 			var user = new User { ItsToken = "token", ItsSelectedTeam = new Team { ItsOrganizationId = Team, ItsSubscription = new Subscription { ItsEntitlements = new Entitlements { ItsSnapShotEntitlement = entitlement } } } };
 			using (var container = new CompositionContainer(catalog))
@@ -238,10 +232,7 @@ namespace RalnoVan.Tests.Services
 			var office = Heard(0x001122334401UL, "Office", 6, -50);
 			var starred = new EssidDetails("Office");
 			starred.AddBssid(office);
-			var catalog = new TypeCatalog(typeof(WebRequester), typeof(RalnoVanWiFiInfoService), typeof(SessionCacheService), typeof(CloudUrlExports),
-				typeof(SessionService), typeof(RoomSnapshotService), typeof(NetworkTopologyTranslationService), typeof(NetworkChangesService),
-				typeof(ClientMetaDataCloudService), typeof(ScanningStateModel), typeof(UnilyticsLoggerService),
-				typeof(WiFiCollectionsService), typeof(TrimService), typeof(OuiFileVendorGenerator));
+			var catalog = SessionCatalog();
 			using (var slowCloud = new SlowCloud(TimeSpan.FromSeconds(8)))
 			{
 				CloudSettings.Default.siteDataUrl = slowCloud.Url;
@@ -329,6 +320,15 @@ namespace RalnoVan.Tests.Services
 			{
 				_listener.Close();
 			}
+		}
+
+		/// <summary>The session service with the room snapshot, topology and client services, as MEF composes them.</summary>
+		private static TypeCatalog SessionCatalog()
+		{
+			return new TypeCatalog(typeof(WebRequester), typeof(RalnoVanWiFiInfoService), typeof(SessionCacheService), typeof(CloudUrlExports),
+				typeof(SessionService), typeof(RoomSnapshotService), typeof(NetworkTopologyTranslationService), typeof(NetworkChangesService),
+				typeof(ClientMetaDataCloudService), typeof(ScanningStateModel), typeof(UnilyticsLoggerService),
+				typeof(WiFiCollectionsService), typeof(TrimService), typeof(OuiFileVendorGenerator));
 		}
 
 		private static BssidDetails Heard(ulong mac, string ssid, uint channel, int rssi)
