@@ -19,7 +19,7 @@ namespace App.Loading
 
         private const string JsonContentType = "application/json";
 
-        private const string BaseUrl = "http://analytics.example/api/v3/";
+        private const string BaseUrl = "https://analytics.example/api/v3/";
 
         private const string PostMethod = "POST";
 
