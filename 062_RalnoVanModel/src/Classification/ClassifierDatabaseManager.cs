@@ -308,6 +308,7 @@ namespace RalnoVan.Model.Classification
                 {
                     this.ItsDatabaseConnection.RollbackTransaction(this.ItsDatabasePath);
                     this.ItsLog.Warn(e);
+                    throw;
                 }
 
                 this.ItsDatabaseConnection.CommitTransaction(this.ItsDatabasePath);
@@ -423,6 +424,11 @@ namespace RalnoVan.Model.Classification
                     this.ItsLog.Warn(e.Message);
                     this.NotifyUserEvent.Raise(this, new ErrorMessageEventArgs(a.c.ah(14251), a.c.ah(14314)));
                     return count;
+                }
+                catch (Exception)
+                {
+                    this.ItsDatabaseConnection.RollbackTransaction(this.ItsDatabasePath);
+                    throw;
                 }
 
                 this.ItsDatabaseConnection.CommitTransaction(this.ItsDatabasePath);
@@ -579,25 +585,39 @@ namespace RalnoVan.Model.Classification
                     this.ItsDatabaseConnection.BeginTransaction(this.ItsDatabasePath);
                 }
 
-                int count = this.DeviceAdd(sample.ItsDevice);
-                // Same max-plus-one scheme as the classifier key. It is read after DeviceAdd, so
-                // the device row the sample points to exists before the sample row.
-                int samplePk = this.ItsDatabaseConnection.GetMaxTableFieldValue(this.ItsDatabasePath, a.c.ah(15787), a.c.ah(12090)) + 1;
-                List<System.Data.SQLite.SQLiteParameter> parameters = new List<System.Data.SQLite.SQLiteParameter>
+                int count;
+                try
                 {
-                    new System.Data.SQLite.SQLiteParameter(a.c.ah(3835), samplePk), 
-                    new System.Data.SQLite.SQLiteParameter(a.c.ah(14985), System.Data.DbType.Int32) { Value = classifierId }, 
-                    new System.Data.SQLite.SQLiteParameter(a.c.ah(15822), System.Data.DbType.Int32) { Value = sample.ItsDevice.ItsId }, 
-                    new System.Data.SQLite.SQLiteParameter(a.c.ah(15843), System.Data.DbType.Double) { Value = sample.ItsSweepStartMhz }, 
-                    new System.Data.SQLite.SQLiteParameter(a.c.ah(15868), System.Data.DbType.Double) { Value = sample.ItsSweepStopMhz }, 
-                    new System.Data.SQLite.SQLiteParameter(a.c.ah(15891), System.Data.DbType.Double) { Value = sample.ItsSampleStartMhz }, 
-                    new System.Data.SQLite.SQLiteParameter(a.c.ah(15918), System.Data.DbType.Double) { Value = sample.ItsSampleStopMhz }, 
-                    new System.Data.SQLite.SQLiteParameter(a.c.ah(15943), System.Data.DbType.Double) { Value = sample.ItsFrequencyResolutionMhz }
-                };
-                count += this.ItsDatabaseConnection.ExecuteNonQuery(this.ItsDatabasePath, a.c.ah(15986), parameters);
-                // Sweeps are inserted after their sample row and carry samplePk. The return value
-                // counts the sample, any new device and every sweep row.
-                count += sample.ItsSweeps.Sum(sweep => this.SweepAdd(samplePk, sweep));
+                    count = this.DeviceAdd(sample.ItsDevice);
+                    // Same max-plus-one scheme as the classifier key. It is read after DeviceAdd, so
+                    // the device row the sample points to exists before the sample row.
+                    int samplePk = this.ItsDatabaseConnection.GetMaxTableFieldValue(this.ItsDatabasePath, a.c.ah(15787), a.c.ah(12090)) + 1;
+                    List<System.Data.SQLite.SQLiteParameter> parameters = new List<System.Data.SQLite.SQLiteParameter>
+                    {
+                        new System.Data.SQLite.SQLiteParameter(a.c.ah(3835), samplePk), 
+                        new System.Data.SQLite.SQLiteParameter(a.c.ah(14985), System.Data.DbType.Int32) { Value = classifierId }, 
+                        new System.Data.SQLite.SQLiteParameter(a.c.ah(15822), System.Data.DbType.Int32) { Value = sample.ItsDevice.ItsId }, 
+                        new System.Data.SQLite.SQLiteParameter(a.c.ah(15843), System.Data.DbType.Double) { Value = sample.ItsSweepStartMhz }, 
+                        new System.Data.SQLite.SQLiteParameter(a.c.ah(15868), System.Data.DbType.Double) { Value = sample.ItsSweepStopMhz }, 
+                        new System.Data.SQLite.SQLiteParameter(a.c.ah(15891), System.Data.DbType.Double) { Value = sample.ItsSampleStartMhz }, 
+                        new System.Data.SQLite.SQLiteParameter(a.c.ah(15918), System.Data.DbType.Double) { Value = sample.ItsSampleStopMhz }, 
+                        new System.Data.SQLite.SQLiteParameter(a.c.ah(15943), System.Data.DbType.Double) { Value = sample.ItsFrequencyResolutionMhz }
+                    };
+                    count += this.ItsDatabaseConnection.ExecuteNonQuery(this.ItsDatabasePath, a.c.ah(15986), parameters);
+                    // Sweeps are inserted after their sample row and carry samplePk. The return value
+                    // counts the sample, any new device and every sweep row.
+                    count += sample.ItsSweeps.Sum(sweep => this.SweepAdd(samplePk, sweep));
+                }
+                catch (Exception)
+                {
+                    if (startedTransaction)
+                    {
+                        this.ItsDatabaseConnection.RollbackTransaction(this.ItsDatabasePath);
+                    }
+
+                    throw;
+                }
+
                 if (startedTransaction)
                 {
                     this.ItsDatabaseConnection.CommitTransaction(this.ItsDatabasePath);
