@@ -213,6 +213,11 @@ namespace RalnoVan.Model.Classification.Domain
                 _itsLog.Warn(ex.Message);
                 return null;
             }
+            catch (ArgumentNullException ex)
+            {
+                _itsLog.Warn(ex.Message);
+                return null;
+            }
         }
 
         public int? GetLineFirstMaxIndex()
