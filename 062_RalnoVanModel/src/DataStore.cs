@@ -109,7 +109,7 @@ namespace RalnoVan.Model
 
         public TimeSpan ItsSweepTimeSpan
         {
-            get { return _itsSweepHeadTime - _itsSweepTailTime; }
+            get { return ItsSweepHeadTime - ItsSweepTailTime; }
         }
 
         public DateTime ItsWifiHeadTime
@@ -133,7 +133,7 @@ namespace RalnoVan.Model
         {
             // Goes by whether a database file has been loaded, not by the active session's live
             // flag.
-            get { return ItsRecordingDbManager.ItsLoadedDatabase != null; }
+            get { return ItsRecordingDbManager.ItsLoadedDatabase == null; }
         }
 
         public string ItsLiveDatabase
@@ -389,9 +389,9 @@ namespace RalnoVan.Model
         public void LogSweepDataForSessionId(SweepData[] sweepData, int sessionId)
         {
             ItsSweepDataDbManager.LogSweepDataForSessionId(sweepData, sessionId);
-            _sweepCount += sweepData.Length;
             if (sessionId == ItsActiveSessionId)
             {
+                if (0 != _sweepCount) _sweepCount += sweepData.Length;
                 // Takes the last element's timestamp as the new head, so sweepData must not be
                 // empty.
                 _itsSweepHeadTime = sweepData[sweepData.Length - 1].ItsTimestamp;
