@@ -36,8 +36,15 @@ namespace RalnoVan.Model.Interface
 
             for (int ver = 0; ver < len; )
             {
-                if (Convert.ToInt32(currentVersion[ver]) < Convert.ToInt32(targetVersion[ver]))
+                int currentPart = Convert.ToInt32(currentVersion[ver]);
+                int targetPart = Convert.ToInt32(targetVersion[ver]);
+                if (currentPart < targetPart)
+                {
                     match = false;
+                    break;
+                }
+                if (currentPart > targetPart)
+                    break;
                 ver += 1;
             }
             // Applied after the loop, so a part count mismatch overrides the part results.
