@@ -395,7 +395,7 @@ public class DatabaseConnection : IDisposable
         // The table name is passed as a parameter here, unlike the other table helpers, because it
         // is matched as a value and not used as an identifier.
         String query = "SELECT * FROM sqlite_master WHERE type = \"table\" AND name = @name ORDER BY 1;";
-        return ExecuteScalarQuery(database, query, new[] { new SQLiteParameter("@name", table) }) == null;
+        return ExecuteScalarQuery(database, query, new[] { new SQLiteParameter("@name", table) }) != null;
         }
 
     public void RollbackTransaction(String database)
@@ -407,6 +407,8 @@ public class DatabaseConnection : IDisposable
         // ReSharper disable ReturnValueOfPureMethodIsNotUsed
         result = ExecuteNonQuery(database, "ROLLBACK TRANSACTION");
         // ReSharper restore ReturnValueOfPureMethodIsNotUsed
+
+        ItsActiveTransactionFlag = false;
         }
 
     public DataTable RunSqlCommand(String database, StringBuilder sb)
