@@ -6,6 +6,7 @@ using RalnoVan.WiSpy;
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -111,9 +112,9 @@ namespace RalnoVan.Model.Recording.Transforms
                 //Need to move Channels table data into Channel table.
                 int numberOfRowsChannel = ItsDatabaseConnection.GetTableRowCount(ItsDatabase, "Channel");
                 int numberOfRowsChannels = ItsDatabaseConnection.GetTableRowCount(ItsDatabase, "Channels");
-                if (numberOfRowsChannel > numberOfRowsChannels)
+                if (numberOfRowsChannels > numberOfRowsChannel)
                 {
-                    string dropChannelsTableIfItExists = "DROP TABLE IF EXISTS Channels";
+                    string dropChannelsTableIfItExists = "DELETE FROM Channel";
                     int dropChannelsResults = ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, dropChannelsTableIfItExists);
 
                     IEnumerable<int> channelSpecificsStatements = this.GetChannelSpecificsStatements();
@@ -252,7 +253,7 @@ namespace RalnoVan.Model.Recording.Transforms
 
                         string signalStrengths = sweepDataPerChannelReader["Data"].ToString();
 
-                        DateTime epoch = SweepData.Epoch + new TimeSpan(0, 0, 0, (int) sweepTimeInSeconds, (int) sweepTimeInNanoseconds);
+                        DateTime epoch = SweepData.Epoch + new TimeSpan(0, 0, 0, (int) sweepTimeInSeconds) + TimeSpan.FromTicks(sweepTimeInNanoseconds / 100);
                         SweepData dataSet = new SweepData(ModelUtilities.StringToByteArray(signalStrengths), epoch);
                         currentChannelData.Add(dataSet);
                     }
@@ -416,7 +417,7 @@ namespace RalnoVan.Model.Recording.Transforms
 
         private void ConvertDDToDDDDandDDDC()
         {
-            StringBuilder recordedDataWithHourAndMilliseconds = new StringBuilder();
+            StringBuilder recordedDataWithHourAndMilliseconds = new StringBuilder("DELETE FROM RecordedData;");
             IList<SQLiteParameter> recordedDataParameters = new List<SQLiteParameter>();
             int recordedDataCounter = 0;
 
@@ -431,7 +432,7 @@ namespace RalnoVan.Model.Recording.Transforms
                     recordedDataWithHourAndMilliseconds
                         .Append("INSERT INTO ")
                         .Append("RecordedData")
-                        .Append(" VALUES (")
+                        .Append(" (Channel, CurrentTimeStamp, WifiTime, YamaTime, Ssid, Rssi, AmplitudeOffset, AmplitudeReferenceLevel, FoundWhere) VALUES (")
                         .Append(Convert.ToInt32(recordedDataDDReader["Channel"]))
                         .Append(", ")
                         .Append(recordedDataDDReader["CurrentTimeStamp"].ToString())
@@ -444,12 +445,12 @@ namespace RalnoVan.Model.Recording.Transforms
                         .Append(",")
                         .Append(Convert.ToInt32(recordedDataDDReader["Rssi"]))
                         .Append(",")
-                        .Append(Convert.ToDouble(recordedDataDDReader["AmplitudeOffset"]))
+                        .Append(Convert.ToDouble(recordedDataDDReader["AmplitudeOffset"]).ToString(CultureInfo.InvariantCulture))
                         .Append(",")
-                        .Append(Convert.ToDouble(recordedDataDDReader["AmplitudeReferenceLevel"]))
+                        .Append(Convert.ToDouble(recordedDataDDReader["AmplitudeReferenceLevel"]).ToString(CultureInfo.InvariantCulture))
                         .Append(",")
                         .Append(Convert.ToInt32(recordedDataDDReader["FoundWhere"]))
-                        .Append("),");
+                        .Append(");");
 
                     recordedDataCounter++;
                 }
@@ -505,9 +506,9 @@ namespace RalnoVan.Model.Recording.Transforms
 
         private void ConvertSweepDataToByteArrays()
         {
-            this.UpdateSweepDataWithChannel();
-
             this.UpdateSweepDataTable();
+
+            this.UpdateSweepDataWithChannel();
 
             this.UpdateVersion(ModelUtilities.DATABASE_VERSION_WITH_CHANNELS_AND_SWEEP_DATA);
         }
