@@ -203,7 +203,8 @@ namespace RalnoVan.Model.TimeWindow
         {
 
             // The Wi-Fi query below uses the current ItsTailTime and ItsHeadTime. headTime moves
-            // only the sweep window.
+            // both the sweep window and the Wi-Fi window.
+            ItsHeadTime = headTime;
             mstDataWindowWifiCollection.Clear();
 
             /* Sweep data */
@@ -286,10 +287,10 @@ namespace RalnoVan.Model.TimeWindow
         /// <param name="rewindTimeSpan">The amount of time to rewind.  Should generally be several times the length of the data window for the rewind to be useful.</param>
         public void Rewind(TimeSpan rewindTimeSpan)
         {
-            // The head moves back by the full amount even when the sweep collection clamps at the
-            // recording start.
-            ItsHeadTime -= rewindTimeSpan;
+            // The head follows the sweep collection's head, which stops at the recording start
+            // when the rewind would go past it.
             TimeSpan actualRewind = mstDataWindowSweepCollection.RewindAndQuery(rewindTimeSpan);
+            ItsHeadTime = mstDataWindowSweepCollection.ItsHeadTime;
             mstDataWindowWifiCollection.Clear();
             mstDataWindowWifiCollection.ExecuteQuery(ItsTailTime, ItsHeadTime);
             DataWindowAlteredEvent.Raise(this, new DataWindowAlteredEventArgs(ItsTimeSpan, mstDataStore.ItsSessionTag));

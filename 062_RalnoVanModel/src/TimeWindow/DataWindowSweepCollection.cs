@@ -41,6 +41,11 @@ namespace RalnoVan.Model.TimeWindow
             set { mvItsTimeSpan = value; }
         }
 
+        public DateTime ItsHeadTime
+        {
+            get { return mvItsScratchSweepHeadTime; }
+        }
+
         public void Dispose()
         {
             Clear();
