@@ -24,6 +24,7 @@ namespace App.Wifi
 
         public IoctlNdisInterfaceTarget(NetworkInterface ifc)
         {
+            if (_ioctlNdis == null) _ioctlNdis = new RalnoVan.IoctlNdis.IoctlNdis();
             _ioctlNdis.InterfaceGuid = new Guid(ifc.Id);
             _ioctlNdis.InterfaceDecription = ifc.Description;
             Init();
