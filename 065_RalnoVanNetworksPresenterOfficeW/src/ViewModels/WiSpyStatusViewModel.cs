@@ -27,9 +27,9 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.ViewModels
         public bool ItsHasWiSpyFlag
         {
             get { return m_ItsHasWiSpyFlag; }
-            // Shows whether a spectrum analyzer is present. Setting it raises no notification, so
-            // bound UI does not update automatically.
-            set { m_ItsHasWiSpyFlag = value; }
+            // Shows whether a spectrum analyzer is present. Setting it raises a change notification, so
+            // bound UI updates automatically.
+            set { m_ItsHasWiSpyFlag = value; RaisePropertyChanged("ItsHasWiSpyFlag"); }
         }
     }
 }
