@@ -33,6 +33,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Controller
         private float ItsFrequencyFloorInMegahertz;
         private SubscriptionToken ItsSweepDataAlteredEventSubscriber;
         private SubscriptionToken ItsTimeFrameUpdatedEventSubscriber;
+        private SubscriptionToken ItsCentralTimerElapsedEventSubscriber;
         private WaterfallDataDefinition ItsDataDefinition;
         private IEventAggregator ItsEventAggregator;
         private readonly IWsxDataModel ItsDataModel;
@@ -119,7 +120,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Controller
             // Subscriptions passing true hold strong references and are removed in Dispose; the
             // others are not unsubscribed here.
             ItsTimeFrameUpdatedEventSubscriber = ItsEventAggregator.GetEvent<TimeFrameUpdatedEvent>().Subscribe(HandleTimeFrameUpdatedEvent, true);
-            ItsEventAggregator.GetEvent<CentralTimerElapsedEvent>().Subscribe(CalculateLastWaterfallData, true);
+            ItsCentralTimerElapsedEventSubscriber = ItsEventAggregator.GetEvent<CentralTimerElapsedEvent>().Subscribe(CalculateLastWaterfallData, true);
             ItsEventAggregator.GetEvent<LiveStatusChangedEvent>().Subscribe(HandleIsLiveChanged);
             ItsEventAggregator.GetEvent<TonicSweepDeviceActivatedEvent>().Subscribe(HandleHasSweepDeviceEvent);
             ItsEventAggregator.GetEvent<TonicSweepDeviceDeactivatedEvent>().Subscribe(HandleTonicSweepDeviceDeactivated);
@@ -236,6 +237,12 @@ namespace RalnoVan.NetworksPresenter.Windows.Controller
                 ItsEventAggregator.GetEvent<TimeFrameUpdatedEvent>().Unsubscribe(ItsTimeFrameUpdatedEventSubscriber);
                 ItsTimeFrameUpdatedEventSubscriber = null;
             }
+
+            if (ItsCentralTimerElapsedEventSubscriber != null)
+            {
+                ItsEventAggregator.GetEvent<CentralTimerElapsedEvent>().Unsubscribe(ItsCentralTimerElapsedEventSubscriber);
+                ItsCentralTimerElapsedEventSubscriber = null;
+            }
         }
 
         private void HandleIsLiveChanged(bool isLiveNetwork)
@@ -329,9 +336,12 @@ namespace RalnoVan.NetworksPresenter.Windows.Controller
         
         private void ClearAllRequest()
         {
-            ItsWaterfallDataDefinition = null;
-            ItsWaterfallLineCollection.Clear();
-            ItsWaterfallLineCollection.ResetCollectionProperties();
+            lock (operationLock)
+            {
+                ItsWaterfallDataDefinition = null;
+                ItsWaterfallLineCollection.Clear();
+                ItsWaterfallLineCollection.ResetCollectionProperties();
+            }
         }
 
         private void RebuildWaterfallForSweepDeviceSessionInfo()
