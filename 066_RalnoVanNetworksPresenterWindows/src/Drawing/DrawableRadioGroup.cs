@@ -178,7 +178,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
             var wideEndFrequency = ap.ItsWideRightEdgeFrequency;
             var lineStartX = ((wideStartFrequency-XAxisMinFrequency) * ItsHorizontalPixelsPerMHz);
             var lineStartY = SizeParams.ItsHeight-1; // subtract 1 for flush against the axis line
-            var lineMaxY = (ap.ItsRssi - YAxisMinRssi) * ItsVerticalPixelsPerDbm;
+            var lineMaxY = SizeParams.ItsHeight - ((ap.ItsRssi - YAxisMinRssi) * ItsVerticalPixelsPerDbm);
             var linePeakX = (ap.ItsCenterFrequency - XAxisMinFrequency) * ItsHorizontalPixelsPerMHz;
             var lineEndX = ((wideEndFrequency-XAxisMinFrequency) * ItsHorizontalPixelsPerMHz);
 
