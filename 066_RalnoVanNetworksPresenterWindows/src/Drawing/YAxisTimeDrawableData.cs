@@ -155,7 +155,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
                 // With left alignment the axis sits on the right edge of the image, so ticks run 4
                 // pixels inward from the width.
                 int startX = (itsYAxisAlignment == NetworkGraphYAxisAlignmentEnum.LeftAlign) ? itsSizeParameters.ItsWidth : 0;
-                int nextX = startX - 4;//leading tick mark should be 4pixels
+                int nextX = (itsYAxisAlignment == NetworkGraphYAxisAlignmentEnum.LeftAlign) ? startX - 4 : startX + 4;//leading tick mark should be 4pixels
                 destination.DrawLine(startX, yValue, nextX, yValue, destinationPaint);
             }
         }
