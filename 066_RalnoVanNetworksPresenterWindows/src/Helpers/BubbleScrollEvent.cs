@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
+using System.Windows.Media;
 using System.Windows.Interactivity;
 
 namespace RalnoVan.NetworksPresenter.Windows.Helpers
@@ -26,14 +27,14 @@ namespace RalnoVan.NetworksPresenter.Windows.Helpers
             // Marking the preview as handled stops the element itself from handling the original
             // wheel input.
             e.Handled = true;
-            // A copy is raised as a bubbling MouseWheel from this element, so ancestors receive it
+            // A copy is raised as a bubbling MouseWheel from this element's parent, so ancestors receive it
             // instead of the element's own scrolling.
             var mouseWheelEvent = new MouseWheelEventArgs(e.MouseDevice, e.Timestamp, e.Delta) //Create mouse event
             {
                 RoutedEvent = UIElement.MouseWheelEvent
             };
             //Raise mouse event so parent fires mouse scroll
-            AssociatedObject.RaiseEvent(mouseWheelEvent);
+            (VisualTreeHelper.GetParent(AssociatedObject) as UIElement)?.RaiseEvent(mouseWheelEvent);
         }
     }
 }
