@@ -76,8 +76,8 @@ namespace RalnoVan.NetworksPresenter.Windows.Helpers
                     highlighsAt.Add(xyyPointSeries.Y1Values[i]);
                 }
 
-                // Combined with the loop's i++, the next run starts one past nextPoint.
-                i = nextPoint;
+                // Combined with the loop's i++, the next run starts at nextPoint.
+                i = Math.Max(i, nextPoint - 1);
             }
 
             for (int i = 0; i < points.Count; i++)
