@@ -26,7 +26,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Helpers
             {
                 returnValue = Visibility.Hidden;
             }
-            else if ((int)value != (int)UnknownRelativePosition.Unknown)
+            else if ((int)value != (int)IndicatorChannelRelativePosition.Unknown)
             {
                 returnValue = Visibility.Visible;
             }
