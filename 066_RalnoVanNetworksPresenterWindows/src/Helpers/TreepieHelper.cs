@@ -311,7 +311,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Helpers
                 case ClientStatsPieChartSegmentCategories.Retry:
                     // The count comes from the shared retry collection, not from the hovered
                     // slice. If that collection is null, the result is null.
-                    return _itsPercentFramesClientStatsPieChartDataModel?.Where(item => item.ItsCategory == ClientStatsPieChartSegmentCategories.Retry).FirstOrDefault().ItsClientCount;
+                    return _itsPercentFramesClientStatsPieChartDataModel?.Where(item => item.ItsCategory == ClientStatsPieChartSegmentCategories.Retry).FirstOrDefault()?.ItsClientCount;
 
                 default:
                     return clientStatisticsPieChartDataModelVariable.ItsValue;
