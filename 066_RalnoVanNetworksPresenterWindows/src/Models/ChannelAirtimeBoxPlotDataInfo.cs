@@ -172,6 +172,9 @@ namespace RalnoVan.NetworksPresenter.Windows.Models
             double medianValue = 0.0;
             double upperQuartile = 0.0;
             double freqDist = 0.0;
+            bool lowerQuartileFound = false;
+            bool medianFound = false;
+            bool upperQuartileFound = false;
             // Positions are 1-based ranks, e.g. Count 10 gives ranks 3, 5 and 8 for the lower
             // quartile, median and upper quartile.
             double lowerQuartilePosition = Math.Ceiling(count / 4d);
@@ -199,22 +202,25 @@ namespace RalnoVan.NetworksPresenter.Windows.Models
                 if (airtimeGroup.ItsFrequency > 0)
                 {
                     // Linear interpolation inside the bucket that reaches the rank, using its
-                    // 2-point width; the "<= 0.0" test means each statistic is set by the first
-                    // such bucket, so a result of exactly zero lets a later bucket overwrite it.
-                    if (freqDist + airtimeGroup.ItsFrequency >= medianPosition && medianValue <= 0.0)
+                    // 2-point width; each statistic is set only by the first such bucket, so a
+                    // result of exactly zero is kept.
+                    if (freqDist + airtimeGroup.ItsFrequency >= medianPosition && !medianFound)
                     {
                         // Integer division here, e.g. Count 10 gives 2 * 10 / 4 = 5.
                         medianValue = airtimeGroup.ItsRangeMinValue + (2.0 / airtimeGroup.ItsFrequency) * ((2 * count / 4) - freqDist);
+                        medianFound = true;
                     }
 
-                    if (freqDist + airtimeGroup.ItsFrequency >= lowerQuartilePosition && lowerQuartile <= 0.0)
+                    if (freqDist + airtimeGroup.ItsFrequency >= lowerQuartilePosition && !lowerQuartileFound)
                     {
                         lowerQuartile = airtimeGroup.ItsRangeMinValue + (2.0 / airtimeGroup.ItsFrequency) * ((count / 4) - freqDist);
+                        lowerQuartileFound = true;
                     }
 
-                    if (freqDist + airtimeGroup.ItsFrequency >= upperQuartilePosition && upperQuartile <= 0.0)
+                    if (freqDist + airtimeGroup.ItsFrequency >= upperQuartilePosition && !upperQuartileFound)
                     {
                         upperQuartile = airtimeGroup.ItsRangeMinValue + (2.0 / airtimeGroup.ItsFrequency) * ((3 * count / 4) - freqDist);
+                        upperQuartileFound = true;
                     }
 
                     freqDist += airtimeGroup.ItsFrequency;
