@@ -259,9 +259,9 @@ namespace RalnoVan.NetworksPresenter.Windows.Models
                 try
                 {
                     // The new line is added first and the oldest is trimmed afterwards. When Count
-                    // reaches ItsMaxLines it drops back to one below that value.
+                    // reaches or passes ItsMaxLines it drops back to one below that value.
                     Add(waterfallLine);
-                    if (Count == ItsMaxLines)
+                    while (Count > 0 && Count >= ItsMaxLines)
                     {
                         RemoveAt(0);
                     }
@@ -297,9 +297,8 @@ namespace RalnoVan.NetworksPresenter.Windows.Models
 
             set
             {
-                // A bitwise AND with 65534 clears the low bit, so odd values drop by one. For
-                // example, 101 becomes 100, and 1 becomes 0.
-                maxLines = value & 65534 /*cap at 65534*/;
+                // Values above 65534 are capped to 65534; smaller values are kept as given.
+                maxLines = Math.Min(value, 65534) /*cap at 65534*/;
             }
         }
 
