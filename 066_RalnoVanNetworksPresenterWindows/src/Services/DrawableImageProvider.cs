@@ -129,8 +129,8 @@ namespace RalnoVan.NetworksPresenter.Windows.Services
                 // starts at 0 and is only overwritten for readings that are mapped.
                 var arrayOfFloats2D = new float[maxPointValue, itsWaterfallDataDefinition.ItsNumberOfWaterfallLines];
                 // Images are only built when the map holds at least as many entries as there are
-                // readings per sweep. Otherwise the method returns null.
-                if (itsWaterfallDataDefinition.ItsRssiMap.Count >= maxPointValue)
+                // waterfall lines. Otherwise the method returns null.
+                if (itsWaterfallDataDefinition.ItsRssiMap.Count >= itsWaterfallDataDefinition.ItsNumberOfWaterfallLines)
                 {
                     //Address Offset
                     int addressOffset = 0;
@@ -182,11 +182,11 @@ namespace RalnoVan.NetworksPresenter.Windows.Services
                                 //Keep the rssi from throwing us out of the array bounds.
                                 rssi_LUTIndex = rssiReadingsLookUpTable.Length - 1;
                             }
-                            // A reading below the noise floor ends this column. The rest of its
-                            // rows stay 0 in the float array.
+                            // A reading below the noise floor is clamped to the first slot, so
+                            // weak signals take the lowest colour.
                             if (rssi_LUTIndex < 0)
                             {
-                                break;
+                                rssi_LUTIndex = 0;
                             }
                             int discreteRssiReading = rssiReadingsLookUpTable[rssi_LUTIndex];
 
@@ -194,7 +194,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Services
                             if (discreteRssiReading == 0)
                             {
                                 var rssiLutIndex = 
-                                    itsWaterfallDataDefinition.ItsRssiMap[column][addressValue] - expectedNoiseFloorRssi;
+                                    rssi_LUTIndex;
                                 
                                 rssiReadingsLookUpTable[rssi_LUTIndex] = discreteRssiReading =
                                     MathHelperService.LinearTransformToArraySize
