@@ -21,7 +21,7 @@ sealed class SmoothPolyline : Shape
     {
         get
         {
-            return (Geometry)this.ItsPathGeometry;
+            return (Geometry)this.ItsPathGeometry ?? Geometry.Empty;
         }
     }
 
