@@ -431,9 +431,13 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
                 return;
             }
 
-            // Capture subscriptions are dropped before the view type is recorded. Leaving Topology
-            // therefore leaves this view model listening to no scan, file or time-range events.
-            UpdateAirTimeFilter();
+            // Capture subscriptions are dropped before the view type is recorded, unless Topology is
+            // selected again. Leaving Topology therefore leaves this view model listening to no scan,
+            // file or time-range events.
+            if (!(v_args.SelectedViewType == ViewType.Topology && v_args.IsAlreadySelected))
+            {
+                UpdateAirTimeFilter();
+            }
 
             ItsSelectedViewBackVar = v_args.SelectedViewType;
 
@@ -484,8 +488,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 
         /// <summary>
         /// This swaps between scan cycle and file completion listening for the Topology view. The
-        /// null checks keep at most one token of each kind. The final UpdateAirTimeFilter then
-        /// drops all capture subscriptions again and refreshes the air time flag.
+        /// null checks keep at most one token of each kind. The air time flag is then refreshed.
         /// </summary>
         private void OnLiveStatusChanged(bool isLive)
         {
@@ -531,7 +534,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
                 }
             }
 
-            UpdateAirTimeFilter();
+            ItsHasAirTimeFlag = ItsScanningStateModel.ItsHasAirTime;
         }
 
         private void OnFileScanProcessingComplete(int scanCount)
