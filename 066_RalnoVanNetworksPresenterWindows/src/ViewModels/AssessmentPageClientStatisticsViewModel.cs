@@ -185,12 +185,12 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 
             _itsCurrentViewType = viewTypeSelectedEventArgs.ViewType;
 
-            if (viewTypeSelectedEventArgs.ViewType == ViewType.AssessmentView && !viewTypeSelectedEventArgs.IsReselected)
+            if (viewTypeSelectedEventArgs.ViewType == ViewType.AssessmentView)
             {
                 // Each subscription keeps a strong reference and stores its token, so
-                // UnsubscribeEvents can remove it later. These are skipped on reselection. Every
-                // other view change clears first, which prevents duplicate handlers from piling
-                // up.
+                // UnsubscribeEvents can remove it later. These are made again on reselection,
+                // since the clear above removed them. Every view change clears first, which
+                // prevents duplicate handlers from piling up.
                 _itsScanCycleCompletedEventSubscriptionToken = _itsEventAggregator.GetEvent<ScanCycleCompletedEvent>().Subscribe(
                     ClientStatisticsPieChart_OnScanCycleCompleted, ThreadOption.BackgroundThread, true);
 
