@@ -489,7 +489,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             // redraws once and not for each change to the collection.
             using (this._columnSeriesCollectionViewSource.DeferRefresh())
             {
-                lock (this._channelDistributionInfoLockingObject)
+                lock (this._clientsPerChannelEventLockingObject)
                 {
                     this._channelDistributionCollectionFiltered.Clear();
                 }
