@@ -395,6 +395,15 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 
       public void Dispose()
       {
+         _eventAggregator
+            .GetEvent<ViewTypeSelectedEvent>()
+            .Unsubscribe( HandleViewTypeSelected );
+         _eventAggregator
+            .GetEvent<ScanningStateChangedEvent>()
+            .Unsubscribe( HandleScanningStateChanged );
+         _eventAggregator
+            .GetEvent<CountryChangedEvent>()
+            .Unsubscribe( HandleCountryChanged );
          UnsubscribeScanTimer();
       }
 
