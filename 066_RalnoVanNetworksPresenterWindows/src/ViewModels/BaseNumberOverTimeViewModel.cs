@@ -182,18 +182,16 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         private void OnSizeChangedCommandreceived(object arg)
         {
             Size newSize = (Size)arg;
-            // Size changes are ignored until a non-zero size has been set through
-            // ItsViewModelControlSize. This handler never stores newSize, so UpdateGraph redraws
-            // at the stored size.
+            // The jitter check applies only once a non-zero size has been set through
+            // ItsViewModelControlSize. Storing newSize there triggers UpdateGraph at the new size.
             if (ItsViewModelControlSize.Width > 0 && ItsViewModelControlSize.Height > 0)
             {
                 // Changes under one pixel in both dimensions are treated as no change, to avoid
                 // redrawing on layout jitter.
                 if (Math.Abs(ItsViewModelControlSize.Height - newSize.Height) < 1 && Math.Abs(ItsViewModelControlSize.Width - newSize.Width) < 1)
                     return;
-
-                UpdateGraph();
             }
+            ItsViewModelControlSize = newSize;
         }
 
         protected void UpdateGraph()
