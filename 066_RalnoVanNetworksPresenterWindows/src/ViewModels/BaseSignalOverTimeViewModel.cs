@@ -188,6 +188,11 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 
 		protected void DrawBothAxes()
 		{
+			if (IsLargeEnough() == false)
+			{
+				return;
+			}
+
 			var levels = new List<int>();
 
 			// This forces the minimum to be a multiple of ten.
