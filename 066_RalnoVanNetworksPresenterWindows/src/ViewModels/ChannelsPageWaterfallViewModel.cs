@@ -94,13 +94,14 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels {
         /// <summary>
         /// Only the live state is read from the scanning model here; the waterfall decision stays
         /// false until a device or live-status event arrives, so at startup the 2.4/5 GHz airtime
-        /// view is the only one that would be shown, and the setters below have not yet been called
+        /// view is the only one that is shown, and the setters below are called here
         /// to raise it.
         /// </summary>
         private void InitializeFlags() {
             _sweepDeviceConnectedFlag = false;
             _isLiveFlag = _scanningStateModel.IsLive;
             ItsSixGhzEnabledFlag = false;
+            UpdateSubPlotVisibilities();
         }
 
         private void SubscribeToEvents() {
