@@ -103,6 +103,10 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
                     // The channel subscription starts only after the history load, so live
                     // readings are added on top of a full list. It is removed again in
                     // CleanUpOldData, which runs on every state change before a new one is made.
+                    if (_channelUpdatedToken != null)
+                    {
+                        _eventAggregator.GetEvent<ChannelUpdatedEvent>().Unsubscribe(_channelUpdatedToken);
+                    }
                     _channelUpdatedToken = _eventAggregator.GetEvent<ChannelUpdatedEvent>().Subscribe(OnChannelUpdated, true);
                 }
            
