@@ -273,6 +273,8 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             BitmapSource returnGraph;
             var chartData = new DataOverTimeDrawableData(TimeWindow, _scanningStateModel.ItsLastScanDateTime, ItsYAxisMin, ItsYAxisMax);
             IBssidDetails bssidFoundMatch = null;
+            lock (_bssidSignalMutex)
+            {
             foreach (KeyValuePair<ulong, SortedList<DateTime, float>> point in _bssidSignalOverTime)
             {
                 bssidFoundMatch = null;
@@ -297,6 +299,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
                 }
             }
             returnGraph = chartData.GetBitmap(size);
+            }
             return returnGraph;
         }
     }
