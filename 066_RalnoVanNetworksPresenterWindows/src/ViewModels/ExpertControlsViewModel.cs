@@ -225,6 +225,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
                 if (_scanningStateToken != null)
                 {
                     _eventAggregator.GetEvent<ScanningStateChangedEvent>().Unsubscribe(_scanningStateToken);
+                    _scanningStateToken = null;
                 }
             }
         }
