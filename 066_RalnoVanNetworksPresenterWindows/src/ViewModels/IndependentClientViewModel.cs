@@ -700,7 +700,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 			lock (ItsLock)
 			{
                 //Get the frame stats for this client.
-				Dictionary<uint, FrameTypeStats> clientFrameTypeStats = ItsClientDetails.AllFrameStats;
+				Dictionary<uint, FrameTypeStats> clientFrameTypeStats = pinnedClient.AllFrameStats;
 
                 //Start by updating any existing frame stats.
 				foreach (FrameTypeStatsViewModel frameTypeStatsViewModel in ItsFrameTypeStats)
@@ -720,7 +720,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 				}
 
                 //Next add any frame stats that haven't already been added.
-				foreach (FrameTypeStats frameTypeStats in ItsClientDetails.AllFrameStats.Values.ToList())
+				foreach (FrameTypeStats frameTypeStats in pinnedClient.AllFrameStats.Values.ToList())
 				{
                     if (usedFrameTypes.Contains(frameTypeStats.Type)) { continue; }
 
