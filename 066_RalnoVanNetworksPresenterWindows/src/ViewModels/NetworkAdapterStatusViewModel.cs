@@ -143,7 +143,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 
             if (a)
             {
-                BindAdapterStatus(_captureHandler.CaptureDevices.Select(device => device.AdapterInfo).ToList());
+                BindAdapterStatus(_captureHandler.CaptureDevices?.Select(device => device.AdapterInfo).ToList());
             }
         }
         /// <summary>
