@@ -233,9 +233,9 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         /// <param name="selectedItem">The selected item.</param>
         private void ExportPcap(PcapSavePopupDataModel selectedItem)
         {
-            if (!ItsPcapWriter.DirectoryPath.HasValue())
+            if (ItsPcapWriter.DirectoryPath.HasValue())
             {
-                DirectoryInfo directory = new DirectoryInfo(ItsPcapWriter.DirectoryPath);
+                DirectoryInfo directory = Directory.CreateDirectory(ItsPcapWriter.DirectoryPath);
             }
 
             // Slashes in the source name would become path separators, so they are replaced to
