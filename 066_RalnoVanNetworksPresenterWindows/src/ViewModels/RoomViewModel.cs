@@ -32,7 +32,21 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 
         #region Public Properties
 
-        public Room ItsRoom { get; set; }
+        public Room ItsRoom
+        {
+            get
+            {
+                return this._room;
+            }
+
+            set
+            {
+                this._room = value;
+                this.RaisePropertyChanged("ItsRoom");
+                this.RaisePropertyChanged("ItsName");
+                this.RaisePropertyChanged("ItsHasBeenScannedFlag");
+            }
+        }
 
         public string ItsName
         {
@@ -70,7 +84,19 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 
         public bool ItsHasFiveGhzRadioSnapshots { get; set; }
 
-        public bool ItsSnapshotTakingFlag { get; set; }
+        public bool ItsSnapshotTakingFlag
+        {
+            get
+            {
+                return this._snapshotTaking;
+            }
+
+            set
+            {
+                this._snapshotTaking = value;
+                this.RaisePropertyChanged("ItsSnapshotTakingFlag");
+            }
+        }
 
         #endregion
     }
