@@ -502,6 +502,10 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
                     {
                         _eventAggregator.GetEvent<EssidCollectionUpdatedEvent>().Unsubscribe(_essidCollectionUpdatedEventToken);
                     }
+                    if (_starredNetworkChangedEventToken != null)
+                    {
+                        _eventAggregator.GetEvent<StarredNetworkChangedEvent>().Unsubscribe(_starredNetworkChangedEventToken);
+                    }
                     break;
             }
         }
@@ -530,6 +534,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             // Raised on every update, because the group list comes from the topology service
             // without its own change notification here.
             RaisePropertyChanged(() => ItsStarredNetworkGroups);
+            RaisePropertyChanged(() => ItsShowGroupSelectorFlag);
             
             //if no starred group, exit
             if(ItsSelectedGroup == null)
