@@ -125,6 +125,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             ItsJumpToStarredNetworkCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand(TryJumpToStarredNetworkMac, CanJumpToStarredNetworkMac);
 
             ItsShowStarredNetworkFlag = true;
+            ItsHasStarredNetworkFlag = _starredNetworks.Count > 0;
         }
 
         private bool CanJumpToStarredNetworkMac()
