@@ -598,9 +598,9 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 		{ // calculated to space out sensor names properly in CHANCO graph
 			// This spreads the adapter rows over the fixed 0 to 12 axis. With 2 adapters,
 			// increment = floor(12 / 3) = 4, giving rows 8 and 4. With 3 adapters, increment = 3,
-			// giving rows 9, 5 and 1. Rows are always 4 apart whatever the count.
+			// giving rows 9, 6 and 3. Rows are always one increment apart.
 			double increment = Math.Floor(12.0 / (_adapterCaptureChannelDataDictionary.Count + 1));
-			return 12.0 - (increment + (index * 4));
+			return 12.0 - (increment + (index * increment));
 		}
 		/// <summary>
 		/// Updates the other graphs respectively.
