@@ -76,7 +76,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Views
         {
             // A zero span would make both star heights meaningless, so the rows keep their
             // previous layout and no flash plays.
-            bool wouldBeValid = Ceiling - Floor != 0;
+            bool wouldBeValid = Ceiling - Floor != 0 && Ceiling - Amplitude >= 0 && Amplitude - Floor >= 0;
 
             if (!wouldBeValid)
             {
