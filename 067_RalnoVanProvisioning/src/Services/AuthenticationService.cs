@@ -142,9 +142,18 @@ namespace RalnoVan.Provisioning.Services
                     UpdateNetworkFlag(response);
                     UpdateNetworkFlag(response, jsonResult);
 
-                    return response.StatusCode == HttpStatusCode.OK
-                        ? JsonConvert.DeserializeObject<Dictionary<string, object>>(jsonResult)
-                        : new Dictionary<string, object>();
+                    try
+                    {
+                        return response.StatusCode == HttpStatusCode.OK
+                            ? JsonConvert.DeserializeObject<Dictionary<string, object>>(jsonResult) ?? new Dictionary<string, object>()
+                            : new Dictionary<string, object>();
+                    }
+                    catch (JsonException ex)
+                    {
+                        Trace.TraceError("Response from authentication/login could not be parsed: {0}", ex.Message);
+
+                        return new Dictionary<string, object>();
+                    }
                 }
             }
         }
