@@ -236,6 +236,7 @@ namespace RalnoVan.ReportBuilder
 
     private void AbstractReportBlock_MouseUp(object sender, MouseEventArgs e)
     {
+      if(-1 != ItsSourceIndex)
       foreach(Control c in ItsReportBuilderView.ItsTableContainer.Controls)
       {
         bool isTarget;
