@@ -85,7 +85,7 @@ namespace RalnoVan.ReportBuilder
             {
                 System.Xml.XmlDocument document = new System.Xml.XmlDocument();
                 document.Load(CustomBlockController.ItsRpBuilderDataFilePath);
-                System.Xml.XmlNodeList elementsByTagName = document.GetElementsByTagName("BlockList");
+                System.Xml.XmlNodeList elementsByTagName = document.GetElementsByTagName("CustomBlock");
                 if (elementsByTagName != null && elementsByTagName.Count >= 1)
                 {
                     IEnumerator enumerator = elementsByTagName.GetEnumerator();
@@ -210,7 +210,7 @@ namespace RalnoVan.ReportBuilder
             XmlNode custom_block;
             // The id is an int, so concatenating it into the XPath needs no quoting. With no
             // linked block, a new one is created.
-            custom_block = custom_text_block != null ? list.SelectSingleNode("CustomBlock[@id=" + custom_text_block.ItsId + "]") : null;
+            custom_block = custom_text_block != null ? list.SelectSingleNode("CustomBlock[Id=" + custom_text_block.ItsId + "]") : null;
             if (custom_block != null)
             {
                 // Only title and description are rewritten, by child position; the id child is
@@ -272,7 +272,7 @@ namespace RalnoVan.ReportBuilder
                 return;
             }
             XmlNode node2;
-            node2 = list.SelectSingleNode("CustomBlock[@id=" + block.ItsId + "]");
+            node2 = list.SelectSingleNode("CustomBlock[Id=" + block.ItsId + "]");
             if (!(node2 == null ? false : true))
             {
                 return;
