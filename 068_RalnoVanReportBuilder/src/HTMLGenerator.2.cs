@@ -265,14 +265,15 @@ namespace RalnoVan.ReportBuilder
                     var imagePath = ((GraphBlock)block).ItsImageName;
                     if (!isPreview)
                     {
-                        // On save the graph name always gets the suffix, even if it already ends
-                        // with it, and the file is copied into the support folder under that name
-                        // so the saved page can link to it by a relative path.
-                        File.Copy(imagePath + a.k.ae(2468), filesDirectory + Path.GetFileName(imagePath + a.k.ae(2468)), true);
+                        // On save the graph name gets the suffix only when it lacks it, and the
+                        // file is copied into the support folder under that name so the saved
+                        // page can link to it by a relative path.
+                        string imageFile = imagePath + (imagePath.EndsWith(a.k.ae(2468)) ? "" : a.k.ae(2468));
+                        File.Copy(imageFile, filesDirectory + Path.GetFileName(imageFile), true);
                         string_builder.AppendLine(MakeImageBlock(block.ItsTitle,
                                                      block.ItsHtmlDescription,
                                                      a.k.ae(1856) +
-                                                     Path.GetFileName(imagePath + a.k.ae(2468))));
+                                                     Path.GetFileName(imageFile)));
                     }
                     else
                     {
