@@ -43,6 +43,9 @@ internal sealed class ReportArchiveWriter
 			}
 			catch (NullReferenceException)
 			{
+				xmlWriter.Close();
+				zipFile.Dispose();
+				throw;
 			}
 		}
 		// Closes the inner element first, then the root.
