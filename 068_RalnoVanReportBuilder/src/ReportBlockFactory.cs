@@ -161,6 +161,9 @@ namespace RalnoVan.ReportBuilder
             finally
             {
                 //Resubscribe events
+                rp.ItsTableContainer.ControlAdded -= rp.Panels_PanelChanged;
+                rp.ItsTableContainer.ControlRemoved -= rp.Panels_PanelChanged;
+                rp.ItsTableContainer.Paint -= rp.Panels_PanelChanged;
                 rp.ItsTableContainer.ControlAdded += rp.Panels_PanelChanged;
                 rp.ItsTableContainer.ControlRemoved += rp.Panels_PanelChanged;
                 rp.ItsTableContainer.Paint += rp.Panels_PanelChanged;
@@ -266,6 +269,9 @@ namespace RalnoVan.ReportBuilder
             finally
             {
                 //Resubscribe events
+                rp.ItsTableContainer.ControlAdded -= rp.Panels_PanelChanged;
+                rp.ItsTableContainer.ControlRemoved -= rp.Panels_PanelChanged;
+                rp.ItsTableContainer.Paint -= rp.Panels_PanelChanged;
                 rp.ItsTableContainer.ControlAdded += rp.Panels_PanelChanged;
                 rp.ItsTableContainer.ControlRemoved += rp.Panels_PanelChanged;
                 rp.ItsTableContainer.Paint += rp.Panels_PanelChanged;
