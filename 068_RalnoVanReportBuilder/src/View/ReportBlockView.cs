@@ -152,6 +152,7 @@ public partial class ReportBlockView : UserControl
 
         itsScrollTimer = new System.Timers.Timer();
         itsScrollTimer.Interval = itsTimerInterval;
+        itsScrollTimer.SynchronizingObject = this;
         itsScrollTimer.Elapsed += ScrollTimerElapsed;
 
         itsDragForm = new Form
