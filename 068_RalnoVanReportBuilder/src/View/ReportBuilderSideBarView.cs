@@ -620,7 +620,7 @@ namespace RalnoVan.ReportBuilder.View
                 {
                     // This branch copies the freshly generated preview file to the chosen path.
                     GeneratePreview();
-                    File.Copy(ItsPreviewFileName, itsExportFileName);
+                    File.Copy(ItsPreviewFileName, itsExportFileName, true);
                 }
             }
             catch (PathTooLongException)
