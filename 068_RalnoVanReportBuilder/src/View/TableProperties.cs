@@ -50,11 +50,11 @@ namespace RalnoVan.ReportBuilder.View
 
         private void SetHideSaveErrorMessageCheckboxVisibility()
         {
-            // Blocks registered in Browser.Reportables lose the image width buttons. This method
+            // Blocks registered in Browser.Reportables get the image width buttons. This method
             // also loads the control values, so the constructor relies on it for both.
             if (Browser.Reportables.ContainsKey(_block.Id))
             {
-                nlPngOptions.Hide();
+                nlPngOptions.Show();
             }
 
             SetControlValuesFromModelValues();
@@ -189,7 +189,7 @@ namespace RalnoVan.ReportBuilder.View
             btnCancel.Name = "btnCancel";
             btnCancel.Size = new Size(31, 32);
             btnCancel.TabIndex = 10;
-            btnCancel.Text = Resources.SAVE_CANCEL;
+            btnCancel.Text = Resources.SAVE_OK;
             btnCancel.UseVisualStyleBackColor = true;
             btnCancel.Click += btnOK_Click;
             //
@@ -201,7 +201,7 @@ namespace RalnoVan.ReportBuilder.View
             btnClose.Name = "btnClose";
             btnClose.Size = new Size(31,32);
             btnClose.TabIndex = 56;
-            btnClose.Text = Resources.SAVE_OK;
+            btnClose.Text = Resources.SAVE_CANCEL;
             btnClose.UseVisualStyleBackColor = true;
             btnClose.Click += btnClose_Click;
             //
