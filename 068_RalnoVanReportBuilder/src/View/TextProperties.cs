@@ -73,7 +73,7 @@ namespace RalnoVan.ReportBuilder.View
             // non-Analyzer blocks hide it.
             if (_block.GetParent() != null)
             {
-                nlPngOptions.Hide();
+                nlPngOptions.Show();
             }
             else if (block.CategoryType != ReportSampleEnum.Analyzer)
             {
