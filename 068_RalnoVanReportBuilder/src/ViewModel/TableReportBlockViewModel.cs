@@ -162,9 +162,12 @@ namespace RalnoVan.ReportBuilder.ViewModel
 
             // get image
             string image = outputDirectory + e.Element(Constants.TableImageDirEl).Value;
-            // Image.FromFile throws when the path does not name an existing image file, so the
-            // saved image must be present beside the XML.
-            ItsThumbnailImage = Image.FromFile(image);
+            // Image.FromFile throws when the path does not name an existing image file, so it is
+            // called only when such a file is present.
+            if (File.Exists(image))
+            {
+                ItsThumbnailImage = Image.FromFile(image);
+            }
         }
 
         private sealed class TableContentsBinder : SerializationBinder
