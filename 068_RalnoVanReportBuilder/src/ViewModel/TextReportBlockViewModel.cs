@@ -67,6 +67,7 @@ namespace RalnoVan.ReportBuilder.ViewModel
         /// </summary>
         public TextReportBlockViewModel(CustomTextBlock block)
         {
+            textPanelType = block.ItsTextPanelType;
             HeaderText = block.ItsHeaderText;
 
             switch (block.ItsTextPanelType)
