@@ -2,6 +2,7 @@ namespace RalnoVan.ReportBuilder.ViewModel
 {
     using System;
     using System.Drawing;
+    using System.Globalization;
     using System.IO;
     using System.Xml;
     using System.Xml.Linq;
@@ -225,9 +226,13 @@ namespace RalnoVan.ReportBuilder.ViewModel
                 }
                 else if (nodeName.EqualsIgnoreCase(SessionTags.SESSION_DATE_INFO_NODE))
                 {
-                    // An empty or unparsable date throws FormatException and stops the loop, so
-                    // nodes after it are not read.
-                    this.ItsDate = DateTime.Parse((string)inner);
+                    // A date this culture cannot read is tried in the invariant format; failing
+                    // both, the page keeps its date and the rest of the nodes are still read.
+                    DateTime parsedDate;
+                    if (DateTime.TryParse((string)inner, out parsedDate) || DateTime.TryParse((string)inner, CultureInfo.InvariantCulture, DateTimeStyles.None, out parsedDate))
+                    {
+                        this.ItsDate = parsedDate;
+                    }
                 }
                 else if (nodeName.EqualsIgnoreCase(SessionTags.SESSION_COMPANY_IMAGE_FILE_NODE))
                 {
