@@ -5,7 +5,7 @@ namespace RalnoVan.SweepDeviceBase.Models
     /// </summary>
     public abstract class SweepDeviceManagerBase
     {
-        private readonly object ItsSessionIdLock = new object();
+        private static readonly object ItsSessionIdLock = new object();
 
         /// <summary>
         /// Static, so ids are unique across all managers; the first id handed out is 0.
@@ -14,9 +14,8 @@ namespace RalnoVan.SweepDeviceBase.Models
 
         protected int GetNextSessionId()
         {
-            // Each instance has its own lock while the counter is shared, so two managers can
-            // increment at the same time and may get duplicate ids.
-            lock (this.ItsSessionIdLock)
+            // The lock is shared like the counter, so managers increment one at a time.
+            lock (ItsSessionIdLock)
                 return ++_sessionIdCount;
         }
     }
