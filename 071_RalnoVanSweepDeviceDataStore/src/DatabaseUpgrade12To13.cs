@@ -214,9 +214,9 @@ namespace RalnoVan.SweepDeviceDataStore {
         private void Upgrade_Save13SchemaInfo() {
             // The table name is a constant, so it is joined into the SQL rather than bound.
             var count = Convert.ToInt32(dbConnection.ExecuteScalar(database, "SELECT COUNT(*) FROM " + USER_DATA_SCHEMA_INFO_TABLE, null));
-            // Returns early only when the table holds exactly two rows and this step is not yet
+            // Returns early only when the table holds exactly two rows and this step is already
             // recorded.
-            if (count == 2 && !HaveDone("insert-user-data-1.3")) 
+            if (count == 2 && HaveDone("insert-user-data-1.3")) 
                 return;
             // The version is concatenated into the SQL text rather than passed as a parameter.
             var sql = string.Concat("UPDATE ", USER_DATA_SCHEMA_INFO_TABLE, " SET VERSION = ", mWifiVersion);
