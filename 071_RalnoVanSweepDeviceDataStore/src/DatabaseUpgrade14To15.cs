@@ -140,18 +140,19 @@ namespace RalnoVan.SweepDeviceDataStore
         private bool HasDeviceTypeColumn()
         {
             string query = string.Format(SweepDeviceTable.TABLE_INFO_COMMAND);
-            DbDataReader reader = SQLFactory.ExecuteDataReader(this.mySqlConnection, this.database, query, null);
-
-            while (reader.Read())
+            using (DbDataReader reader = SQLFactory.ExecuteDataReader(this.mySqlConnection, this.database, query, null))
             {
-                // The name match is ordinal and case-sensitive, while SQLite column names are not;
-                // a column that differs only in case is not found here, and the ALTER then fails.
-                if (string.Equals(Convert.ToString(SQLFactory.GetSQLValu(reader, SweepDeviceTable.TABLE_INFO_COLUMN_NAME)),
-                                  SweepDeviceTable.COLUMN_DEVICE_TYPE))
+                while (reader.Read())
                 {
-                    // Returning from inside the loop leaves the reader without being read to the
-                    // end or closed here.
-                    return true;
+                    // The name match is ordinal and case-sensitive, while SQLite column names are not;
+                    // a column that differs only in case is not found here, and the ALTER then fails.
+                    if (string.Equals(Convert.ToString(SQLFactory.GetSQLValu(reader, SweepDeviceTable.TABLE_INFO_COLUMN_NAME)),
+                                      SweepDeviceTable.COLUMN_DEVICE_TYPE))
+                    {
+                        // Returning from inside the loop still closes the reader through the
+                        // using block.
+                        return true;
+                    }
                 }
             }
 
