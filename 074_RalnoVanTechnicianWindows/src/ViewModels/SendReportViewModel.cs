@@ -202,9 +202,17 @@ namespace RalnoVan.Technician.Windows.ViewModels
             ItsShowProgressFlag = true;
             m_customerIdProvider.UpdateID(ItsCustomerId);
 
-            // StartNew returns a Task<Task>. Awaiting it only waits until UploadReportAsync hands
-            // back its inner task, so the upload continues after this point.
-            await Task.Factory.StartNew<Task>(StartUploadReport).ConfigureAwait(false);
+            // StartNew returns a Task<Task>. Unwrap makes the await wait for the upload itself,
+            // so its failures are observed here.
+            try
+            {
+                await Task.Factory.StartNew<Task>(StartUploadReport).Unwrap().ConfigureAwait(false);
+            }
+            catch (Exception)
+            {
+                ItsStatus = SendReportStatusEnum.FailedToUpload;
+                ItsDisplayStatus = ReportStatusMessageProvider.GetStatusMessage(ItsStatus);
+            }
         }
 
         internal async Task UploadReportAsync()
