@@ -47,6 +47,7 @@ namespace RalnoVan.Throughput.NetworkDiagnosticTests
         private int _c2sTestResult;
         private long _totalReceivedBytes;
         private DateTime _nextUpdateTime;
+        private bool _resultSent;
         private readonly IEventAggregator _eventAggregator;
 
         /// <summary>
@@ -98,10 +99,18 @@ namespace RalnoVan.Throughput.NetworkDiagnosticTests
             else if (_currentTestState == DownloadTestStates.TestMiddle && messageType == NetworkDiagnosticTestMessages.TestMessage)
             {
                 // when test messages come, parse server's speed result and notify ui
-                var parseMessage = JsonConvert.DeserializeObject<DownloadTestRecvReport>(messageContent.ItsMessage);
+                DownloadTestRecvReport parseMessage = null;
+                try
+                {
+                    parseMessage = JsonConvert.DeserializeObject<DownloadTestRecvReport>(messageContent.ItsMessage);
+                }
+                catch (JsonException e)
+                {
+                    Trace.TraceWarning("Unable to parse S2C test message: {0}", e.Message);
+                }
                 // NetworkThroughput is in bytes and Latency in milliseconds. Example: 1,250,000
                 // bytes over 1000 ms gives 10000 kbps.
-                if (parseMessage.Latency >= MIN_POSSIBLE_LATENCY)
+                if (parseMessage != null && parseMessage.Latency >= MIN_POSSIBLE_LATENCY)
                 {
                     var bits = 8.0 * (double)parseMessage.NetworkThroughput;
                     var bitsPerSecond = bits / ((double)parseMessage.Latency / 1000);
@@ -115,12 +124,11 @@ namespace RalnoVan.Throughput.NetworkDiagnosticTests
                     Trace.TraceInformation("Got a test message {0} kbps: progress {1}", kbitsPerSecond, progress);
                 }
 
-                // This parses the same message that was deserialized as JSON above. It throws
-                // unless the message is a plain number.
-                var bytesRead = Convert.ToDouble(messageContent.ItsMessage);
+                // The result is computed from the bytes counted on the download connection.
+                var bytesRead = (double)_totalReceivedBytes;
                 var totalSecondsPassed = DateTime.Now.Subtract(_testStartTime).TotalMilliseconds;
                 _c2sTestResult = Convert.ToInt32(
-                    bytesRead * 8 / totalSecondsPassed * 1000);
+                    bytesRead * 8 / totalSecondsPassed);
                 _currentTestState = DownloadTestStates.WaitForTestFinalize;
             }
             else if (_currentTestState == DownloadTestStates.WaitForTestFinalize &&
@@ -132,10 +140,11 @@ namespace RalnoVan.Throughput.NetworkDiagnosticTests
                 Trace.TraceInformation("S2C Test completed {0}", messageContent.ItsMessage);
                 // if the test actually lasted till the end of the 10 seconds, 
                 var duration = DateTime.Now.Subtract(_testStartTime).TotalMilliseconds;
-                // A zero result after a full-length test is reported as the fixed value 2500.
+                // A zero result after a full-length test is reported as a failure.
                 if (_c2sTestResult == 0 && duration >= DOWNLOAD_TEST_DURATION * 1000)
                 {
-                    _eventAggregator?.GetEvent<DownloadTestCompletedEvent>().Publish(new DownloadTestEventArgs(2500, 100.0));
+                    Trace.TraceWarning("S2C test failed: {0}", "no data measured");
+                    _eventAggregator?.GetEvent<DownloadTestFailedEvent>().Publish(null);
                 }
                 else{
                     _eventAggregator?.GetEvent<DownloadTestCompletedEvent>()
@@ -165,11 +174,21 @@ namespace RalnoVan.Throughput.NetworkDiagnosticTests
             var stringData = System.Text.Encoding.UTF8.GetString(data, 0, data.Length);
             _totalReceivedBytes += data.Length;
 
-            // Once 15 seconds have passed, every further frame resends the result message.
+            // Frames that arrive before the start message are only counted.
+            if (_testStartTime == default(DateTime))
+            {
+                return;
+            }
+
+            // Once 15 seconds have passed, the result message is sent once.
             if (_testStartTime.AddSeconds(DOWNLOAD_MAX_DURATION).CompareTo(DateTime.Now) < 0)
             {
                 // time is over, close connection , test is over
-                _currentTestState = DownloadTestStates.TestMiddle;
+                if (_resultSent)
+                {
+                    return;
+                }
+                _resultSent = true;
                 try
                 {
                     var message =
