@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Threading;
 using System.Timers;
 using RalnoVan.Infrastructure.Events;
@@ -143,7 +144,7 @@ namespace RalnoVan.Throughput.NetworkDiagnosticTests
                 try
                 {
                     // read server's testing results and notify UI
-                    s2cMessageSpeedResult = Convert.ToDouble(messageContent.ItsMessage);
+                    s2cMessageSpeedResult = Convert.ToDouble(messageContent.ItsMessage, CultureInfo.InvariantCulture);
                 }
                 catch (Exception e)
                 {
