@@ -84,6 +84,15 @@ namespace RalnoVan.Throughput.Services
                                                                             NetworkDiagnosticTestTypes.DownloadTest)
         {
             _testTypes = testTypes;
+            var previousConnection = _ndtServerConnection;
+            if (previousConnection != null)
+            {
+                previousConnection.OnConnectionOpened -= HandleNDTConnectionOpen;
+                previousConnection.OnConnectionError -= HandleNDTConnectionError;
+                previousConnection.OnMessageReceived -= HandleNDTControlData;
+                previousConnection.CloseConnection();
+                _ndtServerConnection = null;
+            }
             // The queue and current test are reset so a repeated start does not resume tests left
             // from a previous run.
             _testsToRun.Clear();
