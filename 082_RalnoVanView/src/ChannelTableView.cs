@@ -199,7 +199,7 @@ namespace RalnoVan.View
             e.Handled = true;
 
             var bounds = e.CellBounds;
-            if (ItsSelectedColumnIndex != -1 && e.ColumnIndex == ItsSelectedColumnIndex)
+            if (ItsSelectedColumnIndex != -1 && e.ColumnIndex == ItsSelectedColumnIndex && ItsChannels != null)
                 {
                     // The gradient starts one pixel above the cell so the top edge already carries
                     // the light color.
