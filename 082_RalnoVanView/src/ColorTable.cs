@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 
 namespace RalnoVan.View
@@ -17,7 +18,7 @@ namespace RalnoVan.View
             prvMax = max;
             // One entry per whole number. Example: min -100, max -20 gives 81 entries. Min and max
             // are truncated, so whole numbers work best.
-            prvColors = new Color[(int)(prvMax - prvMin + 1)];
+            prvColors = new Color[Math.Max((int)(prvMax - prvMin + 1), (int)prvMax - (int)prvMin + 1)];
             for (int i = (int)prvMin; i <= (int)prvMax; i++)
             {
                 prvColors[i - (int)prvMin] = ColorCalculator.GetColorUsingAlgorithm(i, prvMin, prvMax, startAtBlack);
