@@ -283,7 +283,6 @@ namespace RalnoVan.View
     	/// </summary>
     	Control CreateLabel (TabPage label, int index)
         {
-            int NextAccelKey = 0;
             Label lbl = new Label
 						{
 							BackColor = Color.LightGray,
@@ -299,7 +298,7 @@ namespace RalnoVan.View
 							Size = new Size (197, 29),
 							TabIndex = 1,
 							Tag = index,
-							Text = NextAccelKey + label.Text,
+							Text = label.Text,
 							TextAlign = ContentAlignment.MiddleLeft
 						};
 			lbl.Click += OnClickHandler;
