@@ -1194,6 +1194,7 @@ namespace RalnoVan.View
       finally
         {
         tempGraphics.Dispose();
+        tempSignature.Dispose();
         }
     }
 
@@ -1496,9 +1497,9 @@ namespace RalnoVan.View
 
     private Nullable<float> ConvertScreenPosToFreq(Rectangle e, Point g)
     {
-      // Rectangle.Contains excludes the right and bottom edges, so a point clamped onto the right
-      // edge yields null.
-      if (!e.Contains(g))
+      // The right and bottom edges count as inside, so a point clamped onto an edge still yields a
+      // frequency.
+      if (g.X < e.Left || g.X > e.Right || g.Y < e.Top || g.Y > e.Bottom)
         {
         return null;
         }
