@@ -403,10 +403,10 @@ namespace RalnoVan.View
 
         public bool WaterfallVisible
         {
-            // This property reports and sets the collapsed state of Panel1, the panel hosting
-            // ItsDensityView.
-            get { return !gripSplitContainer2.Panel1Collapsed; }
-            set { gripSplitContainer2.Panel1Collapsed = !value; }
+            // This property reports and sets the collapsed state of Panel2, the panel hosting
+            // ItsWaterfallView.
+            get { return !gripSplitContainer2.Panel2Collapsed; }
+            set { gripSplitContainer2.Panel2Collapsed = !value; }
         }
 
         public RegisteredEventHandler<StartStopIndicesEventArgs> CreateClassifierEvent = new RegisteredEventHandler<StartStopIndicesEventArgs>();
