@@ -251,7 +251,7 @@ namespace RalnoVan.View
 					//Starting outside the graph - below
 					points[0].X = context.ItsRectangle.Left;
 					points[0].Y = lastRow;
-					pointTypes[0] = (byte) PathPointType.Line;
+					pointTypes[0] = (byte) PathPointType.Start;
 					
 					//Ending outside the graph - below
 					points[sweep.Count + 1].X = context.ItsRectangle.Right;
