@@ -240,6 +240,7 @@ namespace RalnoVan.View
 				// Deselecting keeps the current BackColor, such as a hover shade, until the mouse
 				// leaves.
 				this.BackColor = this.selected ? Color.Black : this.BackColor;
+				this.Invalidate();
 			}
 		}
 		#endregion
