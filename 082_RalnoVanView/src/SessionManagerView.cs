@@ -94,11 +94,15 @@ namespace RalnoVan.View
 		{
 			// Handlers are removed before Clear, so removed blocks keep no subscriptions back to
 			// this view.
+			List<SessionManagerBlock> removedBlocks = new List<SessionManagerBlock>();
 			foreach(SessionManagerBlock block in sessionScroller.Controls) {
 				block.Click -= new EventHandler(block_Click);
 				block.SessionBlockDeletedEvent.ItsEvent -= new EventHandler<EventArgs>(DeleteSender);
+				removedBlocks.Add(block);
 			}
 			sessionScroller.Controls.Clear();
+			foreach (SessionManagerBlock removedBlock in removedBlocks)
+				removedBlock.Dispose();
 		}
 		protected override void Dispose(bool disposing)
 		{
