@@ -189,9 +189,9 @@ namespace RalnoVan.View
         }
         private float mGetPixelsPerDbm(Rectangle rectangle)
         {
-            // Both operands are int, so the scale is a whole number. Example: height 200 over a
-            // span of 60 gives 3, not 3.33.
-            return rectangle.Height / (ItsStandardDeviationLinePackage.ItsDataCeilingRssi - ItsStandardDeviationLinePackage.ItsNoiseFloorRssi - 1);
+            // The height is cast to float, so the scale keeps its fraction. Example: height 200
+            // over a span of 60 gives 3.33.
+            return (float)rectangle.Height / (ItsStandardDeviationLinePackage.ItsDataCeilingRssi - ItsStandardDeviationLinePackage.ItsNoiseFloorRssi - 1);
         }
         private float mGetPixelsPerStep(Rectangle rectangle)
         {
