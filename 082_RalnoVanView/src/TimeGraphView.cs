@@ -643,7 +643,7 @@ namespace RalnoVan.View
                 return;
             }
 
-            this.ItsLegendRectangle = new Rectangle(this.Right - spacer, this.ItsLegendSpacing, spacer, legendHeight);
+            this.ItsLegendRectangle = new Rectangle(this.Width - spacer, this.ItsLegendSpacing, spacer, legendHeight);
 
             // allocate the array we will use for the mouse hover area to catch mouse hover
             this.ItsLegendRectangles = new Rectangle[this.ItsSelectedLineCount];
@@ -1010,7 +1010,7 @@ namespace RalnoVan.View
             // Points are walked from newest to oldest, starting from the right edge at the newest
             // point's height.
             float lastXPos = context.ItsRectangle.Right;
-            int lastYPixel = this.PointToYCoord(context.ItsRectangle, line.ItsPointsList[0].ItsYValue) + height;
+            int lastYPixel = this.PointToYCoord(context.ItsRectangle, line.ItsPointsList[line.ItsPointsList.Count - 1].ItsYValue) + height;
 
             // set the graphics clipping rect to the size of the rendering rectangle...
             context.ItsGraphics.SetClip(context.ItsRectangle);
