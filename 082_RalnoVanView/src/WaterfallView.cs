@@ -452,6 +452,10 @@ namespace RalnoVan.View
             {
                 ItsLogger.Warn(exp.ToString());
             }
+            finally
+            {
+                bmp.Dispose();
+            }
         }
 
         /// <summary>
