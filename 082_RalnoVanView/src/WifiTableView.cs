@@ -363,12 +363,13 @@ namespace RalnoVan.View
                         {
                             DataGridViewCell cell = ItsDataGridView[columnIterator, rowIterator.Index];
 
-                            // A null formatted value does not advance the position, so later
-                            // values in that row shift left and the last entries stay null.
+                            // A null formatted value leaves its slot null but still advances the
+                            // position, so later values in that row stay in their columns.
                             if (cell != null && cell.FormattedValue != null)
                             {
-                                resultSet[rowIterator.Index + 1][currentPosition++] = cell.FormattedValue.ToString();
+                                resultSet[rowIterator.Index + 1][currentPosition] = cell.FormattedValue.ToString();
                             }
+                            currentPosition++;
                         }
                     }
                 }
@@ -498,7 +499,7 @@ namespace RalnoVan.View
             {
                 // The incoming list takes the old list's sort column and direction and is sorted
                 // before binding, so the user's sort order persists across refreshes.
-                if (tableData != null)
+                if (tableData != null && value != null)
                 {
                     value.ItsSortDirection = tableData.ItsSortDirection;
                     value.ItsSortColumn = tableData.ItsSortColumn;
