@@ -106,7 +106,9 @@ public static class ChannelConverter
         }
         else if (reportedFrequency >= 5925 && reportedFrequency <= 7125)
         {
-            // 5955 gives 1.
+            // 5955 gives 1, and 5935 gives channel 2.
+            if (reportedFrequency < 5950)
+                return reportedFrequency == 5935 ? 2u : 0u;
             return (reportedFrequency - 5950) / 5;
         }
         else
