@@ -45,11 +45,14 @@ namespace RalnoVan.WiFi.Models
         selfBssidLength = BitConverter.ToUInt32(apData.ItsBssid.ItsBytes, 0);
         otherBssidLength = BitConverter.ToUInt32(other.apData.ItsBssid.ItsBytes, 0);
         // Squares the channel difference and the BSSID offset (shifted by the other channel minus
-        // one), then takes the root. All the math is in uint.
-        ItsDistance = (uint)Math.Sqrt(((apData.ItsChannelNumber - oChannel) * (apData.ItsChannelNumber - oChannel)) + ((selfBssidLength - (otherBssidLength + (oChannel - 1))) * (selfBssidLength - (otherBssidLength + (oChannel - 1)))));
-        // Returns the distance itself rather than -1/0/1, and CompareTo also overwrites
+        // one), then takes the root. The math is done in double.
+        double channelDelta = (double)apData.ItsChannelNumber - oChannel;
+        double bssidDelta = (double)selfBssidLength - ((double)otherBssidLength + ((double)oChannel - 1));
+        ItsDistance = (uint)Math.Min(Math.Sqrt((channelDelta * channelDelta) + (bssidDelta * bssidDelta)), uint.MaxValue);
+        // Returns the ordering by channel, then by BSSID; CompareTo also overwrites
         // ItsDistance.
-        return (int)(ItsDistance);
+        int channelOrder = apData.ItsChannelNumber.CompareTo(oChannel);
+        return channelOrder != 0 ? channelOrder : selfBssidLength.CompareTo(otherBssidLength);
       }
     }
   }
