@@ -177,7 +177,7 @@ namespace RalnoVan.Wifi
 			set
 			{
 				// DefaultSsid, used internally for hidden networks, is stored as an empty SSID.
-				_itsSsid = value.Equals(Resources.DefaultSsid) ? "" : value;
+				_itsSsid = value == null || value.Equals(Resources.DefaultSsid) ? "" : value;
 			}
 		}
 
