@@ -183,7 +183,15 @@ namespace RalnoVan.Wifi
 			}
 			catch (ThreadInterruptedException)
 			{
-				// The thread unregisters only when it is interrupted.
+				// The thread exits when it is interrupted.
+			}
+			catch (Exception e)
+			{
+				_logger.Warn(Resources.ErrorScanningBssids, e);
+			}
+			finally
+			{
+				// The thread unregisters however the loop ends.
 				ThreadRegistry.Instance.RemoveThread();
 			}
 		}
