@@ -515,10 +515,11 @@ namespace RalnoVan.WiFi.Core.Models
             {
                 // first check for 2.4 GHz
                 float _24ghzMin = 2400;
+                float _24ghzMax = 2500;
                 // The frequency is checked first. A channel built without frequencies has a center
                 // of 0 and falls through to the channel-number test, where channels up to 196
                 // count as 5 GHz.
-                if (this.ItsCenterFreqMhz >= _24ghzMin)
+                if (this.ItsCenterFreqMhz >= _24ghzMin && this.ItsCenterFreqMhz < _24ghzMax)
                     return ChannelBand._2400;
 
                 // next try for 5 GHz
@@ -677,15 +678,15 @@ namespace RalnoVan.WiFi.Core.Models
 
             lock (this.itsAirTimeSegListLockObj)
             {
-                // Only segments ending on or after the previous window start and before the new
-                // window start are taken out, oldest first. The loop stops at the first queued
-                // segment ending before the previous window start, so that segment stays queued
-                // and is not subtracted.
+                // Segments ending before the new window start are taken out, oldest first. Only
+                // those ending on or after the previous window start are subtracted; older ones
+                // were not in the accumulators and are just dropped.
                 while (this.itsTimeSegments.Count > 0
-                    && this.itsTimeSegments.Peek().ItsEndTime >= this.itsAirTimeWindowStart
                     && this.itsTimeSegments.Peek().ItsEndTime < windowStart)
                 {
-                    expiredSegments.Add(this.itsTimeSegments.Dequeue());
+                    ChannelTimeSegment queuedSegment = this.itsTimeSegments.Dequeue();
+                    if (queuedSegment.ItsEndTime >= this.itsAirTimeWindowStart)
+                        expiredSegments.Add(queuedSegment);
                 }
             }
 
