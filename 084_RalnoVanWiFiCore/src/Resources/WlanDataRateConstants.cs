@@ -37,10 +37,10 @@ namespace RalnoVan.WiFi.Core.Resources
         public static readonly uint[] NOrAcDataSubcarriers = { 52, 108, 234, 468, 980 };
         public static readonly uint[] AxOrBeDataSubcarriers = { 234, 468, 980, 1960, 3920 };
         /// <summary>
-        /// Seven entries, one per RuAllocation member in the same order; the last is 2 × 996 =
-        /// 1992.
+        /// Seven entries, one per RuAllocation member in the same order; the last is 2 × 980 =
+        /// 1960.
         /// </summary>
-        public static readonly uint[] RuDataSubcarriers = { 24, 48, 102, 242, 484, 996, 2* 996 };
+        public static readonly uint[] RuDataSubcarriers = { 24, 48, 102, 234, 468, 980, 2* 980 };
 
         // used for 'N'
 
