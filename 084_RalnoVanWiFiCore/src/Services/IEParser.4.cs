@@ -185,11 +185,15 @@ namespace RalnoVan.WiFi.Core.Services
             bssidDetails.AddPhyType(PhyTypes.Dot11g);
 
             byte[] infoElementData = infoElement.Data;
-            // Every byte counts as a rate, so 0x6C (108) gives 54 Mbit/s.
+            // The high bit marks a basic rate and is dropped, so 0x6C and 0xEC both give 54 Mbit/s.
+            // BSS membership selector values (122-127 once the high bit is dropped) are skipped.
             for (int index = 0; index < infoElementData.Length; index++)
             {
+                int rateValue = infoElementData[index] & 0x7F;
+                if (rateValue >= 122)
+                    continue;
                 // Rates are given in units of 500 kbit/s.
-                double rate = infoElementData[index] / 2.0;
+                double rate = rateValue / 2.0;
                 // MaxRate only grows, so a later element can raise it but never lower it.
                 bssidDetails.MaxRate = Math.Max(bssidDetails.MaxRate, rate);
             }
