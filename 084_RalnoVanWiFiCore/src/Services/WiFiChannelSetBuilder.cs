@@ -324,7 +324,7 @@ namespace RalnoVan.WiFi.Core.Services {
         internal static Models.Channel CreateChannelFromNumber(uint num) {
             // Centre frequency is 5950 + 5 * number MHz. Channel 1 is 5955 MHz and channel 233 is
             // 7115 MHz.
-            return new Models.Channel(num, 5950 + 5 * num, Enums.ChannelBand.FiveGHz);
+            return new Models.Channel(num, 5950 + 5 * num, Enums.ChannelBand.SixGHz);
         }
 
         static void RemoveUnitedStatesChannels(HashSet<Models.Channel> AvailableChannels) {
