@@ -57,7 +57,7 @@ namespace RalnoVan.WiFi.Core.Services
             {"Ecuador", "EC"},
             {"Estonia", "EE"},
             {"Egypt", "EG"},
-            {"El Salvador", "EL"},
+            {"El Salvador", "SV"},
             {"Spain", "ES"},
 
             {"Finland", "FI"},
@@ -108,7 +108,7 @@ namespace RalnoVan.WiFi.Core.Services
             {"Montenegro", "ME"},
             {"Macedonia", "MK"},
             {"Mongolia", "MN"},
-            {"Macau", "MU"},
+            {"Macau", "MO"},
             {"Malta", "MT"},
             {"Mauritius", "MU"},
             {"Mexico", "MX"},
@@ -133,7 +133,7 @@ namespace RalnoVan.WiFi.Core.Services
 
             {"Qatar", "QA"},
 
-            {"Romania", "PO"},
+            {"Romania", "RO"},
             {"Serbia", "RS"},
             {"Russian Federation", "RU"},
 
@@ -157,7 +157,7 @@ namespace RalnoVan.WiFi.Core.Services
             {"Uruguay", "UY"},
             {"Uzbekistan", "UZ"},
 
-            {"Venezuela", "VZ"},
+            {"Venezuela", "VE"},
             {"Vietnam", "VN"},
 
             {"South Africa", "ZA"},
