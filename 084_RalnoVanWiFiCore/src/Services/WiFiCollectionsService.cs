@@ -931,6 +931,7 @@ public class WiFiCollectionsService : WiFiCollections, IWiFiCollectionsService, 
     private void RequestClearAllData(EventArgs args)
     {
         this.ItsBssidCollection.Clear();
+        this.ItsRnrBssidCollection.Clear();
         this.ItsEssidCollection.Clear();
         this.ItsClientCollection.Clear();
 
