@@ -330,10 +330,12 @@ namespace RalnoVan.WiFi.Windows.IoctlNdis
                     case NetworkInterfaceType.FastEthernetT:
                         // Adapters that report FastEthernetT are checked further to find wireless
                         // ones that present as Ethernet.
-                        if (ifc.GetType().GetProperty("NdisPhysicalMedium").GetValue(ifc, null).ToString() == "Wireless80211")
+                        var mediumProperty = ifc.GetType().GetProperty("NdisPhysicalMedium");
+                        if (mediumProperty != null && Convert.ToString(mediumProperty.GetValue(ifc, null)) == "Wireless80211")
                             return true;
                         // Tries the same name as a non-public instance method.
-                        if (ifc.GetType().GetMethod("NdisPhysicalMedium", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ifc, null).ToString() == "Wireless80211")
+                        var mediumMethod = ifc.GetType().GetMethod("NdisPhysicalMedium", BindingFlags.NonPublic | BindingFlags.Instance);
+                        if (mediumMethod != null && Convert.ToString(mediumMethod.Invoke(ifc, null)) == "Wireless80211")
                             return true;
                         // A zero or negative speed is treated as not wireless.
                         if (ifc.Speed <= 0)
