@@ -111,7 +111,7 @@ namespace RalnoVan.WiFi.Windows.NativeWiFi {
             var referenceSignalInDbm = baseEntry.rssi;
             // rssi wins only when it is negative and higher than the link-quality figure, so a
             // valid dBm reading is preferred over the raw 0-100 quality value.
-            if (referenceSignalInDbm < 0 && referenceSignalInDbm > rawSignalOrPercent) {
+            if (referenceSignalInDbm < 0 && referenceSignalInDbm > rawSignalOrPercent - Constants.DBM_OFFSET) {
                 rawNetworkData.SignalStrengthRaw = referenceSignalInDbm;
             } else {
                 rawNetworkData.SignalStrengthRaw = rawSignalOrPercent;
@@ -188,8 +188,6 @@ namespace RalnoVan.WiFi.Windows.NativeWiFi {
             if (adapter.IsReported) {
                 return;
             }
-            adapter.IsReported = true;
-
             var desc = new NetworkAdapterInfo {
                 InterfaceGuid = adapter.InterfaceGuid,
                 Description = adapter.InterfaceDescription
@@ -203,6 +201,7 @@ namespace RalnoVan.WiFi.Windows.NativeWiFi {
                 desc.Mac = new MacAddress(wlanAssociationAttributes.Dot11Bssid.ToString());
             }
 
+            adapter.IsReported = true;
             this._eventAggregator.GetEvent<NetworkAdapterAddedEvent>().Publish(desc);
         }
 
