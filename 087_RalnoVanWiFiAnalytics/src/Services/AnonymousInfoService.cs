@@ -63,7 +63,7 @@ namespace RalnoVan.WiFiAnalytics.Services
             {
                 // Blank lines are neither copied nor added. A missing file and resource leaves the
                 // list empty, and the Get methods then return an empty string.
-                string line = reader.ReadLine();
+                string line = (reader != null) ? reader.ReadLine() : null;
 
                 while(true)
                 {
