@@ -103,14 +103,16 @@ namespace RalnoVan.WiFiAnalytics.Services
             DateTime time = timestamp.AddMinutes(-2.5);
             // Dequeuing stops at the first entry inside the window, so later entries are assumed
             // to be no older.
-            while (_ssidDeviceLog.TryDequeue(out essidDevice))
+            while (_ssidDeviceLog.TryPeek(out essidDevice))
             {
                 if (essidDevice.TimeStamp >= time)
                 {
-                    // The entry still counts, so it goes back into the log before the loop stops.
-                    _ssidDeviceLog.Enqueue(essidDevice);
+                    // The entry still counts, so it stays at the head of the log and the loop stops.
                     return;
                 }
+
+                if (!_ssidDeviceLog.TryDequeue(out essidDevice))
+                    return;
 
                 // This reverses the increment and AddDevice made when the entry was logged.
                 _globalWiFiStatsService.DecrementAccessPointCountAsync(essidDevice.Client.SpectrumAnalyzer);
