@@ -415,6 +415,7 @@ namespace RalnoVan.WiFiAnalytics.Services
             }
 
             double airtimeOnChannel = 0;
+            HashSet<IApRadioDetails> countedRadios = new HashSet<IApRadioDetails>();
             foreach (IEssidDetails essidDetails in ItsActiveNetworkGroup.ChildEssids)
             {
                 foreach (IBssidDetails bssidDetails in essidDetails.ChildBssids.Values)
@@ -425,11 +426,14 @@ namespace RalnoVan.WiFiAnalytics.Services
                     }
 
                     // When the BSSID has a known radio, the radio's airtime is used instead of the
-                    // BSSID's. Two BSSIDs on the same radio and channel each add that radio's
-                    // airtime, so it is counted twice.
+                    // BSSID's. Two BSSIDs on the same radio and channel add that radio's
+                    // airtime only once.
                     if (bssidDetails.ApRadioDetails != null)
                     {
-                        airtimeOnChannel += bssidDetails.ApRadioDetails.AirtimeUtilization;
+                        if (countedRadios.Add(bssidDetails.ApRadioDetails))
+                        {
+                            airtimeOnChannel += bssidDetails.ApRadioDetails.AirtimeUtilization;
+                        }
                     }
                     else
                     {
@@ -876,10 +880,9 @@ namespace RalnoVan.WiFiAnalytics.Services
                         };
 
                         RemovePerformanceObservation(ObservationType.BestChannelByUtilization, ChannelBand.TwoGhz);
-                        // This change suggestion is stored as a configuration observation even
-                        // though BestChannelByUtilization is a performance observation.
-                        // RemovePerformanceObservation therefore never clears it.
-                        RunConfigurationObservation(ObservationType.ChannelChangeByUtilization, ChannelBand.TwoGhz, bssid.MacAddress.ToString(), observationData);
+                        // This change suggestion is stored as a performance observation, like
+                        // BestChannelByUtilization, so RemovePerformanceObservation clears it.
+                        RunPerformanceObservation(ObservationType.ChannelChangeByUtilization, ChannelBand.TwoGhz, bssid.MacAddress.ToString(), observationData);
                         return;
                     }
                 }
