@@ -198,7 +198,22 @@ namespace RalnoVan.WiFiAnalytics.Services
       {
         // Opening the writer truncates the local copy, so the file ends up holding only the lines
         // read in this pass.
-        copy = new StreamWriter(this.localOuiFile);
+        try
+        {
+          copy = new StreamWriter(this.localOuiFile);
+        }
+        catch (IOException ex)
+        {
+          StatusLogHelper.TraceStatus(
+              "Exception while opening the local oui file copy: {0}",
+              ex);
+        }
+        catch (UnauthorizedAccessException ex)
+        {
+          StatusLogHelper.TraceStatus(
+              "Exception while opening the local oui file copy: {0}",
+              ex);
+        }
       }
     }
 
