@@ -204,6 +204,14 @@ namespace RalnoVan.WiFiAnalytics.Services
             {
                 return false;
             }
+            catch(IOException)
+            {
+                return false;
+            }
+            catch(UnauthorizedAccessException)
+            {
+                return false;
+            }
 
             return true;
         }
