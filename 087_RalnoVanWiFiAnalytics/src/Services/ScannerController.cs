@@ -467,10 +467,11 @@ namespace RalnoVan.WiFiAnalytics.Services
                 Log.Info("[ScannerController] Packet adapter timeout, setting spectrum as primary");
                 _eventAggregator.GetEvent<SweepDeviceSetAsPrimaryCaptureEvent>().Publish(EventArgs.Empty);
             }
-
-            // This runs after the branch above and so always leaves spectrum scanning inactive,
-            // including right after StartSpectrumScanning set it to true.
-            _sweepDeviceManager.IsActivelyScanning = false;
+            else
+            {
+                // Without the spectrum fallback, spectrum scanning is left inactive.
+                _sweepDeviceManager.IsActivelyScanning = false;
+            }
         }
 
         private void IntializeWiSPY()
