@@ -80,9 +80,9 @@ namespace RalnoVan.WiFiAnalytics.Services
                 foreach (var scannerService in scannerServices.ToList())
                 {
                     // This returns the first initialized service, in import order, whose type
-                    // value is at most the minimum. It does not rank the candidates against each
+                    // value is at least the minimum. It does not rank the candidates against each
                     // other.
-                    if (scannerService.IsInitialized() && scannerService.ScannerType <= minimumScannerType)
+                    if (scannerService.IsInitialized() && scannerService.ScannerType >= minimumScannerType)
                     {
                         bestScannerService = scannerService; 
                         break; 
