@@ -58,7 +58,7 @@ namespace RalnoVan.WifiDataStore
                 UpdateDataStoreVersion(ToStoreVersion);
                 _dbConnection.CommitTransaction(_database);
             }
-            catch (SQLiteException)
+            catch (Exception)
             {
                 _dbConnection.RollbackTransaction(_database);
                 throw;
