@@ -568,6 +568,7 @@ namespace RalnoVan.WifiDataStore
             catch (SQLiteException ex)
             {
                 Trace.WriteLine(LogMessages.BssidInsertFailed + ex.ToString());
+                return null;
             }
             return hash;
         }
@@ -582,7 +583,7 @@ namespace RalnoVan.WifiDataStore
             long? accessPointHash = null;
             IRawNetworkData rawNetworkData = accessPoint.Value;
             PhyTypeSettings phyTypeSettings = rawNetworkData.PhyTypeSettings;
-            if (!phyTypeSettings.PhyTypeList.Split(Schema.ListSeparator).Any())
+            if (string.IsNullOrEmpty(phyTypeSettings.PhyTypeList))
             {
                 return null;
             }
@@ -833,6 +834,8 @@ namespace RalnoVan.WifiDataStore
             // After this assignment ItsCurrentDataPath points to the recording, so LoadAliasNames
             // reads the recording's aliases.
             ItsLoadedDataPath = dataPath;
+            _BssidToHashCache.Clear();
+            _AccessPointToHashCache.Clear();
             LoadAliasNames();
             return true;
         }
