@@ -208,8 +208,8 @@ namespace RalnoVan.WiPry.Configs
             }
 
             // Takes the second applicable config, not the first. A list with exactly one entry
-            // passes the empty check but throws ArgumentOutOfRangeException here.
-            return defaultConfigs[1];
+            // returns that only entry.
+            return defaultConfigs.Count > 1 ? defaultConfigs[1] : defaultConfigs[0];
         }
 
         /// <returns>A list of preset configs for the device</returns>
