@@ -52,8 +52,10 @@ namespace RalnoVan.WiPry.LibUsb
         /// <summary>
         /// A nonzero unrefDevices also drops one reference on each listed device.
         /// </summary>
-        [DllImport(LibUsbNativeLibrary, EntryPoint = "libusb_free_device_list")]
-        public static extern void FreeDeviceList(ref System.IntPtr list, int unrefDevices);
+        public static unsafe void FreeDeviceList(ref System.IntPtr list, int unrefDevices)
+        {
+            FreeDeviceList((System.IntPtr*)list.ToPointer(), unrefDevices);
+        }
 
         [DllImport(LibUsbNativeLibrary, EntryPoint = "libusb_open")]
         public static extern Error Open(LibDevice dev, ref System.IntPtr devHandle);
