@@ -47,8 +47,13 @@ namespace RalnoVan.WiPry.LibUsb
         /// <summary>
         /// A nonzero unrefDevices drops one reference on each device in the list.
         /// </summary>
+        public static void FreeDeviceList(ref System.IntPtr list, int unrefDevices)
+        {
+            FreeDeviceListByValue(list, unrefDevices);
+        }
+
         [DllImport(LibUsbNativeLibrary, EntryPoint = "libusb_free_device_list")]
-        public static extern void FreeDeviceList(ref System.IntPtr list, int unrefDevices);
+        private static extern void FreeDeviceListByValue(System.IntPtr list, int unrefDevices);
 
         [DllImport(LibUsbNativeLibrary, EntryPoint = "libusb_open")]
         public static extern Error Open(LibDevice dev, ref System.IntPtr devHandle);
