@@ -79,7 +79,7 @@ namespace RalnoVan.WiPry.Resources {
 		/// </summary>
 		public const double CRYSTAL_FREQUENCY_HZ = 26000000;
 
-		public const byte USB_ENDPOINT_IN = 0x03;
-		public const byte USB_ENDPOINT_OUT = 0x84;
+		public const byte USB_ENDPOINT_IN = 0x84;
+		public const byte USB_ENDPOINT_OUT = 0x03;
 	}
 }
