@@ -199,6 +199,7 @@ namespace RalnoVan.ValdeLia
 
             // The stop event is cleared so a logger stopped earlier can start a new worker thread.
             _stopEvent.Reset();
+            ShutdownPending = false;
 
             {
                 if (_myHandlerThread != null)
@@ -345,17 +346,20 @@ namespace RalnoVan.ValdeLia
             }
             //remove anything more than an hour older than the latest sweep.
             TimeSpan keepMistDataThreshhold = TimeSpan.FromHours(1.0);
-            int count = IncomingSweepCollection.Instance.SettingsToSweepsDict[MyConfigId].Count;
-            // The list holds at least the sweep just added, so index 0 and count - 1 exist.
-            DateTime earliest = IncomingSweepCollection.Instance.SettingsToSweepsDict[MyConfigId][0].MyTimestamp;
-            DateTime latest = IncomingSweepCollection.Instance.SettingsToSweepsDict[MyConfigId][count - 1].MyTimestamp;
-            // With timestamps 10:00, 10:30 and 11:05, only 10:00 is dropped because 65 minutes
-            // exceeds one hour. The loop always stops at the latest sweep, since latest minus
-            // latest is zero.
-            while (latest - earliest > keepMistDataThreshhold)
+            lock (IncomingSweepCollection.MySweepDataLock)
             {
-                IncomingSweepCollection.Instance.SettingsToSweepsDict[MyConfigId].RemoveAt(0);
-                earliest = IncomingSweepCollection.Instance.SettingsToSweepsDict[MyConfigId][0].MyTimestamp;
+                int count = IncomingSweepCollection.Instance.SettingsToSweepsDict[MyConfigId].Count;
+                // The list holds at least the sweep just added, so index 0 and count - 1 exist.
+                DateTime earliest = IncomingSweepCollection.Instance.SettingsToSweepsDict[MyConfigId][0].MyTimestamp;
+                DateTime latest = IncomingSweepCollection.Instance.SettingsToSweepsDict[MyConfigId][count - 1].MyTimestamp;
+                // With timestamps 10:00, 10:30 and 11:05, only 10:00 is dropped because 65 minutes
+                // exceeds one hour. The loop always stops at the latest sweep, since latest minus
+                // latest is zero.
+                while (latest - earliest > keepMistDataThreshhold)
+                {
+                    IncomingSweepCollection.Instance.SettingsToSweepsDict[MyConfigId].RemoveAt(0);
+                    earliest = IncomingSweepCollection.Instance.SettingsToSweepsDict[MyConfigId][0].MyTimestamp;
+                }
             }
             if (_isActiveDevice)
             {
@@ -390,9 +394,9 @@ namespace RalnoVan.ValdeLia
             };
 
             dm.InitializeLookupTables();
-            // Add throws if a model for this configId already exists, so calling Start twice on
-            // one instance fails here.
-            IncomingSweepCollection.Instance.SettingsToDeviceModelsDict.Add(MyConfigId, dm);
+            // An existing model for this configId is replaced, so Start may run again on one
+            // instance.
+            IncomingSweepCollection.Instance.SettingsToDeviceModelsDict[MyConfigId] = dm;
             // With a start of 2,400,000,000 Hz, a step of 100,000 Hz and 1000 readings, the low
             // edge is 2400 and the high edge is 2400 + 100 = 2500. The high edge is truncated by
             // the int cast, not rounded.
@@ -401,7 +405,7 @@ namespace RalnoVan.ValdeLia
             // This gives, for example, "Name @ 2400 - 2500MHz".
             string displayName = MyDevice.MyName + " @ " + mhzLowEdge + " - " + mhzHighEdge + "MHz";
             string prettifyString = displayName; //No pretty function here
-            IncomingSweepCollection.Instance.SettingsToStringsDict.Add(MyConfigId, prettifyString);
+            IncomingSweepCollection.Instance.SettingsToStringsDict[MyConfigId] = prettifyString;
         }
     }// End class
 }// End namespace
