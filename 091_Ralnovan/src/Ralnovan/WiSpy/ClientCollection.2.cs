@@ -25,7 +25,7 @@ namespace RalnoVan.WiSpy {
         #region IEnumerable<Client> Members
         public IEnumerator<Client> GetEnumerator(){
             lock (this) {
-                return _clientList.GetEnumerator();
+                return new List<Client>(_clientList).GetEnumerator();
             }
         }
         #endregion
