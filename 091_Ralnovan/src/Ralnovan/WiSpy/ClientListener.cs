@@ -85,9 +85,9 @@ namespace Ralnovan.WiSpy
         private void Listener()
         {
             _listener = new TcpListener(IPAddress.Any, _port);
-            _listener.Start();
             try
             {
+                _listener.Start();
                 // Variable to store state
                 ListenerState state = new ListenerState();
 
@@ -138,6 +138,26 @@ namespace Ralnovan.WiSpy
             catch (ObjectDisposedException)
             {
                 // Ignore exception
+            }
+            catch (SocketException)
+            {
+                // Connection failed before it was accepted; keep listening
+                try
+                {
+                    _listener.BeginAcceptTcpClient(new AsyncCallback(ListenerCallback), state.AsyncState);
+                }
+                catch (NullReferenceException)
+                {
+                    // Ignore exception
+                }
+                catch (ObjectDisposedException)
+                {
+                    // Ignore exception
+                }
+                catch (SocketException)
+                {
+                    // Ignore exception
+                }
             }
         }
 
