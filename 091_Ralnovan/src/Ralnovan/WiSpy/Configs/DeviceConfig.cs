@@ -133,7 +133,7 @@ namespace RalnoVan.WiSpy.Configs
         /// Rounds to whole kHz: 2400400 Hz reads as 2400 kHz. The setter stores the kHz value back
         /// as whole Hz.
         /// </summary>
-        public float ItsStartFreqKhz { get => (float)Math.Round(StartFreqHz / (float)ONE_THOUSAND); set => StartFreqHz = (uint)Math.Round(value * ONE_THOUSAND); }
+        public float ItsStartFreqKhz { get => (float)Math.Round(StartFreqHz / (float)ONE_THOUSAND); set => StartFreqHz = (ulong)Math.Round((double)value * ONE_THOUSAND); }
 
         public virtual uint ItsStepSizeHz { get => StepSizeHz; set => StepSizeHz = value; }
 
