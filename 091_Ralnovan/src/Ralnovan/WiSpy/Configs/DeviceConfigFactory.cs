@@ -17,10 +17,8 @@ namespace RalnoVan.WiSpy.Configs
             // Bandwidth per point in kHz. For example, a 100 MHz span over 250 points gives 400
             // kHz.
             float bandwidthKhz = GetBandwidthForRange(stopMhz - startMhz, SpectralBasicConfig.MAX_SAMPLES_NEW);
-            // For example, 800 kHz gives 800/1000*125 = 100 points.
-            float pointsPer = bandwidthKhz/1000*125;
 
-            var pc = new PresetConfig(deviceId, string.Format("{0} - {1}", startMhz, stopMhz), startMhz, stopMhz, bandwidthKhz, pointsPer, U.DEFAULT_DWELL_TIME_10X_US, U.DEFAULT_TAG, U.DEFAULT_VTYPE, U.DEFAULT_VTEMP_ADJ);
+            var pc = new PresetConfig(deviceId, string.Format("{0} - {1}", startMhz, stopMhz), startMhz, stopMhz, bandwidthKhz, bandwidthKhz * SpectralBasicConfig.MAX_SAMPLES_NEW, U.DEFAULT_DWELL_TIME_10X_US, U.DEFAULT_TAG, U.DEFAULT_VTYPE, U.DEFAULT_VTEMP_ADJ);
             return CreateConfigFromPresetConfig(pc);
         }
 
