@@ -137,7 +137,7 @@ namespace RalnoVan.WiSpy.Configs
                 if (PointsPerSweep > maxPoints)
                 {
                     ItsStepSizeHz = (uint)spanHz / maxPoints;
-                    PointsPerSweep = (ushort)Math.Ceiling((float)spanHz / (float)ItsStepSizeHz);
+                    PointsPerSweep = (ushort)Math.Min(maxPoints, Math.Ceiling((float)spanHz / (float)ItsStepSizeHz));
                 }
                 else if (PointsPerSweep < minPoints)
                 {
