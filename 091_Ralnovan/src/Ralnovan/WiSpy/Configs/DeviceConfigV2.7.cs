@@ -26,7 +26,7 @@ namespace RalnoVan.WiSpy.Configs
     {
       get
       {
-        return (ushort)(StepSizeMantissaBase + 1);
+        return (ushort)PointsPerSweep;
       }
     }
 
