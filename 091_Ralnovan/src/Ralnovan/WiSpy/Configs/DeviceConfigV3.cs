@@ -156,10 +156,10 @@ namespace RalnoVan.WiSpy.Configs
                     ushort pointsPerSweep = (ushort)(Math.Round((float)stopFreqHz / (float)StepSizeHz) + 1);
                     if (pointsPerSweep > maxPointsPerSweep)
                     {
-                        // StepSizeHz is set directly here, so this widened step skips the divider
-                        // rounding in ItsStepSizeHz.
-                        StepSizeHz = (uint)stopFreqHz / maxPointsPerSweep;
-                        pointsPerSweep = (ushort)Math.Floor((float)stopFreqHz / (float)StepSizeHz);
+                        // The widened step goes through ItsStepSizeHz, so it gets the divider
+                        // rounding.
+                        ItsStepSizeHz = (uint)stopFreqHz / maxPointsPerSweep;
+                        pointsPerSweep = (ushort)Math.Min(Math.Floor((float)stopFreqHz / (float)StepSizeHz), maxPointsPerSweep);
                     }
                     else if (pointsPerSweep < minPointsPerSweep)
                     {
