@@ -18,13 +18,15 @@ namespace RalnoVan.WiSpy.Configs
                 this.DitherSteps = value;
                 // When the point count is not a multiple of the dither, it is rounded up to the
                 // next multiple and the stop frequency is extended to match. For example, 100
-                // points with dither 3 gives 102 points and stop = start + 101*step. Setting the
-                // stop frequency recomputes the step and the point count.
+                // points with dither 3 gives 102 points and stop = start + 101*step. The stop
+                // frequency follows from the point count, so the step is kept. Past the device's
+                // maximum the count is rounded down instead.
                 if (this.PointsPerSweep % value != 0)
                 {
                     int num = (this.PointsPerSweep / value + 1) * value;
-                    this.ItsStopFreqHz = this.StartFreqHz +
-                                         ((ulong) num - 1) * this.ItsStepSizeHz;
+                    if (num > (int) this.DeviceParameters.ItsMaxPointsPerSweep)
+                        num -= value;
+                    this.PointsPerSweep = (ushort) num;
                 }
             }
         }
