@@ -143,7 +143,7 @@ namespace Ralnovan.WiSpy
 			Device.SweepRead -= new EventHandler<SweepEventArgs>(SweepReadHandler);
 
 			// Waits up to 2 seconds for pending writes before aborting the thread.
-			if (!_handlerThread.Join(2000))
+			if ((_handlerThread.ThreadState & ThreadState.Unstarted) == 0 && !_handlerThread.Join(2000))
 			{
 				_handlerThread.Abort();
 			}
