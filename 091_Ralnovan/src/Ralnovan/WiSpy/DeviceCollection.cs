@@ -46,7 +46,7 @@ namespace Ralnovan.WiSpy
         {
             lock (this)
             {
-                return (IEnumerator<Device>)_deviceList.GetEnumerator();
+                return (IEnumerator<Device>)new List<Device>(_deviceList).GetEnumerator();
             }
         }
 
