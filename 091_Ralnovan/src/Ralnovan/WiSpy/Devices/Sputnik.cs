@@ -112,8 +112,9 @@ namespace RalnoVan.WiSpy.Devices
         {
             if (ItsFeedSocket == null)
             {
-                ItsFeedSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-                ItsFeedSocket.Connect(ItsHost, ItsFeedPort);
+                Socket feedSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                feedSocket.Connect(ItsHost, ItsFeedPort);
+                ItsFeedSocket = feedSocket;
             }
             if (ItsCommandSocket == null)
             {
