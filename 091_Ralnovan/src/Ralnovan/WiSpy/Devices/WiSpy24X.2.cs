@@ -273,10 +273,10 @@ namespace RalnoVan.WiSpy.Devices
 						var devFreq = GetFrequency(reportBuffer);
 						if (devFreq == frequencyKHz)
 						{
-							var count = reportBuffer[8];
+							var count = Math.Min((int) reportBuffer[8], readingsPerSweep - ampIndex);
 							// Byte 8 holds the count of amplitudes, which start at byte 9. A count
-							// that would pass the end of amplitudes makes BlockCopy throw, and
-							// that exception is not caught.
+							// that would pass the end of amplitudes is cut to the space left in
+							// the sweep.
 							Buffer.BlockCopy(reportBuffer, 9, amplitudes, ampIndex, count);
 							ampIndex += count;
 
