@@ -30,9 +30,9 @@ namespace RalnoVan.WiSpy.Devices
 			_itsLogger = new Logger(this);
 			_itsDeviceCapabilities = new Capabilities24X2();
 			_itsDefaultStartFrequencyHz = 2.4e9f;
-			_itsStepSizeHz = 372.925f;
-			// 256 bins from 2.4 GHz with a 372.925 Hz step: 2.4e9 + 255 × 372.925 ≈ 2400095096 Hz.
-			// In float precision, steps this small compared with 2.4e9 are rounded off.
+			_itsStepSizeHz = 372.925e3f;
+			// 256 bins from 2.4 GHz with a 372.925 kHz step: 2.4e9 + 255 × 372925 ≈ 2495095875 Hz.
+			// In float precision, values near 2.4e9 are rounded to a multiple of 256 Hz.
 			_itsDefaultStopFrequencyHz = _itsDefaultStartFrequencyHz + 255*_itsStepSizeHz;
 			_itsDefaultFilterBandwidthIndex = 3;
 			_itsDefaultDwellTime = 100;
