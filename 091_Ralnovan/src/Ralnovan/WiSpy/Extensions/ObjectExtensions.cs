@@ -18,7 +18,7 @@ namespace RalnoVan.WiSpy.Extensions
 
             // The byte layout follows the type's StructLayout and marshaling attributes, not its
             // managed field order.
-            Marshal.StructureToPtr(input, ptr, true);
+            Marshal.StructureToPtr(input, ptr, false);
             Marshal.Copy(ptr, buffer, 0, size);
             Marshal.FreeHGlobal(ptr);
 
