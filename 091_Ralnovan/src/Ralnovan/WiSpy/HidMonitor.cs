@@ -55,7 +55,7 @@ namespace Ralnovan.WiSpy
 
 			// DIGCF_PRESENT limits the set to devices that are currently attached. Failure comes
 			// back as INVALID_HANDLE_VALUE.
-			if ((int) deviceInfoSet == Hid.INVALID_HANDLE_VALUE) {
+			if (deviceInfoSet.ToInt64() == Hid.INVALID_HANDLE_VALUE) {
 				throw new ApplicationException("Unable to get USB class information. ErrorNo = " + SetupDi.GetLastError());
 			}
 
@@ -85,8 +85,8 @@ namespace Ralnovan.WiSpy
 				IntPtr deviceInterfaceDetailData = Marshal.AllocHGlobal(bufferSize);
 
 				// cbSize must hold the fixed header size, not the buffer size. For example, 4 + 2
-				// = 6 when the default char size is 2.
-				int structSize = Marshal.SizeOf(typeof(int)) + Marshal.SystemDefaultCharSize;
+				// = 6 when the default char size is 2. In a 64-bit process alignment makes it 8.
+				int structSize = (IntPtr.Size == 8) ? 8 : Marshal.SizeOf(typeof(int)) + Marshal.SystemDefaultCharSize;
 				Marshal.WriteInt32(deviceInterfaceDetailData, structSize);
 
 				success = SetupDi.SetupDiGetDeviceInterfaceDetail(
