@@ -226,8 +226,8 @@ namespace RalnoVan.WiSpy
             
             long startTime = (long)collection[0]["start_time"];
             // Stored time is Unix seconds; the int cast limits it to values fitting in 32 bits.
-            // Add throws if this id was already loaded.
-            SettingsToStartTimesDict.Add(configId, new DateTime(1970,1,1) + new TimeSpan(0,0,0,(int)startTime));
+            // Loading the same id again replaces its stored start time.
+            SettingsToStartTimesDict[configId] = new DateTime(1970,1,1) + new TimeSpan(0,0,0,(int)startTime);
             
             long startingFrequency = (long)collection[0]["starting_frequency"];
             long frequencyResolution = (long)collection[0]["frequency_resolution"];
