@@ -40,7 +40,7 @@ namespace Ralnovan.WiSpy
                 // Total message length - this field
                 NetworkMessageFactory.uintToByteArray(ref res, (uint)res.Length, LEN, sizeof(UInt16));
                 // Message type
-                res[TYPE] = (byte)Type;
+                res[TYPE] = (byte)MsgType;
                 // Status length
                 NetworkMessageFactory.uintToByteArray(ref res, (uint)Message.Length, MSG_LEN, sizeof(UInt16));
                 // Status string without NULL
