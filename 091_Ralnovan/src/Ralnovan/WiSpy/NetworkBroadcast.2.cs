@@ -109,6 +109,7 @@ namespace RalnoVan.WiSpy
         public void Connect()
         {
             _broadcastSocket = new Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Dgram, System.Net.Sockets.ProtocolType.Udp);
+            _broadcastSocket.EnableBroadcast = true;
             // Connecting a UDP socket only fixes the default destination, so Send needs no
             // address; the limited broadcast address reaches the local segment only.
             _broadcastSocket.Connect(new IPEndPoint(IPAddress.Broadcast, _broadcastPort));
