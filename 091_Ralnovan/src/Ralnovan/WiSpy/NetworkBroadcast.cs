@@ -31,6 +31,7 @@ namespace Ralnovan.WiSpy
         public void Connect()
         {
             _broadcastSocket = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Dgram, System.Net.Sockets.ProtocolType.Udp);
+            _broadcastSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, true);
             _broadcastSocket.Connect(new IPEndPoint(IPAddress.Broadcast, _broadcastPort));
             // The timer is started only after the socket is connected.
             Enabled = true;
