@@ -29,6 +29,7 @@ namespace Ralnovan.WiSpy
 		private Queue<byte[]> _dataWriteQueue = null;
 		private byte[] _frame = null;
 		private int _frameIndex = 0;
+		private byte[] _partial = null;
 		#endregion
 
 		/// <summary>
@@ -219,6 +220,8 @@ namespace Ralnovan.WiSpy
 				}
 				else
 				{
+					_terminate.Set();
+					return;
 				}
 				IAsyncResult result = readState.Stream.BeginRead(readState.Buffer, 0, readState.Buffer.Length, 
 					new AsyncCallback(ReceiveCallback), readState);
@@ -245,14 +248,29 @@ namespace Ralnovan.WiSpy
 					{
 						break; // exit the thread
 					}
-					else if (_dataWriteQueue.Count > 0)
+					else
 					{
-						writeState.Buffer = _dataWriteQueue.Dequeue();
-						IAsyncResult result = writeState.Stream.BeginWrite(writeState.Buffer, 0, writeState.Buffer.Length,
-							new AsyncCallback(SendCallback), writeState);
-						Console.WriteLine("Sending {0} bytes", writeState.Buffer.Length);
+						byte[] buffer = null;
+						lock (_dataWriteQueue)
+						{
+							if (_dataWriteQueue.Count > 0)
+							{
+								buffer = _dataWriteQueue.Dequeue();
+							}
+							if (_dataWriteQueue.Count == 0)
+							{
+								_dataWriteEvent.Reset();
+							}
+						}
+						if (null != buffer)
+						{
+							writeState.Buffer = buffer;
+							IAsyncResult result = writeState.Stream.BeginWrite(writeState.Buffer, 0, writeState.Buffer.Length,
+								new AsyncCallback(SendCallback), writeState);
+							Console.WriteLine("Sending {0} bytes", writeState.Buffer.Length);
+							result.AsyncWaitHandle.WaitOne();
+						}
 					}
-					_dataWriteEvent.Reset();
 				}
 			}
 			catch (Exception e)
@@ -332,8 +350,16 @@ namespace Ralnovan.WiSpy
 				_dataReadEvent.Reset();
 			}
 
-			foreach (byte[] message in messages)
+			foreach (byte[] received in messages)
 			{
+				byte[] message = received;
+				if (null != _partial)
+				{
+					message = new byte[_partial.Length + received.Length];
+					Array.Copy(_partial, message, _partial.Length);
+					Array.Copy(received, 0, message, _partial.Length, received.Length);
+					_partial = null;
+				}
 				index = 0;
 				while (index != message.Length)
 				{
@@ -360,6 +386,12 @@ namespace Ralnovan.WiSpy
 						if (IsValid(message, index))
 						{
 							_frame = new byte[bytesToUint(message[index + 4], message[index + 5])];
+						}
+						else if ((message.Length - index) < 9)
+						{
+							_partial = new byte[message.Length - index];
+							Array.Copy(message, index, _partial, 0, _partial.Length);
+							index = message.Length;
 						}
 						else
 						{
@@ -445,7 +477,7 @@ namespace Ralnovan.WiSpy
 		/// </summary>
 		private bool IsValid(byte[] frame, int index)
 		{
-			bool valid = ((null != frame) && ((index + 9) <= frame.Length) && 222 == frame[index + 0] && 202 == frame[index + 1] && 251 == frame[index + 2] && 173 == frame[index + 3]);
+			bool valid = ((null != frame) && ((index + 9) <= frame.Length) && 222 == frame[index + 0] && 202 == frame[index + 1] && 251 == frame[index + 2] && 173 == frame[index + 3] && 9 <= bytesToUint(frame[index + 4], frame[index + 5]));
 			return valid;
 		}
 
