@@ -42,7 +42,7 @@ namespace RalnoVan.WiSpy
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return ((this._address == null) ? 0 : this._address.GetHashCode()) ^ this._port.GetHashCode();
         }
 
         /// <summary>
