@@ -24,6 +24,11 @@ namespace RalnoVan.WiSpy {
         }
 
         public void Close() {
+            DeviceManager dm = Singleton<DeviceManager>.Instance;
+            dm.DeviceRegistered -= new EventHandler<DeviceEventArgs>(DeviceRegistered);
+            dm.DeviceUnregistered -= new EventHandler<DeviceEventArgs>(DeviceUnregistered);
+            foreach (Device device in dm.Devices)
+                device.SweepRead -= new EventHandler<SweepEventArgs>(SweepReadHandler);
             SendFrame(NetworkMessageFactory.BuildFrame(BuildCommandBlock(NetworkBlock.CommandType.Shutdown)));
         }
 
