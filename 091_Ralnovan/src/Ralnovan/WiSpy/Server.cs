@@ -26,6 +26,9 @@ namespace Ralnovan.WiSpy
         {
             // Tells the remote side this server is going away; the command carries no device id.
             SendFrame(NetworkMessageFactory.BuildFrame(BuildCommandBlock(NetworkBlock.CommandType.Shutdown)));
+            DeviceManager instance = Singleton<DeviceManager>.Instance;
+            instance.DeviceRegistered -= new EventHandler<DeviceEventArgs>(DeviceRegistered);
+            instance.DeviceUnregistered -= new EventHandler<DeviceEventArgs>(DeviceUnregistered);
         }
 
         private void DeviceRegistered(object sender, DeviceEventArgs e)
