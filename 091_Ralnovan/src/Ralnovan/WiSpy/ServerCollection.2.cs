@@ -61,9 +61,9 @@ namespace RalnoVan.WiSpy
             IEnumerator<Server> result;
             lock (this)
             {
-                // The enumerator is taken under the lock but used after it is released, so adding
-                // or removing during enumeration can still make it throw.
-                result = _serverList.GetEnumerator();
+                // The enumerator walks a copy taken under the lock, so adding or removing during
+                // enumeration does not affect it.
+                result = new List<Server>(_serverList).GetEnumerator();
             }
             return result;
 
