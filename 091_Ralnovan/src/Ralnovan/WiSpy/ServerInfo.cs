@@ -128,7 +128,7 @@ namespace Ralnovan.WiSpy
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (null == _address ? 0 : _address.GetHashCode()) ^ _port.GetHashCode();
         }
         #endregion
     }
