@@ -46,7 +46,7 @@ namespace Ralnovan.WiSpy
         {
             lock (this)
             {
-                return _serverList.GetEnumerator();
+                return new List<IServerInfo>(_serverList).GetEnumerator();
             }
         }
 
