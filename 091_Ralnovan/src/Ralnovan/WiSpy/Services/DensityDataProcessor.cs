@@ -335,7 +335,7 @@ namespace RalnoVan.WiSpy.Services
             float maximumPointAmplitude = 1f;
             // Only index 54 / 3 = 18 is compared, which is raw amplitude 28.
             int amplitudeIndex = ItsUserEndPositionIndex / 3;
-            for (int i = 0; i < sweepData.ItsPayloadCount; i++)
+            for (int i = 0; i < ItsMaxHoldAmplitudes.GetLength(0); i++)
                 if (maximumPointAmplitude < ItsMaxHoldAmplitudes[i, amplitudeIndex])
                     maximumPointAmplitude = ItsMaxHoldAmplitudes[i, amplitudeIndex];
 
@@ -405,7 +405,7 @@ namespace RalnoVan.WiSpy.Services
         private void Remove([NotNull] SweepData sweep)
         {
             // Iterate the sweep
-            for (int point = 0; point < sweep.ItsPayloadCount; point++)
+            for (int point = 0; point < ItsMaxHoldAmplitudes.GetLength(0); point++)
             {
                 // Must clamp exactly like AddData, or the counts never return to zero.
                 int j = sweep[point] - ItsStartIndex;
