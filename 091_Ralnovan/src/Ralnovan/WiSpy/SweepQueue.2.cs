@@ -9,7 +9,7 @@ namespace RalnoVan.WiSpy
     {
         #region PRIVATE MEMBERS
         
-        private System.Collections.Generic.Queue<SweepData> _queue = new System.Collections.Generic.Queue<SweepData>();
+        private System.Collections.Generic.Queue<RalnoVan.Core.IO.SweepData> _queue = new System.Collections.Generic.Queue<RalnoVan.Core.IO.SweepData>();
 
         #endregion
 
@@ -17,7 +17,7 @@ namespace RalnoVan.WiSpy
         /// Adds a sweep to the end of the queue
         /// </summary>
         /// <param name="sweepData">SweepData to store on the queue.</param>
-        public void Enqueue(SweepData sweepData)
+        public void Enqueue(RalnoVan.Core.IO.SweepData sweepData)
         {
             // Producer and consumer can run on different threads, so every access takes the same
             // lock.
