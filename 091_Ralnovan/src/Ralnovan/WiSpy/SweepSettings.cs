@@ -119,12 +119,12 @@ namespace Ralnovan.WiSpy
                     newDiff = Math.Abs(FilterBandwidths[i] - value);
                     if (diff < newDiff)
                     {
-                        _bandwidthIndex = (uint) (i-1);
+                        FilterBandwidthIndex = (uint) (i-1);
                         return;
                     }
                     diff = newDiff;
                 }
-                _bandwidthIndex = (uint) FilterBandwidths.Length - 1;
+                FilterBandwidthIndex = (uint) FilterBandwidths.Length - 1;
             }
         }
 
@@ -182,6 +182,10 @@ namespace Ralnovan.WiSpy
                 {
                     FreqResolution = num / 4096f;
                     numPoints = (ushort)Math.Floor(num / FreqResolution);
+                    if (numPoints > MaxPoints)
+                    {
+                        numPoints = MaxPoints;
+                    }
                 }
                 else if (numPoints < 1)
                 {
