@@ -140,13 +140,16 @@ namespace Ralnovan.WiSpy
         {
             // The clone shares the same capabilities object, so the array copy below copies that
             // array onto itself.
-            SweepSettingsNetwork s = new SweepSettingsNetwork(_capabilities);
+            SweepSettingsNetwork s = _capabilities != null
+                ? new SweepSettingsNetwork(_capabilities)
+                : new SweepSettingsNetwork(HardwareVersion.NONE);
             s.FreqResolution = this.FreqResolution;
             s.NumberOfPoints = this.NumberOfPoints;
             s.StartFrequency = this.StartFrequency;
             s.StopFrequency = this.StopFrequency;
             s.NumberOfReads = this.NumberOfReads;
-            Array.Copy(this.FilterBandwidths, s.FilterBandwidths, this.FilterBandwidths.Length);
+            if (_capabilities != null)
+                Array.Copy(this.FilterBandwidths, s.FilterBandwidths, this.FilterBandwidths.Length);
             s.FilterBandwidthIndex = this.FilterBandwidthIndex;
             return s;
         }
