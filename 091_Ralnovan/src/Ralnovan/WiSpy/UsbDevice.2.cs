@@ -16,6 +16,9 @@ namespace RalnoVan.WiSpy {
         private SafeFileHandle _deviceHandle;
         public SafeFileHandle Handle { get { return _deviceHandle; } }
 
+        /// <summary>Size in bytes of one native HIDP_VALUE_CAPS structure.</summary>
+        private const int HidpValueCapsSize = 72;
+
         public UsbDevice(string devicePath) : base(devicePath) {}
 
         /// <summary> Opens a device for use with DCP</summary>
@@ -111,7 +114,7 @@ namespace RalnoVan.WiSpy {
 
                 if (numberReportTypes != 0) {
                     int anArrayLength = caps.NumberInputValueCaps;
-                    byte[] valueCaps = new byte[anArrayLength];
+                    byte[] valueCaps = new byte[anArrayLength * HidpValueCapsSize];
 
                     numberReportTypes = Windows.Hid.HidP_GetValueCaps(
                             Windows.Hid.HidP_Input, valueCaps, 
