@@ -245,6 +245,11 @@ namespace RalnoVan.WiSpy.HidApi.Models
                 return false;
             }
 
+            if (IntPtr.Size == 8)
+                Native64.hid_close(tempDevice);
+            else
+                Native.hid_close(tempDevice);
+
             return true;
         }
 
