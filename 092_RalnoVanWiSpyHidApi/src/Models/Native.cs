@@ -26,8 +26,13 @@ namespace RalnoVan.WiSpy.HidApi.Models
         /// The returned string is marshalled from a native pointer, so a zero pointer comes back as
         /// null.
         /// </summary>
-        [DllImport("hidapi.dll", CharSet = CharSet.Auto, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        public static extern string hid_error(IntPtr device);
+        public static string hid_error(IntPtr device)
+        {
+            return Marshal.PtrToStringAuto(hid_error_ptr(device));
+        }
+
+        [DllImport("hidapi.dll", EntryPoint = "hid_error", CharSet = CharSet.Auto, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        private static extern IntPtr hid_error_ptr(IntPtr device);
 
         [DllImport("hidapi.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern int hid_exit();
