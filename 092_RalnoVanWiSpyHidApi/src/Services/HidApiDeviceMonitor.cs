@@ -82,7 +82,14 @@ namespace RalnoVan.WiSpy.HidApi.Services
                 // then cancels only the newest loop and earlier loops keep polling.
                 while (!_cancellationTokenSource.Token.IsCancellationRequested)
                 {
-                    Enumerate(deviceFilter, configs);
+                    try
+                    {
+                        Enumerate(deviceFilter, configs);
+                    }
+                    catch (Exception ex)
+                    {
+                        Debug.WriteLine(ex);
+                    }
 
                     // Polls about four times a second; each pass holds the startup lock for the
                     // whole enumeration.
