@@ -8,7 +8,7 @@ using System.Data.SQLite;
 
 namespace RalnoVan.WiSpyDataStore
 {
-	public class DatabaseUpgrade11To12 : AbstractDatabaseUpgrade
+	public partial class DatabaseUpgrade11To12 : AbstractDatabaseUpgrade
 	{
 		internal static int LookupValue(int key)
 		{
