@@ -4,7 +4,7 @@ using RalnoVan.Model.Interface;
 
 namespace RalnoVan.WiSpyDataStore
 {
-    public class DatabaseUpgrade12To13 : AbstractDatabaseUpgrade
+    public partial class DatabaseUpgrade12To13 : AbstractDatabaseUpgrade
     {
         /// <summary>
         /// Maps a step code to a fixed negative result code; only 72, 77, 79, 80 and 81 have their
