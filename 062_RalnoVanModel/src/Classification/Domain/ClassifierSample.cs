@@ -124,17 +124,23 @@ namespace RalnoVan.Model.Classification.Domain
             }
         }
         /// <summary>
-        /// Equality depends only on ItsId, so two samples without an id are equal. GetHashCode is
-        /// not overridden to match.
+        /// Equality depends only on ItsId, and a sample without an id equals only itself. GetHashCode
+        /// is overridden to match.
         /// </summary>
         public override bool Equals(object obj)
         {
             var otherSample = obj as ClassifierSample;
             if (otherSample == null)
                 return false;
+            if (ItsId == null || otherSample.ItsId == null)
+                return ReferenceEquals(this, otherSample);
             if (ItsId != otherSample.ItsId)
                 return false;
             return true;
+        }
+        public override int GetHashCode()
+        {
+            return ItsId.HasValue ? ItsId.Value.GetHashCode() : base.GetHashCode();
         }
     }
 }
