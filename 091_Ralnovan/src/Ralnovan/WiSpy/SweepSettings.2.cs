@@ -96,12 +96,12 @@ namespace RalnoVan.WiSpy
                     float distance = Math.Abs(FilterBandwidths[i] - value);
                     if (minDistance < distance)
                     {
-                        _bandwidthIndex = (uint) (i - 1);
+                        FilterBandwidthIndex = (uint) (i - 1);
                         return;
                     }
                     minDistance = distance;
                 }
-                _bandwidthIndex = (uint) (FilterBandwidths.Length - 1);
+                FilterBandwidthIndex = (uint) (FilterBandwidths.Length - 1);
             }
         }
 
