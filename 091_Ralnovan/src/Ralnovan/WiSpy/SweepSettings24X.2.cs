@@ -56,6 +56,11 @@ namespace RalnoVan.WiSpy
             {
             }
 
+            public DeviceInfo Copy()
+            {
+                return new DeviceInfo(ToBytes);
+            }
+
             public uint FrequencyRegister
             {
                 // 24-bit little-endian value over bytes 1 to 3; bits above 24 are dropped on set.
@@ -351,9 +356,9 @@ namespace RalnoVan.WiSpy
 
         public object Clone()
         {
-            // Passes the same DeviceInfo, so the clone and the original share one byte buffer and
-            // later changes to either show in both.
-            var result = new SweepSettings24X(_myDeviceInfo);
+            // Passes a copy of the DeviceInfo, so the clone and the original each own a byte buffer.
+            var result = new SweepSettings24X(_myDeviceInfo.Copy());
+            result._myName = _myName;
             result.MyStepSizeHz = result.MyStepSizeHz;
             return result;
         }
