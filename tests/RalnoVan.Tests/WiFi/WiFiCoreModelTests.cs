@@ -94,6 +94,22 @@ namespace RalnoVan.Tests.WiFi
 			Assert.Equal(new DateTime(2026, 1, 1).AddMilliseconds(100), segment.ItsEndTime);
 		}
 
+		/// <summary>
+		/// A channel's air time box plot (066 ChannelAirtimeBoxPlotDataInfo) over 0 %, 1 % and 30 %: a lower
+		/// quartile of exactly 0 stays, so the box runs from 0 over the median 1 to 30.
+		/// </summary>
+		[Fact]
+		public void ChannelAirTimeBoxPlotKeepsAQuartileOfZero()
+		{
+			var info = new RalnoVan.NetworksPresenter.Windows.Models.ChannelAirtimeBoxPlotDataInfo();
+			foreach (double airtime in new[] { 0, 0.01, 0.3 })
+				info.AddChannelTimeSegment(new ChannelTimeSegment { ItsAirtimePercentage = airtime });
+
+			var box = info.GetBoxPlotData();
+
+			Assert.Equal(new[] { 0d, 0d, 1d, 30d, 30d }, new[] { box.ItsMinValue, box.ItsLowerQuartile, box.ItsMedianValue, box.ItsUpperQuartile, box.ItsMaxValue });
+		}
+
 		[Fact]
 		public void BssidAddressesOfOneAccessPointAreAdjacentOrVirtualVariants()
 		{
