@@ -93,6 +93,16 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             await Task.Run(() => this.UpdateBssidSignalOverTime());
 
             this.UpdateGraph(false);
+            if (this._essidDetailsToken != null)
+            {
+                this._eventAggregator.GetEvent<EssidDetailsUpdatedEvent>().Unsubscribe(this._essidDetailsToken);
+            }
+
+            if (this._channelUpdatedToken != null)
+            {
+                this._eventAggregator.GetEvent<ChannelUpdatedEvent>().Unsubscribe(this._channelUpdatedToken);
+            }
+
             // The tokens are kept so that ClearBssidSignalOverTime can unsubscribe these handlers
             // on the next state change or clear request.
             this._essidDetailsToken = this._eventAggregator.GetEvent<EssidDetailsUpdatedEvent>().Subscribe(this.OnEssidDetailsUpdated, true);
