@@ -99,6 +99,14 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
                 // The live handlers are subscribed only after the history has been loaded and
                 // drawn; subscribed earlier, they could add points that the rebuild's Clear would
                 // then discard.
+                if (channelUpdatedToken != null)
+                {
+                    eventAggregator.GetEvent<ChannelUpdatedEvent>().Unsubscribe(channelUpdatedToken);
+                }
+                if (essidUpdatedToken != null)
+                {
+                    eventAggregator.GetEvent<EssidDetailsUpdatedEvent>().Unsubscribe(essidUpdatedToken);
+                }
                 channelUpdatedToken = eventAggregator.GetEvent<ChannelUpdatedEvent>().Subscribe(OnChannelUpdated, true, null);
                 essidUpdatedToken = eventAggregator.GetEvent<EssidDetailsUpdatedEvent>().Subscribe(OnEssidDetailsUpdatedEvent, true, null);
             }
