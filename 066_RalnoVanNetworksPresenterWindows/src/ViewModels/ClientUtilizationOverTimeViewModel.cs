@@ -107,6 +107,8 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 
 				UpdateGraph();
 
+				if (_ChannelSubscriptionToken != null)
+					_eventAggregator.GetEvent<ChannelUpdatedEvent>().Unsubscribe(_ChannelSubscriptionToken);
 				_ChannelSubscriptionToken = _eventAggregator.GetEvent<ChannelUpdatedEvent>().SubscribeSafeOnUIThread(ChannelUpdatedEventCallback, true);
 			}
 		}
