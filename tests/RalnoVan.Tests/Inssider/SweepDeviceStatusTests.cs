@@ -5,10 +5,12 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Services;
 using RalnoVan.Inssider.Windows.ViewModels;
+using RalnoVan.NetworksPresenter.Windows.ViewModels;
 using RalnoVan.Tonic.Common.Events;
 using RalnoVan.Tonic.SweepDevice.Events;
 using RalnoVan.WiFi.Core.Enums;
 using RalnoVan.WiFi.Core.Events;
+using RalnoVan.WiFiAnalytics.Models;
 using RalnoVan.WiSpy.Configs;
 using RalnoVan.WiSpy.Enums;
 using RalnoVan.WiSpy.Events;
@@ -64,6 +66,30 @@ namespace RalnoVan.Tests.Inssider
 			Assert.Equal("6 GHz", status.ItsChannelBand);
 			events.GetEvent<ChannelBandChangedEvent>().Publish(ChannelBand.FiveGHz);
 			Assert.Equal("Dual Band", status.ItsChannelBand);
+		}
+
+		/// <summary>
+		/// The channels page (066 ChannelsPageWaterfallViewModel) shows one subplot: the 2.4/5 GHz airtime from the
+		/// start, the waterfall once a sweep device is attached while live, and the 6 GHz pair on that band.
+		/// </summary>
+		[Fact]
+		public void TheChannelsPageShowsTheAirtimeAtStartAndTheWaterfallOnceADeviceIsLive()
+		{
+			var events = new EventAggregator();
+			var container = new CompositionContainer(new TypeCatalog(typeof(ChannelsPageWaterfallViewModel)));
+			container.ComposeExportedValue<IEventAggregator>(events);
+			container.ComposeExportedValue(new ScanningStateModel(events));
+			var page = container.GetExportedValue<ChannelsPageWaterfallViewModel>();
+			bool[] Shown() => new[] { page.ItsTwoFiveGhzAirtimeViewVisibilityFlag, page.ItsTwoFiveGhzWaterfallViewVisibilityFlag,
+				page.ItsSixGhzAirtimeViewVisibilityFlag, page.ItsSixGhzWaterfallViewVisibilityFlag };
+			Assert.Equal(new[] { true, false, false, false }, Shown());
+
+			events.GetEvent<LiveStatusChangedEvent>().Publish(true);
+			events.GetEvent<SweepDeviceStateChangedEvent>().Publish(true);
+			Assert.Equal(new[] { false, true, false, false }, Shown());
+
+			events.GetEvent<ChannelBandChangedEvent>().Publish(ChannelBand.SixGHz);
+			Assert.Equal(new[] { false, false, false, true }, Shown());
 		}
 
 		[Fact]
