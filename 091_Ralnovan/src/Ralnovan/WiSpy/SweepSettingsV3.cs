@@ -166,8 +166,8 @@ namespace RalnoVan.WiSpy
                     _deviceInfo.MyReadingsPerSweep = 1;
                     return;
                 }
-                // The count is cast to 16 bits before the MaxPoints check.
-                UInt16 readings = (ushort)(Math.Round(span / MyStepSizeHz) + 1);
+                // The count is checked against MaxPoints before it is cast to 16 bits.
+                var readings = Math.Round(span / MyStepSizeHz) + 1;
                 if (readings > MaxPoints)
                 {
                     // When more than 4096 readings are needed, the step grows to span / 4096.
@@ -175,7 +175,7 @@ namespace RalnoVan.WiSpy
                     readings = (ushort)Math.Min(Math.Floor(span / MyStepSizeHz), MaxPoints);
                 }
                 else if (readings < 1) readings = 1;
-                _deviceInfo.MyReadingsPerSweep = readings;
+                _deviceInfo.MyReadingsPerSweep = (ushort)readings;
             }
         }
 
