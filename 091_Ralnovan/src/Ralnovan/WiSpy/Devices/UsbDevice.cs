@@ -189,7 +189,7 @@ namespace RalnoVan.WiSpy.Devices
                 if (result != 0)
                 {
                     int numInputButtonCaps = myDeviceCapabilities.NumberInputValueCaps;
-                    byte[] inputButtonCaps = new byte[numInputButtonCaps];
+                    byte[] inputButtonCaps = new byte[numInputButtonCaps * 72]; // 72 bytes per HIDP_VALUE_CAPS
                     result = Hid.HidP_GetValueCaps(0, inputButtonCaps, ref numInputButtonCaps, ptrToPreparsedData);
                 }
             }
