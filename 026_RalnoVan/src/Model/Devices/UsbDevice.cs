@@ -157,7 +157,7 @@ namespace RalnoVan.Model.Devices
                 if (result != 0)
                 {
                     int numberInputValueCaps = capabilities.NumberInputValueCaps;
-                    int v = Hid.HidP_GetValueCaps(Hid.HidP_Input, new byte[numberInputValueCaps], ref numberInputValueCaps, preparsedData);
+                    int v = Hid.HidP_GetValueCaps(Hid.HidP_Input, new byte[numberInputValueCaps * 72], ref numberInputValueCaps, preparsedData);
                 }
             }
             finally
