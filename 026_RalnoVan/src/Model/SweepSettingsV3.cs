@@ -114,7 +114,7 @@ namespace RalnoVan.Model
                 } else
                 {
                     //add 1 because deltaF covers N+1 data points
-                    ushort numReadings = (ushort)(Math.Round(deltaF/MyStepSizeHz) + 1);
+                    var numReadings = Math.Round(deltaF/MyStepSizeHz) + 1;
                     if (numReadings > MaxPoints)
                     {
                         // If the span needs more than 4096 points, the step is widened to
@@ -127,7 +127,7 @@ namespace RalnoVan.Model
                     {
                         numReadings = MinPoints;
                     }
-                    _deviceInfo.MyReadingsPerSweep = numReadings;
+                    _deviceInfo.MyReadingsPerSweep = (ushort)numReadings;
                 }
             }
         }
