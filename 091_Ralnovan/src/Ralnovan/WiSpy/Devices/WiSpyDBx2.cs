@@ -30,8 +30,8 @@ namespace RalnoVan.WiSpy.Devices
 			_itsLogger = new Logger(this);
 			_itsDeviceCapabilities = new CapabilitiesDbx2();
 			_itsDefaultStartFrequencyHz = 2.4e9f;
-			_itsStepSizeHz = 372.925f;
-			// 256 bins: 2.4e9 + 255 × 372.925 ≈ 2400095096 Hz, rounded to float precision.
+			_itsStepSizeHz = 372.925e3f;
+			// 256 bins: 2.4e9 + 255 × 372925 ≈ 2495095875 Hz, rounded to float precision.
 			_itsDefaultStopFrequencyHz = _itsDefaultStartFrequencyHz + 255*_itsStepSizeHz;
 			_itsDefaultFilterBandwidthIndex = 3;
 			_itsDefaultDwellTime = 100;
