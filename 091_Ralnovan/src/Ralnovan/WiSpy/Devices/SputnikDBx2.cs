@@ -47,9 +47,9 @@ namespace RalnoVan.WiSpy.Devices
             ItsHost = host;
             _itsDeviceCapabilities = new CapabilitiesDbx2();
             _itsDefaultStartFrequencyHz = 2400000000;
-            _itsStepSizeHz = 372.925f;
-            // 255 steps span 256 points, so the stop frequency is about 2400000000 + 255 * 372.925
-            // = 2400095096 Hz.
+            _itsStepSizeHz = 372.925e3f;
+            // 255 steps span 256 points, so the stop frequency is about 2400000000 + 255 * 372925
+            // = 2495095875 Hz.
             _itsDefaultStopFrequencyHz = _itsDefaultStartFrequencyHz + 255 * _itsStepSizeHz;
             _itsDefaultFilterBandwidthIndex = 3;
             _itsDefaultDwellTime = 100;
