@@ -30,9 +30,9 @@ namespace RalnoVan.WiSpy.Devices
 			_itsLogger = new Logger(this);
 			_itsDeviceCapabilities = new CapabilitiesDbx();
 			_itsDefaultStartFrequencyHz = 2.4e9f;
-			_itsStepSizeHz = 372.925f;
-			// 2.4e9 + 255 × 372.925 ≈ 2400095096 Hz; float precision near 2.4e9 cannot hold the
-			// sub-hertz part.
+			_itsStepSizeHz = 372.925e3f;
+			// 2.4e9 + 255 × 372925 ≈ 2495095875 Hz; float precision near 2.4e9 rounds it to a
+			// multiple of 256 Hz.
 			_itsDefaultStopFrequencyHz = _itsDefaultStartFrequencyHz + 255*_itsStepSizeHz;
 			_itsDefaultFilterBandwidthIndex = 3;
 			_itsDefaultDwellTime = 6;
