@@ -47,8 +47,8 @@ namespace RalnoVan.WiSpy.Devices
             _itsLogger = new Logger(this);
             _itsDeviceCapabilities = new CapabilitiesDbx();
             _itsDefaultStartFrequencyHz = 2400000000;
-            _itsStepSizeHz = 372.925f;
-            // About 2400000000 + 255 * 372.925 = 2400095096 Hz.
+            _itsStepSizeHz = 372.925e3f;
+            // About 2400000000 + 255 * 372925 = 2495095875 Hz.
             _itsDefaultStopFrequencyHz = _itsDefaultStartFrequencyHz + 255 * _itsStepSizeHz;
             _itsDefaultFilterBandwidthIndex = 3;
             _itsDefaultDwellTime = 6;
