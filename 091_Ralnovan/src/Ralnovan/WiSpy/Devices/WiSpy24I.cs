@@ -44,9 +44,9 @@ namespace RalnoVan.WiSpy.Devices
             _itsLogger = new Logger(this);
             _itsDeviceCapabilities = new Capabilities24I();
             _itsDefaultStartFrequencyHz = 2400000000;
-            _itsStepSizeHz = 372.549f;
-            // 2400000000 + 255 * 372.549 is about 2400095000 Hz, so 256 readings cover roughly 95
-            // kHz.
+            _itsStepSizeHz = 372.549e3f;
+            // 2400000000 + 255 * 372549 is about 2495000000 Hz, so 256 readings cover roughly 95
+            // MHz.
             _itsDefaultStopFrequencyHz = _itsDefaultStartFrequencyHz + 255 * _itsStepSizeHz;
             _itsDefaultFilterBandwidthIndex = 3;
             _itsDefaultDwellTime = 4;
