@@ -150,7 +150,7 @@ namespace RalnoVan.WiSpy.Configs
                     if (PointsPerSweep > maxPointsPerSweep)
                     {
                         ItsStepSizeHz = (uint)diff / maxPointsPerSweep;
-                        PointsPerSweep = (ushort)Math.Floor((double)((float)diff / (float)ItsStepSizeHz));
+                        PointsPerSweep = (ushort)Math.Min(maxPointsPerSweep, Math.Floor((double)((float)diff / (float)ItsStepSizeHz)));
                     }
                     else if (PointsPerSweep < minPointsPerSweep)
                     {
