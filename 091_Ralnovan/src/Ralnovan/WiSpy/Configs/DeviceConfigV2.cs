@@ -126,7 +126,7 @@ namespace RalnoVan.WiSpy.Configs
                     {
                         ItsStepSizeHz = (uint)bandwidth / maxPointsPerSweep;
                         // The floor keeps the last point from passing the requested stop.
-                        PointsPerSweep = (ushort)Math.Floor(bandwidth / (float)ItsStepSizeHz);
+                        PointsPerSweep = (ushort)Math.Min(maxPointsPerSweep, Math.Floor(bandwidth / (float)ItsStepSizeHz));
                     }
                     else
                         if (PointsPerSweep < minPointsPerSweep)
