@@ -182,7 +182,7 @@ namespace RalnoVan.WiSpy.Configs
                     // This setter also rewrites PointsPerSweep, so the count is recomputed right
                     // after with the quantized step.
                     ItsStepSizeHz = (uint)frequencyRange / maxPointsPerSweep;
-                    PointsPerSweep = ((ushort)Math.Floor((float)frequencyRange / ((float)ItsStepSizeHz)));
+                    PointsPerSweep = ((ushort)Math.Min(maxPointsPerSweep, Math.Floor((float)frequencyRange / ((float)ItsStepSizeHz))));
                 }
                 else if (PointsPerSweep < minimumPointsPerSweep)
                 {
