@@ -606,7 +606,7 @@ namespace RalnoVan.HardwareConfig
                         {
                             DeviceConfigAuto ItsDevConfig = new DeviceConfigAuto
                             {
-                                ItsStartFreqKhz = (uint)ss.MyStartFrequencyHz / 1000f,
+                                ItsStartFreqKhz = ss.MyStartFrequencyHz / 1000f,
                                 ItsPointsPerSweep = (ushort)ss.MyReadingsPerSweep,
                                 ItsStepSizeHz = (ushort)ss.MyStepSizeHz,
                                 ItsFilterBwHz = (uint)ss.MyResolutionBandwidthHz,
