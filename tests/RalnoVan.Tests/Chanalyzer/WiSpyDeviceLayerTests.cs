@@ -69,6 +69,22 @@ namespace RalnoVan.Tests.Chanalyzer
 		}
 
 		/// <summary>
+		/// A DBx preset made by 091's older settings factory names its filter by width: the settings block sent
+		/// to the device carries that filter, not the default one.
+		/// </summary>
+		[Fact]
+		public void APresetsFilterWidthReachesTheDBxSettingsBlock()
+		{
+			var preset = new RalnoVan.WiSpy.PresetConfig("2.4 GHz", 2400f, 2483f, 333.3f, 162.5f, 2);
+
+			var settings = (RalnoVan.WiSpy.SweepSettings)RalnoVan.WiSpy.SweepSettingsFactory.CreateSettingsFromPresetConfig(new RalnoVan.WiSpy.CapabilitiesDbx(), preset);
+
+			Assert.Equal(162.5f, settings.FilterBandwidth);
+			// The block's third field is the filter width in Hz.
+			Assert.Equal(162500u, System.BitConverter.ToUInt32(settings.Bytes, 8));
+		}
+
+		/// <summary>
 		/// The oldest views' logger generation (091) on the older device layer: the Wi-Spy database handler, once
 		/// started on a discovered device, writes the device's settings row into the log database and describes the
 		/// device in 091's incoming sweep collection; that collection, loading the row back from the log, makes the
