@@ -130,9 +130,8 @@ namespace RalnoVan.Model
                 string hardwareVersionString = (string)rows[0]["HardwareVersion"];
                 dm.MyHardwareVersion = (HardwareVersion)(System.Enum.Parse(typeof(HardwareVersion), hardwareVersionString));
                 long pepochSecondsSinceEpoch = (long)rows[0]["StartTime"];
-                // Add throws if this configuration's start time is already stored, so a
-                // configuration can be loaded only once between full clears.
-                SettingsToStartTimesDict.Add(configId, new DateTime(1970, 1, 1) + new TimeSpan(0, 0, 0, (int)pepochSecondsSinceEpoch));
+                // Loading the same configuration again replaces its stored start time.
+                SettingsToStartTimesDict[configId] = new DateTime(1970, 1, 1) + new TimeSpan(0, 0, 0, (int)pepochSecondsSinceEpoch);
                 long deviceStartingFreq = (long)rows[0]["StartingFrequencyKhz"];
                 long frequencyResolutionHz = (long)rows[0]["FrequencyResolutionHz"];
                 long readingsPerSweep = (long)rows[0]["ReadingsPerSweep"];
