@@ -38,6 +38,7 @@ namespace RalnoVan.WiSpy
 
         byte[] _frame;
         int _frameIndex;
+        byte[] _partial;
 
         public NetworkConnection(TcpClient client)
         {
@@ -140,8 +141,13 @@ namespace RalnoVan.WiSpy
                     QueueMessageRead(st);
                     Console.WriteLine("Message received : {0}, Length {1}", DateTime.Now.ToLongTimeString(), st.BytesRead);
                 }
+                else
+                {
+                    // A zero-byte read means the remote side closed the connection.
+                    _terminate.Set();
+                    return;
+                }
 
-                // Re-arms the read even after a zero-byte read.
                 st.Stream.BeginRead(st.Buffer, 0, st.Buffer.Length, ReceiveCallback, st);
             }
             catch (Exception e)
@@ -165,16 +171,28 @@ namespace RalnoVan.WiSpy
                     {
                         break;
                     }
-                    else if (_dataWriteQueue.Count > 0)
+                    else
                     {
-                        state.Buffer = _dataWriteQueue.Dequeue();
-                        state.Stream.BeginWrite(state.Buffer, 0, state.Buffer.Length, SendCallback, state);
-                        Console.WriteLine("Sending {0} bytes", state.Buffer.Length);
+                        byte[] buffer = null;
+                        lock (_dataWriteQueue)
+                        {
+                            if (_dataWriteQueue.Count > 0)
+                            {
+                                buffer = _dataWriteQueue.Dequeue();
+                            }
+                            if (_dataWriteQueue.Count == 0)
+                            {
+                                _dataWriteEvent.Reset();
+                            }
+                        }
+                        if (buffer != null)
+                        {
+                            state.Buffer = buffer;
+                            IAsyncResult result = state.Stream.BeginWrite(state.Buffer, 0, state.Buffer.Length, SendCallback, state);
+                            Console.WriteLine("Sending {0} bytes", state.Buffer.Length);
+                            result.AsyncWaitHandle.WaitOne();
+                        }
                     }
-                    
-                    // Reset after one dequeue; SendCallback sets the event again if more frames
-                    // are waiting, so writes stay one at a time.
-                    _dataWriteEvent.Reset();
                 }
             }
             catch (Exception e)
@@ -250,8 +268,16 @@ namespace RalnoVan.WiSpy
                 _dataReadEvent.Reset();
             }
 
-            foreach(byte[] message in readMessages)
+            foreach(byte[] received in readMessages)
             {
+                byte[] message = received;
+                if (_partial != null)
+                {
+                    message = new byte[_partial.Length + received.Length];
+                    Array.Copy(_partial, message, _partial.Length);
+                    Array.Copy(received, 0, message, _partial.Length, received.Length);
+                    _partial = null;
+                }
                 index = 0;
                 while (index != message.Length)
                 {
@@ -281,6 +307,12 @@ namespace RalnoVan.WiSpy
                         // Allocates the whole frame, header included, and leaves index alone so
                         // the next pass copies the header in as well.
                         _frame = new byte[bytesToUint(message[index + 4], message[index + 5])];
+                    }
+                    else if ((message.Length - index) < FrameHeaderSize)
+                    {
+                        _partial = new byte[message.Length - index];
+                        Array.Copy(message, index, _partial, 0, _partial.Length);
+                        index = message.Length;
                     }
                     else
                     {
@@ -357,8 +389,7 @@ namespace RalnoVan.WiSpy
         private bool IsValid(byte[] frame, int index)
         {
             bool ret = false;
-            // Needs a full 9-byte header from index on, so a header split across two chunks is
-            // skipped byte by byte rather than joined.
+            // Needs a full 9-byte header from index on.
             if (frame != null && frame.Length >= (index + FrameHeaderSize)
                 && frame[index] == 0xDE
                 && frame[index + 1] == 0xCA
