@@ -38,9 +38,9 @@ namespace RalnoVan.WiSpy
         {
             // The listener binds on all local interfaces.
             this._listener = new TcpListener(IPAddress.Any, this._port);
-            this._listener.Start();
             try
             {
+                this._listener.Start();
                 ListenerState state = new ListenerState();
                 this._listener.BeginAcceptTcpClient(new AsyncCallback(this.ListenerCallback), state);
                 while (true)
@@ -84,6 +84,23 @@ namespace RalnoVan.WiSpy
             }
             catch (ObjectDisposedException)
             {
+            }
+            catch (SocketException)
+            {
+                // The connection failed before it was accepted; listening goes on.
+                try
+                {
+                    this._listener.BeginAcceptTcpClient(new AsyncCallback(this.ListenerCallback), state.AsyncState);
+                }
+                catch (NullReferenceException)
+                {
+                }
+                catch (ObjectDisposedException)
+                {
+                }
+                catch (SocketException)
+                {
+                }
             }
         }
 
