@@ -29,6 +29,10 @@ namespace Ralnovan.WiSpy
             DeviceManager instance = Singleton<DeviceManager>.Instance;
             instance.DeviceRegistered -= new EventHandler<DeviceEventArgs>(DeviceRegistered);
             instance.DeviceUnregistered -= new EventHandler<DeviceEventArgs>(DeviceUnregistered);
+            foreach (Device device in instance.Devices)
+            {
+                device.SweepRead -= new EventHandler<SweepEventArgs>(SweepReadHandler);
+            }
         }
 
         private void DeviceRegistered(object sender, DeviceEventArgs e)
