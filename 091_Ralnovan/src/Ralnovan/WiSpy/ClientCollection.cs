@@ -45,11 +45,9 @@ namespace Ralnovan.WiSpy
         /// </summary>
         public IEnumerator<Client> GetEnumerator()
         {
-            // The lock covers only creating the enumerator, not the walk; an Add or Remove during
-            // a foreach makes the next MoveNext throw InvalidOperationException.
             lock (this)
             {
-                return _clientList.GetEnumerator();
+                return new List<Client>(_clientList).GetEnumerator();
             }
         }
 
