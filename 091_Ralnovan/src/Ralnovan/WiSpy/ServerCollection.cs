@@ -91,7 +91,7 @@ namespace Ralnovan.WiSpy
         {
             lock (this)
             {
-                return _serverList.GetEnumerator();
+                return new List<Server>(_serverList).GetEnumerator();
             }
         }
 
