@@ -57,9 +57,7 @@ namespace RalnoVan.WiSpy
         {
             lock (this)
             {
-                // The enumerator is returned after the lock is released, so iterating while
-                // another thread adds or removes can throw.
-                return _serverList.GetEnumerator();
+                return new System.Collections.Generic.List<IServerInfo>(_serverList).GetEnumerator();
             }
         }
 
