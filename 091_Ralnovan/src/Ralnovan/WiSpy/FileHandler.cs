@@ -151,7 +151,7 @@ namespace Ralnovan.WiSpy
 			_stopEvent.Set();
 			Device.SweepRead -= SweepReadHandler;
 
-			if (!_handlerThread.Join(2000))
+			if ((_handlerThread.ThreadState & ThreadState.Unstarted) == 0 && !_handlerThread.Join(2000))
 			{
 				_handlerThread.Abort();
 			}
