@@ -137,7 +137,7 @@ namespace RalnoVan.WiSpy
             _stopEvent.Set();
 
             // The thread gets two seconds to finish its current batch before it is aborted.
-            if (!_handlerThread.Join(2000)) // wait for two seconds
+            if (_handlerThread != null && !_handlerThread.Join(2000)) // wait for two seconds
             {
 				_handlerThread.Abort();
             }
