@@ -213,6 +213,7 @@ namespace RalnoVan.WiSpy
 			// The stop event is reset so that a handler restarted after Stop does not exit its
 			// thread straight away.
 			bool reset = _stopEvent.Reset();
+			ShutdownPending = false;
 			if (MyHandlerThread != null)
 				MyLogger.Warn("Second thread created");
 			MyHandlerThread = new Thread(SweepProcessorThreadFunc);
@@ -391,14 +392,14 @@ namespace RalnoVan.WiSpy
                 MyRssiMax = Math.Min(MyDevice.MyMaxRssi, 256)
 			};
 			model.InitializeLookupTables();
-			IncomingSweepCollection.Instance.SettingsToDeviceModelsDict.Add(MyConfigId, model);
+			IncomingSweepCollection.Instance.SettingsToDeviceModelsDict[MyConfigId] = model;
 
 			int configStart = (int)Math.Round((MyDevice.MySweepSettings.MyStartFrequencyHz / 1000000.0f));
 			// End frequency in MHz is start plus step times readings: 2400 + (327,000 Hz × 256) /
 			// 1e6 = 2483.7, truncated to 2483.
 			int configEnd = (int)(configStart + (MyDevice.MySweepSettings.MyStepSizeHz * MyDevice.MySweepSettings.MyReadingsPerSweep) / 1000000.0f);
 			String name = MyDevice.MyName + " @ " + configStart + " - " + configEnd + "MHz";
-			IncomingSweepCollection.Instance.SettingsToStringsDict.Add(MyConfigId, name);
+			IncomingSweepCollection.Instance.SettingsToStringsDict[MyConfigId] = name;
 		}
 	}
 }
