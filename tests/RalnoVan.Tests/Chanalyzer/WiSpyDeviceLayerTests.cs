@@ -1,6 +1,9 @@
+using System;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using RalnoVan.Model;
 using RalnoVan.Model.Devices;
 using Xunit;
@@ -158,6 +161,65 @@ namespace RalnoVan.Tests.Chanalyzer
 				Assert.Equal(RalnoVan.WiSpy.Enums.HardwareVersion.WiSpyDBx, model.MyHardwareVersion);
 				Assert.Equal(2400f, model.MyMinFrequencyMhz);
 				Assert.Equal(286, model.MyReadingsPerSweep);
+			}
+			finally
+			{
+				logger.Dispose();
+				sweeps.SettingsToStartTimesDict.Remove(configId);
+				sweeps.SettingsToSweepsDict.Remove(configId);
+				sweeps.SettingsToDeviceModelsDict.Remove(configId);
+				File.Delete(log);
+			}
+		}
+
+		/// <summary>
+		/// The ValdeLia logger stopped and started again on the same device starts, and the sweeps the device reads
+		/// after the restart reach the log.
+		/// </summary>
+		[Fact]
+		public void ValdeLiaLoggerStartedAgainAfterStopLogsTheNewSweeps()
+		{
+			Device device = DeviceFactory.CreateHidDevice(@"\\?\hid#test_wispy#0004");
+			string log = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".sqlite3");
+			// The log's sweep table as the logger's INSERT names its columns (its schema is in no file).
+			using (var connection = new SQLiteConnection("Data Source=" + log + ";Version=3;"))
+			{
+				connection.Open();
+				using (var command = new SQLiteCommand("CREATE TABLE sweep (settings_id INTEGER, seconds_since_epoch INTEGER, milliseconds INTEGER, sweep_data TEXT)", connection))
+					command.ExecuteNonQuery();
+			}
+
+			const int configId = 9304;
+			RalnoVan.WiSpy.IncomingSweepCollection sweeps = RalnoVan.WiSpy.IncomingSweepCollection.Instance;
+			var logger = new RalnoVan.ValdeLia.ValdeLiaLogger(device, configId, log);
+			try
+			{
+				Assert.True(logger.Start());
+				logger.Stop();
+				Assert.True(logger.Start());
+
+				// The device reads a sweep as its read loop hands one on.
+				typeof(Device).GetMethod("InvokeSweepReadEvent", BindingFlags.NonPublic | BindingFlags.Instance)
+					.Invoke(device, new object[] { new SweepData(new byte[device.MySweepSettings.MyReadingsPerSweep], DateTime.Now) });
+				long logged = 0;
+				for (int i = 0; i < 50 && logged == 0; i++)
+				{
+					Thread.Sleep(100);
+					try
+					{
+						using (var connection = new SQLiteConnection("Data Source=" + log + ";Version=3;"))
+						{
+							connection.Open();
+							using (var command = new SQLiteCommand("SELECT COUNT(*) FROM sweep WHERE settings_id = " + configId, connection))
+								logged = (long)command.ExecuteScalar();
+						}
+					}
+					catch (SQLiteException)
+					{
+						// The logger is writing; read again.
+					}
+				}
+				Assert.Equal(1, logged);
 			}
 			finally
 			{
