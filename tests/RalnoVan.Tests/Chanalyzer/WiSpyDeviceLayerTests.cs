@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Concurrent;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using RalnoVan.Model;
@@ -229,6 +232,54 @@ namespace RalnoVan.Tests.Chanalyzer
 				sweeps.SettingsToDeviceModelsDict.Remove(configId);
 				File.Delete(log);
 			}
+		}
+
+		/// <summary>
+		/// The network Wi-Spy link (091 NetworkConnection, under the network client) reading a frame whose header
+		/// TCP delivers in two reads hands on the frame's block.
+		/// </summary>
+		[Fact]
+		public void ANetworkFrameWhoseHeaderArrivesInTwoReadsIsHandedOn()
+		{
+			var listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			try
+			{
+				using (var client = new TcpClient())
+				{
+					client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+					using (TcpClient remote = listener.AcceptTcpClient())
+					{
+						var link = new NetworkLink(client);
+						link.Start();
+						byte[] frame = Ralnovan.WiSpy.NetworkMessageFactory.BuildFrame(
+							new Ralnovan.WiSpy.CommandBlock { Id = 7, Command = RalnoVan.WiSpy.NetworkBlock.CommandType.Enable });
+						NetworkStream stream = remote.GetStream();
+						stream.Write(frame, 0, 5);
+						Thread.Sleep(200);
+						stream.Write(frame, 5, frame.Length - 5);
+
+						Assert.True(link.ItsBlocks.TryTake(out Ralnovan.WiSpy.INetworkBlock block, 5000));
+						Assert.Equal(7u, ((Ralnovan.WiSpy.CommandBlock)block).Id);
+						link.Stop();
+					}
+				}
+			}
+			finally
+			{
+				listener.Stop();
+			}
+		}
+
+		private sealed class NetworkLink : RalnoVan.WiSpy.NetworkConnection
+		{
+			public readonly BlockingCollection<Ralnovan.WiSpy.INetworkBlock> ItsBlocks = new BlockingCollection<Ralnovan.WiSpy.INetworkBlock>();
+
+			public NetworkLink(TcpClient client) : base(client)
+			{
+			}
+
+			protected override void ProcessBlock(Ralnovan.WiSpy.INetworkBlock block) => ItsBlocks.Add(block);
 		}
 	}
 }
