@@ -412,7 +412,8 @@ namespace RalnoVan.View
             //the sorted column, unless it is the graph column, shows the sort direction
             if (ItsSelectedColumnIndex != -1
                 && e.ColumnIndex == ItsSelectedColumnIndex
-                && e.ColumnIndex != IsGraphed.Index)
+                && e.ColumnIndex != IsGraphed.Index
+                && ItsWifiTableData != null)
             {
                 if (ItsWifiTableData.ItsSortDirection == ListSortDirection.Descending)
                 {
