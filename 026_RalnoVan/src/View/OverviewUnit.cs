@@ -67,11 +67,11 @@ namespace RalnoVan.View
 		{
 			get
 			{
-				return !_statsPanels.Panel1Collapsed;
+				return !_statsPanels.Panel2Collapsed;
 			}
 			set
 			{
-				_statsPanels.Panel1Collapsed = !value;
+				_statsPanels.Panel2Collapsed = !value;
 			}
 		}
 
