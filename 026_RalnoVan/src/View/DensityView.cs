@@ -1603,12 +1603,14 @@ namespace RalnoVan.View
 			// An empty mouse location is treated as no position, and the identifier is not drawn.
 			if (this.ItsMouseEventArgs.Location == Point.Empty)
 			{
+				imageCache.Dispose();
 				return;
 			}
 			viewContext.ItsGraphics.SetClip(viewContext.ItsRectangle);
 			// Centres the cached image on the mouse pointer.
 			viewContext.ItsGraphics.DrawImage(imageCache, this.ItsMouseEventArgs.Location.X - (identifierWidth / 2), this.ItsMouseEventArgs.Location.Y - (yMax - yMin) / 2);
 			viewContext.ItsGraphics.ResetClip();
+			imageCache.Dispose();
 		}
 		private void HandleDragAllShades(Point point)
 		{
