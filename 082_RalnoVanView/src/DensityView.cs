@@ -940,6 +940,10 @@ namespace RalnoVan.View
         {
         fItsDensityViewLogger.Warn(exception.ToString());
         }
+      finally
+        {
+        bitmap.Dispose();
+        }
     }
 
     private void drawFinderHighlight(ViewContext e)
