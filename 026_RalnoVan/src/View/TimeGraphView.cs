@@ -772,7 +772,7 @@ namespace RalnoVan.View
             }
             Pen pen = new Pen(itsColor, (float)penWidth);
             int previousX = context.ItsRectangle.Right + 1;
-            int previousY = this.ValueOnYAxis(context.ItsRectangle, line.ItsPointsList[0].ItsYValue);
+            int previousY = this.ValueOnYAxis(context.ItsRectangle, line.ItsPointsList[line.ItsPointsList.Count - 1].ItsYValue);
             // The clip keeps steps and fades from spilling outside the plot rectangle. It is reset
             // at the end so the axes and frame drawn later are not clipped.
             context.ItsGraphics.SetClip(context.ItsRectangle);
