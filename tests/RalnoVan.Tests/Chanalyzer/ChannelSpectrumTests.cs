@@ -1,7 +1,10 @@
+using System.Drawing;
 using System.Linq;
+using System.Windows.Forms;
 using RalnoVan.Controller;
 using RalnoVan.Services;
 using RalnoVan.SweepDeviceBase.Models;
+using RalnoVan.View;
 using RalnoVan.View.DataContext;
 using Xunit;
 
@@ -62,6 +65,27 @@ namespace RalnoVan.Tests.Chanalyzer
 
 			Assert.Equal(0f, channel.ItsGrade);
 			Assert.Equal(-60f, channel.ItsAverageDbm);
+		}
+
+		/// <summary>
+		/// The channel table's headers paint before the density controller hands it any channels,
+		/// with the sort column a new user's settings hold (the first).
+		/// </summary>
+		[Fact]
+		public void The_channel_table_paints_its_headers_before_any_channels_are_set()
+		{
+			using (var form = new Form { Width = 800, Height = 300 })
+			{
+				var table = new ChannelTableView { Dock = DockStyle.Fill };
+				form.Controls.Add(table);
+				form.Show();
+				var grid = table.ItsDataGridView;
+
+				using (var bitmap = new Bitmap(grid.Width, grid.Height))
+				{
+					Assert.Null(Record.Exception(() => grid.DrawToBitmap(bitmap, new Rectangle(Point.Empty, grid.Size))));
+				}
+			}
 		}
 	}
 }
