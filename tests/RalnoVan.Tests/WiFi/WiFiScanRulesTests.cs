@@ -23,6 +23,7 @@ namespace RalnoVan.Tests.WiFi
 		[InlineData(2484000u, 14u, ChannelBand.TwoGhz)]
 		[InlineData(5180000u, 36u, ChannelBand.FiveGhz)]
 		[InlineData(5825000u, 165u, ChannelBand.FiveGhz)]
+		[InlineData(5935000u, 2u, ChannelBand.SixGhz)]
 		[InlineData(5955000u, 1u, ChannelBand.SixGhz)]
 		[InlineData(7200000u, 0u, ChannelBand.Undefined)]
 		public void ChannelAndBandComeFromTheCentreFrequencyInKhz(uint frequencyKhz, uint channel, ChannelBand band)
