@@ -22,8 +22,13 @@ namespace RalnoVan.WiSpy.HidApi.Models
         [DllImport("hidapi64.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern IntPtr hid_enumerate(ushort vendorId, ushort productId);
 
-        [DllImport("hidapi64.dll", CharSet = CharSet.Auto, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        public static extern string hid_error(IntPtr device);
+        public static string hid_error(IntPtr device)
+        {
+            return Marshal.PtrToStringAuto(hid_error_ptr(device));
+        }
+
+        [DllImport("hidapi64.dll", EntryPoint = "hid_error", CharSet = CharSet.Auto, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+        private static extern IntPtr hid_error_ptr(IntPtr device);
 
         [DllImport("hidapi64.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern int hid_exit();
