@@ -327,6 +327,11 @@ namespace RalnoVan.InterfererIdentifier
                 Log.Error(nEx.Message);
                 frequencyInMhz = null;
             }
+            catch (ArgumentNullException anEx)
+            {
+                Log.Error(anEx.Message);
+                frequencyInMhz = null;
+            }
 
             return frequencyInMhz;
         }
