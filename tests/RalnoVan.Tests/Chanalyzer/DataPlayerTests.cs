@@ -410,6 +410,26 @@ namespace RalnoVan.Tests.Chanalyzer
 				.Invoke(button, new object[] { EventArgs.Empty });
 		}
 
+		/// <summary>
+		/// A rewind moves the window's head back with its sweeps; one past the recording's start stops both at the
+		/// start, where the sweep window stops.
+		/// </summary>
+		[Fact]
+		public void ARewindPastTheRecordingsStartStopsTheWindowsHeadWithItsSweepsAtTheStart()
+		{
+			s_window.Reconfigure();
+			s_player.UpdateDataWindowTimesImmediate(T0.AddSeconds(10), TimeSpan.FromSeconds(4));
+			Assert.True(WaitFor(() => s_window.ItsHeadTime == T0.AddSeconds(10) && s_player.ItsCurrentCommand is RalnoVan.Controller.PauseCommand));
+
+			s_window.Rewind(TimeSpan.FromSeconds(3));
+			Assert.Equal(T0.AddSeconds(7), s_window.ItsHeadTime);
+			Assert.Equal(new[] { 3, 4, 5, 6, 7 }, s_window.GetSweepCollectionClone().Select(sweep => sweep[0] - 100));
+
+			s_window.Rewind(TimeSpan.FromSeconds(60));
+			Assert.Equal(T0.AddMilliseconds(1), s_window.ItsHeadTime);
+			Assert.Equal(new[] { 0 }, s_window.GetSweepCollectionClone().Select(sweep => sweep[0] - 100));
+		}
+
 		[Fact]
 		public void TheDensityProcessorCountsTheReadingsOfTheWindowTheCommandsMoved()
 		{
