@@ -430,6 +430,26 @@ namespace RalnoVan.Tests.Chanalyzer
 			Assert.Equal(new[] { 0 }, s_window.GetSweepCollectionClone().Select(sweep => sweep[0] - 100));
 		}
 
+		/// <summary>
+		/// A sweep logged into the live session just after it was made active: the store's count is the session's
+		/// stored count, its earlier sweeps included, and its span runs from the first sweep to the one logged.
+		/// </summary>
+		[Fact]
+		public void ASweepLoggedAfterActivationLeavesTheSessionsCountAndSpanWhole()
+		{
+			s_store.LogSweepDataForSessionId(new[] { new SweepData(new byte[] { 120, 150, 200 }, T0.AddSeconds(20)) }, SessionId);
+
+			long stored;
+			using (var connection = new SQLiteConnection("Data Source=" + s_store.ItsLiveDatabase + ";Version=3;"))
+			using (var command = new SQLiteCommand("SELECT count(*) FROM WiSpy", connection))
+			{
+				connection.Open();
+				stored = (long)command.ExecuteScalar();
+			}
+			Assert.Equal(stored, s_store.SweepCount);
+			Assert.Equal(TimeSpan.FromSeconds(20), s_store.ItsSweepTimeSpan);
+		}
+
 		[Fact]
 		public void TheDensityProcessorCountsTheReadingsOfTheWindowTheCommandsMoved()
 		{
