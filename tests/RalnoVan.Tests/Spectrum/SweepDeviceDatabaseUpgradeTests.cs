@@ -230,6 +230,46 @@ namespace RalnoVan.Tests.Spectrum
 		}
 
 		/// <summary>
+		/// A 1.1 recording with a recorded Wi-Fi row and a sweep taken half a second past its second, opened where
+		/// the decimal separator is a comma: the row is kept once, its Wi-Fi time in milliseconds and its amplitudes
+		/// as they were, and the sweep moves to its channel's table at its own time.
+		/// </summary>
+		[Fact]
+		public void OpeningAVersion11RecordingKeepsItsRecordedRowsOnceAndItsSweepTimes()
+		{
+			CreateVersion11Recording();
+			using (var connection = new SQLiteConnection("Data Source=" + _database + ";Version=3;"))
+			{
+				connection.Open();
+				foreach (string sql in new[]
+				{
+					"INSERT INTO RecordedData (Channel, CurrentTimeStamp, WifiTime, YamaTime, Ssid, Rssi, AmplitudeOffset, AmplitudeReferenceLevel, FoundWhere) VALUES (6, 1700000000000, 1700000000, 3, 'lab', -60, -134.5, 0.5, 1)",
+					"INSERT INTO SweepData (Sweep, EpochInSeconds, Nanoseconds, Data) VALUES (1000, 1700000002, 500000000, '101112')"
+				})
+				{
+					using (var command = new SQLiteCommand(sql, connection)) command.ExecuteNonQuery();
+				}
+			}
+
+			var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try
+			{
+				Assert.True(_store.LoadDatabase(_database));
+			}
+			finally
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+			}
+
+			Assert.Equal("1.2", Scalar("SELECT Value FROM Meta WHERE Attribute = 'Version'"));
+			Assert.Equal(1L, Scalar("SELECT count(*) FROM RecordedData"));
+			Assert.Equal(1700000000000L, Scalar("SELECT WifiTime FROM RecordedData"));
+			Assert.Equal(-134.5, Scalar("SELECT AmplitudeOffset FROM RecordedData"));
+			Assert.Equal(1700000002500L, Scalar("SELECT EPOCH FROM Channel WHERE SIGNALSTRENGTHS = X'101112'"));
+		}
+
+		/// <summary>
 		/// The older status controller (026 DatabaseStateController) over the store says "Loading data" when the
 		/// store opens a current (1.2) recording.
 		/// </summary>
