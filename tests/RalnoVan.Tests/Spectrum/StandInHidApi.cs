@@ -42,6 +42,11 @@ namespace RalnoVan.Tests.Spectrum
 			lock (_devices) _devices.Remove(device);
 		}
 
+		public int OpenHandles(Device device)
+		{
+			lock (_devices) return _open.Values.Count(open => open == device);
+		}
+
 		public IntPtr hid_enumerate(ushort vendorId, ushort productId)
 		{
 			Device[] matching;

@@ -153,6 +153,20 @@ namespace RalnoVan.Tests.Spectrum
 			Assert.Empty(_monitor.ItsEnumeratedDevices);
 		}
 
+		/// <summary>
+		/// The check whether another program holds a new device closes what it opened: the found device is open
+		/// once, and not at all once the monitor stops.
+		/// </summary>
+		[Fact]
+		public void AFoundDeviceIsOpenOnceAndClosedWhenTheMonitorStops()
+		{
+			FindDevice(out var attached);
+			Assert.Equal(1, _bus.OpenHandles(attached));
+
+			_monitor.Stop();
+			Assert.Equal(0, _bus.OpenHandles(attached));
+		}
+
 		[Fact]
 		public void AnAnalyzerOfUnknownModelGetsNoConfig()
 		{
