@@ -225,7 +225,7 @@ namespace RalnoVan.ReportBuilder.View
             btnCancel.Name = "btnCancel";
             btnCancel.Size = new Size(31, 32);
             btnCancel.TabIndex = 10;
-            btnCancel.Text = Resources.SAVE_CANCEL;
+            btnCancel.Text = Resources.SAVE_OK;
             btnCancel.UseVisualStyleBackColor = true;
             btnCancel.Click += btnClose_Click;
             //
@@ -237,7 +237,7 @@ namespace RalnoVan.ReportBuilder.View
             btnClose.Name = "btnClose";
             btnClose.Size = new Size(31, 32);
             btnClose.TabIndex = 56;
-            btnClose.Text = Resources.SAVE_OK;
+            btnClose.Text = Resources.SAVE_CANCEL;
             btnClose.UseVisualStyleBackColor = true;
             btnClose.Click += btnOK_Click;
             //
