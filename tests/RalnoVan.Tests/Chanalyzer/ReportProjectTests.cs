@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
@@ -101,6 +102,36 @@ namespace RalnoVan.Tests.Chanalyzer
 			}
 			finally
 			{
+				Directory.Delete(dir, true);
+			}
+		}
+
+		[Fact]
+		public void ProjectSavedUnderOneCultureOpensUnderAnotherWithATableThatHadNoThumbnail()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			try
+			{
+				CultureInfo.CurrentCulture = new CultureInfo("en-US");
+				var title = new TitlePageReportBlockViewModel { ItsReportTitle = "Site survey", ItsDate = new DateTime(2026, 12, 14, 18, 50, 37) };
+				TableReportBlockViewModel table = TableBlock("Channel table");
+				table.ItsThumbnailImage = null;
+				string project = Path.Combine(dir, "survey.zip");
+				ReportSerializer.Save(new List<AbstractReportBlockViewModel> { title, table }, project);
+
+				CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+				List<AbstractReportBlockViewModel> blocks = ReportLoader.ReadBlocks(project);
+
+				Assert.Equal(new DateTime(2026, 12, 14, 18, 50, 37), ((TitlePageReportBlockViewModel)blocks[0]).ItsDate);
+				var reloaded = (TableReportBlockViewModel)blocks[1];
+				Assert.Equal(Channels, reloaded.ItsTableContents);
+				Assert.Null(reloaded.ItsThumbnailImage);
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
 				Directory.Delete(dir, true);
 			}
 		}
