@@ -96,6 +96,21 @@ namespace RalnoVan.Tests.Inssider
 		}
 
 		[Fact]
+		public void AReportSentBeforeTheStatsAreRefreshedEndsAsFailedToUpload()
+		{
+			object viewModel = ViewModel(Compose(new MemorySettings(), new FixedCustomerId("c")));
+
+			Call(viewModel, "SendReport");
+
+			var waited = System.Diagnostics.Stopwatch.StartNew();
+			while (Get(viewModel, "ItsStatus").ToString() != "FailedToUpload" && waited.Elapsed < TimeSpan.FromSeconds(5))
+			{
+				System.Threading.Thread.Sleep(20);
+			}
+			Assert.Equal("FailedToUpload", Get(viewModel, "ItsStatus").ToString());
+		}
+
+		[Fact]
 		public void OneCollectorThatCannotCollectEmptiesTheRecord()
 		{
 			var container = Compose(new MemorySettings(), new FixedCustomerId("c"), new Collector("Vendor", "Acme", true), new Collector("MAC", "aa", false));
