@@ -3,8 +3,11 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Security;
 using System.Security.Cryptography;
+using System.Text;
 using Microsoft.IdentityModel.JsonWebTokens;
 using Microsoft.IdentityModel.Tokens;
 using RalnoVan.Infrastructure.Events;
@@ -70,6 +73,35 @@ namespace RalnoVan.Tests.Services
 
 			Assert.False(user.ItsAuthenticatedFlag);
 			Assert.True(service.ItsNetworkConnectionErrorFlag);
+		}
+
+		[Fact]
+		public void ALoginAnsweredByAPageOfANetworkInBetweenIsReportedAsANetworkError()
+		{
+			var probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+			probe.Stop();
+			using (var portal = new HttpListener())
+			{
+				portal.Prefixes.Add(url);
+				portal.Start();
+				portal.BeginGetContext(result =>
+				{
+					var context = portal.EndGetContext(result);
+					byte[] page = Encoding.UTF8.GetBytes("<html><body>Accept the terms to go online</body></html>");
+					context.Response.ContentType = "text/html";
+					context.Response.OutputStream.Write(page, 0, page.Length);
+					context.Response.Close();
+				}, null);
+				var service = new AuthenticationService<User>(_tokens, new AuthServer(url + "api/auth/login", new byte[0], url));
+
+				var user = service.Authenticate("ann@example.org", Secret("pw"), null).Result;
+
+				Assert.False(user.ItsAuthenticatedFlag);
+				Assert.Null(_tokens.Token);
+				Assert.True(service.ItsNetworkConnectionErrorFlag);
+			}
 		}
 
 		[Fact]
