@@ -183,6 +183,10 @@ namespace RalnoVan.WiFiAnalytics.Services
             {
                 return false;
             }
+            catch (UnauthorizedAccessException)
+            {
+                return false;
+            }
 
             // Publishing zero after a successful write resets any progress display.
             _eventAggregator
