@@ -200,6 +200,13 @@ namespace RalnoVan.Tests.WiFi
 			Assert.Equal(channels, _service.ItsChannelDetailsCollection.Count);
 		}
 
+		[Fact]
+		public void EachChannelsDetailsAreInTheBandOfTheirChannel()
+		{
+			Assert.Contains(_service.ItsChannelDetailsCollection.Keys, c => c.ItsBand == ChannelBand.FiveGHz);
+			Assert.All(_service.ItsChannelDetailsCollection, kv => Assert.Equal(kv.Key.ItsBand, kv.Value.ItsWifiBand));
+		}
+
 		private static IBssidDetails Bssid(string mac, string ssid, uint channel, double percentage)
 		{
 			ChannelBand band = channel <= 14 ? ChannelBand.TwoPointFourGHz : ChannelBand.FiveGHz;
