@@ -8,6 +8,7 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Local.Wifi;
 using RalnoVan.Model.Interface;
 using RalnoVan.WiFi.Enums;
+using RalnoVan.WiFi.Events;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.WiFi.Models;
 using RalnoVan.WifiDataStore;
@@ -121,6 +122,24 @@ namespace RalnoVan.Tests.WiFi
 			Assert.False(_store.VerifyDataStoreIntegrity(notAStore));
 			Assert.Single(messages);
 			Assert.False(_store.IsPlayingRecording());
+		}
+
+		[Fact]
+		public void AnAliasChangedWhileARecordingIsOpenLeavesTheRecordingsOtherNetworksAlone()
+		{
+			string recording = Path.Combine(_folder, "recording.db");
+			using (var recordingConnection = new SqliteConnection { ItsLiveDataPath = recording })
+			using (var recorder = new WifiSqlStore(new EventAggregator(), recordingConnection))
+			{
+				recorder.ReInitializeLiveDataStore();
+				recorder.LogDataForSession(null, new IDataElement[] { Scanned("02:aa:bb:cc:dd:ee", "Guest", "Open", -71, DateTime.Now) });
+			}
+			_store.LogDataForSession(null, new IDataElement[] { Scanned("00:11:22:33:44:55", "Lab", "Open", -48, DateTime.Now) });
+			Assert.True(_store.VerifyDataStoreIntegrity(recording));
+
+			_events.GetEvent<AliasModifiedEvent>().Publish(new AliasModifiedEventArgs(new MacAddress("00:11:22:33:44:55").ItsUlongRadioValue, "Kitchen"));
+
+			Assert.Equal(0L, Convert.ToInt64(_connection.ExecuteScalar(recording, "SELECT COUNT(*) FROM Bssids WHERE Alias = 'Kitchen';", null)));
 		}
 	}
 }
