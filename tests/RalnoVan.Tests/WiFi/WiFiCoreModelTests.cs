@@ -49,6 +49,13 @@ namespace RalnoVan.Tests.WiFi
 		}
 
 		[Fact]
+		public void EveryTableChannelIsFoundAgainByItsNumberAndBand()
+		{
+			// as the capture files a heard frame: by the number and band of the table channel of its frequency
+			Assert.All(WiFiChannelSetBuilder.AllWiFiChannels, c => Assert.Same(c, Channel.GetChannel(c.ChannelNumber, c.Band)));
+		}
+
+		[Fact]
 		public void EssidUpdateTakesStrongestSignalsPerBandAndCountsItsBssidsAndClients()
 		{
 			var now = new DateTime(2026, 1, 1, 12, 0, 0);
