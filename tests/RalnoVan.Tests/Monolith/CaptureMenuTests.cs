@@ -167,6 +167,26 @@ namespace RalnoVan.Tests.Monolith
 		}
 
 		[Fact]
+		public void StartingACaptureFileInACaptureFolderThatIsGoneWritesNothing()
+		{
+			var writing = new List<bool>();
+			events.GetEvent<CaptureToFileInProgress>().Subscribe(writing.Add, true);
+			FileMenuItem("Save Recent Capture");
+			container.GetExportedValue<ContinuousWritePcapService>();
+			Directory.Delete(folder);
+			try
+			{
+				events.GetEvent<StartPcapRequestEvent>().Publish(EventArgs.Empty);
+			}
+			finally
+			{
+				Directory.CreateDirectory(folder);
+			}
+
+			Assert.Empty(writing);
+		}
+
+		[Fact]
 		public void AnOpenedPcapFillsTheCollectionsAndADroppedOrSavedCaptureOpensAndJoinsTheRecentCaptures()
 		{
 			string capture = Path.Combine(folder, "survey.pcap");
