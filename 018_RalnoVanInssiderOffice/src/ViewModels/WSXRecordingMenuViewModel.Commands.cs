@@ -12,7 +12,7 @@ namespace RalnoVan.Inssider.Office.ViewModels
     public partial class WSXRecordingMenuViewModel
     {
         /// <summary>
-        /// No program of the first commit exports a user confirmer, so the menu composes without one.
+        /// No program in this code base exports a user confirmer, so the menu composes without one.
         /// </summary>
         [ImportingConstructor]
         public WSXRecordingMenuViewModel(IEventAggregator eventAggregator, IWSXConfigurator wsxConfigurator,
