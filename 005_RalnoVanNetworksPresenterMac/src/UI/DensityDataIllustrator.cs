@@ -32,7 +32,7 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
          var width = colorMap.GetLength(0);
          var height = colorMap.GetLength(1);
 
-         var pixelData = new byte[width * height * (int)(4)];
+         var pixelData = new byte[width * height * size];
 
          var pixelDataIndex = 0;
          for(var y = height - 1; y >= 0; y--)
@@ -44,7 +44,7 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
                pixelData[pixelDataIndex + 1] = (byte)(color >> 8);
                pixelData[pixelDataIndex + 2] = (byte)(color);
                pixelData[pixelDataIndex + 3] = (byte)(color >> 24);
-               pixelDataIndex += 4;
+               pixelDataIndex += size;
             }
          }
 
@@ -54,9 +54,9 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
       public void DrawDensityData(ICGContext context, DrawingSizeInitializer drawingSizeInitializer, byte[] pixelData, int width, int height)
       {
          var colorSpace = CGColorSpace.CreateDeviceRGB();
-         var dataProvider = new CGDataProvider(pixelData, 0, height * width * (int)(4));
+         var dataProvider = new CGDataProvider(pixelData, 0, height * width * size);
          var image = new CGImage(width, height, 8,
-                                   32, width * (int)(4), colorSpace,
+                                   32, width * size, colorSpace,
                                    CGBitmapFlags.ByteOrderDefault | CGBitmapFlags.Last, dataProvider,
                                    null, true, CGColorRenderingIntent.Default);
 
