@@ -300,7 +300,7 @@ namespace RalnoVan.NetworksPresenter.Mac.ViewModels
             }
 
             // Sort in reverse if not ascending.
-            int sortFlag = (int)(ItsSortDescriptor.Ascending ? 1 : -1);
+            int sortFlag = ItsSortDescriptor.Ascending ? 1 : -1;
 
             switch (ItsSortDescriptor.Key)
             {
