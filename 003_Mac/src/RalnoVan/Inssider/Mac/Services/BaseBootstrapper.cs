@@ -95,9 +95,9 @@ namespace RalnoVan.Inssider.Mac.Services
 			_container.Dispose ();
 		}
 
-		public void Satisfy (object obj)
+		public void Satisfy (object part)
 		{
-			AttributedModelServices.ComposeParts (_container, obj);
+			AttributedModelServices.ComposeParts (_container, part);
 		}
 	}
 }
