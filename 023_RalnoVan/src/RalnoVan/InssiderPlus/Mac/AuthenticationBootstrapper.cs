@@ -106,9 +106,9 @@ namespace RalnoVan.InssiderPlus.Mac
         /// Fills the imports of any object from this container; Run calls it on the bootstrapper
         /// itself.
         /// </summary>
-        public void Satisfy(object obj)
+        public void Satisfy(object part)
         {
-            _itsContainer.ComposeParts(obj);
+            _itsContainer.ComposeParts(part);
         }
     }
 }
