@@ -145,9 +145,9 @@ namespace RalnoVan.InssiderPlus.Mac
             _mainWindowController.HideHelpOverlayContainer();
         }
 
-        void GroupTypeSelected(GroupTypeSelectionInfo obj)
+        void GroupTypeSelected(GroupTypeSelectionInfo selectionInfo)
         {
-            SwitchToGroupType(obj.ItsGroupType);
+            SwitchToGroupType(selectionInfo.ItsGroupType);
         }
 
         /// <summary>
