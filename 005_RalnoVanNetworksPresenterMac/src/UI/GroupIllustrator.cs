@@ -99,10 +99,9 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
             var channelLeftEdgeFreq = channelCenterFreqMhz - lineWidth / 2.0f;
             var channelRightEdgeFreq = channelCenterFreqMhz + lineWidth / 2.0f;
 
-            var trueSignal = signalStrength;
             // Y grows upward from the bottom margin. With a minimum of -100, a signal of -40 at 2
             // px per unit gives a top 120 px above the margin.
-            var top = (trueSignal - _minVerticalValue) * _pixelsPerPointVertical + _bottomMargin;
+            var top = (signalStrength - _minVerticalValue) * _pixelsPerPointVertical + _bottomMargin;
             // The base sits one pixel above the bottom margin so the shape's outline stays off the
             // axis line.
             var bottom = _bottomMargin + 1;
