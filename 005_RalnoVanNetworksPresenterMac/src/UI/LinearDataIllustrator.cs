@@ -42,8 +42,8 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
                 return;
 
             _drawingSizeInitializer = drawingSizeInitializer;
-            var pointsPerfaDuration = new Services.PointsOverTimeCreator(_drawingSizeInitializer);
-            var points = pointsPerfaDuration.CreateLinePointsOverTime(_lineData, _fillFlag);
+            var pointsCreator = new Services.PointsOverTimeCreator(_drawingSizeInitializer);
+            var points = pointsCreator.CreateLinePointsOverTime(_lineData, _fillFlag);
 
             DrawLinePointsOverTime(points);
         }
