@@ -68,11 +68,11 @@ namespace RalnoVan.NetworksPresenter.Office.Mac.UI
             {
                 for (int rowNumber = 0; rowNumber < width; rowNumber++)
                 {
-                    var edCol = (uint)colorMap[rowNumber, columnNumber];
-                    pixelData[i] = (byte)(edCol >> 16);
-                    pixelData[i + 1] = (byte)(edCol >> 8);
-                    pixelData[i + 2] = (byte)edCol;
-                    pixelData[i + 3] = (byte)(edCol >> 24);
+                    var color = (uint)colorMap[rowNumber, columnNumber];
+                    pixelData[i] = (byte)(color >> 16);
+                    pixelData[i + 1] = (byte)(color >> 8);
+                    pixelData[i + 2] = (byte)color;
+                    pixelData[i + 3] = (byte)(color >> 24);
                     i += ARGB_WIDTH;
                 }
             }
