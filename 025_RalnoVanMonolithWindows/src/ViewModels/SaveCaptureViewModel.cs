@@ -118,10 +118,8 @@ namespace RalnoVan.Monolith.Windows.ViewModels
         /// <param name="prWindow">Window that will be closed</param>
         private void SaveCaptureFile(Window prWindow)
         {
-            var ItsDontAskAgain = this.ItsDontAskAgainFlag;
-
             // don't ask to save this capture again was clicked, so store that in the settings
-            if (ItsDontAskAgain)
+            if (this.ItsDontAskAgainFlag)
             {
                 this.ItsSettingsAccessor.WriteDefaultSetting("DontSaveAskAgain", false);
             }
@@ -226,10 +224,8 @@ namespace RalnoVan.Monolith.Windows.ViewModels
         private void DiscardCaptureFile(Window prWindow)
         {
 
-            var itsDontAskAgain = this.ItsDontAskAgainFlag;
-
             // don't ask to save this capture again was clicked, so store that in the settings
-            if (itsDontAskAgain)
+            if (this.ItsDontAskAgainFlag)
             {
                 this.ItsSettingsAccessor.WriteDefaultSetting(ViewConstants.SETTING_SAVE_DONT_ASK_AGAIN, false);
             }
