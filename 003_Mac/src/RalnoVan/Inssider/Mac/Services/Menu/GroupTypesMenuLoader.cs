@@ -120,11 +120,11 @@ namespace RalnoVan.Inssider.Mac.Services.Menu
     /// <summary>
     /// The item activation event handler to manage the activation of the grouping types.
     /// </summary>
-    /// <param name="e"></param>
+    /// <param name="sender"></param>
     /// <param name="args"></param>
-    internal void OnMenuItemActivated(object e, System.EventArgs args)
+    internal void OnMenuItemActivated(object sender, System.EventArgs args)
     {
-      var menuItem = (NSMenuItem) e;
+      var menuItem = (NSMenuItem) sender;
       var groupType = (GroupType)((NSNumber)menuItem.RepresentedObject).Int32Value;
       // The check is set at once, ahead of the synchronizer call, so the menu reflects the click
       // even before the group-type event comes back.

@@ -74,11 +74,11 @@ namespace RalnoVan.Inssider.Mac.Services.Menu
 
             foreach (var menuItem in menuItems)
             {
-                menuItem.Activated += (e, a) =>
+                menuItem.Activated += (sender, args) =>
                 {
                     // The cast assumes each item's RepresentedObject is an NSNumber of seconds
                     // that matches a TimeframeOption value, e.g. 120 for "2 min".
-                    var timeframe = (TimeframeOption)((NSNumber)((NSMenuItem)e).RepresentedObject).Int32Value;
+                    var timeframe = (TimeframeOption)((NSNumber)((NSMenuItem)sender).RepresentedObject).Int32Value;
                     timeframeSynchronizer.Sync(timeframe);
                 };                
                 menuItem.Action = menuItem.Action;
