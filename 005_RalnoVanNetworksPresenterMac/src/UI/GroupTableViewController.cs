@@ -144,14 +144,14 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
 			var epicWidth = View.Frame.Width;
 			var remainingWidth = epicWidth - widthSum;
 			var id2 = 0;
-			ssidColumn.Width = remainingWidth*(float)_detailsModeColumnWidths[id2++];
+			ssidColumn.Width = remainingWidth*_detailsModeColumnWidths[id2++];
 			widthSum += ssidColumn.Width;
 
 			// Every details column but the last takes its share, in order after the SSID share.
 			for (int i = 0; i < columns.Count - 1; i++)
 			{
 				var column = columns[i];
-				var width = remainingWidth*(float)_detailsModeColumnWidths[id2++];
+				var width = remainingWidth*_detailsModeColumnWidths[id2++];
 				column.Width = width;
 				widthSum += width;
 			}
