@@ -141,23 +141,23 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
 			var radioMacColumn = FindColumnFromIdentifier("RadioMacColumn");
 			// A hidden radio MAC column takes up no width.
 			var widthSum = (radioMacColumn.Hidden ? 0 : radioMacColumn.Width) + swatchColumn.Width;
-			var epicWidth = View.Frame.Width;
-			var remainingWidth = epicWidth - widthSum;
-			var id2 = 0;
-			ssidColumn.Width = remainingWidth*_detailsModeColumnWidths[id2++];
+			var viewWidth = View.Frame.Width;
+			var remainingWidth = viewWidth - widthSum;
+			var widthShareIndex = 0;
+			ssidColumn.Width = remainingWidth*_detailsModeColumnWidths[widthShareIndex++];
 			widthSum += ssidColumn.Width;
 
 			// Every details column but the last takes its share, in order after the SSID share.
 			for (int i = 0; i < columns.Count - 1; i++)
 			{
 				var column = columns[i];
-				var width = remainingWidth*_detailsModeColumnWidths[id2++];
+				var width = remainingWidth*_detailsModeColumnWidths[widthShareIndex++];
 				column.Width = width;
 				widthSum += width;
 			}
 			// The last column takes whatever width is left, so rounding errors never leave a gap;
 			// for example, 1000 wide with 940 used gives it 60.
-			columns.Last().Width = (epicWidth - widthSum);
+			columns.Last().Width = (viewWidth - widthSum);
 		}
 
 		public void HandleDisplayMode(GroupTableDisplayMode displayMode)
