@@ -51,7 +51,7 @@ namespace RalnoVan.NetworksPresenter.Mac.Services
         {
             // As with data points, the minimum value maps to the bottom margin, so the baseline
             // is the bottom margin.
-            nfloat yVal = (nfloat) drawingSizeInitializer.ItsBottomMargin;
+            nfloat yVal = drawingSizeInitializer.ItsBottomMargin;
             points[count] = new CGPoint(points[count - 1].X, yVal);
             points[count + 1] = new CGPoint(points[0].X, yVal);
         }
