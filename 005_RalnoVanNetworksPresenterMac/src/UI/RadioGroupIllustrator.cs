@@ -181,9 +181,9 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
         private IDictionary<uint, INetworkDataGroup> CreatePolicyForOverlappingText(IEnumerable<INetworkDataGroup> groups)
         {
             var seenGroups = new Dictionary<uint, INetworkDataGroup>();
-            foreach (var ig in groups)//we will calculate for every index, since lists are not always sorted(ig.ItsMembers[0].ItsChannelNumber)
+            foreach (var group in groups)//we will calculate for every index, since lists are not always sorted(group.ItsMembers[0].ItsChannelNumber)
             {
-                var member = ig.ItsMembers.FirstOrDefault();
+                var member = group.ItsMembers.FirstOrDefault();
                 if (member != null)
                 {
                     var channel = member.ItsChannelNumber;
@@ -191,11 +191,11 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
                     seenGroups.TryGetValue(channel, out testGroup);
                     if (testGroup == null)
                     {
-                        seenGroups[channel] = ig;
+                        seenGroups[channel] = group;
                     }
-                    else if (ig.ItsSignal > testGroup.ItsSignal)
+                    else if (group.ItsSignal > testGroup.ItsSignal)
                     {
-                        seenGroups[channel] = ig;
+                        seenGroups[channel] = group;
                     }
                 }
             }
