@@ -191,11 +191,11 @@ namespace RalnoVan.NetworksPresenter.Mac.ViewModels
 			RaiseDataSourceUpdatedEvent();
 		}
 
-		internal void removeOldTimePoints(IList<KeyValuePair<DateTime, float[]>> utilizationData, DateTime dt)
+		internal void removeOldTimePoints(IList<KeyValuePair<DateTime, float[]>> utilizationData, DateTime now)
 		{
 			// Points strictly older than now minus the span are dropped; a point exactly on the
 			// boundary is kept.
-			DateTime trueStart = dt.Subtract(ItsTimeSpan);
+			DateTime trueStart = now.Subtract(ItsTimeSpan);
 			int i = 0;
 			while (i < utilizationData.Count)
 			{
