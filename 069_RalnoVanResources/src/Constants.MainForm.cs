@@ -1,7 +1,7 @@
 namespace RalnoVan.Resources
 {
     /// <summary>
-    /// The settings names and menu tags the main form reads and writes (hidden in the first commit):
+    /// The settings names and menu tags the main form reads and writes (hidden in this code base):
     /// each an opaque key of its own, its member name, so each stays distinct and stable.
     /// </summary>
     public static partial class Constants
