@@ -41,7 +41,7 @@ namespace RalnoVan.SweepDeviceDataStore {
             "INSERT INTO DEVICE_SWEEP_DATA (DEVICE_SWEEP_ID, SWEEP_ID) SELECT @ID, SWEEP_ID FROM SWEEP WHERE SETTINGS_ID = @OLD_SENSOR_ID";
 
         /// <summary>
-        /// The aggregate BSSID table the 1.3 settings add (its columns beyond the BSSID are not in the first commit).
+        /// The aggregate BSSID table the 1.3 settings add (its columns beyond the BSSID are not in this code base).
         /// </summary>
         private const string WIFI_AGGREGATE_BSSID_TABLE_SCHEMA_FOR_15 =
             "CREATE TABLE IF NOT EXISTS WIFI_AGGREGATE_BSSID (BSSID INTEGER PRIMARY KEY)";
