@@ -97,8 +97,8 @@ namespace RalnoVan.ReportBuilder
                             // Children are read by position: the first is the id in
                             // invariant-culture digits, the second is the title and the third is
                             // the description.
-                            CustomTextBlock block1 = new CustomTextBlock(int.Parse(node.FirstChild.InnerText, CultureInfo.InvariantCulture), node.ChildNodes[1].InnerText, node.ChildNodes[2].InnerText);
-                            CustomBlockController.ItsCustomTextBlocks.Add(block1);
+                            CustomTextBlock customTextBlock = new CustomTextBlock(int.Parse(node.FirstChild.InnerText, CultureInfo.InvariantCulture), node.ChildNodes[1].InnerText, node.ChildNodes[2].InnerText);
+                            CustomBlockController.ItsCustomTextBlocks.Add(customTextBlock);
                         }
                     }
                     finally
@@ -164,7 +164,7 @@ namespace RalnoVan.ReportBuilder
         /// </summary>
         public static void SaveCustomBlock(TextReportBlockViewModel block)
         {
-            System.Xml.XmlDocument document1 = new System.Xml.XmlDocument();
+            System.Xml.XmlDocument document = new System.Xml.XmlDocument();
 
             // Seeds an empty BlockList root so the load below has something to parse. The writer
             // is disposed in finally, so the handle is released before Load opens the file.
@@ -191,7 +191,7 @@ namespace RalnoVan.ReportBuilder
             }
             try
             {
-                document1.Load(CustomBlockController.ItsRpBuilderDataFilePath);
+                document.Load(CustomBlockController.ItsRpBuilderDataFilePath);
             }
             catch (XmlException ex)
             {
@@ -200,7 +200,7 @@ namespace RalnoVan.ReportBuilder
                 Logger.Error("Error loading custom textblocks: {0}", new object[] { ex });
             }
             XmlNode list;
-            list = document1.SelectSingleNode("BlockList");
+            list = document.SelectSingleNode("BlockList");
             if (list == null)
             {
                 return;
@@ -224,21 +224,21 @@ namespace RalnoVan.ReportBuilder
                 // 5. The id is taken before the save, so it is consumed even if Save throws.
                 int id = ++CustomBlockController.ItsLargestID;
                 block.ItsCustomTextBlock = new CustomTextBlock(id, block.ItsTitleLabel.ItsText, block.ItsDescriptionTextBox.ItsText);
-                XmlElement element1 = document1.CreateElement("CustomBlock");
-                XmlElement idElement = document1.CreateElement("Id");
-                XmlElement element2 = document1.CreateElement("Title");
-                XmlElement element3 = document1.CreateElement("Description");
+                XmlElement blockElement = document.CreateElement("CustomBlock");
+                XmlElement idElement = document.CreateElement("Id");
+                XmlElement titleElement = document.CreateElement("Title");
+                XmlElement descriptionElement = document.CreateElement("Description");
                 // The order Id, Title, Description matches the positional reads in
                 // LoadCustomTextBlocks.
-                idElement.AppendChild(document1.CreateTextNode(block.ItsCustomTextBlock.ItsId.ToString(CultureInfo.InvariantCulture)));
-                element2.AppendChild(document1.CreateTextNode(block.ItsTitleLabel.ItsText));
-                element3.AppendChild(document1.CreateTextNode(block.ItsDescriptionTextBox.ItsText));
-                element1.AppendChild(idElement);
-                element1.AppendChild(element2);
-                element1.AppendChild(element3);
-                list.AppendChild(element1);
+                idElement.AppendChild(document.CreateTextNode(block.ItsCustomTextBlock.ItsId.ToString(CultureInfo.InvariantCulture)));
+                titleElement.AppendChild(document.CreateTextNode(block.ItsTitleLabel.ItsText));
+                descriptionElement.AppendChild(document.CreateTextNode(block.ItsDescriptionTextBox.ItsText));
+                blockElement.AppendChild(idElement);
+                blockElement.AppendChild(titleElement);
+                blockElement.AppendChild(descriptionElement);
+                list.AppendChild(blockElement);
             }
-            document1.Save(CustomBlockController.ItsRpBuilderDataFilePath);
+            document.Save(CustomBlockController.ItsRpBuilderDataFilePath);
             // Reloading keeps the in-memory list and ItsLargestID in line with the file just
             // written.
             LoadCustomTextBlocks();
@@ -271,13 +271,13 @@ namespace RalnoVan.ReportBuilder
             {
                 return;
             }
-            XmlNode node2;
-            node2 = list.SelectSingleNode("CustomBlock[Id=" + block.ItsId + "]");
-            if (!(node2 == null ? false : true))
+            XmlNode blockNode;
+            blockNode = list.SelectSingleNode("CustomBlock[Id=" + block.ItsId + "]");
+            if (!(blockNode == null ? false : true))
             {
                 return;
             }
-            list.RemoveChild(node2);
+            list.RemoveChild(blockNode);
             document.Save(CustomBlockController.ItsRpBuilderDataFilePath);
             
         }
