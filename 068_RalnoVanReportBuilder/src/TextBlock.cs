@@ -262,21 +262,21 @@ namespace RalnoVan.ReportBuilder
 					else
                 	{
     				    var newIdElement = doc.CreateElement(g.ns11855);
-        	            XmlNode newIdNode = newIdElement.AppendChild(doc.CreateTextNode(ItsCustomTextBlock.ItsId.ToString()));
+        	            newIdElement.AppendChild(doc.CreateTextNode(ItsCustomTextBlock.ItsId.ToString()));
 
         	            var newTitleElement = doc.CreateElement(g.ns3761);
-        	            XmlNode newTitleNode = newTitleElement.AppendChild(doc.CreateTextNode(ItsCustomTextBlock.ItsTitle));
+        	            newTitleElement.AppendChild(doc.CreateTextNode(ItsCustomTextBlock.ItsTitle));
         	            var newDescriptionElement = doc.CreateElement(g.ns3772);
-        	            XmlNode newDescriptionNode = newDescriptionElement.AppendChild(doc.CreateTextNode(ItsCustomTextBlock.ItsDescription));
+        	            newDescriptionElement.AppendChild(doc.CreateTextNode(ItsCustomTextBlock.ItsDescription));
 
         	            // Keep the id, title, description order. The update branch addresses these
         	            // children by position.
         	            var newChildElement = doc.CreateElement(g.ns11860);
-        	            XmlNode newChildNodeIndex0 = newChildElement.AppendChild(newIdElement);
-        	            XmlNode newChildNodeIndex1 = newChildElement.AppendChild(newTitleElement);
-        	            XmlNode newChildNodeIndex2 = newChildElement.AppendChild(newDescriptionElement);
+        	            newChildElement.AppendChild(newIdElement);
+        	            newChildElement.AppendChild(newTitleElement);
+        	            newChildElement.AppendChild(newDescriptionElement);
 
-        	            XmlNode addedChildNode = mainNode.AppendChild(newChildElement);
+        	            mainNode.AppendChild(newChildElement);
         	        }
 
                     doc.Save(ReportBuilderView.CustomTextBlocksFile);
