@@ -198,12 +198,12 @@ namespace RalnoVan.ReportBuilder
             ItsHtmlDescription = text;
         }
 
-        private void LoadXmlElement(XElement b)
+        private void LoadXmlElement(XElement element)
         {
             // A missing element casts to null instead of throwing. The title is mirrored into the
             // dialog so it shows on the next edit.
-            ItsTitle = PropertiesDialog.ItsTitle = (string)b.Element(g.ns3761);
-            ItsHtmlDescription = (string)b.Element(g.ns3772);
+            ItsTitle = PropertiesDialog.ItsTitle = (string)element.Element(g.ns3761);
+            ItsHtmlDescription = (string)element.Element(g.ns3772);
 
             PropertiesDialog.SetDefaultDescription(ItsHtmlDescription);
             // Cleared first, because the base constructor already added this type's default text.

@@ -91,24 +91,24 @@ namespace RalnoVan.ReportBuilder.ViewModel
         /// <summary>
         /// Populates all the xml elements associated with the Graph report block view model
         /// </summary>
-        /// <param name="e">XML element associated with the Graph report block view model</param>
-        /// <param name="m">Directory that we are creating this Graph report block view model object</param>
-        private void PopulateStuff(XElement e, string m)
+        /// <param name="element">XML element associated with the Graph report block view model</param>
+        /// <param name="directory">Directory that we are creating this Graph report block view model object</param>
+        private void PopulateStuff(XElement element, string directory)
         {
-            this.ReportBlockName = ((string)e.Element(SessionTags.SESSION_REPORT_BLOCK_NAME_NODE));
+            this.ReportBlockName = ((string)element.Element(SessionTags.SESSION_REPORT_BLOCK_NAME_NODE));
 
             //header
-            this.ItsReportHeader = ((string)e.Element(SessionTags.SESSION_REPORT_BLOCK_HEADER_NODE));
+            this.ItsReportHeader = ((string)element.Element(SessionTags.SESSION_REPORT_BLOCK_HEADER_NODE));
 
             // When the block was saved without an image, the stored path is just the images
             // directory. This then resolves to a folder, so File.Exists below is false.
-            string imagePath = $"{m}{(string)e.Element(SessionTags.SESSION_REPORT_BLOCK_RAW_IMAGE)}";
+            string imagePath = $"{directory}{(string)element.Element(SessionTags.SESSION_REPORT_BLOCK_RAW_IMAGE)}";
 
             // Width and height nodes are required. A missing node throws ArgumentNullException and
             // non-integer text throws FormatException.
-            ItsReportImageSize = new Size((int)e.Element(SessionTags.SESSION_REPORT_BLOCK_WIDTH_NODE), (int)e.Element(SessionTags.SESSION_REPORT_BLOCK_HEIGHT_NODE));
+            ItsReportImageSize = new Size((int)element.Element(SessionTags.SESSION_REPORT_BLOCK_WIDTH_NODE), (int)element.Element(SessionTags.SESSION_REPORT_BLOCK_HEIGHT_NODE));
 
-            string thumbnailPath = m + ((string)e.Element(SessionTags.SESSION_REPORT_BLOCK_THUMBNAIL_IMAGE_NODE));
+            string thumbnailPath = directory + ((string)element.Element(SessionTags.SESSION_REPORT_BLOCK_THUMBNAIL_IMAGE_NODE));
 
             //Get the report image
             if (File.Exists(imagePath))

@@ -148,12 +148,12 @@ namespace RalnoVan.ReportBuilder.ViewModel
             return new BinaryFormatter { Binder = new TableContentsBinder() };
         }
 
-        private void SetFromElement(XElement e, string outputDirectory)
+        private void SetFromElement(XElement element, string outputDirectory)
         {
-            Name = e.Element(Constants.TableNameEl).Value;
-            DataHash = e.Element(Constants.TableDataHashEl).Value;
+            Name = element.Element(Constants.TableNameEl).Value;
+            DataHash = element.Element(Constants.TableDataHashEl).Value;
 
-            XElement contents = e.Element(Constants.TableContentsEl);
+            XElement contents = element.Element(Constants.TableContentsEl);
             // Without a contents element, ItsTableContents stays null.
             if (contents != null)
             {
@@ -161,7 +161,7 @@ namespace RalnoVan.ReportBuilder.ViewModel
             }
 
             // get image
-            string image = outputDirectory + e.Element(Constants.TableImageDirEl).Value;
+            string image = outputDirectory + element.Element(Constants.TableImageDirEl).Value;
             // Image.FromFile throws when the path does not name an existing image file, so it is
             // called only when such a file is present.
             if (File.Exists(image))

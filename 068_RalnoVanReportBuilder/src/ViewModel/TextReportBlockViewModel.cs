@@ -173,12 +173,12 @@ namespace RalnoVan.ReportBuilder.ViewModel
             }
         }
 
-        private void InitFromXml(XElement e)
+        private void InitFromXml(XElement element)
         {
             // Both child elements must exist. A missing one makes Element return null, and reading
             // Value then throws.
-            HeaderText = e.Element(IDictionary.HeaderText).Value.ToStringCR();
-            Text = e.Element(IDictionary.Text).Value.ToStringCR();
+            HeaderText = element.Element(IDictionary.HeaderText).Value.ToStringCR();
+            Text = element.Element(IDictionary.Text).Value.ToStringCR();
         }
         #endregion
     }

@@ -194,12 +194,12 @@ namespace RalnoVan.ReportBuilder.ViewModel
         /// <summary>
         /// populates this title page report block view model
         /// </summary>
-        /// <param name="e">XElement representing output for this title page report block</param>
-        /// <param name="m">Directory where logo is saved</param>
-        private void PopulateStuff(XElement e, string m)
+        /// <param name="element">XElement representing output for this title page report block</param>
+        /// <param name="directory">Directory where logo is saved</param>
+        private void PopulateStuff(XElement element, string directory)
         {
             //check values of each child node, to see if we have information in there
-            foreach (XElement inner in e.Descendants())
+            foreach (XElement inner in element.Descendants())
             {
                 // Descendants walks every nested element, not just direct children, and names
                 // match case-insensitively. Unknown nodes are ignored, missing nodes leave current
@@ -240,8 +240,8 @@ namespace RalnoVan.ReportBuilder.ViewModel
                     // The blank path written when there is no logo ends here, with no image set.
                     if (!imagePath.IsNullOrWhiteSpace())
                     {
-                        //imagePath is path to image saved in the session folder, m is the proj folder we're loading from
-                        string newImagePath = $"{m}{imagePath}";
+                        //imagePath is path to image saved in the session folder, directory is the proj folder we're loading from
+                        string newImagePath = $"{directory}{imagePath}";
                         // A path listed in the XML but absent on disk is ignored, and the page
                         // keeps no logo.
                         if (File.Exists(newImagePath))
