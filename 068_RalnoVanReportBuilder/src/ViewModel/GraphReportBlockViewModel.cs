@@ -185,8 +185,7 @@ namespace RalnoVan.ReportBuilder.ViewModel
             IReportable baseView;
             // If the source graph is gone, the image, name and size stay as they are and no update
             // is raised.
-            bool contained = GlobalSttgReportableDict.graphDict.TryGetValue(this.BaseName, out baseView);
-            if (!contained)
+            if (!GlobalSttgReportableDict.graphDict.TryGetValue(this.BaseName, out baseView))
             {
                 return;
             }
