@@ -86,8 +86,7 @@ namespace RalnoVan.SweepDeviceDataStore
         {
             // Checking first lets the upgrade run again on a database that already has the column
             // without failing on a duplicate ALTER TABLE.
-            bool columnExists = this.HasDeviceTypeColumn();
-            if (!columnExists)
+            if (!this.HasDeviceTypeColumn())
             {
                 SQLFactory.ExecuteNonQuery(this.mySqlConnection, this.database,
                     SweepDeviceTable.ADD_DEVICE_TYPE_COLUMN_COMMAND, null);
