@@ -190,8 +190,7 @@ namespace RalnoVan.Throughput.Services
         {
             try
             {
-                var response = await client.GetAsync(FIND_SERVER_URL).ConfigureAwait(false);
-                return response;
+                return await client.GetAsync(FIND_SERVER_URL).ConfigureAwait(false);
             }
             catch
             {
