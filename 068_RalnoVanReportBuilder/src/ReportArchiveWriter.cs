@@ -18,7 +18,7 @@ internal sealed class ReportArchiveWriter
 
 	public static void WriteReportArchive(List<AbstractReportBlockViewModel> reportBlocks, string archivePath)
 	{
-		string text = string.Concat(new string[]
+		string reportXmlPath = string.Concat(new string[]
 		{
 			PathProvider.GetBasePath(),
 			EmbeddedResourceTable.LookupString(14826),
@@ -31,7 +31,7 @@ internal sealed class ReportArchiveWriter
 		zipFile.CompressionLevel = CompressionLevel.Level7;
 		XmlWriterSettings xmlWriterSettings = new XmlWriterSettings();
 		xmlWriterSettings.Indent = true;
-		XmlWriter xmlWriter = XmlWriter.Create(text, xmlWriterSettings);
+		XmlWriter xmlWriter = XmlWriter.Create(reportXmlPath, xmlWriterSettings);
 		xmlWriter.WriteStartElement(EmbeddedResourceTable.LookupString(11533));
 		xmlWriter.WriteAttributeString(EmbeddedResourceTable.LookupString(12006), EmbeddedResourceTable.LookupString(9890));
 		xmlWriter.WriteStartElement(EmbeddedResourceTable.LookupString(11545));
@@ -56,7 +56,7 @@ internal sealed class ReportArchiveWriter
 		xmlWriter.Close();
 		// Added at the archive root, then renamed to entryFolderName so the timestamped file name
 		// never appears in the archive.
-		zipFile.AddFile(text, "").FileName = ReportArchiveWriter.entryFolderName;
+		zipFile.AddFile(reportXmlPath, "").FileName = ReportArchiveWriter.entryFolderName;
 		zipFile.Save(archivePath);
 		zipFile.Dispose();
 	}
