@@ -125,18 +125,18 @@ namespace RalnoVan.ReportBuilder
                 return;
             }
             // Half of IMAGE_SIZE is requested, which is 600x300.
-            Image temp = ItsBaseView.GetCurrentViewSnapshotForReport(ColorSchemes.Instance.ItsDisplayScheme, IMAGE_SIZE.Width / 2, IMAGE_SIZE.Height / 2);
+            Image snapshot = ItsBaseView.GetCurrentViewSnapshotForReport(ColorSchemes.Instance.ItsDisplayScheme, IMAGE_SIZE.Width / 2, IMAGE_SIZE.Height / 2);
 
             ItsTableContents = ItsBaseView.ItsReportData.ItsTableContents;
             // Only a snapshot returned at exactly 600x300 is scaled down to the 316x100 thumbnail;
             // any other size is shown as returned.
-            if (temp.Size.Width == IMAGE_SIZE.Width / 2 && temp.Size.Height == IMAGE_SIZE.Height / 2)
+            if (snapshot.Size.Width == IMAGE_SIZE.Width / 2 && snapshot.Size.Height == IMAGE_SIZE.Height / 2)
             {
-                ItsThumbnailImage = Utilities.ScaleImage(THUMBNAIL_SIZE.Width, THUMBNAIL_SIZE.Height, temp);
+                ItsThumbnailImage = Utilities.ScaleImage(THUMBNAIL_SIZE.Width, THUMBNAIL_SIZE.Height, snapshot);
             }
             else
             {
-                ItsThumbnailImage = temp;
+                ItsThumbnailImage = snapshot;
             }
             Invalidate();
             base.Resnap();
