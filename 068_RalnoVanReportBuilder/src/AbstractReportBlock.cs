@@ -131,7 +131,7 @@ namespace RalnoVan.ReportBuilder
     /// <summary>
     /// The argument is not used; the snap button is always removed.
     /// </summary>
-    public void ShowSnapBtn(bool b)
+    public void ShowSnapBtn(bool show)
     {
       itsButtonPanel.Controls.Remove(itsSnapButton);
     }
@@ -170,7 +170,7 @@ namespace RalnoVan.ReportBuilder
     /// <summary>
     /// The argument is not used; the delete button is always removed.
     /// </summary>
-    protected void ShowDeleteBtn(bool b)
+    protected void ShowDeleteBtn(bool show)
     {
       itsButtonPanel.Controls.Remove(itsDeleteButton);
     }

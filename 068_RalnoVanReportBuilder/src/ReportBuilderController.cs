@@ -87,11 +87,11 @@ namespace RalnoVan.ReportBuilder
             _ReportBuilderWindow.Activate ();
         }
 
-        void _OnAddNewReportBlockEvent (string e)
+        void _OnAddNewReportBlockEvent (string reportableKey)
         {
             // An empty key means add a block for every reportable and then arrange them. Any other
             // value is taken as a single reportable key.
-            if (e == string.Empty)
+            if (reportableKey == string.Empty)
             {
                 foreach (var reportable in _ReportBuilderView.Reportables)
                     _ReportBuilderView.AddViewPortToResultsPanel (reportable.Key);
@@ -99,7 +99,7 @@ namespace RalnoVan.ReportBuilder
             }
             else
             {
-                _ReportBuilderView.AddViewPortToResultsPanel (e);
+                _ReportBuilderView.AddViewPortToResultsPanel (reportableKey);
             }
             _ReportBuilderWindow.BringToFront ();
         }

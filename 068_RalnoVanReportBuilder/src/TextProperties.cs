@@ -299,9 +299,9 @@ namespace RalnoVan.ReportBuilder
 
         #endregion
 
-        public void SetDefaultDescription(string s)
+        public void SetDefaultDescription(string description)
         {
-            ItsHtmlDescription = s;
+            ItsHtmlDescription = description;
             _propertiesRichTextBox.ItsDefaultDescription = ItsHtmlDescription;
         }
 
