@@ -248,7 +248,7 @@ namespace RalnoVan.ReportBuilder
 				}
 
 				sb.Append(EmbeddedResourceTable.LookupString(11157));
-				isEven = isEven == true ? false : true;
+				isEven = !isEven;
 			}
 
 			sb.Append(EmbeddedResourceTable.LookupString(11048));
