@@ -33,7 +33,7 @@ namespace RalnoVan.SweepDeviceBase.Services
 
             _triggerTimer.Change(msToFirstTrigger, msInterval);
         }
-        private void Trigger_Timer_Elapsed(object e)
+        private void Trigger_Timer_Elapsed(object state)
         {
             var lastUpdate = _lastUpdate;
             // Every tick pushes the window forward, even one that does not publish.
