@@ -58,7 +58,7 @@ namespace RalnoVan.Technician.Services
       // come from only one source.
       var collectedData = InfoCollectors.Select(collector => collector.Collect())
                                         .Aggregate(baseDictionary,
-                                                   (dict, dict2) => dict.Union(dict2).ToDictionary(k => k.Key,
+                                                   (dict, added) => dict.Union(added).ToDictionary(k => k.Key,
                                                                                                    v => v.Value));
       return collectedData;
     }
