@@ -172,7 +172,7 @@ namespace RalnoVan.ReportBuilder
             {
                 System.Xml.XmlWriterSettings xml_writer_settings;
                 xml_writer_settings = new System.Xml.XmlWriterSettings();
-                xml_writer_settings.Indent = (true);
+                xml_writer_settings.Indent = true;
                 XmlWriter xml_writer = System.Xml.XmlWriter.Create(CustomBlockController.ItsRpBuilderDataFilePath, xml_writer_settings);
 
                 try
@@ -250,7 +250,7 @@ namespace RalnoVan.ReportBuilder
         /// </summary>
         public static void DeleteCustomBlock(CustomTextBlock block)
         {
-            if (!(block != null))
+            if (block == null)
             {
                 return;
             }
@@ -267,13 +267,13 @@ namespace RalnoVan.ReportBuilder
             }
             XmlNode list;
             list = document.SelectSingleNode("BlockList");
-            if (!(list == null ? false : true))
+            if (list == null)
             {
                 return;
             }
             XmlNode blockNode;
             blockNode = list.SelectSingleNode("CustomBlock[Id=" + block.ItsId + "]");
-            if (!(blockNode == null ? false : true))
+            if (blockNode == null)
             {
                 return;
             }
