@@ -289,7 +289,7 @@ namespace RalnoVan.Model.Wifi
 
                 for (int i = 0, n = responseTable.Count; i < n; ++i)
                 {
-                    var macAddressBytes = (string)responseTable[i][EmbeddedResources.GetString(1213)];
+                    var macAddressHex = (string)responseTable[i][EmbeddedResources.GetString(1213)];
                     var ssid = (string)responseTable[i][EmbeddedResources.GetString(1220)];
                     var bssType = (string)responseTable[i][EmbeddedResources.GetString(1241)];
 
@@ -300,12 +300,12 @@ namespace RalnoVan.Model.Wifi
                     var capabilitiesHex = (string)responseTable[i][EmbeddedResources.GetString(1303)];
                     var rateSetHex = (string)responseTable[i][EmbeddedResources.GetString(1334)];
 
-                    var ticksLongDb = (long)responseTable[i][EmbeddedResources.GetString(1343)];
+                    var unixSeconds = (long)responseTable[i][EmbeddedResources.GetString(1343)];
 
                     // The stored time is whole seconds after the start of 1970; for example, 86400
                     // gives one day later at midnight. The value is cast to int, so it must fit in
                     // an int.
-                    WifiData wifiData = new WifiData(new DateTime(1970, 1, 1) + new TimeSpan(0, 0, 0, (int)ticksLongDb), WifiUtilities.StringToByteArray(macAddressBytes), ssid, bssType, (uint)dataReceived, (int)channelCenter, (uint)basicRateSet, capabilitiesHex, rateSetHex);
+                    WifiData wifiData = new WifiData(new DateTime(1970, 1, 1) + new TimeSpan(0, 0, 0, (int)unixSeconds), WifiUtilities.StringToByteArray(macAddressHex), ssid, bssType, (uint)dataReceived, (int)channelCenter, (uint)basicRateSet, capabilitiesHex, rateSetHex);
 
                     try
                     {
