@@ -184,11 +184,10 @@ namespace RalnoVan.Throughput.NetworkDiagnosticTests
             if (DateTime.Compare(now, _nextUpdateTime) > 0 && !_testMessageCompletedFlag)
             {
                 double totalBits = 8 * _receivedTestBytes;
-                // Despite its name this holds seconds, so bits per second divided by 1000 gives
-                // kilobits per second.
-                double totalMilliSeconds = now.Subtract(_testStartTime).TotalSeconds;
+                // Bits per second divided by 1000 gives kilobits per second.
+                double totalSeconds = now.Subtract(_testStartTime).TotalSeconds;
                 // Example: 1,250,000 bytes after 2 s gives 10,000,000 bits / 2 / 1000 = 5000.
-                double result = totalBits / totalMilliSeconds / 1000;
+                double result = totalBits / totalSeconds / 1000;
                 // Clamped at 100 so a test running longer than TEST_DURATION never reports more
                 // than full progress.
                 double progress = Math.Min(now.Subtract(_testStartTime).TotalMilliseconds / TEST_DURATION, 1.0) * 100.0;
