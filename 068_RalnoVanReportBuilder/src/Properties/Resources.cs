@@ -3,8 +3,8 @@ using System.Drawing;
 namespace RalnoVan.ReportBuilder.Properties
 {
     /// <summary>
-    /// The report builder's resource class (key holder): no resource file of it is in the first
-    /// commit, so each text is an opaque key of its own (its name) and the window icon a blank
+    /// The report builder's resource class (key holder): no resource file of it is in this
+    /// code base, so each text is an opaque key of its own (its name) and the window icon a blank
     /// placeholder.
     /// </summary>
     internal static class Resources
