@@ -8,7 +8,7 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.Views
         }
 
         /// <summary>
-        /// The setter import already makes the view model the data context; the committed code
+        /// The setter import already makes the view model the data context; this code base
         /// names nothing more to join once the imports are in.
         /// </summary>
         public void OnImportsSatisfied()

@@ -8,7 +8,7 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.Views
         }
 
         /// <summary>
-        /// The committed half of the view holds no subscription or resource to release.
+        /// The half of the view in this code base holds no subscription or resource to release.
         /// </summary>
         public void Dispose()
         {

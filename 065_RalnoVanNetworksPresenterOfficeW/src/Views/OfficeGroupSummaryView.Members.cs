@@ -3,8 +3,8 @@ namespace RalnoVan.NetworksPresenter.Office.Windows.Views
     public partial class OfficeGroupSummaryView
     {
         /// <summary>
-        /// Nothing more is known of what the view does once its imports are in; the committed
-        /// code names no handler or view model to join here.
+        /// Nothing more is known of what the view does once its imports are in; this code
+        /// base names no handler or view model to join here.
         /// </summary>
         public void OnImportsSatisfied()
         {
