@@ -116,7 +116,7 @@ namespace RalnoVan.ReportBuilder.View
             SubscribedToEvents();
         }
 
-        private delegate void AutoScrollCallback(bool scrollDownFlag);
+        private delegate void AutoScrollCallback(bool towardTop);
         private delegate void UpdateAddToReportCallback();
 
         /// <summary>
@@ -124,16 +124,16 @@ namespace RalnoVan.ReportBuilder.View
         /// the flag set the value moves toward Minimum, otherwise toward Maximum, by one step. It
         /// is clamped so it never leaves the range.
         /// </summary>
-        public void AutoScrollHandler(bool scrollDownFlag)
+        public void AutoScrollHandler(bool towardTop)
         {
             if (InvokeRequired)
             {
-                Invoke(new AutoScrollCallback(AutoScrollHandler), new object[] { scrollDownFlag });
+                Invoke(new AutoScrollCallback(AutoScrollHandler), new object[] { towardTop });
                 return;
             }
             VScrollProperties scroll = itsTableContainer.VerticalScroll;
             int step = ResourceTables.GetInt(29);
-            if (scrollDownFlag)
+            if (towardTop)
             {
                 if (scroll.Value > scroll.Minimum)
                 {
