@@ -1,8 +1,8 @@
 namespace Chanalyzer
 {
     /// <summary>
-    /// Resource class of the devices' display names (key holder): no resource file of it is in the
-    /// first commit, so each lookup hands back an opaque key of its own made of the name asked for.
+    /// Resource class of the devices' display names (key holder): no resource file of it is in
+    /// this code base, so each lookup hands back an opaque key of its own made of the name asked for.
     /// </summary>
     internal static class DeviceLanguage
     {

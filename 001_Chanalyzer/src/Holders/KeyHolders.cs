@@ -1,5 +1,5 @@
-// Classes of keys the main form, its helpers and the program's modules name (PLAN.md "Hidden strings and
-// holders"): each member answers an opaque key of its own, its member name, never a
+// Classes of keys the main form, its helpers and the program's modules name:
+// each member answers an opaque key of its own, its member name, never a
 // guessed text. Where a key is also a binding name (LocalConstants.Wifi, PersistenceType), its name is
 // the name the bindings and their resolvers share.
 namespace Chanalyzer

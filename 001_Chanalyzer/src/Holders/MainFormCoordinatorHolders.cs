@@ -8,7 +8,7 @@ using RalnoVan.Services;
 using RalnoVan.ViewModel;
 using RalnoVan.WiFi.Windows.ViewModel;
 
-// Holders of MainFormCoordinator (PLAN.md "Hidden strings and holders"): each does the one call its
+// Holders of MainFormCoordinator: each does the one call its
 // caller's argument types and comments show. Holder005, Holder061 and Holder100 are in
 // MainFormHolders.ImagesAndLogs.cs, InstanceHolder085/086/096/097 in MainFormHolders.MenusAndSessions.cs.
 

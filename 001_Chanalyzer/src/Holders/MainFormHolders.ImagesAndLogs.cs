@@ -10,7 +10,7 @@ using RalnoVan.Event;
 using RalnoVan.View;
 
 // Holders of MainForm and MainFormCoordinator: log lines, colours and images, tab images, the form's
-// designer resources and start-up work (PLAN.md "Hidden strings and holders"), each doing
+// designer resources and start-up work, each doing
 // the one call its callers' argument types, names and comments show. Hidden images are blank
 // placeholders, hidden colours Color.Empty; a key handed to a log line stays the opaque key it is.
 
@@ -130,7 +130,7 @@ internal static class SharedHolder589 { public static void dqx(ToolStripItem ite
 #region The form's designer resources, the file type, the start-up work
 
 /// <summary>
-/// The form's designer resources (no .resx of the form is in the first commit): a lookup handing back
+/// The form's designer resources (no .resx of the form is in this code base): a lookup handing back
 /// an opaque key of its own for each name; and the program's settings to save.
 /// </summary>
 internal static class Holder100

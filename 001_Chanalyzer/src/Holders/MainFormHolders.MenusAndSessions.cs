@@ -22,7 +22,7 @@ using RalnoVan.SweepDeviceBase.Models;
 using RalnoVan.View;
 
 // Holders of MainForm, MainFormCoordinator and SessionPanel: the menus' settings, links, theme,
-// designer properties, start-up and session swaps, closing (PLAN.md "Hidden strings and holders").
+// designer properties, start-up and session swaps, closing.
 // Where no caller writes the action out, it is worked out from the argument and return types, the
 // lines around the call, the same value read or written in plain form elsewhere in the form, and
 // the designer's property order; each such holder says on what its action rests.

@@ -6,8 +6,8 @@ using RalnoVan.Model.Interface;
 using RalnoVan.SweepDeviceBase.Models;
 using RalnoVan.View;
 
-// More holders of MainForm, MainFormCoordinator and SessionPanel (PLAN.md "Hidden strings and
-// holders"), for the 026/070 views and models that now build: builders return a new instance of the
+// More holders of MainForm, MainFormCoordinator and SessionPanel,
+// for the 026/070 views and models that now build: builders return a new instance of the
 // class their caller stores; the others do the one call their callers' types and comments show.
 
 #region Builders

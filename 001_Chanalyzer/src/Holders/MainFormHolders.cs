@@ -12,8 +12,8 @@ using RalnoVan.WiFi.Services;
 using RalnoVan.WiFi.Windows.ViewModel;
 using RalnoVan.WiFi.Windows.Views;
 
-// Holders called by MainForm, MainFormCoordinator and SessionPanel (PLAN.md "Hidden strings and
-// holders"): one that stands for a hidden string returns an opaque key of its own (its method's
+// Holders called by MainForm, MainFormCoordinator and SessionPanel:
+// one that stands for a hidden string returns an opaque key of its own (its method's
 // name); one that builds an object returns a new instance made from its arguments; the others do the
 // one call their callers' types and names show. Holders whose call is not plain from their callers,
 // or whose types are not built yet, are not written here.
