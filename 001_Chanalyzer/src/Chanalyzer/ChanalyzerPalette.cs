@@ -3,7 +3,7 @@ using System.Drawing;
 namespace Chanalyzer
 {
     /// <summary>
-    /// The program's default font for its Windows Forms labels (the first commit names no font of its own):
+    /// The program's default font for its Windows Forms labels (this code base names no font of its own):
     /// the system's default dialog font.
     /// </summary>
     internal static class ChanalyzerPalette

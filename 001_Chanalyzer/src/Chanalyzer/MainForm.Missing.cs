@@ -7,7 +7,7 @@ using TabIconType = RalnoVan.Enum.TabIconType;
 namespace Chanalyzer
 {
     /// <summary>
-    /// Main form methods its other files call but no file of the first commit holds, each written from its
+    /// Main form methods its other files call but no other file holds, each written from its
     /// callers on the form's own members.
     /// </summary>
     public partial class MainForm

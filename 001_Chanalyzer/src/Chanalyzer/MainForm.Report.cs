@@ -6,7 +6,7 @@ namespace Chanalyzer
     using RalnoVan.ReportBuilder.Interface;
 
     /// <summary>
-    /// The report members of the main form that no first-commit file holds.
+    /// The report members of the main form that no other file holds.
     /// </summary>
     public partial class MainForm
     {

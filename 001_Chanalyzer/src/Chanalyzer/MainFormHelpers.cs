@@ -6,7 +6,7 @@ using RalnoVan.Model;
 
 namespace Chanalyzer
 {
-    /// <summary>The main form's status images (none is in the first commit): blank placeholders.</summary>
+    /// <summary>The main form's status images (none is in this code base): blank placeholders.</summary>
     internal static class Images
     {
         public static Image Loading { get; } = new Bitmap(16, 16);
@@ -39,7 +39,7 @@ namespace Chanalyzer
     /// <summary>Keeps the data model type the user chose in the program's settings.</summary>
     internal static class DataModelSettings
     {
-        /// <summary>The settings name the type is kept under (hidden in the first commit: an opaque key).</summary>
+        /// <summary>The settings name the type is kept under (hidden: an opaque key).</summary>
         public static string DataModelTypeKey => nameof(DataModelTypeKey);
 
         public static void SaveDataModelType(DataModelType dataModelType)

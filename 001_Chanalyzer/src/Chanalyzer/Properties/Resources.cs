@@ -17,7 +17,7 @@ namespace Chanalyzer.Properties
         internal static string Exception_WindowTitle => nameof(Exception_WindowTitle);
         internal static string PostExceptionMessage_WindowTitle => nameof(PostExceptionMessage_WindowTitle);
 
-        /// <summary>The status bar's device-state images (not in the first commit): blank placeholders.</summary>
+        /// <summary>The status bar's device-state images (not in this code base): blank placeholders.</summary>
         internal static System.Drawing.Image okayImage { get; } = new System.Drawing.Bitmap(16, 16);
         internal static System.Drawing.Image warningImage { get; } = new System.Drawing.Bitmap(16, 16);
     }
