@@ -38,7 +38,7 @@ namespace Chanalyzer
         /// </summary>
         private IResolutionRoot ItsContainer
         {
-            get { return (IResolutionRoot)Holder002.GetKernel(Holder001.GetInstance()); }
+            get { return Holder002.GetKernel(Holder001.GetInstance()); }
         }
 
         #region Form Load
@@ -71,7 +71,7 @@ namespace Chanalyzer
             // Playback is switched off before the sweep device is published as the data source, so
             // subscribers never see playback active with that source.
             SetPlaybackActive(false);
-            ((IEventAggregator)eventAggregator).GetEvent<PlaybackDataSourceChangedEvent>().Publish(DataModelType.SweepDevice);
+            eventAggregator.GetEvent<PlaybackDataSourceChangedEvent>().Publish(DataModelType.SweepDevice);
             EnableDragAndNotify();
         }
 

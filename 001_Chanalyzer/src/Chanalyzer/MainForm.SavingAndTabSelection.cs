@@ -51,7 +51,7 @@ namespace Chanalyzer
         #region Construct Report Builder UI
         private void OnCreateNewReportClicked(object sender, EventArgs e)
         {
-            ((IEventAggregator)eventAggregator).GetEvent<CreateNewReportEvent>().Publish(ReportBuilderParameters.ReportBuilderEnum.Chan);
+            eventAggregator.GetEvent<CreateNewReportEvent>().Publish(ReportBuilderParameters.ReportBuilderEnum.Chan);
         }
 
         private void OnClearFilterClicked(object sender, EventArgs e)
@@ -66,7 +66,7 @@ namespace Chanalyzer
         private void OnAddReportBlockClicked(object sender, EventArgs e)
         {
             string programName = ((ToolStripMenuItem)sender).Tag.ToString();
-            ((IEventAggregator)eventAggregator).GetEvent<AddNewReportBlockEvent>().Publish(programName);
+            eventAggregator.GetEvent<AddNewReportBlockEvent>().Publish(programName);
             ReportBuildingFacade.ShowReportBuilder(this);
         }
         #endregion
@@ -80,15 +80,15 @@ namespace Chanalyzer
             var programName = ((ToolStripMenuItem)sender).Tag.ToString();
             if (programName.Equals(ResourceStrings.Wifi.ThreeChannelAnalysisTipMenu))
             {
-                ((IEventAggregator)eventAggregator).GetEvent<RangeSelectorEvent>().Publish(RangeSelectorModeEnum.Selector3);
+                eventAggregator.GetEvent<RangeSelectorEvent>().Publish(RangeSelectorModeEnum.Selector3);
             }
             else if (programName.Equals(ResourceStrings.Wifi.FourChannelAnalysisTipMenu))
             {
-                ((IEventAggregator)eventAggregator).GetEvent<RangeSelectorEvent>().Publish(RangeSelectorModeEnum.Selector4);
+                eventAggregator.GetEvent<RangeSelectorEvent>().Publish(RangeSelectorModeEnum.Selector4);
             }
             else if (programName.Equals(ResourceStrings.Wifi.FiveChannelAnalysisTipMenu))
             {
-                ((IEventAggregator)eventAggregator).GetEvent<RangeSelectorEvent>().Publish(RangeSelectorModeEnum.Selector5);
+                eventAggregator.GetEvent<RangeSelectorEvent>().Publish(RangeSelectorModeEnum.Selector5);
             }
         }
 

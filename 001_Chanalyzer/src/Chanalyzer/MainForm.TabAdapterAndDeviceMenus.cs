@@ -292,7 +292,7 @@ namespace Chanalyzer
         /// </summary>
         private void OnFrequencyAxisRedraw(object sender, FrequencyAxisRedrawEventArgs e)
         {
-            UpdateFrequencyAxisEvent updateEvent = ((IEventAggregator)eventAggregator).GetEvent<UpdateFrequencyAxisEvent>();
+            UpdateFrequencyAxisEvent updateEvent = eventAggregator.GetEvent<UpdateFrequencyAxisEvent>();
             var args = new FrequencyAxisRedrawEventArgs();
             args.FrequencyRange = e.FrequencyRange;
             updateEvent.Publish(args);

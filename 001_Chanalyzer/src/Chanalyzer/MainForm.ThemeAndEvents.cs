@@ -156,28 +156,28 @@ namespace Chanalyzer
 			SharedHolder114.cgi(this.trialMenuBar.RegistrationRequestEvent, new EventHandler<EventArgs>(this.OnRegistrationRequested));
 			SharedHolder114.cgi(this.GetSessionManagerController().SessionChangedEvent, new EventHandler<EventArgs>(this.OnSessionManagerClicked));
 			this.GetSessionManagerController().SessionRenameEvent.ItsEvent += new EventHandler<SingleEventArgs<SweepDeviceSessionInfo>>(this.OnSessionInfoChanged);
-			SharedHolder116.cgm(((IEventAggregator)this.eventAggregator).GetEvent<NotifyUserEvent>(), new Action<ErrorMessageEventArgs>(this.OnErrorMessage));
-			SharedHolder117.cgo(((IEventAggregator)this.eventAggregator).GetEvent<TabHeaderRightClickedEvent>(), new Action<TabHeaderRightClickedEventArgs>(this.OnTabHeaderRightClicked));
+			SharedHolder116.cgm(this.eventAggregator.GetEvent<NotifyUserEvent>(), new Action<ErrorMessageEventArgs>(this.OnErrorMessage));
+			SharedHolder117.cgo(this.eventAggregator.GetEvent<TabHeaderRightClickedEvent>(), new Action<TabHeaderRightClickedEventArgs>(this.OnTabHeaderRightClicked));
 			// The returned token is kept because UnsubscribeFromEvents needs it to remove this
 			// subscription; overwriting it without unsubscribing first would leave the old handler
 			// attached.
-			this.databaseStateToken = SharedHolder118.cgq(((IEventAggregator)this.eventAggregator).GetEvent<DatabaseStateChangeEvent>(), new Action<AlterMessageTextEventArgs>(this.ShowAlterMessage), true);
-			SharedHolder119.cgs(((IEventAggregator)this.eventAggregator).GetEvent<UnilyticsLoggerCollectionStatusChangeEvent>(), new Action<bool>(this.OnCollectionStatusChanged));
-			SharedHolder120.cgu(((IEventAggregator)this.eventAggregator).GetEvent<NoteStateChangedEvent>(), new Action<EventArgs>(this.OnNoteStateChanged));
-			SharedHolder120.cgu(((IEventAggregator)this.eventAggregator).GetEvent<DeviceFinderStoppedEvent>(), new Action<EventArgs>(this.OnDeviceConfigChanged));
-			SharedHolder120.cgu(((IEventAggregator)this.eventAggregator).GetEvent<SweepDeviceSessionSplitEvent>(), new Action<EventArgs>(this.RefreshSessionInfo));
-			SharedHolder120.cgu(((IEventAggregator)this.eventAggregator).GetEvent<ApplicationShutdownRequestEvent>(), new Action<EventArgs>(this.OnApplicationShutdownRequested));
-			SharedHolder121.cgw(((IEventAggregator)this.eventAggregator).GetEvent<SweepDeviceInitializedEvent>(), new Action<DeviceManagerEventArgs>(this.OnDeviceManagerEvent));
-			SharedHolder122.cgy(((IEventAggregator)this.eventAggregator).GetEvent<LicenseUpdatedEvent>(), new Action<License>(this.OnLicenseUpdated));
-			SharedHolder120.cgu(((IEventAggregator)this.eventAggregator).GetEvent<SweepDeviceUninitializedEvent>(), new Action<EventArgs>(this.HandleRefresh));
-			SharedHolder123.cha(((IEventAggregator)this.eventAggregator).GetEvent<DeviceFinderChangedEvent>(), new Action<FrequencyRangeEventArgs>(this.HandleFrequencyRange));
-			SharedHolder123.cha(((IEventAggregator)this.eventAggregator).GetEvent<ZoomToNewConfigEvent>(), new Action<FrequencyRangeEventArgs>(this.ConfigureDevice));
-			SharedHolder120.cgu(((IEventAggregator)this.eventAggregator).GetEvent<InterfaceSelectorListUpdatedEvent>(), new Action<EventArgs>(this.OnLayoutChanged));
-			SharedHolder124.chc(((IEventAggregator)this.eventAggregator).GetEvent<ActiveSessionSwappedEvent>(), new Action<SessionStateContainer>(this.OnActiveSessionSwapped));
+			this.databaseStateToken = SharedHolder118.cgq(this.eventAggregator.GetEvent<DatabaseStateChangeEvent>(), new Action<AlterMessageTextEventArgs>(this.ShowAlterMessage), true);
+			SharedHolder119.cgs(this.eventAggregator.GetEvent<UnilyticsLoggerCollectionStatusChangeEvent>(), new Action<bool>(this.OnCollectionStatusChanged));
+			SharedHolder120.cgu(this.eventAggregator.GetEvent<NoteStateChangedEvent>(), new Action<EventArgs>(this.OnNoteStateChanged));
+			SharedHolder120.cgu(this.eventAggregator.GetEvent<DeviceFinderStoppedEvent>(), new Action<EventArgs>(this.OnDeviceConfigChanged));
+			SharedHolder120.cgu(this.eventAggregator.GetEvent<SweepDeviceSessionSplitEvent>(), new Action<EventArgs>(this.RefreshSessionInfo));
+			SharedHolder120.cgu(this.eventAggregator.GetEvent<ApplicationShutdownRequestEvent>(), new Action<EventArgs>(this.OnApplicationShutdownRequested));
+			SharedHolder121.cgw(this.eventAggregator.GetEvent<SweepDeviceInitializedEvent>(), new Action<DeviceManagerEventArgs>(this.OnDeviceManagerEvent));
+			SharedHolder122.cgy(this.eventAggregator.GetEvent<LicenseUpdatedEvent>(), new Action<License>(this.OnLicenseUpdated));
+			SharedHolder120.cgu(this.eventAggregator.GetEvent<SweepDeviceUninitializedEvent>(), new Action<EventArgs>(this.HandleRefresh));
+			SharedHolder123.cha(this.eventAggregator.GetEvent<DeviceFinderChangedEvent>(), new Action<FrequencyRangeEventArgs>(this.HandleFrequencyRange));
+			SharedHolder123.cha(this.eventAggregator.GetEvent<ZoomToNewConfigEvent>(), new Action<FrequencyRangeEventArgs>(this.ConfigureDevice));
+			SharedHolder120.cgu(this.eventAggregator.GetEvent<InterfaceSelectorListUpdatedEvent>(), new Action<EventArgs>(this.OnLayoutChanged));
+			SharedHolder124.chc(this.eventAggregator.GetEvent<ActiveSessionSwappedEvent>(), new Action<SessionStateContainer>(this.OnActiveSessionSwapped));
 			// The token is kept for the same reason; the device list handler is subscribed to run
 			// on the UI thread, so it can touch controls directly.
-			this.modelSubscriptionToken = ((BaseEvent<IList<ISweepDevice>>)((IEventAggregator)this.eventAggregator).GetEvent<SweepDeviceListUpdatedEvent>()).SubscribeOnUIThread(new Action<IList<ISweepDevice>>(this.OnSweepDevicesChanged), true, null);
-			SharedHolder125.che(((IEventAggregator)this.eventAggregator).GetEvent<RecordingLinkClickedEvent>(), new Action<string>(this.OpenSessionFile));
+			this.modelSubscriptionToken = ((BaseEvent<IList<ISweepDevice>>)this.eventAggregator.GetEvent<SweepDeviceListUpdatedEvent>()).SubscribeOnUIThread(new Action<IList<ISweepDevice>>(this.OnSweepDevicesChanged), true, null);
+			SharedHolder125.che(this.eventAggregator.GetEvent<RecordingLinkClickedEvent>(), new Action<string>(this.OpenSessionFile));
 		}
 
 		private void OnApplicationShutdownRequested(EventArgs e)
@@ -242,8 +242,8 @@ namespace Chanalyzer
 			// Removing with a new delegate works because delegates to the same instance method on
 			// the same target compare equal.
 			this.GetSessionManagerController().SessionRenameEvent.ItsEvent -= new EventHandler<SingleEventArgs<SweepDeviceSessionInfo>>(this.OnSessionInfoChanged);
-			SharedHolder142.cim(((IEventAggregator)this.eventAggregator).GetEvent<DatabaseStateChangeEvent>(), this.databaseStateToken);
-			SharedHolder142.cim(((IEventAggregator)this.eventAggregator).GetEvent<SweepDeviceListUpdatedEvent>(), this.modelSubscriptionToken);
+			SharedHolder142.cim(this.eventAggregator.GetEvent<DatabaseStateChangeEvent>(), this.databaseStateToken);
+			SharedHolder142.cim(this.eventAggregator.GetEvent<SweepDeviceListUpdatedEvent>(), this.modelSubscriptionToken);
 		}
 	}
 }
