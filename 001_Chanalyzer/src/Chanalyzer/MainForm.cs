@@ -1009,9 +1009,9 @@ namespace Chanalyzer
     /// Only the first dropped path is opened, and any other dropped files are ignored. A drop
     /// carrying no file list yields null and does nothing.
     /// </summary>
-    private void OnFileDragDrop(object e, DragEventArgs t)
+    private void OnFileDragDrop(object sender, DragEventArgs e)
     {
-      var lDroppedFiles = (string[]) t.Data.GetData(DataFormats.FileDrop);
+      var lDroppedFiles = (string[]) e.Data.GetData(DataFormats.FileDrop);
       // dragAllowed is checked again here because it can change between drag-enter and drop.
       if (lDroppedFiles != null && lDroppedFiles.Length > 0 && dragAllowed)
       {
@@ -1023,14 +1023,14 @@ namespace Chanalyzer
     /// Drag-enter and drag-over both apply the same rule, so the cursor always matches whether a
     /// drop would be accepted.
     /// </summary>
-    private void OnFileDragEnter(object e, DragEventArgs t)
+    private void OnFileDragEnter(object sender, DragEventArgs e)
     {
-      t.Effect = dragAllowed ? DragDropEffects.All : DragDropEffects.None;
+      e.Effect = dragAllowed ? DragDropEffects.All : DragDropEffects.None;
     }
 
-    private void OnFileDragOver(object e, DragEventArgs t)
+    private void OnFileDragOver(object sender, DragEventArgs e)
     {
-      t.Effect = dragAllowed ? DragDropEffects.All : DragDropEffects.None;
+      e.Effect = dragAllowed ? DragDropEffects.All : DragDropEffects.None;
     }
   }
 }
