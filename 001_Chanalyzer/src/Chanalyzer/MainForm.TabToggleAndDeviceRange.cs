@@ -148,8 +148,8 @@ namespace Chanalyzer
             // thread before touching controls.
             if (this.InvokeRequired)
             {
-                NotifyHandler e = new NotifyHandler(UpdatePanelVisibility);
-                this.Invoke(e);
+                NotifyHandler handler = new NotifyHandler(UpdatePanelVisibility);
+                this.Invoke(handler);
                 return;
             }
 
@@ -213,8 +213,8 @@ namespace Chanalyzer
         {
             if (this.InvokeRequired)
             {
-                NotifyHandler e = new NotifyHandler(UpdateFromStatus);
-                this.Invoke(e);
+                NotifyHandler handler = new NotifyHandler(UpdateFromStatus);
+                this.Invoke(handler);
                 return;
             }
 
@@ -257,8 +257,8 @@ namespace Chanalyzer
         {
             if (this.InvokeRequired)
             {
-                NotifyHandler e = new NotifyHandler(UpdateSweepState);
-                this.Invoke(e);
+                NotifyHandler handler = new NotifyHandler(UpdateSweepState);
+                this.Invoke(handler);
                 return;
             }
 
@@ -271,8 +271,8 @@ namespace Chanalyzer
         {
             if (this.InvokeRequired)
             {
-                NotifyHandler e = new NotifyHandler(UpdateComponentsState);
-                this.Invoke(e);
+                NotifyHandler handler = new NotifyHandler(UpdateComponentsState);
+                this.Invoke(handler);
                 return;
             }
 
