@@ -50,7 +50,7 @@ namespace Chanalyzer
         /// <summary>
         /// Hands the time left until the next session split to the split service
         /// </summary>
-        private void SplitSessions(bool e)
+        private void SplitSessions(bool splitEnabled)
         {
             int sessionSeconds = default;
             IEnumerable<ISessionInfo> sessions = GetDataModel().Sessions;
@@ -79,7 +79,7 @@ namespace Chanalyzer
             int remaining = Math.Max(splitInterval - longestSession, 0);
             // The service is told to act only when at least one non-null session exists and the
             // caller asked for it. The full interval is passed along with the time that remains.
-            sessionSplitService.Handle(hasSessions && e, remaining, splitInterval);
+            sessionSplitService.Handle(hasSessions && splitEnabled, remaining, splitInterval);
         }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace Chanalyzer
         /// <summary>
         /// Adds the device menu items and checks the selected device
         /// </summary>
-        private void AddDeviceMenuItems(IDeviceConfig e)
+        private void AddDeviceMenuItems(IDeviceConfig selectedConfig)
         {
             var baseDeviceMenuList = GetSelectedDeviceConfigs();
 
@@ -119,7 +119,7 @@ namespace Chanalyzer
             }
 
             //Return if no devices are selected
-            if (e == null)
+            if (selectedConfig == null)
             {
                 return;
             }
@@ -128,7 +128,7 @@ namespace Chanalyzer
             // option instead of the passed device.
             string selectedDeviceKey = chartController.IsReceiverSelected()
                                            ? UIResources.AIRMONITOR_MENU_RECEIVER_OPTION
-                                           : e.DeviceKey;
+                                           : selectedConfig.DeviceKey;
 
             foreach (ToolStripItem item in deviceMenu.DropDownItems)
             {
@@ -150,22 +150,22 @@ namespace Chanalyzer
         /// <summary>
         /// Moves the selected device to the top of the recent devices and rebuilds the menu
         /// </summary>
-        private void HandleDeviceSelection(IDeviceConfig e)
+        private void HandleDeviceSelection(IDeviceConfig selectedConfig)
         {
             int numOfDevicesConnected = default;
 
             // A null, blank or reserved key leaves the recent list as it is, but the trimming and
             // menu rebuild below still run.
-            if (e != null
-                && !String.IsNullOrWhiteSpace(e.DeviceKey)
-                && !(e.DeviceKey == StringResources.LookupString(35131)))
+            if (selectedConfig != null
+                && !String.IsNullOrWhiteSpace(selectedConfig.DeviceKey)
+                && !(selectedConfig.DeviceKey == StringResources.LookupString(35131)))
             {
                 // Removing the existing entry before inserting at index 0 keeps each key once,
                 // with the most recent first. If no entry matches, Remove gets null and the list
                 // is left as it was.
-                IDeviceConfig existing = deviceConfigs.FirstOrDefault(config => e.DeviceKey.Equals(config.DeviceKey));
+                IDeviceConfig existing = deviceConfigs.FirstOrDefault(config => selectedConfig.DeviceKey.Equals(config.DeviceKey));
                 deviceConfigs.Remove(existing);
-                deviceConfigs.Insert(0, e);
+                deviceConfigs.Insert(0, selectedConfig);
                 numOfDevicesConnected = GetSweepDeviceManager().NumberOfDevicesConnected;
 
                 foreach (IDeviceConfig config in deviceConfigs)
@@ -275,10 +275,8 @@ namespace Chanalyzer
         {
             // Configs that are currently available win over the full list when both hold the same
             // key. A null key throws here.
-            IDeviceConfig found = currentlyAvaliable.FirstOrDefault(config => key.Equals(config.DeviceKey))
+            return currentlyAvaliable.FirstOrDefault(config => key.Equals(config.DeviceKey))
                    ?? deviceConfigs.FirstOrDefault(config => key.Equals(config.DeviceKey));
-
-            return found;
         }
 
         /// <summary>
