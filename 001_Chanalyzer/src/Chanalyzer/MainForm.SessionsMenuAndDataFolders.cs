@@ -16,7 +16,6 @@ namespace Chanalyzer
     {
         private void PopulateSavedSessions(ToolStripDropDownItem dropdown)
         {
-            ToolStripMenuItem todo = null;
             int sessionNo = 1;
             dropdown.DropDownItems.Clear();
             StringCollection storeNames = appSettings.ReadDefaultSetting<StringCollection>(Constants.DATA_STORE_KEY_NAME);
@@ -37,8 +36,7 @@ namespace Chanalyzer
                     ToolStripMenuItem toolStripItem = new ToolStripMenuItem(string.Format("{0}. {1}", sessionNo++, name));
                     toolStripItem.Tag = name;
                     toolStripItem.DisplayStyle = ToolStripItemDisplayStyle.Text;
-                    todo = toolStripItem;
-                    dropdown.DropDownItems.Add(todo);
+                    dropdown.DropDownItems.Add(toolStripItem);
                 }
                 // The menu is disabled when the stored list is empty.
                 dropdown.Enabled = (dropdown.DropDownItems.Count > 0);
