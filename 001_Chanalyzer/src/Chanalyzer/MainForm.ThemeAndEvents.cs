@@ -185,9 +185,9 @@ namespace Chanalyzer
 			SharedHolder126.chg(this);
 		}
 
-		private void OnCollectionStatusChanged(bool e)
+		private void OnCollectionStatusChanged(bool collectionEnabled)
 		{
-			SharedHolder022.bzg(this.trialButton, e);
+			SharedHolder022.bzg(this.trialButton, collectionEnabled);
 		}
 
 		private void OnNoteStateChanged(EventArgs e)
