@@ -16,13 +16,13 @@ namespace Chanalyzer
             {
                 return;
             }
-            any = SharedHolder209.cnq(eventAggregator.GetEvent<TabSelectedEvent>(), new Action<TabSelectedEventArgs>(OnTabSelected), EmbeddedResources.GetInt32Value(0) != 0);
+            tabSelectedToken = SharedHolder209.cnq(eventAggregator.GetEvent<TabSelectedEvent>(), new Action<TabSelectedEventArgs>(OnTabSelected), EmbeddedResources.GetInt32Value(0) != 0);
             SharedHolder212.cnw(GetCtrlTabWidget(), this, SharedHolder211.cnu(SharedHolder210.cns((ToolStripMenuItem)sender), StringResources.LookupString(40864)));
         }
 
         private void OnTabSelected(TabSelectedEventArgs e)
         {
-            SharedHolder142.cim(eventAggregator.GetEvent<TabSelectedEvent>(), any);
+            SharedHolder142.cim(eventAggregator.GetEvent<TabSelectedEvent>(), tabSelectedToken);
             SharedHolder214.coa(tabControl, SharedHolder213.cny(e));
         }
 

@@ -13,7 +13,7 @@ namespace Chanalyzer
     public partial class MainForm
     {
         /// <summary>The tab menu's one-shot subscription to the tab selection (taken off once a tab is chosen).</summary>
-        private SubscriptionToken any;
+        private SubscriptionToken tabSelectedToken;
 
         /// <summary>
         /// Finds the menu item named (or titled) <paramref name="name"/> anywhere under the menu strip and
