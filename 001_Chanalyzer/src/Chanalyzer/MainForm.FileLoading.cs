@@ -48,7 +48,7 @@ namespace Chanalyzer
                 GetInterfererIdentifierController().Refresh();
             }
 
-            channelMenuItem2.Enabled = false;
+            wifiAdapterMenuItem.Enabled = false;
             EnableDragAndNotify();
         }
 

@@ -70,7 +70,7 @@ namespace Chanalyzer
             deviceMenu = new ToolStripMenuItem();
             primaryMenuItem = new ToolStripMenuItem();
             startMenuItem = new ToolStripMenuItem();
-            channelMenuItem2 = new ToolStripMenuItem();
+            wifiAdapterMenuItem = new ToolStripMenuItem();
             lowerMenuSeparator = new ToolStripSeparator();
             fileMenuItem2 = new ToolStripMenuItem();
             helpRootMenuItem = new ToolStripMenuItem();
@@ -236,7 +236,7 @@ namespace Chanalyzer
                 recentMenuItem,
                 dataMenu,
                 deviceMenu,
-                channelMenuItem2,
+                wifiAdapterMenuItem,
                 accessPointMenuItem,
                 pauseMenuItem,
                 helpRootMenuItem
@@ -386,16 +386,16 @@ namespace Chanalyzer
             startMenuItem.Text = StringResources.LookupString(33064);
             startMenuItem.Click += new EventHandler(OnTabMenuOpened);
 
-            channelMenuItem2.DisplayStyle = ToolStripItemDisplayStyle.Text;
-            channelMenuItem2.DropDownItems.AddRange(new ToolStripItem[]
+            wifiAdapterMenuItem.DisplayStyle = ToolStripItemDisplayStyle.Text;
+            wifiAdapterMenuItem.DropDownItems.AddRange(new ToolStripItem[]
             {
                 lowerMenuSeparator,
                 fileMenuItem2
             });
-            channelMenuItem2.Name = StringResources.LookupString(33079);
-            channelMenuItem2.Size = new Size(EmbeddedResources.GetInt32Value(49), EmbeddedResources.GetInt32Value(11));
-            channelMenuItem2.Text = StringResources.LookupString(33229);
-            channelMenuItem2.DropDownItemClicked += new ToolStripItemClickedEventHandler(OnDeviceMenuItemClicked);
+            wifiAdapterMenuItem.Name = StringResources.LookupString(33079);
+            wifiAdapterMenuItem.Size = new Size(EmbeddedResources.GetInt32Value(49), EmbeddedResources.GetInt32Value(11));
+            wifiAdapterMenuItem.Text = StringResources.LookupString(33229);
+            wifiAdapterMenuItem.DropDownItemClicked += new ToolStripItemClickedEventHandler(OnDeviceMenuItemClicked);
 
             lowerMenuSeparator.Name = StringResources.LookupString(33235);
             lowerMenuSeparator.Size = new Size(EmbeddedResources.GetInt32Value(50), 6);

@@ -319,7 +319,7 @@ namespace Chanalyzer
             }
 
             ClearMenuChecks();
-            channelMenuItem2.Enabled = false;
+            wifiAdapterMenuItem.Enabled = false;
             ApplyAcquisitionState(GetSweepDeviceManager().IsAcquiring);
             pauseMenuItem.Enabled = false;
         }

@@ -127,7 +127,7 @@ namespace Chanalyzer
         private string ResolveSelectedItem(string name)
         {
             bool applied;
-            ToolStripItemCollection items = channelMenuItem2.DropDownItems;
+            ToolStripItemCollection items = wifiAdapterMenuItem.DropDownItems;
             lock (items)
             {
                 applied = ApplyNetworkSelection(name);
@@ -151,7 +151,7 @@ namespace Chanalyzer
 
         private bool HasCheckedMenuItem()
         {
-            foreach (object item in channelMenuItem2.DropDownItems)
+            foreach (object item in wifiAdapterMenuItem.DropDownItems)
             {
                 var menuItem = item as ToolStripMenuItem;
                 if (menuItem != null && menuItem.Text != WifiAdapterNames.None && menuItem.Checked)
@@ -171,7 +171,7 @@ namespace Chanalyzer
             string unavailable = WifiAdapterNames.Unavailable;
             string none = WifiAdapterNames.None;
 
-            foreach (object item in channelMenuItem2.DropDownItems)
+            foreach (object item in wifiAdapterMenuItem.DropDownItems)
             {
                 var menuItem = item as ToolStripMenuItem;
                 if (menuItem == null)
@@ -209,7 +209,7 @@ namespace Chanalyzer
         /// </summary>
         private void ClearMenuChecks()
         {
-            foreach (object item in channelMenuItem2.DropDownItems)
+            foreach (object item in wifiAdapterMenuItem.DropDownItems)
             {
                 var menuItem = item as ToolStripMenuItem;
                 if (menuItem != null && menuItem.Checked)
@@ -234,17 +234,17 @@ namespace Chanalyzer
             // Stays empty when nothing was checked, so any resolved selection counts as a change
             // below.
             string previousSelection = string.Empty;
-            ToolStripItemCollection items = channelMenuItem2.DropDownItems;
+            ToolStripItemCollection items = wifiAdapterMenuItem.DropDownItems;
             lock (items)
             {
-                foreach (object item in channelMenuItem2.DropDownItems)
+                foreach (object item in wifiAdapterMenuItem.DropDownItems)
                 {
                     var menuItem = item as ToolStripMenuItem;
                     if (menuItem != null && menuItem.Checked)
                         previousSelection = menuItem.Text;
                 }
 
-                channelMenuItem2.DropDownItems.Clear();
+                wifiAdapterMenuItem.DropDownItems.Clear();
 
                 List<string> interfaceNames;
                 // Copies the names under the selector's lock so the menu is built from a stable
@@ -258,11 +258,11 @@ namespace Chanalyzer
                 {
                     var menuItem = new ToolStripMenuItem(interfaceName);
                     menuItem.Tag = interfaceName;
-                    channelMenuItem2.DropDownItems.Add(menuItem);
+                    wifiAdapterMenuItem.DropDownItems.Add(menuItem);
                 }
 
                 // The fixed menuItems entries always follow the adapter list.
-                channelMenuItem2.DropDownItems.AddRange(menuItems);
+                wifiAdapterMenuItem.DropDownItems.AddRange(menuItems);
             }
 
             string savedSelection = appSettings.ReadDefaultSetting<string>(StringResources.LookupString(35198));

@@ -204,7 +204,7 @@ namespace Chanalyzer
         private void SetMenuChecked(bool enabled)
         {
             deviceMenu.Enabled = enabled;
-            channelMenuItem2.Enabled = enabled;
+            wifiAdapterMenuItem.Enabled = enabled;
             accessPointMenuItem.Enabled = enabled;
             pauseMenuItem.Enabled = enabled;
         }

@@ -365,7 +365,7 @@ namespace Chanalyzer
 
     private ToolStripSeparator lowerMenuSeparator;
 
-    private ToolStripMenuItem channelMenuItem2;
+    private ToolStripMenuItem wifiAdapterMenuItem;
 
     private ToolStripMenuItem centerFrequencyMenuItem;
 
