@@ -43,11 +43,11 @@ namespace Chanalyzer
             autoSaveMenuItem = new ToolStripMenuItem();
             deviceMenuItem = new ToolStripMenuItem();
             dataMenu = new ToolStripMenuItem();
-            captureMenuItem2 = new ToolStripMenuItem();
-            lowerMenuItemSix = new ToolStripMenuItem();
+            rightFrequencyMenuItem = new ToolStripMenuItem();
+            peakFrequencyMenuItem = new ToolStripMenuItem();
             centerFrequencyMenuItem = new ToolStripMenuItem();
-            importMenuItem = new ToolStripMenuItem();
-            lowerMenuItemSeven = new ToolStripMenuItem();
+            leftFrequencyMenuItem = new ToolStripMenuItem();
+            stepFrequencyMenuItem = new ToolStripMenuItem();
             pauseMenuItem = new ToolStripMenuItem();
             resumeMenuItem = new ToolStripMenuItem();
             exportMenuItem2 = new ToolStripMenuItem();
@@ -95,7 +95,7 @@ namespace Chanalyzer
             leftPanel = new Panel();
             actionButton = new Button();
             contextMenuStrip = new ContextMenuStrip(components);
-            statusMenuItem = new ToolStripMenuItem();
+            closeTabMenuItem = new ToolStripMenuItem();
             trialMenuBar = SharedHolder565.dpb();
             trialButton = new Button();
             analysisMenuItem = new ToolStripMenuItem();
@@ -311,11 +311,11 @@ namespace Chanalyzer
 
             dataMenu.DropDownItems.AddRange(new ToolStripItem[]
             {
-                captureMenuItem2,
-                lowerMenuItemSix,
+                rightFrequencyMenuItem,
+                peakFrequencyMenuItem,
                 centerFrequencyMenuItem,
-                importMenuItem,
-                lowerMenuItemSeven,
+                leftFrequencyMenuItem,
+                stepFrequencyMenuItem,
                 darkThemeMenuItem,
                 autoRefreshMenuItem
             });
@@ -323,15 +323,15 @@ namespace Chanalyzer
             dataMenu.Size = new Size(EmbeddedResources.GetInt32Value(43), EmbeddedResources.GetInt32Value(11));
             dataMenu.Text = StringResources.LookupString(36843);
 
-            captureMenuItem2.Name = StringResources.LookupString(36846);
-            captureMenuItem2.Size = new Size(EmbeddedResources.GetInt32Value(44), EmbeddedResources.GetInt32Value(34));
-            captureMenuItem2.Text = StringResources.LookupString(36757);
-            captureMenuItem2.Click += new EventHandler(OnXAxisStyle17Click);
+            rightFrequencyMenuItem.Name = StringResources.LookupString(36846);
+            rightFrequencyMenuItem.Size = new Size(EmbeddedResources.GetInt32Value(44), EmbeddedResources.GetInt32Value(34));
+            rightFrequencyMenuItem.Text = StringResources.LookupString(36757);
+            rightFrequencyMenuItem.Click += new EventHandler(OnXAxisStyle17Click);
 
-            lowerMenuItemSix.Name = StringResources.LookupString(36774);
-            lowerMenuItemSix.Size = new Size(EmbeddedResources.GetInt32Value(44), EmbeddedResources.GetInt32Value(34));
-            lowerMenuItemSix.Text = StringResources.LookupString(36431);
-            lowerMenuItemSix.Click += new EventHandler(OnXAxisStyle10Click);
+            peakFrequencyMenuItem.Name = StringResources.LookupString(36774);
+            peakFrequencyMenuItem.Size = new Size(EmbeddedResources.GetInt32Value(44), EmbeddedResources.GetInt32Value(34));
+            peakFrequencyMenuItem.Text = StringResources.LookupString(36431);
+            peakFrequencyMenuItem.Click += new EventHandler(OnXAxisStyle10Click);
 
             centerFrequencyMenuItem.Checked = true;
             centerFrequencyMenuItem.CheckState = CheckState.Checked;
@@ -341,15 +341,15 @@ namespace Chanalyzer
             centerFrequencyMenuItem.Text = StringResources.LookupString(36357);
             centerFrequencyMenuItem.Click += new EventHandler(OnXAxisStyle0Click);
 
-            importMenuItem.Name = StringResources.LookupString(36367);
-            importMenuItem.Size = new Size(EmbeddedResources.GetInt32Value(44), EmbeddedResources.GetInt32Value(34));
-            importMenuItem.Text = StringResources.LookupString(36400);
-            importMenuItem.Click += new EventHandler(OnXAxisStyle2Click);
+            leftFrequencyMenuItem.Name = StringResources.LookupString(36367);
+            leftFrequencyMenuItem.Size = new Size(EmbeddedResources.GetInt32Value(44), EmbeddedResources.GetInt32Value(34));
+            leftFrequencyMenuItem.Text = StringResources.LookupString(36400);
+            leftFrequencyMenuItem.Click += new EventHandler(OnXAxisStyle2Click);
 
-            lowerMenuItemSeven.Name = StringResources.LookupString(36545);
-            lowerMenuItemSeven.Size = new Size(EmbeddedResources.GetInt32Value(44), EmbeddedResources.GetInt32Value(34));
-            lowerMenuItemSeven.Text = StringResources.LookupString(36579);
-            lowerMenuItemSeven.Click += new EventHandler(OnXAxisStyle16Click);
+            stepFrequencyMenuItem.Name = StringResources.LookupString(36545);
+            stepFrequencyMenuItem.Size = new Size(EmbeddedResources.GetInt32Value(44), EmbeddedResources.GetInt32Value(34));
+            stepFrequencyMenuItem.Text = StringResources.LookupString(36579);
+            stepFrequencyMenuItem.Click += new EventHandler(OnXAxisStyle16Click);
 
             darkThemeMenuItem.Checked = true;
             darkThemeMenuItem.CheckOnClick = true;
@@ -745,15 +745,15 @@ namespace Chanalyzer
 
             contextMenuStrip.Items.AddRange(new ToolStripItem[]
             {
-                statusMenuItem
+                closeTabMenuItem
             });
             contextMenuStrip.Name = StringResources.LookupString(34799);
             contextMenuStrip.Size = new Size(EmbeddedResources.GetInt32Value(75), EmbeddedResources.GetInt32Value(76));
 
-            statusMenuItem.Name = StringResources.LookupString(34703);
-            statusMenuItem.Size = new Size(EmbeddedResources.GetInt32Value(77), EmbeddedResources.GetInt32Value(34));
-            statusMenuItem.Text = StringResources.LookupString(34727);
-            statusMenuItem.Click += new EventHandler(OnTabSelected);
+            closeTabMenuItem.Name = StringResources.LookupString(34703);
+            closeTabMenuItem.Size = new Size(EmbeddedResources.GetInt32Value(77), EmbeddedResources.GetInt32Value(34));
+            closeTabMenuItem.Text = StringResources.LookupString(34727);
+            closeTabMenuItem.Click += new EventHandler(OnCloseTabClicked);
 
             trialMenuBar.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             trialMenuBar.Location = new Point(EmbeddedResources.GetInt32Value(78), 0);

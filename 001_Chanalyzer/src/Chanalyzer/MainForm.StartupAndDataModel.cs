@@ -289,11 +289,11 @@ namespace Chanalyzer
 
             dataMenu.DropDownItems.AddRange(new ToolStripItem[]
             {
-                captureMenuItem2,
-                lowerMenuItemSix,
+                rightFrequencyMenuItem,
+                peakFrequencyMenuItem,
                 centerFrequencyMenuItem,
-                importMenuItem,
-                lowerMenuItemSeven,
+                leftFrequencyMenuItem,
+                stepFrequencyMenuItem,
                 new ToolStripSeparator(),
                 darkThemeMenuItem,
                 new ToolStripSeparator(),

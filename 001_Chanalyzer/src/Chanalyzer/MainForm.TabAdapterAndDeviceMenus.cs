@@ -19,18 +19,18 @@ namespace Chanalyzer
         private void OnTabHeaderRightClicked(TabHeaderRightClickedEventArgs e)
         {
             tabControl.SelectedTab = tabControl.TabPages[e.ClickedTab.Name];
-            statusMenuItem.Text = string.Concat(StringResources.LookupString(35155), e.ClickedTab.Name, StringResources.LookupString(35160));
-            statusMenuItem.Tag = e.ClickedTab;
+            closeTabMenuItem.Text = string.Concat(StringResources.LookupString(35155), e.ClickedTab.Name, StringResources.LookupString(35160));
+            closeTabMenuItem.Tag = e.ClickedTab;
             contextMenuStrip.Show(tabControl, e.Location);
         }
 
         /// <summary>
-        /// Closes the tab recorded by the last header right-click (held in statusMenuItem.Tag).
+        /// Closes the tab recorded by the last header right-click (held in closeTabMenuItem.Tag).
         /// Does nothing but refresh when that tag is empty or the tab is already gone.
         /// </summary>
-        private void OnTabSelected(object sender, EventArgs e)
+        private void OnCloseTabClicked(object sender, EventArgs e)
         {
-            TabPage tab = statusMenuItem.Tag as TabPage;
+            TabPage tab = closeTabMenuItem.Tag as TabPage;
             if (tab != null && tabControl.TabPages.Contains(tab))
             {
                 int tabIndex = tabControl.TabPages.IndexOf(tab);

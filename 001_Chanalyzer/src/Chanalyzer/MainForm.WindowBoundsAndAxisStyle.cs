@@ -143,26 +143,26 @@ namespace Chanalyzer
 
         private void UpdateLeftFrequencyMenu(bool isOn)
         {
-            importMenuItem.Checked = isOn;
-            importMenuItem.Enabled = !isOn;
+            leftFrequencyMenuItem.Checked = isOn;
+            leftFrequencyMenuItem.Enabled = !isOn;
         }
 
         private void UpdateStepFrequencyMenu(bool isOn)
         {
-            lowerMenuItemSeven.Checked = isOn;
-            lowerMenuItemSeven.Enabled = !isOn;
+            stepFrequencyMenuItem.Checked = isOn;
+            stepFrequencyMenuItem.Enabled = !isOn;
         }
 
         private void UpdateRightFrequencyMenu(bool isOn)
         {
-            captureMenuItem2.Checked = isOn;
-            captureMenuItem2.Enabled = !isOn;
+            rightFrequencyMenuItem.Checked = isOn;
+            rightFrequencyMenuItem.Enabled = !isOn;
         }
 
         private void UpdatePeakFrequencyMenu(bool isOn)
         {
-            lowerMenuItemSix.Checked = isOn;
-            lowerMenuItemSix.Enabled = !isOn;
+            peakFrequencyMenuItem.Checked = isOn;
+            peakFrequencyMenuItem.Enabled = !isOn;
         }
 
         private void SplitterMoved(object sender, SplitterEventArgs e)

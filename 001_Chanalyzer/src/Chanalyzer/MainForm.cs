@@ -343,7 +343,7 @@ namespace Chanalyzer
 
     private Panel devicePanel;
 
-    private ToolStripMenuItem statusMenuItem;
+    private ToolStripMenuItem closeTabMenuItem;
 
     private ContextMenuStrip contextMenuStrip;
 
@@ -369,15 +369,15 @@ namespace Chanalyzer
 
     private ToolStripMenuItem centerFrequencyMenuItem;
 
-    private ToolStripMenuItem importMenuItem;
+    private ToolStripMenuItem leftFrequencyMenuItem;
 
     private ToolStripMenuItem dataMenu;
 
-    private ToolStripMenuItem captureMenuItem2;
+    private ToolStripMenuItem rightFrequencyMenuItem;
 
-    private ToolStripMenuItem lowerMenuItemSix;
+    private ToolStripMenuItem peakFrequencyMenuItem;
 
-    private ToolStripMenuItem lowerMenuItemSeven;
+    private ToolStripMenuItem stepFrequencyMenuItem;
 
     private Panel leftPanel;
 
