@@ -52,7 +52,7 @@ namespace Chanalyzer
             UnilyticsLogger.RegisterProductStartedEvent(UnilyticsLogger.GetAssemblyName());
             SharedHolder353.Invoke(GetSweepDeviceManager());
             SharedHolder320.Invoke(UnilyticsLogger.GetAssemblyName());
-            UpdateMenuState2();
+            UpdateStartupMenuState();
         }
 
         /// <summary>
@@ -186,7 +186,7 @@ namespace Chanalyzer
             timeSpanSynchronizer = ItsContainer.Get<TimeSpanSynchronizer>();
         }
 
-        private void RestoreWindowLayout2()
+        private void RestoreWindowState()
         {
             // Restores the last saved window state before the tab, overview, bounds, open files
             // and splitter are restored.

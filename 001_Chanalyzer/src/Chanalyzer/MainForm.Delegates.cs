@@ -47,10 +47,10 @@ namespace Chanalyzer
         #region Event Handlers
 
         /// <summary>
-        /// Any refresh request only re-shows the element host; the sender and event args are
-        /// ignored.
+        /// A click on the survey button (the field trialButton) only re-shows the Net Promoter Score
+        /// view; the sender and event args are ignored.
         /// </summary>
-        private void OnRefreshRequested2(object sender, EventArgs e)
+        private void OnNetPromoterScoreButtonClick(object sender, EventArgs e)
         {
             ShowElementHost();
         }

@@ -44,7 +44,7 @@ namespace Chanalyzer
 
             if (GetDataModelProvider().DataModelType == DataModelType.Spectrum)
             {
-                UpdateMenuState2();
+                UpdateStartupMenuState();
                 GetInterfererIdentifierController().Refresh();
             }
 
@@ -70,7 +70,7 @@ namespace Chanalyzer
         }
 
         // Start-up and reset calls (true) take the start-up update; calls after a session plays (false) the playback one.
-        private void UpdateMenuState(bool startup) { if (startup) UpdateMenuState2(); else UpdateMenuState(); }
+        private void UpdateMenuState(bool startup) { if (startup) UpdateStartupMenuState(); else UpdateMenuState(); }
 
         private void UpdateViewState()
         {
@@ -126,7 +126,7 @@ namespace Chanalyzer
             // Spectrum data model rather than the previous one.
             if (fileType == DataModelType.Spectrum)
             {
-                SetDataModelType2(DataModelType.Spectrum);
+                SwitchDataModelType(DataModelType.Spectrum);
             }
 
             // Dragging stays disabled until OnDataLoadCompleted re-enables it, which also blocks
@@ -222,7 +222,7 @@ namespace Chanalyzer
         /// The type is applied and its visibility updated on every call; the rest of the steps,
         /// including saving the setting, run only when the provider's current type differs.
         /// </summary>
-        private void SetDataModelType2(DataModelType dataModelType)
+        private void SwitchDataModelType(DataModelType dataModelType)
         {
             ApplyDataModelType(dataModelType);
             UpdateDataModelVisibility(dataModelType);

@@ -772,7 +772,7 @@ namespace Chanalyzer
             SharedHolder092.ceq(trialButton.FlatAppearance, InstanceHolder041.duz());
             trialButton.ForeColor = SharedHolder046.cbc();
             trialButton.Visible = true;
-            trialButton.Click += new EventHandler(OnRefreshRequested2);
+            trialButton.Click += new EventHandler(OnNetPromoterScoreButtonClick);
 
             analysisMenuItem.Name = StringResources.LookupString(34398);
             analysisMenuItem.Size = new Size(EmbeddedResources.GetInt32Value(56), EmbeddedResources.GetInt32Value(34));

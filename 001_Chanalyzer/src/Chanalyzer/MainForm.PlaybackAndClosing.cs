@@ -35,7 +35,7 @@ namespace Chanalyzer
             LoadAppSettings();
             CreateDataFoldersSafely();
             SetGripSplitContainer(splitContainer);
-            RestoreWindowLayout2();
+            RestoreWindowState();
         }
 
         /// <summary>

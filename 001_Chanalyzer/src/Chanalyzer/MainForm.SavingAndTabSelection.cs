@@ -295,11 +295,11 @@ namespace Chanalyzer
         /// LoadSettings and UpdateStartupItems differs between them, and the side panel is shown
         /// only when sessions exist.
         /// </summary>
-        private void UpdateMenuState2()
+        private void UpdateStartupMenuState()
         {
             if (this.InvokeRequired == true)
             {
-                this.Invoke(new NotifyHandler(UpdateMenuState2));
+                this.Invoke(new NotifyHandler(UpdateStartupMenuState));
                 return;
             }
 

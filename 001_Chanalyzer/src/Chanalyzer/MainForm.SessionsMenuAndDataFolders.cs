@@ -177,7 +177,7 @@ namespace Chanalyzer
             this.Text = appSettings.ReadDefaultSetting<string>(StringResources.LookupString(35228));
             this.ApplyAnalyzerState();
             this.UpdateViewState();
-            this.SetDataModelType2(DataModelType.Live);
+            this.SwitchDataModelType(DataModelType.Live);
             this.RefreshTabControlState();
         }
 
