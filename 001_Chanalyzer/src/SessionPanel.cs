@@ -37,9 +37,9 @@ internal sealed partial class SessionPanel
     {
         return _mySweepSessionIsBeingSetup;
     }
-    internal void AnalysisIsBeingSetup(bool e)
+    internal void AnalysisIsBeingSetup(bool isBeingSetup)
     {
-        _mySweepSessionIsBeingSetup = e;
+        _mySweepSessionIsBeingSetup = isBeingSetup;
     }
 
     /// <summary>
