@@ -24,7 +24,7 @@ namespace Chanalyzer
         /// </summary>
         private void RefreshSessionView(bool showDataWindow = true)
         {
-            SweepDeviceSessionInfo device;
+            SweepDeviceSessionInfo activeSession;
             if (this.InvokeRequired == true)
             {
                 this.Invoke(new ActivityFlagHandler(RefreshSessionView), new object[] { showDataWindow });
@@ -34,7 +34,7 @@ namespace Chanalyzer
             // Fewer than two devices, including zero, counts as single-device mode for the
             // active-session lookup.
             bool isSingleDevice = GetSweepDeviceManager().DeviceCount < 2;
-            device = chartController.GetActiveSessionInfo(isSingleDevice);
+            activeSession = chartController.GetActiveSessionInfo(isSingleDevice);
             GetInterfererIdentifierController().Refresh();
             GetBluetoothIdentifierController().Refresh();
             GetOutlineController().Refresh();
@@ -44,7 +44,7 @@ namespace Chanalyzer
             }
 
             // The channel table follows the frequency span of whichever session is now active.
-            GetChannelTableController().Update(device.StartFrequency, device.StopFrequency);
+            GetChannelTableController().Update(activeSession.StartFrequency, activeSession.StopFrequency);
             UpdateMenuState(false);
         }
 
