@@ -2,7 +2,7 @@ namespace RalnoVan.Controller
 {
   /// <summary>
   /// Status-bar texts that DataStoreStateController shows while a recording is opened, saved or
-  /// cleared. The first commit holds only the keys; each text is a short plain wording of its key.
+  /// cleared. This code base holds only the keys; each text is a short plain wording of its key.
   /// FILE_OPENED and MWF_SAVED_TO_FILE take the file text as {0}.
   /// </summary>
   public static class Localization

@@ -1,7 +1,7 @@
 namespace RalnoVan.Controller
 {
     /// <summary>
-    /// Texts of WifiController, not in the first commit: each member hands back an opaque key of
+    /// Texts of WifiController, not in this code base: each member hands back an opaque key of
     /// its own (its name).
     /// </summary>
     internal static class WifiControllerResources

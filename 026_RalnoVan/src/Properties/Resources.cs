@@ -1,5 +1,5 @@
 // The string resources of the spectrum program's core (026) that its built classes read. Their .resx is
-// not in the first commit: each lookup returns an opaque key of its own (its name), never a guessed text.
+// not in this code base: each lookup returns an opaque key of its own (its name), never a guessed text.
 namespace RalnoVan.Properties
 {
 	internal static partial class Resources

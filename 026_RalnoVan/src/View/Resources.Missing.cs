@@ -2,7 +2,7 @@ namespace RalnoVan.View {
     using System.Drawing;
 
     /// <summary>
-    ///   Keys the views read that the generated class lacks. Their .resx is not in the first commit:
+    ///   Keys the views read that the generated class lacks. Their .resx is not in this code base:
     ///   an image is a blank placeholder, a string returns an opaque key of its own (its name).
     /// </summary>
     internal sealed partial class Resources {

@@ -10,7 +10,7 @@ namespace RalnoVan.Controller.DeviceClassification
     /// <summary>
     /// The older classifier database (declared nowhere; the older classifier controller reads the user's
     /// signatures out of it once, then deletes the file): one row a signature, its columns named as the newer
-    /// signature's stored fields, its two lines as blobs of 4-byte floats (a guess: the first commit has
+    /// signature's stored fields, its two lines as blobs of 4-byte floats (a guess: this code base has
     /// no file of this database).
     /// </summary>
     public sealed class ClassifierDatabaseHandler : IDisposable
