@@ -419,9 +419,7 @@ namespace RalnoVan.HardwareConfig
                 // 0, and value 10 gives the last index.
                 for (int i = 1; i < this.ItsBandWidthArray.GetLength(0); i++)
                 {
-                    float num = this.ItsBandWidthArray[i];
-                    float num2 = value;
-                    if (num < num2)
+                    if (this.ItsBandWidthArray[i] < value)
                     {
                         return i - 1;
                     }
@@ -443,21 +441,19 @@ namespace RalnoVan.HardwareConfig
             float[] itsResolutionBandwidthKhzArrayForBand = this.myDeviceParameters.ItsResolutionBandwidthKhzArrayForBand[this.ItsBand];
             checked
             {
-                float[] array;
-                int num;
+                float[] bandwidthsKhz;
+                int index;
                 // Uses the same descending-order search as GetBandwidthIndex, but returns the
                 // bandwidth itself rather than its index, so a request snaps to an entry no
                 // smaller than it where one exists.
-                for (array = itsResolutionBandwidthKhzArrayForBand, num = 1; num < array.GetLength(0); num++)
+                for (bandwidthsKhz = itsResolutionBandwidthKhzArrayForBand, index = 1; index < bandwidthsKhz.GetLength(0); index++)
                 {
-                    float num2 = array[num];
-                    float num3 = value;
-                    if (num2 < num3)
+                    if (bandwidthsKhz[index] < value)
                     {
                         break;
                     }
                 }
-                return array[num - 1];
+                return bandwidthsKhz[index - 1];
             }
         }
 
@@ -465,17 +461,17 @@ namespace RalnoVan.HardwareConfig
         {
             // Half the current span is kept fixed. The center is pushed inward just far enough
             // that the whole span stays inside the band of the new center.
-            decimal spanMhz = this.ItsSpanMhz / new decimal(2);
+            decimal halfSpanMhz = this.ItsSpanMhz / new decimal(2);
             // The band is chosen from the requested center before clamping, so moving the center
             // can switch bands and change all the limits.
             this.UpdateBandLimits((float)((float)value * 1000f));
-            if (value - spanMhz < this.ItsMinimumFrequencyMhz)
+            if (value - halfSpanMhz < this.ItsMinimumFrequencyMhz)
             {
-                value = this.ItsMinimumFrequencyMhz + spanMhz;
+                value = this.ItsMinimumFrequencyMhz + halfSpanMhz;
             }
-            if (value + spanMhz > this.ItsMaximumFrequencyMhz)
+            if (value + halfSpanMhz > this.ItsMaximumFrequencyMhz)
             {
-                value = this.ItsMaximumFrequencyMhz - spanMhz;
+                value = this.ItsMaximumFrequencyMhz - halfSpanMhz;
             }
             this.ItsCenterFrequencyMhz = value;
             this.UpdateStartStopFromCenterAndSpan();
@@ -504,31 +500,31 @@ namespace RalnoVan.HardwareConfig
             {
                 value = this.MyInternalMinSpan;
             }
-            decimal num = this.ItsCenterFrequencyMhz - value / new decimal(2);
-            if (num < this.ItsMinimumFrequencyMhz)
+            decimal startMhz = this.ItsCenterFrequencyMhz - value / new decimal(2);
+            if (startMhz < this.ItsMinimumFrequencyMhz)
             {
-                num = this.ItsMinimumFrequencyMhz;
+                startMhz = this.ItsMinimumFrequencyMhz;
             }
-            decimal num2 = this.ItsCenterFrequencyMhz + (this.ItsCenterFrequencyMhz - num);
-            if (num2 > this.ItsMaximumFrequencyMhz)
+            decimal stopMhz = this.ItsCenterFrequencyMhz + (this.ItsCenterFrequencyMhz - startMhz);
+            if (stopMhz > this.ItsMaximumFrequencyMhz)
             {
-                num2 = this.ItsMaximumFrequencyMhz;
-                num = this.ItsCenterFrequencyMhz - (num2 - this.ItsCenterFrequencyMhz);
+                stopMhz = this.ItsMaximumFrequencyMhz;
+                startMhz = this.ItsCenterFrequencyMhz - (stopMhz - this.ItsCenterFrequencyMhz);
             }
-            decimal value2 = num2 - num;
+            decimal clampedSpanMhz = stopMhz - startMhz;
             // Nothing changes when the clamped span is not positive.
-            if (value2 <= decimal.Zero)
+            if (clampedSpanMhz <= decimal.Zero)
             {
                 return;
             }
-            int numberOfSteps = (int)(value2 * new decimal(1000) / this.ItsStepSizeKhz);
+            int numberOfSteps = (int)(clampedSpanMhz * new decimal(1000) / this.ItsStepSizeKhz);
             // Spans that would give fewer than 10 steps at the current step size are rejected
             // silently and leave the state as it was.
             if (numberOfSteps < 10)
             {
                 return;
             }
-            this.ItsSpanMhz = value2;
+            this.ItsSpanMhz = clampedSpanMhz;
             this.UpdateStartStopFromCenterAndSpan();
             // When the point count was capped, the span is rebuilt from the capped step size and
             // then limited to the current start-stop distance. allowStepRecursion is false on
@@ -545,10 +541,10 @@ namespace RalnoVan.HardwareConfig
             }
             // This is the step size that gives exactly 10 steps across the span. A larger step is
             // reduced so that at least 10 steps always fit.
-            decimal num3 = this.ItsSpanMhz * new decimal(1000) / new decimal(10);
-            if (num3 < this.ItsStepSizeKhz)
+            decimal tenStepSizeKhz = this.ItsSpanMhz * new decimal(1000) / new decimal(10);
+            if (tenStepSizeKhz < this.ItsStepSizeKhz)
             {
-                this.SetNewStepSizeKhz(num3);
+                this.SetNewStepSizeKhz(tenStepSizeKhz);
             }
         }
 
@@ -556,22 +552,22 @@ namespace RalnoVan.HardwareConfig
         {
             // The band is captured before clamping. ClampFrequencyMhz re-selects the band, and a
             // change means the stop frequency must follow into the new band.
-            int itsBand = this.ItsBand;
+            int previousBand = this.ItsBand;
             this.ItsStartFrequencyMhz = this.ClampFrequencyMhz(value);
-            int itsBand2 = this.ItsBand;
+            int newBand = this.ItsBand;
             checked
             {
-                if (itsBand2 != itsBand)
+                if (newBand != previousBand)
                 {
                     // In the new band the stop is moved to keep the previous span, so the sweep
                     // moves with the start instead of stretching across bands.
                     this.SetNewStopFrequencyMhz(this.ItsStartFrequencyMhz + this.ItsSpanMhz);
                 }
                 // Start is held at least 10 steps below the stop.
-                decimal num = this.ItsStopFrequencyMhz - this.ItsStepSizeKhz / new decimal(1000) * new decimal(10);
-                if (this.ItsStartFrequencyMhz > num)
+                decimal highestStartMhz = this.ItsStopFrequencyMhz - this.ItsStepSizeKhz / new decimal(1000) * new decimal(10);
+                if (this.ItsStartFrequencyMhz > highestStartMhz)
                 {
-                    this.ItsStartFrequencyMhz = num;
+                    this.ItsStartFrequencyMhz = highestStartMhz;
                 }
                 // When the gap is smaller than the hardware minimum span, stop is pushed up. Start
                 // is first limited so that start plus the minimum span still fits under the band
@@ -597,8 +593,7 @@ namespace RalnoVan.HardwareConfig
 
         public void SetNewStepSizeKhz(decimal value)
         {
-            decimal value2 = value;
-            this.ItsStepSizeKhz = value2;
+            this.ItsStepSizeKhz = value;
             // If the step makes the point count exceed the limit, the span is recomputed from the
             // maximum points and re-applied without recursion, and the step is then checked again.
             if (this.ConstrainStepSize())
@@ -627,19 +622,19 @@ namespace RalnoVan.HardwareConfig
             // This mirrors SetNewStartFrequencyMhz. A band change moves start to keep the span,
             // stop is held at least 10 steps above start, and the minimum span is enforced from
             // the band minimum upward.
-            int itsBand = this.ItsBand;
+            int previousBand = this.ItsBand;
             this.ItsStopFrequencyMhz = this.ClampFrequencyMhz(value);
-            int itsBand2 = this.ItsBand;
+            int newBand = this.ItsBand;
             checked
             {
-                if (itsBand2 != itsBand)
+                if (newBand != previousBand)
                 {
                     this.SetNewStartFrequencyMhz(this.ItsStopFrequencyMhz - this.ItsSpanMhz);
                 }
-                decimal num = this.ItsStartFrequencyMhz + this.ItsStepSizeKhz / new decimal(1000) * new decimal(10);
-                if (this.ItsStopFrequencyMhz < num)
+                decimal lowestStopMhz = this.ItsStartFrequencyMhz + this.ItsStepSizeKhz / new decimal(1000) * new decimal(10);
+                if (this.ItsStopFrequencyMhz < lowestStopMhz)
                 {
-                    this.ItsStopFrequencyMhz = num;
+                    this.ItsStopFrequencyMhz = lowestStopMhz;
                 }
                 if (this.ItsStopFrequencyMhz - this.MyInternalMinSpan < this.ItsStartFrequencyMhz)
                 {
@@ -672,7 +667,7 @@ namespace RalnoVan.HardwareConfig
             }
             // The band is re-selected from the clamped value, so later checks in the caller use
             // the limits of that band.
-            this.UpdateBandLimits((float)(float)a * 1000f);
+            this.UpdateBandLimits((float)a * 1000f);
             return a;
         }
 
@@ -692,34 +687,34 @@ namespace RalnoVan.HardwareConfig
         {
             checked
             {
-                byte b = (byte)1;
+                byte stepFactor = 1;
                 // The base unit is the reference divided by 2^18 and by 1000, giving the finest
                 // step resolution in kHz. For example, a base of 0.1 kHz makes the ceiling 408.8
                 // kHz, which is 4088 units.
-                decimal num = this.ItsReferenceFrequencyMhz / new decimal(262144) / new decimal(1000);
-                // Steps above 4088 units are halved repeatedly, and b records the factor (a power
+                decimal unitKhz = this.ItsReferenceFrequencyMhz / new decimal(262144) / new decimal(1000);
+                // Steps above 4088 units are halved repeatedly, and stepFactor records the factor (a power
                 // of two) that is multiplied back in at the end.
-                while (this.ItsStepSizeKhz > Math.Round(num * new decimal(4088), 3))
+                while (this.ItsStepSizeKhz > Math.Round(unitKhz * new decimal(4088), 3))
                 {
-                    b = (byte)((int)b * 2);
+                    stepFactor = (byte)(stepFactor * 2);
                     this.ItsStepSizeKhz /= new decimal(2);
                 }
-                int num2;
+                int scale;
                 // This picks the power-of-two scale (from 0 to 3) whose 256-unit mark first
                 // reaches the step. The final multiplier is then searched within 256..511 units of
                 // the scale one below that.
-                for (num2 = 0; num2 < 4 && this.ItsStepSizeKhz > num * new decimal(256) * (decimal)(1 << num2); num2++)
+                for (scale = 0; scale < 4 && this.ItsStepSizeKhz > unitKhz * new decimal(256) * (decimal)(1 << scale); scale++)
                 {
                 }
-                num2--;
-                num *= (decimal)(1 << num2);
-                int num3;
-                for (num3 = 0; num3 < 255 && this.ItsStepSizeKhz > num * (decimal)(256 + num3); num3++)
+                scale--;
+                unitKhz *= (decimal)(1 << scale);
+                int unitOffset;
+                for (unitOffset = 0; unitOffset < 255 && this.ItsStepSizeKhz > unitKhz * (decimal)(256 + unitOffset); unitOffset++)
                 {
                 }
                 // The result is the smallest grid value that is not below the step (within 255
-                // increments), rounded to 3 decimals and then multiplied by b again.
-                this.ItsStepSizeKhz = Math.Round(num * (decimal)(256 + num3), 3) * (decimal)b;
+                // increments), rounded to 3 decimals and then multiplied by stepFactor again.
+                this.ItsStepSizeKhz = Math.Round(unitKhz * (decimal)(256 + unitOffset), 3) * (decimal)stepFactor;
             }
         }
 
@@ -735,42 +730,40 @@ namespace RalnoVan.HardwareConfig
                 int itsNumberOfBands = this.myDeviceParameters.ItsNumberOfBands;
                 DeviceIdentifier itsDeviceIdentifier = this.ItsSweepDeviceManager.ItsActiveSweepDevice.ItsDeviceIdentifier;
                 IDeviceParameters itsParameters = itsDeviceIdentifier.ItsParameters;
-                int num = 0;
+                int band = 0;
                 while (true)
                 {
-                    int num2 = num;
-                    int num3 = itsNumberOfBands;
-                    if (num2 >= num3)
+                    if (band >= itsNumberOfBands)
                     {
                         break;
                     }
-                    float num4 = (float)itsParameters.ItsFrequencyMinHzForBand[num] / 1000f;
-                    float num5 = (float)itsParameters.ItsFrequencyMaxHzForBand[num] / 1000f;
-                    if (a >= num4 && a <= num5)
+                    float bandMinKhz = (float)itsParameters.ItsFrequencyMinHzForBand[band] / 1000f;
+                    float bandMaxKhz = (float)itsParameters.ItsFrequencyMaxHzForBand[band] / 1000f;
+                    if (a >= bandMinKhz && a <= bandMaxKhz)
                     {
-                        return num;
+                        return band;
                     }
-                    if (a < num4)
+                    if (a < bandMinKhz)
                     {
-                        if (num == 0)
+                        if (band == 0)
                         {
                             return 0;
                         }
-                        float num6 = num4 - (num4 - (float)itsParameters.ItsFrequencyMaxHzForBand[num - 1] / 1000f) / 2f;
-                        if (a >= num6)
+                        float gapMidpointKhz = bandMinKhz - (bandMinKhz - (float)itsParameters.ItsFrequencyMaxHzForBand[band - 1] / 1000f) / 2f;
+                        if (a >= gapMidpointKhz)
                         {
-                            return num;
+                            return band;
                         }
-                        return num - 1;
+                        return band - 1;
                     }
                     else
                     {
-                        if (num == checked(itsNumberOfBands - 1))
+                        if (band == checked(itsNumberOfBands - 1))
                         {
-                            return num;
+                            return band;
                         }
                     }
-                    num++;
+                    band++;
                 }
                 return 0;
             }
@@ -793,11 +786,9 @@ namespace RalnoVan.HardwareConfig
                 // The point count is steps + 1. For example, a 100 MHz span at 10 kHz gives 10001
                 // points. This is capped to 4096, so the step becomes round(100 / 4095 * 1000, 3)
                 // = 24.420 kHz.
-                decimal newStepSizeKhz = this.ItsSpanMhz / this.ItsStepSizeKhz * new decimal(1000) + decimal.One;
-                decimal num = (this.ItsStopFrequencyMhz - this.ItsStartFrequencyMhz) * new decimal(1000) / this.ItsStepSizeKhz + decimal.One;
-                decimal a = newStepSizeKhz;
-                decimal b = num;
-                decimal newMaxNumberOfSteps = Math.Max(a, b);
+                decimal pointCountFromSpan = this.ItsSpanMhz / this.ItsStepSizeKhz * new decimal(1000) + decimal.One;
+                decimal pointCountFromStartStop = (this.ItsStopFrequencyMhz - this.ItsStartFrequencyMhz) * new decimal(1000) / this.ItsStepSizeKhz + decimal.One;
+                decimal newMaxNumberOfSteps = Math.Max(pointCountFromSpan, pointCountFromStartStop);
                 if (newMaxNumberOfSteps > new decimal(4096))
                 {
                     newMaxNumberOfSteps = new decimal(4096);
@@ -836,10 +827,10 @@ namespace RalnoVan.HardwareConfig
 
         private void UpdateBandLimits(float a)
         {
-            int num = this.GetBandForFrequencyKhz(a);
+            int band = this.GetBandForFrequencyKhz(a);
             checked
             {
-                this.ItsBand = num;
+                this.ItsBand = band;
                 // Device limits are stored in Hz. They are divided here into MHz for frequencies,
                 // and the step bounds are taken in kHz.
                 this.ItsMinimumFrequencyMhz = (decimal)this.myDeviceParameters.ItsFrequencyMinHzForBand[this.ItsBand] / new decimal(1000000);
@@ -909,67 +900,67 @@ namespace RalnoVan.HardwareConfig
             {
                 configurationName = this.ItsView.ItsWorkingConfiguration.ItsName;
             }
-            string text = string.Format("{0}", this.ItsCenterFrequencyMhz);
-            string text2 = string.Format("{0}", this.ItsSpanMhz);
-            string text3 = string.Format("{0}", this.ItsStartFrequencyMhz);
-            string text4 = string.Format("{0}", this.ItsStopFrequencyMhz);
-            string text5 = string.Format("{0}", this.ItsStepSizeKhz);
+            string centerText = string.Format("{0}", this.ItsCenterFrequencyMhz);
+            string spanText = string.Format("{0}", this.ItsSpanMhz);
+            string startText = string.Format("{0}", this.ItsStartFrequencyMhz);
+            string stopText = string.Format("{0}", this.ItsStopFrequencyMhz);
+            string stepSizeText = string.Format("{0}", this.ItsStepSizeKhz);
             // The report shows the stored dwell value divided by 100.
-            string text6 = string.Format("{0}", this.ItsDwellTime / new decimal(100));
-            string text7 = string.Format("{0}", this.ItsBandWidthArray[this.ItsBandWidthIndex]);
-            string text8 = (this.ItsSquelchFlag ? "Active" : "Inactive");
-            string[][] array = new string[10][];
-            array[0] = new string[]
+            string dwellTimeText = string.Format("{0}", this.ItsDwellTime / new decimal(100));
+            string bandwidthText = string.Format("{0}", this.ItsBandWidthArray[this.ItsBandWidthIndex]);
+            string squelchText = (this.ItsSquelchFlag ? "Active" : "Inactive");
+            string[][] table = new string[10][];
+            table[0] = new string[]
             {
                 "Configuration",
                 string.Empty
             };
-            array[1] = new string[]
+            table[1] = new string[]
             {
                 "Name",
                 configurationName
             };
-            array[2] = new string[]
+            table[2] = new string[]
             {
                 "Center",
-                text
+                centerText
             };
-            array[3] = new string[]
+            table[3] = new string[]
             {
                 "Span",
-                text2
+                spanText
             };
-            array[4] = new string[]
+            table[4] = new string[]
             {
                 "Sweep Start",
-                text3
+                startText
             };
-            array[5] = new string[]
+            table[5] = new string[]
             {
                 "Sweep Stop",
-                text4
+                stopText
             };
-            array[6] = new string[]
+            table[6] = new string[]
             {
                 "Step Size",
-                text5
+                stepSizeText
             };
-            array[7] = new string[]
+            table[7] = new string[]
             {
                 "Dwell Time",
-                text6
+                dwellTimeText
             };
-            array[8] = new string[]
+            table[8] = new string[]
             {
                 "Bandwidth",
-                text7
+                bandwidthText
             };
-            array[9] = new string[]
+            table[9] = new string[]
             {
                 "Squelch",
-                text8
+                squelchText
             };
-            return array;
+            return table;
         }
 
         public void UpdateReportDescription(string userDescription)
