@@ -230,11 +230,11 @@ namespace RalnoVan.Controller
 					// The worker waits on this lock and is woken only by the PulseAll in
 					// CrunchChannelSpectrumDataIfNecessary, so a pulse sent while a calculation is
 					// running is lost rather than queued.
-					object a = ItsChannelSpectrumDataBuilderLock;
-					bool flag = default(bool);
+					object lockObject = ItsChannelSpectrumDataBuilderLock;
+					bool lockTaken = default(bool);
 					try
 					{
-						Monitor.Enter(a, ref flag);
+						Monitor.Enter(lockObject, ref lockTaken);
 						// Wait releases the lock while blocked and takes it back before returning,
 						// so CalculateChannelSpectrumData runs with the lock held and the pulsing
 						// side blocks until it finishes.
@@ -243,9 +243,9 @@ namespace RalnoVan.Controller
 					}
 					finally
 					{
-						if (flag)
+						if (lockTaken)
 						{
-							Monitor.Exit(a);
+							Monitor.Exit(lockObject);
 						}
 					}
 				}
