@@ -29,11 +29,11 @@ namespace RalnoVan.Controller {
       /// Empty text is published by default, so Working and the untouched Cleared and Unwinding
       /// cases still send a message that replaces the earlier text.
       /// </summary>
-      void DataStoreStateEventHandler(DataStoreStateEventArgs obj) {
+      void DataStoreStateEventHandler(DataStoreStateEventArgs e) {
          string displayMessage = string.Empty;
-         switch (obj.State) {
+         switch (e.State) {
             case DataStoreStateEventArgs.DataStoreActivityState.Clearing:
-               switch (obj.Activity) {
+               switch (e.Activity) {
                   case DataStoreStateEventArgs.DataStoreActivity.Open:
                      displayMessage = Localization.LOADING_NEW_FILE;
                      break;
@@ -53,7 +53,7 @@ namespace RalnoVan.Controller {
                }
                break;
             case DataStoreStateEventArgs.DataStoreActivityState.Cleared:
-               switch (obj.Activity) {
+               switch (e.Activity) {
                   case DataStoreStateEventArgs.DataStoreActivity.New:
                      // Clearing after New publishes null instead of empty text; subscribers have
                      // to handle a null message.
@@ -70,14 +70,14 @@ namespace RalnoVan.Controller {
             case DataStoreStateEventArgs.DataStoreActivityState.Working:
                break;
             case DataStoreStateEventArgs.DataStoreActivityState.Unwinding:
-               switch (obj.Activity) {
+               switch (e.Activity) {
                   case DataStoreStateEventArgs.DataStoreActivity.Opened:
                      // The event's Message text is inserted into the localized format. For Opened
                      // and Saved this is the file text.
-                     displayMessage = string.Format(Localization.FILE_OPENED, obj.Message);
+                     displayMessage = string.Format(Localization.FILE_OPENED, e.Message);
                      break;
                   case DataStoreStateEventArgs.DataStoreActivity.Saved:
-                     displayMessage = string.Format(Localization.MWF_SAVED_TO_FILE, obj.Message);
+                     displayMessage = string.Format(Localization.MWF_SAVED_TO_FILE, e.Message);
                      break;
                   case DataStoreStateEventArgs.DataStoreActivity.New:
                      displayMessage = string.Format(Localization.DATA_CLEARED);
