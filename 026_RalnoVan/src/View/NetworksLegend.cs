@@ -156,7 +156,7 @@ namespace RalnoVan.View
 
                 // Each row takes Font.Height + 5 pixels, plus 16 pixels of padding. With
                 // Font.Height 13 and three networks that gives 18 * 3 + 16 = 70.
-                int height = ((int)Font.Height + 5) * numNetworks + 16;
+                int height = (Font.Height + 5) * numNetworks + 16;
                 // This resizes the control itself to fit the legend, on every paint and also when
                 // a report image is drawn.
                 Width = legendWidth;
@@ -176,14 +176,14 @@ namespace RalnoVan.View
                 foreach (var networkData in visibleNetworks)
                 {
                     if (_hitTestRects != null && row < _hitTestRects.Length)
-                        _hitTestRects[row] = new Rectangle(0, currentLabel, legendWidth - 3, (int)Font.Height + 5);
+                        _hitTestRects[row] = new Rectangle(0, currentLabel, legendWidth - 3, Font.Height + 5);
                     row++;
                     borderPen.Color = networkData.MyColor;
                     // The colour sample runs from x = 5 to x = 10, at half the font height below
                     // the row top. With Font.Height 13 and the first row at 20, that is y = 26.
                     myGraphics.DrawLine(borderPen, 5, currentLabel + (int)(Font.Height * 0.5), PrefixPixelCount, currentLabel + (int)(Font.Height * 0.5));
                     myGraphics.DrawString(networkData.MyName, Font, myBrush, PrefixPixelCount + 5, (float)currentLabel);
-                    currentLabel += (int)Font.Height + 5;
+                    currentLabel += Font.Height + 5;
                 }
 
                 _lineNeedsRepainting = false;
