@@ -235,9 +235,9 @@ namespace RalnoVan.View
             {
                 System.Diagnostics.Trace.TraceWarning(ex.Message);
             }
-            catch (System.NullReferenceException ex2)
+            catch (System.NullReferenceException ex)
             {
-                System.Diagnostics.Trace.TraceWarning(ex2.Message);
+                System.Diagnostics.Trace.TraceWarning(ex.Message);
             }
             catch (System.OutOfMemoryException)
             {
@@ -311,11 +311,11 @@ namespace RalnoVan.View
                         int dbmIndex = DbmIndexAtRelativePixel(context, (float)ItsMouseEventArgs.Y);
                         try
                         {
-                            string str = "Frequency: " + System.Math.Round((decimal)MhzAtAbsolutePixel(context.ItsRectangle, ItsMouseEventArgs.X), 1).ToString() + " MHz\r\n";
-                            string value = (dbmIndex >= 0) ? ("Amplitude: " + AmplitudeAt(stepIndex, dbmIndex).ToString() + " dBm\r\n") : "";
-                            string value2 = "Time: " + DateTimeAtRelativePixel(context.ItsRectangle, (float)ItsMouseEventArgs.Y).ToLongTimeString();
-                            string text = str + value + value2;
-                            System.Drawing.SizeF sizeF = context.ItsGraphics.MeasureString(text, this.Font);
+                            string frequencyLine = "Frequency: " + System.Math.Round((decimal)MhzAtAbsolutePixel(context.ItsRectangle, ItsMouseEventArgs.X), 1).ToString() + " MHz\r\n";
+                            string amplitudeLine = (dbmIndex >= 0) ? ("Amplitude: " + AmplitudeAt(stepIndex, dbmIndex).ToString() + " dBm\r\n") : "";
+                            string timeLine = "Time: " + DateTimeAtRelativePixel(context.ItsRectangle, (float)ItsMouseEventArgs.Y).ToLongTimeString();
+                            string inspectorText = frequencyLine + amplitudeLine + timeLine;
+                            System.Drawing.SizeF sizeF = context.ItsGraphics.MeasureString(inspectorText, this.Font);
                             // The box sits 20 px below and right of the pointer and is pulled back
                             // to stay 10 px inside the right and bottom edges.
                             float boxX = (float)(ItsMouseEventArgs.X + 20);
@@ -332,7 +332,7 @@ namespace RalnoVan.View
                             }
                             context.ItsGraphics.FillRectangle((System.Drawing.Brush)new System.Drawing.SolidBrush(context.ItsColorScheme.ItsInspectorFillColor), boxX, boxY, boxWidth, boxHeight);
                             context.ItsGraphics.DrawRectangle(new System.Drawing.Pen(context.ItsColorScheme.ItsBorderColor), boxX, boxY, boxWidth, boxHeight);
-                            context.ItsGraphics.DrawString(text, this.Font, (System.Drawing.Brush)new System.Drawing.SolidBrush(context.ItsColorScheme.ItsForeColor), boxX + 5f, boxY + 5f);
+                            context.ItsGraphics.DrawString(inspectorText, this.Font, (System.Drawing.Brush)new System.Drawing.SolidBrush(context.ItsColorScheme.ItsForeColor), boxX + 5f, boxY + 5f);
                         }
                         catch (System.IndexOutOfRangeException ex)
                         {
@@ -675,8 +675,8 @@ namespace RalnoVan.View
             double totalSeconds = timeSpan.TotalSeconds;
             double pixelsPerSecond = (double)rectangle.Height / totalSeconds;
             timeSpan = ItsHeadTime - dateTime;
-            double totalSeconds2 = timeSpan.TotalSeconds;
-            return (int)(pixelsPerSecond * totalSeconds2);
+            double secondsBeforeHead = timeSpan.TotalSeconds;
+            return (int)(pixelsPerSecond * secondsBeforeHead);
         }
         string RalnoVan.Interface.IWaterfallView.Name
         {
