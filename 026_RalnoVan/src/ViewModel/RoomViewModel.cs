@@ -191,7 +191,7 @@ namespace RalnoVan.ViewModel
         }
 
         //The top two access points for a room have to be the 2 strongest access points for that room (by RSSI).
-        private List<RoomSnapshotAccessPointViewModel> GetRadioAccessPoints(List<Tuple<BssidSnapshot, RadioSnapshot>> snapshotTuples, int num = 2)
+        private List<RoomSnapshotAccessPointViewModel> GetRadioAccessPoints(List<Tuple<BssidSnapshot, RadioSnapshot>> snapshotTuples, int maxCount = 2)
         {
             // order by rssi descending
             snapshotTuples.Sort((a, b) =>
@@ -207,7 +207,7 @@ namespace RalnoVan.ViewModel
             });
 
             // keep only the starred network if there's a star
-            var strongestRadioTuples = string.IsNullOrEmpty(_starredNetworkssid) ? snapshotTuples.Take(num) : snapshotTuples.Where(IsTheStarredSsid).Take(num);
+            var strongestRadioTuples = string.IsNullOrEmpty(_starredNetworkssid) ? snapshotTuples.Take(maxCount) : snapshotTuples.Where(IsTheStarredSsid).Take(maxCount);
 
             // convert tuples to access point view models
             var strongestAccessPoints = new List<RoomSnapshotAccessPointViewModel>();
