@@ -115,9 +115,9 @@ namespace RalnoVan.View
 		public KeyValuePair<int, int> GetDensityWaterfallPixels()
 		{
 			int height = this._statsPanels.Height;
-			int num = (int)(Settings.Default.OverviewSplitterTopPanelRatio * (float)height);
-			int value = height - num;
-			return new KeyValuePair<int, int>(num, value);
+			int densityPixels = (int)(Settings.Default.OverviewSplitterTopPanelRatio * (float)height);
+			int waterfallPixels = height - densityPixels;
+			return new KeyValuePair<int, int>(densityPixels, waterfallPixels);
 		}
 
 		/// <summary>
@@ -176,22 +176,22 @@ namespace RalnoVan.View
 		/// </summary>
 		private void OnTraceOverlayChecked(TraceOverlayCheckedEventArgs a)
 		{
-            bool flag = a.ItsOverlayCheckState == CheckState.Checked;
+            bool isChecked = a.ItsOverlayCheckState == CheckState.Checked;
             switch (a.TraceType)
             {
             default:
                 return;
             case TraceType.Current:
-                this.ItsDensityView.ItsDisplayCurrentOverlayFlag = flag;
-                Settings.Default.ShowCurrentTraceOverlay = flag;
+                this.ItsDensityView.ItsDisplayCurrentOverlayFlag = isChecked;
+                Settings.Default.ShowCurrentTraceOverlay = isChecked;
                 return;
             case TraceType.Average:
-                this.ItsDensityView.ItsDisplayAverageOverlayFlag = flag;
-                Settings.Default.ShowAverageTraceOverlay = flag;
+                this.ItsDensityView.ItsDisplayAverageOverlayFlag = isChecked;
+                Settings.Default.ShowAverageTraceOverlay = isChecked;
                 return;
             case TraceType.Max:
-                this.ItsDensityView.ItsDisplayMaxOverlayFlag = flag;
-                Settings.Default.ShowMaxTraceOverlay = flag;
+                this.ItsDensityView.ItsDisplayMaxOverlayFlag = isChecked;
+                Settings.Default.ShowMaxTraceOverlay = isChecked;
                 return;
             }
         }
@@ -202,7 +202,7 @@ namespace RalnoVan.View
 			this._eventAggregator.GetEvent<TraceOverlayCheckedEvent>().Subscribe(new Action<TraceOverlayCheckedEventArgs>(this.OnTraceOverlayChecked));
 		}
 
-		private void CurrentDensitySwitch_ButtonClick(object a, EventArgs b)
+		private void CurrentDensitySwitch_ButtonClick(object sender, EventArgs e)
 		{
 			this.SetCurrentTraceState(this.ItsDensityView.ItsDisplayCurrentTraceFlag ? CheckState.Unchecked : CheckState.Checked);
 		}
@@ -224,7 +224,7 @@ namespace RalnoVan.View
 			}
 		}
 
-		private void MaxDensitySwitch_ButtonClick(object a, EventArgs b)
+		private void MaxDensitySwitch_ButtonClick(object sender, EventArgs e)
 		{
 			this.SetMaxTraceState(this.ItsDensityView.ItsDisplayMaxTraceFlag ? CheckState.Unchecked : CheckState.Checked);
 		}
@@ -240,7 +240,7 @@ namespace RalnoVan.View
 			}
 		}
 
-		private void AverageDensitySwitch_ButtonClick(object a, EventArgs b)
+		private void AverageDensitySwitch_ButtonClick(object sender, EventArgs e)
 		{
 			this.SetAverageTraceState(this.ItsDensityView.ItsDisplayAverageTraceFlag ? CheckState.Unchecked : CheckState.Checked);
 		}
@@ -256,11 +256,11 @@ namespace RalnoVan.View
 			}
 		}
 
-		private void DensityToggle_Click(object a, EventArgs b)
+		private void DensityToggle_Click(object sender, EventArgs e)
 		{
-            bool checked2 = this._densityToggle.Checked;
-			this.ItsDensityView.ItsDisplayUtilizationFlag = checked2;
-			Settings.Default.DensityDisplayUtilization = checked2;
+            bool isChecked = this._densityToggle.Checked;
+			this.ItsDensityView.ItsDisplayUtilizationFlag = isChecked;
+			Settings.Default.DensityDisplayUtilization = isChecked;
 		}
 
 		private void OnDeviceFinder(FrequencyRangeEventArgs a)
@@ -364,34 +364,34 @@ namespace RalnoVan.View
 		private void InitializeTraceColorMenus()
 		{
             string localAppDataFolder = this.GetLocalAppDataFolder();
-			string text = localAppDataFolder + Path.DirectorySeparatorChar;
-            bool flag = this._appSettingsAccessor.ReadDefaultSetting<bool>("UseHighDpiScaling");
-            this._currentColorsMenuItem = new TraceColorsMenuItem(this._eventAggregator, text + Resources.RecentCurrentTraceColors, Settings.Default.ShowCurrentTraceOverlay, TraceType.Current, flag);
-            ToolStripControlHost value = new ToolStripControlHost(this._currentColorsMenuItem);
+			string folderPrefix = localAppDataFolder + Path.DirectorySeparatorChar;
+            bool useHighDpiScaling = this._appSettingsAccessor.ReadDefaultSetting<bool>("UseHighDpiScaling");
+            this._currentColorsMenuItem = new TraceColorsMenuItem(this._eventAggregator, folderPrefix + Resources.RecentCurrentTraceColors, Settings.Default.ShowCurrentTraceOverlay, TraceType.Current, useHighDpiScaling);
+            ToolStripControlHost menuHost = new ToolStripControlHost(this._currentColorsMenuItem);
             // Inserted at index 0 so the colour picker appears above any other drop-down items.
-            this._currentDensitySwitch.DropDownItems.Insert(0, value);
-            this._averageColorsMenuItem = new TraceColorsMenuItem(this._eventAggregator, text + Resources.RecentAverageTraceColors, Settings.Default.ShowAverageTraceOverlay, TraceType.Average, flag);
-            value = new ToolStripControlHost(this._averageColorsMenuItem);
-            this._averageDensitySwitch.DropDownItems.Insert(0, value);
-            this._maxColorsMenuItem = new TraceColorsMenuItem(this._eventAggregator, text + Resources.RecentMaxTraceColors, Settings.Default.ShowMaxTraceOverlay, TraceType.Max, flag);
-            value = new ToolStripControlHost(this._maxColorsMenuItem);
-            this._maxDensitySwitch.DropDownItems.Insert(0, value);
+            this._currentDensitySwitch.DropDownItems.Insert(0, menuHost);
+            this._averageColorsMenuItem = new TraceColorsMenuItem(this._eventAggregator, folderPrefix + Resources.RecentAverageTraceColors, Settings.Default.ShowAverageTraceOverlay, TraceType.Average, useHighDpiScaling);
+            menuHost = new ToolStripControlHost(this._averageColorsMenuItem);
+            this._averageDensitySwitch.DropDownItems.Insert(0, menuHost);
+            this._maxColorsMenuItem = new TraceColorsMenuItem(this._eventAggregator, folderPrefix + Resources.RecentMaxTraceColors, Settings.Default.ShowMaxTraceOverlay, TraceType.Max, useHighDpiScaling);
+            menuHost = new ToolStripControlHost(this._maxColorsMenuItem);
+            this._maxDensitySwitch.DropDownItems.Insert(0, menuHost);
             this.SubscribeToTraceMenuEvents();
         }
 
-		private void InspectorToggle_Click(object a, EventArgs b)
+		private void InspectorToggle_Click(object sender, EventArgs e)
 		{
-            bool checked2 = this._inspectorToggle.Checked;
+            bool isChecked = this._inspectorToggle.Checked;
 			// The inspector flag is kept the same on both the density and waterfall views.
-			this.ItsDensityView.ItsDisplayInspectorFlag = (this.ItsWaterfallView.ItsDisplayInspectorFlag = checked2);
-			Settings.Default.DisplayInspectorData = checked2;
+			this.ItsDensityView.ItsDisplayInspectorFlag = (this.ItsWaterfallView.ItsDisplayInspectorFlag = isChecked);
+			Settings.Default.DisplayInspectorData = isChecked;
 		}
 
-		private void NetworksToggle_Click(object a, EventArgs b)
+		private void NetworksToggle_Click(object sender, EventArgs e)
 		{
-            bool checked2 = this._networksToggle.Checked;
-			this.ItsDensityView.ItsDisplayNetworksFlag = checked2;
-			Settings.Default.DisplayNetworksData = checked2;
+            bool isChecked = this._networksToggle.Checked;
+			this.ItsDensityView.ItsDisplayNetworksFlag = isChecked;
+			Settings.Default.DisplayNetworksData = isChecked;
 		}
 
 		private void SaveSplitterRatio()
@@ -445,7 +445,7 @@ namespace RalnoVan.View
 			this._eventAggregator.GetEvent<RangeSelectorEvent>().Unsubscribe(this._rangeSelectorToken);
 		}
 
-		private void StatsPanels_SplitterMoved(object a, SplitterEventArgs b)
+		private void StatsPanels_SplitterMoved(object sender, SplitterEventArgs e)
 		{
 			// Ignores splitter moves while hidden. Layout passes on a hidden or collapsing control
 			// would otherwise overwrite the saved ratio with a meaningless value.
@@ -455,7 +455,7 @@ namespace RalnoVan.View
 			}
 			// This uses the splitter's Y position from the event, not SplitterDistance. Both give
 			// the top-panel share of the full height, matching what SaveSplitterRatio stores.
-			Settings.Default.OverviewSplitterTopPanelRatio = (float)b.Y / (float)this._statsPanels.Height;
+			Settings.Default.OverviewSplitterTopPanelRatio = (float)e.Y / (float)this._statsPanels.Height;
 		}
 
 		private void OnRangeSelectorModeChanged(RangeSelectorModeEnum a)
