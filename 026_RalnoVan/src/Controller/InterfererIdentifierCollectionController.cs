@@ -760,12 +760,12 @@ namespace RalnoVan.Controller
                     var maxDifference = Math.Abs((sbyte)(sample.ItsSampleStopMhz - newInterfererIdentifierSample.ItsSampleStopMhz));
                     // This is integer division, so an odd total rounds down. For example, (3+4)/2
                     // = 3.
-                    var averageDiff2 = (minDifference + maxDifference) / 2;
+                    var averageDifference = (minDifference + maxDifference) / 2;
                     // A sample is too similar when the average edge difference is at most 10% of
                     // the identifier's width. Only the comparison with the last existing sample
                     // decides the result, because each pass overwrites it. With no samples, or no
                     // new sample, the result is false.
-                    isTooSimilar = foundIdentifierMatchByName.GetWidthMhz() * 0.1 >= averageDiff2;
+                    isTooSimilar = foundIdentifierMatchByName.GetWidthMhz() * 0.1 >= averageDifference;
                 }
             }
 
@@ -997,7 +997,7 @@ namespace RalnoVan.Controller
                 return;
             }
 
-            var result = this.ItsInterfererIdentifierDict.Remove(identifierKey);
+            this.ItsInterfererIdentifierDict.Remove(identifierKey);
             if (identifier.ItsId != null)
             {
                 {
@@ -1025,7 +1025,7 @@ namespace RalnoVan.Controller
 
             // The entry is removed and re-added under the same key after renaming, so the key does
             // not change.
-            var result = this.ItsInterfererIdentifierDict.Remove(identifierKey);
+            this.ItsInterfererIdentifierDict.Remove(identifierKey);
 
             identifier.ItsName = name;
             this.ItsInterfererIdentifierDict.Add(identifierKey, identifier);
@@ -1046,7 +1046,7 @@ namespace RalnoVan.Controller
                 return;
             }
 
-            var result = this.ItsInterfererIdentifierDict.Remove(identifierKey);
+            this.ItsInterfererIdentifierDict.Remove(identifierKey);
 
             // The category is looked up by position, shifted by one. For example, the block's
             // category 0 maps to the second category in the list. An index past the end throws.
