@@ -110,12 +110,12 @@ namespace RalnoVan.View
 			// An empty or missing saved description falls back to the default, so clearing the
 			// text restores the default wording at the next load.
 			string itsUserDescription = this.itsSettingsAccessor.ReadDefaultSetting<string>("MarkersTableUserDescription");
-			string text = AppResources.MarkersTableDisplayName;
+			string displayName = AppResources.MarkersTableDisplayName;
 
 			ItsReportData = new RalnoVan.ReportBuilder.ReportData()
 			{
-				ItsBaseName = text,
-				ItsTitle = text,
+				ItsBaseName = displayName,
+				ItsTitle = displayName,
 				ItsReportBlockType = ReportBlockTypeEnum.Table,
 				ItsDefaultDescription = itsDefaultDescription,
 				ItsUserDescription = string.IsNullOrEmpty(itsUserDescription) ? itsDefaultDescription : itsUserDescription
