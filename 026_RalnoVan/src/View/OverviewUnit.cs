@@ -399,8 +399,7 @@ namespace RalnoVan.View
             // Stores the splitter position as a fraction of the panel height, so it still fits
             // when the window is resized. For example, a distance of 150 in a height of 306 gives
             // about 0.49. A height of zero yields infinity or NaN.
-            float value = (float)this._statsPanels.SplitterDistance / (float)this._statsPanels.Height;
-			Settings.Default.OverviewSplitterTopPanelRatio = value;
+			Settings.Default.OverviewSplitterTopPanelRatio = (float)this._statsPanels.SplitterDistance / (float)this._statsPanels.Height;
         }
 
 		private void ApplyColorScheme()
