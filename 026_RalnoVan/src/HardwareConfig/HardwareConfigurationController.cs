@@ -845,12 +845,12 @@ namespace RalnoVan.HardwareConfig
         {
             string userDescription = RalnoVan.Resources.Properties.Resources.HardwareTableDefaultDescription;
             string itsUserDescription = Properties.Settings.Default.HardwareConfigurationUserDescription;
-            DateTime minValue = DateTime.MinValue;
-            string str = minValue.ToLongTimeString();
+            DateTime headTime = DateTime.MinValue;
+            string timestamp = headTime.ToLongTimeString();
             if (DataWindowProvider.ItsDataWindow != null)
             {
-                minValue = DataWindowProvider.ItsDataWindow.ItsHeadTime;
-                str = minValue.ToLongTimeString();
+                headTime = DataWindowProvider.ItsDataWindow.ItsHeadTime;
+                timestamp = headTime.ToLongTimeString();
             }
             ReportData reportData = new ReportData();
             reportData.ItsBaseName = this.ItsView.ItsDisplayName;
@@ -858,7 +858,7 @@ namespace RalnoVan.HardwareConfig
             reportData.ItsReportBlockType = ReportBlockTypeEnum.Table;
             reportData.ItsTableContents = new string[0][];
             reportData.ItsDefaultDescription = userDescription;
-            reportData.ItsTimestamp = str;
+            reportData.ItsTimestamp = timestamp;
             // A saved user description takes priority. An empty or missing one falls back to the
             // resource default.
             reportData.ItsUserDescription = (string.IsNullOrEmpty(itsUserDescription) ? userDescription : itsUserDescription);
