@@ -707,10 +707,10 @@ namespace RalnoVan.View
 				var p2 = new PointF(x + 0, y + 3);
 				var p3 = new PointF(x - 3, y);
 				var p4 = new PointF(x, y - 3);
-				var d1 = new PointF[] { p1, p2, p3, p4 };
-				graphics.FillPolygon(pen.Brush, d1);
+				var diamond = new PointF[] { p1, p2, p3, p4 };
+				graphics.FillPolygon(pen.Brush, diamond);
 				pen.Color = Color.White;
-				graphics.DrawPolygon(pen, d1);
+				graphics.DrawPolygon(pen, diamond);
 			}
 		}
 		private void SetAmplitudePerLabelStep(ViewContext context)
@@ -1268,10 +1268,10 @@ namespace RalnoVan.View
 		{
 			this._eventAggregator.GetEvent<RangeSelectorEvent>().Publish(RangeSelectorModeEnum.DeviceFinder);
 		}
-		private void ReceiveDataModelProviderEvent(DataModelProviderEventArgs obj)
+		private void ReceiveDataModelProviderEvent(DataModelProviderEventArgs e)
 		{
 			// The drag overlay is offered only for Wi-Fi data and only when enabled for this view.
-			this.ItsRangeDescriptor.ItsSupportsDragOverlayFlag = (obj.ItsType == DataModelType.WiFi 
+			this.ItsRangeDescriptor.ItsSupportsDragOverlayFlag = (e.ItsType == DataModelType.WiFi 
 				&& this.ItsDragOverlaySupportFlag);
 		}
 		private void ReceiveTraceAutoSelectEvent(RangeSelectorModeEnum toolState)
