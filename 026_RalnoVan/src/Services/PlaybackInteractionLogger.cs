@@ -43,11 +43,11 @@ namespace RalnoVan.Services
             _eventAggregator.GetEvent<SessionMapChangedEvent>().Subscribe(HandleSessionMapChanged);
         }
 
-        private void HandleSessionMapChanged(SessionStateContainer obj)
+        private void HandleSessionMapChanged(SessionStateContainer sessionMap)
         {
             // Counts as live only when there is an active session and that session is flagged
             // live.
-            _showingLiveData = obj.ItsActiveSession != null && obj.ItsActiveSession.ItsLiveFlag;
+            _showingLiveData = sessionMap.ItsActiveSession != null && sessionMap.ItsActiveSession.ItsLiveFlag;
         }
 
         private void LogDecreasingTimeSpan(EventArgs obj)

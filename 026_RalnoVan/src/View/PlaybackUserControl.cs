@@ -283,9 +283,9 @@ namespace RalnoVan.View
       _synchronizer.Sync(span);
     }
 
-    private void _OnTimeSpanAltered(TimeSpan obj)
+    private void _OnTimeSpanAltered(TimeSpan timeSpan)
     {
-      _timeSpanLabelTime.Text = _ConvertTimespanToString(obj);
+      _timeSpanLabelTime.Text = _ConvertTimespanToString(timeSpan);
     }
 
     /// <summary>

@@ -287,9 +287,9 @@ namespace RalnoVan.Model.WiFi
         /// <summary>
         /// Calls LogNetworkData() (below) as a thread.
         /// </summary>
-        private void LogNetworkData(object obj)
+        private void LogNetworkData(object dataList)
         {
-            LogNetworkData(obj as IEnumerable<NetworkData>);
+            LogNetworkData(dataList as IEnumerable<NetworkData>);
         }
 
         public void LogNetworkData(IEnumerable<NetworkData> dataList)
