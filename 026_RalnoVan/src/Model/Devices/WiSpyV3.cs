@@ -420,8 +420,7 @@ namespace RalnoVan.Model.Devices
             buf[1] = (byte)command;
             buf[2] = header;
 
-            bool result = SetFeature(ref buf);
-            return result;
+            return SetFeature(ref buf);
         }
 
         /// <summary>
@@ -464,8 +463,7 @@ namespace RalnoVan.Model.Devices
                 buf[bufIndex++] = (byte)(calPoints[0, i] >> 16 & 0xFF);
             }
 
-            bool result = SetFeature(ref buf);
-            return result;
+            return SetFeature(ref buf);
         }
 
         /// <summary>
@@ -494,8 +492,7 @@ namespace RalnoVan.Model.Devices
             buf[bufIndex++] = (byte)(freq >> 16 & 0xFF);
             buf[bufIndex] = (byte)(freq >> 24 & 0xFF);
 
-            bool result = SetFeature(ref buf);
-            return result;
+            return SetFeature(ref buf);
         }
 
         /// <summary>
