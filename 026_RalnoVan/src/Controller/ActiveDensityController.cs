@@ -88,8 +88,7 @@ namespace RalnoVan.Controller
 		{
 			// The worker only ends on an interrupt, abort or disposal exception, so it is
 			// interrupted and given 500 ms before the abort.
-			bool isAlive = ItsChannelSpectrumDataBuilderThread.IsAlive;
-			if (isAlive)
+			if (ItsChannelSpectrumDataBuilderThread.IsAlive)
 			{
 				ItsChannelSpectrumDataBuilderThread.Interrupt();
 				if (!ItsChannelSpectrumDataBuilderThread.Join(500))

@@ -147,8 +147,7 @@ namespace RalnoVan.Controller
         {
             // The result is true only when moving from a live current session to a session that is
             // not live.
-            bool isLive = sessionInfo.ItsLiveFlag;
-            if (isLive)
+            if (sessionInfo.ItsLiveFlag)
             {
                 return false;
             }

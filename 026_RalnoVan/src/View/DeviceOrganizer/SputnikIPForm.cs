@@ -101,8 +101,7 @@ namespace RalnoVan.View.DeviceOrganizer
 			}
 			IPAddress address;
 			// IPAddress.TryParse accepts both IPv4 and IPv6 text.
-			bool tryParseSucceeded = IPAddress.TryParse(newip, out address);
-			if (tryParseSucceeded)
+			if (IPAddress.TryParse(newip, out address))
 			{
 				okButton.Enabled = true;
 				warningIcon.Visible = false;
