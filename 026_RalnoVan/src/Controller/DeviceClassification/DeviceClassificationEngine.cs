@@ -225,7 +225,7 @@ namespace RalnoVan.Controller.DeviceClassification
         public void Dispose()
         {
             // Signal the thread to stop doing matching work
-            bool signalResult = MyTimeToQuitEvent.Set();
+            MyTimeToQuitEvent.Set();
 
             // Remember that we're done
             this.MyDisposedFlag = true;
@@ -265,7 +265,7 @@ namespace RalnoVan.Controller.DeviceClassification
                 MyDensities = densities;
             }
             // Flip on the flag to keep classifying
-            bool bSignalResult = MyClassifyEvent.Set();
+            MyClassifyEvent.Set();
         }
 
         private void AddToTimeSeries(ClassifiedDevice cds)
@@ -299,7 +299,7 @@ namespace RalnoVan.Controller.DeviceClassification
                 }
 
                 // Reset the flag for another go at classifying transmtters
-                bool bSignalResult = MyClassifyEvent.Reset();
+                MyClassifyEvent.Reset();
 
                 // Just in case we got overwhelmed
                 Thread.Sleep(1000);
@@ -542,7 +542,7 @@ namespace RalnoVan.Controller.DeviceClassification
 
                         oClassifiedDevice.MyName = oClassifiedDevice.MyClassifierSignature.MyName + String.Format(Resources.GetString("Confidence=X"), confidence);
 
-                        bool bIsUnique = MyClassifiedDeviceFilter.AddUnique(oClassifiedDevice);
+                        MyClassifiedDeviceFilter.AddUnique(oClassifiedDevice);
                     }
                 }//end foreach MyCenterFreqList
             }
@@ -630,7 +630,7 @@ namespace RalnoVan.Controller.DeviceClassification
                     {
                         // Remove the overlapping neighbor to the right and check the
                         // one that moves into its place.
-                        bool bRemovalStatus = myClassifiedDeviceFilter.Remove(SuperiorNeighbor);
+                        myClassifiedDeviceFilter.Remove(SuperiorNeighbor);
                         // Steps back so the device that moved into slot j is checked against the
                         // same earlier one.
                         j--;
