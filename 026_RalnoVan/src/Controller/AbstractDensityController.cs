@@ -481,7 +481,7 @@ namespace RalnoVan.Controller
         
         #endregion
 
-        void ColorSchemeChanged(System.EventArgs obj)
+        void ColorSchemeChanged(System.EventArgs e)
         {
             ResetColorScheme();
         }

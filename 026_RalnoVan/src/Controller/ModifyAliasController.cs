@@ -27,7 +27,7 @@ namespace RalnoVan.Controller
             // the aggregator holds this handler.
             _ea.GetEvent<ColorSchemeChangedEvent>().Subscribe(colorScheme_ColorSchemeChanged);
         }
-        private void colorScheme_ColorSchemeChanged(System.EventArgs obj)
+        private void colorScheme_ColorSchemeChanged(System.EventArgs e)
         {
             _modifyAliasForm.ResetColorScheme();
         }

@@ -42,7 +42,7 @@ namespace RalnoVan.Controller
         {
             _ea.GetEvent<ColorSchemeChangedEvent>().Unsubscribe(_colorSchemeChangedSubscriptionToken);
         }
-        private void colorScheme_ColorSchemeChanged(System.EventArgs obj)
+        private void colorScheme_ColorSchemeChanged(System.EventArgs e)
         {
             _modifyNoteForm.ResetColorScheme();
         }

@@ -192,7 +192,7 @@ namespace RalnoVan.Controller {
          UpdateWifiTableRows();
       }
 
-      private void ColorSchemeChanged(EventArgs obj) {
+      private void ColorSchemeChanged(EventArgs e) {
          ItsColorScheme = ItsStyleProvider.ItsDisplayColorScheme;
       }
 

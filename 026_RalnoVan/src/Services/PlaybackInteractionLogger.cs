@@ -50,7 +50,7 @@ namespace RalnoVan.Services
             _showingLiveData = sessionMap.ItsActiveSession != null && sessionMap.ItsActiveSession.ItsLiveFlag;
         }
 
-        private void LogDecreasingTimeSpan(EventArgs obj)
+        private void LogDecreasingTimeSpan(EventArgs e)
         {
             LogPlay("decreasingTimeSpan","decreaseTimeSpanEvent");
         }

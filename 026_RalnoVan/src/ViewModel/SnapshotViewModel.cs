@@ -760,7 +760,7 @@ namespace RalnoVan.ViewModel
 
         #region private Method
 
-        private void OnColorSchemeChanged(EventArgs obj)
+        private void OnColorSchemeChanged(EventArgs e)
         {
             ItsColorScheme = _itsStyleProvider.ItsDisplayColorScheme;
         }
