@@ -434,7 +434,7 @@ namespace RalnoVan.View
                   var axisLabelXSize = context.ItsGraphics.MeasureString(element.ItsLabelString, Font).Width;
                   // Shifts the label left by half its width, so the text is centred on its tick.
                   axislabelXPosition = axislabelXPosition - (axisLabelXSize / 2);
-                  var axislabelXPosition2 = axislabelXPosition + axisLabelXSize;
+                  var axislabelRightEdge = axislabelXPosition + axisLabelXSize;
                   if (isLabelTooCloseToPrior + 2 < axislabelXPosition)
                   {
                     //Give a little more space between each label
@@ -443,7 +443,7 @@ namespace RalnoVan.View
                                                    labelBrush,
                                                    axislabelXPosition,
                                                    axislabelYPosition);
-                    isLabelTooCloseToPrior = axislabelXPosition2;
+                    isLabelTooCloseToPrior = axislabelRightEdge;
                   }
                 }
               }
