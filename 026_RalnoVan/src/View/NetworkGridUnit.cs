@@ -116,13 +116,13 @@ namespace RalnoVan.View
             // Handled stops the default header background so the gradient below is not painted
             // over. Only the content, error icon and focus are drawn afterwards.
             e.Handled = true;
-            Rectangle r2 = e.CellBounds;
+            Rectangle cellBounds = e.CellBounds;
             // Column 0 is the checkbox column, so the starting value of 0 shows no sort arrow
             // until another header is clicked. -1 would be the top-left corner cell.
             if (this.columnIndexHeaderClickedFirstTime != -1 && e.ColumnIndex == this.columnIndexHeaderClickedFirstTime && e.ColumnIndex != checkedColumn.Index)
             {
-                using (LinearGradientBrush brush = new LinearGradientBrush(new Point(r2.Left, r2.Top - 1), new Point(r2.Left, r2.Bottom), MyLightHeaderColor, MyDarkHeaderColor))
-                    e.Graphics.FillRectangle(brush, r2);
+                using (LinearGradientBrush brush = new LinearGradientBrush(new Point(cellBounds.Left, cellBounds.Top - 1), new Point(cellBounds.Left, cellBounds.Bottom), MyLightHeaderColor, MyDarkHeaderColor))
+                    e.Graphics.FillRectangle(brush, cellBounds);
                 if (wifiTableData != null && wifiTableData.MySortDirection == ListSortDirection.Descending)
                 {
                     e.Graphics.DrawImage(global::RalnoVan.Properties.Resources.sortDescending, e.CellBounds.Left, e.CellBounds.Top + 2);
@@ -134,14 +134,14 @@ namespace RalnoVan.View
             }
             else
             {
-                using (LinearGradientBrush brush = new LinearGradientBrush(new Point(r2.Left, r2.Top - 1), new Point(r2.Left, r2.Bottom), MyLightHeaderColor, MyDarkHeaderColor))
-                    e.Graphics.FillRectangle(brush, r2);
+                using (LinearGradientBrush brush = new LinearGradientBrush(new Point(cellBounds.Left, cellBounds.Top - 1), new Point(cellBounds.Left, cellBounds.Bottom), MyLightHeaderColor, MyDarkHeaderColor))
+                    e.Graphics.FillRectangle(brush, cellBounds);
             }
 
             // A faint (alpha 45) line at the right edge stands in for the column separator that
             // the custom background covers.
             using (Pen p = new Pen(Color.FromArgb(45, 0, 0, 0)))
-                e.Graphics.DrawLine(p, r2.Right - 1, r2.Top, r2.Right - 1, r2.Bottom - 2);
+                e.Graphics.DrawLine(p, cellBounds.Right - 1, cellBounds.Top, cellBounds.Right - 1, cellBounds.Bottom - 2);
 
             e.Paint(e.ClipBounds, DataGridViewPaintParts.ContentForeground | DataGridViewPaintParts.ErrorIcon | DataGridViewPaintParts.Focus);
         }
