@@ -144,7 +144,6 @@ namespace RalnoVan.Services
             // Readings near the channel centre weigh more: 1.5 at the centre, falling to about 1.0
             // at the edges.
             var RideWeight = 1.5f - Math.Abs(centerIndex - step)/(float)NumReadings;
-            var totalRelativeWeight1 = RideWeight;
 
             // Only density rows from MaxGradeResolution up to the step's max reading add to the
             // factor; if the max is below MaxGradeResolution, nothing is added.
@@ -156,9 +155,9 @@ namespace RalnoVan.Services
 
                 // Each row above MaxGradeResolution adds 3% weight per dB of amplitude resolution;
                 // e.g. 10 rows up at 0.5 dB gives 1.15.
-                var totalRelativeWeight2 = (X - MaxGradeResolution) * _sweepDeviceSessionInfo.ItsAmplitudeResolutionDbm * 0.03f + 1;
+                var rowWeight = (X - MaxGradeResolution) * _sweepDeviceSessionInfo.ItsAmplitudeResolutionDbm * 0.03f + 1;
 
-                TotalClosenessTrackingFactor += mapData * totalRelativeWeight2 * totalRelativeWeight1;
+                TotalClosenessTrackingFactor += mapData * rowWeight * RideWeight;
             }
         }
 
