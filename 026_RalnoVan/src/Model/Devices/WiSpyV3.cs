@@ -441,7 +441,7 @@ namespace RalnoVan.Model.Devices
             //format the report
             buf[bufIndex++] = (byte)ReportId.Command;
             buf[bufIndex++] = (byte)CommandId.SetCal;
-            buf[bufIndex++] = (byte)header;
+            buf[bufIndex++] = header;
             // For the 2-row array, Length / 2 is the column count. The first 4 columns send one
             // byte each, and every later column sends 4 bytes. Example: 8 columns gives a count
             // byte of 4 and a header length of 4 + 4 * 4 = 20.
@@ -484,7 +484,7 @@ namespace RalnoVan.Model.Devices
             //format the report
             buf[bufIndex++] = (byte)ReportId.Command;
             buf[bufIndex++] = (byte)CommandId.XcvrFreq;
-            buf[bufIndex++] = (byte)header;
+            buf[bufIndex++] = header;
             // The frequency is written little-endian across 4 bytes, matching the length of 4 in
             // the header.
             buf[bufIndex++] = (byte)(freq & 0xFF);
