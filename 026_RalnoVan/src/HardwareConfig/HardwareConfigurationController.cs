@@ -655,20 +655,20 @@ namespace RalnoVan.HardwareConfig
             }
         }
 
-        private decimal ClampFrequencyMhz(decimal a)
+        private decimal ClampFrequencyMhz(decimal frequencyMhz)
         {
-            if (a < this.ItsMinimumFrequencyMhz)
+            if (frequencyMhz < this.ItsMinimumFrequencyMhz)
             {
-                a = this.ItsMinimumFrequencyMhz;
+                frequencyMhz = this.ItsMinimumFrequencyMhz;
             }
-            if (a > this.ItsMaximumFrequencyMhz)
+            if (frequencyMhz > this.ItsMaximumFrequencyMhz)
             {
-                a = this.ItsMaximumFrequencyMhz;
+                frequencyMhz = this.ItsMaximumFrequencyMhz;
             }
             // The band is re-selected from the clamped value, so later checks in the caller use
             // the limits of that band.
-            this.UpdateBandLimits((float)a * 1000f);
-            return a;
+            this.UpdateBandLimits((float)frequencyMhz * 1000f);
+            return frequencyMhz;
         }
 
         private void UpdateSpanAndCenterFromStartStop()
@@ -723,7 +723,7 @@ namespace RalnoVan.HardwareConfig
         /// maps to band 0, and one above the last maps to the last band. A frequency in a gap goes
         /// to the nearer band, with the split at the midpoint of the gap.
         /// </summary>
-        private int GetBandForFrequencyKhz(float a)
+        private int GetBandForFrequencyKhz(float frequencyKhz)
         {
             checked
             {
@@ -739,18 +739,18 @@ namespace RalnoVan.HardwareConfig
                     }
                     float bandMinKhz = (float)itsParameters.ItsFrequencyMinHzForBand[band] / 1000f;
                     float bandMaxKhz = (float)itsParameters.ItsFrequencyMaxHzForBand[band] / 1000f;
-                    if (a >= bandMinKhz && a <= bandMaxKhz)
+                    if (frequencyKhz >= bandMinKhz && frequencyKhz <= bandMaxKhz)
                     {
                         return band;
                     }
-                    if (a < bandMinKhz)
+                    if (frequencyKhz < bandMinKhz)
                     {
                         if (band == 0)
                         {
                             return 0;
                         }
                         float gapMidpointKhz = bandMinKhz - (bandMinKhz - (float)itsParameters.ItsFrequencyMaxHzForBand[band - 1] / 1000f) / 2f;
-                        if (a >= gapMidpointKhz)
+                        if (frequencyKhz >= gapMidpointKhz)
                         {
                             return band;
                         }
@@ -825,9 +825,9 @@ namespace RalnoVan.HardwareConfig
             }
         }
 
-        private void UpdateBandLimits(float a)
+        private void UpdateBandLimits(float frequencyKhz)
         {
-            int band = this.GetBandForFrequencyKhz(a);
+            int band = this.GetBandForFrequencyKhz(frequencyKhz);
             checked
             {
                 this.ItsBand = band;
