@@ -5,7 +5,7 @@ namespace RalnoVan.Chrome
     /// </summary>
     public static class File
     {
-        /// <summary>Resource dictionary holding the program's logo (not in the first commit).</summary>
+        /// <summary>Resource dictionary holding the program's logo (not in this code base).</summary>
         public const string ChanalyzerLogoDictionary = "ChanalyzerLogoDictionary.xaml";
     }
 }

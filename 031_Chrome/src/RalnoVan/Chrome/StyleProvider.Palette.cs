@@ -5,7 +5,7 @@ namespace RalnoVan.Chrome
     public partial class StyleProvider
     {
         /// <summary>
-        /// The default key-colour gradient that ColorCalculator reads once. The first commit declares
+        /// The default key-colour gradient that ColorCalculator reads once. This code base declares
         /// its colours nowhere, so it is an empty blend; a caller that wants colours hands in a
         /// scheme's ItsKeyColors.
         /// </summary>
