@@ -3,7 +3,7 @@ using System.Drawing;
 namespace RalnoVan.Resources.Views
 {
     /// <summary>
-    /// Image of ChannelBandFilterControl's arrow button. The image is not in the first commit:
+    /// Image of ChannelBandFilterControl's arrow button. The image is not in this code base:
     /// GetObject hands back a blank placeholder.
     /// </summary>
     public class ChannelBandFilterControl_ItsFilterArrowButton

@@ -3,7 +3,7 @@ using System.Drawing;
 namespace RalnoVan.Filters.Views
 {
     /// <summary>
-    /// Images of the filter controls, not in the first commit: blank placeholders.
+    /// Images of the filter controls, not in this code base: blank placeholders.
     /// </summary>
     internal static class Icons
     {

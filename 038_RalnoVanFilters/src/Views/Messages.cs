@@ -1,7 +1,7 @@
 namespace RalnoVan.Filters.Views
 {
     /// <summary>
-    /// Texts of the text filter controls, not in the first commit: each member hands back an opaque
+    /// Texts of the text filter controls, not in this code base: each member hands back an opaque
     /// key of its own (its name).
     /// </summary>
     internal static class Messages
