@@ -1,7 +1,7 @@
 namespace RalnoVan.Html
 {
     /// <summary>
-    /// The part's string resources. Their .resx is not in the first commit, so each lookup returns
+    /// The part's string resources. Their .resx is not in this code base, so each lookup returns
     /// an opaque key of its own (its name), never a guessed text.
     /// </summary>
     internal static class Resources
