@@ -1,8 +1,8 @@
 namespace RalnoVan.Infrastructure.Windows.Properties
 {
     /// <summary>
-    /// The infrastructure's menu texts (its generated resource class and .resx are not in the first
-    /// commit): a short plain wording for each key its callers read.
+    /// The infrastructure's menu texts (its generated resource class and .resx are not in this code
+    /// base): a short plain wording for each key its callers read.
     /// </summary>
     internal static class Strings
     {
