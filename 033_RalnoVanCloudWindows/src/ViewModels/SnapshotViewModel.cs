@@ -158,13 +158,13 @@ namespace RalnoVan.Cloud.Windows.ViewModels
                 _locationWatcher.Stop();
         }
 
-        private void LiveStatusChangedExecute(bool obj)
+        private void LiveStatusChangedExecute(bool isLive)
         {
             // Any live status change unlocks site selection and reports the topology as not
             // initialized. The sidebar is then shown or hidden to match the new status.
             _sessionService?.SetSiteSelectionChangeability(true);
             _eventAggregator.GetEvent<SiteTopologyInitializedEvent>().Publish(false);
-            ItsShowSnapshotsSidebarFlag = obj;
+            ItsShowSnapshotsSidebarFlag = isLive;
         }
         private void StarredNetworkChangedExecute(RalnoVan.WiFi.Core.Interfaces.IEssidDetails e)
         {
@@ -328,7 +328,7 @@ namespace RalnoVan.Cloud.Windows.ViewModels
             _eventAggregator.GetEvent<SiteTopologyInitializedEvent>().Publish(true);
         }
 
-        private async void SnapshotRoomAsync(RoomViewModel obj)
+        private async void SnapshotRoomAsync(RoomViewModel roomViewModel)
         {
             // A snapshot needs at least one starred network in the topology. Otherwise the user is
             // told, and nothing is taken.
@@ -355,14 +355,14 @@ namespace RalnoVan.Cloud.Windows.ViewModels
 
             // This flag marks the room as busy for the whole async snapshot. It is cleared once
             // ExecuteSnapshotAsync completes.
-            obj.ItsSnapshotTakingFlag = true;
-            await ExecuteSnapshotAsync(obj);
-            obj.ItsSnapshotTakingFlag = false;
+            roomViewModel.ItsSnapshotTakingFlag = true;
+            await ExecuteSnapshotAsync(roomViewModel);
+            roomViewModel.ItsSnapshotTakingFlag = false;
         }
 
-        private async Task ExecuteSnapshotAsync(RoomViewModel obj)
+        private async Task ExecuteSnapshotAsync(RoomViewModel roomViewModel)
         {
-            var room = obj.ItsRoom;
+            var room = roomViewModel.ItsRoom;
 
             // Changing the site is blocked while a snapshot runs, so the result is saved against
             // the site it was taken for. Every exit path below resets this flag.
@@ -386,7 +386,7 @@ namespace RalnoVan.Cloud.Windows.ViewModels
 
             _eventAggregator.GetEvent<SnapshotTakenEvent>().Publish(EventArgs.Empty);
             room.snapshot = roomSnapshot;
-            obj.UpdateAccessPoints();
+            roomViewModel.UpdateAccessPoints();
 
             // The session is checked before the last-snapshot details are written, and site
             // changes stay blocked until then.
