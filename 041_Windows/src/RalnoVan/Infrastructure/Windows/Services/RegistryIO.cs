@@ -37,10 +37,10 @@ namespace RalnoVan.Infrastructure.Windows.Services
                 // A missing subkey yields null from OpenSubKey rather than an exception.
                 if (regKey == null) return null;
 
-                object val = regKey.GetValue(key);
-                if (val == null) return null;
+                object value = regKey.GetValue(key);
+                if (value == null) return null;
                 // ToString turns non-string values into text, e.g. a DWORD of 42 becomes "42".
-                return val.ToString();
+                return value.ToString();
             }
             catch (SecurityException)
             {
