@@ -52,15 +52,15 @@ namespace RalnoVan.Filters.Views
 		
 		private void m_checkBox1_CheckedChanged(object sender, EventArgs e)
 		{
-			System.Windows.Forms.CheckBox val = (System.Windows.Forms.CheckBox)sender;
-			if (val == null)
+			System.Windows.Forms.CheckBox checkBox = (System.Windows.Forms.CheckBox)sender;
+			if (checkBox == null)
 			{
 				return;
 			}
 			RegisteredEventHandler<FilterQueryEventArgs> filterRequestEventHandler = FilterRequestEventHandler;
 			// The query carries this control's name, which SetOption sets from the placeholder
 			// text, plus the check box's own name.
-			FilterQueryEventArgs filterQueryEventArgs = new FilterQueryEventArgs(base.Name, val.Checked);
+			FilterQueryEventArgs filterQueryEventArgs = new FilterQueryEventArgs(base.Name, checkBox.Checked);
 			filterRequestEventHandler.Raise(this, filterQueryEventArgs);
 		}
 
