@@ -84,9 +84,9 @@ public class MenuUserControlViewModel : NotificationObject, IDisposable
 	{
 		// Both collections are replaced, not edited, so bindings see a property change. Each entry
 		// lands in exactly one list, in registry order.
-		List<MGMenuItem> list = _itsMenuRegistar.ItsMenuItems.Where((MGMenuItem item) => !item.ItsSecondaryFlag).ToList();
-		ItsMenuItems = new ObservableCollection<MGMenuItem>(list);
-		List<MGMenuItem> list2 = _itsMenuRegistar.ItsMenuItems.Where((MGMenuItem item) => item.ItsSecondaryFlag).ToList();
-		ItsSecondaryMenuItems = new ObservableCollection<MGMenuItem>(list2);
+		List<MGMenuItem> mainMenuItems = _itsMenuRegistar.ItsMenuItems.Where((MGMenuItem item) => !item.ItsSecondaryFlag).ToList();
+		ItsMenuItems = new ObservableCollection<MGMenuItem>(mainMenuItems);
+		List<MGMenuItem> secondaryMenuItems = _itsMenuRegistar.ItsMenuItems.Where((MGMenuItem item) => item.ItsSecondaryFlag).ToList();
+		ItsSecondaryMenuItems = new ObservableCollection<MGMenuItem>(secondaryMenuItems);
 	}
 }
