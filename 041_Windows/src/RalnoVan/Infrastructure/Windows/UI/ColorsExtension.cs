@@ -52,8 +52,8 @@ namespace RalnoVan.Infrastructure.Windows.UI
 		{
 			// An empty colour maps to the default Media colour instead of having its channels
 			// copied.
-			bool flag = color != default(System.Drawing.Color);
-			if (!flag)
+			bool hasColor = color != default(System.Drawing.Color);
+			if (!hasColor)
 			{
 				return default(System.Windows.Media.Color);
 			}
@@ -61,8 +61,8 @@ namespace RalnoVan.Infrastructure.Windows.UI
 		}
 		public static System.Windows.Media.Color ToColor(this RalnoVan.Infrastructure.Drawing.Color color)
 		{
-			bool flag = color != default(RalnoVan.Infrastructure.Drawing.Color);
-			if (!flag)
+			bool hasColor = color != default(RalnoVan.Infrastructure.Drawing.Color);
+			if (!hasColor)
 			{
 				return default(System.Windows.Media.Color);
 			}
