@@ -46,10 +46,10 @@ namespace RalnoVan.Cryptology
         /// <returns>Decoded plain text string.</returns>
         public static string DecryptString(string cipherText)
         {
-            MD5CryptoServiceProvider md5CryptoService1;
+            MD5CryptoServiceProvider md5CryptoService;
             try
             {
-                md5CryptoService1 = new MD5CryptoServiceProvider();
+                md5CryptoService = new MD5CryptoServiceProvider();
             }
             catch (InvalidOperationException ex)
             {
@@ -59,8 +59,8 @@ namespace RalnoVan.Cryptology
 
             UTF8Encoding utf8Encoding = new UTF8Encoding();
             RijndaelManaged key = new RijndaelManaged();
-            key.Key = md5CryptoService1.ComputeHash(utf8Encoding.GetBytes(PASSWORD_TO_HASH));
-            key.IV = md5CryptoService1.ComputeHash(utf8Encoding.GetBytes(SALT_TO_HASH));
+            key.Key = md5CryptoService.ComputeHash(utf8Encoding.GetBytes(PASSWORD_TO_HASH));
+            key.IV = md5CryptoService.ComputeHash(utf8Encoding.GetBytes(SALT_TO_HASH));
             MemoryStream memoryStream = new MemoryStream();
             ICryptoTransform decryptor = key.CreateDecryptor();
             CryptoStream cryptoStream = new CryptoStream((Stream)memoryStream, decryptor, CryptoStreamMode.Write);
@@ -71,8 +71,8 @@ namespace RalnoVan.Cryptology
                 byte[] fromBase64String = Convert.FromBase64String(cipherText);
                 cryptoStream.Write(fromBase64String, 0, fromBase64String.Length);
                 cryptoStream.FlushFinalBlock();
-                byte[] array = memoryStream.ToArray();
-                outString = Encoding.ASCII.GetString(array, 0, array.Length);
+                byte[] plainBytes = memoryStream.ToArray();
+                outString = Encoding.ASCII.GetString(plainBytes, 0, plainBytes.Length);
             }
             finally
             {
@@ -90,10 +90,10 @@ namespace RalnoVan.Cryptology
         /// <returns>Encoded cipher text string.</returns>
         public static string EncryptString(string plainText)
         {
-            MD5CryptoServiceProvider md5CryptoService1;
+            MD5CryptoServiceProvider md5CryptoService;
             try
             {
-                md5CryptoService1 = new MD5CryptoServiceProvider();
+                md5CryptoService = new MD5CryptoServiceProvider();
             }
             catch (InvalidOperationException ex)
             {
@@ -103,8 +103,8 @@ namespace RalnoVan.Cryptology
 
             UTF8Encoding utf8Encoding = new UTF8Encoding();
             RijndaelManaged key = new RijndaelManaged();
-            key.Key = md5CryptoService1.ComputeHash(utf8Encoding.GetBytes(PASSWORD_TO_HASH));
-            key.IV = md5CryptoService1.ComputeHash(utf8Encoding.GetBytes(SALT_TO_HASH));
+            key.Key = md5CryptoService.ComputeHash(utf8Encoding.GetBytes(PASSWORD_TO_HASH));
+            key.IV = md5CryptoService.ComputeHash(utf8Encoding.GetBytes(SALT_TO_HASH));
             MemoryStream memoryStream = new MemoryStream();
             ICryptoTransform encryptor = key.CreateEncryptor();
             CryptoStream cryptoStream = new CryptoStream((Stream)memoryStream, encryptor, CryptoStreamMode.Write);
@@ -112,10 +112,10 @@ namespace RalnoVan.Cryptology
 
             cryptoStream.Write(bytes, 0, bytes.Length);
             cryptoStream.FlushFinalBlock();
-            byte[] array = memoryStream.ToArray();
+            byte[] cipherBytes = memoryStream.ToArray();
             memoryStream.Close();
             cryptoStream.Close();
-            string outString = Convert.ToBase64String(array, 0, array.Length);
+            string outString = Convert.ToBase64String(cipherBytes, 0, cipherBytes.Length);
 
             return outString;
         }
