@@ -63,7 +63,7 @@ namespace RalnoVan.Cryptology
             key.IV = md5CryptoService.ComputeHash(utf8Encoding.GetBytes(SALT_TO_HASH));
             MemoryStream memoryStream = new MemoryStream();
             ICryptoTransform decryptor = key.CreateDecryptor();
-            CryptoStream cryptoStream = new CryptoStream((Stream)memoryStream, decryptor, CryptoStreamMode.Write);
+            CryptoStream cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Write);
             string outString;
 
             try
@@ -107,7 +107,7 @@ namespace RalnoVan.Cryptology
             key.IV = md5CryptoService.ComputeHash(utf8Encoding.GetBytes(SALT_TO_HASH));
             MemoryStream memoryStream = new MemoryStream();
             ICryptoTransform encryptor = key.CreateEncryptor();
-            CryptoStream cryptoStream = new CryptoStream((Stream)memoryStream, encryptor, CryptoStreamMode.Write);
+            CryptoStream cryptoStream = new CryptoStream(memoryStream, encryptor, CryptoStreamMode.Write);
             byte[] bytes = Encoding.ASCII.GetBytes(plainText);
 
             cryptoStream.Write(bytes, 0, bytes.Length);
