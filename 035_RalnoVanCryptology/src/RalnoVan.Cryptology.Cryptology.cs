@@ -115,9 +115,7 @@ namespace RalnoVan.Cryptology
             byte[] cipherBytes = memoryStream.ToArray();
             memoryStream.Close();
             cryptoStream.Close();
-            string outString = Convert.ToBase64String(cipherBytes, 0, cipherBytes.Length);
-
-            return outString;
+            return Convert.ToBase64String(cipherBytes, 0, cipherBytes.Length);
         }
     }
 }
