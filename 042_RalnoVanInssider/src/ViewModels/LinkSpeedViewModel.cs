@@ -113,7 +113,7 @@ namespace RalnoVan.Inssider.ViewModels
         }
 
         // Update whether the link speed can be shown
-        private void HandleScanningStateChangedEvent(ScanningState obj)
+        private void HandleScanningStateChangedEvent(ScanningState scanningState)
         {
             ItsShowLinkSpeedFlag = IsScanValid();
         }
