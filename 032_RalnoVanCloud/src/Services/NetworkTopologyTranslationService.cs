@@ -308,9 +308,9 @@ namespace RalnoVan.Cloud.Services
         private PhyTypeInfo GetPhyTypesFromStrings([NotNull] List<string> phyTypeSupport)
         {
             var phyTypeInfo = new PhyTypeInfo();
-            foreach (var str in phyTypeSupport)
+            foreach (var phyTypeName in phyTypeSupport)
             {
-                switch (str)
+                switch (phyTypeName)
                 {
                     case "Dot11AC":
                         phyTypeInfo.SetWiFiStandardActual(PhyTypes.Dot11AC);
