@@ -27,8 +27,8 @@ namespace RalnoVan.Inssider.Services
             var retList = new List<KeyValuePair<DateTime, int>>();
             foreach (var pair in _utilizationData)
             {
-                var startHz = (float)_channel.ItsMinFreqMhz * 1000000;
-                var endHz = (float)_channel.ItsMaxFreqMhz * 1000000;
+                var startHz = _channel.ItsMinFreqMhz * 1000000;
+                var endHz = _channel.ItsMaxFreqMhz * 1000000;
                 // Converts the channel edges to bin indexes by truncation; with a 2,400 MHz start
                 // and a 1 MHz step, a channel from 2,401 to 2,423 MHz uses bins 1 through 23.
                 var startFreqIndex = (int)((startHz - _startHz) / _stepSizeHz);
