@@ -46,7 +46,7 @@ namespace RalnoVan.Infrastructure.Windows.UI {
                 // A handler is created per attach for this grid and collection; it is stored in
                 // d_autoScroll while it runs so that the scroll detaches this same delegate.
                 EventHandler? handler = null;
-                handler = ( ( o, arg2 ) => {
+                handler = ( ( sender, eventArgs ) => {
                     d_autoScroll = handler;
                     OnAutoScrollToCurrentItem( listBox, itemCollection.CurrentPosition );
                 } );
