@@ -350,26 +350,26 @@ namespace RalnoVan.Infrastructure.Windows.ViewModels
         /// <summary>
         /// returns the first dropped file path, or null if there is none
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="droppedObject"></param>
         /// <returns></returns>
-        private static string TackFileFromObject(object a)
+        private static string TackFileFromObject(object droppedObject)
         {
             // Only the first path of a file drop is considered. A path that is not an existing
             // file, such as a folder, yields null.
-            var data = a as IDataObject;
+            var data = droppedObject as IDataObject;
             if (data == null)
                 return null;
 
             if (!data.GetDataPresent(DataFormats.FileDrop))
                 return null;
 
-            var arg = data.GetData(DataFormats.FileDrop) as string[];
-            if (arg == null || arg.Length == 0)
+            var droppedPaths = data.GetData(DataFormats.FileDrop) as string[];
+            if (droppedPaths == null || droppedPaths.Length == 0)
                 return null;
 
-            var f = arg[0];
-            if (File.Exists(f))
-                return Path.GetFullPath(f);
+            var firstPath = droppedPaths[0];
+            if (File.Exists(firstPath))
+                return Path.GetFullPath(firstPath);
 
             return null;
         }
