@@ -173,10 +173,7 @@ namespace RalnoVan.Cloud.Windows.Services
 			try
 			{
 				var configuration = new CsvConfiguration(CultureInfo.InvariantCulture);
-				// This is the same object as configuration, so turning off the header also affects
-				// the reader built with configuration below.
-				var tryConfiguration = configuration;
-				tryConfiguration.HasHeaderRecord = false;
+				configuration.HasHeaderRecord = false;
 
 				using (var stream = new StreamReader(itsAccessPointMetaDataCsv))
 				using (var csv = new CsvReader(stream, configuration))
@@ -272,8 +269,7 @@ namespace RalnoVan.Cloud.Windows.Services
 			try
 			{
 				var configuration = new CsvConfiguration(CultureInfo.InvariantCulture);
-				var tryConfiguration = configuration;
-				tryConfiguration.HasHeaderRecord = false;
+				configuration.HasHeaderRecord = false;
 					
 				using (var stream = new StreamReader(itsLegacyApAliasCsv))
 				using (var csv = new CsvReader(stream, configuration))

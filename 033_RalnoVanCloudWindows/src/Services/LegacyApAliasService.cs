@@ -56,8 +56,7 @@ namespace RalnoVan.Cloud.Windows.Services
 				}
 
 				var configuration = new CsvConfiguration(CultureInfo.InvariantCulture);
-				var tryConfiguration = configuration;
-				tryConfiguration.HasHeaderRecord = false;
+				configuration.HasHeaderRecord = false;
 					
 				using (var stream = new StreamReader(itsApAliasCsv))
 				using (var csv = new CsvReader(stream, configuration))
