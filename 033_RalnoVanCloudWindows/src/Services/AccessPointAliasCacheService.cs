@@ -186,7 +186,7 @@ namespace RalnoVan.Cloud.Windows.Services
 							var aliasString = csv.GetField<string>(1);
 							// Columns 2 and 3 are optional in the older layout; rows with only a
 							// MAC and an alias get empty strings.
-							var bName = csv.TryGetField<string>(2, out var nameString) ? nameString : "";
+							var broadcastName = csv.TryGetField<string>(2, out var nameString) ? nameString : "";
 							var vendor = csv.TryGetField<string>(3, out var vendorString) ? vendorString : "";
 
 
@@ -202,7 +202,7 @@ namespace RalnoVan.Cloud.Windows.Services
 										{
 											ItsMacAddressString = macAddressString,
 											ItsAlias = aliasString,
-											ItsBroadcastName = bName,
+											ItsBroadcastName = broadcastName,
 											ItsVendor = vendor,
 											ItsTeamId = itsUser.ItsSelectedTeam?.GetId() ?? 0
 										});
