@@ -284,11 +284,10 @@ namespace RalnoVan.Cloud.Services
 		{
 			var newSite = new SiteInfo();
 			newSite.name = newSiteName;
-			var newSiteInfo = newSite;
 
 			var newSiteId = _newIdIncrementer;
 			_newIdIncrementer = newSiteId - 1;
-			newSiteInfo.id = newSiteId;
+			newSite.id = newSiteId;
 
 			newSite.ItsRoomsList = new List<Room>();
 			newSite.ItsAccessPointList = new List<NetworkTopologyAccessPoint>();
