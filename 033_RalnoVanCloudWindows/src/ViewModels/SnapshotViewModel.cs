@@ -230,10 +230,9 @@ namespace RalnoVan.Cloud.Windows.ViewModels
 
             foreach (var newSiteInfo in newSitesInfo)
             {
-                var sid = newSiteInfo;
                 // Sites are matched by id, so a repeated event updates existing entries instead of
                 // adding duplicates.
-                var siteInfo = ItsSiteInfoCollection.FirstOrDefault(s => s.id == sid.id);
+                var siteInfo = ItsSiteInfoCollection.FirstOrDefault(s => s.id == newSiteInfo.id);
                 if (siteInfo == null)
                 {
                     newSiteInfo.visible = true;
