@@ -64,8 +64,7 @@ namespace RalnoVan.Cloud.Services
             }
             parameters["bssids"] = bssids;
 
-            var response = await SendRequestAsync(_siteBaseUrl, parameters, authToken, cancellationToken).ConfigureAwait(false);
-            return response;
+            return await SendRequestAsync(_siteBaseUrl, parameters, authToken, cancellationToken).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -82,8 +81,7 @@ namespace RalnoVan.Cloud.Services
                 {"teamId", teamId.ToString()},
             };
 
-            var response = await SendRequestAsync(_alias, parameters, authToken, cancellationToken).ConfigureAwait(false);
-            return response;
+            return await SendRequestAsync(_alias, parameters, authToken, cancellationToken).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -105,8 +103,7 @@ namespace RalnoVan.Cloud.Services
             }
             // Posts to the same URL as SendSiteInfoRequestAsync, but sends the bssids in the JSON
             // body instead of the query string.
-            var response = await SendRequestAsync(HttpMethod.Post, url, parameters, authToken, jsonPayload, cancellationToken).ConfigureAwait(false);
-            return response;
+            return await SendRequestAsync(HttpMethod.Post, url, parameters, authToken, jsonPayload, cancellationToken).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -126,8 +123,7 @@ namespace RalnoVan.Cloud.Services
                 {"teamId", teamId.ToString()},
             };
 
-            var response = await SendRequestAsync(HttpMethod.Post, url, parameters, authToken, jsonPayload, cancellationToken).ConfigureAwait(false);
-            return response;
+            return await SendRequestAsync(HttpMethod.Post, url, parameters, authToken, jsonPayload, cancellationToken).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -151,8 +147,7 @@ namespace RalnoVan.Cloud.Services
             };
 
             // PUT is built from its name because this framework's HttpMethod has no Put property.
-            var response = await SendRequestAsync(new HttpMethod("PUT"), url, parameters, authToken, jsonPayload, cancellationToken).ConfigureAwait(false);
-            return response;
+            return await SendRequestAsync(new HttpMethod("PUT"), url, parameters, authToken, jsonPayload, cancellationToken).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -181,8 +176,7 @@ namespace RalnoVan.Cloud.Services
                                                                  CancellationToken cancellationToken)
         {
             var fullUrl = BuildQueryString(url, parameters);
-            var response = await SendRequestAsync(HttpMethod.Get, fullUrl, authToken, null, cancellationToken).ConfigureAwait(false);
-            return response;
+            return await SendRequestAsync(HttpMethod.Get, fullUrl, authToken, null, cancellationToken).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -198,8 +192,7 @@ namespace RalnoVan.Cloud.Services
         private async Task<RalnoVanWebResponse> SendRequestAsync(HttpMethod method, string url, Dictionary<string, string> parameters, string authToken, string jsonPayload, CancellationToken cancellationToken)
         {
             var fullUrl = BuildQueryString(url, parameters);
-            var response = await SendRequestAsync(method, fullUrl, authToken, jsonPayload, cancellationToken).ConfigureAwait(false);
-            return response;
+            return await SendRequestAsync(method, fullUrl, authToken, jsonPayload, cancellationToken).ConfigureAwait(false);
         }
 
         /// <summary>
