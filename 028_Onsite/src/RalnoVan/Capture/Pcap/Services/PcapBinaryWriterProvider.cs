@@ -13,8 +13,7 @@ namespace RalnoVan.Capture.Pcap.Services
             // FileMode.Create overwrites any existing file. The caller must dispose the returned
             // writer to close the stream.
             FileStream stream = new FileStream(fileName, FileMode.Create);
-            FileBinaryWriter writer = new FileBinaryWriter(stream);
-            return writer;
+            return new FileBinaryWriter(stream);
         }
     }
 }
