@@ -74,15 +74,15 @@ namespace RalnoVan.Cloud.Windows.PostProcessor
         {
             if (key == "ProxyList")
             {
-                StringCollection pr = new StringCollection();
+                StringCollection proxyList = new StringCollection();
                 // Null becomes an empty string, so the list always has two entries: host first,
                 // then port.
-                pr.Add(_proxyHttp ?? "");
-                pr.Add(_proxyPort ?? "");
+                proxyList.Add(_proxyHttp ?? "");
+                proxyList.Add(_proxyPort ?? "");
 
                 // The cast goes through object, so T must be StringCollection or a base of it, or
                 // an InvalidCastException is thrown.
-                return (T)(object)pr;
+                return (T)(object)proxyList;
             }
             // Every key other than "ProxyList" yields default(T).
             return default(T);
