@@ -61,24 +61,24 @@ namespace RalnoVan.Cloud.Services
                 networkTopologyAccessPoint.MacAddress = ap.MacAddress;
                 networkTopologyAccessPoint.Model = ap.Model;
                 networkTopologyAccessPoint.NetworkTopologyRadios = new List<NetworkTopologyRadio>();
-                var networkTopologyRadio = ap.TwoDotFourGhzRadio;
-                if (networkTopologyRadio != null)
+                var twoDotFourGhzRadio = ap.TwoDotFourGhzRadio;
+                if (twoDotFourGhzRadio != null)
                 {
-                    var radio = new NetworkTopologyRadio(networkTopologyRadio);
+                    var radio = new NetworkTopologyRadio(twoDotFourGhzRadio);
                     radio.AccessPointMacAddress = ap.MacAddress;
                     networkTopologyAccessPoint.NetworkTopologyRadios.Add(radio);
                 }
-                var networkTopologyRadio2 = ap.FiveGhzRadio;
-                if (networkTopologyRadio2 != null)
+                var fiveGhzRadio = ap.FiveGhzRadio;
+                if (fiveGhzRadio != null)
                 {
-                    var radio = new NetworkTopologyRadio(networkTopologyRadio2);
+                    var radio = new NetworkTopologyRadio(fiveGhzRadio);
                     radio.AccessPointMacAddress = ap.MacAddress;
                     networkTopologyAccessPoint.NetworkTopologyRadios.Add(radio);
                 }
-                var networkTopologyRadio3 = ap.SixGhzRadio;
-                if (networkTopologyRadio3 != null)
+                var sixGhzRadio = ap.SixGhzRadio;
+                if (sixGhzRadio != null)
                 {
-                    var radio = new NetworkTopologyRadio(networkTopologyRadio3);
+                    var radio = new NetworkTopologyRadio(sixGhzRadio);
                     radio.AccessPointMacAddress = ap.MacAddress;
                     networkTopologyAccessPoint.NetworkTopologyRadios.Add(radio);
                 }
