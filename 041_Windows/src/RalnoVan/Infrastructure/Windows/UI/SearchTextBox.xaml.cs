@@ -248,13 +248,13 @@ namespace RalnoVan.Infrastructure.Windows.UI
 		// Clear already set SearchText when SearchText is set to null
 		private static void DependencyPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs dependencyPropertyChangedEventArgs)
 		{
-			var _this = (SearchTextBox)d;
+			var searchTextBox = (SearchTextBox)d;
 
 			if (dependencyPropertyChangedEventArgs.NewValue == null)
 			{
 				// Clearing the box runs HandleTextChanged. In OnChange or Empty mode this
 				// schedules another search, which sets SearchText to the empty string.
-				_this.Clear();
+				searchTextBox.Clear();
 			}
 		}
 		
