@@ -187,11 +187,11 @@ namespace RalnoVan.Cloud.Windows.ViewModels
 
             ItsHasSelectedSsidFlag = ItsSelectedSsidList.Count > 0;
 
-            foreach (var r in _itsRoomCollection)
+            foreach (var roomViewModel in _itsRoomCollection)
             {
                 // Each room gets its own copy of the list, so later changes here do not change
                 // what a room already holds.
-                r.UpdateStarredSsidList(ItsSelectedSsidList.ToList());
+                roomViewModel.UpdateStarredSsidList(ItsSelectedSsidList.ToList());
             }
         }
 
@@ -201,9 +201,9 @@ namespace RalnoVan.Cloud.Windows.ViewModels
             // refused when "lobby" exists.
             if (String.IsNullOrWhiteSpace(ItsNewRoomName))
                 return false;
-            foreach (var r in _itsRoomCollection)
+            foreach (var roomViewModel in _itsRoomCollection)
             {
-                if (r.ItsName.ToLower() == ItsNewRoomName.ToLower())
+                if (roomViewModel.ItsName.ToLower() == ItsNewRoomName.ToLower())
                     return false;
             }
             return true;
