@@ -137,9 +137,9 @@ namespace RalnoVan.Capture.PcapReader.Services
                             bssidDetails.LatestTimestamp = fileBssid.Latesttimestamp.Value;
                         }
 
-                        foreach (var r in fileBssid.Phytypes)
+                        foreach (var phyType in fileBssid.Phytypes)
                         {
-                            bssidDetails.PhyTypes.Add(ConvertPhyType(r));
+                            bssidDetails.PhyTypes.Add(ConvertPhyType(phyType));
                         }
 
                         // A null center channel compares as false, so null and 0 both leave the
