@@ -19,7 +19,7 @@ namespace RalnoVan.Infrastructure.Models
         /// <summary>
         /// The value is fixed at construction; handlers can only read it.
         /// </summary>
-        public SingleEventArgs(T val) =>
-            ItsValue = val;
+        public SingleEventArgs(T value) =>
+            ItsValue = value;
     }
 }
