@@ -213,8 +213,7 @@ namespace RalnoVan.Capture.Backend.Models
 
             // BSSIDs absent from the collections service are skipped, and the client's channel is
             // excluded. The result is compared as a set, so only membership matters to callers.
-            var channels = macAddress.Where(IsKnownBssid).Select(NetworkedChannel).Where(ai => ai?.MySighting != null).OrderByDescending(ai => ai.RSSI).Select(ai => ai.MySighting.Channel).Where(NoTargetChannel).Distinct().ToHashSet();
-            return channels;
+            return macAddress.Where(IsKnownBssid).Select(NetworkedChannel).Where(ai => ai?.MySighting != null).OrderByDescending(ai => ai.RSSI).Select(ai => ai.MySighting.Channel).Where(NoTargetChannel).Distinct().ToHashSet();
 
             bool IsKnownBssid(IMacAddress mac)
             {
