@@ -216,9 +216,7 @@ namespace RalnoVan.Capture.Backend.Services
         {
             var BssidList = essid.BSSIDList.Values;
             var bssidListSortedBySignal = BssidList.ToList().OrderByDescending((bssidDetails) => bssidDetails?.ItsRssi).ToList();
-            var channels = bssidListSortedBySignal.Select((bssid) => bssid.ChannelInfo.GetChannel()).Distinct().ToList();
-
-            return channels;
+            return bssidListSortedBySignal.Select((bssid) => bssid.ChannelInfo.GetChannel()).Distinct().ToList();
         }
 
         public void MonitorBssid(IBssidDetails bssid)
