@@ -85,12 +85,11 @@ namespace RalnoVan.Chrome
             byte g = color.G;
             byte b = color.B;
 
-            int returnValue =
+            return
                 unchecked(((color.A & 0xFF) << 24) |
                           ((r & 0xFF) << 16) |
                           ((g & 0xFF) << 8) |
                           (b & 0xFF));
-            return returnValue;
         }
 
         /// <summary>
