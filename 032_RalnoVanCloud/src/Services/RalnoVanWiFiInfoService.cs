@@ -312,26 +312,24 @@ namespace RalnoVan.Cloud.Services
                     // The body is read for every status, so error responses still carry the
                     // server's message in Content.
                     var contentString = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-                    var webResponse = new RalnoVanWebResponse()
+                    return new RalnoVanWebResponse()
                     {
                         StatusCode = response.StatusCode,
                         Content = contentString,
                         IsSuccess = response.IsSuccessStatusCode
                     };
-                    return webResponse;
                 }
                 catch (Exception exc)
                 {
                     // Every exception, including a timeout or cancellation, becomes a response
                     // with status 0 and the exception text as content instead of propagating.
                     // Callers can therefore only detect failure through IsSuccess or StatusCode.
-                    var webResponse = new RalnoVanWebResponse()
+                    return new RalnoVanWebResponse()
                     {
                         StatusCode = 0,
                         Content = exc.ToString(),
                         IsSuccess = false
                     };
-                    return webResponse;
                 }
             }
         }
