@@ -330,15 +330,13 @@ namespace RalnoVan.Cloud.Services
 
       private RoomSnapshot PrepareNewRoomSnapshot(Room room)
       {
-         var snp = new RoomSnapshot
+         return new RoomSnapshot
          {
             RoomId = room.Id,
             RoomTitle = room.Title,
             SiteMapId = room.SiteMapId,
             FloorPlanId = room.FloorPlanId
          };
-
-         return snp;
       }
 
       private void ReportSnapshotTopologyDiscrepancies(int roomId)
