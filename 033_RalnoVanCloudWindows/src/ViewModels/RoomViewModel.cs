@@ -244,11 +244,10 @@ namespace RalnoVan.Cloud.Windows.ViewModels
             // Flattens the data into one entry per BSSID, paired with the radio that saw it, so
             // the radio's channel stays available after sorting. A radio with three BSSIDs gives
             // three tuples.
-            var radios = ItsRoom.MostRecentSnapshot.RadioSnapshots
+            return ItsRoom.MostRecentSnapshot.RadioSnapshots
                 .Where(bandFilter)
                 .SelectMany(r => r.BSSIDSnapshots.Select(b => new Tuple<BssidSnapshot, RadioSnapshot>(b, r)))
                 .ToList();
-            return radios;
         }
 
         /// <summary>
