@@ -125,7 +125,7 @@ namespace RalnoVan.Infrastructure.Windows.Bootup
 				Application.Current.MainWindow.Hide();
 		}
 
-		protected virtual void Application_ShutdownRequestEventHandler(EventArgs obj) { Application.Current.Shutdown(); }
+		protected virtual void Application_ShutdownRequestEventHandler(EventArgs eventArgs) { Application.Current.Shutdown(); }
 
 		protected virtual void Application_DispatcherUnhandledExceptionEventHandler(object sender, DispatcherUnhandledExceptionEventArgs dispatch)
 		{
