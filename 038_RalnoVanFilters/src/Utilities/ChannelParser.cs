@@ -37,8 +37,8 @@ namespace RalnoVan.Filters.Utilities
         public static string CreateChannelString(ICollection<int> channels)
         {
             // Zero marks "no run open", which works because no known channel is zero.
-            var unroll = 0; // Used to save begin of through sequense
-            var rollerCoaster = 0; // Save end of through sequence
+            var runStart = 0; // Used to save begin of through sequense
+            var runEnd = 0; // Save end of through sequence
             var channelString = string.Empty;
             // Adjacency is by position in AllChannels, not by numeric step, so 36 and 40 join into
             // one run because no known channel lies between them.
@@ -46,40 +46,40 @@ namespace RalnoVan.Filters.Utilities
             {
                 if (channels.Contains(channel))
                 {
-                    if (unroll == 0)
+                    if (runStart == 0)
                     {
-                        unroll = channel; // We just found begin of through sequence
+                        runStart = channel; // We just found begin of through sequence
                     }
                     else
-                        rollerCoaster = channel; // Finding end of through sequence
+                        runEnd = channel; // Finding end of through sequence
                 }
                 else
                 {
                     // A gap closes the open run; a run of one channel prints without a dash.
-                    if (unroll != 0)
+                    if (runStart != 0)
                         {
-                            if (rollerCoaster != 0)
+                            if (runEnd != 0)
                             {
-                                channelString += string.Format("{0}-{1}, ", unroll, rollerCoaster); // Through sequence
+                                channelString += string.Format("{0}-{1}, ", runStart, runEnd); // Through sequence
                             }
                             else
-                                channelString += string.Format("{0}, ", unroll); // Normal channel
+                                channelString += string.Format("{0}, ", runStart); // Normal channel
                         }
                     // Reset for a next search
-                    unroll = 0;
-                    rollerCoaster = 0;
+                    runStart = 0;
+                    runEnd = 0;
                 }
             }
             // The loop only closes runs at a gap, so a run reaching the last known channel is
             // written here.
-            if (unroll != 0)
+            if (runStart != 0)
             {
-                if (rollerCoaster != 0)
+                if (runEnd != 0)
                 {
-                    channelString += string.Format("{0}-{1}, ", unroll, rollerCoaster); // Through sequence
+                    channelString += string.Format("{0}-{1}, ", runStart, runEnd); // Through sequence
                 }
                 else
-                    channelString += string.Format("{0}, ", unroll); // Normal channel
+                    channelString += string.Format("{0}, ", runStart); // Normal channel
             }
             // Each entry is written with a trailing ", ", and the last one is trimmed here.
             return channelString.TrimEnd(' ', ',');
