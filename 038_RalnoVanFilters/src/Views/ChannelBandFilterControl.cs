@@ -196,17 +196,17 @@ namespace RalnoVan.Filters.Views
         /// <param name="e">Event Arguments.</param>
         private void ItsPopupContainer_ItsRadioButtonCheckedChangedEventHandler(object sender, SingleEventArgs<RadioButton> e)
         {
-            RadioButton ra = e.ItsValue;
+            RadioButton radioButton = e.ItsValue;
 
             // A null radio button means no option is checked. In that case no filter request is
             // raised and the popup stays open.
-            if (ra == null)
+            if (radioButton == null)
             {
                 return;
             }
 
             // The enable flag is always true here. The chosen option's text is the query.
-            FilterQueryEventArgs args = new FilterQueryEventArgs(ra.Text, true);
+            FilterQueryEventArgs args = new FilterQueryEventArgs(radioButton.Text, true);
             this.FilterRequestEventHandler.RaiseEvent(this, args);
             // Listeners are notified before the popup closes.
             this.ItsFilterPopup.Close();
