@@ -133,13 +133,13 @@ namespace RalnoVan.Filters.Views
 		/// </summary>
 		private void toggleChanged(object sender, EventArgs e)
 		{
-			int itemselect = sender == _leftButton ? 1 : 2;
+			int clickedOption = sender == _leftButton ? 1 : 2;
 
-			if (itemselect == ItsSelectedOption)
+			if (clickedOption == ItsSelectedOption)
 				return;
 
 			// Set through the property so the colours update before listeners see the new value.
-			ItsSelectedOption = itemselect;
+			ItsSelectedOption = clickedOption;
 
 			// fire event when this changed.
 			ToggleChangedEvent.Raise(this, new SingleEventArgs<int>(ItsSelectedOption));
