@@ -92,9 +92,9 @@ namespace RalnoVan.Inssider.Services
         /// </summary>
         public bool IsValidSignalStrength(string value)
         {
-            var returnVal = int.TryParse(value, out var intvalue);
+            var isInteger = int.TryParse(value, out var intvalue);
 
-            if (!returnVal)
+            if (!isInteger)
             {
                 return false;
             }
@@ -122,9 +122,9 @@ namespace RalnoVan.Inssider.Services
         /// </summary>
         public bool IsValidPercentage(string value)
         {
-            var returnVal = int.TryParse(value, out var intvalue);
+            var isInteger = int.TryParse(value, out var intvalue);
 
-            if (!returnVal)
+            if (!isInteger)
             {
                 return false;
             }
