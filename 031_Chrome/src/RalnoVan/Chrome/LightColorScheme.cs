@@ -13,7 +13,7 @@ namespace RalnoVan.Chrome
         /// Settings store for the default trace colours; it must be set before any trace colour
         /// setter runs, since each setter writes through it.
         /// </summary>
-        private readonly IAppSettingsAccessor qz;
+        private readonly IAppSettingsAccessor _settingsAccessor;
 
         public override Color ItsDefaultAverageLineColor
         {
@@ -23,7 +23,7 @@ namespace RalnoVan.Chrome
             set
             {
                 _defaultAverageLineColor = value;
-                qz.WriteDefaultSetting<Color>("itsDefaultAverageLineColor", value);
+                _settingsAccessor.WriteDefaultSetting<Color>("itsDefaultAverageLineColor", value);
             }
         }
 
@@ -33,7 +33,7 @@ namespace RalnoVan.Chrome
             set
             {
                 _defaultCurrentLineColor = value;
-                qz.WriteDefaultSetting<Color>("itsDefaultCurrentLineColor", value);
+                _settingsAccessor.WriteDefaultSetting<Color>("itsDefaultCurrentLineColor", value);
             }
         }
 
@@ -43,7 +43,7 @@ namespace RalnoVan.Chrome
             set
             {
                 _defaultMaxLineColor = value;
-                qz.WriteDefaultSetting<Color>("itsDefaultMaxLineColor", value);
+                _settingsAccessor.WriteDefaultSetting<Color>("itsDefaultMaxLineColor", value);
             }
         }
 
@@ -53,7 +53,7 @@ namespace RalnoVan.Chrome
         /// </summary>
         public LightColorScheme(IAppSettingsAccessor settingsAccessor)
         {
-            qz = settingsAccessor;
+            _settingsAccessor = settingsAccessor;
             
             BackgroundColor = Color.FromArgb(70, 70, 70);
             ButtonColor = Color.FromArgb(50, 50, 50);
@@ -105,9 +105,9 @@ namespace RalnoVan.Chrome
         {
             // Going through the property setters stores each loaded value back under the same key
             // it was read from.
-            ItsDefaultCurrentLineColor = qz.ReadDefaultSetting<Color>("itsDefaultCurrentLineColor");
-            ItsDefaultAverageLineColor = qz.ReadDefaultSetting<Color>("itsDefaultAverageLineColor");
-            ItsDefaultMaxLineColor = qz.ReadDefaultSetting<Color>("itsDefaultMaxLineColor");
+            ItsDefaultCurrentLineColor = _settingsAccessor.ReadDefaultSetting<Color>("itsDefaultCurrentLineColor");
+            ItsDefaultAverageLineColor = _settingsAccessor.ReadDefaultSetting<Color>("itsDefaultAverageLineColor");
+            ItsDefaultMaxLineColor = _settingsAccessor.ReadDefaultSetting<Color>("itsDefaultMaxLineColor");
         }
     }
 }
