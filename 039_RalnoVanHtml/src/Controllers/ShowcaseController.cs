@@ -105,11 +105,11 @@ namespace RalnoVan.Html.Controllers
 
             // An empty result means the link lies outside the showcase folder, so it is left to
             // navigate normally.
-            string shouldBeOpenedExternally = GetFileFromUri(e.Url);
-            if (string.IsNullOrEmpty(shouldBeOpenedExternally))
+            string recordingPath = GetFileFromUri(e.Url);
+            if (string.IsNullOrEmpty(recordingPath))
                 return;
 
-            RecordingLinkClickedEvent.Raise(this, new RecordingLinkEventArgs(shouldBeOpenedExternally));
+            RecordingLinkClickedEvent.Raise(this, new RecordingLinkEventArgs(recordingPath));
             // Navigation is cancelled only after the host has been told about the recording, so
             // the view keeps showing the showcase.
             e.Cancel = true;
