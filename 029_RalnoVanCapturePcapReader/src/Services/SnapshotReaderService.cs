@@ -240,34 +240,34 @@ namespace RalnoVan.Capture.PcapReader.Services
         /// Order matters here: "ac" and "ax" must be tested before "a", since both contain "a" and
         /// would otherwise map to PhyTypeA. Any other text gives PhyTypeUnknown.
         /// </summary>
-        private PhyTypes ConvertPhyType(string c)
+        private PhyTypes ConvertPhyType(string phyTypeText)
         {
-            if (c.Contains("ac"))
+            if (phyTypeText.Contains("ac"))
             {
                 return PhyTypes.PhyTypeAC;
             }
 
-            if (c.Contains("ax"))
+            if (phyTypeText.Contains("ax"))
             {
                 return PhyTypes.PhyTypeAX;
             }
 
-            if (c.Contains("a"))
+            if (phyTypeText.Contains("a"))
             {
                 return PhyTypes.PhyTypeA;
             }
 
-            if (c.Contains("b"))
+            if (phyTypeText.Contains("b"))
             {
                 return PhyTypes.PhyTypeB;
             }
 
-            if (c.Contains("g"))
+            if (phyTypeText.Contains("g"))
             {
                 return PhyTypes.PhyTypeG;
             }
 
-            if (c.Contains("n"))
+            if (phyTypeText.Contains("n"))
             {
                 return PhyTypes.PhyTypeN;
             }
@@ -275,31 +275,31 @@ namespace RalnoVan.Capture.PcapReader.Services
             return PhyTypes.PhyTypeUnknown;
         }
 
-        private ChannelWidth ConvertChannelWidth(string c)
+        private ChannelWidth ConvertChannelWidth(string channelWidthText)
         {
-            if (c.Contains("Twenty"))
+            if (channelWidthText.Contains("Twenty"))
             {
                 return ChannelWidth.ChannelWidth20Mhz;
             }
 
-            if (c.Contains("Forty"))
+            if (channelWidthText.Contains("Forty"))
             {
                 return ChannelWidth.ChannelWidth40Mhz;
             }
 
             // "EightyPlusEighty" must be tested before "Eighty", which it contains. Unmatched text
             // falls back to 20 MHz, the same as "Twenty".
-            if (c.Contains("EightyPlusEighty"))
+            if (channelWidthText.Contains("EightyPlusEighty"))
             {
                 return ChannelWidth.ChannelWidthDouble80Mhz;
             }
 
-            if (c.Contains("Eighty"))
+            if (channelWidthText.Contains("Eighty"))
             {
                 return ChannelWidth.ChannelWidth80Mhz;
             }
 
-            if (c.Contains("OneSixty"))
+            if (channelWidthText.Contains("OneSixty"))
             {
                 return ChannelWidth.ChannelWidth160Mhz;
             }
