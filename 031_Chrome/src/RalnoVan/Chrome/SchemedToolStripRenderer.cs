@@ -209,10 +209,10 @@ namespace RalnoVan.Chrome
                 e.Graphics.DrawImage(button.Image, 0, 0, button.Width - 1, button.Height - 1);
         }
 
-        private static void DrawRectangle(Graphics e, Rectangle r, Color c)
+        private static void DrawRectangle(Graphics graphics, Rectangle rectangle, Color color)
         {
-            SolidBrush brush = new SolidBrush(c);
-            e.FillRectangle(brush, r);
+            SolidBrush brush = new SolidBrush(color);
+            graphics.FillRectangle(brush, rectangle);
         }
 
         /// <summary>
