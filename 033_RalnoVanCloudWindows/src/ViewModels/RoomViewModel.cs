@@ -325,9 +325,9 @@ namespace RalnoVan.Cloud.Windows.ViewModels
         /// <summary>
         /// True if a BssidSnapshot is in the StarredSsids list
         /// </summary>
-        private bool IsInStarredSsids(Tuple<BssidSnapshot, RadioSnapshot> a)
+        private bool IsInStarredSsids(Tuple<BssidSnapshot, RadioSnapshot> snapshot)
         {
-            return starredSsids.Contains(a.Item1.Ssid);
+            return starredSsids.Contains(snapshot.Item1.Ssid);
         }
 
         /// <summary>
