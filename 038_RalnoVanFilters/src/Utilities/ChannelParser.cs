@@ -89,13 +89,13 @@ namespace RalnoVan.Filters.Utilities
         /// Accepts text such as "1, 6, 11" or "36-64"; anything unparseable or outside the known
         /// channels is dropped without an error, so the result can be empty.
         /// </summary>
-        public static HashSet<int> ParseChannelString(string str)
+        public static HashSet<int> ParseChannelString(string channelString)
         {
             var normalNotation = new List<string>(); // Tokens that don't contain any '-'
             var throughNotation = new List<string>(); // Tokens that contain '-'
-            // str must not be null; an empty string yields one empty token that fails to parse and
+            // channelString must not be null; an empty string yields one empty token that fails to parse and
             // is skipped.
-            var normalTokens = str.Split(',');
+            var normalTokens = channelString.Split(',');
             foreach (var token in normalTokens)
             {
                 switch (token.Contains('-'))
@@ -178,11 +178,11 @@ namespace RalnoVan.Filters.Utilities
         /// <summary>
         /// Convert.ToInt32 tolerates the spaces left around tokens after splitting on commas.
         /// </summary>
-        static int ToInt(string str)
+        static int ToInt(string token)
         {
             try
             {
-                return Convert.ToInt32(str);
+                return Convert.ToInt32(token);
             }
             catch (FormatException)
             {
