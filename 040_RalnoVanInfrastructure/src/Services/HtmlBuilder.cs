@@ -25,9 +25,8 @@ public class HtmlBuilder
 
     public HtmlBuilder AppendTag(string tag, string content, string cssClass = "", bool doBreak = false)
     {
-        var cssClassString = $"{cssClass}";
         // Content and class are inserted as given; an empty class still renders as class=''.
-        var htmlString = $"<{tag} class='{cssClassString}'>{content}</{tag}>{(doBreak ? "<br/>" : string.Empty)}";
+        var htmlString = $"<{tag} class='{cssClass}'>{content}</{tag}>{(doBreak ? "<br/>" : string.Empty)}";
         _sb.Append(htmlString);
         return this;
     }
