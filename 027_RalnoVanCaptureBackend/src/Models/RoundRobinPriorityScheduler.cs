@@ -64,18 +64,18 @@ namespace RalnoVan.Capture.Backend.Models
                 .OrderBy(c => GetChannelScore(c)).ToList();
 
             // Devices with the fewest usable channels come first, so they claim the channels they
-            // can tune before more flexible devices take them in Widen.
+            // can tune before more flexible devices take them in SpreadOverDevices.
             var deviceIds = ItsSelectedDevices.Keys
                 .OrderBy(id => GetChannelsForDeviceAndChannelWidth(ItsSelectedDevices[id]).Count)
                 .ToList();
 
-            var highestPriorityByDevice = Widen(highestPriority, deviceIds);
-            var restByDevice = Widen(rest, deviceIds);
+            var highestPriorityByDevice = SpreadOverDevices(highestPriority, deviceIds);
+            var restByDevice = SpreadOverDevices(rest, deviceIds);
             var nextChannels = new Dictionary<int, Channel>();
 
             foreach (var deviceId in deviceIds)
             {
-                // Widen builds an entry for every id in deviceIds, so these lookups find a key.
+                // SpreadOverDevices builds an entry for every id in deviceIds, so these lookups find a key.
                 var deviceHighestPriority = highestPriorityByDevice[deviceId];
                 var deviceRest = restByDevice[deviceId];
 
@@ -148,7 +148,7 @@ namespace RalnoVan.Capture.Backend.Models
             
         }
 
-        private Dictionary<int, List<Channel>> Widen(List<Channel> channels, List<int> deviceIds) 
+        private Dictionary<int, List<Channel>> SpreadOverDevices(List<Channel> channels, List<int> deviceIds) 
         {
             // Integer split of the channels over the devices, with the first `remaining` devices
             // in order taking one extra: 7 channels over 3 devices gives capacities 3, 2, 2.
@@ -157,13 +157,13 @@ namespace RalnoVan.Capture.Backend.Models
             {
                 return new Dictionary<int, List<Channel>>();
             }
-            int spreadPerChannel = channels.Count / deviceIds.Count;
+            int channelsPerDevice = channels.Count / deviceIds.Count;
             int remaining = channels.Count % deviceIds.Count;
 
-            var widen = deviceIds.ToDictionary(id => id, id => new List<Channel>());
+            var channelsByDevice = deviceIds.ToDictionary(id => id, id => new List<Channel>());
             // `remaining--` runs once per device in deviceIds order, so the extra slots go to the
             // earliest devices, which are the ones with the fewest usable channels.
-            var capacities = deviceIds.ToDictionary(id => id, id => spreadPerChannel + (remaining-- > 0 ? 1 : 0));
+            var capacities = deviceIds.ToDictionary(id => id, id => channelsPerDevice + (remaining-- > 0 ? 1 : 0));
             var assignedChannels = new HashSet<Channel>();
 
             foreach (var channel in channels)
@@ -171,7 +171,7 @@ namespace RalnoVan.Capture.Backend.Models
                 int selectedDeviceId = -1;
                 foreach (var deviceId in deviceIds)
                 {
-                    if (widen[deviceId].Count < capacities[deviceId]
+                    if (channelsByDevice[deviceId].Count < capacities[deviceId]
                         && GetChannelsForDeviceAndChannelWidth(ItsSelectedDevices[deviceId]).Contains(channel))
                     {
                         selectedDeviceId = deviceId;
@@ -181,7 +181,7 @@ namespace RalnoVan.Capture.Backend.Models
 
                 if (selectedDeviceId != -1)
                 {
-                    widen[selectedDeviceId].Add(channel);
+                    channelsByDevice[selectedDeviceId].Add(channel);
                     assignedChannels.Add(channel);
                 }
             }
@@ -198,17 +198,17 @@ namespace RalnoVan.Capture.Backend.Models
 
                 int? leastLoadedDeviceId = deviceIds
                     .Where(id => GetChannelsForDeviceAndChannelWidth(ItsSelectedDevices[id]).Contains(channel))
-                    .OrderBy(id => widen[id].Count)
+                    .OrderBy(id => channelsByDevice[id].Count)
                     .Cast<int?>()
                     .FirstOrDefault();
 
                 if (leastLoadedDeviceId.HasValue)
                 {
-                    widen[leastLoadedDeviceId.Value].Add(channel);
+                    channelsByDevice[leastLoadedDeviceId.Value].Add(channel);
                 }
             }
 
-            return widen;
+            return channelsByDevice;
         }
 
         public TimeSpan GetNextDwell()
