@@ -213,14 +213,14 @@ namespace RalnoVan.Capture.Backend.Models
 
             // BSSIDs absent from the collections service are skipped, and the client's channel is
             // excluded. The result is compared as a set, so only membership matters to callers.
-            return macAddress.Where(IsKnownBssid).Select(NetworkedChannel).Where(ai => ai?.MySighting != null).OrderByDescending(ai => ai.RSSI).Select(ai => ai.MySighting.Channel).Where(NoTargetChannel).Distinct().ToHashSet();
+            return macAddress.Where(IsKnownBssid).Select(DetailsOfBssid).Where(ai => ai?.MySighting != null).OrderByDescending(ai => ai.RSSI).Select(ai => ai.MySighting.Channel).Where(NoTargetChannel).Distinct().ToHashSet();
 
             bool IsKnownBssid(IMacAddress mac)
             {
                 return _wifiCollections.Bssids.ContainsKey(mac.Key);
             }
 
-            IBssidDetails NetworkedChannel(IMacAddress mac)
+            IBssidDetails DetailsOfBssid(IMacAddress mac)
             {
                 return _wifiCollections.Bssids[mac.Key];
             }
