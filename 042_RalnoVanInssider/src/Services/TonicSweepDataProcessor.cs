@@ -27,8 +27,8 @@ namespace RalnoVan.Inssider.Services
         uint channelBand;
         uint densityDataLength;
         int device_points;
-        float device_RbwMHz;
-        uint end_kHz;
+        float device_StartFrequency;
+        uint device_StepSize;
         int sweepIndex_start;
         int sweepIndex_end;
         int sweepIndex_length;
@@ -362,8 +362,8 @@ namespace RalnoVan.Inssider.Services
 
             float deviceStartMHz = startFrequency / EmbeddedData.GetFloat(9);
             float stepMHz = (float)stepSize / EmbeddedData.GetFloat(10);
-            device_RbwMHz = startFrequency;
-            end_kHz = stepSize;
+            device_StartFrequency = startFrequency;
+            device_StepSize = stepSize;
 
             ItsDeviceIndexPadding = deviceStartMHz < start_MHz ? (int)((start_MHz - deviceStartMHz) / stepMHz) : 0;
             sweepIndex_start = start_MHz <= deviceStartMHz ? (int)((deviceStartMHz - start_MHz) / stepMHz) : 0;
