@@ -33,15 +33,15 @@ namespace RalnoVan.Infrastructure.Windows.Bootup
             var typeName = moduleInfo.ModuleType;
             // Resolves only against assemblies already loaded into the domain; an assembly that is
             // not loaded yields null instead of being loaded.
-            var t = Type.GetType(typeName, assemblyName => AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.FullName == assemblyName.FullName), null);
-            if (t == null)
+            var moduleType = Type.GetType(typeName, assemblyName => AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.FullName == assemblyName.FullName), null);
+            if (moduleType == null)
             {
                 return this.nullModule;
             }
             // The cast is safe because GetCustomAttribute returns either null or this attribute
             // type.
-            var attr = (RalnoVanModuleAttribute)Attribute.GetCustomAttribute(t, typeof(RalnoVanModuleAttribute));
-            if (attr == null || !this.moduleLoader.ShouldLoadModuleWithAttribute(attr))
+            var moduleAttribute = (RalnoVanModuleAttribute)Attribute.GetCustomAttribute(moduleType, typeof(RalnoVanModuleAttribute));
+            if (moduleAttribute == null || !this.moduleLoader.ShouldLoadModuleWithAttribute(moduleAttribute))
             {
                 return this.nullModule;
             }
