@@ -168,10 +168,10 @@ namespace RalnoVan.Cloud.Services
                         bd.LastStartupTime = lastStartupTime;
                         bd.MethodOfDiscovery = bssid.MethodOfDiscovery;
                         bd.PhyTypeSupport = GetPhyTypesFromStrings(bssid.PhyTypeSupport);
-                        var nullCheck = bssid.Sanitized;
+                        var sanitized = bssid.Sanitized;
                         // An empty or null sanitized value leaves the BssidDetails default
                         // untouched instead of overwriting it.
-                        if (!string.IsNullOrEmpty(nullCheck))
+                        if (!string.IsNullOrEmpty(sanitized))
                         {
                             bd.SanitizedString = bssid.Sanitized;
                         }
