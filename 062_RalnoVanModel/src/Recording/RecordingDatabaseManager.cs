@@ -234,13 +234,13 @@ namespace RalnoVan.Model.Recording
             sb.Append(@" where WiSpyHeader_id = ");
             sb.Append(@" (select id from WiSpyHeader where SessionId = " + sessionId + @");");
 
-            object obj = ItsDbConnection.ExecuteScalarQuery(Database, sb.ToString());
-            if (obj != null)
+            object endTime = ItsDbConnection.ExecuteScalarQuery(Database, sb.ToString());
+            if (endTime != null)
             {
                 // The cast requires SQLite to return an INTEGER. A NULL aggregate from an empty
                 // session arrives as DBNull and would fail this cast instead of reaching the
                 // fallback.
-                return DatatypeConversion.GetDateTimeFromMse((long) obj);
+                return DatatypeConversion.GetDateTimeFromMse((long) endTime);
             }
 
             // MinValue here and MaxValue in GetSessionStartTime make the duration strongly
@@ -262,10 +262,10 @@ namespace RalnoVan.Model.Recording
             sb.Append(@" where WiSpyHeader_id = ");
             sb.Append(@" (select id from WiSpyHeader where SessionId = " + sessionId + @");");
 
-            object obj = ItsDbConnection.ExecuteScalarQuery(Database, sb.ToString());
-            if (obj != null)
+            object startTime = ItsDbConnection.ExecuteScalarQuery(Database, sb.ToString());
+            if (startTime != null)
             {
-                return DatatypeConversion.GetDateTimeFromMse((long) obj);
+                return DatatypeConversion.GetDateTimeFromMse((long) startTime);
             }
 
             return DateTime.MaxValue;
@@ -317,10 +317,10 @@ namespace RalnoVan.Model.Recording
             var retVal = 0;
             try
             {
-                object obj = ItsDbConnection.ExecuteScalarQuery(database, sb.ToString());
+                object sweepCount = ItsDbConnection.ExecuteScalarQuery(database, sb.ToString());
                 // Convert.ToInt32 turns a null result into 0. Only SQLite errors, such as a
                 // missing table, are caught and logged.
-                retVal = Convert.ToInt32(obj);
+                retVal = Convert.ToInt32(sweepCount);
             }
             catch (SQLiteException ex)
             {
@@ -1091,7 +1091,7 @@ namespace RalnoVan.Model.Recording
                 {
                     // Reading a record from every table makes damaged or unreadable tables surface
                     // as SQLiteException, which counts as a failed schema check.
-                    object obj = ItsDbConnection.GetTableLastRecord(database, table);
+                    object lastRecord = ItsDbConnection.GetTableLastRecord(database, table);
                 }
             }
             catch (SQLiteException ex)
