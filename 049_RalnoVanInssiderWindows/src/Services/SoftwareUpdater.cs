@@ -31,7 +31,7 @@ namespace RalnoVan.Inssider.Windows.Services
             UpdateApp();
         }
 
-        private void DoRestartApp(bool obj)
+        private void DoRestartApp(bool isRestart)
         {
             try
             {

@@ -61,7 +61,7 @@ namespace RalnoVan.Inssider.Windows.Services.Menu
             _eventAggregator.GetEvent<LiveStatusChangedEvent>().Subscribe(LiveStatusChangedEventHandler);
         }
 
-        private void LiveStatusChangedEventHandler(bool obj)
+        private void LiveStatusChangedEventHandler(bool isLive)
         {
             // Any change of live status re-enables every timeframe choice, lifting the limits set
             // from a loaded capture, and the Timeframe item itself, made disabled.
