@@ -383,7 +383,7 @@ namespace RalnoVan.InssiderPro
 		{
 			_eventAggregator.GetEvent<BottomNotificationEvent>().Publish(new NotificationEventArgs("Test notification!"));
 		}
-		private void OnSnapshotUploadErrorEvent(System.EventArgs obj)
+		private void OnSnapshotUploadErrorEvent(System.EventArgs eventArgs)
 		{
 			_eventAggregator.GetEvent<ToastEvent>()
 				.Publish(new NotificationEventArgs(string.Format(_localizer.Localize("RoomSnaphshotUploadFailed"))));

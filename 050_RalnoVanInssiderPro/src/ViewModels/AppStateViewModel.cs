@@ -183,7 +183,7 @@ namespace RalnoVan.InssiderPro.ViewModels
                     .Publish(new NotificationEventArgs("Resetting your adapter for a hardware scan soon."));
             }
         }
-        private void OnScanningDataExceptionReceived(Exception obj)
+        private void OnScanningDataExceptionReceived(Exception exception)
         {
             ItsActionsMessage = "Restarting Hardware Scan";
         }
