@@ -74,15 +74,13 @@ internal class TypeNode : Node
 		val.Append("\r\n");
 		for (int i = 0; i < children.Length; i++)
 		{
-			bool flag = i > 0;
-			if (flag)
+			if (i > 0)
 			{
 				val.Append("WHERE");
 			}
 			val.Append("\r\n");
 			TypeNode child = children[i];
-			bool flag2 = child != null;
-			if (flag2)
+			if (child != null)
 			{
 				val.Append(child.DisplayText);
 			}
