@@ -7,7 +7,7 @@ namespace RalnoVan.Local.SweepDevice.Models
     public partial class SweepDeviceFilter
     {
         /// <summary>
-        /// The predefined identifiers are the first commit's default filter list (the one 061
+        /// The predefined identifiers are this code base's default filter list (the one 061
         /// TonicWiSpyDeviceFilterProfile holds): the WiPry Lucid and Clarity and six Wi-Spy models, whose
         /// numbers are hidden lookups (opaque numbers here).
         /// </summary>
