@@ -212,13 +212,13 @@ namespace RalnoVan.Model.Classification
             switch (database)
             {
                 case ClassifierDatabaseManager.ClassifierDatabase.Customer:
-                    var results = ItsCustomerClassifierDatabaseManager.UpdateClassifier(toUpdate);
+                    ItsCustomerClassifierDatabaseManager.UpdateClassifier(toUpdate);
                     updatedClassifier = ItsCustomerClassifierDatabaseManager.GetClassifier(toUpdate.ItsId.Value);
                     updatedClassifier.ItsUserDefinedFlag = true;
                     break;
 
                 case ClassifierDatabaseManager.ClassifierDatabase.Provided:
-                    var results2 = ItsProvidedClassifierDatabaseManager.UpdateClassifier(toUpdate);
+                    ItsProvidedClassifierDatabaseManager.UpdateClassifier(toUpdate);
                     updatedClassifier = ItsProvidedClassifierDatabaseManager.GetClassifier(toUpdate.ItsId.Value);
                     updatedClassifier.ItsUserDefinedFlag = false;
                     break;

@@ -270,7 +270,7 @@ namespace RalnoVan.Model.Classification
         {
             lock (this.ItsDatabaseConnection.ItsQueryLock)
             {
-                int count = this.ItsDatabaseConnection.ExecuteNonQuery(this.ItsDatabasePath, a.c.ah(13017));
+                this.ItsDatabaseConnection.ExecuteNonQuery(this.ItsDatabasePath, a.c.ah(13017));
             }
         }
 
@@ -781,8 +781,8 @@ namespace RalnoVan.Model.Classification
         private void CreateTables()
         {
             System.Text.StringBuilder deviceCommand = new System.Text.StringBuilder();
-            System.Text.StringBuilder deviceLoopBuilder = deviceCommand.Append(ItsDeviceCreateString());
-            int ct = this.ItsDatabaseConnection.ExecuteNonQuery(this.ItsDatabasePath, deviceCommand.ToString());
+            deviceCommand.Append(ItsDeviceCreateString());
+            this.ItsDatabaseConnection.ExecuteNonQuery(this.ItsDatabasePath, deviceCommand.ToString());
 
             // The category table is created after the device table and filled right after, so the
             // categories exist before any classifier refers to one.
@@ -805,22 +805,22 @@ namespace RalnoVan.Model.Classification
                 parameters.Add(new System.Data.SQLite.SQLiteParameter(a.c.ah(24905) + i, cat.ItsId.Value));
                 parameters.Add(new System.Data.SQLite.SQLiteParameter(a.c.ah(24914) + i, cat.ItsName));
                 parameters.Add(new System.Data.SQLite.SQLiteParameter(a.c.ah(24927) + i, cat.ItsUserVisibleFlag));
-                System.Text.StringBuilder headBuilder = parameterCommand.AppendLine(a.c.ah(24946));
-                System.Text.StringBuilder tailBuilder = parameterCommand.AppendLine(string.Format(a.c.ah(25055), i));
+                parameterCommand.AppendLine(a.c.ah(24946));
+                parameterCommand.AppendLine(string.Format(a.c.ah(25055), i));
                 i++;
             }
 
-            int ct = this.ItsDatabaseConnection.ExecuteNonQuery(this.ItsDatabasePath, parameterCommand.ToString(), parameters);
+            this.ItsDatabaseConnection.ExecuteNonQuery(this.ItsDatabasePath, parameterCommand.ToString(), parameters);
         }
 
         private void ClassifierCategoryCreate()
         {
             System.Text.StringBuilder loopCommand = new System.Text.StringBuilder();
-            System.Text.StringBuilder loopBuilder = loopCommand.Append(a.c.ah(25132));
-            System.Text.StringBuilder loopBuilder2 = loopCommand.Append(a.c.ah(1811).ToString(CultureInfo.InvariantCulture) + a.c.ah(2482));
-            System.Text.StringBuilder loopBuilder3 = loopCommand.Append(a.c.ah(25231));
-            System.Text.StringBuilder loopBuilder4 = loopCommand.Append(a.c.ah(2937));
-            int ct = this.ItsDatabaseConnection.ExecuteNonQuery(this.ItsDatabasePath, loopCommand.ToString());
+            loopCommand.Append(a.c.ah(25132));
+            loopCommand.Append(a.c.ah(1811).ToString(CultureInfo.InvariantCulture) + a.c.ah(2482));
+            loopCommand.Append(a.c.ah(25231));
+            loopCommand.Append(a.c.ah(2937));
+            this.ItsDatabaseConnection.ExecuteNonQuery(this.ItsDatabasePath, loopCommand.ToString());
         }
 
         private int DeviceLegacyFrequenciesRemove(Classifier classifier)
@@ -902,7 +902,7 @@ namespace RalnoVan.Model.Classification
             try
             {
                 string commandString = a.c.ah(25612);
-                int numChanged = this.ItsDatabaseConnection.ExecuteNonQuery(this.ItsDatabasePath, commandString);
+                this.ItsDatabaseConnection.ExecuteNonQuery(this.ItsDatabasePath, commandString);
                 this.ItsDatabaseConnection.UpdateVersion(this.ItsDatabasePath, a.c.ah(1811));
             }
             catch (Exception)
