@@ -1165,8 +1165,7 @@ namespace RalnoVan.inSSIDer.View.Widgets
 
 			var ap = (IAccessPoint)model.GetValue(selectedRow, 0);
 
-			var args2 = new SingleMessageEventArgs<IAccessPoint>(ap);
-			InvokeIndividualGraphHighlightToggledEvent(args2);
+			InvokeIndividualGraphHighlightToggledEvent(new SingleMessageEventArgs<IAccessPoint>(ap));
 		}
 
 		/// <summary>
