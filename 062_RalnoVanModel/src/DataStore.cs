@@ -168,8 +168,7 @@ namespace RalnoVan.Model
             get
             {
                 // Not cached; every read queries the recording database.
-                var i = ItsRecordingDbManager.GetWifiDataCount();
-                return i;
+                return ItsRecordingDbManager.GetWifiDataCount();
             }
         }
 
@@ -345,8 +344,7 @@ namespace RalnoVan.Model
         /// </summary>
         public IEnumerable<SweepData> GetNumberOfSweepsAfterTime(int n, DateTime time)
         {
-            var sweeps = ItsSweepDataDbManager.GetNumberOfSweepsAfterTime(n, time, ItsActiveSessionId);
-            return sweeps;
+            return ItsSweepDataDbManager.GetNumberOfSweepsAfterTime(n, time, ItsActiveSessionId);
         }
 
         /// <summary>
@@ -373,8 +371,7 @@ namespace RalnoVan.Model
 
         public bool LoadDatabase(string filename)
         {
-            var b = ItsRecordingDbManager.LoadDatabase(filename);
-            if (!b) return false;
+            if (!ItsRecordingDbManager.LoadDatabase(filename)) return false;
             // FullClear raises SessionListChangedEvent with an empty dictionary. Assigning the
             // rebuilt one raises it again with the new sessions.
             FullClear();

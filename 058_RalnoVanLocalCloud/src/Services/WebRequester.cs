@@ -152,8 +152,7 @@ namespace RalnoVan.Local.Cloud.Services
             };
 
             var client = new RestClient(options);
-            var response = await client.ExecuteAsync(request, cancellationToken).ConfigureAwait(false);
-            return response;
+            return await client.ExecuteAsync(request, cancellationToken).ConfigureAwait(false);
         }
     }
 }

@@ -120,15 +120,13 @@ namespace RalnoVan.Model.Recording
         public IEnumerable<SweepData> GetLimitedSweepDataBeforeTime(int sessionId, DateTime headTime, int limit)
         {
             StringBuilder sb = SweepSelectStringRecordsLimit(limit, headTime, sessionId);
-            IEnumerable<SweepData> result = ReadSweepDataFromDatabase(sb);
-            return result;
+            return ReadSweepDataFromDatabase(sb);
         }
 
         public IEnumerable<SweepData> GetNumberOfSweepsAfterTime(int number, DateTime time, int sessionId)
         {
             StringBuilder sb = SweepSelectNumberOfRecords(number, time, sessionId);
-            IEnumerable<SweepData> result = ReadSweepDataFromDatabase(sb);
-            return result;
+            return ReadSweepDataFromDatabase(sb);
         }
 
         public Bitmap GetSessionBitmap(int sessionId)
