@@ -28,11 +28,11 @@ internal sealed class ReflectionBinder : Binder
 
 	public override FieldInfo BindToField(BindingFlags bindingAttr, FieldInfo[] match, object value, CultureInfo culture)
 	{
-		FieldInfo[] array = match;
+		FieldInfo[] fields = match;
 		FieldInfo result = default(FieldInfo);
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < fields.Length; i++)
 		{
-			FieldInfo fieldInfo = array[i];
+			FieldInfo fieldInfo = fields[i];
 			if (fieldInfo.GetType().Equals(value.GetType()))
 			{
 				result = fieldInfo;
@@ -101,8 +101,7 @@ internal sealed class ReflectionBinder : Binder
 			if (methodBase is MethodInfo)
 			{
 				MethodInfo methodInfo = (MethodInfo)methodBase;
-				bool isGenericMethodDefinition = hasTypeArguments;
-				if (isGenericMethodDefinition)
+				if (hasTypeArguments)
 				{
 					try
 					{
@@ -131,11 +130,11 @@ internal sealed class ReflectionBinder : Binder
 
 	public override PropertyInfo SelectProperty(BindingFlags bindingAttr, PropertyInfo[] match, Type returnType, Type[] indexes, ParameterModifier[] modifiers)
 	{
-		PropertyInfo[] array = match;
+		PropertyInfo[] properties = match;
 		PropertyInfo result = default(PropertyInfo);
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < properties.Length; i++)
 		{
-			PropertyInfo propertyInfo = array[i];
+			PropertyInfo propertyInfo = properties[i];
 			if (!propertyInfo.GetType().Equals(returnType))
 			{
 				continue;
