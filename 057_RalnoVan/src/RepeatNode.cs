@@ -24,17 +24,17 @@ internal sealed class RepeatNode : DelegatingNode
 	{
 		if (suffix == null)
 		{
-			StringBuilder val = new StringBuilder();
-			val.Append("{\r\n");
+			StringBuilder builder = new StringBuilder();
+			builder.Append("{\r\n");
 			for (int i = 0; i < repeatCount; i++)
 			{
 				if (i < repeatCount - 1)
 				{
-					val.Append(",\r\n");
+					builder.Append(",\r\n");
 				}
 			}
-			val.Append("\r\n}");
-			suffix = val.ToString();
+			builder.Append("\r\n}");
+			suffix = builder.ToString();
 		}
 		return suffix;
 	}

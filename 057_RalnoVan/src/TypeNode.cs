@@ -70,23 +70,23 @@ internal class TypeNode : Node
 
 	protected string FormatChildren(TypeNode[] children)
 	{
-		StringBuilder val = new StringBuilder();
-		val.Append("\r\n");
+		StringBuilder builder = new StringBuilder();
+		builder.Append("\r\n");
 		for (int i = 0; i < children.Length; i++)
 		{
 			if (i > 0)
 			{
-				val.Append("WHERE");
+				builder.Append("WHERE");
 			}
-			val.Append("\r\n");
+			builder.Append("\r\n");
 			TypeNode child = children[i];
 			if (child != null)
 			{
-				val.Append(child.DisplayText);
+				builder.Append(child.DisplayText);
 			}
-			val.Append(";");
+			builder.Append(";");
 		}
-		val.Append(";");
-		return val.ToString();
+		builder.Append(";");
+		return builder.ToString();
 	}
 }
