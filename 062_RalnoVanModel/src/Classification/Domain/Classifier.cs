@@ -191,10 +191,10 @@ namespace RalnoVan.Model.Classification.Domain
                 // start + peak index * ItsScaleMhz, e.g. 2400 + 4 * 0.5 = 2402. Out-of-range
                 // indices and a null outline are logged and give null.
                 var sampleStart = sampleIndex < ItsSamples.Count() ? ItsSamples[sampleIndex].ItsSampleStartMhz : ItsLegacyFrequencies[sampleIndex - ItsSamples.Count];
-                var x = GetLineFirstMaxIndex();
-                if (x != null && _itsRssiOutline.Length != 0)
+                var peakIndex = GetLineFirstMaxIndex();
+                if (peakIndex != null && _itsRssiOutline.Length != 0)
                 {
-                    return sampleStart + (x.Value * ItsScaleMhz);
+                    return sampleStart + (peakIndex.Value * ItsScaleMhz);
                 }
                 return null;
             }
@@ -298,7 +298,7 @@ namespace RalnoVan.Model.Classification.Domain
             }
 
             // Runs after the reset above so the new outline is shifted to start at 0.
-            var itsNormalizedHeightRssi = GetNormalizedHeightRssi();
+            GetNormalizedHeightRssi();
 
             // Integer division truncates, e.g. 40, 41, 42, 43 sum to 166 and give 41. The limits
             // are avg ± 20, clamped to 0..100, so avg 90 gives max 100 and min 70.
