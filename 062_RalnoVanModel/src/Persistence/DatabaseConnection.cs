@@ -225,10 +225,10 @@ public class DatabaseConnection : IDisposable
                 {
                 using (SQLiteCommand sqlCommand = new SQLiteCommand(query, mItsConnection))
                     {
-                    Object o = sqlCommand.ExecuteScalar();
+                    Object scalar = sqlCommand.ExecuteScalar();
                     // DBNull is mapped to null so callers can test a single value.
                     // Convert.ToInt32(null) then yields 0.
-                    result = o != DBNull.Value ? o : null;
+                    result = scalar != DBNull.Value ? scalar : null;
                     }
                 }
             catch (InvalidOperationException ex)
@@ -262,8 +262,8 @@ public class DatabaseConnection : IDisposable
                             }
                         }
 
-                    Object o = sqlCommand.ExecuteScalar();
-                    result = o != DBNull.Value ? o : null;
+                    Object scalar = sqlCommand.ExecuteScalar();
+                    result = scalar != DBNull.Value ? scalar : null;
                     }
                 }
             catch (InvalidOperationException ex)
@@ -480,7 +480,7 @@ public class DatabaseConnection : IDisposable
     public void UpdateVersion(String database, String newVersion)
         {
         String sql = "UPDATE Version SET Version = @version;";
-        Int32 result = ExecuteNonQuery(database, sql, new List<SQLiteParameter> { new SQLiteParameter("@version", newVersion) });
+        ExecuteNonQuery(database, sql, new List<SQLiteParameter> { new SQLiteParameter("@version", newVersion) });
         }
 
     #endregion
