@@ -107,7 +107,7 @@ namespace RalnoVan.Model.Recording
             sb.Append(@"DELETE from WiSpy where SessionId = " + sessionId + ";");
             sb.Append(@"DELETE from WiSpyHeader where SessionId = " + sessionId + ";");
             sb.Append(@"END TRANSACTION;");
-            int x = ItsDbConnection.ExecuteNonQuery(Database, sb.ToString());
+            ItsDbConnection.ExecuteNonQuery(Database, sb.ToString());
         }
 
         public string GetDatabaseVersion(string database)
@@ -512,7 +512,7 @@ namespace RalnoVan.Model.Recording
                     return false;
                 }
 
-                bool stuffExists = TestDataExists(database);
+                TestDataExists(database);
             }
             catch (InvalidOperationException)
             {
@@ -560,7 +560,7 @@ namespace RalnoVan.Model.Recording
             try
             {
                 // Writes always go to the live file, even while a recording is loaded.
-                int success = ItsDbConnection.ExecuteNonQuery(ItsLiveDatabase, sb.ToString(), parameters);
+                ItsDbConnection.ExecuteNonQuery(ItsLiveDatabase, sb.ToString(), parameters);
             }
             catch (SQLiteException ex)
             {
@@ -597,7 +597,7 @@ namespace RalnoVan.Model.Recording
 
             try
             {
-                int success = ItsDbConnection.ExecuteNonQuery(ItsLiveDatabase, sb.ToString(), parameters);
+                ItsDbConnection.ExecuteNonQuery(ItsLiveDatabase, sb.ToString(), parameters);
             }
             catch (SQLiteException ex)
             {
@@ -619,7 +619,7 @@ namespace RalnoVan.Model.Recording
             // Clears sweep rows before the schema step, which then appends a version row and
             // vacuums.
             sb.Append(@"DELETE from WiSpy;");
-            int retVal = ItsDbConnection.ExecuteNonQuery(ItsLiveDatabase, sb.ToString());
+            ItsDbConnection.ExecuteNonQuery(ItsLiveDatabase, sb.ToString());
             ReinitializeAndMaintainSchemaVersion(ItsLiveDatabase);
             // Clearing the loaded path makes Database fall back to the live file.
             ItsLoadedDatabase = null;
@@ -696,7 +696,7 @@ namespace RalnoVan.Model.Recording
             // shared ItsDbConnection.
             using (var dbc = DependencyInjection.Instance.ItsKernel.Get<DatabaseConnection>())
             {
-                int retVal = dbc.ExecuteNonQuery(ItsLiveDatabase, sb.ToString());
+                dbc.ExecuteNonQuery(ItsLiveDatabase, sb.ToString());
             }
         }
 
@@ -723,7 +723,7 @@ namespace RalnoVan.Model.Recording
                 // Complete is always written as 0.
                 SQLiteParameter param2 = new SQLiteParameter(@"@Complete", DbType.Int32) {Value = 0};
                 var parameters = new List<SQLiteParameter> {param, param2};
-                int retVal = ItsDbConnection.ExecuteNonQuery(ItsLiveDatabase, sb.ToString(), parameters);
+                ItsDbConnection.ExecuteNonQuery(ItsLiveDatabase, sb.ToString(), parameters);
             }
         }
 
@@ -951,7 +951,7 @@ namespace RalnoVan.Model.Recording
             }
             if (!Directory.Exists(directory))
             {
-                DirectoryInfo di = Directory.CreateDirectory(directory);
+                Directory.CreateDirectory(directory);
             }
         }
 
@@ -1028,7 +1028,7 @@ namespace RalnoVan.Model.Recording
             // VACUUM cannot run inside a transaction, so this batch must execute outside one.
             queryString.Append(@"vacuum;");
 
-            int success = ItsDbConnection.ExecuteNonQuery(database, queryString.ToString());
+            ItsDbConnection.ExecuteNonQuery(database, queryString.ToString());
         }
 
         /// <summary>
@@ -1089,7 +1089,7 @@ namespace RalnoVan.Model.Recording
                 {
                     // Reading a record from every table makes damaged or unreadable tables surface
                     // as SQLiteException, which counts as a failed schema check.
-                    object lastRecord = ItsDbConnection.GetTableLastRecord(database, table);
+                    ItsDbConnection.GetTableLastRecord(database, table);
                 }
             }
             catch (SQLiteException ex)
