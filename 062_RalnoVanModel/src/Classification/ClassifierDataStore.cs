@@ -151,11 +151,11 @@ namespace RalnoVan.Model.Classification
         {
             if (classifier.ItsId != null)
             {
-                var result = ItsCustomerClassifierDatabaseManager.UpdateClassifier(classifier);
+                ItsCustomerClassifierDatabaseManager.UpdateClassifier(classifier);
             }
             else
             {
-                var result = ItsCustomerClassifierDatabaseManager.AddClassifier(classifier);
+                ItsCustomerClassifierDatabaseManager.AddClassifier(classifier);
             }
         }
 
@@ -169,7 +169,7 @@ namespace RalnoVan.Model.Classification
 
         public void SaveClassifierSample(ClassifierSample sample)
         {
-            var sampleResult = ItsCustomerClassifierDatabaseManager.AddSample(sample);
+            ItsCustomerClassifierDatabaseManager.AddSample(sample);
         }
 
         public void SaveRalnovanClassifier(Classifier classifier)
@@ -186,7 +186,7 @@ namespace RalnoVan.Model.Classification
         {
             foreach (var classifier in toDatabase)
             {
-                var result = ItsProvidedClassifierDatabaseManager.AddClassifier(classifier);
+                ItsProvidedClassifierDatabaseManager.AddClassifier(classifier);
             }
         }
 
