@@ -103,7 +103,7 @@ namespace RalnoVan.Model.Recording.Transforms
                 if (numberOfRowsSweeps > numberOfRowsSweep)
                 {
                     string dropSweepTableIfItExists = "DROP TABLE IF EXISTS sweep";
-                    int dropSweepResults = ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, dropSweepTableIfItExists);
+                    ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, dropSweepTableIfItExists);
 
                     IEnumerable<WifiData> wifiStatements = this.GetWifiDataStatements();
                     this.TransferWifiData(wifiStatements);
@@ -115,7 +115,7 @@ namespace RalnoVan.Model.Recording.Transforms
                 if (numberOfRowsChannels > numberOfRowsChannel)
                 {
                     string dropChannelsTableIfItExists = "DELETE FROM Channel";
-                    int dropChannelsResults = ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, dropChannelsTableIfItExists);
+                    ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, dropChannelsTableIfItExists);
 
                     IEnumerable<int> channelSpecificsStatements = this.GetChannelSpecificsStatements();
                     Dictionary<int, SweepData[]> channelSpecificsPerChannel = this.GetChannelData(channelSpecificsStatements);
@@ -140,7 +140,7 @@ namespace RalnoVan.Model.Recording.Transforms
             // The version is bound as a parameter, not joined into the SQL text.
             SQLiteParameter versionParameter = new SQLiteParameter("@version", System.Data.DbType.String) { Value = newVersion };
             updateVersionParameters.Add(versionParameter);
-            int updateVersionResults = ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, updateVersion, updateVersionParameters);
+            ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, updateVersion, updateVersionParameters);
         }
 
         /// <summary>
@@ -175,7 +175,7 @@ namespace RalnoVan.Model.Recording.Transforms
         private void RemoveUnusedKoanNode()
         {
             string removeUnusedKoanNode = "DELETE FROM Yama";
-            int removeUnusedKoanNodeResults = ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, removeUnusedKoanNode);
+            ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, removeUnusedKoanNode);
 
             this.UpdateVersion(ModelUtilities.DATABASE_VERSION_WITHOUT_KOAN_NODE);
         }
@@ -269,7 +269,7 @@ namespace RalnoVan.Model.Recording.Transforms
         private void CleanUpWifiData()
         {
             string cleanUpWifiData = "DROP TABLE IF EXISTS WifiData";
-            int cleanUpWifiDataResults = ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, cleanUpWifiData);
+            ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, cleanUpWifiData);
 
             this.UpdateVersion(ModelUtilities.DATABASE_VERSION_WITH_WIFI_DATA);
         }
@@ -302,14 +302,14 @@ namespace RalnoVan.Model.Recording.Transforms
 
             currentSweepInsertStatement.Append(";");
 
-            int statementsInsertCommand = ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, currentSweepInsertStatement.ToString(), sweepDataParameters);
+            ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, currentSweepInsertStatement.ToString(), sweepDataParameters);
         }
 
         private void TransferWiSpyData(SweepData[] channelArray, int channel)
         {
             // All batches for one channel run between BEGIN and COMMIT, so SQLite writes them in
             // one transaction instead of committing after each INSERT.
-            int beginResults = ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, "BEGIN");
+            ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, "BEGIN");
 
             // Progress starts at zero so the first batch, whose percentage is always 0, never
             // raises an event; later events need a gain of at least UPGRADING_WISPY_THRESHOLD, one
@@ -336,7 +336,7 @@ namespace RalnoVan.Model.Recording.Transforms
                 }
             }
 
-            int commitResults = ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, "COMMIT");
+            ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, "COMMIT");
         }
 
         private void TransferWifiData(IEnumerable<WifiData> wifiDataArray)
@@ -345,7 +345,7 @@ namespace RalnoVan.Model.Recording.Transforms
             // transfer, and no BEGIN is left open without a COMMIT.
             if (wifiDataArray == null || wifiDataArray.Count() == 0) return;
 
-            int beginResults = ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, "BEGIN");
+            ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, "BEGIN");
 
             float wifiDataThreshold = 0.0f;
 
@@ -365,7 +365,7 @@ namespace RalnoVan.Model.Recording.Transforms
                 }
             }
 
-            int commitResults = ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, "COMMIT");
+            ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, "COMMIT");
         }
 
         private void InsertIntoWifi(WifiData[] wifiDataArray)
@@ -412,7 +412,7 @@ namespace RalnoVan.Model.Recording.Transforms
 
             currentWifiDataInsertStatement.Append(";");
 
-            int statementsInsertCommand = ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, currentWifiDataInsertStatement.ToString(), wifiDataParameters);
+            ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, currentWifiDataInsertStatement.ToString(), wifiDataParameters);
         }
 
         private void ConvertDDToDDDDandDDDC()
@@ -461,7 +461,7 @@ namespace RalnoVan.Model.Recording.Transforms
                 if (recordedDataDDReader != null) recordedDataDDReader.Dispose();
             }
 
-            int insertIntoCommandResults = ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, recordedDataWithHourAndMilliseconds.ToString(), recordedDataParameters);
+            ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, recordedDataWithHourAndMilliseconds.ToString(), recordedDataParameters);
             this.UpdateVersion(ModelUtilities.DATABASE_VERSION_WITH_SSID_AS_STRING);
         }
 
@@ -488,7 +488,7 @@ namespace RalnoVan.Model.Recording.Transforms
             try
             {
             string updateSweepDataTable = "ALTER TABLE SweepData ADD COLUMN Channel INTEGER;";
-            int updateSweepDataTableResults = ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, updateSweepDataTable);
+            ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, updateSweepDataTable);
 }
             catch (SQLiteException sqlEx)
             {
@@ -501,7 +501,7 @@ namespace RalnoVan.Model.Recording.Transforms
             // Each SweepData row takes the Channel of the Titles row whose Epoch equals its Sweep.
             // Rows with no match get NULL.
             string updateSweepDataWithChannel = "UPDATE SweepData SET Channel = (SELECT Channel FROM Titles WHERE Sweep = Titles.Epoch);";
-            int updateSweepDataWithChannelResults = ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, updateSweepDataWithChannel);
+            ItsDatabaseConnection.ExecuteNonQuery(ItsDatabase, updateSweepDataWithChannel);
         }
 
         private void ConvertSweepDataToByteArrays()
