@@ -289,7 +289,7 @@ namespace RalnoVan.Model.TimeWindow
         {
             // The head follows the sweep collection's head, which stops at the recording start
             // when the rewind would go past it.
-            TimeSpan actualRewind = mstDataWindowSweepCollection.RewindAndQuery(rewindTimeSpan);
+            mstDataWindowSweepCollection.RewindAndQuery(rewindTimeSpan);
             ItsHeadTime = mstDataWindowSweepCollection.ItsHeadTime;
             mstDataWindowWifiCollection.Clear();
             mstDataWindowWifiCollection.ExecuteQuery(ItsTailTime, ItsHeadTime);
