@@ -245,15 +245,15 @@ namespace RalnoVan.Model
         /// </summary>
         public bool ActivateSessionId(int sessionId)
         {
-            bool b;
+            bool sessionFound;
             SessionInfo info;
             lock (ItsLock)
             {
                 // Only the lookup is made under the lock. The assignments and the event that
                 // follow run outside it.
-                b = ItsSessionIdToSessionInfoDict.TryGetValue(sessionId, out info);
+                sessionFound = ItsSessionIdToSessionInfoDict.TryGetValue(sessionId, out info);
             }
-            if (b)
+            if (sessionFound)
             {
                 // The id is set before CreateSessionTag because the tag is built from it.
                 ItsActiveSessionId = sessionId;
@@ -267,7 +267,7 @@ namespace RalnoVan.Model
                     ItsRecordingDbManager.ItsActiveDictionaryIndex = sessionId;
                 ActiveSessionChangedEvent.Raise(this,EventArgs.Empty);
             }
-            return b;
+            return sessionFound;
         }
 
 
