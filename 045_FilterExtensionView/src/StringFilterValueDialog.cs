@@ -130,11 +130,11 @@ namespace FilterExtension.View
             // Unlike the designer text "{0} = '...'", this format adds no separator, so val should
             // already end with its operator, e.g. "SSID = " gives "SSID = '...'".
             propLbl.Text = string.Format("{0}'...'", val);
-            string[] ss = val.Split(new Char[] { ' ' });
+            string[] words = val.Split(new Char[] { ' ' });
             // Split always returns at least one element for a non-empty string, so the "-"
             // fallback is never taken here. A value starting with a space yields an empty first
             // word, leaving "Value for " with nothing after it.
-            Title = string.Format("Value for {0}", (ss.Length>0)?ss[0]:"-");
+            Title = string.Format("Value for {0}", (words.Length>0)?words[0]:"-");
         }
 	}
 }
