@@ -281,13 +281,8 @@ namespace RalnoVan.Inssider.Windows.ViewModels
         var messageUrl = mainMessage.Substring(hyperlinkUrlStartIndex + 1, hyperlinkUrlEndIndex - hyperlinkUrlStartIndex - 1);
         var trailingMessage = mainMessage.Substring(hyperlinkUrlEndIndex + 1);
 
-        var notificationMessage = message;
-        var notificationMessageUrl = messageUrl;
-        var notificationMessageWithHyperlink = messageWithHyperlink;
-        var notificationTrailingMessage = trailingMessage;
-
-        var notificationEventArgs = new NotificationEventArgs(notificationMessage,
-          notificationMessageWithHyperlink, notificationMessageUrl, notificationTrailingMessage);
+        var notificationEventArgs = new NotificationEventArgs(message,
+          messageWithHyperlink, messageUrl, trailingMessage);
         this._eventAggregator.GetEvent<BottomNotificationEvent>().Publish(notificationEventArgs);
       }
     }
