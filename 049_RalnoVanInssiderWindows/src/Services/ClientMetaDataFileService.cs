@@ -142,8 +142,7 @@ namespace RalnoVan.Inssider.Windows.Services
                                 ClientMetaData clientMetaData = ClientDetailsHelper.CreateClientMetaData(macAddress);
                                 clientMetaData.Alias = alias;
                                 clientMetaData.DeviceMake = makeModel;
-                                ClientMetaData existingMetaData = clientMetaData;
-                                _metaData[macAddress] = existingMetaData;
+                                _metaData[macAddress] = clientMetaData;
                                 Log.Debug(string.Format("Loaded ClientMetaData from alias file: MAC={0}, Alias={1}, MakeModel={2}",
                                     macAddress, alias, broadcastName));
                             }
