@@ -39,7 +39,7 @@ namespace RalnoVan.Local.Wifi
                     var dwae = new DataWindowDataEventArgs<IDataElement>(result, pointList, session);
                     dwae.EventSource = SourceType;
                     dwae.DataSourceName = DataSourceName;
-                    ((BaseEvent<DataWindowDataEventArgs<IDataElement>>)_eventAggregator.GetEvent<WifiDataAlteredEvent>()).Publish(dwae);
+                    _eventAggregator.GetEvent<WifiDataAlteredEvent>().Publish(dwae);
                 }
             }
         }
@@ -179,7 +179,7 @@ namespace RalnoVan.Local.Wifi
                 DataWindowDataEventArgs<IDataElement> dwae = new DataWindowDataEventArgs<IDataElement>(cleanedUpData, _recentSession);
                 dwae.EventSource = SourceType;
                 dwae.DataSourceName = DataSourceName;
-                ((BaseEvent<DataWindowDataEventArgs<IDataElement>>)_eventAggregator.GetEvent<WifiDataAlteredEvent>()).Publish(dwae);
+                _eventAggregator.GetEvent<WifiDataAlteredEvent>().Publish(dwae);
             }            
         }
 
@@ -189,9 +189,7 @@ namespace RalnoVan.Local.Wifi
             // Subscribers receive the window's current start along with the session.
             dwaea.SessionStart = _startDevice;
 
-            DataWindowAlteredEventArgs eventArgs = dwaea;
-
-            _eventAggregator.GetEvent<WifiDataWindowAlteredEvent>().Publish(eventArgs);
+            _eventAggregator.GetEvent<WifiDataWindowAlteredEvent>().Publish(dwaea);
 
             List<IDataElement> cleanedUpData;
             lock (_dataModel.DataWindowElementCollection.ListLock)
@@ -201,7 +199,7 @@ namespace RalnoVan.Local.Wifi
             DataWindowDataEventArgs<IDataElement> dwae = new DataWindowDataEventArgs<IDataElement>(cleanedUpData, _recentSession);
             dwae.EventSource = SourceType;
             dwae.DataSourceName = DataSourceName;
-            ((BaseEvent<DataWindowDataEventArgs<IDataElement>>)_eventAggregator.GetEvent<WifiDataAlteredEvent>()).Publish(dwae);
+            _eventAggregator.GetEvent<WifiDataAlteredEvent>().Publish(dwae);
         }
 
         /// <summary>
