@@ -165,8 +165,8 @@ namespace RalnoVan.Model.Classification
                 System.Data.SQLite.SQLiteDataReader rSql = this.ItsDatabaseConnection.GetReader(this.ItsDatabasePath, a.c.ah(12013));
                 while (rSql.Read())
                 {
-                    ClassifierCategory sit = new ClassifierCategory(Convert.ToInt32(rSql[a.c.ah(12090)])) { ItsName = rSql[a.c.ah(9197)].ToString(), ItsUserVisibleFlag = Convert.ToBoolean(rSql[a.c.ah(12095)]) };
-                    ret.Add(sit);
+                    ClassifierCategory category = new ClassifierCategory(Convert.ToInt32(rSql[a.c.ah(12090)])) { ItsName = rSql[a.c.ah(9197)].ToString(), ItsUserVisibleFlag = Convert.ToBoolean(rSql[a.c.ah(12095)]) };
+                    ret.Add(category);
                 }
 
                 rSql.Close();
@@ -183,7 +183,7 @@ namespace RalnoVan.Model.Classification
                 System.Data.SQLite.SQLiteDataReader rSql = this.ItsDatabaseConnection.GetReader(this.ItsDatabasePath, a.c.ah(12110));
                 while (rSql.Read())
                 {
-                    Classifier sit = new Classifier(Convert.ToInt32(rSql[a.c.ah(12090)]))
+                    Classifier classifier = new Classifier(Convert.ToInt32(rSql[a.c.ah(12090)]))
                     {
                         // Enabled is stored as text. On read, it is upper-cased and compared to
                         // one constant, so stored case does not matter.
@@ -198,13 +198,13 @@ namespace RalnoVan.Model.Classification
                     };
                     // Samples and legacy frequencies are loaded only for a row with an id, because
                     // both loaders throw on a null id.
-                    if (sit.ItsId != null)
+                    if (classifier.ItsId != null)
                     {
-                        this.SamplesGetAll(sit);
-                        this.DeviceLegacyFrequenciesGetAll(sit);
+                        this.SamplesGetAll(classifier);
+                        this.DeviceLegacyFrequenciesGetAll(classifier);
                     }
 
-                    ret.Add(sit);
+                    ret.Add(classifier);
                 }
 
                 rSql.Close();
@@ -224,7 +224,7 @@ namespace RalnoVan.Model.Classification
                 System.Data.SQLite.SQLiteDataReader rSql = this.ItsDatabaseConnection.GetReader(this.ItsDatabasePath, query);
                 while (rSql.Read())
                 {
-                    Classifier sit = new Classifier(Convert.ToInt32(rSql[a.c.ah(12090)]))
+                    Classifier classifier = new Classifier(Convert.ToInt32(rSql[a.c.ah(12090)]))
                     {
                         ItsLine = (byte[])rSql[a.c.ah(12384)],
                         ItsScaleMhz = Convert.ToSingle(rSql[a.c.ah(12409)]),
@@ -235,13 +235,13 @@ namespace RalnoVan.Model.Classification
                         ItsMinUtilization = Convert.ToSingle(rSql[a.c.ah(12512)]),
                         ItsMaxUtilization = Convert.ToSingle(rSql[a.c.ah(12547)])
                     };
-                    if (sit.ItsId != null)
+                    if (classifier.ItsId != null)
                     {
-                        this.SamplesGetAll(sit);
-                        this.DeviceLegacyFrequenciesGetAll(sit);
+                        this.SamplesGetAll(classifier);
+                        this.DeviceLegacyFrequenciesGetAll(classifier);
                     }
 
-                    ret = sit;
+                    ret = classifier;
                 }
 
                 rSql.Close();
@@ -667,20 +667,20 @@ namespace RalnoVan.Model.Classification
             }
         }
 
-        private ClassifierCategory ItsCategoryGet(int odId)
+        private ClassifierCategory ItsCategoryGet(int categoryId)
         {
             lock (this.ItsDatabaseConnection.ItsQueryLock)
             {
-                ClassifierCategory ret = new ClassifierCategory(odId);
+                ClassifierCategory ret = new ClassifierCategory(categoryId);
 
                 // An unknown category id yields a category with only that id, with no name or
                 // visibility from the database.
-                string query = string.Format(a.c.ah(18145), odId);
+                string query = string.Format(a.c.ah(18145), categoryId);
                 System.Data.SQLite.SQLiteDataReader rSql = this.ItsDatabaseConnection.GetReader(this.ItsDatabasePath, query);
                 while (rSql.Read())
                 {
-                    ClassifierCategory sit = new ClassifierCategory(Convert.ToInt32(rSql[a.c.ah(12090)])) { ItsName = rSql[a.c.ah(9197)].ToString(), ItsUserVisibleFlag = Convert.ToBoolean(rSql[a.c.ah(12095)]) };
-                    ret = sit;
+                    ClassifierCategory category = new ClassifierCategory(Convert.ToInt32(rSql[a.c.ah(12090)])) { ItsName = rSql[a.c.ah(9197)].ToString(), ItsUserVisibleFlag = Convert.ToBoolean(rSql[a.c.ah(12095)]) };
+                    ret = category;
                 }
 
                 rSql.Close();
@@ -688,28 +688,28 @@ namespace RalnoVan.Model.Classification
             }
         }
 
-        private Device ItsDeviceSelect(int odId)
+        private Device ItsDeviceSelect(int deviceId)
         {
             // Id 0 is rejected. An id with no row returns a default Device rather than null.
-            if (odId == 0)
+            if (deviceId == 0)
             {
                 throw new ArgumentOutOfRangeException(a.c.ah(23884), a.c.ah(23901));
             }
 
             lock (this.ItsDatabaseConnection.ItsQueryLock)
             {
-                string query = a.c.ah(23938) + odId;
+                string query = a.c.ah(23938) + deviceId;
                 System.Data.SQLite.SQLiteDataReader rSql = this.ItsDatabaseConnection.GetReader(this.ItsDatabasePath, query);
                 Device ret = new Device();
                 while (rSql.Read())
                 {
-                    Device sit = new Device((long)Convert.ToInt32(rSql[a.c.ah(12090)]))
+                    Device device = new Device(Convert.ToInt32(rSql[a.c.ah(12090)]))
                     {
                         ItsName = rSql[a.c.ah(9197)].ToString(),
                         ItsAmplitudeResolution = Convert.ToSingle(rSql[a.c.ah(24098)]),
                         ItsAmplitudeOffset = Convert.ToSingle(rSql[a.c.ah(24139)])
                     };
-                    ret = sit;
+                    ret = device;
                 }
 
                 rSql.Close();
@@ -760,7 +760,7 @@ namespace RalnoVan.Model.Classification
                 System.Data.SQLite.SQLiteDataReader rSql = this.ItsDatabaseConnection.GetReader(this.ItsDatabasePath, query);
                 while (rSql.Read())
                 {
-                    ClassifierSample sample = new ClassifierSample((long)Convert.ToInt32(rSql[a.c.ah(12090)])) { ItsDevice = this.ItsDeviceSelect(Convert.ToInt32(rSql[a.c.ah(24645)])), ItsFrequencyResolutionMhz = Convert.ToSingle(rSql[a.c.ah(24664)]), ItsSampleStartMhz = Convert.ToSingle(rSql[a.c.ah(24713)]), ItsSampleStopMhz = Convert.ToSingle(rSql[a.c.ah(24746)]), ItsSweepStartMhz = Convert.ToSingle(rSql[a.c.ah(24777)]), ItsSweepStopMhz = Convert.ToSingle(rSql[a.c.ah(24808)]) };
+                    ClassifierSample sample = new ClassifierSample(Convert.ToInt32(rSql[a.c.ah(12090)])) { ItsDevice = this.ItsDeviceSelect(Convert.ToInt32(rSql[a.c.ah(24645)])), ItsFrequencyResolutionMhz = Convert.ToSingle(rSql[a.c.ah(24664)]), ItsSampleStartMhz = Convert.ToSingle(rSql[a.c.ah(24713)]), ItsSampleStopMhz = Convert.ToSingle(rSql[a.c.ah(24746)]), ItsSweepStartMhz = Convert.ToSingle(rSql[a.c.ah(24777)]), ItsSweepStopMhz = Convert.ToSingle(rSql[a.c.ah(24808)]) };
                     classifier.AddSample(sample);
                 }
 
