@@ -402,19 +402,19 @@ namespace RalnoVan.Model.Classification
                         int classifierPkTemp = classifierPk;
 
                         // save samples
-                        Func<ClassifierSample, int> func = sample => this.SampleAdd(classifierPkTemp, sample);
+                        Func<ClassifierSample, int> addSample = sample => this.SampleAdd(classifierPkTemp, sample);
                         // Only samples without an id are inserted, because SampleAdd throws for a
                         // sample that already has one. On update, existing samples are left as
                         // stored and only new ones are added.
-                        count += classifier.ItsSamples.ToList().FindAll(m => !m.ItsId.HasValue).Sum(func);
+                        count += classifier.ItsSamples.ToList().FindAll(m => !m.ItsId.HasValue).Sum(addSample);
 
                         // Legacy frequencies are written only when the classifier had no id on
                         // entry, that is on first save. An update never writes them again.
                         if (!classifier.ItsId.HasValue)
                         {
                             // save legacy frequencies
-                            Func<float, int> func2 = frequency => this.DeviceLegacyFrequencyAdd(classifierPkTemp, frequency);
-                            count += classifier.ItsLegacyFrequencies.Sum(func2);
+                            Func<float, int> addLegacyFrequency = frequency => this.DeviceLegacyFrequencyAdd(classifierPkTemp, frequency);
+                            count += classifier.ItsLegacyFrequencies.Sum(addLegacyFrequency);
                         }
                     }
                 }
