@@ -537,18 +537,18 @@ namespace RalnoVan.Model.Recording
             IList<SQLiteParameter> parameters = new List<SQLiteParameter>();
             for (int i = 0; i < sweepData.Length; i++)
             {
-                SweepData scr = sweepData[i];
+                SweepData sweep = sweepData[i];
                 // Each sweep gets its own named parameter, @data0, @data1 and so on, so the blob
                 // is bound rather than inlined into the SQL text.
                 parameters.Add(new SQLiteParameter(@"@data" + i, DbType.Binary, 20)
-                               {Value = scr.Select(b => b).ToArray()});
+                               {Value = sweep.Select(b => b).ToArray()});
 
                 sb.Append(@" SELECT ");
                 sb.Append(sessionId);
                 sb.Append(@", ");
                 // Time stores epoch milliseconds built from the sweep's second and millisecond
                 // parts. Msec is listed in the column list but no value is produced for it.
-                sb.Append(DatatypeConversion.GetMillisecondsSinceEpoch(scr.ItsSecond, scr.ItsMillisecond));
+                sb.Append(DatatypeConversion.GetMillisecondsSinceEpoch(sweep.ItsSecond, sweep.ItsMillisecond));
                 sb.Append(@", @data" + i);
                 // Every iteration appends a trailing UNION. The final text therefore ends in
                 // "UNION ;", and an empty array leaves no SELECT at all. SQLite errors from this
