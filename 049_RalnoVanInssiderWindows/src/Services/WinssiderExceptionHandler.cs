@@ -28,10 +28,10 @@ namespace RalnoVan.Inssider.Windows.Services
         }
         public void HandleException(Exception ex)
         {
-            var wie = ex as InvalidEnumArgumentException;
+            var invalidEnumException = ex as InvalidEnumArgumentException;
             // Only an InvalidEnumArgumentException whose message holds this marker text is tagged
             // LTE; every other exception is sent without tags.
-            bool isLte = wie != null && wie.Message.Contains("Æ ☂ ה ᴪ");
+            bool isLte = invalidEnumException != null && invalidEnumException.Message.Contains("Æ ☂ ה ᴪ");
             // A null StackTrace, as for an exception that was never thrown, counts as empty. Above
             // 120000 characters, the report is replaced by an ArgumentException holding the trace,
             // type name and message, cut to 120000 characters.
