@@ -268,7 +268,7 @@ namespace RalnoVan.WiFi.Core.Models
             // if it is already a member.
             essid.AddToNetworkGroup(this);
 
-            // #33 Networks were not being closed on correctly
+            // Networks were not being closed on correctly
             // Add the Bssids of the essid even if the essid has already been added to the group
             foreach (IBssidDetails bssid in essid.ItsBssidDictionary.Values)
             {
