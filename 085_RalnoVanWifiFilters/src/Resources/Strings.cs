@@ -1,7 +1,7 @@
 namespace RalnoVan.Wifi.Filters.Resources
 {
     /// <summary>
-    /// Texts of the Wi-Fi filter bar, not in the first commit: each member hands back an opaque key
+    /// Texts of the Wi-Fi filter bar, not in this code base: each member hands back an opaque key
     /// of its own (its name).
     /// </summary>
     internal static class Strings
