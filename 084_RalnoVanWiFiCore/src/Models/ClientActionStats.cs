@@ -41,8 +41,7 @@ namespace RalnoVan.WiFi.Core.Models
 			{
 				// Notifications fire only on a real change, so the display is not refreshed for
 				// identical values.
-				bool flag = value == this.actionCount;
-				if (!flag)
+				if (value != this.actionCount)
 				{
 					this.actionCount = value;
 					base.RaisePropertyChanged<int>(() => this.ItsActionCount);
@@ -66,8 +65,7 @@ namespace RalnoVan.WiFi.Core.Models
 			}
 			private set
 			{
-				bool flag = value == this.lastSeenTime;
-				if (!flag)
+				if (value != this.lastSeenTime)
 				{
 					this.lastSeenTime = value;
 					base.RaisePropertyChanged<DateTime>(() => this.ItsActionLastSeenTime);
@@ -92,8 +90,7 @@ namespace RalnoVan.WiFi.Core.Models
 			this.ItsActionCount = this.ItsActionCount + 1;
 			// An earlier or equal timestamp still raises the count but leaves the last seen time
 			// alone, so out-of-order events never move it backwards.
-			bool flag = DateTime.Compare(timestamp, this.ItsActionLastSeenTime) <= 0;
-			if (!flag)
+			if (DateTime.Compare(timestamp, this.ItsActionLastSeenTime) > 0)
 			{
 				this.ItsActionLastSeenTime = timestamp;
 			}
