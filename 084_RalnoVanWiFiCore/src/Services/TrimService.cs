@@ -135,8 +135,8 @@ namespace RalnoVan.WiFi.Core.Services
             }
 
         }
-        private void ChannelScanData(ChannelScanInfo obj) {
-            var scanEndTimestamp = obj.EndTimestamp();
+        private void ChannelScanData(ChannelScanInfo scanInfo) {
+            var scanEndTimestamp = scanInfo.EndTimestamp();
 
             // Older or repeated scan end times are ignored, so the last update time only ever
             // moves forward.
