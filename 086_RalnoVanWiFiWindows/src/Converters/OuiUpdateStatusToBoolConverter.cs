@@ -15,12 +15,12 @@ namespace RalnoVan.WiFi.Windows.Converters
                 return false;
             }
 
-            // A parameter that is not "true" or "false" leaves flag1 false, so it acts as "false".
-            // A null value throws at the next line.
-            Boolean.TryParse(parameter.ToString(), out var flag1);
+            // A parameter that is not "true" or "false" leaves trueWhenDownloading false, so it acts as
+            // "false". A null value throws at the next line.
+            Boolean.TryParse(parameter.ToString(), out var trueWhenDownloading);
             // An unparsable status leaves the enum at its default value, not an error.
             System.Enum.TryParse<OuiUpdateStatusEnum>(value.ToString(), false, out var updateStatusEnum);
-            return flag1
+            return trueWhenDownloading
                 ? updateStatusEnum == OuiUpdateStatusEnum.Downloading
                 : updateStatusEnum != OuiUpdateStatusEnum.Downloading;
         }
