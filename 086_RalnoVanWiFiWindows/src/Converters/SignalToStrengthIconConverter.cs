@@ -11,31 +11,31 @@ namespace RalnoVan.WiFi.Windows.Converters
         {
             // Accepts either the enum itself or anything whose text is its integer value, such as
             // "3".
-            var flag = value.GetType() == typeof(SignalStrengthEnum);
+            var isEnum = value.GetType() == typeof(SignalStrengthEnum);
             // int.Parse throws on non-numeric text. A null value throws at GetType above.
-            var signalStrengthEnum = flag ? (SignalStrengthEnum)value :
+            var signalStrengthEnum = isEnum ? (SignalStrengthEnum)value :
                 (SignalStrengthEnum)int.Parse(value.ToString());
             // Levels outside the five cases below return an empty string.
-            var empty = string.Empty;
+            var icon = string.Empty;
             switch (signalStrengthEnum)
             {
                 case SignalStrengthEnum.NoSignal:
-                    empty = "";
+                    icon = "";
                     break;
                 case SignalStrengthEnum.OneBar:
-                    empty = "";
+                    icon = "";
                     break;
                 case SignalStrengthEnum.TwoBars:
-                    empty = "";
+                    icon = "";
                     break;
                 case SignalStrengthEnum.ThreeBars:
-                    empty = "";
+                    icon = "";
                     break;
                 case SignalStrengthEnum.FourBars:
-                    empty = "";
+                    icon = "";
                     break;
             }
-            return empty;
+            return icon;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
