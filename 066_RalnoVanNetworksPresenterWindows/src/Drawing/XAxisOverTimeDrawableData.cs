@@ -87,10 +87,10 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
                 Typeface = SkiaSharp.SKTypeface.FromFamilyName("Rubik")
             })
             {
-                int num = 0;
+                int tickIndex = 0;
                 // Loop count is span divided by spacing, so ticks cover the visible window; a step
                 // whose label would spill past either edge is skipped, not shifted.
-                while (num < xTimeSpan.TotalSeconds / tickSpacing)
+                while (tickIndex < xTimeSpan.TotalSeconds / tickSpacing)
                 {
                     float itsPositionOnXAxis = GetPositionOnXAxis(itsValue, dateTime, itsWidth);
                     string text = FormatTimeLabel(dateTime);
@@ -99,17 +99,17 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
                         DrawText(canvas, text, itsPositionOnXAxis, paint);
                     }
                     dateTime = dateTime.AddSeconds(-tickSpacing);
-                    num++;
+                    tickIndex++;
                 }
             }
         }
 
         internal int ComputeTickInterval(TimeSpan xTimeSpan)
         {
-            int num = (int)xTimeSpan.TotalSeconds;
+            int spanSeconds = (int)xTimeSpan.TotalSeconds;
             // Spans up to 30 s tick every 5 s, up to 120 s every 30 s, longer spans every 60 s. A
             // span under one second truncates to 0 and still gets 5.
-            return (num <= 30) ? 5 : (num <= 120 ? 30 : 60);
+            return (spanSeconds <= 30) ? 5 : (spanSeconds <= 120 ? 30 : 60);
         }
 
         private float GetPositionOnXAxis(DateTime itsValue, DateTime valueToBeMeasured, float itsWidth)
