@@ -232,8 +232,8 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
       {
         // The new max is computed with the old step, before the step is re-chosen below.
         this.ItsYAxisMax = yValue + this.ItsYAxisStepSize;
-        float num = this.ItsYAxisMax - this.ItsYAxisMin;
-        this.ItsYAxisStepSize = num > 0.75f ? 0.2f : (num > 0.4f ? 0.1f : 0.05f);
+        float yRange = this.ItsYAxisMax - this.ItsYAxisMin;
+        this.ItsYAxisStepSize = yRange > 0.75f ? 0.2f : (yRange > 0.4f ? 0.1f : 0.05f);
       }
     }
 
