@@ -317,14 +317,14 @@ namespace RalnoVan.NetworksPresenter.Windows.Services
             LoadWiFiStatsTimeSegments(timeSegments);
         }
 
-        private void ScanCycleCompletedEventHandler(ScanCycleCompletedEventArgs obj)
+        private void ScanCycleCompletedEventHandler(ScanCycleCompletedEventArgs scanCycle)
         {
 
             try
             {
                 // Stored before the flag check, so the pending callback picks up the most recent
                 // cycle rather than the one that armed the timer.
-                _updateThrottleTimerScanCycle = obj;
+                _updateThrottleTimerScanCycle = scanCycle;
 
                 // Exchange returns the previous flag. Only the first cycle after a reset (0 to 1)
                 // arms the timer; later cycles only replace the stored cycle. Example: cycles at

@@ -432,9 +432,9 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             }
         }
 
-        private void HandleClientsFilterEvent(ClientViewFilters obj)
+        private void HandleClientsFilterEvent(ClientViewFilters filter)
         {
-            ItsSelectedViewFilter = obj;
+            ItsSelectedViewFilter = filter;
 
             // Connected data columns show in every view except All. Network columns show for
             // Connected and NearbyDevices, and IP columns only for NearbyDevices.
@@ -621,9 +621,9 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             }
         }
 
-        private void MouseLeftButtonDown(MouseButtonEventArgs obj)
+        private void MouseLeftButtonDown(MouseButtonEventArgs args)
         {
-            var sourceObject = obj.OriginalSource as DependencyObject;
+            var sourceObject = args.OriginalSource as DependencyObject;
 
             // The click may land on a cell's inner element, so the code walks up the visual tree
             // to the enclosing row. A click outside any row ends with null and does nothing.

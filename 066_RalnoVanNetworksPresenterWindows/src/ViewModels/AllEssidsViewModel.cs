@@ -726,9 +726,9 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             }
         }
 
-        private void OnSiteTopologyInitializedEvent(bool flag)
+        private void OnSiteTopologyInitializedEvent(bool isInitialized)
         {
-            ItsSiteTopologyInitializedFlag = flag;
+            ItsSiteTopologyInitializedFlag = isInitialized;
         }
 
         #endregion

@@ -249,12 +249,12 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             SaveLastViewStateTimeGraphs();
         }
 
-        private void ScanningStateChanged(ScanningState obj)
+        private void ScanningStateChanged(ScanningState scanningState)
         {
             // Saves under the outgoing view state before remapping it, for the same reason as when
             // a view type is selected.
             SaveLastViewStateTimeGraphs();
-            switch (obj)
+            switch (scanningState)
             {
                 case ScanningState.NotRunning:
                     _lastViewState = TonicViewState.NetworkView;

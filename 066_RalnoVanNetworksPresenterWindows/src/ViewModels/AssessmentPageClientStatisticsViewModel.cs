@@ -287,11 +287,11 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         /// <summary>
         /// This method is called by the timer event and refreshes the pie charts
         /// </summary>
-        /// <param name="obj"></param>
-        private void ClientStatisticsPieChart_OnTimerTick(long obj)
+        /// <param name="tickCount"></param>
+        private void ClientStatisticsPieChart_OnTimerTick(long tickCount)
         {
             // Only call this method every other time the tick is fired
-            if (obj % 2 != 0) return;
+            if (tickCount % 2 != 0) return;
 
             UpdatePieCharts();
         }

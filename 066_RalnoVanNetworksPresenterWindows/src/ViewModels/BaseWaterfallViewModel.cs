@@ -360,9 +360,9 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             RecalculateAxesAndMaybeDraw();
         }
 
-        private void OnWindowScalingChanged(float obj)
+        private void OnWindowScalingChanged(float scaling)
         {
-            _itsSampleRectHeight = obj;
+            _itsSampleRectHeight = scaling;
         }
 
         private void DrawWaterfallIfDue(bool force = false)

@@ -301,12 +301,12 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             ItsEditableAlias = itsBssidDetails.Nickname();
         }
 
-        void LinkToUri(string obj)
+        void LinkToUri(string uri)
         {
-            if (!String.IsNullOrEmpty(obj))
+            if (!String.IsNullOrEmpty(uri))
             {
                 // Empty links are ignored.
-                obj.NavigateToUri("RadioDetails");
+                uri.NavigateToUri("RadioDetails");
             }
         }
 

@@ -133,8 +133,8 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels {
     /// <summary>
     /// Updated for Live Status change event
     /// </summary>
-    void LiveStatusUpdate(bool obj) {
-      _isLive = obj;
+    void LiveStatusUpdate(bool isLive) {
+      _isLive = isLive;
       // Live sweep views show when the sweep device is running and live status is on, or when
       // sweep initialization has started, which overrides both flags. Despite its name, this field
       // means "sweep views active", not "6 GHz selected".

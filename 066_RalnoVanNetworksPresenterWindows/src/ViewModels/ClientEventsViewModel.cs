@@ -145,9 +145,9 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             }
         }
 
-        private void UpdateTimeFrame(TimeSpan obj)
+        private void UpdateTimeFrame(TimeSpan timeFrame)
         {
-            this.itsTimeFrame = obj;
+            this.itsTimeFrame = timeFrame;
             this.ChangeEventScanState(this.itsScanningStateModel.ScanningState);
         }
 
