@@ -21,7 +21,7 @@ sealed class SmoothPolyline : Shape
     {
         get
         {
-            return (Geometry)this.ItsPathGeometry ?? Geometry.Empty;
+            return this.ItsPathGeometry ?? Geometry.Empty;
         }
     }
 
@@ -33,7 +33,7 @@ sealed class SmoothPolyline : Shape
         }
         set
         {
-            this.SetValue(SmoothPolyline.PointsDependencyProperty, (object)value);
+            this.SetValue(SmoothPolyline.PointsDependencyProperty, value);
         }
     }
 

@@ -254,7 +254,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Controller
         
         private void HandleChannelBandChanged(ChannelBand newChannelBand)
         {
-            var message = string.Format("[WaterfallController] ChannelBandChangedEvent handled. New ChannelBand: {0}", (object)newChannelBand);
+            var message = string.Format("[WaterfallController] ChannelBandChangedEvent handled. New ChannelBand: {0}", newChannelBand);
             Debug.WriteLine(message);
             
             ISessionInfo lastSessionInfo = ItsLastSessionInfo;

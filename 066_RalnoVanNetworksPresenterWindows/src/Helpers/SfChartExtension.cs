@@ -18,11 +18,11 @@ namespace RalnoVan.NetworksPresenter.Windows.Helpers
         {
             get
             {
-                return (object)GetValue(SourceProperty);
+                return GetValue(SourceProperty);
             }
             set
             {
-                SetValue(SourceProperty, (object)value);
+                SetValue(SourceProperty, value);
             }
         }
 
@@ -34,7 +34,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Helpers
             }
             set
             {
-                SetValue(SeriesTemplateProperty, (object)value);
+                SetValue(SeriesTemplateProperty, value);
             }
         }
 
