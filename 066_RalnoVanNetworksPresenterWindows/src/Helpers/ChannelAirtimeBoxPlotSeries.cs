@@ -70,8 +70,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Helpers
                 else
                 {
                     // 6 GHz channels get the same width as 5 GHz.
-                    bool _targetBand = Helper.GetUpperBandFromCenterChannel((float)xValue) == ChannelBand.Band6;
-                    if (_targetBand)
+                    if (Helper.GetUpperBandFromCenterChannel((float)xValue) == ChannelBand.Band6)
                     {
                         barWidth = 9;
                     }
