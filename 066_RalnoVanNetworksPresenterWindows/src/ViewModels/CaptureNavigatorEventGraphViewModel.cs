@@ -171,8 +171,8 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             if (_scanningStateModel.IsLive) return;
             
             // Did the user click outside the current selector?
-            bool clicked = IsClickOutsideCaptureSelector(clickTime, clickHeight);
-            if (!clicked) return;
+            bool clickedOutside = IsClickOutsideCaptureSelector(clickTime, clickHeight);
+            if (!clickedOutside) return;
 
             DateTime startTime = clickTime.AddSeconds(-(_visibleTimespan.TotalSeconds/2));
             DateTime endTime = startTime.AddSeconds(_visibleTimespan.TotalSeconds);
