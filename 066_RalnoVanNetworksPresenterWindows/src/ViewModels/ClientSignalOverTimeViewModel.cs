@@ -244,8 +244,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             drawableData.AddDrawableLine(valuesCopy, lineBrush, DashStyles.Solid, 3);
 
             //We will return the bitmap based on the sizeParameters that we're given
-            var bitmap = drawableData.GetBitmap(sizeParameters);
-            return bitmap;
+            return drawableData.GetBitmap(sizeParameters);
         }
 
         #endregion
