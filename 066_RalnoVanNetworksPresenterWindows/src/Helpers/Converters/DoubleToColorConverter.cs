@@ -34,22 +34,22 @@ namespace RalnoVan.NetworksPresenter.Windows.Helpers.Converters
             
             if (value == null) return empty;
 
-            double d1 = 0;
+            double threshold = 0;
 
             // A missing or unset parameter leaves the threshold at 0; only a parameter that is
             // present but unparsable gives the empty brush.
             if (parameter != null && parameter != DependencyProperty.UnsetValue &&
-                !Double.TryParse(parameter.ToString(), out d1)) return empty;
+                !Double.TryParse(parameter.ToString(), out threshold)) return empty;
 
-            double d2 = 0;
+            double number = 0;
             
             // An unset value skips parsing and is compared as 0.
             if (value != DependencyProperty.UnsetValue &&
-                !Double.TryParse(value.ToString(), out d2)) return empty;
+                !Double.TryParse(value.ToString(), out number)) return empty;
 
             // A value equal to the threshold counts as greater. For example, 5 with parameter "5"
             // gives ItsGreaterThanBrush.
-            return d2 < d1 ? ItsLessThanBrush : ItsGreaterThanBrush;
+            return number < threshold ? ItsLessThanBrush : ItsGreaterThanBrush;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter,

@@ -16,19 +16,19 @@ namespace RalnoVan.NetworksPresenter.Windows.Helpers.Converters
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {
       // Throws if the value is null or is not a boxed double.
-      double d = (double)value;
+      double number = (double)value;
       if (parameter != null)
       {
         // The parameter must already be a boxed double for this cast to work.
-        double d2 = (double)parameter;
+        double expected = (double)parameter;
         // This uses exact floating-point equality, so 0.1 + 0.2 does not match 0.3.
-        if (d == d2)
+        if (number == expected)
           return Visibility.Visible;
         return Visibility.Collapsed;
       }
       else
       {
-        if (d == 0.0)
+        if (number == 0.0)
           return Visibility.Collapsed;
         return Visibility.Visible;
       }
