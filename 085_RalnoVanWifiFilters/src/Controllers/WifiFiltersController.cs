@@ -529,31 +529,31 @@ namespace RalnoVan.Wifi.Filters.Controllers {
             }
 
             this.ClearSSIDVendorFilterControlText();
-            string text = e.FilterInformation;
+            string filterText = e.FilterInformation;
             NetworkFilterType filterType = e.IsInclusive ? NetworkFilterType.SsidInclude : NetworkFilterType.SsidExclude;
             Dictionary<string, Func<INetworkDataGroup, bool>> source = this.FiltersByType[filterType];
 
             // Drops earlier entries for the same text in this direction before the new one is
             // added. The match is case-sensitive under the current culture.
-            foreach (var item in source.Where(keyValuePair => keyValuePair.Key.StartsWith(string.Concat(text, StringResources.LookupString(16876)), StringComparison.CurrentCulture)).ToList())
+            foreach (var item in source.Where(keyValuePair => keyValuePair.Key.StartsWith(string.Concat(filterText, StringResources.LookupString(16876)), StringComparison.CurrentCulture)).ToList())
             {
                 source.Remove(item.Key);
             }
 
             // The counter makes every key distinct, so entering the same text twice never hits a
             // duplicate key in Add.
-            string key = string.Format(StringResources.LookupString(17877), text, this.uniqueIdentifier++);
+            string key = string.Format(StringResources.LookupString(17877), filterText, this.uniqueIdentifier++);
             if (e.IsInclusive)
             {
                 // With no access points, Any is false, so the group is dropped by an include
                 // filter. All is true, so the same group passes an exclude filter.
-                source.Add(key, group => group.ItsMembers.Any(accessPoint => ContainsText(accessPoint, text)));
+                source.Add(key, group => group.ItsMembers.Any(accessPoint => ContainsText(accessPoint, filterText)));
             }
             else
             {
                 // Excluded only when neither the SSID nor the vendor of any access point contains
                 // the text, ignoring case.
-                source.Add(key, group => group.ItsMembers.All(accessPoint => ExcludesText(accessPoint, text)));
+                source.Add(key, group => group.ItsMembers.All(accessPoint => ExcludesText(accessPoint, filterText)));
             }
 
             this.AddFilterTab(e.FilterInformation, e.IsInclusive, (int)filterType, this.OnSsidVendorTabRemoved);
