@@ -236,9 +236,7 @@ namespace RalnoVan.WiFiAnalytics.Services
         #region OS/Architecture-independent String.GetHashCode()
         private uint GetStringHashCode(string str)
         {
-            uint hash = this.StringXORHash(str);
-
-            return hash;
+            return this.StringXORHash(str);
         }
 
         /// <summary>
