@@ -560,7 +560,7 @@ namespace RalnoVan.WiFiAnalytics.Services
             var seconds = (uint) Math.Floor(sinceEpoch.TotalSeconds);
             // Ticks are 100 ns, so the remainder within a second divided by 10 gives microseconds;
             // 1.2345678 s gives 234567.
-            var microseconds = (uint) (sinceEpoch.Ticks % 10000000 / 10);
+            var microseconds = (uint) (sinceEpoch.Ticks % TimeSpan.TicksPerSecond / 10);
 
             writer.Write(seconds);
             writer.Write(microseconds);
@@ -570,7 +570,7 @@ namespace RalnoVan.WiFiAnalytics.Services
         {
             var upper = (uint) (timestamp >> 32);
             // The high 32 bits are written before the low 32 bits.
-            var lower = (uint) (timestamp & 4294967295u);
+            var lower = (uint) (timestamp & uint.MaxValue);
 
             writer.Write(upper);
             writer.Write(lower);
