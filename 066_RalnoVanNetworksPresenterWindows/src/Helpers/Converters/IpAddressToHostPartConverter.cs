@@ -13,13 +13,13 @@ namespace RalnoVan.NetworksPresenter.Windows.Helpers.Converters
             {
                 if (value != DependencyProperty.UnsetValue)
                 {
-                    string loSsid = (string)value;
-                    if (!String.IsNullOrEmpty(loSsid))
+                    string ipAddress = (string)value;
+                    if (!String.IsNullOrEmpty(ipAddress))
                     {
-                        var loOptIndex = loSsid.LastIndexOf('.');
+                        var lastDotIndex = ipAddress.LastIndexOf('.');
 
-                        if (loOptIndex != -1)
-                            return loSsid.Substring(loOptIndex);
+                        if (lastDotIndex != -1)
+                            return ipAddress.Substring(lastDotIndex);
                     }
                 }
             }

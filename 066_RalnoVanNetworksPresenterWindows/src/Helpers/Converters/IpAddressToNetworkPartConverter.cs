@@ -13,14 +13,14 @@ namespace RalnoVan.NetworksPresenter.Windows.Helpers.Converters
             {
                 if (value != DependencyProperty.UnsetValue)
                 {
-                    string loSsid = (string)value;
+                    string ipAddress = (string)value;
 
-                    if(!String.IsNullOrEmpty(loSsid))
+                    if(!String.IsNullOrEmpty(ipAddress))
                     {
-                        var loOptIndex = loSsid.LastIndexOf('.');
+                        var lastDotIndex = ipAddress.LastIndexOf('.');
 
-                        if (loOptIndex != -1)
-                            return loSsid.Substring(0, loOptIndex);
+                        if (lastDotIndex != -1)
+                            return ipAddress.Substring(0, lastDotIndex);
                     }
                 }
             }
