@@ -166,10 +166,10 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
             }
         }
 
-        internal string FormatTimeLabel(DateTime temp)
+        internal string FormatTimeLabel(DateTime labelTime)
         {
             // Seconds appear only on labels off the full minute, such as 5 s or 30 s steps.
-            return (temp.Second != 0) ? string.Format("{0:h:mm:ss}", temp) : string.Format("{0:h:mm}", temp);
+            return (labelTime.Second != 0) ? string.Format("{0:h:mm:ss}", labelTime) : string.Format("{0:h:mm}", labelTime);
         }
 
         internal static void DrawAxisLine(SizeParameters sizeParameters, SKCanvas canvas)
