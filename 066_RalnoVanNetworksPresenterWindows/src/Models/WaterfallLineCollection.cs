@@ -196,9 +196,9 @@ namespace RalnoVan.NetworksPresenter.Windows.Models
                 try
                 {
                     // Need to divide by the aggregation count to get the average for this waterfall line
-                    var temp = ItsCurrentWaterfallLineAggregatedPower[d] /
+                    var averagePower = ItsCurrentWaterfallLineAggregatedPower[d] /
                                ItsCurrentWaterfallLineAggregationCount;
-                    var result = Array.BinarySearch(yAxis, temp);
+                    var result = Array.BinarySearch(yAxis, averagePower);
                     // A value with no exact match takes its insertion index. For example, with
                     // axis {-100, -90, -80}, an average of -85 gives ~result = 2. A value above
                     // every entry gives Length, which is one past the axis.
