@@ -424,8 +424,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
         /// </summary>
         private void LiveStatusChanged()
         {
-            BitmapSource placeHolder = null;
-            ItsXAxisImageSource = placeHolder;
+            ItsXAxisImageSource = null;
             ItsYAxisImageSource = null;
 
             ItsCurrentCaptureChannels?.Clear();
