@@ -188,12 +188,9 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 
         private void OnEssidDetailsUpdated(IEssidDetails essid)
         {
-            var foo = essid;
-            var bar = this._selectedEssid;
-
             // This is a reference comparison, so only updates for the exact selected network
             // instance add samples.
-            if (_bssidSignalOverTime == null || foo != bar)
+            if (_bssidSignalOverTime == null || essid != this._selectedEssid)
             {
                 return;
             }
