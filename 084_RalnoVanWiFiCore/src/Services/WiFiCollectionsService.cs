@@ -758,7 +758,7 @@ public class WiFiCollectionsService : WiFiCollections, IWiFiCollectionsService, 
     /// </summary>
     public void AttachBssidToEssid(IBssidDetails bssid, bool okayToSwitchEssids = false, bool isHiddenEssid = false)
     {
-        IEssidDetails temp;
+        IEssidDetails essid;
         IBssidDetails whatDidIPurge;
         IEssidDetails ifHadBeenCovert;
 
@@ -786,33 +786,33 @@ public class WiFiCollectionsService : WiFiCollections, IWiFiCollectionsService, 
         }
 
         string essidAttributesAsString = bssid.ItsEssidAsString;
-        if (this.ItsEssidCollection.TryGetValue(essidAttributesAsString, out temp) == false)
+        if (this.ItsEssidCollection.TryGetValue(essidAttributesAsString, out essid) == false)
         {
-            temp = new EssidDetails(essidAttributesAsString);
-            this.ItsEssidCollection.TryAdd(essidAttributesAsString, temp);
+            essid = new EssidDetails(essidAttributesAsString);
+            this.ItsEssidCollection.TryAdd(essidAttributesAsString, essid);
         }
 
-        temp.AttachBssid(bssid);
+        essid.AttachBssid(bssid);
         // The hidden flag is whatever this call passes in, so one attach can change the flag for
         // every BSSID already sharing this ESSID name.
-        temp.IsHidden = isHiddenEssid;
+        essid.IsHidden = isHiddenEssid;
 
         if (okayToSwitchEssids)
         {
             if (bssid.ItsEssid != null)
             {
-                var whatBssidDidIPurgeFromMyOldEssid = bssid.ItsEssid;
+                var oldEssid = bssid.ItsEssid;
                 // The BSSID is taken out of its old ESSID before ItsEssid is replaced; otherwise
                 // the old ESSID would keep a stale reference to it.
-                whatBssidDidIPurgeFromMyOldEssid.ItsBssidCollection.TryRemove(bssid.ItsMacAddress.AsUint64, out whatDidIPurge);
+                oldEssid.ItsBssidCollection.TryRemove(bssid.ItsMacAddress.AsUint64, out whatDidIPurge);
 
-                if (whatBssidDidIPurgeFromMyOldEssid.IsHidden)
+                if (oldEssid.IsHidden)
                 {
-                    this.ItsEssidCollection.TryRemove(whatBssidDidIPurgeFromMyOldEssid.ItsSsidString, out ifHadBeenCovert);
+                    this.ItsEssidCollection.TryRemove(oldEssid.ItsSsidString, out ifHadBeenCovert);
                 }
             }
         }
-        bssid.ItsEssid = temp;
+        bssid.ItsEssid = essid;
 
         // A connection reported before this BSSID had an ESSID is held in ItsConnectedMacAddress.
         // Clearing it first makes ConnectedBssidChanged treat the address as new rather than
