@@ -50,8 +50,8 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
             {
                 for (int i = 0; i < _dataSource.ItsTimeLines.Count; i++)
                 {
-                    var c = _dataSource.ItsLineColors[i];
-                    var pen = new Pen(new SolidColorBrush(Color.FromArgb(c.A, c.R, c.G, c.B)), _dataSource.ItsSelectedStates[i] ? 3 : 1);
+                    var lineColor = _dataSource.ItsLineColors[i];
+                    var pen = new Pen(new SolidColorBrush(Color.FromArgb(lineColor.A, lineColor.R, lineColor.G, lineColor.B)), _dataSource.ItsSelectedStates[i] ? 3 : 1);
                     var points = GetLinePoints(i, sizeParameters);
                     for (int p = 1; p < points.Length; p++)
                     {
