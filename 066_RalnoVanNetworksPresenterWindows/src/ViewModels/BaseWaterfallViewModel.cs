@@ -631,7 +631,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             float secondsPerPixel = totalSecondsToDraw / (height - 25 - 5);
 
             //The idea is to figure out how many seconds to skip in between drawing the time axis.
-            int a = 0;
+            int stepIndex = 0;
             // A label needs about 34.55 pixels, so the step in seconds must cover at least that
             // many pixels. Example: 600 s over a 330 px high control gives 300 drawable rows, 2 s
             // per pixel, a 69.1 s minimum and a chosen step of 150 s.
@@ -642,9 +642,9 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             {
                 // Steps grow 1, 2, 5, 10, 20, 50, 100, ... by alternating x2, x2.5, x2; 50 is
                 // pulled back to 30 and 3000 to 1800 so labels land on half minutes and half
-                // hours. Because a keeps counting, the multiplier after such a swap no longer
-                // matches the swapped value (30 goes on to 60, 150, 300).
-                ItsYAxisStepSize = ItsYAxisStepSize * (a++ % 3 == 1 ? 2.5f : 2f);
+                // hours. Because stepIndex keeps counting, the multiplier after such a swap no
+                // longer matches the swapped value (30 goes on to 60, 150, 300).
+                ItsYAxisStepSize = ItsYAxisStepSize * (stepIndex++ % 3 == 1 ? 2.5f : 2f);
 
                 if (ItsYAxisStepSize == 50)
                 {
