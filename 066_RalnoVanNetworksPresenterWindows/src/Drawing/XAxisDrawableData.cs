@@ -223,10 +223,10 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
       // centred on the channel.
       float ticketWidth = 12F * ScalingFactor;
 
-      Color temp = StaticColorService.GetColorForAdapter(channelIndex);
+      Color adapterColor = StaticColorService.GetColorForAdapter(channelIndex);
 
       var paintForTicketMark = new SKPaint();
-      paintForTicketMark.Color = new SKColor(temp.R, temp.G, temp.B, temp.A);
+      paintForTicketMark.Color = new SKColor(adapterColor.R, adapterColor.G, adapterColor.B, adapterColor.A);
       paintForTicketMark.StrokeWidth = ScalingFactor * 2;
       paintForTicketMark.Style = SKPaintStyle.Stroke;
       paintForTicketMark.IsAntialias = true;
@@ -235,11 +235,11 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
       try
       {
         float penXcoordinate = channelXCoord - ticketWidth / 2;
-        var length = channelXCoord + ticketWidth / 2;
+        var endXcoordinate = channelXCoord + ticketWidth / 2;
         // The marker sits at y = 8, the same row where the label text starts.
         float dataYcoordinate = 8;
 
-        graphics.DrawLine(penXcoordinate, dataYcoordinate, length, dataYcoordinate, paintForTic);
+        graphics.DrawLine(penXcoordinate, dataYcoordinate, endXcoordinate, dataYcoordinate, paintForTic);
       }
       finally
       {
