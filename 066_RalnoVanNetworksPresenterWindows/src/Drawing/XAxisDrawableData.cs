@@ -100,7 +100,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
 
       var labelPaint = new SKPaint();
       labelPaint.Color = new SKColor(backgroundColor.R, backgroundColor.G, backgroundColor.B, backgroundColor.A);
-      labelPaint.TextSize = (float)ticketWidth;
+      labelPaint.TextSize = ticketWidth;
       labelPaint.IsAntialias = true;
       labelPaint.Typeface = SKTypeface.FromFamilyName("Rubik", SKFontStyleWeight.SemiBold, SKFontStyleWidth.Normal, SKFontStyleSlant.Upright);
 

@@ -102,7 +102,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
             if (itsLabel == null)
                 return;
             var color = itsAxisBrush != null ? itsAxisBrush.Color : Colors.Transparent;
-            using (SKPaint destinationPaint = new SKPaint() { Color = new SKColor(color.R, color.G, color.B, color.A), TextSize = (float)itsTextToAxisBuffer, IsAntialias = true, Typeface = SKTypeface.FromFamilyName("Rubik"), })
+            using (SKPaint destinationPaint = new SKPaint() { Color = new SKColor(color.R, color.G, color.B, color.A), TextSize = itsTextToAxisBuffer, IsAntialias = true, Typeface = SKTypeface.FromFamilyName("Rubik"), })
             {
                 var actualHeight = destinationPaint.MeasureText(itsLabel);
                 destination.Save();

@@ -141,7 +141,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
 				//as the new SkiaSharp canvas has placed the origen on top instead of on the bottom we need to reposition the Y axis Label text
 				var OldDrawingVisualXoffset = (float)(yLocationGraphActualHeight - sizeParameters.ItsHeight);
 
-				canvas.DrawText(ItsYAxisLabel, (float)OldDrawingVisualXoffset, 6 - paint.FontMetrics.Ascent, paint);
+				canvas.DrawText(ItsYAxisLabel, OldDrawingVisualXoffset, 6 - paint.FontMetrics.Ascent, paint);
 				canvas.Restore();
 			}
 		}
