@@ -205,7 +205,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
 			// Integer division truncates toward zero, so a negative minimum rounds up. For
 			// example, a minimum of -73 gives -70, and with a maximum of -55 the levels are -70
 			// and -60.
-			var yAxisDrawData = new YAxisSignalDrawableData(NetworkGraphYAxisAlignmentEnum.RightAlignment, levels, _yAxisMin, _yAxisMax, 25, 5, _scaleFactor, null);
+			var yAxisDrawData = new YAxisSignalDrawableData(NetworkGraphYAxisAlignmentEnum.RightAlignment, levels, _yAxisMin, _yAxisMax, XAxisSize, 5, _scaleFactor, null);
 			var yAxisLinesData = new GraphAmpitudeLinesDrawableData(NetworkGraphYAxisAlignmentEnum.RightAlignment, levels, _yAxisMin, _yAxisMax, 0);
 			var xAxisData = new XAxisOverTimeDrawableData(TimeWindow, _scanningStateModel.ItsLastScanDateTime, _scaleFactor);
 
