@@ -35,7 +35,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
     private BitmapSource _yAxisImageSource;
     private BitmapSource _yAxisLinesImageSource;
     private NetworkDrawingSizeInitializer _drawingSizeInitializer;
-    private float _yAxisMax = 0.07f;
+    private float _yAxisMax = DEFAULT_Y_MAX;
     private float _yAxisStepSize = 0.05f;
     private double _scaleFactor;
     private bool _axesNeedRedraw;
