@@ -296,9 +296,9 @@ namespace RalnoVan.WiFiAnalytics.Services
 
                 // Only the low 9 bits of each char are used, so chars that differ only above bit 8
                 // hash the same.
-                int bits8 = charAt & 0x01FF;
+                int lowBits = charAt & 0x01FF;
                 hash *= 33;
-                hash = hash ^ (uint)bits8;
+                hash = hash ^ (uint)lowBits;
             }
 
             return hash;
