@@ -602,18 +602,18 @@ namespace RalnoVan.WifiDataStore
             WlanEncryption encryption = WiFiModelConvert.ToWlanEncryption(rawNetworkData.Security);
 
             List<SQLiteParameter> parameters = new List<SQLiteParameter>();
-            parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.BssidHash, (object)bssidHash));
+            parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.BssidHash, bssidHash));
             parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.Ssid, rawNetworkData.Ssid));
-            parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.MaxDataRate, (object)phyTypeSettings.MaxDataRate));
-            parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.SpatialStreams, (object)phyTypeSettings.SpatialStreams));
-            parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.ShortGuardInterval, (object)phyTypeSettings.ShortGuardInterval));
-            parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.Band, (object)phyTypeSettings.Band));
-            parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.ChannelWidth, (object)phyTypeSettings.ChannelWidth));
-            parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.PhyType, (object)phyTypeSettings.PhyType));
+            parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.MaxDataRate, phyTypeSettings.MaxDataRate));
+            parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.SpatialStreams, phyTypeSettings.SpatialStreams));
+            parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.ShortGuardInterval, phyTypeSettings.ShortGuardInterval));
+            parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.Band, phyTypeSettings.Band));
+            parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.ChannelWidth, phyTypeSettings.ChannelWidth));
+            parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.PhyType, phyTypeSettings.PhyType));
             parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.Capabilities, phyTypeSettings.Capabilities));
             parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.PhyTypeList, phyTypeSettings.PhyTypeList));
-            parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.Encryption, (object)encryption));
-            parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.Authentication, (object)authentication));
+            parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.Encryption, encryption));
+            parameters.Add(new SQLiteParameter(SqlCommands.AccessPointParameters.Authentication, authentication));
 
             SQLiteParameter informationElementsParameter;
             // Missing information elements are stored as NULL; otherwise they are bound as a
@@ -1256,7 +1256,7 @@ namespace RalnoVan.WifiDataStore
                     {
                         IList<DbParameter> parameters = new List<DbParameter>();
                         parameters.Add(new SQLiteParameter(SqlCommands.AliasNameParameter, name));
-                        parameters.Add(new SQLiteParameter(SqlCommands.BssidHashParameter, (object)entry.Value));
+                        parameters.Add(new SQLiteParameter(SqlCommands.BssidHashParameter, entry.Value));
                         ExecuteNonQuery(DbConnection, ItsCurrentDataPath, SqlCommands.UpdateBssidAlias, parameters);
                     }
                 }
