@@ -63,7 +63,7 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
 			ItsTypeFace = new Typeface(new FontFamily("Rubik"), FontStyles.Normal, FontWeights.Bold, FontStretches.Normal);
 		}
 
-		private void GetBrushesForYAxis()
+		private void InitializeBrushesForYAxis()
 		{
 			ItsColorAxis = StaticColorService.ColorBrushFromSrBrush(StaticColorService.ItsDefaultAxisColor);
 			ItsColorGoodSignal = StaticColorService.ColorBrushFromSrBrush(StaticColorService.ItsGoodSignalColor);
@@ -82,10 +82,10 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
 				return null;
 			}
 
-			// Ensure brushes are initialized before drawing b/c GetBrushesForYAxis depends on ASR
+			// Ensure brushes are initialized before drawing b/c InitializeBrushesForYAxis depends on ASR
 			// to be running and StaticColorService be set up. If either of those aren't setup in time
 			// the app crashes.
-			GetBrushesForYAxis();
+			InitializeBrushesForYAxis();
 
 			using (SKBitmap bm = new SKBitmap(sizeParameters.ItsWidth, sizeParameters.ItsHeight,
 				SKColorType.Bgra8888, SKAlphaType.Premul))
