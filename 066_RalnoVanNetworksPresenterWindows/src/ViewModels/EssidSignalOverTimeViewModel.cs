@@ -183,7 +183,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
                 return;
             }
 
-            GetBssidSignalOverTime();
+            AddBssidSignalSamples();
         }
 
         private void OnEssidDetailsUpdated(IEssidDetails essid)
@@ -195,13 +195,13 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
                 return;
             }
 
-            this.GetBssidSignalOverTime();
+            this.AddBssidSignalSamples();
         }
 
         /// <summary>
         /// Adds the current signal of each bssid of the selected essid to _bssidSignalOverTime.
         /// </summary>
-        private void GetBssidSignalOverTime()
+        private void AddBssidSignalSamples()
         {
             lock (_bssidSignalMutex)
             {
