@@ -736,11 +736,11 @@ namespace RalnoVan.WiFi.Core.Models
             ItsConnectedFlag = isConnected;
             ItsLastSeenDateTime = lastBssidSeenTime;
             ItsLastSeenTimeSpan = referenceTime - ItsLastSeenDateTime;
-            GetAggregateWiFiEvents();
+            UpdateAggregateWiFiEvents();
         }
         #endregion
-        #region GetAggregateWiFiEvents
-        private void GetAggregateWiFiEvents()
+        #region UpdateAggregateWiFiEvents
+        private void UpdateAggregateWiFiEvents()
         {
             var newActions = (WiFiEvents)0;
 
