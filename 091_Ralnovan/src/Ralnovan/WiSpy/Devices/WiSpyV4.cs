@@ -54,15 +54,15 @@ namespace RalnoVan.WiSpy.Devices {
 
         public bool SendSingleCommand(CommandId command)
         {
-            byte[] buffer2 = new byte[0x20];
+            byte[] report = new byte[0x20];
             // The rolling sequence number 0..3 sits in bits 5-6 of the third byte; each report
             // advances it, e.g. sequence 2 gives 0x40.
-            byte num = (byte)((this._sequence & 3) << 5);
+            byte sequenceBits = (byte)((this._sequence & 3) << 5);
             this._sequence = (this._sequence + 1) % 4;
-            buffer2[0] = 0x53;
-            buffer2[1] = (byte) command;
-            buffer2[2] = num;
-            if (!this.SetFeature(ref buffer2))
+            report[0] = 0x53;
+            report[1] = (byte) command;
+            report[2] = sequenceBits;
+            if (!this.SetFeature(ref report))
             {
                 return false;
             }
@@ -75,23 +75,23 @@ namespace RalnoVan.WiSpy.Devices {
             int index = 0;
             // Low five bits give the payload length: the count byte plus four single-byte points,
             // then four bytes per further point. With 6 columns this is 4 + 2*4 = 12.
-            byte num2 = (byte)((4 + (((calPoints.Length / 2) - 4) * 4)) & 0x1f);
-            byte num3 = (byte)((this._sequence & 3) << 5);
+            byte lengthBits = (byte)((4 + (((calPoints.Length / 2) - 4) * 4)) & 0x1f);
+            byte sequenceBits = (byte)((this._sequence & 3) << 5);
             this._sequence = (this._sequence + 1) % 4;
             buffer[index++] = 0x53;
             buffer[index++] = 0x67;
-            buffer[index++] = (byte)(num2 | num3);
+            buffer[index++] = (byte)(lengthBits | sequenceBits);
             // calPoints is read as two rows, so Length / 2 is the column count; fewer than 4
             // columns makes the count byte negative, and too many overrun the 32-byte buffer.
-            int num4 = calPoints.Length / 2;
-            buffer[index++] = (byte)(num4 - 4);
+            int columnCount = calPoints.Length / 2;
+            buffer[index++] = (byte)(columnCount - 4);
             // The first four points send only their row-1 byte; later points add a 24-bit
             // little-endian row-0 value.
             for (int i = 0; i < 4; i++)
             {
                 buffer[index++] = (byte) calPoints[1, i];
             }
-            for (int j = 4; j < num4; j++)
+            for (int j = 4; j < columnCount; j++)
             {
                 buffer[index++] = (byte) calPoints[1, j];
                 buffer[index++] = (byte) (calPoints[0, j] & 0xff);
@@ -106,11 +106,11 @@ namespace RalnoVan.WiSpy.Devices {
             byte[] buffer = new byte[0x20];
             int index = 0;
             // Length 4 for the four little-endian frequency bytes that follow.
-            byte num2 = (byte) (4 | ((this._sequence & 3) << 5));
+            byte lengthAndSequence = (byte) (4 | ((this._sequence & 3) << 5));
             this._sequence = (this._sequence + 1) % 4;
             buffer[index++] = 0x53;
             buffer[index++] = 0x15;
-            buffer[index++] = num2;
+            buffer[index++] = lengthAndSequence;
             buffer[index++] = (byte) (freq & 0xff);
             buffer[index++] = (byte) ((freq >> 8) & 0xff);
             buffer[index++] = (byte) ((freq >> 0x10) & 0xff);
@@ -120,14 +120,14 @@ namespace RalnoVan.WiSpy.Devices {
 
         protected bool SetConfiguration(SweepSettingsV4 sweepSettings)
         {
-            bool flag = false;
+            bool isSent = false;
             byte[] buffer = this.SetConfigCommand(sweepSettings.ToBytes);
             // Only a full 32-byte report is sent; a null buffer leaves the result false.
             if ((buffer != null) && (buffer.Length == 0x20))
             {
-                flag = this.SetFeature(ref buffer);
+                isSent = this.SetFeature(ref buffer);
             }
-            return flag;
+            return isSent;
         }
 
         protected byte[] SetConfigCommand(byte[] payload)
@@ -135,11 +135,11 @@ namespace RalnoVan.WiSpy.Devices {
             byte[] destinationArray = new byte[0x20];
             // Payload length is masked to five bits, and the copy at offset 3 throws if the
             // payload exceeds 29 bytes.
-            byte num = (byte) ((payload.Length & 0x1f) | ((this._sequence & 3) << 5));
+            byte lengthAndSequence = (byte) ((payload.Length & 0x1f) | ((this._sequence & 3) << 5));
             this._sequence = (this._sequence + 1) % 4;
             destinationArray[0] = 0x53;
             destinationArray[1] = 0x10;
-            destinationArray[2] = num;
+            destinationArray[2] = lengthAndSequence;
             Array.Copy(payload, 0, destinationArray, 3, payload.Length);
             return destinationArray;
         }
@@ -271,15 +271,15 @@ namespace RalnoVan.WiSpy.Devices {
         public override void Open()
         {
             base.Open();
-            int num = 0;
+            int retryCount = 0;
             // Up to six attempts in all, 500 ms apart, before the open is reported as failed.
-            bool flag = this.SetConfiguration(this._itsSweepSettings);
-            while (!flag && (num++ < 5))
+            bool isConfigured = this.SetConfiguration(this._itsSweepSettings);
+            while (!isConfigured && (retryCount++ < 5))
             {
                 Thread.Sleep(500);
-                flag = this.SetConfiguration(this._itsSweepSettings);
+                isConfigured = this.SetConfiguration(this._itsSweepSettings);
             }
-            if (flag)
+            if (isConfigured)
             {
                 // Cleared before the thread starts, otherwise a Close from earlier would stop the
                 // new loop at once.
@@ -309,26 +309,26 @@ namespace RalnoVan.WiSpy.Devices {
 
         protected void ProcessPackets()
         {
-            List<byte[]> list = new List<byte[]>();
+            List<byte[]> packets = new List<byte[]>();
             // Drain and reset under the lock so a packet queued right after the drain sets the
             // event again and is not lost.
             lock (this._itsDataReadQueueLock)
             {
                 while (this._dataReadQueue.Count > 0)
                 {
-                    list.Add(this._dataReadQueue.Dequeue());
+                    packets.Add(this._dataReadQueue.Dequeue());
                 }
                 this._readEvent.Reset();
             }
-            foreach (byte[] buffer in list)
+            foreach (byte[] buffer in packets)
             {
                 int packetIndex = this.GetPacketIndex(buffer);
                 // Byte 3 is an offset added to the packet index; byte 4 is read but not used.
-                int num3 = buffer[3];
-                int num2 = buffer[4];
+                int indexOffset = buffer[3];
+                int unusedHeaderByte = buffer[4];
                 // An index beyond the expected position means packets were missed, so the partial
                 // sweep is dropped and collection starts over.
-                if (packetIndex > (this._packetPos + num3))
+                if (packetIndex > (this._packetPos + indexOffset))
                 {
                     this._packetPos = 0;
                     continue;
@@ -336,7 +336,7 @@ namespace RalnoVan.WiSpy.Devices {
                 this._packetPos = packetIndex;
                 // Each data byte covers MyDitherSteps readings, so the remaining readings are
                 // divided by the step count and then capped at the bytes after the 5-byte header.
-                int length = (((int) ItsSweepSettings.MyReadingsPerSweep - this._packetPos) + num3) / this._itsSweepSettings.MyDitherSteps;
+                int length = (((int) ItsSweepSettings.MyReadingsPerSweep - this._packetPos) + indexOffset) / this._itsSweepSettings.MyDitherSteps;
                 if (length > (buffer.Length - 5))
                 {
                     length = buffer.Length - 5;
@@ -370,8 +370,7 @@ namespace RalnoVan.WiSpy.Devices {
                 {
                     // Waiting times out every second; a timeout or read error keeps looping, and
                     // only a signal on _readEvent leads to processing.
-                    int num = WaitHandle.WaitAny(this._events, WatchDogTimeout, false);
-                    switch (num)
+                    switch (WaitHandle.WaitAny(this._events, WatchDogTimeout, false))
                     {
                         case 0:
                         {
@@ -406,25 +405,25 @@ namespace RalnoVan.WiSpy.Devices {
         protected void MergeDitheredPackets(byte[] newPacketData, long length)
         {
             // Packet data starts after a 5-byte header.
-            long num = 5L;
-            long num2 = this._packetPos;
-            long num3 = num + length;
-            long num4 = this._packetPos;
+            long packetOffset = 5L;
+            long sweepPos = this._packetPos;
+            long packetEnd = packetOffset + length;
+            long nextDitherPos = this._packetPos;
             try
             {
-                while (num < num3)
+                while (packetOffset < packetEnd)
                 {
                     // Positions between dithered samples are copied from the previous sweep, e.g.
                     // with 4 dither steps each new byte is followed by three older ones.
-                    while (num2 != num4)
+                    while (sweepPos != nextDitherPos)
                     {
-                        this._sweepBuffer[num2] = this._previousSweepBuffer[num2];
-                        num2 += 1L;
+                        this._sweepBuffer[sweepPos] = this._previousSweepBuffer[sweepPos];
+                        sweepPos += 1L;
                     }
-                    this._sweepBuffer[num2] = newPacketData[num];
-                    num2 += 1L;
-                    num += 1L;
-                    num4 += this._itsSweepSettings.MyDitherSteps;
+                    this._sweepBuffer[sweepPos] = newPacketData[packetOffset];
+                    sweepPos += 1L;
+                    packetOffset += 1L;
+                    nextDitherPos += this._itsSweepSettings.MyDitherSteps;
                 }
             }
             catch (IndexOutOfRangeException exception)
