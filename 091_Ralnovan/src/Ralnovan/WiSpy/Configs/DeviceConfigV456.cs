@@ -23,10 +23,10 @@ namespace RalnoVan.WiSpy.Configs
                 // maximum the count is rounded down instead.
                 if (this.PointsPerSweep % value != 0)
                 {
-                    int num = (this.PointsPerSweep / value + 1) * value;
-                    if (num > (int) this.DeviceParameters.ItsMaxPointsPerSweep)
-                        num -= value;
-                    this.PointsPerSweep = (ushort) num;
+                    int roundedPoints = (this.PointsPerSweep / value + 1) * value;
+                    if (roundedPoints > (int) this.DeviceParameters.ItsMaxPointsPerSweep)
+                        roundedPoints -= value;
+                    this.PointsPerSweep = (ushort) roundedPoints;
                 }
             }
         }
@@ -42,19 +42,19 @@ namespace RalnoVan.WiSpy.Configs
                 // This picks the nearest table entry by stopping at the first entry whose distance
                 // grows. It only finds the true nearest entry when the table is sorted. On a tie,
                 // the later entry wins.
-                float num1 = (float)value / 1000f;
-                float num2 = Math.Abs(this.FilterBwKhzArray[0] - num1);
+                float requestedKhz = (float)value / 1000f;
+                float previousDistance = Math.Abs(this.FilterBwKhzArray[0] - requestedKhz);
                 int index = 1;
                 for (; index < this.FilterBwKhzArray.Length; index += 1)
                 {
-                    float num3 = Math.Abs(this.FilterBwKhzArray[index] - num1);
-                    if (num2 < num3)
+                    float distance = Math.Abs(this.FilterBwKhzArray[index] - requestedKhz);
+                    if (previousDistance < distance)
                     {
                         this.FilterBwIndex = (uint)(index - 1);
                         this.FilterBwHz = (uint)Math.Round((double)(this.FilterBwKhzArray[(int)this.FilterBwIndex] * 1000f));
                         return;
                     }
-                    num2 = num3;
+                    previousDistance = distance;
                 }
                 this.FilterBwIndex = (uint)(this.FilterBwKhzArray.Length - 1);
                 this.FilterBwHz = (uint)Math.Round((double)(this.FilterBwKhzArray[(int)this.FilterBwIndex] * 1000f));
@@ -83,8 +83,8 @@ namespace RalnoVan.WiSpy.Configs
             get { return this.StartFreqHz; }
             set
             {
-                float num = this.SnapToReferenceStep((float)value);
-                this.StartFreqHz = (ulong)Math.Round((double)num);
+                float snappedHz = this.SnapToReferenceStep((float)value);
+                this.StartFreqHz = (ulong)Math.Round((double)snappedHz);
             }
         }
 
@@ -93,31 +93,31 @@ namespace RalnoVan.WiSpy.Configs
             get { return this.StepSizeHz; }
             set
             {
-                uint num1 = (uint)((this.DeviceParameters.ItsFrequencyMaxHz - this.DeviceParameters.ItsFrequencyMinHz) / 1000f);
-                if (value > num1)
-                    value = num1;
+                uint maxStepHz = (uint)((this.DeviceParameters.ItsFrequencyMaxHz - this.DeviceParameters.ItsFrequencyMinHz) / 1000f);
+                if (value > maxStepHz)
+                    value = maxStepHz;
                 // The step is quantised to ReferenceHz/8192 and stored as a mantissa of 256 to 511
                 // times a power of two, with a floor of 256 quanta. For example, 1301 quanta
                 // halves twice to 325 and comes back as 325*4 = 1300 quanta.
-                int num2 = (int)Math.Round((double)((float)value / (this.DeviceParameters.ItsReferenceHz / 8192f)));
-                if (num2 < 256)
-                    num2 = 256;
-                int num3 = 0;
-                int num4 = num2 - 256;
+                int quanta = (int)Math.Round((double)((float)value / (this.DeviceParameters.ItsReferenceHz / 8192f)));
+                if (quanta < 256)
+                    quanta = 256;
+                int shift = 0;
+                int mantissa = quanta - 256;
                 // Halve until the mantissa fits in 0 to 255 above 256. The integer division
                 // truncates, so the step is rounded down.
-                while (num4 > 255)
+                while (mantissa > 255)
                 {
-                    num4 = num2 / (1 << (++num3 & 63)) - 256;
+                    mantissa = quanta / (1 << (++shift & 63)) - 256;
                 }
-                int num5 = 1;
-                // Powers of two above 8 are carried in num5 rather than in the shift.
-                for (; num3 > 3; num3 -= 1)
+                int extraFactor = 1;
+                // Powers of two above 8 are carried in extraFactor rather than in the shift.
+                for (; shift > 3; shift -= 1)
                 {
-                    if (num5 < 57668)
-                        num5 <<= 1;
+                    if (extraFactor < 57668)
+                        extraFactor <<= 1;
                 }
-                this.StepSizeHz = (uint)Math.Round((double)(this.DeviceParameters.ItsReferenceHz / 8192f * (float)(256 + num4) * (float)(1 << (num3 & 63)) * (float)num5));
+                this.StepSizeHz = (uint)Math.Round((double)(this.DeviceParameters.ItsReferenceHz / 8192f * (float)(256 + mantissa) * (float)(1 << (shift & 63)) * (float)extraFactor));
             }
         }
 
@@ -129,19 +129,19 @@ namespace RalnoVan.WiSpy.Configs
             }
             set
             {
-                float num1 = (float)((double)value - (double)this.StartFreqHz);
-                if ((double)num1 > 0.0)
+                float spanHz = (float)((double)value - (double)this.StartFreqHz);
+                if ((double)spanHz > 0.0)
                 {
                     // The step is span / max points, snapped. The points are then floor(span /
                     // step), clamped to the device range. A stop frequency at or below the start
                     // only resets the points to the minimum and leaves the step unchanged.
-                    this.ItsStepSizeHz = (uint)(num1 / (float)this.DeviceParameters.ItsMaxPointsPerSweep);
-                    ushort num2 = (ushort)Math.Floor((double)(num1 / (float)this.ItsStepSizeHz));
-                    if ((int)num2 > (int)this.DeviceParameters.ItsMaxPointsPerSweep)
-                        num2 = this.DeviceParameters.ItsMaxPointsPerSweep;
-                    if ((int)num2 < (int)this.DeviceParameters.ItsMinPointsPerSweep)
-                        num2 = this.DeviceParameters.ItsMinPointsPerSweep;
-                    this.PointsPerSweep = num2;
+                    this.ItsStepSizeHz = (uint)(spanHz / (float)this.DeviceParameters.ItsMaxPointsPerSweep);
+                    ushort pointCount = (ushort)Math.Floor((double)(spanHz / (float)this.ItsStepSizeHz));
+                    if ((int)pointCount > (int)this.DeviceParameters.ItsMaxPointsPerSweep)
+                        pointCount = this.DeviceParameters.ItsMaxPointsPerSweep;
+                    if ((int)pointCount < (int)this.DeviceParameters.ItsMinPointsPerSweep)
+                        pointCount = this.DeviceParameters.ItsMinPointsPerSweep;
+                    this.PointsPerSweep = pointCount;
                 }
                 else
                 {
@@ -201,8 +201,8 @@ namespace RalnoVan.WiSpy.Configs
         {
             // This has a side effect: it changes the selected band.
             this.SelectBand(frequencyHz);
-            float f1 = (float)Math.Round((double)(frequencyHz / (this.DeviceParameters.ItsReferenceHz / 8192f)), 0);
-            return (float)Math.Round((double)(this.DeviceParameters.ItsReferenceHz / 8192f * f1), 0);
+            float quanta = (float)Math.Round((double)(frequencyHz / (this.DeviceParameters.ItsReferenceHz / 8192f)), 0);
+            return (float)Math.Round((double)(this.DeviceParameters.ItsReferenceHz / 8192f * quanta), 0);
         }
 
         private void SelectBand(float frequencyHz)
