@@ -18,30 +18,30 @@ namespace RalnoVan.WiSpy {
 
         public bool Accept(string deviceId)
         {
-            bool flag = false;
+            bool isAccepted = false;
             if (!string.IsNullOrEmpty(deviceId))
             {
                 // Device paths vary in case, so matching is done on lowercase.
                 deviceId = deviceId.ToLower();
                 if (deviceId.Contains("vid_1dd5") && (deviceId.Contains("pid_5000") && this.CheckSerialNumber(deviceId)))
                 {
-                    flag = true;
+                    isAccepted = true;
                 }
                 else if (deviceId.Contains("vid_1dd5") && (deviceId.Contains("pid_5001") && this.CheckRevisionNumber(deviceId)))
                 {
-                    flag = true;
+                    isAccepted = true;
                 }
                 else if (deviceId.Contains("vid_1dd5") && deviceId.Contains("pid_b007"))
                 {
-                    flag = true;
+                    isAccepted = true;
                 }
                 else
                 {
-                    flag = deviceId.Contains("vid_1dd5") && deviceId.Contains("pid_b005");
+                    isAccepted = deviceId.Contains("vid_1dd5") && deviceId.Contains("pid_b005");
                 }
             }
-            this.ItsLogger.InfoFormat("Accept: {0} {1}", flag, deviceId);
-            return flag;
+            this.ItsLogger.InfoFormat("Accept: {0} {1}", isAccepted, deviceId);
+            return isAccepted;
         }
 
         private bool CheckRevisionNumber(string deviceId)
@@ -86,21 +86,21 @@ namespace RalnoVan.WiSpy {
             SafeFileHandle hDevice = RalnoVan.WiSpy.Windows.FileIO.CreateFile(deviceId, 0xc0000000, 3, ref lpSecurityAttributes, 3, 0x40000000, 0);
             if (!hDevice.IsInvalid)
             {
-                bool flag;
+                bool hasSerial;
                 byte[] destination = new byte[0x40];
                 char[] chArray = new char[0x20];
-                string str = string.Empty;
+                string serial = string.Empty;
                 IntPtr buffer = System.Runtime.InteropServices.Marshal.AllocHGlobal(destination.Length);
                 try
                 {
-                    flag = RalnoVan.WiSpy.Windows.Hid.HidD_GetSerialNumberString(hDevice, buffer, destination.Length);
+                    hasSerial = RalnoVan.WiSpy.Windows.Hid.HidD_GetSerialNumberString(hDevice, buffer, destination.Length);
                 }
                 catch (Exception exception)
                 {
                     this.ItsLogger.Warn(exception.Message);
-                    flag = false;
+                    hasSerial = false;
                 }
-                if (flag)
+                if (hasSerial)
                 {
                     System.Runtime.InteropServices.Marshal.Copy(buffer, destination, 0, destination.Length);
                     System.Runtime.InteropServices.Marshal.FreeHGlobal(buffer);
@@ -111,7 +111,7 @@ namespace RalnoVan.WiSpy {
                     {
                         if (destination[i] == 0)
                         {
-                            str = new string(chArray, 0, i / 2);
+                            serial = new string(chArray, 0, i / 2);
                             break;
                         }
                         chArray[i / 2] = (char) destination[i];
@@ -119,9 +119,9 @@ namespace RalnoVan.WiSpy {
                     DateTime time;
                     // Characters 1-6 hold a two-digit year after 2000, a month and a day; a short
                     // or non-numeric serial makes Parse or Substring throw here, outside the try.
-                    int year = int.Parse(str.Substring(1, 2)) + 0x7d0;
-                    int month = int.Parse(str.Substring(3, 2));
-                    int day = int.Parse(str.Substring(5, 2));
+                    int year = int.Parse(serial.Substring(1, 2)) + 0x7d0;
+                    int month = int.Parse(serial.Substring(3, 2));
+                    int day = int.Parse(serial.Substring(5, 2));
                     try
                     {
                         time = new DateTime(year, month, day);
