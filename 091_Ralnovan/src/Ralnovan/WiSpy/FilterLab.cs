@@ -15,38 +15,38 @@ namespace RalnoVan.WiSpy {
 
         public bool Accept(string deviceId)
         {
-            bool flag = false;
+            bool isAccepted = false;
             if (!string.IsNullOrEmpty(deviceId))
             {
                 // Lowercased so the id matching ignores case; a null or empty id is rejected.
                 deviceId = deviceId.ToLower();
                 if (deviceId.Contains("vid_1781") && deviceId.Contains("pid_083f"))
                 {
-                    flag = true;
+                    isAccepted = true;
                 }
                 else if (deviceId.Contains("vid_1dd5") && deviceId.Contains("pid_2410"))
                 {
-                    flag = true;
+                    isAccepted = true;
                 }
                 else if (deviceId.Contains("vid_1dd5") && deviceId.Contains("pid_5000"))
                 {
-                    flag = true;
+                    isAccepted = true;
                 }
                 else if (deviceId.Contains("vid_1dd5") && deviceId.Contains("pid_5001"))
                 {
-                    flag = true;
+                    isAccepted = true;
                 }
                 else if (deviceId.Contains("vid_1dd5") && deviceId.Contains("pid_0900"))
                 {
-                    flag = true;
+                    isAccepted = true;
                 }
                 else
                 {
-                    flag = deviceId.Contains("vid_1dd5") && deviceId.Contains("pid_0950");
+                    isAccepted = deviceId.Contains("vid_1dd5") && deviceId.Contains("pid_0950");
                 }
             }
-            this._itsLogger.InfoFormat("Accept: {0} {1}", flag, deviceId);
-            return flag;
+            this._itsLogger.InfoFormat("Accept: {0} {1}", isAccepted, deviceId);
+            return isAccepted;
         }
 
         private readonly RalnoVan.Diagnostics.Logger _itsLogger;
