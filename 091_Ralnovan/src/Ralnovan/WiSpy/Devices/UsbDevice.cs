@@ -81,21 +81,21 @@ namespace RalnoVan.WiSpy.Devices
         public bool GetInputReportFileIo(ref byte[] buf)
         {
             // Allocate memory for the buffer.
-            int numberOfInputBuffers = 0;
+            int bytesRead = 0;
             IntPtr ptrBuf = Marshal.AllocHGlobal(buf.Length);
 
             // Read a report from the device.
-            bool flag = FileIO.ReadFile(_deviceHandle, ptrBuf, buf.Length, ref numberOfInputBuffers, IntPtr.Zero);
-            flag = flag && numberOfInputBuffers > 0;
+            bool isRead = FileIO.ReadFile(_deviceHandle, ptrBuf, buf.Length, ref bytesRead, IntPtr.Zero);
+            isRead = isRead && bytesRead > 0;
 
             // If the operation completed successfully, transfer the report data to the caller's buffer.
-            if (flag)
+            if (isRead)
             {
-                Marshal.Copy(ptrBuf, buf, 0, numberOfInputBuffers);
+                Marshal.Copy(ptrBuf, buf, 0, bytesRead);
             }
             Marshal.FreeHGlobal(ptrBuf);
 
-            return flag;
+            return isRead;
         }
 
         public abstract override void OpenMinimal();
@@ -203,18 +203,18 @@ namespace RalnoVan.WiSpy.Devices
 
         internal bool GetNumberOfInputBuffers(SafeFileHandle hidDeviceObject, ref int numberOfInputBuffers)
         {
-            bool flag;
+            bool succeeded;
             // On this old system, the buffer count is not queried and is reported as 2.
             if (!IsWindows98Gold())
             {
-                flag = Hid.HidD_GetNumInputBuffers(hidDeviceObject, ref numberOfInputBuffers);
+                succeeded = Hid.HidD_GetNumInputBuffers(hidDeviceObject, ref numberOfInputBuffers);
             }
             else
             {
                 numberOfInputBuffers = 2;
-                flag = true;
+                succeeded = true;
             }
-            return flag;
+            return succeeded;
         }
 
         internal bool GetSerialNumber(ref byte[] buf)
