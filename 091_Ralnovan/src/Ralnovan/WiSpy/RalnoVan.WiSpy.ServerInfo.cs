@@ -31,13 +31,13 @@ namespace RalnoVan.WiSpy
         /// </summary>
         public override bool Equals(object obj)
         {
-            bool flag = false;
+            bool isEqual = false;
             ServerInfo info = obj as ServerInfo;
             if (info != null)
             {
-                flag = info.Address.Equals(this._address) && info.Port.Equals(this._port);
+                isEqual = info.Address.Equals(this._address) && info.Port.Equals(this._port);
             }
-            return flag;
+            return isEqual;
         }
 
         public override int GetHashCode()
