@@ -55,10 +55,9 @@ namespace RalnoVan.WiSpy.Extensions
         /// <param name="arg">what to log if it is uninitialized</param>
         public static void ThrowIfUninitialized<T>(this T obj, string arg)
         {
-            var value = obj;
             // For a struct, a value equal to default(T) counts as uninitialized, e.g. 0 for an
             // int.
-            if (value.Equals(default(T)))
+            if (obj.Equals(default(T)))
             {
                 throw new ArgumentNullException(arg);
             }
