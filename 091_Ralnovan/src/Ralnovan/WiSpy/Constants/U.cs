@@ -1,7 +1,7 @@
 namespace RalnoVan.WiSpy.Constants
 {
     /// <summary>
-    /// Defaults and limits of the preset configs. Their values are not part of the first commit:
+    /// Defaults and limits of the preset configs. Their values are not part of this code base:
     /// those passed to a PresetConfig parameter take that parameter's own default, a list index
     /// takes the first entry, the remaining limits stand at zero (no change), and the texts are
     /// opaque keys (their own names).

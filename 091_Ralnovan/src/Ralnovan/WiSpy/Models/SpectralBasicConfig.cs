@@ -4,7 +4,7 @@ namespace RalnoVan.WiSpy.Models
 {
     /// <summary>
     /// Sweep settings sent after the command bytes by the automatic config. The limits are not part
-    /// of the first commit: the sample counts are the largest point count a sweep buffer holds
+    /// of this code base: the sample counts are the largest point count a sweep buffer holds
     /// (the 256 steps of the
     /// capabilities classes), the total bandwidth is unbounded.
     /// </summary>
