@@ -96,16 +96,16 @@ namespace RalnoVan.WiPry.Helper
         {
             // The marshalled size can differ from the managed size, so the buffer follows the
             // struct's declared layout.
-            int _byteSize = Marshal.SizeOf(typeof(T));
+            int byteSize = Marshal.SizeOf(typeof(T));
             IntPtr structurePtr = IntPtr.Zero;
-            byte[] byteArray = new byte[_byteSize];
+            byte[] byteArray = new byte[byteSize];
             try
             {
-                structurePtr = Marshal.AllocHGlobal(_byteSize);
+                structurePtr = Marshal.AllocHGlobal(byteSize);
                 // false skips freeing old contents because the memory was just allocated and holds
                 // no prior structure.
                 Marshal.StructureToPtr(value, structurePtr, false);
-                Marshal.Copy(structurePtr, byteArray, 0, _byteSize);
+                Marshal.Copy(structurePtr, byteArray, 0, byteSize);
             }
             finally
             {
