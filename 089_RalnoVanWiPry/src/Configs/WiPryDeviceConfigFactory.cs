@@ -82,8 +82,7 @@ namespace RalnoVan.WiPry.Configs
                 frequencyRange = stopMhz - startMhz;
             }
 
-            // This literal matches TwoGhertzDefaultSteps; both would need to change together.
-            var preferredStepSizeKhz = StepSizeKhzFromRangeMhz(frequencyRange, 128);
+            var preferredStepSizeKhz = StepSizeKhzFromRangeMhz(frequencyRange, TwoGhertzDefaultSteps);
 
             var preferredResolutionBandwidthMhz = preferredStepSizeKhz * 2;
             var preferredConfig = new PresetConfig(
