@@ -173,9 +173,9 @@ namespace RalnoVan.WiSpy.Devices {
                             this.ItsLogger.Info(exception.ToString());
                             break;
                         }
-                        catch (OperationCanceledException exception2)
+                        catch (OperationCanceledException exception)
                         {
-                            this.ItsLogger.Info(exception2.ToString());
+                            this.ItsLogger.Info(exception.ToString());
                             break;
                         }
                     }
@@ -220,7 +220,7 @@ namespace RalnoVan.WiSpy.Devices {
                     this.QueueMessageRead(asyncState);
                 }
                 // Re-arms the next read, so reads continue until an exception stops the chain.
-                IAsyncResult result = asyncState.Stream.BeginRead(asyncState.Buffer, 0, asyncState.Buffer.Length, new AsyncCallback(this.ReadDataCallback), asyncState);
+                asyncState.Stream.BeginRead(asyncState.Buffer, 0, asyncState.Buffer.Length, new AsyncCallback(this.ReadDataCallback), asyncState);
             }
             catch (OperationCanceledException exception)
             {
@@ -229,14 +229,14 @@ namespace RalnoVan.WiSpy.Devices {
                 // close; any other error raises the read error event instead.
                 this._closeEvent.Set();
             }
-            catch (ObjectDisposedException exception2)
+            catch (ObjectDisposedException exception)
             {
-                this.ItsLogger.Warn(exception2.ToString());
+                this.ItsLogger.Warn(exception.ToString());
                 this._closeEvent.Set();
             }
-            catch (Exception exception3)
+            catch (Exception exception)
             {
-                this.ItsLogger.Warn(exception3.ToString());
+                this.ItsLogger.Warn(exception.ToString());
                 this._readErrorEvent.Set();
             }
         }
@@ -299,7 +299,7 @@ namespace RalnoVan.WiSpy.Devices {
             {
                 throw new ApplicationException("Unable to initialize device.");
             }
-            RalnoVan.WiSpy.Windows.Hid.HIDP_CAPS deviceCapabilities = this.GetDeviceCapabilities(Handle);
+            this.GetDeviceCapabilities(Handle);
         }
 
         public override void OpenMinimal()
