@@ -126,9 +126,9 @@ namespace RalnoVan.WiSpy {
                     {
                         time = new DateTime(year, month, day);
                     }
-                    catch (Exception exception2)
+                    catch (Exception exception)
                     {
-                        this.ItsLogger.Warn(exception2.Message);
+                        this.ItsLogger.Warn(exception.Message);
                         // An invalid date falls back to a day that passes the cutoff below, so the
                         // device is accepted.
                         time = new DateTime(0x7d9, 9, 12);
