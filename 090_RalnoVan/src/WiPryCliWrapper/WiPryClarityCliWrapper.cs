@@ -12,7 +12,7 @@ namespace RalnoVan.WiPryCliWrapper
         /// <summary>
         /// Single underlying CLI instance, assigned once; the wrapper's work goes through it.
         /// </summary>
-        private readonly WiPryClarityCli w;
+        private readonly WiPryClarityCli _wiPryClarityCli;
 
         public delegate void WiPryConnectedCallback();
         /// <summary>
