@@ -181,13 +181,11 @@ namespace RalnoVan.WiSpy.Devices {
         }
 
         private uint GetFrequency(byte[] packet) {
-            uint Id = (uint) (packet[1] | packet[2] << 8 | packet[3] << 16 | packet[4] << 24);
-            return Id;
+            return (uint) (packet[1] | packet[2] << 8 | packet[3] << 16 | packet[4] << 24);
         }
 
         private uint GetResolution(byte[] packet) {
-            uint res = (uint) (packet[5] | packet[6] << 8 | packet[7] << 16);
-            return res;
+            return (uint) (packet[5] | packet[6] << 8 | packet[7] << 16);
         }
 
         private byte[] CreateSettings() {
