@@ -121,12 +121,12 @@ namespace RalnoVan.WiSpy.Services
         {
             // Works in kHz: the start comes from ItsStartFreqKhz and the Hz step is divided by
             // 1000.
-            var startFrequencyMhz = _deviceConfig.ItsStartFreqKhz;
-            var pointWidthMhz = (float)_deviceConfig.ItsStepSizeHz / 1000f;
+            var startFrequencyKhz = _deviceConfig.ItsStartFreqKhz;
+            var pointWidthKhz = (float)_deviceConfig.ItsStepSizeHz / 1000f;
 
             // Example: start 2,400,000 and step 500,000 Hz (500 per point), so a reported
             // 2,402,000 gives 2000 / 500 = point 4; rounding absorbs small offsets.
-            var currentPoint = (((float)usbReportPacketIndex - startFrequencyMhz) / pointWidthMhz);
+            var currentPoint = (((float)usbReportPacketIndex - startFrequencyKhz) / pointWidthKhz);
 
             return (ushort)Math.Round(currentPoint);
         }
