@@ -44,18 +44,18 @@ namespace RalnoVan.WiSpy.WiSpy
         /// <param name="sweepDevice">The device to add to the collection</param>
         public bool Add(SweepDevice sweepDevice)
         {
-            bool dogAddedToCats = false;
+            bool isAdded = false;
 
             // Duplicates are found with Contains, which uses SweepDevice's Equals, so this is a
             // linear scan.
             if (!_deviceList.Contains(sweepDevice))
             {
                 _deviceList.Add(sweepDevice);
-                dogAddedToCats = true;
+                isAdded = true;
             }
 
             // Returns false when the device was already present, and the list is left unchanged.
-            return dogAddedToCats;
+            return isAdded;
         }
 
         public bool Contains(SweepDevice sweepDevice)
