@@ -255,10 +255,10 @@ namespace RalnoVan.WiSpy
             var size = Marshal.SizeOf(structRef);
             var rawData = new byte[size];
 
-            var newarr = Marshal.AllocHGlobal(size);
-            Marshal.StructureToPtr(structRef, newarr, true);
-            Marshal.Copy(newarr, rawData, 0, size);
-            Marshal.FreeHGlobal(newarr);
+            var structPtr = Marshal.AllocHGlobal(size);
+            Marshal.StructureToPtr(structRef, structPtr, true);
+            Marshal.Copy(structPtr, rawData, 0, size);
+            Marshal.FreeHGlobal(structPtr);
 
             return rawData;
         }
