@@ -99,21 +99,21 @@ namespace RalnoVan.WiSpy.Configs
             }
             set
             {
-                int ss = (int)Math.Round((double)(((float)value) / (DeviceParameters.ItsReferenceHz / 1000.0f)));
-                if (ss < 50)
+                int stepUnits = (int)Math.Round((double)(((float)value) / (DeviceParameters.ItsReferenceHz / 1000.0f)));
+                if (stepUnits < 50)
                 {
-                    ss = 50;
+                    stepUnits = 50;
                 }
 
                 int shift = 0;
-                int multiplier = ss - 50;
+                int multiplier = stepUnits - 50;
                 // Search for the smallest shift that brings the multiplier into 0..255, with the
                 // shift capped at 3. For example, 700 reference units gives 650, then 300 at shift
                 // 1, then 125 at shift 2, so hu=125, ht=2 and the step is (50+125)*4 = 700 units.
                 while (multiplier > 255 && shift < 3)
                 {
                     shift++;
-                    multiplier = ss / (1 << (shift & 3)) - 50;
+                    multiplier = stepUnits / (1 << (shift & 3)) - 50;
                 }
                 if (multiplier > 255)
                 {
