@@ -73,8 +73,7 @@ namespace RalnoVan.WiSpy
         {
             // Network devices take their settings and capabilities from the caller instead of the
             // factory defaults.
-            Device device = new RalnoVan.WiSpy.Devices.NetWiSpy(name, sweepSettings, id, capabilities, ampOffset, ampRes);
-            return device;
+            return new RalnoVan.WiSpy.Devices.NetWiSpy(name, sweepSettings, id, capabilities, ampOffset, ampRes);
         }
     }
 }

@@ -120,8 +120,7 @@ namespace RalnoVan.WiSpy
                 // loader provides.
                 DateTime tail = MySweepData[0].MyTimestamp;
                 DateTime head = MySweepData[MySweepData.Count - 1].MyTimestamp;
-                TimeSpan time = head - tail;
-                return time;
+                return head - tail;
             }
         }
 

@@ -157,8 +157,7 @@ namespace RalnoVan.WiSpy.Devices
 
         public bool SetFeature(ref byte[] buf)
         {
-            bool result = Hid.HidD_SetFeature(_deviceHandle, buf, buf.Length);
-            return result;
+            return Hid.HidD_SetFeature(_deviceHandle, buf, buf.Length);
         }
 
         public bool SetOutputReport(ref byte[] buf)

@@ -224,8 +224,7 @@ namespace RalnoVan.WiSpy.Devices
 		/// </summary>
 		private uint GetFrequency(byte[] packet)
 		{
-			var frequency = packet[1] | (uint) packet[2] << 8 | (uint) packet[3] << 16 | (uint) packet[4] << 24;
-			return frequency;
+			return packet[1] | (uint) packet[2] << 8 | (uint) packet[3] << 16 | (uint) packet[4] << 24;
 		}
 
 		/// <summary>

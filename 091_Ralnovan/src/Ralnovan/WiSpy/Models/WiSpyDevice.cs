@@ -90,8 +90,7 @@ namespace RalnoVan.WiSpy.Models
 
         protected bool Configure(DeviceConfig config)
         {
-            var shouldContinue = SendCommand(config.ItsDefaultConfigCommand);
-            return shouldContinue;
+            return SendCommand(config.ItsDefaultConfigCommand);
         }
 
         protected abstract bool SendCommand(WiSpyCommand command);
