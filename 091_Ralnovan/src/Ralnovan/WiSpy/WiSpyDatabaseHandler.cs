@@ -76,7 +76,7 @@ namespace RalnoVan.WiSpy
 
 				if (_isActiveDevice)
 				{
-					bool success = IncomingSweepCollection.Instance.ActivateConfigId(MyConfigId);
+					IncomingSweepCollection.Instance.ActivateConfigId(MyConfigId);
 				}
 			}
 		}
@@ -198,7 +198,7 @@ namespace RalnoVan.WiSpy
 				WriteHeader();
 				if (IsActiveDevice)
 				{
-					bool success = IncomingSweepCollection.Instance.ActivateConfigId(MyConfigId);
+					IncomingSweepCollection.Instance.ActivateConfigId(MyConfigId);
 				}
 			}
 			catch (Exception e)
@@ -227,13 +227,12 @@ namespace RalnoVan.WiSpy
 
 		public void Stop()
 		{
-			bool success = _stopEvent.Set();
+			_stopEvent.Set();
 			ShutdownPending = true;
 			if (MyHandlerThread != null)
 			{
 				// The thread gets one second to finish its current batch before it is aborted.
-				bool joined = MyHandlerThread.Join(1000);
-				if (!joined)
+				if (!MyHandlerThread.Join(1000))
 				{
 					MyLogger.Info("MyHandlerThread failed to close normally");
 					MyHandlerThread.Abort();
@@ -261,7 +260,7 @@ namespace RalnoVan.WiSpy
 					sweepQueue = _sweepQueue.ToArray();
 					_sweepQueue.Clear();
 				}
-				bool success = _dataEvent.Reset();
+				_dataEvent.Reset();
 			}
 			// When shutdown is pending, the drained sweeps are dropped and never written.
 			if (ShutdownPending)
@@ -351,7 +350,7 @@ namespace RalnoVan.WiSpy
 			{
 				_sweepQueue.Enqueue(e.Data);
 
-				bool success = _dataEvent.Set();
+				_dataEvent.Set();
 			}
 		}
 
@@ -382,7 +381,7 @@ namespace RalnoVan.WiSpy
             commandString.Append(MyDevice.MyMaxRssi);
             commandString.Append(")");
 
-			int result = MyDatabaseConnection.RunSqlCommand(commandString);
+			MyDatabaseConnection.RunSqlCommand(commandString);
 			DeviceModel model = new DeviceModel { MyHardwareVersion = (RalnoVan.WiSpy.Enums.HardwareVersion)System.Enum.Parse(typeof(RalnoVan.WiSpy.Enums.HardwareVersion), MyDevice.MyHardwareVersion.ToString()),
 				MyStartingFrequencyKhz = (float) Math.Round(MyDevice.MySweepSettings.MyStartFrequencyHz/1000.0),
 				MyFrequencyResolutionHz = (float) Math.Round((double) MyDevice.MySweepSettings.MyStepSizeHz),
