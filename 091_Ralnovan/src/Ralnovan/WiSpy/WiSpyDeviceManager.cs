@@ -345,8 +345,7 @@ namespace RalnoVan.WiSpy
         {
             bool returnValue = false;
 
-            bool result = dataFileHandler.Start();
-            if (result) {
+            if (dataFileHandler.Start()) {
                 // tell the world
                 MyActiveDictionaryIndex = MyConfigIdCount;
 
