@@ -617,9 +617,7 @@ namespace RalnoVan.WiSpy.Devices
             buffer[1] = (byte)command;
             buffer[2] = seq;
 
-            bool result = SetFeature(ref buffer);
-
-            return result;
+            return SetFeature(ref buffer);
         }
         /// <summary>
         /// Gets the serial number stored on the the WiSpyV3. 
@@ -685,9 +683,7 @@ namespace RalnoVan.WiSpy.Devices
                 buffer[index++] = (byte)((calPoints[0, z] >> 16) & 0x000000ff);
             }
 
-            bool result = SetFeature(ref buffer);
-
-            return result;
+            return SetFeature(ref buffer);
 
         }
         /// <summary>
@@ -717,9 +713,7 @@ namespace RalnoVan.WiSpy.Devices
             buffer[index++] = (byte)((freq >> 16) & 0x000000ff);
             buffer[index++] = (byte)((freq >> 24) & 0x000000ff);
 
-            bool result = SetFeature(ref buffer);
-
-            return result;
+            return SetFeature(ref buffer);
 
         }
         #endregion

@@ -115,9 +115,7 @@ namespace RalnoVan.WiSpy.Models
 
         protected bool Equals(WiSpyDevice other)
         {
-            var result = ItsDeviceIdentifier.Equals(other.ItsDeviceIdentifier);
-
-            return result;
+            return ItsDeviceIdentifier.Equals(other.ItsDeviceIdentifier);
         }
 
         public override int GetHashCode()
