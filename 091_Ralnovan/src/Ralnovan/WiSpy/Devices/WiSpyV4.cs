@@ -59,7 +59,7 @@ namespace RalnoVan.WiSpy.Devices {
             // advances it, e.g. sequence 2 gives 0x40.
             byte sequenceBits = (byte)((this._sequence & 3) << 5);
             this._sequence = (this._sequence + 1) % 4;
-            report[0] = 0x53;
+            report[0] = (byte) ReportId.Command;
             report[1] = (byte) command;
             report[2] = sequenceBits;
             if (!this.SetFeature(ref report))
@@ -78,8 +78,8 @@ namespace RalnoVan.WiSpy.Devices {
             byte lengthBits = (byte)((4 + (((calPoints.Length / 2) - 4) * 4)) & 0x1f);
             byte sequenceBits = (byte)((this._sequence & 3) << 5);
             this._sequence = (this._sequence + 1) % 4;
-            buffer[index++] = 0x53;
-            buffer[index++] = 0x67;
+            buffer[index++] = (byte) ReportId.Command;
+            buffer[index++] = (byte) CommandId.SetCal;
             buffer[index++] = (byte)(lengthBits | sequenceBits);
             // calPoints is read as two rows, so Length / 2 is the column count; fewer than 4
             // columns makes the count byte negative, and too many overrun the 32-byte buffer.
@@ -108,8 +108,8 @@ namespace RalnoVan.WiSpy.Devices {
             // Length 4 for the four little-endian frequency bytes that follow.
             byte lengthAndSequence = (byte) (4 | ((this._sequence & 3) << 5));
             this._sequence = (this._sequence + 1) % 4;
-            buffer[index++] = 0x53;
-            buffer[index++] = 0x15;
+            buffer[index++] = (byte) ReportId.Command;
+            buffer[index++] = (byte) CommandId.XcvrFreq;
             buffer[index++] = lengthAndSequence;
             buffer[index++] = (byte) (freq & 0xff);
             buffer[index++] = (byte) ((freq >> 8) & 0xff);
@@ -137,8 +137,8 @@ namespace RalnoVan.WiSpy.Devices {
             // payload exceeds 29 bytes.
             byte lengthAndSequence = (byte) ((payload.Length & 0x1f) | ((this._sequence & 3) << 5));
             this._sequence = (this._sequence + 1) % 4;
-            destinationArray[0] = 0x53;
-            destinationArray[1] = 0x10;
+            destinationArray[0] = (byte) ReportId.Command;
+            destinationArray[1] = (byte) CommandId.SetConfig;
             destinationArray[2] = lengthAndSequence;
             Array.Copy(payload, 0, destinationArray, 3, payload.Length);
             return destinationArray;
