@@ -664,8 +664,8 @@ namespace RalnoVan.WiSpy.Devices
 
             // Construct the actuall packet - include report ID
             buffer[index++] = (byte)ReportId.Command;
-            buffer[index++] = (byte)0x67;//Set Calibration Command
-            buffer[index++] = (byte)seq;
+            buffer[index++] = (byte)CommandId.SetCal;//Set Calibration Command
+            buffer[index++] = seq;
             // calPoints is two rows: row 0 holds values of up to 24 bits, row 1 one byte each.
             int count = (calPoints.Length / 2);
             // Holds the number of points beyond the first four.
@@ -704,8 +704,8 @@ namespace RalnoVan.WiSpy.Devices
 
             // Construct the actuall packet - include report ID
             buffer[index++] = (byte)ReportId.Command;
-            buffer[index++] = 0x15;//Set Transceiver Frequency Command
-            buffer[index++] = (byte)seq;
+            buffer[index++] = (byte)CommandId.XcvrFreq;//Set Transceiver Frequency Command
+            buffer[index++] = seq;
 
 
             buffer[index++] = (byte)(freq & 0x000000ff);
