@@ -192,7 +192,7 @@ namespace RalnoVan.WiSpy.Configs
             this.ItsStopFreqHz = (ulong) preset.ItsStopFrequencyHz;
             this.ItsDwellTime = preset.ItsDwellTime10XUs;
             this.ItsName = preset.ItsName;
-            this.ItsDitherSteps = (byte) preset.ItsDitherSteps;
+            this.ItsDitherSteps = preset.ItsDitherSteps;
             this.ItsConfigTag = preset.ItsConfigTag;
             this.ItsSquelchFlag = preset.ItsSquelchFlag;
         }
