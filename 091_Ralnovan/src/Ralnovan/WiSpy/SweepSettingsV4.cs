@@ -481,9 +481,7 @@ namespace RalnoVan.WiSpy
                 MySweepDevice.ItsDeviceCapabilities.ItsReferenceFrequency / (float)(1 << 16);
             // Snaps the value to the nearest multiple of the reference frequency divided by 2^16.
             float newFrequency = (float)Math.Round(frequency / resolutionFrequency, 0);
-            float normalFrequency = (float)Math.Round(resolutionFrequency * newFrequency, 0);
-
-            return normalFrequency;
+            return (float)Math.Round(resolutionFrequency * newFrequency, 0);
         }
 
         private void SetBand(float frequency)

@@ -98,8 +98,7 @@ namespace RalnoVan.WiSpy {
         /// <param name="buf">The buffer containing the report ID (usually zero)</param>
         /// <returns>true on success.</returns>
         public bool SetFeature(ref byte[] buf) {
-            bool status = RalnoVan.WiSpy.Windows.Hid.HidD_SetFeature(_deviceHandle, buf, buf.Length);
-            return status;
+            return RalnoVan.WiSpy.Windows.Hid.HidD_SetFeature(_deviceHandle, buf, buf.Length);
         }
 
         internal Windows.Hid.HIDP_CAPS GetDeviceCapabilities(SafeFileHandle hidHandle) {
