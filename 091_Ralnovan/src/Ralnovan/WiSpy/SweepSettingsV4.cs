@@ -480,8 +480,8 @@ namespace RalnoVan.WiSpy
             float resolutionFrequency = 
                 MySweepDevice.ItsDeviceCapabilities.ItsReferenceFrequency / (float)(1 << 16);
             // Snaps the value to the nearest multiple of the reference frequency divided by 2^16.
-            float newFrequency = (float)Math.Round(frequency / resolutionFrequency, 0);
-            return (float)Math.Round(resolutionFrequency * newFrequency, 0);
+            float quanta = (float)Math.Round(frequency / resolutionFrequency, 0);
+            return (float)Math.Round(resolutionFrequency * quanta, 0);
         }
 
         private void SetBand(float frequency)

@@ -200,8 +200,8 @@ namespace RalnoVan.WiSpy.Configs
         {
             SelectBand(val);
             // Snaps the frequency to the nearest multiple of ItsReferenceHz / 65536.
-            float retVal = (float)Math.Round(val / (DeviceParameters.ItsReferenceHz / 256 / 256), 0);
-            return (float)Math.Round(DeviceParameters.ItsReferenceHz / 256 / 256 * retVal, 0);
+            float quanta = (float)Math.Round(val / (DeviceParameters.ItsReferenceHz / 256 / 256), 0);
+            return (float)Math.Round(DeviceParameters.ItsReferenceHz / 256 / 256 * quanta, 0);
         }
 
         /// <summary>
