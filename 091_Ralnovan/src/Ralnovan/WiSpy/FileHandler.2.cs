@@ -67,10 +67,10 @@ namespace RalnoVan.WiSpy
         {
             // The file is named after the device id in the file manager's default folder, so
             // starting again for the same device reuses that name.
-            string temp = GetPath() + device.Id.ToString() + ".wsr";
-            Console.WriteLine(temp);
+            string filePath = GetPath() + device.Id.ToString() + ".wsr";
+            Console.WriteLine(filePath);
             
-            _dataFile = new RalnoVan.Core.IO.DataFile(temp, device.Type);
+            _dataFile = new RalnoVan.Core.IO.DataFile(filePath, device.Type);
             _writer = new DataWriter(_dataFile.CreateStream(false));
             WriteHeader(device);
         }
