@@ -384,7 +384,7 @@ namespace RalnoVan.WiSpy.Devices
                         break;
                     }
                 }
-                else if (result == 258)
+                else if (result == WaitHandle.WaitTimeout)
                 {
                     SetConfiguration(_sweepSettings);
                 }
