@@ -44,14 +44,14 @@ namespace RalnoVan.WiPry.Configs
 
             // The resolution bandwidth is always twice the step size, in the same unit as the step
             // (6000 kHz step gives 12000).
-            var preferredResolutionBandwidthMhz = preferredStepSizeKhz * 2;
+            var preferredResolutionBandwidthKhz = preferredStepSizeKhz * 2;
             var preferredConfig = new PresetConfig(
                 deviceId,
                 string.Empty,
                 lowerFreqMhz,
                 upperFreqMhz,
                 preferredStepSizeKhz,
-                preferredResolutionBandwidthMhz,
+                preferredResolutionBandwidthKhz,
                 1,
                 4,
                 1);
@@ -84,14 +84,14 @@ namespace RalnoVan.WiPry.Configs
 
             var preferredStepSizeKhz = StepSizeKhzFromRangeMhz(frequencyRange, TwoGhertzDefaultSteps);
 
-            var preferredResolutionBandwidthMhz = preferredStepSizeKhz * 2;
+            var preferredResolutionBandwidthKhz = preferredStepSizeKhz * 2;
             var preferredConfig = new PresetConfig(
                     deviceId,
                     string.Empty,
                     startMhz,
                     stopMhz,
                     preferredStepSizeKhz,
-                    preferredResolutionBandwidthMhz,
+                    preferredResolutionBandwidthKhz,
                     1,
                     4,
                     1);
