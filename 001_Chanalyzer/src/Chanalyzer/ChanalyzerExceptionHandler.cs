@@ -136,10 +136,9 @@ namespace Chanalyzer
             exceptionForm.DataContext = viewModel;
             exceptionForm.Title = Resources.PostExceptionMessage_WindowTitle;
             DockForm.DockIntoWizardWindow(exceptionForm);
-            // Read before ShowDialog, so the value comes from the view model's state before the
-            // user types into the window.
-            _UserInputText = viewModel.PreserveAndGetUserInputText();
             var result = exceptionForm.ShowDialog();
+            // Read after ShowDialog, so the report carries what the user typed into the window.
+            _UserInputText = viewModel.PreserveAndGetUserInputText();
             return result.GetValueOrDefault();
         }
 
