@@ -33,7 +33,7 @@ internal sealed class ReflectionBinder : Binder
 		for (int i = 0; i < fields.Length; i++)
 		{
 			FieldInfo fieldInfo = fields[i];
-			if (fieldInfo.GetType().Equals(value.GetType()))
+			if (fieldInfo.FieldType.Equals(value.GetType()))
 			{
 				result = fieldInfo;
 				break;
@@ -135,7 +135,7 @@ internal sealed class ReflectionBinder : Binder
 		for (int i = 0; i < properties.Length; i++)
 		{
 			PropertyInfo propertyInfo = properties[i];
-			if (!propertyInfo.GetType().Equals(returnType))
+			if (!propertyInfo.PropertyType.Equals(returnType))
 			{
 				continue;
 			}

@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using Xunit;
+
+namespace RalnoVan.Tests.Infrastructure
+{
+	/// <summary>
+	/// The exact-type binder (global ReflectionBinder): a field is bound by the type of the value it is
+	/// to take, a property by its return type.
+	/// </summary>
+	public class ReflectionBinderTests
+	{
+		[Fact]
+		public void FieldAndPropertyAreBoundByTheirOwnType()
+		{
+			var binder = new ReflectionBinder();
+			const BindingFlags flags = BindingFlags.Public | BindingFlags.Instance;
+
+			FieldInfo field = binder.BindToField(flags, typeof(ValueTuple<int, string>).GetFields(), "five", CultureInfo.InvariantCulture);
+			PropertyInfo property = binder.SelectProperty(flags, typeof(KeyValuePair<int, string>).GetProperties(), typeof(string), Type.EmptyTypes, null);
+
+			Assert.Equal("Item2", field?.Name);
+			Assert.Equal("Value", property?.Name);
+		}
+	}
+}
