@@ -195,9 +195,9 @@ namespace RalnoVan.Controller
 
                 newSweeps =
                     DataWindowProvider.ItsDataWindow.GetClonedData(ItsDataModel.ItsActiveSession).OrderBy(x => x.MyTimestamp).Take(ItsOutlineSweepData.ItsSizeCap);
-            }
 
-            ItsOutlineSweepData.AddRange(newSweeps);
+                ItsOutlineSweepData.AddRange(newSweeps);
+            }
         }
 
         private void CollapseBindingsToOneDataPerFrequency(DataWindowDataEventArgs<IDataElement> e)
