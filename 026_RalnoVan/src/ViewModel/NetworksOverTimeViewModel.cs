@@ -113,8 +113,8 @@ namespace RalnoVan.ViewModel
                 {
                     // This swaps in a whole new list reference under the lock rather than mutating
                     // the old one, so a drawing pass that holds the lock sees one consistent list.
-                    // Note that BSSID grouping takes the ESSID rows.
-                    ItsWifiTableRows = _itsSelectedGroupTypeSynchronizer.ItsSelectedGroupType == GroupType.BSSID ? eventArgs.ItsWifiTableData.ItsEssidRows : eventArgs.ItsWifiTableData.ItsRadioRows;
+                    // ESSID grouping takes the ESSID rows, any other grouping the radio rows.
+                    ItsWifiTableRows = _itsSelectedGroupTypeSynchronizer.ItsSelectedGroupType == GroupType.ESSID ? eventArgs.ItsWifiTableData.ItsEssidRows : eventArgs.ItsWifiTableData.ItsRadioRows;
                 }
 
                 NetworkDataGroupAvailableHandler();
