@@ -334,11 +334,6 @@ namespace RalnoVan.Controller
 				{
 					tailPosition += itsCurrentMousePosition.X - ItsPlayTrackBar.ItsMouseDownX;
 				}
-				else  // We Are Not Currently Dragging the Controls With the Mouse
-				{
-					// When not dragging, the tail follows the cursor's last X position.
-					tailPosition = itsCurrentMousePosition.X;
-				}
 			}
 
 			// Clamps the tail to the working rectangle whichever branch set it.
