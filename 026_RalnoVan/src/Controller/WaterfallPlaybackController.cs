@@ -99,12 +99,12 @@ namespace RalnoVan.Controller
                 // full stored range instead of being appended to stale lines.
                 ItsWaterfallLineCollection.Reconfigure(TimeSpan.FromSeconds(500), 500);
                 ItsWaterfallLineCollection.CompressAtMaxLines = true;
+                // Popups are cleared before the reload, so they are rebuilt from the full reload
+                // and not appended to stale popups.
+                _itsDensityPopupCollection.Clear();
 
                 UpdateWaterfallData(ItsDataStore.GetSweepDataBetweenTimes(ItsDataStore.ItsSweepTailTime,
                     ItsDataStore.ItsSweepHeadTime));
-                // Popups are cleared after the reload, so they are rebuilt only from later sweep
-                // updates and not from the full reload.
-                _itsDensityPopupCollection.Clear();
                 ItsWaterfallPlaybackUserControl.SetTimespan(Settings.Settings.TimeSpan);
             }
         }
