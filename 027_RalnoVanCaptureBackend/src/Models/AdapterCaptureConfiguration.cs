@@ -141,15 +141,14 @@ namespace RalnoVan.Capture.Backend.Models
                 ItsChannel = ItsChannelList[ItsChannelSweepIndex];
                 ItsChannelSweepIndex++;
                 ItsChannelSweepIndex %= ItsChannelList.Count;
+                // One normal channel taken: the high priority sweeps start again.
+                ItsHighPriorityCycleCount = 0;
             }
             // When the normal list is empty, the index stays zero, so every call counts a cycle
             // and returns the last channel, null at first.
             if (ItsChannelSweepIndex == 0)
             {
                 ItsScanCycleCount++;   // we did a cycle
-                // Reopens the high priority sweeps only after a full normal pass, not after each
-                // normal channel.
-                ItsHighPriorityCycleCount = 0;
             }
             return ItsChannel;
         }

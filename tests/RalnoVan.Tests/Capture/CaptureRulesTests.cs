@@ -169,6 +169,19 @@ namespace RalnoVan.Tests.Capture
             Assert.Equal(ChannelSweepState.Channel_Locking, new AdapterCaptureConfiguration(new List<Channel> { a }, ChannelSweepState.Channel_Hopping).ItsChannelSweepState);
         }
 
+        [Fact]
+        public void AnAdapterGoesBackToItsHighPriorityChannelsAfterEachNormalOne()
+        {
+            Channel a = new Channel(1, ChannelBand.TwoPointFourGHz), c = new Channel(6, ChannelBand.TwoPointFourGHz), d = new Channel(11, ChannelBand.TwoPointFourGHz);
+            var configuration = new AdapterCaptureConfiguration(new List<Channel> { a, c, d }, ChannelSweepState.Channel_Hopping, new List<Channel> { a });
+
+            var picks = Enumerable.Range(0, 20).Select(i => configuration.GetNextChannel()).ToList();
+
+            Assert.Equal(Enumerable.Repeat(a, 18), picks.Take(18));
+            Assert.NotEqual(a, picks[18]);
+            Assert.Equal(a, picks[19]);
+        }
+
         private class RecordingLogger : IUnilyticsLogger
         {
             public readonly List<string> Events = new List<string>();
