@@ -260,17 +260,17 @@ namespace RalnoVan.Cloud.Services
         bool GetTokenFileCreationTimeIfTokenExists(string tokenFilePath, out DateTime tokenFileCreationTime)
         {
             tokenFileCreationTime = DateTime.MinValue;
-            // The creation time is taken from the text after the first space in the full path. A
-            // path without a space is deleted and treated as inactive, as is text that does not
-            // parse as a number.
-            string[] contents = tokenFilePath.Split(new[] { ' ' }, 2);
+            // The creation time is taken from the file name's text before its first underscore. A
+            // name without an underscore is deleted and treated as inactive, as is text that does
+            // not parse as a number.
+            string[] contents = Path.GetFileName(tokenFilePath).Split(new[] { '_' }, 2);
             if (contents.Length != 2)
             {
                 DeleteCachedSessionFileIfExists(tokenFilePath);
                 return false;
             }
             double cancelTokenFileCreationTimeEpochSeconds;
-            if (!double.TryParse(contents[1], out cancelTokenFileCreationTimeEpochSeconds))
+            if (!double.TryParse(contents[0], out cancelTokenFileCreationTimeEpochSeconds))
             {
                 DeleteCachedSessionFileIfExists(tokenFilePath);
                 return false;
@@ -280,9 +280,8 @@ namespace RalnoVan.Cloud.Services
         }
         string CreateCancelTokenFile()
         {
-            // The name stores whole minutes since the Unix epoch, not seconds. For example,
-            // 1,700,000,000 seconds becomes 28,333,333.
-            var seconds = (uint)(DateTime.UtcNow.ToUnixTime() / 60);
+            // The name stores whole seconds since the Unix epoch, the time the marker's check reads.
+            var seconds = (uint)DateTime.UtcNow.ToUnixTime();
             var cancelTokenFilePath = Path.Combine(_cacheFolderPath, string.Format(CultureInfo.InvariantCulture, "{0}_Ass", seconds));
             try{
                 File.WriteAllText(cancelTokenFilePath, string.Empty);

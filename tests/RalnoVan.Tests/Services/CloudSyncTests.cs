@@ -360,6 +360,20 @@ namespace RalnoVan.Tests.Services
 		}
 
 		[Fact]
+		public void AnUploadRunWaitsWhileAnEarlierRunsUnsentSessionIsStillInItsWindow()
+		{
+			var cache = CacheWithOneVisit("Office", "Lab", 1000);
+			_server.Dispose();
+			Assert.False(cache.SendCachedEventsFromPreviousSessionsAsync("token", CancellationToken.None).Result);
+			_settings.Values.Clear();
+
+			using (var wait = new CancellationTokenSource(TimeSpan.FromSeconds(2)))
+				Assert.False(cache.SendCachedEventsFromPreviousSessionsAsync("token", wait.Token).Result);
+
+			Assert.Empty(_settings.Values);
+		}
+
+		[Fact]
 		public void AnAliasOfAnotherTeamCannotBeRenamed()
 		{
 			var info = _container.GetExportedValue<IRalnoVanWiFiInfoService>();
