@@ -306,9 +306,9 @@ namespace RalnoVan.InssiderPro.ViewModels
             var pcapPath = args[1];
             if(File.Exists(pcapPath))
             {
-                // Listeners receive the state held before the switch to DataAvailable.
-                m_EventAggregator.GetEvent<AppStateChangedEvent>().Publish(ItsAppState);
+                // Listeners receive the switch to DataAvailable.
                 ItsAppState = InssiderAppState.DataAvailable;
+                m_EventAggregator.GetEvent<AppStateChangedEvent>().Publish(ItsAppState);
                 m_EventAggregator.GetEvent<PcapParseRequestEvent>().Publish(pcapPath);
             }
         }
