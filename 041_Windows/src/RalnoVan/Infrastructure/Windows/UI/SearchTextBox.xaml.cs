@@ -124,11 +124,6 @@ namespace RalnoVan.Infrastructure.Windows.UI
 
 		protected void HandleTextChanged(object sender, TextChangedEventArgs textChangedEventArgs)
 		{
-			// Writing Text runs OnTextPropertyChanged, which writes the same string back to the
-			// inner box.
-			Text = dropDown.dropDownTextBox.Text;
-			HasText = dropDown.dropDownTextBox.Text.Length > 0;
-
 			if (Validator != null)
 			{
 				// Setting the inner Text below raises TextChanged again; detaching first stops
@@ -147,6 +142,12 @@ namespace RalnoVan.Infrastructure.Windows.UI
 
 				dropDown.dropDownTextBox.TextChanged += new TextChangedEventHandler(HandleTextChanged);
 			}
+
+			// Copied after the validator has run, so Text and HasText hold the validated text.
+			// Writing Text runs OnTextPropertyChanged, which writes the same string back to the
+			// inner box.
+			Text = dropDown.dropDownTextBox.Text;
+			HasText = dropDown.dropDownTextBox.Text.Length > 0;
 
 			// Stop then Start restarts the interval, so the search fires only after a pause. For
 			// example, with the 350 ms default, keys typed 200 ms apart never fire it; the search
