@@ -50,17 +50,14 @@ namespace RalnoVan.Inssider.Models
         }
 
         /// <summary>
-        /// Derived on every read from the channel number, always using the official 2.4 GHz band
-        /// key.
+        /// Derived on every read from the channel's lowest and highest frequencies.
         /// </summary>
         public float ItsChannelWidthMhz
 
         {
             get
             {
-                // Channels.ToFreq returns a value that is cast to float here.
-                return (float)Channels.ToFreq(Band.OfficialTwoPointFourGHz.Key,
-                    ItsChannelNumber);
+                return ItsMaxFreqMhz - ItsMinFreqMhz;
             }
         }
 
