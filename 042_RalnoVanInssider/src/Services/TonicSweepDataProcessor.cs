@@ -194,7 +194,8 @@ namespace RalnoVan.Inssider.Services
                 return;
 
             // Removed sweeps undo the tally that SetTally added, using the same column clamping,
-            // so each cell keeps a count of the sweeps still held.
+            // so each cell keeps a count of the sweeps still held. Sweeps run in parallel and can
+            // land on the same cell, so each change to a cell is made under the lock.
             Parallel.ForEach(eventArgs.ItsRemovedData, element =>
             {
                 Parallel.For(0, element.ItsPayloadCount, binIndex =>
@@ -207,7 +208,8 @@ namespace RalnoVan.Inssider.Services
                     if (column >= visibleWidth)
                         column = visibleWidth;
 
-                    sweepGrid[binIndex, column] -= EmbeddedData.GetFloat(8);
+                    lock (this)
+                        sweepGrid[binIndex, column] -= EmbeddedData.GetFloat(8);
                 });
             });
 
@@ -336,7 +338,8 @@ namespace RalnoVan.Inssider.Services
             if (column >= visibleWidth)
                 column = visibleWidth;
 
-            sweepGrid[binIndex, column] += EmbeddedData.GetFloat(8);
+            lock (this)
+                sweepGrid[binIndex, column] += EmbeddedData.GetFloat(8);
         }
 
         void AllocateBuffers()
