@@ -130,9 +130,11 @@ namespace RalnoVan.ReportBuilder.View
         private void btnDecreaseWidth_Click(object sender, EventArgs e)
         {
             // Writes the editor text into the block at once, so the model changes even if the
-            // dialog is later closed without saving.
+            // dialog is later closed without saving. The narrowed text goes back into the editor,
+            // so saving keeps it.
             _block.Description = rtbDescription.CleanRtf;
             _block.InsertPictureRepository();
+            rtbDescription.CleanRtf = _block.Description;
         }
 
         /// <summary>
