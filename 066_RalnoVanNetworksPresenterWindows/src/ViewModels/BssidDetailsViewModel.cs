@@ -110,9 +110,11 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             IWiFiCollectionsService wiFiCollections,
             ScanningStateModel scanningStateModel,
             IAdministratorService administratorService,
-            ActiveSweepDeviceStateSynchronizer activeSweepDeviceStateSynchronizer)
+            ActiveSweepDeviceStateSynchronizer activeSweepDeviceStateSynchronizer,
+            ILaunchEyePaService launchEyePaService)
         {
             itsEventAggregator = eventAggregator;
+            itsLaunchEyePaService = launchEyePaService;
             itsWiFiCollectionsService = wiFiCollections;
             // Runs before InitCommands, so the threshold notification fires before any command or
             // view source exists.
