@@ -467,6 +467,7 @@ namespace RalnoVan.NetworksPresenter.Windows.ViewModels
             }
 
             UpdateGraph(selectorStartTime, endTime);
+            _wiFiCollectionsService.InitFirstPacketLastPacketReceiveTimeStamps(selectorStartTime, endTime);
             _eventAggregator.GetEvent<CaptureSelectorTimeRangeChangedEvent>().Publish(new CaptureSelectorTimeRangeChangedEventArgs(selectorStartTime, endTime));
         }
 
