@@ -591,10 +591,11 @@ namespace RalnoVan.NetworksPresenter.Windows.Services
                 return ItsAPTimeSegmentCollection;
 
             // In Networks state with no coverage network, the overall statistics collection is
-            // returned.
+            // asked for. Its segments are not device segments, so this gives null: there is no
+            // device collection to draw.
             if (_scanningStateModel.GetScanningState() == ScanningState.Networks &&
                 _scanningStateModel.CoverageEssidDetails == null)
-                return (ObservableTimeSegmentCollection<DeviceTimeSegment>)(object)ItsWiFiStatsTimeSegmentCollection;
+                return (object)ItsWiFiStatsTimeSegmentCollection as ObservableTimeSegmentCollection<DeviceTimeSegment>;
 
             return ItsTimeSegmentCollection;
         }
