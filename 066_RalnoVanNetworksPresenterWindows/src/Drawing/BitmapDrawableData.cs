@@ -61,9 +61,10 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
                         {
                             int pixelIndex = x * 4;
                             // Rows are read in reverse so the grid's y = 0 ends up on the bottom
-                            // row of the image. Each float is cast to uint and split into bytes,
-                            // so it must hold a whole packed ARGB value.
-                            uint color = (uint)_data[x, height - y - 1];
+                            // row of the image. Each float holds a whole packed ARGB value as an
+                            // int (negative once the alpha byte is set), so it is cast to int and
+                            // then to uint before it is split into bytes.
+                            uint color = (uint)(int)_data[x, height - y - 1];
 
                             // Write in BGRA format for Skia
                             row[pixelIndex + 0] = (byte)(color); //blue
