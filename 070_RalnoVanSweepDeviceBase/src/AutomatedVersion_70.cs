@@ -38,7 +38,7 @@ internal sealed class ReflectionBinder : Binder
         FieldInfo retval = null;
         foreach (var fi in match)
         {
-            if (fi.GetType().Equals(value.GetType()))
+            if (fi.FieldType.Equals(value.GetType()))
             {
                 retval = fi;
                 break;
@@ -154,7 +154,7 @@ internal sealed class ReflectionBinder : Binder
         PropertyInfo retval = null;
         for (int i = 0; i < match.Length; i++)
         {
-            if (match[i].GetType().Equals(returnType)
+            if (match[i].PropertyType.Equals(returnType)
                 && isSameArgsList(match[i].GetIndexParameters(), indexes))
             {
                 retval = match[i];
