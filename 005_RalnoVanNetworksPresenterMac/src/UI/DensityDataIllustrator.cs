@@ -39,7 +39,7 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
          {
             for(var x = 0; x < width; x++)
             {
-               var color = (uint)colorMap[x, y];
+               var color = (uint)(int)colorMap[x, y];
                pixelData[pixelDataIndex] = (byte)(color >> 16);
                pixelData[pixelDataIndex + 1] = (byte)(color >> 8);
                pixelData[pixelDataIndex + 2] = (byte)(color);

@@ -46,9 +46,9 @@ namespace RalnoVan.NetworksPresenter.Windows.Drawing
                 for (int w = 0; w < width; w++)
                 {
                     int index = h * width * 4 + w * 4;
-                    // Rows are flipped so the last time index is drawn at the top. Each float is
-                    // cast to an integer color value.
-                    uint color = (uint)_data[w, (height - h - 1)];
+                    // Rows are flipped so the last time index is drawn at the top. Each float holds
+                    // a packed ARGB int (negative once alpha is set), cast to int and then to uint.
+                    uint color = (uint)(int)_data[w, (height - h - 1)];
                     // The value's bytes fill the pixel from low to high, matching the Bgra32 byte
                     // order B, G, R, A.
                     pixels[index + 0] = (byte)color;

@@ -68,7 +68,7 @@ namespace RalnoVan.NetworksPresenter.Office.Mac.UI
             {
                 for (int rowNumber = 0; rowNumber < width; rowNumber++)
                 {
-                    var color = (uint)colorMap[rowNumber, columnNumber];
+                    var color = (uint)(int)colorMap[rowNumber, columnNumber];
                     pixelData[i] = (byte)(color >> 16);
                     pixelData[i + 1] = (byte)(color >> 8);
                     pixelData[i + 2] = (byte)color;
