@@ -1,11 +1,17 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using RalnoVan.ReportBuilder.Enum;
 using RalnoVan.ReportBuilder.View;
+using RalnoVan.ReportBuilder.ViewModel;
 using Xunit;
 
 namespace RalnoVan.Tests.Chanalyzer
 {
 	/// <summary>
 	/// The report text editor's box (HtmlRichTextBox, inside PropertiesRichTextBox and the text blocks):
-	/// a block's stored HTML description goes in with AddHTML and comes back out with GetHtml.
+	/// a block's stored HTML description goes in with AddHTML and comes back out with GetHtml. And a text
+	/// block's property dialog, as the block's edit button opens it.
 	/// </summary>
 	public class ReportTextEditorTests
 	{
@@ -36,6 +42,27 @@ namespace RalnoVan.Tests.Chanalyzer
 				Assert.Equal("a < bc", box.Text);
 				Assert.Equal("a &lt; bc", box.GetHtml());
 			}
+		}
+
+		[Fact]
+		public void NarrowedPictureIsKeptWhenTheTextDialogIsSaved()
+		{
+			Assert.NotNull(ProgramKernel.Kernel);
+			var block = new TextReportBlockViewModel(TextPanelType.Comments) { Description = "Site <img src=\"a.png\" width=\"110\">" };
+			using (var dialog = new TextProperties(block))
+			{
+				Click(dialog, "btnDecreaseWidth");
+				// The dialog's OK button (it carries DialogResult.OK and saves).
+				Click(dialog, "btnCancel");
+			}
+
+			Assert.Equal("Site <img src=\"a.png\" width=\"100\">", block.Description);
+		}
+
+		private static void Click(Form dialog, string name)
+		{
+			var button = (Button)dialog.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+			typeof(Button).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { EventArgs.Empty });
 		}
 	}
 }
