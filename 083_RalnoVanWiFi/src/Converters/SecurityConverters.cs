@@ -15,6 +15,7 @@ namespace RalnoVan.WiFi.Converters
             switch (toConvert)
             {
                 case "WLAN_CIPHER_ALGO_WEP40":
+                case "WPA_USE_WEP40_FOR_ENCRYPTION":
                 case "WEP40":
                     return WlanEncryption.WEP40;
                 case "WLAN_CIPHER_ALGO_WEP104":
@@ -30,7 +31,6 @@ namespace RalnoVan.WiFi.Converters
                 case "TKIP160":
                     return WlanEncryption.TKIP160;
                 case "WLAN_CIPHER_ALGO_CCMP":
-                case "WPA_USE_WEP40_FOR_ENCRYPTION":
                 case "CCMP":
                     return WlanEncryption.CCMP;
                 case "WLAN_CIPHER_ALGO_CCMP_256":

@@ -33,6 +33,12 @@ namespace RalnoVan.Tests.WiFi
 		}
 
 		[Fact]
+		public void SecurityTextsConvertToTheCipherAndAuthenticationTheyName()
+		{
+			Assert.Equal(WlanEncryption.WEP40, "WPA_USE_WEP40_FOR_ENCRYPTION".ToWlanEncryption());
+		}
+
+		[Fact]
 		public void ScannerPrefersAStrongerRssiOverTheLinkQualityFigureAndSkipsAnEntryWithoutBssid()
 		{
 			var aggregator = new EventAggregator();
