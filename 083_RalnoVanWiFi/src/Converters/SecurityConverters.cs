@@ -127,7 +127,6 @@ namespace RalnoVan.WiFi.Converters
                 case "WPA2:IEEE80211":
                     return WlanAuthentication.WPA;
                 case "WLAN_AUTH_ALGO_WPA_PSK":
-                case "WPA2PSK":
                 case "WPA_WPA2_PERSONAL:IEEE80211":
                     return WlanAuthentication.WPAPSK;
                 case "WLAN_AUTH_ALGO_WPA_NONE":
@@ -142,6 +141,7 @@ namespace RalnoVan.WiFi.Converters
                 case "WPAIHVStart":
                     return WlanAuthentication.WPAIHVStart;
                 case "WLAN_AUTH_ALGO_RSNA_PSK":
+                case "WPA2PSK":
                 case "WPA_WPA2_PERSONAL":
                     return WlanAuthentication.WPA2PSK;
                 case "RSNAIHVEnd":

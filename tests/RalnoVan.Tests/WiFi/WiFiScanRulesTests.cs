@@ -36,6 +36,7 @@ namespace RalnoVan.Tests.WiFi
 		public void SecurityTextsConvertToTheCipherAndAuthenticationTheyName()
 		{
 			Assert.Equal(WlanEncryption.WEP40, "WPA_USE_WEP40_FOR_ENCRYPTION".ToWlanEncryption());
+			Assert.Equal(WlanAuthentication.WPA2PSK, "WPA2PSK".ToWlanAuthentication());
 		}
 
 		[Fact]
