@@ -61,6 +61,22 @@ namespace RalnoVan.Tests.WiFi
 			}
 		}
 
+		[Fact]
+		public void TheSelectedAccessPointLeadsBackToItsGroup()
+		{
+			using (var fixture = new WiFiScanFixture(new HidingFilter()))
+			{
+				var provider = fixture.Container.GetExportedValue<INetworkDataProvider>();
+				WiFiScanRulesTests.Publish(fixture.EventAggregator, DateTime.Now,
+					Raw("00:11:22:33:44:50", "Office", 6, ChannelBand.TwoGhz), Raw("00:aa:00:00:00:10", "Cafe", 1, ChannelBand.TwoGhz));
+				provider.ItsSelectedGroupType = GroupType.Essid;
+
+				provider.SetSelectedGroupMember(provider.GetAllEssidGroups().Single(g => g.ItsIdentifier == "Cafe").ItsMembers.Single());
+
+				Assert.Equal("Cafe", provider.GetGroupForSelectedAccessPoint()?.ItsIdentifier);
+			}
+		}
+
 		private static RawNetworkData Raw(string bssid, string ssid, uint channel, ChannelBand band)
 		{
 			RawNetworkData raw = WiFiScanRulesTests.Raw(bssid, ssid, channel);
