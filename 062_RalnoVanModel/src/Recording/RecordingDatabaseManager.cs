@@ -542,18 +542,20 @@ namespace RalnoVan.Model.Recording
                 // is bound rather than inlined into the SQL text.
                 parameters.Add(new SQLiteParameter(@"@data" + i, DbType.Binary, 20)
                                {Value = sweep.Select(b => b).ToArray()});
+                parameters.Add(new SQLiteParameter(@"@msec" + i, DbType.Int32) {Value = sweep.ItsMillisecond});
 
-                sb.Append(@" SELECT ");
+                // The SELECTs are joined by UNION, so none trails the last one. An empty array
+                // leaves no SELECT at all; SQLite errors from this are only logged.
+                if (i > 0)
+                    sb.Append(@" UNION");
+                // The row belongs to the session's header, as the sweep reads look it up.
+                sb.Append(@" SELECT (select id from WiSpyHeader where SessionId = ");
                 sb.Append(sessionId);
-                sb.Append(@", ");
+                sb.Append(@"), ");
                 // Time stores epoch milliseconds built from the sweep's second and millisecond
-                // parts. Msec is listed in the column list but no value is produced for it.
+                // parts; Msec holds the millisecond part.
                 sb.Append(DatatypeConversion.GetMillisecondsSinceEpoch(sweep.ItsSecond, sweep.ItsMillisecond));
-                sb.Append(@", @data" + i);
-                // Every iteration appends a trailing UNION. The final text therefore ends in
-                // "UNION ;", and an empty array leaves no SELECT at all. SQLite errors from this
-                // are only logged.
-                sb.Append(@" UNION ");
+                sb.Append(@", @msec" + i + @", @data" + i);
             }
             sb.Append(@";");
 

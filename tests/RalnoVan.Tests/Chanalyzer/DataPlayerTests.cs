@@ -451,6 +451,19 @@ namespace RalnoVan.Tests.Chanalyzer
 		}
 
 		[Fact]
+		public void SweepsLoggedTogetherAreReadBackWithTheirSession()
+		{
+			s_store.LogSweepDataForSessionId(new[]
+			{
+				new SweepData(new byte[] { 121, 150, 200 }, T0.AddSeconds(20)),
+				new SweepData(new byte[] { 122, 150, 200 }, T0.AddSeconds(21))
+			}, SessionId);
+
+			Assert.Equal(new[] { 121, 122 },
+				s_store.GetSweepDataBetweenTimes(T0.AddSeconds(20), T0.AddSeconds(21)).Select(sweep => (int)sweep[0]).OrderBy(b => b));
+		}
+
+		[Fact]
 		public void TheDensityProcessorCountsTheReadingsOfTheWindowTheCommandsMoved()
 		{
 			// The figures of the density, seismic and standard-deviation views come from this processor over the window
