@@ -11,8 +11,9 @@ namespace RalnoVan.WiFi.Core.Services
     {
         private static void ParseHighThroughputElement(IBssidDetails bd, InformationElement ie)
         {
-            // Only a 1-byte body is read; any other length leaves the device details unchanged.
-            if (ie.Length != 1)
+            // Only the 26-byte HT Capabilities body is read; any other length leaves the device
+            // details unchanged.
+            if (ie.Length != 26)
                 return;
 
             bd.PhyTypes = PhyTypes.dot11_phy_type_ht;
