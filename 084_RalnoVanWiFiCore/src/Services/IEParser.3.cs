@@ -76,16 +76,19 @@ namespace RalnoVan.WiFi.Core.Services
 					{
 						switch (requiredField)
 						{
-							case RNRTBTTFields.BSSID:
+							case RNRTBTTFields.Offset:
+								byteOffset += 1;
+								break;
+							case RNRTBTTFields.Bssid:
 								reducedNeighbor.Bssid = (MacAddress.CreateMacAddress(tempBytes, byteOffset));
 								byteOffset += 6;
 								break;
-							case RNRTBTTFields.SHORT_SSID:
+							case RNRTBTTFields.ShortSsid:
 								reducedNeighbor.SSID = new byte[4];
 								Utils.ByteCopy(tempBytes, byteOffset, reducedNeighbor.SSID, 0, 4);
 								byteOffset += 4;
 								break;
-							case RNRTBTTFields.BSS_PARAMETERS:
+							case RNRTBTTFields.BssParameters:
 								byteBeingProcessed = tempBytes[byteOffset];
 								reducedNeighbor.SameSsid = Utils.GetBool(byteBeingProcessed & 0x02);
 								reducedNeighbor.MultipleBssid = Utils.GetBool(byteBeingProcessed & 0x04);
@@ -94,7 +97,7 @@ namespace RalnoVan.WiFi.Core.Services
 								reducedNeighbor.IsColocated = Utils.GetBool(byteBeingProcessed & 0x40);
 								byteOffset += 1;
 								break;
-							case RNRTBTTFields.PSD_20:
+							case RNRTBTTFields.PSD:
 								// The byte is read as signed and halved, so a raw 0xF6 (-10) gives
 								// -5.0.
 								reducedNeighbor.Psd20 = (sbyte)tempBytes[byteOffset++] / (double)2;

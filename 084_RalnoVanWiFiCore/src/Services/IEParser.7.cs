@@ -11,23 +11,23 @@ public static partial class IEParser
     /// </summary>
     static IEParser()
     {
-        // Keys are sparse: only 0, 5, 8–12, 14–16 and 19 exist, so an indexer lookup on any other
-        // key throws KeyNotFoundException; use TryGetValue. Every list starts with BSSIDPresent,
-        // and each later key adds fields in the same order. The lists are shared and mutable, so
-        // callers must not change them.
+        // Keys are the TBTT Information field lengths the standard lays out: 1, 2, 5–9, 11–13 and
+        // 16; an indexer lookup on any other key throws KeyNotFoundException, so use TryGetValue.
+        // Every list starts with Offset and names the fields in the order they appear. The lists
+        // are shared and mutable, so callers must not change them.
         RnrTbttFieldsByGroup = new Dictionary<int, List<RNRTBTTFields>>()
         {
-            { 0, new List<RNRTBTTFields>() { RNRTBTTFields.BSSIDPresent } },
-            { 5, new List<RNRTBTTFields>() { RNRTBTTFields.BSSIDPresent, RNRTBTTFields.MediumStatusPresent } },
-            { 8, new List<RNRTBTTFields>() { RNRTBTTFields.BSSIDPresent, RNRTBTTFields.PSD20MHzPresent } },
-            { 9, new List<RNRTBTTFields>() { RNRTBTTFields.BSSIDPresent, RNRTBTTFields.PSD20MHzPresent, RNRTBTTFields.MediumStatusPresent }},
-            { 10, new List<RNRTBTTFields>() { RNRTBTTFields.BSSIDPresent, RNRTBTTFields.NasSSIDPresent }},
-            { 11, new List<RNRTBTTFields>() { RNRTBTTFields.BSSIDPresent, RNRTBTTFields.NasSSIDPresent, RNRTBTTFields.MediumStatusPresent}},
-            { 12, new List<RNRTBTTFields>() { RNRTBTTFields.BSSIDPresent, RNRTBTTFields.NasSSIDPresent, RNRTBTTFields.MediumStatusPresent, RNRTBTTFields.UnsolProbeResponseActive }},
-            { 14, new List<RNRTBTTFields>() { RNRTBTTFields.BSSIDPresent, RNRTBTTFields.NasSSIDPresent, RNRTBTTFields.PSD20MHzPresent }},
-            { 15, new List<RNRTBTTFields>() { RNRTBTTFields.BSSIDPresent, RNRTBTTFields.NasSSIDPresent, RNRTBTTFields.PSD20MHzPresent, RNRTBTTFields.MediumStatusPresent } },
-            { 16, new List<RNRTBTTFields>() { RNRTBTTFields.BSSIDPresent, RNRTBTTFields.NasSSIDPresent, RNRTBTTFields.PSD20MHzPresent, RNRTBTTFields.MediumStatusPresent, RNRTBTTFields.UnsolProbeResponseActive } },
-            { 19, new List<RNRTBTTFields>() { RNRTBTTFields.BSSIDPresent, RNRTBTTFields.NasSSIDPresent, RNRTBTTFields.PSD20MHzPresent, RNRTBTTFields.MediumStatusPresent, RNRTBTTFields.UnsolProbeResponseActive, RNRTBTTFields.CoLocatedAp }}
+            { 1, new List<RNRTBTTFields>() { RNRTBTTFields.Offset } },
+            { 2, new List<RNRTBTTFields>() { RNRTBTTFields.Offset, RNRTBTTFields.BssParameters } },
+            { 5, new List<RNRTBTTFields>() { RNRTBTTFields.Offset, RNRTBTTFields.ShortSsid } },
+            { 6, new List<RNRTBTTFields>() { RNRTBTTFields.Offset, RNRTBTTFields.ShortSsid, RNRTBTTFields.BssParameters } },
+            { 7, new List<RNRTBTTFields>() { RNRTBTTFields.Offset, RNRTBTTFields.Bssid } },
+            { 8, new List<RNRTBTTFields>() { RNRTBTTFields.Offset, RNRTBTTFields.Bssid, RNRTBTTFields.BssParameters } },
+            { 9, new List<RNRTBTTFields>() { RNRTBTTFields.Offset, RNRTBTTFields.Bssid, RNRTBTTFields.BssParameters, RNRTBTTFields.PSD } },
+            { 11, new List<RNRTBTTFields>() { RNRTBTTFields.Offset, RNRTBTTFields.Bssid, RNRTBTTFields.ShortSsid } },
+            { 12, new List<RNRTBTTFields>() { RNRTBTTFields.Offset, RNRTBTTFields.Bssid, RNRTBTTFields.ShortSsid, RNRTBTTFields.BssParameters } },
+            { 13, new List<RNRTBTTFields>() { RNRTBTTFields.Offset, RNRTBTTFields.Bssid, RNRTBTTFields.ShortSsid, RNRTBTTFields.BssParameters, RNRTBTTFields.PSD } },
+            { 16, new List<RNRTBTTFields>() { RNRTBTTFields.Offset, RNRTBTTFields.Bssid, RNRTBTTFields.ShortSsid, RNRTBTTFields.BssParameters, RNRTBTTFields.PSD, RNRTBTTFields.MLD } }
         };
     }
 }
