@@ -64,6 +64,25 @@ namespace RalnoVan.Tests.Capture
             Assert.Equal(T0.AddSeconds(1), reader.ItsPacketEndTime);
         }
 
+        [Theory]
+        [InlineData("pcap-le")]
+        [InlineData("pcapng")]
+        public void ACaptureWhoseLastRecordCannotBeReadStillFinishesOpening(string kind)
+        {
+            string file = Temp(kind == "pcapng" ? ".pcapng" : ".pcap");
+            // pcap: a radiotap record whose header is shorter than its fixed part; pcapng: a packet block from an
+            // interface the file never described.
+            byte[] last = kind == "pcapng"
+                ? new byte[] { 6, 0, 0, 0, 32, 0, 0, 0, 9, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 32, 0, 0, 0 }
+                : new byte[] { 0, 0, 0, 0, 0, 0, 0, 0, 8, 0, 0, 0, 8, 0, 0, 0, 0, 0, 4, 0, 0, 0, 0, 0 };
+            File.WriteAllBytes(file, (kind == "pcapng" ? PcapNgRadiotap() : PcapRadiotap()).Concat(last).ToArray());
+
+            ChannelScanInfo scan = Read(file);
+
+            Assert.Equal(new uint[] { 6, 36 }, scan.Channels.OrderBy(c => c));
+            Assert.Equal(T0.AddSeconds(1), scan.TimeStamp + scan.Duration);
+        }
+
         [Fact]
         public void ASavedCaptureOpensAgainWithItsFrameTimes()
         {

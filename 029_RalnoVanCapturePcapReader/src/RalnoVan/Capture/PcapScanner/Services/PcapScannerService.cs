@@ -249,6 +249,7 @@ namespace RalnoVan.Capture.PcapScanner.Services
         {
             DateTime lastTimeStamp = DateTime.MinValue;
             packetMetaData = null;
+            PacketMetaData lastPacket = null;
             channels = new List<uint>();
             int packetCount = 0;
             int bytesRead = 0;
@@ -299,6 +300,7 @@ namespace RalnoVan.Capture.PcapScanner.Services
                                 default:
                                     throw new Exception(string.Format("Unrecognizable link type of {0} at packet #{1}", linkType, packetCount));
                             }
+                            lastPacket = packetMetaData ?? lastPacket;
                             if (packetMetaData != null && packetMetaData.ChannelNumber <= (uint)ArrayLoader.IntAt(48))
                             {
                                 if (packetMetaData.DataRate < ArrayLoader.DoubleAt(3))
@@ -337,6 +339,7 @@ namespace RalnoVan.Capture.PcapScanner.Services
             {
                 _eventAggregator.GetEvent<ScannerFailureEvent>().Publish(e.ToString());
             }
+            packetMetaData = lastPacket;
             return lastTimeStamp;
         }
 
@@ -346,6 +349,7 @@ namespace RalnoVan.Capture.PcapScanner.Services
             int packetCount = 0;
             channels = new List<uint>();
             packetMetaData = null;
+            PacketMetaData lastPacket = null;
             _isBigEndianFlag = false;
             int bytesRead = 0;
             long fileSize = _pcapStreamReader.ItsFileSize;
@@ -369,6 +373,7 @@ namespace RalnoVan.Capture.PcapScanner.Services
                     if (blockType == 6)
                     {
                         packetMetaData = ReadEnhancedPacketBlock();
+                        lastPacket = packetMetaData ?? lastPacket;
                         if (packetMetaData != null && packetMetaData.ChannelNumber <= (uint)ArrayLoader.IntAt(48))
                         {
                             _packetMetaDataProcessor.ProcessPacket(packetMetaData);
@@ -412,6 +417,7 @@ namespace RalnoVan.Capture.PcapScanner.Services
             {
                 _eventAggregator.GetEvent<ScannerFailureEvent>().Publish(e.ToString());
             }
+            packetMetaData = lastPacket;
             return lastTimeStamp;
         }
 
