@@ -146,10 +146,9 @@ namespace RalnoVan.Capture.PcapReader.Services
                         // channel as set above.
                         if (fileRadio.Centerchannel > 0u)
                         {
-                            // Max throws on an empty list, so this branch relies on every bssid
-                            // with a center channel listing at least one phy type. AC or any enum
-                            // value above it is placed in 5 GHz, everything lower in 2.4 GHz.
-                            if (bssidDetails.PhyTypes.Max() >= PhyTypes.PhyTypeAC)
+                            // The band comes from the radio's primary channel, as for the
+                            // neighbours below: above 14 is 5 GHz, 14 or lower 2.4 GHz.
+                            if (fileRadio.Primarychannel > 14u)
                             {
                                 bssidDetails.ChannelInfo.SetChannel5GHz(fileRadio.Centerchannel.Value);
                             }

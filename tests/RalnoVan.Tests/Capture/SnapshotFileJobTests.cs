@@ -67,8 +67,8 @@ namespace RalnoVan.Tests.Capture
             var bssids = _collections.ItsBssidCollection.Values.Cast<BssidDetails>().OrderBy(b => b.ItsMacAddress.Value).ToList();
             Assert.Equal(2, bssids.Count);
 
-            // The BSSID's own SSID wins over the access point's; its AC phy type puts the centre
-            // channel in 5 GHz.
+            // The BSSID's own SSID wins over the access point's; its radio's primary channel puts
+            // the centre channel in 5 GHz.
             BssidDetails office = bssids[0];
             Assert.Equal("Office-5", office.Ssid);
             Assert.Equal(36u, office.ChannelInfo.PrimaryChannel);
@@ -86,6 +86,22 @@ namespace RalnoVan.Tests.Capture
             Assert.Equal(ChannelBand.TwoPointFourGHz, neighbour.ChannelInfo.ItsBand);
 
             Assert.Equal(new DateTime(2026, 3, 4, 5, 6, 7, DateTimeKind.Utc), date.ItsSnapshotDate.ToUniversalTime());
+        }
+
+        [Fact]
+        public void ARadiosCentreChannelIsInTheBandOfItsPrimaryChannelWhateverPhyTypesItsBssidsList()
+        {
+            File.WriteAllText(_file, @"{ ""summary"": { ""gpsdetails"": [] }, ""data"": { ""accesspoints"": [ { ""ssid"": ""Lab"", ""rawchannels"": [
+  { ""primarychannel"": 36, ""centerchannel"": 38, ""channelwidth"": ""Forty"", ""timestamp"": ""2026-03-04T05:06:08Z"",
+    ""bssids"": [ { ""mac"": ""00:11:22:33:44:01"", ""phytypes"": [ ""a"", ""n"" ] } ] },
+  { ""primarychannel"": 1, ""centerchannel"": 3, ""channelwidth"": ""Forty"", ""timestamp"": ""2026-03-04T05:06:08Z"",
+    ""bssids"": [ { ""mac"": ""00:11:22:33:44:02"", ""phytypes"": [ ""ax"" ] }, { ""mac"": ""00:11:22:33:44:03"" } ] } ] } ] } }");
+
+            _container.GetExportedValue<SnapshotReaderService>().ReadFile(_file);
+
+            var channels = _collections.ItsBssidCollection.Values.Cast<BssidDetails>().OrderBy(b => b.ItsMacAddress.Value).Select(b => b.ChannelInfo).ToList();
+            Assert.Equal(new uint[] { 38, 3, 3 }, channels.Select(c => c.CenterChannel));
+            Assert.Equal(new[] { ChannelBand.FiveGHz, ChannelBand.TwoPointFourGHz, ChannelBand.TwoPointFourGHz }, channels.Select(c => c.ItsBand).ToArray());
         }
 
         [Fact]
