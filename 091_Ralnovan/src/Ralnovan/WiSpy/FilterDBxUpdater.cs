@@ -117,20 +117,19 @@ namespace RalnoVan.WiSpy {
                         chArray[i / 2] = (char) destination[i];
                     }
                     DateTime time;
-                    // Characters 1-6 hold a two-digit year after 2000, a month and a day; a short
-                    // or non-numeric serial makes Parse or Substring throw here, outside the try.
-                    int year = int.Parse(serial.Substring(1, 2)) + 0x7d0;
-                    int month = int.Parse(serial.Substring(3, 2));
-                    int day = int.Parse(serial.Substring(5, 2));
+                    // Characters 1-6 hold a two-digit year after 2000, a month and a day.
                     try
                     {
+                        int year = int.Parse(serial.Substring(1, 2)) + 0x7d0;
+                        int month = int.Parse(serial.Substring(3, 2));
+                        int day = int.Parse(serial.Substring(5, 2));
                         time = new DateTime(year, month, day);
                     }
                     catch (Exception exception)
                     {
                         this.ItsLogger.Warn(exception.Message);
-                        // An invalid date falls back to a day that passes the cutoff below, so the
-                        // device is accepted.
+                        // A serial too short or not numeric for a date, or an invalid date, falls
+                        // back to a day that passes the cutoff below, so the device is accepted.
                         time = new DateTime(0x7d9, 9, 12);
                     }
                     return (time > new DateTime(0x7d9, 9, 11));
