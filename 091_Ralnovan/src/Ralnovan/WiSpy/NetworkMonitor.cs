@@ -88,11 +88,11 @@ namespace Ralnovan.WiSpy
         {
             Client client = new Client(serverInfo);
             client.Connect();
-            client.Start();
             RegisterClient(client);
             client.NewDevice += new EventHandler<NewDeviceEventArgs>(RegisterDevice);
             client.DisableDeviceReceived += new EventHandler<NetworkClientDisabledEventArgs>(UnregisterDevice);
             client.ShutdownReceived += new EventHandler<NetworkClientDisabledEventArgs>(ClientClosed);
+            client.Start();
         }
 
         /// <summary>
