@@ -267,8 +267,8 @@ namespace Chanalyzer
                 saveFileDialog.DefaultExt = StringResources.LookupString(37565);
                 saveFileDialog.Filter = StringResources.LookupString(38209);
                 saveFileDialog.AddExtension = true;
-                // Dismissing the file dialog or choosing no name cancels the close, so unsaved
-                // data is not lost.
+                // Dismissing the file dialog, choosing no name or a failed save cancels the close,
+                // so unsaved data is not lost.
                 if (saveFileDialog.ShowDialog() != DialogResult.OK)
                 {
                     return true;
@@ -277,7 +277,10 @@ namespace Chanalyzer
                 {
                     return true;
                 }
-                SaveSessionToFile(saveFileDialog.FileName);
+                if (!SaveSessionToFile(saveFileDialog.FileName))
+                {
+                    return true;
+                }
             }
 
             // The "ask on close" choice from the dialog is stored only when closing goes ahead.

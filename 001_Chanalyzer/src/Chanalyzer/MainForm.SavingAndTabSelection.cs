@@ -150,20 +150,22 @@ namespace Chanalyzer
         }
 
         /// <summary>
-        /// Writes the current session store to filePath. Even when SaveAs reports failure, the
-        /// unsaved flag is cleared and the path is added to the saved-session list after the error
-        /// message is shown.
+        /// Writes the current session store to filePath. When SaveAs reports failure, the error
+        /// message is shown and the session stays unsaved and off the saved-session list; the result
+        /// says whether it was written.
         /// </summary>
-        private void SaveSessionToFile(string filePath)
+        private bool SaveSessionToFile(string filePath)
         {
             bool saved = GetDataModel().SessionStore.Connection.SaveAs(filePath);
             if (!saved)
             {
                 ShowErrorMessage(new ErrorMessageEventArgs(StringResources.LookupString(38523), StringResources.LookupString(38427)));
+                return false;
             }
 
             SessionFileInfo.HasUnsavedChanges = false;
             UpdateSavedSessions(filePath);
+            return true;
         }
 
         /// <summary>
