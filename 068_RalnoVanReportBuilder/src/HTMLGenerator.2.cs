@@ -53,9 +53,10 @@ namespace RalnoVan.ReportBuilder
             catch (Exception ex)
             {
                 // Any failure, including a missing image or logo file during a copy, is logged as
-                // a warning and swallowed, so the caller is not told; on save the support folder
-                // and earlier copies may be left behind without the page.
+                // a warning and passed on to the caller; on save the support folder and earlier
+                // copies may be left behind without the page.
                 Log.Warn(a.k.ae(154), ex);
+                throw;
             }
         }
         
