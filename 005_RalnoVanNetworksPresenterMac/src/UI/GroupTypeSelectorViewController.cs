@@ -57,13 +57,13 @@ namespace RalnoVan.NetworksPresenter.Mac.UI
 
         /// <summary>
         /// Releases the segmented control binder together with the controller when disposing is
-        /// true.
+        /// true; a controller whose view was never loaded has no binder.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
-                binder.Dispose();
+                binder?.Dispose();
             }
             base.Dispose(disposing);
         }

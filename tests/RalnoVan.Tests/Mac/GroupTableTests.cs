@@ -94,6 +94,20 @@ namespace RalnoVan.Tests.Mac
 			Assert.Equal("Lab", selected.ItsIdentifier);
 		}
 
+		[Fact]
+		public void ASelectorWhoseViewWasNeverLoadedIsReleased()
+		{
+			// The container releases the selectors it made at close, shown or not; one whose nib never
+			// loaded has no segmented-control binder.
+			var parts = new Parts();
+			_macssider.Satisfy(parts);
+			Assert.NotEmpty(parts.Selectors);
+			foreach (var each in parts.Selectors)
+			{
+				Assert.Null(Record.Exception(() => each.Dispose()));
+			}
+		}
+
 		private static string[] Column(GroupTableViewModel table, NSTableView tableView, string identifier)
 		{
 			var column = new NSTableColumn(identifier);
