@@ -10,10 +10,74 @@ public static partial class IEParser
 {
     /// <summary>
     /// Maps a TBTT Information field length, as used in a Reduced Neighbor Report, to the fields
-    /// such an entry holds, in the order they appear. The static constructor fills it. Lengths not
-    /// in the table have no entry, so lookups must handle a missing key.
+    /// such an entry holds, in the order they appear. The static constructor replaces this first
+    /// table with the one the parse uses. Lengths not in the table have no entry, so lookups must
+    /// handle a missing key.
     /// </summary>
-    private static Dictionary<int, List<RNRTBTTFields>> RnrTbttFieldsByGroup;
+    private static Dictionary<int, List<RNRTBTTFields>> RnrTbttFieldsByGroup =
+        new Dictionary<int, List<RNRTBTTFields>>()
+        {
+            { 1, new List<RNRTBTTFields> { RNRTBTTFields.TbttInformationOffset } },
+            { 2,
+                new List<RNRTBTTFields>
+                {
+                    RNRTBTTFields.TbttInformationOffset, RNRTBTTFields.TbttInformationCount
+                }
+            },
+            { 3,
+                new List<RNRTBTTFields>
+                {
+                    RNRTBTTFields.TbttInformationOffset, RNRTBTTFields.TbttInformationCount,
+                    RNRTBTTFields.BssParameters
+                }
+            },
+            { 5,
+                new List<RNRTBTTFields>
+                {
+                    RNRTBTTFields.TbttInformationOffset, RNRTBTTFields.TbttInformationCount,
+                    RNRTBTTFields.BssParameters, RNRTBTTFields.ShortSsidIndicator
+                }
+            },
+            { 7,
+                new List<RNRTBTTFields>
+                {
+                    RNRTBTTFields.TbttInformationOffset, RNRTBTTFields.TbttInformationCount,
+                    RNRTBTTFields.BssParameters, RNRTBTTFields.ShortSsidIndicator
+                }
+            },
+            { 11,
+                new List<RNRTBTTFields>
+                {
+                    RNRTBTTFields.TbttInformationOffset, RNRTBTTFields.TbttInformationCount,
+                    RNRTBTTFields.BssParameters, RNRTBTTFields.ShortSsidIndicator,
+                    RNRTBTTFields.BssidIndicator
+                }
+            },
+            { 12,
+                new List<RNRTBTTFields>
+                {
+                    RNRTBTTFields.TbttInformationOffset, RNRTBTTFields.TbttInformationCount,
+                    RNRTBTTFields.BssParameters, RNRTBTTFields.ShortSsidIndicator,
+                    RNRTBTTFields.BssidIndicator
+                }
+            },
+            { 13,
+                new List<RNRTBTTFields>
+                {
+                    RNRTBTTFields.TbttInformationOffset, RNRTBTTFields.TbttInformationCount,
+                    RNRTBTTFields.BssParameters, RNRTBTTFields.ShortSsidIndicator,
+                    RNRTBTTFields.BssidIndicator
+                }
+            },
+            { 14,
+                new List<RNRTBTTFields>
+                {
+                    RNRTBTTFields.TbttInformationOffset, RNRTBTTFields.TbttInformationCount,
+                    RNRTBTTFields.BssParameters, RNRTBTTFields.ShortSsidIndicator,
+                    RNRTBTTFields.BssidIndicator, RNRTBTTFields.TbttBSSidInformationCount
+                }
+            },
+        };
 
     /// <summary>
     /// Parses all information elements on a bssid if the last parse is older than five minutes
