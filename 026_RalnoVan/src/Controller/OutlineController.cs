@@ -206,7 +206,10 @@ namespace RalnoVan.Controller
             if (!e.ItsSessionInfo.Equals(ItsDataModel.ItsActiveSession))
                 return;
 
-            ItsOutlineSweepData.AddRange(e.AddedData);
+            lock (_densityTableLock)
+            {
+                ItsOutlineSweepData.AddRange(e.AddedData);
+            }
         }
 
         #region IDisposable Implementation
