@@ -368,7 +368,7 @@ namespace RalnoVan.Html.Views
 
         private bool StubFileExists(string navigatingUrl)
         {
-            string file = navigatingUrl.Replace(@"https://block_desktop/FileStubs/", string.Empty);
+            string file = navigatingUrl.Replace(@"http://block_desktop/FileStubs/", string.Empty);
             return File.Exists(StripParams(file));
         }
 
