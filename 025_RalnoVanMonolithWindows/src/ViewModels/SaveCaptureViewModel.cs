@@ -62,7 +62,11 @@ namespace RalnoVan.Monolith.Windows.ViewModels
        public string ItsErrorMessage
        {
            get { return this.itsErrorMessage; }
-           set { this.itsErrorMessage = value; }
+           set
+           {
+               this.itsErrorMessage = value;
+               RaisePropertyChanged(() => ItsErrorMessage);
+           }
        }
 
        public bool ItsDontAskAgainFlag
