@@ -1,14 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using RalnoVan.Infrastructure.Enums;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Windows.MenuManager;
+using RalnoVan.Infrastructure.Windows.ViewModels;
 using RalnoVan.Inssider.Events;
 using RalnoVan.Inssider.Interfaces;
 using RalnoVan.Inssider.Models;
@@ -26,7 +29,7 @@ namespace RalnoVan.Tests.Monolith
 	/// <summary>
 	/// The jobs of the Monolith's main screen that Mono can load, each through MEF as the program composes its parts
 	/// behind the sign-in gate: a Tools menu command, the memory monitor and its view, the temporary folder access
-	/// check, and the Upgrade item for a licence the program's licence service refuses.
+	/// check, the Upgrade item for a licence the program's licence service refuses, and the shell's close confirmation.
 	/// </summary>
 	public class MainScreenTests : IDisposable
 	{
@@ -40,7 +43,7 @@ namespace RalnoVan.Tests.Monolith
 		public MainScreenTests()
 		{
 			container = new CompositionContainer(new TypeCatalog(typeof(ToolsMenuService), typeof(TrialMenuService), typeof(MenuService),
-				typeof(MGMenuFactory), typeof(MemoryMonitorService), typeof(MemoryViewModel), typeof(TemporaryFolderAccessController)));
+				typeof(MGMenuFactory), typeof(MemoryMonitorService), typeof(MemoryViewModel), typeof(TemporaryFolderAccessController), typeof(ShellViewModel)));
 			container.ComposeExportedValue(events);
 			container.ComposeExportedValue<IAppSettingsAccessor>(settings);
 			container.ComposeExportedValue<IRegistryIO>(registry);
@@ -127,6 +130,27 @@ namespace RalnoVan.Tests.Monolith
 
 			var upgrade = Assert.IsType<TrialMenuItem>(container.GetExportedValue<IMenuService>().ItsMenuItems.Single(item => item.ItsDisplayText == TrialMenuService.UPGRADE_MENU_TEXT));
 			Assert.True(upgrade.ItsTrialFlag);
+		}
+
+		[Fact]
+		public void TheShellStaysOpenWhileAnAsyncCloseHandlerIsStillAsking()
+		{
+			var handler = new AskingCloseHandler();
+			container.ComposeExportedValue<IApplicationAsyncCloseHandler>(handler);
+			var closing = new CancelEventArgs();
+
+			container.GetExportedValue<ShellViewModel>().ItsClosingCommand.Execute(closing);
+
+			// The window's closing event has returned here, before any answer.
+			Assert.True(closing.Cancel);
+			handler.Answer.SetResult(UserConfirmationResult.No);
+		}
+
+		private sealed class AskingCloseHandler : IApplicationAsyncCloseHandler
+		{
+			public readonly TaskCompletionSource<UserConfirmationResult> Answer = new TaskCompletionSource<UserConfirmationResult>();
+
+			public Task<UserConfirmationResult> CanCloseApplicationAsync(CancelEventArgs args) => Answer.Task;
 		}
 
 		private sealed class MemorySettings : Dictionary<string, object>, IAppSettingsAccessor

@@ -169,6 +169,7 @@ namespace RalnoVan.Infrastructure.Windows.ViewModels
         }
 
         private MGMenuItem exitMenuItem;
+        private bool closeConfirmedFlag;
 
         /// <summary>
         /// MEF sets the imported fields after this constructor returns, so they are still null
@@ -237,13 +238,21 @@ namespace RalnoVan.Infrastructure.Windows.ViewModels
 
         protected virtual async void AppClosingCommandHandler(CancelEventArgs args)
         {
+            // A confirmed close shuts the application down, which closes this window again; that
+            // close goes ahead without asking again.
+            if (closeConfirmedFlag)
+                return;
+
             bool closeConfirmed;
             if (applicationAsyncCloseHandler != null)
             {
                 // The async handler's result is compared with the default value of
                 // UserConfirmationResult, so closing goes ahead only when that exact value comes
                 // back. Any other value cancels the close. When this handler is imported, it takes
-                // precedence and applicationCloseHandler is never asked.
+                // precedence and applicationCloseHandler is never asked. The window's closing
+                // event returns at the first await, so the close is cancelled before it; an
+                // answer that comes later and confirms closes the window through the shutdown.
+                args.Cancel = true;
                 args.Cancel = await applicationAsyncCloseHandler.CanCloseApplicationAsync(args) != default(UserConfirmationResult);
                 closeConfirmed = !args.Cancel;
             }
@@ -260,6 +269,7 @@ namespace RalnoVan.Infrastructure.Windows.ViewModels
             // close leaves the title subscription active, so the title keeps updating.
             if (closeConfirmed)
             {
+                closeConfirmedFlag = true;
                 UnsubscribeToLocalEvents();
                 CleanUp();
             }
