@@ -535,6 +535,7 @@ namespace RalnoVan.Model.Recording
 
             sb.Append(@"INSERT INTO [WiSpy] (WiSpyHeader_id, Time, Msec, Data)");
             IList<SQLiteParameter> parameters = new List<SQLiteParameter>();
+            parameters.Add(new SQLiteParameter(@"@sessionId", DbType.Int32) {Value = sessionId});
             for (int i = 0; i < sweepData.Length; i++)
             {
                 SweepData sweep = sweepData[i];
@@ -549,9 +550,7 @@ namespace RalnoVan.Model.Recording
                 if (i > 0)
                     sb.Append(@" UNION");
                 // The row belongs to the session's header, as the sweep reads look it up.
-                sb.Append(@" SELECT (select id from WiSpyHeader where SessionId = ");
-                sb.Append(sessionId);
-                sb.Append(@"), ");
+                sb.Append(@" SELECT (select id from WiSpyHeader where SessionId = @sessionId), ");
                 // Time stores epoch milliseconds built from the sweep's second and millisecond
                 // parts; Msec holds the millisecond part.
                 sb.Append(DatatypeConversion.GetMillisecondsSinceEpoch(sweep.ItsSecond, sweep.ItsMillisecond));
