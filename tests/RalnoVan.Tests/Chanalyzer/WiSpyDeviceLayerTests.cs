@@ -271,6 +271,50 @@ namespace RalnoVan.Tests.Chanalyzer
 			}
 		}
 
+		/// <summary>
+		/// A networked receiver opened as the controlling client (its command port greets it) sends its sweep
+		/// parameters and then the start command, each as one text line.
+		/// </summary>
+		[Fact]
+		public void ANetworkReceiverOpenedAsControllerGetsTheStartCommandAsALine()
+		{
+			var feed = new TcpListener(IPAddress.Loopback, 55555);
+			var commands = new TcpListener(IPAddress.Loopback, 55554);
+			feed.Start();
+			commands.Start();
+			var device = new RalnoVan.WiSpy.Devices.SputnikDBx2("127.0.0.1") { ItsSweepSettings = new RalnoVan.WiSpy.SweepSettingsV4() };
+			try
+			{
+				var accepted = commands.AcceptTcpClientAsync();
+				var open = System.Threading.Tasks.Task.Run(() => device.Open());
+				using (TcpClient controller = accepted.Result)
+				{
+					NetworkStream stream = controller.GetStream();
+					stream.Write(new byte[] { 1 }, 0, 1);
+					open.Wait(5000);
+					stream.ReadTimeout = 2000;
+					var text = new System.Text.StringBuilder();
+					var buffer = new byte[256];
+					int read;
+					try
+					{
+						while (!text.ToString().EndsWith("start\n") && (read = stream.Read(buffer, 0, buffer.Length)) > 0)
+							text.Append(System.Text.Encoding.UTF8.GetString(buffer, 0, read));
+					}
+					catch (IOException)
+					{
+					}
+					Assert.EndsWith("start\n", text.ToString());
+				}
+			}
+			finally
+			{
+				device.Close();
+				commands.Stop();
+				feed.Stop();
+			}
+		}
+
 		private sealed class NetworkLink : RalnoVan.WiSpy.NetworkConnection
 		{
 			public readonly BlockingCollection<Ralnovan.WiSpy.INetworkBlock> ItsBlocks = new BlockingCollection<Ralnovan.WiSpy.INetworkBlock>();

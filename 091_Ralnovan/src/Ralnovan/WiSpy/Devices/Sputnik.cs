@@ -150,7 +150,7 @@ namespace RalnoVan.WiSpy.Devices
                 ItsCommandSocket.Send(encoding.GetBytes(dwellCommand));
                 // "start" is sent last, so every parameter is already applied when sweeping
                 // begins.
-                ItsCommandSocket.Send(encoding.GetBytes("start"));
+                ItsCommandSocket.Send(encoding.GetBytes("start\n"));
             }
             ItsBackgroundWorker = new BackgroundWorker { WorkerSupportsCancellation = true };
             ItsBackgroundWorker.DoWork += bw_DoWork;
