@@ -27,7 +27,13 @@ namespace RalnoVan.WiSpy
 		public IDeviceFilter Filter
 		{
 			get { return _filter; }
-			set { _filter = value; }
+			set
+			{
+				_filter = value;
+				if (value != null)
+					foreach (IDeviceMonitor monitor in Monitors)
+						monitor.Filter = value;
+			}
 		}
 
 		/// <summary>
