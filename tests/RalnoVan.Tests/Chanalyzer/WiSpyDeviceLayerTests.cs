@@ -91,6 +91,19 @@ namespace RalnoVan.Tests.Chanalyzer
 		}
 
 		/// <summary>
+		/// A DBx resolution of 1.5 MHz over 2400-2500 MHz stepped down once moves to the next coded step, 1.216 MHz, not to half.
+		/// </summary>
+		[Fact]
+		public void AWideResolutionSteppedDownMovesToTheNextStep()
+		{
+			var settings = new RalnoVan.WiSpy.SweepSettings(new RalnoVan.WiSpy.CapabilitiesDbx()) { StartFrequency = 2.4e9f, FreqResolution = 1.5e6f, StopFrequency = 2.5e9f };
+
+			settings.DecrementStepSize();
+
+			Assert.InRange(settings.FreqResolution, 1.2e6f, 1.25e6f);
+		}
+
+		/// <summary>
 		/// The oldest views' logger generation (091) on the older device layer: the Wi-Spy database handler, once
 		/// started on a discovered device, writes the device's settings row into the log database and describes the
 		/// device in 091's incoming sweep collection; that collection, loading the row back from the log, makes the

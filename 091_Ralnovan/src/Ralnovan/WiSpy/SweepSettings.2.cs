@@ -193,7 +193,9 @@ namespace RalnoVan.WiSpy
                     if (msb < 128)
                         msb <<= 1;
 
-                _stepsize = (ushort) (lsb + msb - 1 << 8 | push & 0xff);
+                // Above exponent 3 the coded step counts multiples of 511 (code 2 + k for k × 511 × 8 units);
+                // a value between two multiples codes as the upper one with its own mantissa.
+                _stepsize = (ushort) ((msb > 1 ? 2 + ((256 + push) * msb + 510) / 511 : lsb) << 8 | push & 0xff);
 
                 uint frequency = (uint)Math.Round((_capabilities.ReferenceFrequency/256/1024)*(256 + push)*(1 << lsb)*msb);
                 _sweepInfo.ChannelSpaceHz = frequency;
@@ -217,7 +219,7 @@ namespace RalnoVan.WiSpy
                 return;
 
             if (_stepsize > 1023)
-                _stepsize -= 256;
+                _stepsize = (ushort) ((_stepsize - 256) | 0xff);
             else
                 _stepsize--;
             

@@ -254,7 +254,9 @@ namespace Ralnovan.WiSpy
                     }
                     num5--;
                 }
-                this._stepsize = (ushort)(((num5 + num7) - 1) << 8 | (num6 & 0xff));
+                // Above exponent 3 the coded step counts multiples of 511 (code 2 + k for k × 511 × 8 units);
+                // a value between two multiples codes as the upper one with its own mantissa.
+                this._stepsize = (ushort)((num7 > 1 ? 2 + ((256 + num6) * num7 + 510) / 511 : num5) << 8 | (num6 & 0xff));
                 uint chanSpaceHz = (uint)Math.Round(referenceFrequency / 262144f * (256 + num6) * (((int)1) << num5) * num7);
                 _sweepInfo.ChannelSpaceHz = chanSpaceHz;
             }
@@ -284,7 +286,7 @@ namespace Ralnovan.WiSpy
 			{
 				if (_stepsize > 0x3ff)
 				{
-                    _stepsize -= 0x100;
+                    _stepsize = (ushort)((_stepsize - 0x100) | 0xff);
                 }
                 else
                 {
