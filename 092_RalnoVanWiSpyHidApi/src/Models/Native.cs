@@ -74,11 +74,10 @@ namespace RalnoVan.WiSpy.HidApi.Models
         public static extern int hid_send_feature_report(IntPtr device, [In] byte[] data, Int32 length);
 
         /// <summary>
-        /// The bool is marshalled as a pointer-sized integer rather than the default 4-byte Win32
-        /// BOOL.
+        /// The bool is marshalled as a 4-byte Win32 BOOL, the library's int nonblock.
         /// </summary>
         [DllImport("hidapi.dll", CharSet = CharSet.Auto, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        public static extern int hid_set_nonblocking(IntPtr device, [In, MarshalAs(UnmanagedType.SysInt)] bool nonblock);
+        public static extern int hid_set_nonblocking(IntPtr device, [In, MarshalAs(UnmanagedType.Bool)] bool nonblock);
 
         [DllImport("hidapi.dll", CharSet = CharSet.Auto, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         public static extern int hid_write(IntPtr device, [In, MarshalAs(UnmanagedType.LPArray)] byte[] data, uint length);

@@ -66,10 +66,10 @@ namespace RalnoVan.WiSpy.HidApi.Models
         public static extern int hid_send_feature_report(IntPtr device, [In] byte[] data, Int32 length);
 
         /// <summary>
-        /// Marshalled as a pointer-sized integer, which is 8 bytes in this process.
+        /// Marshalled as the library's 4-byte int, 1 for true and 0 for false.
         /// </summary>
         [DllImport("hidapi64.dll", CharSet = CharSet.Auto, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        public static extern int hid_set_nonblocking(IntPtr device, [In, MarshalAs(UnmanagedType.SysInt)] bool nonblock);
+        public static extern int hid_set_nonblocking(IntPtr device, [In, MarshalAs(UnmanagedType.Bool)] bool nonblock);
 
         [DllImport("hidapi64.dll", CharSet = CharSet.Auto, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
         public static extern int hid_write(IntPtr device, [In, MarshalAs(UnmanagedType.LPArray)] byte[] data, uint length);
