@@ -169,7 +169,7 @@ namespace Ralnovan.WiSpy
 
 			}
 			// The preparsed data is freed every time, including when fetching it failed.
-			result = Hid.HidD_FreePreparsedData(ref hidPtr);
+			result = Hid.HidD_FreePreparsedData(hidPtr);
 			return deviceCapabilities;
 		}
 

@@ -11,7 +11,7 @@ namespace Ralnovan.WiSpy.Windows
         [DllImport("hid.dll")]
         public static extern bool HidD_FlushQueue(int HidDeviceObject);
         [DllImport("hid.dll")]
-        public static extern bool HidD_FreePreparsedData(ref IntPtr PreparsedData);
+        public static extern bool HidD_FreePreparsedData(IntPtr PreparsedData);
         /// <summary>
         /// Per the Win32 HID API, Attributes.Size must be set to the structure size before the
         /// call.
