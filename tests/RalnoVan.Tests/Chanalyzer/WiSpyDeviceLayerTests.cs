@@ -328,6 +328,27 @@ namespace RalnoVan.Tests.Chanalyzer
 			}
 		}
 
+		/// <summary>
+		/// A value-caps record as HidP_GetValueCaps writes it (72 bytes: the 32-bit logical limits at 40 and 44, the
+		/// usage range at 56) reads back through the Windows HID layer's structure with its limits and usages.
+		/// </summary>
+		[Fact]
+		public void AValueCapsRecordReadsBackItsLimitsAndUsages()
+		{
+			byte[] record = new byte[72];
+			BitConverter.GetBytes(-100).CopyTo(record, 40);
+			BitConverter.GetBytes(255).CopyTo(record, 44);
+			BitConverter.GetBytes((short)3).CopyTo(record, 56);
+			var handle = System.Runtime.InteropServices.GCHandle.Alloc(record, System.Runtime.InteropServices.GCHandleType.Pinned);
+			var caps = (RalnoVan.WiSpy.Windows.Hid.HidP_Value_Caps)System.Runtime.InteropServices.Marshal.PtrToStructure(
+				handle.AddrOfPinnedObject(), typeof(RalnoVan.WiSpy.Windows.Hid.HidP_Value_Caps));
+			handle.Free();
+
+			Assert.Equal(-100, caps.LogicalMin);
+			Assert.Equal(255, caps.LogicalMax);
+			Assert.Equal(3, caps.UsageMin);
+		}
+
 		private sealed class NetworkLink : RalnoVan.WiSpy.NetworkConnection
 		{
 			public readonly BlockingCollection<Ralnovan.WiSpy.INetworkBlock> ItsBlocks = new BlockingCollection<Ralnovan.WiSpy.INetworkBlock>();

@@ -65,16 +65,16 @@ namespace RalnoVan.WiSpy.Windows
         {
             internal Int16 UsagePage;
             internal Byte ReportID;
-            internal Int32 IsAlias;
+            internal Byte IsAlias;
             internal Int16 BitField;
             internal Int16 LinkCollection;
             internal Int16 LinkUsage;
             internal Int16 LinkUsagePage;
-            internal Int32 IsRange;
-            internal Int32 IsStringRange;
-            internal Int32 IsDesignatorRange;
-            internal Int32 IsAbsolute;
-            internal Int32 HasNull;
+            internal Byte IsRange;
+            internal Byte IsStringRange;
+            internal Byte IsDesignatorRange;
+            internal Byte IsAbsolute;
+            internal Byte HasNull;
             internal Byte Reserved;
             internal Int16 BitSize;
             internal Int16 ReportCount;
@@ -83,6 +83,8 @@ namespace RalnoVan.WiSpy.Windows
             internal Int16 Reserved4;
             internal Int16 Reserved5;
             internal Int16 Reserved6;
+            internal Int32 UnitsExp;
+            internal Int32 Units;
             internal Int32 LogicalMin;
             internal Int32 LogicalMax;
             internal Int32 PhysicalMin;

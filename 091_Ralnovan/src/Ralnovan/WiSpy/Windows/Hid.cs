@@ -138,24 +138,24 @@ namespace Ralnovan.WiSpy.Windows
             [FieldOffset(30)]
             public UInt16 Reserved2e;
             [FieldOffset(32)]
-            public UInt16 UnitsExp;
-            [FieldOffset(34)]
-            public UInt16 Units;
+            public UInt32 UnitsExp;
             [FieldOffset(36)]
-            public Int16 LogicalMin;
-            [FieldOffset(38)]
-            public Int16 LogicalMax;
+            public UInt32 Units;
             [FieldOffset(40)]
-            public Int16 PhysicalMin;
-            [FieldOffset(42)]
-            public Int16 PhysicalMax;
+            public Int32 LogicalMin;
+            [FieldOffset(44)]
+            public Int32 LogicalMax;
+            [FieldOffset(48)]
+            public Int32 PhysicalMin;
+            [FieldOffset(52)]
+            public Int32 PhysicalMax;
             /// <summary>
-            /// Both fields start at offset 44 and share storage, as in the native union; IsRange
+            /// Both fields start at offset 56 and share storage, as in the native union; IsRange
             /// tells which reading applies.
             /// </summary>
-            [FieldOffset(44)]
+            [FieldOffset(56)]
             public Range Range;
-            [FieldOffset(44)]
+            [FieldOffset(56)]
             public Range NotRange;
         }
 
