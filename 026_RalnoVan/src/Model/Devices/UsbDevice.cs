@@ -99,7 +99,7 @@ namespace RalnoVan.Model.Devices
 
             // ReadFile:  Read an input report from the device.
             // Returns: True on success
-            bool success = FileIO.ReadFile(_deviceHandle, ptr, buf.Length, ref bytesRead, IntPtr.Zero);
+            bool success = FileIO.ReadFileOverlapped(_deviceHandle, ptr, buf.Length, ref bytesRead);
 
             // A read that returns zero bytes is reported as failure, so callers never receive an
             // empty report.

@@ -71,8 +71,8 @@ namespace RalnoVan.WiSpy {
             int bytesRead = 0;
 
             bufPtr = Marshal.AllocHGlobal(buf.Length);
-            status = FileIO.ReadFile(_deviceHandle, bufPtr, buf.Length,
-                        ref bytesRead, IntPtr.Zero);
+            status = FileIO.ReadFileOverlapped(_deviceHandle, bufPtr, buf.Length,
+                        ref bytesRead);
             status = (status && bytesRead > 0);
             if (status) {
                 Marshal.Copy(bufPtr, buf, 0, bytesRead);

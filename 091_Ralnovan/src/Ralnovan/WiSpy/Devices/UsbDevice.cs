@@ -85,7 +85,7 @@ namespace RalnoVan.WiSpy.Devices
             IntPtr ptrBuf = Marshal.AllocHGlobal(buf.Length);
 
             // Read a report from the device.
-            bool isRead = FileIO.ReadFile(_deviceHandle, ptrBuf, buf.Length, ref bytesRead, IntPtr.Zero);
+            bool isRead = FileIO.ReadFileOverlapped(_deviceHandle, ptrBuf, buf.Length, ref bytesRead);
             isRead = isRead && bytesRead > 0;
 
             // If the operation completed successfully, transfer the report data to the caller's buffer.
