@@ -194,7 +194,7 @@ namespace RalnoVan.Controller
                 Reconfigure();
 
                 newSweeps =
-                    DataWindowProvider.ItsDataWindow.GetClonedData(ItsDataModel.ItsActiveSession).OrderBy(x => x.MyTimestamp).Take(ItsOutlineSweepData.ItsSizeCap);
+                    DataWindowProvider.ItsDataWindow.GetClonedData(ItsDataModel.ItsActiveSession).OrderByDescending(x => x.MyTimestamp).Take(ItsOutlineSweepData.ItsSizeCap).Reverse();
 
                 ItsOutlineSweepData.AddRange(newSweeps);
             }

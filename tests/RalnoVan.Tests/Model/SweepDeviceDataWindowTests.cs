@@ -120,5 +120,40 @@ namespace RalnoVan.Tests.Model
 			_window.Rewind(_window.ItsHeadTime, TimeSpan.FromHours(-1));
 			Assert.Equal(t0, _window.ItsHeadTime);
 		}
+
+		/// <summary>
+		/// The outline the interferer tools capture (026 OutlineController) is taken from the window's newest 320
+		/// sweeps: 200 older sweeps at RSSI 9 and 200 newer ones at 3 outline at 3 (2 above the noise floor of 1).
+		/// </summary>
+		[Fact]
+		public void TheOutlineOfAnAlteredWindowIsTakenFromItsNewestSweeps()
+		{
+			var info = (SweepDeviceSessionInfo)_session;
+			info.ItsReadingsPerSweep = 4; info.ItsMaxRssi = 10; info.ItsExpectedNoiseFloorRssi = 1;
+			DateTime start = DateTime.Now.AddSeconds(-4);
+			_model.InsertDataElements(_session, Enumerable.Range(0, 400)
+				.Select(i => new SweepDataElement(Enumerable.Repeat((byte)(i < 200 ? 9 : 3), 4), start.AddMilliseconds(i * 10))).ToList());
+			_window.Reconfigure();
+			_window.PlayDevice();
+			Assert.Equal(400, _window.ItsActiveElementCollection.Count);
+
+			var events = new StickyEventAggregator();
+			events.PublishSticky(new DataModelProviderEventArgs(_model, DataModelType.SweepDevice));
+			var outline = new RalnoVan.Controller.OutlineController(events);
+			DataWindowProvider.SetDataWindow(_window, DataModelType.SweepDevice);
+			try
+			{
+				outline.TurnOn();
+				events.GetEvent<DataWindowAlteredEvent>().Publish(new DataWindowAlteredEventArgs("test", _session));
+				for (int i = 0; i < 200 && !outline.ItsHasEnoughDataFlag; i++) Thread.Sleep(25);
+				outline.CalculateOutlines();
+				Assert.Equal(new[] { 2, 2, 2, 2 }, outline.ItsOutlineInflectionLine);
+			}
+			finally
+			{
+				outline.Dispose();
+				DataWindowProvider.SetDataWindow(null, DataModelType.Unknown);
+			}
+		}
 	}
 }
