@@ -46,10 +46,11 @@ namespace RalnoVan.Tests.Capture
         [InlineData("pcap-le")]
         [InlineData("pcap-be-ppi")]
         [InlineData("pcapng")]
+        [InlineData("pcapng-be")]
         public void OpeningACaptureFileFillsTheCollectionsFromItsBeacons(string kind)
         {
-            string file = Temp(kind == "pcapng" ? ".pcapng" : ".pcap");
-            File.WriteAllBytes(file, kind == "pcap-le" ? PcapRadiotap() : kind == "pcapng" ? PcapNgRadiotap() : PcapBigEndianPpi());
+            string file = Temp(kind.StartsWith("pcapng") ? ".pcapng" : ".pcap");
+            File.WriteAllBytes(file, kind == "pcap-le" ? PcapRadiotap() : kind == "pcapng" ? PcapNgRadiotap() : kind == "pcapng-be" ? PcapNgRadiotap(true) : PcapBigEndianPpi());
 
             ChannelScanInfo scan = Read(file);
 
@@ -162,19 +163,23 @@ namespace RalnoVan.Tests.Capture
             return m.ToArray();
         }
 
-        private static byte[] PcapNgRadiotap()
+        // A big-endian file writes each block field high byte first; the radiotap header stays little-endian.
+        private static byte[] PcapNgRadiotap(bool bigEndian = false)
         {
             var m = new MemoryStream();
             var w = new BinaryWriter(m);
-            w.Write(0x0A0D0D0Au); w.Write(28u); w.Write(0x1A2B3C4Du); w.Write((ushort)1); w.Write((ushort)0); w.Write(ulong.MaxValue); w.Write(28u);
-            w.Write(1u); w.Write(20u); w.Write((ushort)127); w.Write((ushort)0); w.Write(65535u); w.Write(20u);
+            Action<byte[]> field = b => w.Write(bigEndian ? Enumerable.Reverse(b).ToArray() : b);
+            Action<uint> u32 = v => field(BitConverter.GetBytes(v));
+            Action<ushort> u16 = v => field(BitConverter.GetBytes(v));
+            u32(0x0A0D0D0Au); u32(28u); u32(0x1A2B3C4Du); u16(1); u16(0); w.Write(ulong.MaxValue); u32(28u);
+            u32(1u); u32(20u); u16(127); u16(0); u32(65535u); u32(20u);
             foreach (var p in new[] { Tuple.Create(T0, (ushort)6, CaptureFrames.Beacon(0x10, "Office")), Tuple.Create(T0.AddSeconds(1), (ushort)36, CaptureFrames.Beacon(0x20, "Lab")) })
             {
                 byte[] r = Radiotap(p.Item1, p.Item2, p.Item3);
                 int padded = (r.Length + 3) / 4 * 4;
                 ulong micros = (ulong)((p.Item1 - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).Ticks / 10);
-                w.Write(6u); w.Write((uint)(32 + padded)); w.Write(0u); w.Write((uint)(micros >> 32)); w.Write((uint)micros);
-                w.Write((uint)r.Length); w.Write((uint)r.Length); w.Write(r); w.Write(new byte[padded - r.Length]); w.Write((uint)(32 + padded));
+                u32(6u); u32((uint)(32 + padded)); u32(0u); u32((uint)(micros >> 32)); u32((uint)micros);
+                u32((uint)r.Length); u32((uint)r.Length); w.Write(r); w.Write(new byte[padded - r.Length]); u32((uint)(32 + padded));
             }
             return m.ToArray();
         }

@@ -1008,9 +1008,10 @@ namespace RalnoVan.Capture.PcapScanner.Services
         #region PCAPNGReaderCode
         private void ReadSectionHeaderBlock()
         {
-            uint blockTotalLength = _pcapStreamReader.ReadUInt32(false);
+            byte[] blockTotalLengthBytes = _pcapStreamReader.ReadBytes(4);
             uint byteOrderMagic = _pcapStreamReader.ReadUInt32(false);
             _isBigEndianFlag = byteOrderMagic == 0x4D3C2B1A;
+            uint blockTotalLength = EnhancedByteArrayToUInt32(!_isBigEndianFlag, blockTotalLengthBytes, 0);
             _pcapStreamReader.ReadUInt16(_isBigEndianFlag);
             _pcapStreamReader.ReadUInt16(_isBigEndianFlag);
             _pcapStreamReader.ReadUInt64(_isBigEndianFlag);
