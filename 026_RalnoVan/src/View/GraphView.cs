@@ -838,16 +838,16 @@ namespace RalnoVan.View
         {
           var font = new Font(Font.FontFamily, mark.ItsFontSize);
           var theMarksSize = context.ItsGraphics.MeasureString(mark.ItsMark, font);
-          // Each mark is centred horizontally and vertically, then pushed down by the offset of
-          // the previous mark's y position plus 5. With a plot height of 400 and marks 20 high,
-          // the first mark is drawn at y 190. The second mark is drawn at 195 + 190 = 385.
+          // Each mark is centred horizontally and vertically, then pushed down by the heights of
+          // the marks before it plus 5 each. With a plot height of 400 and marks 20 high, the
+          // first mark is drawn at y 190. The second mark is drawn at 25 + 190 = 215.
           var heightBasedOnMultiplier = (baseMultiplier + ((context.ItsRectangle.Height - theMarksSize.Height)/2f));
           context.ItsGraphics.DrawString(mark.ItsMark,
                                          font,
                                          pen,
                                          (context.ItsRectangle.Width - theMarksSize.Width)/2f,
                                          heightBasedOnMultiplier);
-          baseMultiplier = heightBasedOnMultiplier + 5;
+          baseMultiplier += theMarksSize.Height + 5;
         }
       }
     }
