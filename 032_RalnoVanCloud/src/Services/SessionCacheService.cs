@@ -340,7 +340,7 @@ namespace RalnoVan.Cloud.Services
                     {
                         cachedSession = JsonConvert.DeserializeObject<Session>(rawCachedSession);
                     }
-                    catch (JsonSerializationException)
+                    catch (JsonException)
                     {
                         // A file whose JSON cannot be deserialized is kept on disk. It also does
                         // not clear allCachedSessionsSentSuccessfully.

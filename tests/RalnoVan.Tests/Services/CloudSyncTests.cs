@@ -373,6 +373,19 @@ namespace RalnoVan.Tests.Services
 			Assert.Empty(_settings.Values);
 		}
 
+		[Theory]
+		[InlineData("{\"site_name\": \"Off")]
+		public void AnUnreadableCachedSessionIsKeptAndTheRestOfTheRunGoesOn(string content)
+		{
+			var cache = CacheWithOneVisit("Office", "Lab", 1000);
+			File.WriteAllText(Path.Combine(_cacheFolder, "1.sesh"), content);
+
+			Assert.True(cache.SendCachedEventsFromPreviousSessionsAsync(null, CancellationToken.None).Result);
+
+			Assert.Equal("1.sesh", Path.GetFileName(Assert.Single(CachedSessions())));
+			Assert.Empty(Directory.GetFiles(_cacheFolder, "*_Ass"));
+		}
+
 		[Fact]
 		public void AnAliasOfAnotherTeamCannotBeRenamed()
 		{
