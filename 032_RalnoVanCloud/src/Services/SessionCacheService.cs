@@ -346,6 +346,11 @@ namespace RalnoVan.Cloud.Services
                         // not clear allCachedSessionsSentSuccessfully.
                         continue;
                     }
+                    // A file holding only the null literal gives no session and is kept the same way.
+                    if(null == cachedSession)
+                    {
+                        continue;
+                    }
                     var response = await _wfApiService.SendSessionAsync(authToken, cachedSession.ItsTeamId, cachedSession.GetSessionAsJSONString(), cancellationToken);
                     var shouldDeleteCachedSession = _wfApiService.IsSuccess(response.StatusCode);
                     // An Unauthorized response deletes the cached file too, so that session is

@@ -375,6 +375,7 @@ namespace RalnoVan.Tests.Services
 
 		[Theory]
 		[InlineData("{\"site_name\": \"Off")]
+		[InlineData("null")]
 		public void AnUnreadableCachedSessionIsKeptAndTheRestOfTheRunGoesOn(string content)
 		{
 			var cache = CacheWithOneVisit("Office", "Lab", 1000);
