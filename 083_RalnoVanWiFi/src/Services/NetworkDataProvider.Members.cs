@@ -78,7 +78,7 @@ namespace RalnoVan.WiFi.Services
 
 		private List<INetworkDataGroup> FilterAndSetHarmony(List<INetworkDataGroup> groups)
 		{
-			List<INetworkDataGroup> filtered = this.ItsNetworkDataGroupFilterService.Filter(groups).ToList();
+			List<INetworkDataGroup> filtered = (this.ItsNetworkDataGroupFilterService == null ? groups : this.ItsNetworkDataGroupFilterService.Filter(groups)).ToList();
 			foreach (INetworkDataGroup group in filtered)
 			{
 				group.SetHarmonyInfo(filtered);

@@ -22,7 +22,7 @@ namespace RalnoVan.WiFi.Services
 		#region Imports
 		/// <summary>
 		/// Optional import: null when no filter service is composed, and it may be swapped at
-		/// recomposition. UpdateNetworkData dereferences it without a null check.
+		/// recomposition. Without one the groups are published unfiltered.
 		/// </summary>
 		[Import(AllowDefault = true, AllowRecomposition = true)]
 		private INetworkDataGroupFilterService ItsNetworkDataGroupFilterService;
@@ -248,8 +248,11 @@ namespace RalnoVan.WiFi.Services
 		/// </summary>
 		private void UpdateNetworkData(ApStoreEventArgs args)
 		{
-			this.ItsNetworkDataGroupFilterService.FiltersUpdatedEvent -= this.UpdateNetworkData;
-			this.ItsNetworkDataGroupFilterService.FiltersUpdatedEvent += this.UpdateNetworkData;
+			if (this.ItsNetworkDataGroupFilterService != null)
+			{
+				this.ItsNetworkDataGroupFilterService.FiltersUpdatedEvent -= this.UpdateNetworkData;
+				this.ItsNetworkDataGroupFilterService.FiltersUpdatedEvent += this.UpdateNetworkData;
+			}
 
 			// Order matters: groups are rebuilt first, then modified, then colored, and only then
 			// published.

@@ -149,6 +149,18 @@ namespace RalnoVan.Tests.Inssider
 		}
 
 		[Fact]
+		public void WithoutAFilterServiceTheScannedNetworksStillReachTheGroups()
+		{
+			using (var wifi = new WiFiScanFixture(null))
+			{
+				var networks = wifi.Container.GetExportedValue<INetworkDataProvider>();
+				WiFiScanRulesTests.Publish(wifi.EventAggregator, DateTime.Now, WiFiScanRulesTests.Raw("00:11:22:33:44:50", "Office", 6));
+
+				Assert.Equal("Office", networks.GetAllEssidGroups().Single().ItsIdentifier);
+			}
+		}
+
+		[Fact]
 		public void AReportsFileNameTellsAfternoonFromMorning()
 		{
 			Assert.Equal("20240501-152018", DesktopTechReportSaver.GetTimestamp(new DateTime(2024, 5, 1, 15, 20, 18)));
