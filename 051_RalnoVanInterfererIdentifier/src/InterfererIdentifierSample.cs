@@ -39,7 +39,7 @@ namespace RalnoVan.InterfererIdentifier
 
         public IDevice ItsDevice { get => _device; set => _device = value; }
         public float ItsFrequencyResolutionMhz { get => _frequencyResolutionMhz; set => _frequencyResolutionMhz = value; }
-        public long? ItsId { get => _id; private set => _id = value; }
+        public long? ItsId { get => _id; internal set => _id = value; }
         public IInterfererIdentifier ItsInterfererIdentifier { get => _interfererIdentifier; set => _interfererIdentifier = value; }
 
         public float ItsSampleStartMhz

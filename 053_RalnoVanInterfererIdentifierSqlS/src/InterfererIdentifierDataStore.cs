@@ -571,7 +571,7 @@ WHERE Id=@id");
 				dbParameters.Add(new SQLiteParameter("@maximumY", DbType.Single) { Value = sample.MaximumY });
 				dbParameters.Add(new SQLiteParameter("@channelWidth", DbType.Single) { Value = sample.ChannelWidth });
 
-				return rowsAffected + SqlHelpers.ExecuteNonQuery(ItsDatabaseConnection, ItsDataPath, @"INSERT INTO '__DATABASE__'.InterfererIdentifierSamples
+				rowsAffected += SqlHelpers.ExecuteNonQuery(ItsDatabaseConnection, ItsDataPath, @"INSERT INTO '__DATABASE__'.InterfererIdentifierSamples
 (
 	id,
 	InterfererIdentifierId,
@@ -594,6 +594,12 @@ VALUES
 	@channelWidth
 );", dbParameters)
 					+ sample.Data.Sum(x => AddSweepElement((SweepDataElement)x, sampleId));
+
+				// The stored sample takes its row's id, so a later update does not insert it again.
+				if (sample is InterfererIdentifierSample storedSample)
+					storedSample.ItsId = sampleId;
+
+				return rowsAffected;
 			}
 		}
 

@@ -73,6 +73,32 @@ namespace RalnoVan.Tests.Chanalyzer
 			}
 		}
 
+		[Fact]
+		public void ASampleAddedToAStoredIdentifierIsSavedOnceHoweverOftenItIsUpdated()
+		{
+			string path = Path.Combine(Path.GetTempPath(), "interferers-" + Guid.NewGuid().ToString("N") + ".db");
+			var store = new InterfererIdentifierDataStore(new EventAggregator());
+			try
+			{
+				store.OpenDataStore(path);
+				var identifier = new RalnoVan.InterfererIdentifier.InterfererIdentifier { ItsName = "Oven", ItsCategory = new InterfererCategory(4), ItsLine = new byte[] { 1, 2, 3, 4 } };
+				identifier.AddSample(WiSpySample());
+				store.AddInterfererIdentifier(identifier);
+				var stored = store.GetInterfererIdentifierByName("Oven");
+
+				stored.AddSample(WiSpySample());
+				store.UpdateInterfererIdentifier(stored);
+				store.UpdateInterfererIdentifier(stored);
+
+				Assert.Equal(2, store.GetInterfererIdentifierByName("Oven").ItsSamples.Count);
+			}
+			finally
+			{
+				store.Dispose();
+				File.Delete(path);
+			}
+		}
+
 		/// <summary>
 		/// Opening another capture in Spectrum mode clears the store (MainForm.RefreshAnalyzerState through
 		/// DataStoreConnections): the samples' sweeps go, the identifier, its sample and the sample's device stay.
