@@ -348,7 +348,7 @@ namespace RalnoVan.Model.Recording
             DataTable dt = ItsDbConnection.RunSqlCommand(database, sb);
             IEnumerable<SweepData> rows =
                 from DataRow row in dt.Rows
-                let milliseconds = Convert.ToInt32(row[@"Time"])
+                let milliseconds = Convert.ToInt64(row[@"Time"])
                 let byteString = ModelUtilities.StringToByteArray((row[@"Data"]).ToString())
                 select new SweepData(byteString, (long) milliseconds);
 
