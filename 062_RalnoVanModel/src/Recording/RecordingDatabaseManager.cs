@@ -349,7 +349,7 @@ namespace RalnoVan.Model.Recording
             IEnumerable<SweepData> rows =
                 from DataRow row in dt.Rows
                 let milliseconds = Convert.ToInt64(row[@"Time"])
-                let byteString = ModelUtilities.StringToByteArray((row[@"Data"]).ToString())
+                let byteString = (byte[]) row[@"Data"]
                 select new SweepData(byteString, (long) milliseconds);
 
             LockingList<SweepData> result = rows.ToLockingList();

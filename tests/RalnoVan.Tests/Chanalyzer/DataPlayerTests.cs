@@ -464,6 +464,16 @@ namespace RalnoVan.Tests.Chanalyzer
 		}
 
 		[Fact]
+		public void ASessionsSweepsAreReadWithTheirTimeAndBytes()
+		{
+			var sweeps = new RalnoVan.Model.Recording.RecordingDatabaseManager().GetSweepsForSession(s_store.ItsLiveDatabase, SessionId);
+
+			Assert.Equal(20, sweeps.Count);
+			Assert.Equal(T0, sweeps[0].ItsTimestamp);
+			Assert.Equal(new byte[] { 100, 150, 200 }, sweeps[0].ToArray());
+		}
+
+		[Fact]
 		public void TheDensityProcessorCountsTheReadingsOfTheWindowTheCommandsMoved()
 		{
 			// The figures of the density, seismic and standard-deviation views come from this processor over the window
