@@ -161,7 +161,7 @@ internal sealed class ReflectionBinder : Binder
 			result = true;
 			for (int i = 0; i < parameters.Length; i++)
 			{
-				if (!parameters[i].ParameterType.Equals(args[i].GetType()))
+				if (args[i] != null && !parameters[i].ParameterType.Equals(args[i].GetType()))
 				{
 					result = false;
 				}

@@ -24,5 +24,16 @@ namespace RalnoVan.Tests.Infrastructure
 			Assert.Equal("Item2", field?.Name);
 			Assert.Equal("Value", property?.Name);
 		}
+
+		[Fact]
+		public void AMethodIsBoundForANullArgument()
+		{
+			object[] args = { null };
+			object state;
+			MethodBase method = new ReflectionBinder().BindToMethod(BindingFlags.Public | BindingFlags.Static,
+				new MethodBase[] { typeof(string).GetMethod("IsNullOrEmpty") }, ref args, null, CultureInfo.InvariantCulture, null, out state);
+
+			Assert.Equal("IsNullOrEmpty", method?.Name);
+		}
 	}
 }
