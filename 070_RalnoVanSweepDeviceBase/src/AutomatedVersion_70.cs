@@ -180,7 +180,7 @@ internal sealed class ReflectionBinder : Binder
         int length = parameters.Length;
         for (int j = 0; j < length; j++)
         {
-            if (!parameters[j].ParameterType.Equals(args[j].GetType()))
+            if (args[j] != null && !parameters[j].ParameterType.Equals(args[j].GetType()))
             {
                 return false;
             }
