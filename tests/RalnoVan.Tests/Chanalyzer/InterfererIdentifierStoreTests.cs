@@ -32,6 +32,17 @@ namespace RalnoVan.Tests.Chanalyzer
 			return sample;
 		}
 
+		/// <summary>A store opened at the path holding one identifier, "Oven", with one Wi-Spy sample.</summary>
+		private static InterfererIdentifierDataStore StoreWithAnOven(string path)
+		{
+			var store = new InterfererIdentifierDataStore(new EventAggregator());
+			store.OpenDataStore(path);
+			var identifier = new RalnoVan.InterfererIdentifier.InterfererIdentifier { ItsName = "Oven", ItsCategory = new InterfererCategory(4), ItsLine = new byte[] { 1, 2, 3, 4 } };
+			identifier.AddSample(WiSpySample());
+			store.AddInterfererIdentifier(identifier);
+			return store;
+		}
+
 		[Fact]
 		public void SavesAndReadsBackAnIdentifier()
 		{
@@ -77,13 +88,9 @@ namespace RalnoVan.Tests.Chanalyzer
 		public void ASampleAddedToAStoredIdentifierIsSavedOnceHoweverOftenItIsUpdated()
 		{
 			string path = Path.Combine(Path.GetTempPath(), "interferers-" + Guid.NewGuid().ToString("N") + ".db");
-			var store = new InterfererIdentifierDataStore(new EventAggregator());
+			var store = StoreWithAnOven(path);
 			try
 			{
-				store.OpenDataStore(path);
-				var identifier = new RalnoVan.InterfererIdentifier.InterfererIdentifier { ItsName = "Oven", ItsCategory = new InterfererCategory(4), ItsLine = new byte[] { 1, 2, 3, 4 } };
-				identifier.AddSample(WiSpySample());
-				store.AddInterfererIdentifier(identifier);
 				var stored = store.GetInterfererIdentifierByName("Oven");
 
 				stored.AddSample(WiSpySample());
@@ -107,13 +114,9 @@ namespace RalnoVan.Tests.Chanalyzer
 		public void ClearingTheStoreDropsTheSweepsAndKeepsTheDevices()
 		{
 			string path = Path.Combine(Path.GetTempPath(), "interferers-" + Guid.NewGuid().ToString("N") + ".db");
-			var store = new InterfererIdentifierDataStore(new EventAggregator());
+			var store = StoreWithAnOven(path);
 			try
 			{
-				store.OpenDataStore(path);
-				var identifier = new RalnoVan.InterfererIdentifier.InterfererIdentifier { ItsName = "Oven", ItsCategory = new InterfererCategory(4), ItsLine = new byte[] { 1, 2, 3, 4 } };
-				identifier.AddSample(WiSpySample());
-				store.AddInterfererIdentifier(identifier);
 
 				((IInterfererIdentifierDataStore)store).Clear();
 
