@@ -120,7 +120,7 @@ namespace RalnoVan.Model.Recording
         public IEnumerable<SweepData> GetLimitedSweepDataBeforeTime(int sessionId, DateTime headTime, int limit)
         {
             StringBuilder sb = SweepSelectStringRecordsLimit(limit, headTime, sessionId);
-            return ReadSweepDataFromDatabase(sb);
+            return Enumerable.Reverse(ReadSweepDataFromDatabase(sb));
         }
 
         public IEnumerable<SweepData> GetNumberOfSweepsAfterTime(int number, DateTime time, int sessionId)
@@ -873,9 +873,9 @@ namespace RalnoVan.Model.Recording
             sb.Append(@" where");
             sb.Append(@" Time <= " + timeOfLog + @"");
             sb.Append(@" and WiSpyHeader_id = (select id from WiSpyHeader where SessionId = " + sessionId + @")");
-            // Only Msec is descending, so the Time order is still ascending. LIMIT therefore
-            // returns the earliest sweeps before the time, not the ones nearest to it.
-            sb.Append(@" ORDER BY Time, Msec DESC");
+            // Descending by Time, so LIMIT keeps the sweeps nearest before the time;
+            // GetLimitedSweepDataBeforeTime turns them back to oldest first.
+            sb.Append(@" ORDER BY Time DESC, Msec DESC");
             sb.Append(@" LIMIT " + number + @";");
             return sb;
         }

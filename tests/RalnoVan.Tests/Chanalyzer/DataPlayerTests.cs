@@ -474,6 +474,12 @@ namespace RalnoVan.Tests.Chanalyzer
 		}
 
 		[Fact]
+		public void TheSweepsBeforeATimeAreTheNearestOnesOldestFirst()
+		{
+			Assert.Equal(new[] { 8, 9, 10 }, s_store.GetLimitedSweepDataBeforeTime(T0.AddSeconds(10), 3).Select(sweep => sweep[0] - 100));
+		}
+
+		[Fact]
 		public void TheDensityProcessorCountsTheReadingsOfTheWindowTheCommandsMoved()
 		{
 			// The figures of the density, seismic and standard-deviation views come from this processor over the window
