@@ -208,8 +208,8 @@ namespace RalnoVan.Model.Recording
             object retVal = ItsDbConnection.ExecuteScalarQuery(database, sb.ToString());
             object retVal2 = ItsDbConnection.ExecuteScalarQuery(database, sb2.ToString());
 
-            // MAX and MIN return NULL for a session with no rows, which comes back as DBNull
-            // rather than null. The ?? fallback only covers a true null result.
+            // MAX and MIN return NULL for a session with no rows, which the connection hands back
+            // as null, so the ?? fallback gives 0.
             long firstTime = Convert.ToInt64(retVal ?? 0);
             long secondTime = Convert.ToInt64(retVal2 ?? 0);
 
@@ -236,8 +236,7 @@ namespace RalnoVan.Model.Recording
             if (endTime != null)
             {
                 // The cast requires SQLite to return an INTEGER. A NULL aggregate from an empty
-                // session arrives as DBNull and would fail this cast instead of reaching the
-                // fallback.
+                // session comes back from the connection as null and reaches the fallback.
                 return DatatypeConversion.GetDateTimeFromMse((long) endTime);
             }
 
@@ -411,7 +410,7 @@ namespace RalnoVan.Model.Recording
             sb.Append(@" max(Time)");
             sb.Append(@" from WiSpy;");
 
-            // The cast throws when the table is empty, because MAX then returns DBNull.
+            // The cast throws when the table is empty, because MAX then comes back as null.
             var time = (long) ItsDbConnection.ExecuteScalarQuery(Database, sb.ToString());
 
             return DatatypeConversion.GetDateTimeFromMse(time);
