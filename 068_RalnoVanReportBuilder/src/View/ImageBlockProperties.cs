@@ -108,11 +108,18 @@ namespace RalnoVan.ReportBuilder.View
             ItsBlock.Title = m_width.Text;
 
             string imagePath = m_imgfile.Text.Trim();
-            // Only an existing file replaces the image. A blank or mistyped path keeps whatever
+            // Only an existing image file replaces the image. A blank or mistyped path, or a file
+            // that is no image (Image.FromFile throws OutOfMemoryException for it), keeps whatever
             // image the block already had.
             if (File.Exists(imagePath))
             {
-                ItsBlock.Image = Image.FromFile(imagePath);
+                try
+                {
+                    ItsBlock.Image = Image.FromFile(imagePath);
+                }
+                catch (OutOfMemoryException)
+                {
+                }
             }
 
             // Notify the ui through the event aggregator

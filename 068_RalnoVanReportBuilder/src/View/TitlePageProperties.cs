@@ -87,11 +87,18 @@ namespace RalnoVan.ReportBuilder.View
 
             string logoPath = logoPathTextBox.Text.Trim();
             // File.Exists is false for an empty or missing path, so the existing logo is kept in
-            // that case.
+            // that case, as it is for a file that is no image (Image.FromFile throws
+            // OutOfMemoryException for it).
             if (File.Exists(logoPath))
             {
-                itsBlock.ItsLogo = Image.FromFile(logoPath);
-                Holder164.ecx(ApplicationContextSource.cht(), logoPath);
+                try
+                {
+                    itsBlock.ItsLogo = Image.FromFile(logoPath);
+                    Holder164.ecx(ApplicationContextSource.cht(), logoPath);
+                }
+                catch (OutOfMemoryException)
+                {
+                }
             }
 
             Holder165.ecz(ApplicationContextSource.cht(), titleTextBox.Text);

@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using RalnoVan.ReportBuilder.Enum;
@@ -10,8 +12,8 @@ namespace RalnoVan.Tests.Chanalyzer
 {
 	/// <summary>
 	/// The report text editor's box (HtmlRichTextBox, inside PropertiesRichTextBox and the text blocks):
-	/// a block's stored HTML description goes in with AddHTML and comes back out with GetHtml. And a text
-	/// block's property dialog, as the block's edit button opens it.
+	/// a block's stored HTML description goes in with AddHTML and comes back out with GetHtml. And the blocks'
+	/// property dialogs (text, title page, image), as the block's edit button opens them.
 	/// </summary>
 	public class ReportTextEditorTests
 	{
@@ -57,6 +59,39 @@ namespace RalnoVan.Tests.Chanalyzer
 			}
 
 			Assert.Equal("Site <img src=\"a.png\" width=\"100\">", block.Description);
+		}
+
+		[Fact]
+		public void AFileThatIsNoImageKeepsTheBlocksPictureWhenADialogIsSaved()
+		{
+			Assert.NotNull(ProgramKernel.Kernel);
+			string path = Path.GetTempFileName();
+			File.WriteAllText(path, "not an image");
+			var logo = new Bitmap(4, 4);
+			var titlePage = new TitlePageReportBlockViewModel { ItsLogo = logo };
+			using (var dialog = new TitlePageProperties(titlePage))
+			{
+				SetText(dialog, "titleTextBox", "Site survey");
+				SetText(dialog, "logoPathTextBox", path);
+				Click(dialog, "okButton");
+			}
+			var picture = new Bitmap(4, 4);
+			var imageBlock = new ImageReportBlockViewModel { Image = picture, Description = string.Empty };
+			using (var dialog = new ImageBlockProperties(imageBlock))
+			{
+				SetText(dialog, "m_imgfile", path);
+				Click(dialog, "m_okbtn");
+			}
+			File.Delete(path);
+
+			Assert.Equal("Site survey", titlePage.ItsTitle);
+			Assert.Same(logo, titlePage.ItsLogo);
+			Assert.Same(picture, imageBlock.Image);
+		}
+
+		private static void SetText(Form dialog, string name, string text)
+		{
+			((TextBox)dialog.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text = text;
 		}
 
 		private static void Click(Form dialog, string name)
