@@ -37,7 +37,10 @@ namespace RalnoVan.Helper
                 BitmapEncoder encoder = new BmpBitmapEncoder();
                 encoder.Frames.Add(BitmapFrame.Create(renderBitmap));
                 encoder.Save(stream);
-                image = new Bitmap(stream);
+                // A bitmap read from a stream needs that stream while it lives, so it is copied
+                // before the stream closes.
+                using (Bitmap streamBitmap = new Bitmap(stream))
+                    image = new Bitmap(streamBitmap);
             }
             Bitmap bit = new Bitmap(width, height);
             var g = Graphics.FromImage(bit);
