@@ -44,13 +44,14 @@ namespace RalnoVan.Tests.Capture
 
         [Theory]
         [InlineData("pcap-le")]
+        [InlineData("pcap-le-adapter-clock")]
         [InlineData("pcap-be-ppi")]
         [InlineData("pcapng")]
         [InlineData("pcapng-be")]
         public void OpeningACaptureFileFillsTheCollectionsFromItsBeacons(string kind)
         {
             string file = Temp(kind.StartsWith("pcapng") ? ".pcapng" : ".pcap");
-            File.WriteAllBytes(file, kind == "pcap-le" ? PcapRadiotap() : kind == "pcapng" ? PcapNgRadiotap() : kind == "pcapng-be" ? PcapNgRadiotap(true) : PcapBigEndianPpi());
+            File.WriteAllBytes(file, kind.StartsWith("pcap-le") ? PcapRadiotap(kind.EndsWith("clock")) : kind == "pcapng" ? PcapNgRadiotap() : kind == "pcapng-be" ? PcapNgRadiotap(true) : PcapBigEndianPpi());
 
             ChannelScanInfo scan = Read(file);
 
@@ -130,14 +131,17 @@ namespace RalnoVan.Tests.Capture
             return m.ToArray();
         }
 
-        internal static byte[] PcapRadiotap()
+        // The record header holds the capture time; an adapter's own TSFT counts from the adapter's start.
+        internal static byte[] PcapRadiotap(bool adapterClock = false)
         {
             var m = new MemoryStream();
             var w = new BinaryWriter(m);
             w.Write(0xA1B2C3D4u); w.Write((ushort)2); w.Write((ushort)4); w.Write(0); w.Write(0u); w.Write(65535u); w.Write(127u);
-            foreach (var r in new[] { Radiotap(T0, 6, CaptureFrames.Beacon(0x10, "Office")), Radiotap(T0.AddSeconds(1), 36, CaptureFrames.Beacon(0x20, "Lab")) })
+            foreach (var p in new[] { Tuple.Create(T0, (ushort)6, CaptureFrames.Beacon(0x10, "Office")), Tuple.Create(T0.AddSeconds(1), (ushort)36, CaptureFrames.Beacon(0x20, "Lab")) })
             {
-                w.Write(0u); w.Write(0u); w.Write((uint)r.Length); w.Write((uint)r.Length); w.Write(r);
+                TimeSpan t = p.Item1 - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+                byte[] r = Radiotap(adapterClock ? new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc) + (p.Item1 - T0) : p.Item1, p.Item2, p.Item3);
+                w.Write((uint)t.TotalSeconds); w.Write((uint)(t.Ticks % TimeSpan.TicksPerSecond / 10)); w.Write((uint)r.Length); w.Write((uint)r.Length); w.Write(r);
             }
             return m.ToArray();
         }

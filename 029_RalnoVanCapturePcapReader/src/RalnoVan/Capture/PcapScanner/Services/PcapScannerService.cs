@@ -295,6 +295,10 @@ namespace RalnoVan.Capture.PcapScanner.Services
 
                                 case 127:
                                     packetMetaData = ReadRadiotapPacket(packetLength);
+                                    if (packetMetaData != null)
+                                    {
+                                        packetMetaData.Timestamp = timestamp;
+                                    }
                                     break;
 
                                 default:
