@@ -53,6 +53,17 @@ internal sealed class ReflectionBinder : Binder
 			{
 				continue;
 			}
+			if (hasTypeArguments)
+			{
+				try
+				{
+					methodBase = ((MethodInfo)methodBase).MakeGenericMethod(typeArguments);
+				}
+				catch (Exception)
+				{
+					continue;
+				}
+			}
 			ParameterInfo[] parameters = methodBase.GetParameters();
 			if (!ParametersMatch(parameters, args))
 			{

@@ -57,6 +57,17 @@ internal sealed class ReflectionBinder : Binder
         MethodBase retval = null;
         for (int j = 0; j < methodBases.Length; j++)
         {
+            if (_isGenericMethodCall == true)
+            {
+                try
+                {
+                    methodBases[j] = ((MethodInfo)methodBases[j]).MakeGenericMethod(this._typeArguments);
+                }
+                catch (Exception)
+                {
+                    continue;
+                }
+            }
             ParameterInfo[] parameters = methodBases[j].GetParameters();
             if (isSameArgsList(parameters, args) == true)
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using Xunit;
 
@@ -34,6 +35,17 @@ namespace RalnoVan.Tests.Infrastructure
 				new MethodBase[] { typeof(string).GetMethod("IsNullOrEmpty") }, ref args, null, CultureInfo.InvariantCulture, null, out state);
 
 			Assert.Equal("IsNullOrEmpty", method?.Name);
+		}
+
+		[Fact]
+		public void AGenericMethodIsBoundWithItsTypeArguments()
+		{
+			object[] args = { new[] { 4, 5, 6 }, 5 };
+			object state;
+			MethodBase method = new ReflectionBinder(typeof(int), new[] { typeof(int) }).BindToMethod(BindingFlags.Public | BindingFlags.Static,
+				typeof(Array).GetMethods().Where(m => m.Name == "IndexOf").ToArray(), ref args, null, CultureInfo.InvariantCulture, null, out state);
+
+			Assert.Equal(1, method?.Invoke(null, args));
 		}
 	}
 }
