@@ -41,7 +41,7 @@ namespace RalnoVan.WifiDataStore
                 List<ChanalyzerAccessPoint> chansInMemory = GetChansFromDB();
 
                 // The Networks drop, import and CenterChan column only happen when at least one
-                // record was read; an empty or unreadable table still moves the version forward.
+                // record was read; an empty table still moves the version forward.
                 if (chansInMemory != null && chansInMemory.Count > 0)
                 {
                     CreateNetworksTable();
@@ -95,7 +95,7 @@ namespace RalnoVan.WifiDataStore
                             var settings = new PhyTypeSettings();
                             // Channel holds a comma-separated list, for example "36,40" becomes
                             // 36.0 and 40.0; an empty or non-numeric part raises FormatException
-                            // and the whole read yields an empty list.
+                            // and the upgrade fails.
                             var chanStrings = reader["Channel"].ToString().Split(new[] { ',' }).ToList();
                             settings.SetChannels(chanStrings.ConvertAll(s => Convert.ToDouble(s, CultureInfo.InvariantCulture)));
                             settings.SetBand(Convert.ToUInt32(reader["Band"], CultureInfo.InvariantCulture));
@@ -145,40 +145,46 @@ namespace RalnoVan.WifiDataStore
                         }
                         reader.Close();
                     }
-                    // Any caught failure below logs and falls through to the empty list, which
-                    // makes Upgrade skip the import and the new column but still bump the version.
+                    // Any caught failure below is logged and rethrown, so Upgrade rolls back and
+                    // leaves the version unchanged.
                     return chans;
                 }
                 catch (FormatException fe)
                 {
-                    RalnoVanLogger.LogFormat("Cannot read chan data from db. Error: '{0}'. Outputting empty list.", fe.Message);
+                    RalnoVanLogger.LogFormat("Cannot read chan data from db. Error: '{0}'.", fe.Message);
+                    throw;
                 }
                 catch (OverflowException overflowException)
                 {
-                    RalnoVanLogger.LogFormat("Cannot read chan data from db. Error: '{0}'. Outputting empty list.", overflowException.Message);
+                    RalnoVanLogger.LogFormat("Cannot read chan data from db. Error: '{0}'.", overflowException.Message);
+                    throw;
                 }
                 catch (AccessViolationException ave)
                 {
-                    RalnoVanLogger.LogFormat("Cannot read chan data from db. Error: '{0}'. Outputting empty list.", ave.Message);
+                    RalnoVanLogger.LogFormat("Cannot read chan data from db. Error: '{0}'.", ave.Message);
+                    throw;
                 }
                 catch (NullReferenceException nre)
                 {
-                    RalnoVanLogger.LogFormat("Cannot read chan data from db. Error: '{0}'. Outputting empty list.", nre.Message);
+                    RalnoVanLogger.LogFormat("Cannot read chan data from db. Error: '{0}'.", nre.Message);
+                    throw;
                 }
                 catch (InvalidOperationException ioe)
                 {
-                    RalnoVanLogger.LogFormat("Cannot read chan data from db. Error: '{0}'. Outputting empty list.", ioe.Message);
+                    RalnoVanLogger.LogFormat("Cannot read chan data from db. Error: '{0}'.", ioe.Message);
+                    throw;
                 }
                 catch (InvalidCastException ice)
                 {
-                    RalnoVanLogger.LogFormat("Cannot read chan data from db. Error: '{0}'. Outputting empty list.", ice.Message);
+                    RalnoVanLogger.LogFormat("Cannot read chan data from db. Error: '{0}'.", ice.Message);
+                    throw;
                 }
                 catch (SQLiteException sqlEx)
                 {
-                    RalnoVanLogger.LogFormat("Cannot read chan data from db. Error: '{0}'. Outputting empty list.", sqlEx.Message);
+                    RalnoVanLogger.LogFormat("Cannot read chan data from db. Error: '{0}'.", sqlEx.Message);
+                    throw;
                 }
             }
-            return new List<ChanalyzerAccessPoint>();
         }
 
         /// <summary>
